@@ -1,0 +1,73 @@
+using GalnoTix.model;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace GalnoTix.AdminSide
+{
+    /// <summary>
+    /// Interaction logic for UCEmailSetting.xaml
+    /// </summary>
+    public partial class UCEmailSetting : UserControl
+    {
+        /// <summary>
+        /// One context lives as long as the control, so the record loaded here is the one tracked
+        /// and updated on save.
+        /// </summary>
+        KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
+        public UCEmailSetting()
+        {
+            InitializeComponent();
+            var vE = vm.email_setting_tbl.FirstOrDefault();
+            // With no stored settings the fields are left blank, and saving creates the row.
+            if (vE != null)
+            {
+                txt_serverURL.Text = vE.host;
+                txt_SenderId.Text = Convert.ToString(vE.port);
+                txt_userId.Text = vE.from_email;
+                txt_Password.Password = vE.password;
+                // auto_send is stored as a number; any nonzero value shows as checked.
+                chksales.IsChecked = Convert.ToBoolean(vE.auto_send);
+            }
+        }
+
+        private void btn_save_Click(object sender, RoutedEventArgs e)
+        {
+            bool isnew=false;
+            // Only the first row is used; the screen keeps a single settings record.
+            var vE = vm.email_setting_tbl.FirstOrDefault();
+            if (vE == null)
+            {
+                isnew = true;
+                vE = new email_setting_tbl();
+            }
+            vE.host = txt_serverURL.Text;
+            // The Port box must hold an integer; empty or non-numeric text throws a
+            // FormatException before anything is saved.
+            vE.port = Convert.ToInt64(txt_SenderId.Text);
+            vE.from_email = txt_userId.Text;
+            vE.password = txt_Password.Password;
+
+            // Stored as 1 for checked and 0 for unchecked or indeterminate.
+            vE.auto_send = (chksales.IsChecked == true ? 1 : 0);
+            if (isnew)
+            {
+                vm.email_setting_tbl.Add(vE);
+            }
+            vm.SaveChanges();
+
+            MessageBox.Show("Setting Saved Successfully");
+        }
+
+        /// <summary>
+        /// Discards edits by putting a freshly loaded copy of this screen in the same host; the
+        /// parent must be a ContentControl.
+        /// </summary>
+        private void btn_cancel_Click(object sender, RoutedEventArgs e)
+        {
+            (this.Parent as ContentControl).Content = new UCEmailSetting();
+        }
+    }
+}

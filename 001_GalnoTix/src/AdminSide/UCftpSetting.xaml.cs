@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using GalnoTix.model;
+
+namespace GalnoTix.AdminSide
+{
+    /// <summary>
+    /// Interaction logic for UCftpSetting.xaml
+    /// </summary>
+    public partial class UCftpSetting : UserControl
+    {
+        KDECSDBContext obj = new KDECSDBContext();
+        public UCftpSetting()
+        {
+            InitializeComponent();
+            // Only the first row of the table is used as the setting.
+            var smtp = obj.ftp_setting_tbl.FirstOrDefault();
+            if (smtp != null)
+            {
+                txt_serverURL.Text = smtp.host;
+                txt_SenderId.Text = Convert.ToString(smtp.port);
+                txt_userId.Text = smtp.from_email;
+                txt_Password.Password = smtp.password;
+                chksales.IsChecked = Convert.ToBoolean( smtp.auto_send);
+            }
+        }
+
+        private void btn_save_Click(object sender, RoutedEventArgs e)
+        {
+            bool issave = false;
+            // Edits the single existing row, or creates one if the table is empty.
+            var bp = obj.ftp_setting_tbl.FirstOrDefault();
+            if (bp == null)
+            {
+                issave = true;
+                bp = new ftp_setting_tbl();
+            }
+            // Saving writes host, user id and password. The port and Auto Send fields are filled
+            // on load but are not written here.
+            bp.host = txt_serverURL.Text;            
+            bp.from_email = txt_userId.Text;
+            bp.password = txt_Password.Password;
+            if (issave)
+            {
+                obj.ftp_setting_tbl.Add(bp);
+            }
+            obj.SaveChanges();
+            MessageBox.Show("Setting Saved Successfully");
+        }
+
+        /// <summary>
+        /// Replaces this control with a fresh instance, which reloads the stored values. The parent
+        /// must be a ContentControl.
+        /// </summary>
+        private void btn_cancel_Click(object sender, RoutedEventArgs e)
+        {
+            (this.Parent as ContentControl).Content = new UCftpSetting();
+        }
+
+
+    }
+}

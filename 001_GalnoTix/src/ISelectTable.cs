@@ -1,0 +1,9 @@
+using System;
+
+namespace GalnoTix
+{
+    interface ISelectTable
+    {
+        Object GetTable();
+    }
+}

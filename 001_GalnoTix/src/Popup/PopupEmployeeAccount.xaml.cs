@@ -1,0 +1,28 @@
+using GalnoTix.UserSide;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GalnoTix.Popup
+{
+    /// <summary>
+    /// Interaction logic for PopupEmployeeAccount.xaml
+    /// </summary>
+    public partial class PopupEmployeeAccount : Window
+    {
+        public PopupEmployeeAccount()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Only this overload fills the window. ContentHolder1 exists only after
+        /// InitializeComponent, so the employee control is attached afterwards.
+        /// </summary>
+        public PopupEmployeeAccount(string param)
+        {
+            InitializeComponent();
+            UCEmployee _window1 = new UCEmployee();
+            this.ContentHolder1.Content = _window1;
+        }
+    }
+}

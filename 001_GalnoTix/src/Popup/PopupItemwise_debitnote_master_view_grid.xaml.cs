@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+
+namespace GalnoTix.Popup
+{
+    /// <summary>
+    /// Interaction logic for PopupItemwise_debitnote_master_view_grid.xaml
+    /// </summary>
+    public partial class PopupItemwise_debitnote_master_view_grid : Window
+    {
+        /// <summary>
+        /// One context serves the whole window, so the load, the search and the delete all share
+        /// its tracked entities and its connection to PropGetSet.Server.
+        /// </summary>
+        KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
+
+        public PopupItemwise_debitnote_master_view_grid()
+        {
+            InitializeComponent();
+
+            // Sets the financial year from 1 April of CurrentYear to 31 March of the next year;
+            // for CurrentYear 2023 that gives 01/04/2023 to 31/03/2024.
+            string fdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            txt_from.Text = fdate;
+
+            string toDate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            txt_to.Text = toDate;
+
+
+            // The first load lists every note without the date filter; only the search applies the
+            // from/to range.
+            var items = vm.vw_itemwise_debitnote_tran_main;
+            grdItem.ItemsSource = items.ToList();
+            grdItem.CanUserAddRows = false;
+            grdItem.CanUserDeleteRows = false;
+            grdItem.IsReadOnly = true;
+
+            grdItem.PreviewKeyDown += new KeyEventHandler(GrdItem_PreviewKeyDown);
+            // Count and Sum go to the database as separate queries instead of reading the list
+            // already loaded.
+            sum(items);
+            this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
+        }
+
+        private void HandleEsc(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Escape)
+            {
+                MessageBoxResult result = MessageBox.Show("Are you sure you want to Closed?", "Close", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No);
+                if (result == MessageBoxResult.Yes)
+                {
+                    // Zero tells the caller that no note was picked, so a value left over from an
+                    // earlier pick is not reused.
+                    PropGetSet.itemwise_debitnote_tran_main_id = 0;
+                    this.Close();
+                }
+            }
+        }
+
+        private void sum(IQueryable<vw_itemwise_debitnote_tran_main> items)
+        {
+            lblTotalRecords.Content = items.Count();
+            lblTotalAmount.Content = items.Sum(r => r.TotalAmount);
+        }
+
+        /// <summary>
+        /// Delete removes the note's lines and its header in one save, refreshes the grid, and then
+        /// removes its ledger entries in a second save.
+        /// </summary>
+        void GrdItem_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            DataGrid grid = sender as DataGrid;
+            if (grid != null && grid.SelectedIndex != -1)
+            {
+                DataGridRow dr = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
+                if (e.Key == Key.Delete && !dr.IsEditing)
+                {
+                    MessageBoxResult result = MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+                    if (result == MessageBoxResult.Yes)
+                    {
+                        vw_itemwise_debitnote_tran_main item = grid.SelectedItem as vw_itemwise_debitnote_tran_main;
+                        // This query is never null, so RemoveRange always runs; a note with no
+                        // lines simply removes nothing.
+                        var do_tran_tbl = vm.itemwise_debitnote_tran_tbl.Where(r => r.itemwise_debitnote_master_id == item.Id);
+                        if (do_tran_tbl != null)
+                        {
+                            vm.itemwise_debitnote_tran_tbl.RemoveRange(do_tran_tbl);
+                        }
+
+                        var do_main_tbl = vm.itemwise_debitnote_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+
+                        vm.itemwise_debitnote_tran_main_tbl.Remove(do_main_tbl);
+                        vm.SaveChanges();
+
+                        // The grid and the totals are refreshed before the ledger entries are
+                        // removed.
+                        btnSearch_Click(null, null);
+
+
+
+                        // Ledger rows for debit notes carry entity_type_id 15; tran_main_id holds
+                        // the note id.
+                        var ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 15);
+                        if (ledger_tran_tbl != null)
+                        {
+                            vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
+                        }
+
+                        vm.SaveChanges();
+
+                    }
+                }
+            }
+        }
+
+
+
+        private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            object item = grdItem.SelectedItem;
+            if (item == null)
+            { return; }
+            string id = (item as vw_itemwise_debitnote_tran_main).Id.ToString();
+
+            // ClickCount is at least 1 on every press, so one click is enough to pick the row.
+            if (e.ClickCount > 0)
+            {
+                if (id == "") { return; }
+                // A picked id is passed back through PropGetSet, and the window closes.
+                PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id);
+                this.Close();
+            }
+        }
+        /// <summary>
+        /// Used by every filter change; sender and e are ignored, so passing null is fine.
+        /// </summary>
+        private void btnSearch_Click(object sender, RoutedEventArgs e)
+        {
+            // The date text is parsed with the current culture, while the default text is written
+            // day first (dd/MM/yyyy).
+            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
+            DateTime todate = Convert.ToDateTime(txt_to.Text);
+
+            var items = vm.vw_itemwise_debitnote_tran_main.Where(r => r.TrDate >= fromdate && r.TrDate <= todate);
+            long account_id = 0;
+            // Search text that is not a number leaves account_id at 0, so only RefNo and Name can
+            // match it.
+            try
+            { account_id = Convert.ToInt64(txtSearch.Text); }
+            catch (Exception)
+            { }
+            // One box matches a part of RefNo, an exact Account_Id, or a part of Name without
+            // regard to case.
+            if (txtSearch.Text != "") { items = items.Where(r => r.RefNo.Contains(txtSearch.Text) || r.Account_Id == account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower())); }
+
+            if (items != null)
+            {
+                grdItem.ItemsSource = items.ToList();
+                sum(items);
+            }
+            else { grdItem.ItemsSource = null; }
+        }
+        private void grdItem_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
+        {
+            // Hides the status and remaining_qty columns and shows dates as dd/MM/yyyy.
+            if (e.PropertyName == "status" || e.PropertyName == "remaining_qty")
+            { e.Cancel = true; }
+            if (e.PropertyName == "TrDate" || e.PropertyName == "DueDate")
+            { (e.Column as DataGridTextColumn).Binding.StringFormat = "dd/MM/yyyy"; }
+        }
+
+        /// <summary>
+        /// Each keystroke runs the search again against the database.
+        /// </summary>
+        private void txtSearch_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            btnSearch_Click(null, null);
+        }
+
+        private void txt_from_CalendarClosed(object sender, RoutedEventArgs e)
+        {
+            btnSearch_Click(null, null);
+        }
+
+        private void txt_to_CalendarClosed(object sender, RoutedEventArgs e)
+        {
+            btnSearch_Click(null, null);
+        }
+
+        private void grdItem_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+
+                object item = grdItem.SelectedItem;
+                if (item == null)
+                { return; }
+                string id = (item as vw_itemwise_debitnote_tran_main).Id.ToString();
+                if (id == "") { return; }
+                PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id);
+                this.Close();
+            }
+        }
+        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                e.Handled = false;
+            }
+        }
+
+        private void Window_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                e.Handled = false;
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Data;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
+using System.Data.SqlClient;
+using System.Xml;
+using System.Runtime.ExceptionServices;
+using GalnoTix;
+using GalnoTix.model;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using log4net;
+using log4net.Config;
+using log4net.Repository;
+using GalnoTix.Report;
+using System.Data;
+using System.Data.Entity.Core.Objects;
+using System.Data.SqlClient;
+using System.Linq;
+using GalnoTix.Classes;
+using GalnoTix.model;
+
+namespace GalnoTix.UserSide
+{
+    /// <summary>
+    /// Interaction logic for UCTallyTransfer.xaml
+    /// </summary>
+    public partial class UCTallyTransfer : UserControl
+    {
+        private void btn_export_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+            // Nothing is built or written unless the user confirms a file name.
+            if (saveFileDialog.ShowDialog() != true)
+                return;
+
+            XmlDocument doc = new XmlDocument();
+            int i = 0;
+            //1 create the declaration
+            XmlDeclaration xmldecl;
+            xmldecl = doc.CreateXmlDeclaration(
+                @"1.0", null, "yes");
+            //2 appent to the doc
+            doc.AppendChild(xmldecl);
+
+            // <ENVELOPE>
+            XmlElement xmlelmRoot = doc.CreateElement("ENVELOPE");
+            // append to the doc
+            doc.AppendChild(xmlelmRoot);
+
+            // <HEADER></HEADER
+            XmlElement newXmlElemHeader = doc.CreateElement("HEADER");
+
+            //  <TALLYREQUEST>import data</TALLYREQUEST>
+            XmlElement newXmlElemTallyRequest = doc.CreateElement("TALLYREQUEST");
+            newXmlElemTallyRequest.InnerText = "import data";
+            newXmlElemHeader.AppendChild(newXmlElemTallyRequest);
+            // append to the root ENVELOPE
+            xmlelmRoot.AppendChild(newXmlElemHeader);
+
+            // <BODY></BODY>
+            XmlElement newXmlElemBody = doc.CreateElement("BODY");
+            //append to root ENVELOPE
+            xmlelmRoot.AppendChild(newXmlElemBody);
+
+            // <IMPORTDATA></IMPORTDATA>
+            XmlElement xmlelmImportData = doc.CreateElement("IMPORTDATA");
+            //append to BODY
+            newXmlElemBody.AppendChild(xmlelmImportData);
+
+            // <REQUESTDESC></REQUESTDESC>
+            XmlElement xmlelmRequestDesc = doc.CreateElement("REQUESTDESC");
+            //append to IMPORTDATA
+            xmlelmImportData.AppendChild(xmlelmRequestDesc);
+
+            //  <REPORTNAME>Vouchers</REPORTNAME>
+            XmlElement xmlelmReportName = doc.CreateElement("REPORTNAME");
+            xmlelmReportName.InnerText = "Vouchers";
+            // append to  <REQUESTDESC>
+            xmlelmRequestDesc.AppendChild(xmlelmReportName);
+
+            //  <REQUESTDATA>
+            XmlElement xmlelmRequestData = doc.CreateElement("REQUESTDATA");
+            // append to  <IMPORTDATA>
+            xmlelmImportData.AppendChild(xmlelmRequestData);
+
+
+            // Vouchers are appended under REQUESTDATA, so the header and request description must
+            // already be built before the loops run.
+            XmlNode oldRequest = xmlelmRequestData;
+
+            setMaxProgress();
+            int first = 1;
+
+            // Both date bounds are inclusive; if either picker has no selected date the comparison
+            // yields no rows rather than failing.
+            foreach (vw_purchse_tran_main data in vm.vw_purchse_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+
+
+                XmlDocument xdoc = Voucher(sender, ref i, data, first);
+                // Each voucher is merged by re-serialising the whole REQUESTDATA content and
+                // appending the new fragment, so the accumulated XML is reparsed on every row and
+                // a malformed fragment fails the whole export.
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+
+                first++;
+            }
+            // These throw if no start date was selected.
+            int fromYear = txt_from.SelectedDate.Value.Year;
+            int fromMonth = txt_from.SelectedDate.Value.Month;
+
+
+
+            // The salary slip counter restarts at 0 while the purchase counter starts at 1, so the
+            // value passed to SalarySlipJournalVoucher differs from the one passed to Voucher for
+            // the first item.
+            first = 0;
+            foreach (vw_salaryslips_main vw_salaryslips_main in vm.vw_salaryslips_main.Where(r => r.insertdate >= txt_from.SelectedDate && r.insertdate <= txt_to.SelectedDate))
+            {
+
+
+                XmlDocument xdoc = SalarySlipJournalVoucher(sender, ref i, vw_salaryslips_main, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+
+                first++;
+            }
+
+            //Save XML file
+            string text = doc.InnerXml; // doc is XmlDocument
+            System.Xml.XmlTextWriter Twriter = new System.Xml.XmlTextWriter
+                (saveFileDialog.FileName, null);
+            // The raw text is post-processed before writing: "#4;" gains a leading ampersand to
+            // become a character reference, and the inventory list element carrying the UDF
+            // namespace declaration is renamed, so these replacements depend on the exact text the
+            // voucher builders emit.
+            Twriter.WriteRaw(text
+                .Replace("#4;", "&#4;").Replace
+                ("ALLINVENTORYENTRIES.LIST xmlns:UDF=\"TallyUDF\"",
+                "ALLINVENTORYENTRIES.LIST4"));
+            // Closing flushes the writer; without it the file may be left incomplete or locked.
+            Twriter.Close();
+            MessageBox.Show("Completed");
+
+        }
+    }
+}

@@ -1,0 +1,597 @@
+using GalnoTix.model;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using log4net.Util;
+using GalnoTix.UserSide;
+using GalnoTix.Purchase.model;
+using Masters.model;
+using Syncfusion.XlsIO;
+using System.Xml.Serialization;
+using SumberSwftReport;
+using log4net;
+using Syncfusion.Windows.PdfViewer;
+
+namespace GalnoTix.UserSide
+{
+    /// <summary>
+    /// Interaction logic for uc_sr_tran.xaml
+    /// </summary>
+    public partial class UCSRTran : UserControl
+    {
+
+
+        /// <summary>
+        /// Recomputes one return line's amounts. With stockvalues null it reads and writes the
+        /// on-screen txtStock boxes; otherwise it reads and updates that row object and leaves the
+        /// boxes alone.
+        /// </summary>
+        private void populate_item_total(dynamic stockvalues = null)
+        {
+            decimal stqty, igstamt, discamt, igstper, vatper, cgstper, sgstper, cessper, cgstamt, sgstamt, cessamt, vatamt, schamt, schper, discper, expamt, expper;
+            decimal? adds = 0;
+            long? t = 0;
+            decimal? TaxesCharges = 0;
+
+            var H = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Hamali");
+            if (H != null)
+            {
+                t = H.value;
+            }
+            long? f = 0;
+            var F = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Fright");
+            if (F != null)
+            {
+                f = F.value;
+            }
+
+            // A Hamali setting of 0 spreads Hamali by line value (Qty * Credit_Sale_Rate); any
+            // other value spreads it by quantity. TaxesCharges is the denominator for that spread
+            // over all lines in vw_SR.
+            if (t == 0)
+            {
+                TaxesCharges = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
+            }
+            else
+            {
+                TaxesCharges = vw_SR.Sum(r => r.Qty);
+            }
+            // Same choice for freight: 0 spreads by value, anything else by quantity; adds is the
+            // denominator.
+            if (f == 0)
+            {
+                adds = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
+            }
+            else
+            {
+                adds = vw_SR.Sum(r => r.Qty);
+            }
+
+            stqty = 0; vatamt = 0; cgstamt = 0; sgstamt = 0; igstamt = 0;
+            vatper = 0; cgstper = 0; sgstper = 0; igstper = 0; cessper = 0; discamt = 0; discper = 0; cessamt = 0; schamt = 0; schper = 0; expamt = 0; expper = 0;
+            int t1 = 0, t2 = 0, t3 = 0, t4 = 0, t5 = 0, t6 = 0, t7 = 0, t8 = 0, cr = 0;
+            decimal rate = 0;
+            for (int i = 0; i < countTxtStockController; i++)
+            {
+                if (txtStock[i].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    stqty = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+                if (txtStock[i].Name == "base_rate")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        rate = Convert.ToDecimal(txtStock[i].Text);
+                        original_rate = rate.ToString();
+                    }
+                    baserateboxnumber = i;
+                }
+                if (txtStock[i].Name == "Credit_Sale_Rate")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        rate = Convert.ToDecimal(txtStock[i].Text);
+
+                        if (original_rate == "")
+                        {
+                            original_rate = rate.ToString();
+                        }
+                    }
+                    rateboxnumber = i;
+                }
+                if (txtStock[i].Name == "VATAmt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        vatamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t4 = i;
+                }
+                if (txtStock[i].Name == "CGST_in_Amt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        cgstamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t5 = i;
+                }
+                if (txtStock[i].Name == "SGST_in_Amt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        sgstamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t6 = i;
+                }
+                if (txtStock[i].Name == "IGST_in_Amt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        igstamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t7 = i;
+                }
+                if (txtStock[i].Name == "Cess_in_Amt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        cessamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t8 = i;
+                }
+                if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    vatper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+                if (txtStock[i].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    cgstper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+                if (txtStock[i].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    sgstper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+                if (txtStock[i].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    igstper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+                if (txtStock[i].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    cessper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+
+                if (txtStock[i].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    discper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+
+                if (txtStock[i].Name == "DisAmt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        discamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t3 = i;
+                }
+
+                if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    schper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+
+
+                if (txtStock[i].Name == "SchemeAmt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        schamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t2 = i;
+                }
+
+                if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
+                {
+                    expper = Convert.ToDecimal(txtStock[i].Text);
+
+                }
+
+
+                if (txtStock[i].Name == "ExpAmt")
+                {
+                    if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
+                    {
+                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                    }
+                    t1 = i;
+                }
+                if (txtStock[i].Name == "Total")
+                {
+                    cr = i;
+
+                }
+            }
+
+
+            if (stockvalues != null)
+            {
+                stqty = Convert.ToDecimal(stockvalues.Qty);
+                if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
+                {
+                    rate = Convert.ToDecimal(stockvalues.base_rate);
+                    original_rate = rate.ToString();
+                }
+
+                if (!(stockvalues.Credit_Sale_Rate == null || stockvalues.Credit_Sale_Rate == 0))
+                {
+                    rate = Convert.ToDecimal(stockvalues.Credit_Sale_Rate);
+                    if (original_rate == "")
+                    {
+                        original_rate = rate.ToString();
+                    }
+                }
+
+                vatamt = Convert.ToDecimal(stockvalues.VATAmt);
+                // The amount fields are loaded from the percent properties, so in this path each
+                // GST and cess amount starts equal to its rate. The exclusive branch recomputes
+                // all four before use.
+                cgstamt = Convert.ToDecimal(stockvalues.CGST_in_per);
+                sgstamt = Convert.ToDecimal(stockvalues.SGST_in_per);
+                igstamt = Convert.ToDecimal(stockvalues.IGST_in_per);
+                cessamt = Convert.ToDecimal(stockvalues.Cess_in_per);
+                vatper = Convert.ToDecimal(stockvalues.Vat_in_Per);
+                cgstper = Convert.ToDecimal(stockvalues.CGST_in_per);
+                sgstper = Convert.ToDecimal(stockvalues.SGST_in_per);
+                igstper = Convert.ToDecimal(stockvalues.IGST_in_per);
+                cessper = Convert.ToDecimal(stockvalues.Cess_in_per);
+                discper = Convert.ToDecimal(stockvalues.Disc_in_Per);
+                discamt = Convert.ToDecimal(stockvalues.DisAmt);
+                schper = Convert.ToDecimal(stockvalues.SchemePer);
+                schamt = Convert.ToDecimal(stockvalues.SchemeAmt);
+                expper = Convert.ToDecimal(stockvalues.ExpPer);
+                expamt = Convert.ToDecimal(stockvalues.ExpAmt);
+            }
+
+
+            // original_rate keeps the first non-empty rate seen. base_rate wins over
+            // Credit_Sale_Rate because the latter only fills it when it is still empty.
+            if (original_rate == "")
+            {
+                original_rate = "0";
+            }
+            else
+            {
+                if (stockvalues == null)
+                {
+                    // Detaching the handler stops this write from raising TextChanged and calling
+                    // this method again.
+                    txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    // Index 0 also stands for "box not found", since the index variables start at
+                    // 0, so a box that really sits at index 0 is never written.
+                    if (rateboxnumber != 0 && stqty != 0)
+                    {
+                        txtStock[rateboxnumber].Text = Convert.ToString(original_rate);
+
+                    }
+                    txtStock[rateboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                }
+                else if (rateboxnumber != 0 && stqty != 0)
+                {
+                    stockvalues.Credit_Sale_Rate = Convert.ToDecimal(original_rate);
+                }
+            }
+            // The gross amount always uses original_rate, not the last rate read.
+            decimal taxableamt = (stqty) * Convert.ToDecimal(original_rate);
+            decimal taxableamt2 = taxableamt;
+            
+            // The inclusive back-calculation runs only for the on-screen entry. Grid rows always
+            // take the exclusive path even when the box is ticked.
+            if (chkIncludeVat.IsChecked == true && stockvalues == null)
+            {
+                decimal baseamt, cgst1, igst1, sgst1, cess1;
+                // Backs the tax-inclusive amount out of GST and cess together: 118 with 9% CGST
+                // and 9% SGST gives 100 * 118 / 118 = 100.
+                baseamt = Math.Round((100 * taxableamt2) / (100 + cgstper + igstper + sgstper + cessper), 8);
+                cgst1 = Math.Round((baseamt * cgstper / 100), 2);
+                igst1 = Math.Round((baseamt * igstper) / 100, 2);
+                sgst1 = Math.Round((baseamt * sgstper) / 100, 2);
+                cess1 = Math.Round((baseamt * cessper) / 100, 2);
+                if (vatper != 0)
+                {
+                    decimal basevat = Math.Round((100 * baseamt) / (100 + vatper), 8);
+                    vatamt = Math.Round((basevat * vatper) / 100, 2);
+                    baseamt = basevat;
+                }
+                else
+                {
+                    // With no VAT percent, any VAT amount already on the line is taken off the
+                    // base as a fixed figure rather than derived.
+                    baseamt -= vatamt;
+                }
+                if (expper != 0)
+                {
+                    decimal baseexp = Math.Round((100 * baseamt) / (100 + expper), 8);
+                    expamt = Math.Round((baseexp * expper) / 100, 2);
+                    baseamt = baseexp;
+                }
+                else
+                {
+                    baseamt -= expamt;
+                }
+                if (schper != 0)
+                {
+                    // This divisor is 100 - schper, so basesch is one percent of the pre-scheme
+                    // amount; schamt is basesch * schper and baseamt becomes basesch * 100.
+                    // Example: 90 with 10% gives basesch 1, schamt 10, baseamt 100. A schper of
+                    // 100 divides by zero.
+                    decimal basesch = Math.Round((baseamt) / (100 - schper), 8);
+                    schamt = Math.Round((basesch) * (schper), 2);
+                    baseamt = basesch * 100;
+                }
+                else
+                {
+                    // Added back rather than subtracted because the scheme was taken off the gross
+                    // before tax, so backing out restores it.
+                    baseamt += schamt;
+                }
+
+                if (discper != 0)
+                {
+                    // Same one-percent scheme as for the scheme step: 95 with 5% gives basedisc 1,
+                    // discamt 5, baseamt 100.
+                    decimal basedisc = Math.Round((baseamt) / (100 - discper), 8);
+                    discamt = Math.Round((basedisc) * (discper), 2);
+                    baseamt = basedisc * 100;
+                }
+                else
+                {
+                    baseamt += discamt;
+                }
+
+
+
+                // Every handler is detached before any box is written, so writing one box cannot
+                // start a recalculation while the others are still stale.
+                txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t3 != 0)
+                {
+                    txtStock[t3].Text = discamt.ToString();
+                }
+                if (t4 != 0)
+                {
+                    txtStock[t4].Text = vatamt.ToString();
+                }
+                if (t1 != 0)
+                {
+                    txtStock[t1].Text = expamt.ToString();
+                }
+                if (t5 != 0)
+                {
+                    txtStock[t5].Text = cgst1.ToString();
+
+                }
+                if (t6 != 0)
+                {
+                    txtStock[t6].Text = sgst1.ToString();
+                }
+                if (t7 != 0)
+                {
+                    txtStock[t7].Text = igst1.ToString();
+                }
+                if (t8 != 0)
+                {
+                    txtStock[t8].Text = cess1.ToString();
+                }
+                if (t2 != 0)
+                {
+                    txtStock[t2].Text = schamt.ToString();
+                }
+                txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (rateboxnumber != 0 && stqty != 0)
+                {
+                    // The rate box gets the rate before discount, scheme, charges and tax for each
+                    // unit, so that quantity * rate rebuilds the pre-discount gross.
+                    txtStock[rateboxnumber].Text = Convert.ToString(Math.Round(baseamt / stqty, 2));
+                }
+
+                txtStock[rateboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+            }
+            else
+            {
+                // Order matters. The discount comes off the gross first, the scheme is taken on
+                // what remains, VAT is on that net, and GST and cess are charged on the net plus
+                // VAT and charges. Example: 1000 with 10% discount and 5% scheme gives 900, then
+                // 855.
+                if (discper != 0)
+                {
+                    discamt = Math.Round((taxableamt * discper) / 100, 2);
+                }
+                // A discount amount typed with no percent is still subtracted as a fixed figure.
+                taxableamt -= discamt;
+                if (schper != 0)
+                {
+                    schamt = Math.Round((taxableamt * schper) / 100, 2);
+                }
+                taxableamt -= schamt;
+                var baseamt = taxableamt;
+                if (vatper != 0)
+                {
+                    vatamt = Math.Round((baseamt * vatper) / 100, 2);
+                }
+                if (stockvalues != null)
+                {
+                    adds = adds ?? 0;
+                    decimal? fright = 0;
+                    // Plus entries add to the net charge and minus entries reduce it; any
+                    // particular whose name contains "Fright" counts.
+                    decimal? frightplus = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
+                    decimal? frightminus = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
+                    fright = frightplus - frightminus;
+                    decimal? frightamt = 0;
+                    if (f == 0)
+                    {
+                        // Share of the net freight for this line. With 300 freight over a total
+                        // value of 3000, a line worth 500 gets 50. A zero denominator makes the
+                        // decimal division throw.
+                        frightamt = (fright / adds) * (stqty * rate);
+                    }
+                    else
+                    {
+                        frightamt = (fright / adds) * stqty;
+                    }
+                    expamt = Math.Round(Convert.ToDecimal(frightamt), 2);
+
+                    decimal? hamali = 0;
+                    TaxesCharges = TaxesCharges ?? 0;
+                    // Any particular whose name contains "Hamali" counts, netted the same way.
+                    decimal? hamaliplus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
+                    decimal? hamaliminus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
+                    hamali = hamaliplus - hamaliminus;
+                    decimal? hamaliamt = 0;
+                    if (t == 0)
+                    {
+                        hamaliamt = (hamali / TaxesCharges) * (stqty * rate);
+                    }
+                    else
+                    {
+                        hamaliamt = (hamali / TaxesCharges) * stqty;
+                    }
+                    // In the grid-row path the Hamali share is stored in vatamt, so the VAT amount
+                    // worked out above is replaced, and the Hamali share is added to the taxable
+                    // amount.
+                    vatamt = Math.Round(Convert.ToDecimal(hamaliamt), 2);
+                    taxableamt += vatamt;
+                    taxableamt += expamt;
+                }
+                else
+                {
+                    if (expper != 0)
+                    {
+                        expamt = Math.Round((baseamt * expper) / 100, 2);
+                    }
+                    taxableamt += vatamt;
+                    taxableamt += expamt;
+                }
+
+                // Each tax is rounded to 2 places separately, so the total is the sum of rounded
+                // parts.
+                cgstamt = Math.Round((taxableamt * cgstper) / 100, 2);
+                sgstamt = Math.Round((taxableamt * sgstper) / 100, 2);
+                igstamt = Math.Round((taxableamt * igstper) / 100, 2);
+                cessamt = Math.Round((taxableamt * cessper) / 100, 2);
+
+                taxableamt = taxableamt + cgstamt + sgstamt + igstamt + cessamt;
+
+                if (stockvalues != null)
+                {
+                    stockvalues.SchemeAmt = schamt;
+                    stockvalues.DisAmt = discamt;
+                    stockvalues.VATAmt = vatamt;
+                    stockvalues.ExpAmt = expamt;
+                    stockvalues.Cess_in_Amt = cessamt;
+                    stockvalues.CGST_in_Amt = cgstamt;
+                    stockvalues.SGST_in_Amt = sgstamt;
+                    stockvalues.IGST_in_Amt = igstamt;
+                }
+                else
+                {
+                    txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t2 != 0)
+                    {
+                        txtStock[t2].Text = schamt.ToString();
+                    }
+                    txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t3 != 0)
+                    {
+                        txtStock[t3].Text = discamt.ToString();
+                    }
+                    txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t4 != 0)
+                    {
+                        txtStock[t4].Text = vatamt.ToString();
+                    }
+                    txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t1 != 0)
+                    {
+                        txtStock[t1].Text = expamt.ToString();
+                    }
+                    txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t5 != 0)
+                    {
+                        txtStock[t5].Text = cgstamt.ToString();
+                    }
+                    txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t6 != 0)
+                    {
+                        txtStock[t6].Text = sgstamt.ToString();
+                    }
+                    txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t7 != 0)
+                    {
+                        txtStock[t7].Text = igstamt.ToString();
+                    }
+                    txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (t8 != 0)
+                    {
+                        txtStock[t8].Text = cessamt.ToString();
+                    }
+                    txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                }
+            }
+            // Total is written only when a Total box was found at a nonzero index.
+            if (stockvalues != null)
+            {
+                if (cr != 0)
+                {
+                    stockvalues.Total = Math.Round(taxableamt, 2);
+                }
+            }
+            else
+            {
+                if (cr != 0)
+                {
+                    txtStock[cr].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (cr != 0)
+                    {
+                        txtStock[cr].Text = Math.Round(taxableamt, 2).ToString();
+                    }
+
+                    txtStock[cr].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                }
+            }
+
+        }
+
+    }
+}

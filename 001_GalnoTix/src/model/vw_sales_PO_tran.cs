@@ -1,0 +1,212 @@
+namespace GalnoTix.model
+{   
+    using System;
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    /// <summary>
+    /// Read-only row of a sales purchase-order view joining two line tables; second-table columns
+    /// come back with a ":1" suffix that the Column attributes must match exactly.
+    /// </summary>
+    public class vw_sales_PO_tran
+    {
+        /// <summary>
+        /// Composite key of id and id_1 in this order; id alone can repeat across joined rows, and
+        /// EF needs a unique key to track them.
+        /// </summary>
+        [Key]
+        [Column(Order = 0)]
+        public long id { get; set; }
+        [StringLength(50)]
+        public string Uid { get; set; }
+        [StringLength(40)]
+        public string Item_Code { get; set; }
+        [StringLength(100)]
+        public string Brand_Name { get; set; }
+        [StringLength(50)]
+        public string Name { get; set; }
+        [StringLength(100)]
+        public string Item_Description { get; set; }
+        [StringLength(50)]
+        public string Item_Type { get; set; }
+        [StringLength(50)]
+        public string Company_Name { get; set; }
+        public string Packing_Size { get; set; }
+        [StringLength(50)]
+        public string godown { get; set; }
+        [StringLength(50)]
+        public string location { get; set; }
+        [StringLength(20)]
+        public string Colour { get; set; }
+        public decimal? ItemSize { get; set; }
+        public decimal? UNO { get; set; }
+        [StringLength(50)]
+        public string SysBatchNo { get; set; }
+        [StringLength(100)]
+        public string imei_no { get; set; }
+        [StringLength(100)]
+        public string serial_no { get; set; }
+        public DateTime? warranty_date { get; set; }
+        public DateTime? mfg_date { get; set; }
+        [StringLength(50)]
+        public string ModelNo { get; set; }
+        [StringLength(50)]
+        public string BatchNo { get; set; }
+        public DateTime? ExpDate { get; set; }
+        public decimal? Qty { get; set; }
+        [StringLength(50)]
+        public string Unit { get; set; }
+        /// <summary>
+        /// Credit_Sale_Rate takes the place that Pur_Rate holds in the quality-check view; the two
+        /// line shapes are otherwise close but are not interchangeable.
+        /// </summary>
+        public decimal? Credit_Sale_Rate { get; set; }
+        public decimal? MRP { get; set; }
+        public decimal? Amount { get; set; }
+        public decimal? FreeQty { get; set; }
+        public decimal? Disc_in_Per { get; set; }
+        public decimal? DisAmt { get; set; }
+        public decimal? SchemePer { get; set; }
+        public decimal? SchemeAmt { get; set; }
+        public decimal? Vat_in_Per { get; set; }
+        public decimal? VATAmt { get; set; }
+        public decimal? ExpPer { get; set; }
+        public decimal? ExpAmt { get; set; }
+        public decimal? Total { get; set; }
+        public long? status { get; set; }
+        public decimal? BaseRate { get; set; }
+        /// <summary>
+        /// The ":1" spelling must match the view's column name, or EF fails when it reads this key.
+        /// </summary>
+        [Key]
+        [Column("id:1", Order = 1)]
+        public long id_1 { get; set; }
+
+        [Column("Uid:1")]
+        [StringLength(50)]
+        public string Uid_1 { get; set; }
+        /// <summary>
+        /// Links the line to its purchase-order header; it is nullable even though it joins the
+        /// two.
+        /// </summary>
+        public long? sales_PO_master_id { get; set; }
+        [Column("Item_Code:1")]
+        [StringLength(40)]
+        public string Item_Code_1 { get; set; }
+        /// <summary>
+        /// Brand_Name_1, Name_1, Company_Name_1, Item_Type_1 and godown_1 are numbers while their
+        /// unsuffixed twins are text.
+        /// </summary>
+        [Column("Brand_Name:1")]
+        public long? Brand_Name_1 { get; set; }
+        [Column("Name:1")]
+        public long? Name_1 { get; set; }
+        [Column("Item_Description:1")]
+        [StringLength(100)]
+        public string Item_Description_1 { get; set; }
+        [Column("Company_Name:1")]
+        public long? Company_Name_1 { get; set; }
+        [Column("Packing_Size:1")]
+        public string Packing_Size_1 { get; set; }
+        [Column("Colour:1")]
+        [StringLength(20)]
+        public string Colour_1 { get; set; }
+        [Column("ItemSize:1")]
+        public decimal? ItemSize_1 { get; set; }
+        [Column("ModelNo:1")]
+        [StringLength(50)]
+        public string ModelNo_1 { get; set; }
+        [Column("BatchNo:1")]
+        [StringLength(50)]
+        public string BatchNo_1 { get; set; }
+        [Column("ExpDate:1")]
+        public DateTime? ExpDate_1 { get; set; }
+        [Column("Qty:1")]
+        public decimal? Qty_1 { get; set; }
+        /// <summary>
+        /// Unit_1 is a decimal, unlike the text Unit, so values cannot be copied between the two
+        /// without converting.
+        /// </summary>
+        [Column("Unit:1")]
+        public decimal? Unit_1 { get; set; }
+        [Column("Credit_Sale_Rate:1")]
+        public decimal? Credit_Sale_Rate_1 { get; set; }
+        [Column("MRP:1")]
+        public decimal? MRP_1 { get; set; }
+        [Column("Amount:1")]
+        public decimal? Amount_1 { get; set; }
+        [Column("FreeQty:1")]
+        public decimal? FreeQty_1 { get; set; }
+        [Column("Disc_in_Per:1")]
+        public decimal? Disc_in_Per_1 { get; set; }
+        [Column("DisAmt:1")]
+        public decimal? DisAmt_1 { get; set; }
+        [Column("Vat_in_Per:1")]
+        public decimal? Vat_in_Per_1 { get; set; }
+        [Column("VATAmt:1")]
+        public decimal? VATAmt_1 { get; set; }
+        [Column("ExpPer:1")]
+        public decimal? ExpPer_1 { get; set; }
+        [Column("ExpAmt:1")]
+        public decimal? ExpAmt_1 { get; set; }
+        [Column("Total:1")]
+        public decimal? Total_1 { get; set; }
+        [Column("UNO:1")]
+        public decimal? UNO_1 { get; set; }
+        [Column("SysBatchNo:1")]
+        [StringLength(50)]
+        public string SysBatchNo_1 { get; set; }
+        /// <summary>
+        /// Mapped by convention, so the view column must be named creater_user_id exactly.
+        /// </summary>
+        public long? creater_user_id { get; set; }
+        [Column("status:1")]
+        public long? status_1 { get; set; }
+        [Column("Item_Type:1")]
+        public long? Item_Type_1 { get; set; }
+        [Column("SchemePer:1")]
+        public decimal? SchemePer_1 { get; set; }
+        [Column("SchemeAmt:1")]
+        public decimal? SchemeAmt_1 { get; set; }
+        [Column("imei_no:1")]
+        [StringLength(100)]
+        public string imei_no_1 { get; set; }
+        [Column("serial_no:1")]
+        [StringLength(100)]
+        public string serial_no_1 { get; set; }
+        [Column("warranty_date:1")]
+        public DateTime? warranty_date_1 { get; set; }
+        [Column("mfg_date:1")]
+        public DateTime? mfg_date_1 { get; set; }
+        /// <summary>
+        /// location_1 is a decimal while location is a string.
+        /// </summary>
+        [Column("location:1")]
+        public decimal? location_1 { get; set; }
+        [Column("godown:1")]
+        public long? godown_1 { get; set; }      
+        /// <summary>
+        /// base_rate and BaseRate are separate columns; keep both names as they are.
+        /// </summary>
+        public decimal? base_rate { get; set; }
+        /// <summary>
+        /// Open quantity on the line; nullable, so null and zero mean different things.
+        /// </summary>
+        public decimal? remaining_qty { get; set; }
+
+        /// <summary>
+        /// The tax columns sit at the end here and carry their own length limit on HSN_ACS; order
+        /// does not matter for mapping by name.
+        /// </summary>
+        [StringLength(100)]
+        public string HSN_ACS { get; set; }
+        public decimal? CGST_in_per { get; set; }
+        public decimal? CGST_in_Amt { get; set; }
+        public decimal? SGST_in_per { get; set; }
+        public decimal? SGST_in_Amt { get; set; }
+        public decimal? IGST_in_per { get; set; }
+        public decimal? IGST_in_Amt { get; set; }
+        public decimal? Cess_in_per { get; set; }
+        public decimal? Cess_in_Amt { get; set; }
+    }
+}

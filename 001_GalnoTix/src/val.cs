@@ -1,0 +1,8 @@
+namespace GalnoTix
+{
+    class val
+    {
+        public object value { get; set; }
+
+    }
+}

@@ -1,0 +1,240 @@
+namespace GalnoTix
+{
+    using System;
+    using System.Data.Entity.ModelConfiguration;
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+
+    public class vw_purchase_report
+    {
+
+        /// <summary>
+        /// Key order 0 to 3 is id, id_1, Id_2, Account_Id; a view row is identified only by all
+        /// four together, so changing any Order value changes how rows are matched.
+        /// </summary>
+        [Key]
+        [Column(Order = 0)]
+        public long id { get; set; }
+        [StringLength(50)]
+        public string Uid { get; set; }
+        [StringLength(40)]
+        public string Item_Code { get; set; }
+        [StringLength(100)]
+        public string Brand_Name { get; set; }
+        [StringLength(50)]
+        public string Name { get; set; }
+        [StringLength(100)]
+        public string Item_Description { get; set; }
+        [StringLength(50)]
+        public string Item_Type { get; set; }
+        [StringLength(50)]
+        public string Company_Name { get; set; }
+        [StringLength(30)]
+        public string Packing_Size { get; set; }
+        [StringLength(50)]
+        public string godown { get; set; }
+        [StringLength(50)]
+        public string location { get; set; }
+        [StringLength(20)]
+        public string Colour { get; set; }
+        public decimal? ItemSize { get; set; }
+        public decimal? UNO { get; set; }
+        [StringLength(50)]
+        public string SysBatchNo { get; set; }
+        [StringLength(100)]
+        public string imei_no { get; set; }
+        [StringLength(100)]
+        public string serial_no { get; set; }
+        public DateTime? warranty_date { get; set; }
+        public DateTime? mfg_date { get; set; }
+        [StringLength(50)]
+        public string ModelNo { get; set; }
+        [StringLength(50)]
+        public string BatchNo { get; set; }
+        public DateTime? ExpDate { get; set; }
+        public decimal? Qty { get; set; }
+        [StringLength(50)]
+        public string Unit { get; set; }
+        public decimal? Pur_Rate { get; set; }
+        public decimal? MRP { get; set; }
+        public decimal? Amount { get; set; }
+        public decimal? FreeQty { get; set; }
+        public decimal? Disc_in_Per { get; set; }
+        public decimal? DisAmt { get; set; }
+        public decimal? SchemePer { get; set; }
+        public decimal? SchemeAmt { get; set; }
+        public decimal? Vat_in_Per { get; set; }
+        public decimal? VATAmt { get; set; }
+        public decimal? ExpPer { get; set; }
+        public decimal? ExpAmt { get; set; }
+        public decimal? Total { get; set; }
+        public long? status { get; set; }
+        public decimal? BaseRate { get; set; }
+        /// <summary>
+        /// Maps the view column literally named "id:1"; the ":1" suffix marks the second joined
+        /// source, so a rename in the view must be matched here or the mapping fails at query time.
+        /// </summary>
+        [Key]
+        [Column("id:1",Order=1)]
+        public long id_1 { get; set; }
+        [Column("Uid:1")]
+        [StringLength(50)]
+        public string Uid_1 { get; set; }
+        public long? purchase_master_id { get; set; }
+        [Column("Item_Code:1")]
+        [StringLength(40)]
+        public string Item_Code_1 { get; set; }
+        /// <summary>
+        /// Unlike Brand_Name above, which is a string, this ":1" column is a long, so the two
+        /// same-named columns carry different types and must not be swapped.
+        /// </summary>
+        [Column("Brand_Name:1")]
+        public long? Brand_Name_1 { get; set; }
+        [Column("Name:1")]
+        public long? Name_1 { get; set; }
+        [Column("Item_Description:1")]
+        [StringLength(100)]
+        public string Item_Description_1 { get; set; }
+        [Column("Company_Name:1")]
+        public long? Company_Name_1 { get; set; }
+        [Column("Packing_Size:1")]
+        [StringLength(30)]
+        public string Packing_Size_1 { get; set; }
+        [Column("Colour:1")]
+        [StringLength(20)]
+        public string Colour_1 { get; set; }
+        [Column("ItemSize:1")]
+        public decimal? ItemSize_1 { get; set; }
+        [Column("ModelNo:1")]
+        [StringLength(50)]
+        public string ModelNo_1 { get; set; }
+        [Column("BatchNo:1")]
+        [StringLength(50)]
+        public string BatchNo_1 { get; set; }
+        [Column("ExpDate:1")]
+        public DateTime? ExpDate_1 { get; set; }
+        [Column("Qty:1")]
+        public decimal? Qty_1 { get; set; }
+        /// <summary>
+        /// Unit_1 is decimal while Unit is a string; the CLR type must match the view column or
+        /// materialization throws.
+        /// </summary>
+        [Column("Unit:1")]
+        public decimal? Unit_1 { get; set; }
+        [Column("Pur_Rate:1")]
+        public decimal? Pur_Rate_1 { get; set; }
+        [Column("MRP:1")]
+        public decimal? MRP_1 { get; set; }
+        [Column("Amount:1")]
+        public decimal? Amount_1 { get; set; }
+        [Column("FreeQty:1")]
+        public decimal? FreeQty_1 { get; set; }
+        [Column("Disc_in_Per:1")]
+        public decimal? Disc_in_Per_1 { get; set; }
+        [Column("DisAmt:1")]
+        public decimal? DisAmt_1 { get; set; }
+        [Column("Vat_in_Per:1")]
+        public decimal? Vat_in_Per_1 { get; set; }
+        [Column("VATAmt:1")]
+        public decimal? VATAmt_1 { get; set; }
+        [Column("ExpPer:1")]
+        public decimal? ExpPer_1 { get; set; }
+        [Column("ExpAmt:1")]
+        public decimal? ExpAmt_1 { get; set; }
+        [Column("Total:1")]
+        public decimal? Total_1 { get; set; }
+        [Column("UNO:1")]
+        public decimal? UNO_1 { get; set; }
+        [Column("SysBatchNo:1")]
+        [StringLength(50)]
+        public string SysBatchNo_1 { get; set; }
+        public long? creater_user_id { get; set; }
+        [Column("status:1")]
+        public long? status_1 { get; set; }
+        [Column("Item_Type:1")]
+        public long? Item_Type_1 { get; set; }
+        [Column("SchemePer:1")]
+        public decimal? SchemePer_1 { get; set; }
+        [Column("SchemeAmt:1")]
+        public decimal? SchemeAmt_1 { get; set; }
+        [Column("imei_no:1")]
+        [StringLength(100)]
+        public string imei_no_1 { get; set; }
+        [Column("serial_no:1")]
+        [StringLength(100)]
+        public string serial_no_1 { get; set; }
+        [Column("warranty_date:1")]
+        public DateTime? warranty_date_1 { get; set; }
+        [Column("mfg_date:1")]
+        public DateTime? mfg_date_1 { get; set; }
+        /// <summary>
+        /// location_1 is decimal and godown_1 is long, while location and godown are strings; keep
+        /// each type aligned with its view column.
+        /// </summary>
+        [Column("location:1")]
+        public decimal? location_1 { get; set; }
+        [Column("godown:1")]
+        public long? godown_1 { get; set; }
+        /// <summary>
+        /// base_rate is a separate column from BaseRate; both are mapped and neither feeds the
+        /// other here.
+        /// </summary>
+        public decimal? base_rate { get; set; }
+        public long? PO_master_id { get; set; }
+        public long? PO_tran_id { get; set; }
+        public long? QC_master_id { get; set; }
+        public long? QC_tran_id { get; set; }
+        [StringLength(100)]
+        public string HSN_ACS { get; set; }
+        public decimal? CGST_in_per { get; set; }
+        public decimal? CGST_in_Amt { get; set; }
+        public decimal? SGST_in_per { get; set; }
+        public decimal? SGST_in_Amt { get; set; }
+        public decimal? IGST_in_per { get; set; }
+        public decimal? IGST_in_Amt { get; set; }
+        public decimal? Cess_in_per { get; set; }
+        public decimal? Cess_in_Amt { get; set; }
+        public long? DC_master_id { get; set; }
+        public long? DC_tran_id { get; set; }
+        public long? stock_tran_id { get; set; }
+        /// <summary>
+        /// Third key part, from the view column "Id:2"; the ":2" suffix marks the third joined
+        /// source.
+        /// </summary>
+        [Key]
+        [Column("Id:2",Order=2)]
+        public long Id_2 { get; set; }
+        /// <summary>
+        /// TrNo, RefNo, TrDate, Area, Detailed_Address and the amount and date columns below carry
+        /// no suffix and map by property name.
+        /// </summary>
+        [StringLength(50)]
+        public string TrNo { get; set; }
+        [StringLength(50)]
+        public string RefNo { get; set; }
+        public DateTime? TrDate { get; set; }
+        /// <summary>
+        /// Fourth key part; no Column name is given, so the view column must be named exactly
+        /// Account_Id.
+        /// </summary>
+        [Key]
+        [Column(Order = 3)]
+        [DatabaseGenerated(DatabaseGeneratedOption.None)]
+        public long Account_Id { get; set; }
+        /// <summary>
+        /// "Name:2" is distinct from Name and "Name:1"; all three are mapped separately, with
+        /// "Name:1" being a long.
+        /// </summary>
+        [Column("Name:2")]
+        [StringLength(100)]
+        public string Name_2 { get; set; }
+        [StringLength(100)]
+        public string Area { get; set; }
+        [StringLength(200)]
+        public string Detailed_Address { get; set; }
+        public decimal? TotalAmount { get; set; }
+        public decimal? NetAmount { get; set; }
+        public decimal? GrossAmount { get; set; }
+        public DateTime? DueDate { get; set; }
+    }
+}
