@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace GalnoTix
+{
+    public partial class App : Application
+    {
+    }
+}
