@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Data.Entity;
-using WelriFen.model;
 
 namespace GalnoTix.model
 {
