@@ -4,16 +4,14 @@ namespace GalnoTix
     using System.ComponentModel.DataAnnotations.Schema;
 
     /// <summary>
-    /// Every instance overrides the configured connection string with the password added.
+    /// Every instance sets the configured connection string on its connection.
     /// </summary>
     public class KDECSDBContext : DbContext
     {
         public KDECSDBContext()
         {
-            // The configured connection string must not already end in ';' or a password key,
-            // since the password is appended as a further key; a trailing ';' would leave an empty
-            // segment.
-            string CS = System.Configuration.ConfigurationManager.ConnectionStrings["KDECSDBContext"].ConnectionString + ";Password=<database-password>";
+            // No Password key is added: the shipped database file is not encrypted.
+            string CS = System.Configuration.ConfigurationManager.ConnectionStrings["KDECSDBContext"].ConnectionString;
             Database.Connection.ConnectionString = CS;
         }
 
@@ -29,6 +27,7 @@ namespace GalnoTix
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
+            modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.PluralizingTableNameConvention>();
             // field_name and name map to non-Unicode (varchar) columns; without IsUnicode(false)
             // Entity Framework would send nvarchar parameters, mismatching the stored type.
             modelBuilder.Entity<item_master_field_setting_tbl>()

@@ -23,10 +23,10 @@ namespace GalnoTix
         /// </summary>
         public KDEDBContext(string conn) : base()
         {
-            // The caller passes every part of the connection string except the password, which is
-            // appended here as one more key. The value in conn should not already contain a
-            // Password key.
-            this.Database.Connection.ConnectionString = conn + ";Password=YOUR_DB_PASSWORD";
+            // The caller passes the whole connection string. The shipped database files are not
+            // encrypted, so no Password key is added (System.Data.SQLite would take it as an
+            // encryption key and fail to open a plain file).
+            this.Database.Connection.ConnectionString = conn;
         }
         public virtual DbSet<account_type_tbl> account_type_tbl { get; set; }
         public virtual DbSet<brand_of_company_tbl> brand_of_company_tbl { get; set; }
@@ -269,12 +269,12 @@ namespace GalnoTix
         public virtual DbSet<barcode_sales_setting_tbl> barcode_sales_setting_tbl { get; set; }
 
         /// <summary>
-        /// Left empty, so no fluent configuration is applied and all mapping comes from conventions
-        /// and attributes on the model classes.
+        /// All mapping comes from conventions and attributes on the model classes, except that
+        /// table names are not pluralized: each table or view is named as its type.
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            
+            modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.PluralizingTableNameConvention>();
         }
         public virtual DbSet<payment_entry_tbl> payment_entry_tbl { get; set; }
         public virtual DbSet<vw_payment_entry> vw_payment_entry { get; set; }

@@ -201,8 +201,8 @@ namespace GalnoTix.AdminSide
                     }
                     System.IO.StreamWriter FileWrite = new System.IO.StreamWriter(destFileName);
                     string str = FileRead.ReadToEnd();
-                    str = str.Replace("data source=micro_co.s3db", String.Format("data source={0}{1}.s3db;Password=DB_PASSWORD_PLACEHOLDER;", destPath, company_data.company_name_for_db));
-                    str = str.Replace("data source=galnotixCS_db.s3db", String.Format("data source={0}{1}.s3db;Password=DB_PASSWORD_PLACEHOLDER;", destPath, company_data.company_name_for_db));
+                    str = str.Replace("data source=micro_co.s3db", String.Format("data source={0}{1}.s3db;", destPath, company_data.company_name_for_db));
+                    str = str.Replace("data source=galnotixCS_db.s3db", String.Format("data source={0}{1}.s3db;", destPath, company_data.company_name_for_db));
                     FileWrite.Write(str);
                     FileRead.Close();
                     FileWrite.Close();
