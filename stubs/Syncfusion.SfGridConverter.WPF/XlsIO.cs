@@ -5,6 +5,7 @@
 // content) and LibreOffice open either.
 // The engine, application, workbook collection and workbook classes are public because the program reaches
 // them through `dynamic` (excelEngine.Excel.Workbooks[0].Version / .SaveAs(stream)).
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -103,7 +104,8 @@ namespace Syncfusion.XlsIO
         public void SetRowHeightInPixels(int row, double pixels) => sheet.Row(row).Height = pixels * 0.75;
         public void GroupRows(int firstRow, int lastRow, bool collapsed)
         {
-            var rows = sheet.Rows(firstRow, lastRow).Group(collapsed);
+            var rows = sheet.Rows(firstRow, lastRow);
+            rows.Group(collapsed);
             if (collapsed)
                 rows.Hide();
         }
@@ -124,7 +126,15 @@ namespace Syncfusion.XlsIO
             }
         }
         public int IndentLevel { set => cell.Style.Alignment.Indent = value; }
-        public string Hyperlink { set => cell.SetHyperlink(new XLHyperlink(value)); }
+        /// <summary>Links the cell to the address when it is an absolute URI; anything else leaves the cell unlinked.</summary>
+        public string Hyperlink
+        {
+            set
+            {
+                if (Uri.TryCreate(value, UriKind.Absolute, out var uri))
+                    cell.SetHyperlink(new XLHyperlink(uri));
+            }
+        }
     }
 
     class XlsStyle : IStyle
