@@ -74,5 +74,8 @@ namespace Syncfusion.Pdf
     }
 }
 
-// Namespace that the program and 004 name in `using` lines only.
-namespace Syncfusion.Pdf.Tables { class NamespacePlaceholder { } }
+namespace Syncfusion.Pdf.Tables
+{
+    /// <summary>Placeholder: the program and 004 only import this namespace.</summary>
+    public static class NamespaceMarker { }
+}

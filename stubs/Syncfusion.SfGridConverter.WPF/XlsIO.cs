@@ -144,6 +144,14 @@ namespace Syncfusion.XlsIO
     }
 }
 
-// Namespaces the program names in `using` lines only.
-namespace Syncfusion.XlsIO.Implementation { class NamespacePlaceholder { } }
-namespace Syncfusion.XlsIO.Implementation.XmlSerialization { class NamespacePlaceholder { } }
+namespace Syncfusion.XlsIO.Implementation
+{
+    /// <summary>Placeholder: the program only imports this namespace.</summary>
+    public static class NamespaceMarker { }
+}
+
+namespace Syncfusion.XlsIO.Implementation.XmlSerialization
+{
+    /// <summary>Placeholder: the program only imports this namespace.</summary>
+    public static class NamespaceMarker { }
+}
