@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion.Pdf (assembly Syncfusion.Pdf.Base): the PDF document, its pages and the document template
-// whose top element is repeated on every page (the ledger report's page header). PDFsharp 6.2.4 builds the file.
+// whose top element is repeated on every page (the ledger report's page header), and Syncfusion.Pdf.Parsing's loaded
+// document. PDFsharp 6.2.4 builds and reads the files.
 using System.Collections.Generic;
 using System.Drawing;
 using PdfSharp.Drawing;
@@ -71,6 +72,16 @@ namespace Syncfusion.Pdf
         internal float Width { get; }
         internal float Height { get; }
         public PdfGraphics Graphics { get; } = new PdfGraphics();
+    }
+}
+
+namespace Syncfusion.Pdf.Parsing
+{
+    /// <summary>An existing PDF file, read by PDFsharp (the PDF viewer stand-in is given it to show and print).</summary>
+    public class PdfLoadedDocument
+    {
+        public PdfLoadedDocument(string path) { Document = PdfSharp.Pdf.IO.PdfReader.Open(path, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import); }
+        internal PdfSharp.Pdf.PdfDocument Document { get; }
     }
 }
 
