@@ -104,6 +104,8 @@ namespace Syncfusion.XlsIO
         public void SetRowHeightInPixels(int row, double pixels) => sheet.Row(row).Height = pixels * 0.75;
         public void GroupRows(int firstRow, int lastRow, bool collapsed)
         {
+            // A node's row is above its children, so the outline button goes above the group.
+            sheet.Outline.SummaryVLocation = XLOutlineSummaryVLocation.Top;
             var rows = sheet.Rows(firstRow, lastRow);
             rows.Group(collapsed);
             if (collapsed)
