@@ -14,13 +14,13 @@ namespace Syncfusion.Pdf.Graphics
         internal XFont XFont { get; set; }
     }
 
-    public enum PdfFontFamily { Helvetica, Courier, TimesRoman }
+    public enum PdfFontFamily { Helvetica, TimesRoman }
 
     public class PdfStandardFont : PdfFont
     {
         public PdfStandardFont(PdfFontFamily family, float size)
         {
-            XFont = new XFont(family == PdfFontFamily.TimesRoman ? "Times New Roman" : family == PdfFontFamily.Courier ? "Courier New" : "Arial", size);
+            XFont = new XFont(family == PdfFontFamily.TimesRoman ? "Times New Roman" : "Arial", size);
         }
     }
 

@@ -1,5 +1,5 @@
 // Part of the Syncfusion.Pdf stand-in: gives PDFsharp the font files of the Windows font folder for the families the
-// export uses (Segoe UI, Arial, Times New Roman, Courier New); any other family is drawn with Arial.
+// export uses (Segoe UI, Arial, Times New Roman); any other family is drawn with Arial.
 using System;
 using System.IO;
 using PdfSharp.Fonts;
@@ -15,7 +15,6 @@ namespace Syncfusion.Pdf.Graphics
             {
                 case "segoe ui": file = bold && italic ? "segoeuiz" : bold ? "segoeuib" : italic ? "segoeuii" : "segoeui"; break;
                 case "times new roman": file = "times" + (bold && italic ? "bi" : bold ? "bd" : italic ? "i" : ""); break;
-                case "courier new": file = "cour" + (bold && italic ? "bi" : bold ? "bd" : italic ? "i" : ""); break;
                 default: file = "arial" + (bold && italic ? "bi" : bold ? "bd" : italic ? "i" : ""); break;
             }
             return new FontResolverInfo(file);

@@ -50,7 +50,7 @@ namespace Syncfusion.XlsIO
 
     public interface IRange
     {
-        object Value { get; set; }
+        object Value { set; }
         IStyle CellStyle { set; }
         int IndentLevel { set; }
         string Hyperlink { set; }
@@ -117,7 +117,7 @@ namespace Syncfusion.XlsIO
     {
         readonly IXLCell cell;
         public XlsRange(IXLCell cell) { this.cell = cell; }
-        public object Value { get => cell.Value.ToString(); set => cell.Value = XLCellValue.FromObject(value); }
+        public object Value { set => cell.Value = XLCellValue.FromObject(value); }
         public IStyle CellStyle
         {
             set

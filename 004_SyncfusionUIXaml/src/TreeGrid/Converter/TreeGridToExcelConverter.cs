@@ -1,7 +1,6 @@
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Syncfusion.UI.Xaml.TreeGrid.Converter
