@@ -51,6 +51,116 @@ namespace GalnoTix.Tests
 
         object One(string sql) => Rows(sql).Single()[0];
 
+        decimal Dec(object v) => v is DBNull ? 0 : Convert.ToDecimal(v);
+
+        // Issue 8: masters, item vouchers, entries (rows written as the save code writes them).
+        [Fact]
+        public void MastersShowGroupAndAreaNamesAndFilterByKind()
+        {
+            Exec(@"INSERT INTO ac_group_master_tbl(id, name) VALUES (901, 'Debtors X');
+                   INSERT INTO area_or_branch_master_tbl(id, name) VALUES (901, 'North X');
+                   INSERT INTO ac_master_tbl(id, Name, Is_cust_supp_other, ac_group_master, Area) VALUES
+                     (9001, 'Cust X', 'customer', 901, '901'), (9002, 'Supp X', 'supplier', 901, '901');");
+            var c = Rows("SELECT Name, ac_group_master_1, area_1 FROM vw_customer_master WHERE id >= 9001").Single();
+            Assert.Equal(new object[] { "Cust X", "Debtors X", "North X" }, c);
+            Assert.Equal(2L, One("SELECT COUNT(*) FROM vw_ac_account_master WHERE id >= 9001"));
+        }
+
+        [Fact]
+        public void VoucherLinesAndHeaderShowNamesAndInterest()
+        {
+            Exec(@"INSERT INTO item_master_tbl(id, Name, Uid) VALUES (9001, 'Soap X', 'U1');
+                   INSERT INTO company_for_item_brand_tbl(id, name) VALUES (901, 'Brand X');
+                   INSERT INTO unit_1_tbl(id, name) VALUES (901, 'Box X');
+                   INSERT INTO godown_master_tbl(id, name) VALUES (901, 'Main X');
+                   INSERT INTO ac_master_tbl(id, Name) VALUES (9001, 'Cust X');
+                   INSERT INTO cs_billing_configration_tbl(id, name, type) VALUES (901, 'Retail X', 1);
+                   INSERT INTO sales_tran_main_tbl(id, tr_no, tr_date, account_id, main_type, gross_amount, due_date, isPaid)
+                     VALUES (901, '7', '2024-04-10 00:00:00', 9001, 901, 300, '2024-04-20 00:00:00', 0);
+                   INSERT INTO sales_tran_tbl(id, sales_master_id, Name, Brand_Name, Unit, godown, Qty, Credit_Sale_Rate, Total)
+                     VALUES (9001, 901, 9001, 901, 901, 901, 2, 100, 200), (9002, 901, 9001, 901, 901, 901, 1, 100, 100);
+                   INSERT INTO ledger_tran_tbl(account_id, entity_type_id, tran_main_id, debit_amount, interest) VALUES (9001, 4, 901, 300, 12.5);");
+            var lines = Rows("SELECT Sr_No, Name, [Name:1], Brand_Name, Unit, godown, Qty FROM vw_sales_tran WHERE sales_master_id = 901 ORDER BY id");
+            Assert.Equal(new object[] { "1", "Soap X", 9001L, "Brand X", "Box X", "Main X" }, lines[0].Take(6));
+            Assert.Equal("2", lines[1][0]);
+            var head = Rows("SELECT Type, Name, GrossAmount, Interest, Days FROM vw_sales_tran_main WHERE Id = 901").Single();
+            Assert.Equal(new object[] { "Retail X", "Cust X", 300m, 12.5m }, head.Take(4).Select(v => v is string ? v : Dec(v)));
+            Assert.True(Convert.ToInt64(head[4]) > 0);
+        }
+
+        [Fact]
+        public void EntriesShowAccountBankAndJournalSides()
+        {
+            Exec(@"INSERT INTO ac_master_tbl(id, Name) VALUES (9001, 'Cust X'), (9002, 'Bank X');
+                   INSERT INTO receipt_entry_tbl(id, tr_no, tr_date, iscash, account_id, amount, bank_account_id, status)
+                     VALUES (901, 5, '2024-04-10 00:00:00', 1, 9001, 500, 9002, 1);
+                   INSERT INTO journal_main_tbl(id, tr_no, debit_total) VALUES (901, '3', 70);
+                   INSERT INTO journal_tran_tbl(journal_master_id, ac_id, amount, status) VALUES (901, 9002, 70, 1), (901, 9001, 70, 2);");
+            Assert.Equal(new object[] { "Cust X", "Bank X", 1L }, Rows("SELECT Name, Bank, Status FROM vw_receipt_entry WHERE Id = 901").Single());
+            Assert.Equal("Receipt", One("SELECT EntryType FROM vw_bank_reconcilation WHERE Id = 901"));
+            Assert.Equal(new object[] { "Bank X", "Cust X" }, Rows("SELECT DebitAccountName, CreditAccountName FROM vw_journal_main WHERE Id = 901").Single());
+        }
+
+        // Issue 9: stock, profit, ledger, trial balance, GST.
+        [Fact]
+        public void CurrentStockPerBatchAndProfitOfTheSale()
+        {
+            // Two purchased batches (status 1), a sale drawing 4 from A (status 2, self_id = A), a voided draw
+            // (status 0), a purchase DC of 8 fully pulled into a purchase (status 3, self_id = the DC row).
+            Exec(@"INSERT INTO item_master_tbl(id, Name) VALUES (9001, 'Soap X');
+                   INSERT INTO stock_tran_tbl(id, item_master_id, tran_date, qty, rate, rate_inc, batch_no, status, entity, entity_master_id, self_id) VALUES
+                     (9001, 9001, '2024-04-01 00:00:00', 10, 100, 100, 'A', 1, 1, 1, NULL),
+                     (9002, 9001, '2024-04-02 00:00:00', 5, 120, 120, 'B', 1, 1, 1, NULL),
+                     (9003, 9001, '2024-04-05 00:00:00', 4, 150, 150, 'A', 2, 2, 7, 9001),
+                     (9004, 9001, '2024-04-05 00:00:00', 3, 150, 150, 'A', 0, 2, 8, 9001),
+                     (9005, 9001, '2024-04-03 00:00:00', 8, 90, 90, 'C', 1, 3, 2, NULL),
+                     (9006, 9001, '2024-04-04 00:00:00', 8, 90, 90, 'C', 3, 1, 3, 9005);");
+            var cur = Rows("SELECT id, qty FROM vw_stock_current WHERE item_master_id = 9001 ORDER BY id").ToDictionary(r => (long)r[0], r => Dec(r[1]));
+            Assert.Equal(new Dictionary<long, decimal> { [9001] = 6, [9002] = 5, [9005] = 0, [9006] = 8 }, cur);
+            Assert.Equal(new long[] { 9001, 9002, 9006 }, Rows("SELECT id FROM vw_stock_tran WHERE item_master_id = 9001 ORDER BY id").Select(r => (long)r[0]));
+            var p = Rows("SELECT id, pid, sales_amount, pur_amount, EntryType FROM vw_profit_report").Single();
+            Assert.Equal(new object[] { 9003L, 9001L, 600m, 400m, "Credit Sale" }, new[] { p[0], p[1], Dec(p[2]), Dec(p[3]), p[4] });
+        }
+
+        [Fact]
+        public void VoucherOnTwoAccountsGivesLedgerLinesAndTrialBalance()
+        {
+            Exec(@"INSERT OR IGNORE INTO ledger_entity_type_tbl(id, type, narration) VALUES (2, 'Opening', 'Opening'), (10, 'Receipt', 'Receipt');
+                   INSERT INTO ac_under_tbl(id, name, sequence) VALUES (901, 'Assets X', 1);
+                   INSERT INTO ac_group_master_tbl(id, name, ac_under) VALUES (901, 'Debtors X', 901);
+                   INSERT INTO ac_master_tbl(id, Name, ac_group_master) VALUES (9001, 'Cash X', 901), (9002, 'Cust X', 901);
+                   INSERT INTO ledger_tran_tbl(account_id, entity_type_id, tran_main_id, date, debit_amount, credit_amount, is_clear) VALUES
+                     (9002, 2, 0, '2024-04-01 00:00:00', 200, 0, 1),
+                     (9001, 10, 901, '2024-04-10 00:00:00', 500, 0, 1), (9002, 10, 901, '2024-04-10 00:00:00', 0, 500, 1);");
+            var lines = Rows("SELECT AccId, DR, CR, EntryType FROM vw_ledger_tran WHERE tran_main_id = 901 ORDER BY AccId");
+            Assert.Equal(new object[] { 9001L, 500m, 0m, One("SELECT type FROM ledger_entity_type_tbl WHERE id = 10") }, lines[0].Select(v => v is long || v is string ? v : Dec(v)));
+            Assert.Equal(500m, Dec(lines[1][2]));
+            // The trial balance screen: accounts under the head, each totalled from its ledger lines.
+            var tb = Rows(@"SELECT t.id, SUM(l.DR) - SUM(l.CR) FROM vw_trailbalance_report t JOIN vw_ledger_tran l ON l.AccId = t.id
+                            WHERE t.ac_under = 901 AND l.is_clear = 1 GROUP BY t.id ORDER BY t.id");
+            Assert.Equal(new[] { 500m, -300m }, tb.Select(r => Dec(r[1])));
+            Assert.Equal("Assets X", One("SELECT [name:2] FROM vw_trailbalance_report WHERE id = 9001"));
+        }
+
+        [Fact]
+        public void IntraAndInterStateSalesLandInGstRows()
+        {
+            // A credit sale with CGST + SGST 9 % each and a whole sale with IGST 18 %, both on 1000 taxable.
+            Exec(@"INSERT INTO ac_master_tbl(id, Name, GSTIN, cust_supp_type) VALUES (9001, 'Cust X', '24AAA', 2);
+                   INSERT INTO sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (901, '1', '2024-04-10 00:00:00', 9001, 1180);
+                   INSERT INTO wholesales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (901, '1', '2024-04-10 00:00:00', 9001, 1180);
+                   INSERT INTO sales_tran_tbl(id, sales_master_id, Qty, HSN_ACS, CGST_in_per, CGST_in_Amt, SGST_in_per, SGST_in_Amt, Total)
+                     VALUES (901, 901, 1, 'H1', 9, 90, 9, 90, 1180);
+                   INSERT INTO wholesales_tran_tbl(id, wholesales_master_id, Qty, HSN_ACS, IGST_in_per, IGST_in_Amt, Total)
+                     VALUES (901, 901, 1, 'H1', 18, 180, 1180);");
+            var r1 = Rows("SELECT entity_type, Rate, TaxableValue, CGSTAmount, SGSTAmount, IGSTAmount, InvoiceValue FROM vw_gst_r1_report WHERE master_id = 901 ORDER BY entity_type")
+                .Select(r => string.Join(" ", r.Select(v => v is string ? v : Dec(v).ToString("0.##")))).ToArray();
+            Assert.Equal(new[] { "1 18 1000 90 90 0 1180", "3 18 1000 0 0 180 1180" }, r1);
+            var hsn = Rows("SELECT TotalQty, TaxableValue, CGSTAmount, IGSTAmount FROM vw_HSNSUM_R1_reports WHERE HSN_ACS = 'H1'").Single();
+            Assert.Equal(new[] { 2m, 2000m, 90m, 180m }, hsn.Select(Dec));
+            Assert.Equal(0L, One("SELECT COUNT(*) FROM vw_gst_r2_report"));
+        }
+
         /// <summary>The columns EF maps for each vw_* set of KDEDBContext, read off the entity classes.</summary>
         public static IEnumerable<object[]> MappedViews()
         {
@@ -69,9 +179,9 @@ namespace GalnoTix.Tests
                         var c = Regex.Match(line, @"Column\(""([^""]+)""");
                         if (c.Success) column = c.Groups[1].Value;
                         if (line.Contains("[NotMapped]")) notMapped = true;
-                        var p = Regex.Match(line, @"public\s+(?:virtual\s+)?(?:Nullable<[\w.]+>|[\w.]+\??)\s*(\w+)\s*\{\s*get;\s*set;");
+                        var p = Regex.Match(line, @"public\s+(?:virtual\s+)?(?:Nullable<(?:System\.)?(\w+)>|(\w+)\??)\s*(\w+)\s*\{\s*get;\s*set;");
                         if (!p.Success) continue;
-                        if (!notMapped) cols.Add(column ?? p.Groups[1].Value);
+                        if (!notMapped) cols.Add((column ?? p.Groups[3].Value) + " " + p.Groups[1].Value + p.Groups[2].Value);
                         column = null; notMapped = false;
                     }
                     yield return new object[] { name, string.Join(",", cols) };
@@ -82,8 +192,18 @@ namespace GalnoTix.Tests
         [MemberData(nameof(MappedViews))]
         public void EveryMappedViewAnswersEveryColumnItsClassNames(string view, string columns)
         {
+            var cols = columns.Split(',').Select(c => c.Split(' ')).ToList();
             // [..] quoting: a "..." name that matches no column would silently be read as a string.
-            Rows($"SELECT {string.Join(", ", columns.Split(',').Select(c => "[" + c + "]"))} FROM {view}");
+            Rows($"SELECT {string.Join(", ", cols.Select(c => "[" + c[0] + "]"))} FROM {view}");
+            // A column taken straight from a table keeps its declared type, which decides the reader's typed getters.
+            var decl = Rows($"PRAGMA table_info({view})").ToDictionary(r => (string)r[1], r => ((string)r[2]).ToUpperInvariant());
+            foreach (var c in cols.Where(c => decl[c[0]] != ""))
+            {
+                var d = decl[c[0]];
+                bool text = Regex.IsMatch(d, "CHAR|CLOB|TEXT"), date = Regex.IsMatch(d, "DATE|TIME");
+                bool ok = c[1] == "string" ? text : c[1] == "DateTime" ? date : !text && !date;
+                Assert.True(ok, $"{view}.{c[0]}: {c[1]} read from a {d} column");
+            }
         }
     }
 }
