@@ -1074,19 +1074,23 @@ SELECT ROW_NUMBER() OVER (ORDER BY e.tr_date, e.id) AS "rowid", e.id AS Id, e.tr
 FROM payment_entry_tbl e LEFT JOIN ac_master_tbl a ON a.id = e.account_id
 WHERE e.iscash <> 0 AND e.status = 1;
 
--- one row per sales line of the four kinds of sale (entity_type '1' sales, '2' cash, '3' whole sale, '4' whole sale cash);
--- id = line id * 10 + entity_type; TaxableValue = line total less its taxes; Rate = CGST + SGST + IGST %
-CREATE VIEW vw_gst_r1_report AS
+-- (not mapped) every sales line of the four kinds of sale with its GST figures: entity_type '1' sales, '2' cash,
+-- '3' whole sale, '4' whole sale cash; id = line id * 10 + entity_type; TaxableValue = line total less its taxes;
+-- Rate = CGST + SGST + IGST %
+CREATE VIEW vw_gst_sales_lines AS
 SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
   IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type
+  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
+  IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty, t.Total, i.Name AS Description, u.name AS UQC
 FROM sales_tran_tbl t JOIN sales_tran_main_tbl m ON m.id = t.sales_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
   LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 UNION ALL
 SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
@@ -1094,10 +1098,13 @@ SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumbe
   IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type
+  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
+  IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty, t.Total, i.Name AS Description, u.name AS UQC
 FROM cash_sales_tran_tbl t JOIN cash_sales_tran_main_tbl m ON m.id = t.cash_sales_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
   LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 UNION ALL
 SELECT t.id * 10 + 3 AS id, '3' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
@@ -1105,10 +1112,13 @@ SELECT t.id * 10 + 3 AS id, '3' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumbe
   IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type
+  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
+  IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty, t.Total, i.Name AS Description, u.name AS UQC
 FROM wholesales_tran_tbl t JOIN wholesales_tran_main_tbl m ON m.id = t.wholesales_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
   LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 UNION ALL
 SELECT t.id * 10 + 4 AS id, '4' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
@@ -1116,185 +1126,133 @@ SELECT t.id * 10 + 4 AS id, '4' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumbe
   IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type
+  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
+  IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty, t.Total, i.Name AS Description, u.name AS UQC
 FROM wcash_sales_tran_tbl t JOIN wcash_sales_tran_main_tbl m ON m.id = t.wcash_sales_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code;
+  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit;
 
--- one row per purchase line, same shape as vw_gst_r1_report
-CREATE VIEW vw_gst_r2_report AS
-SELECT t.id * 1 + 0 AS id, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate, m.gross_amount AS InvoiceValue,
-  st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'Regular' AS InvoiceType, a.E_Com_GSTIN,
+-- (not mapped) every purchase line with its GST figures, as vw_gst_sales_lines
+CREATE VIEW vw_gst_purchase_lines AS
+SELECT t.id * 1 + 0 AS id, '0' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
+  m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
+  'Regular' AS InvoiceType, a.E_Com_GSTIN,
   IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id,
-  IFNULL(a.cust_supp_type, 0) AS cust_supp_type
+  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
+  IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty, t.Total, i.Name AS Description, u.name AS UQC
 FROM purchase_tran_tbl t JOIN purchase_tran_main_tbl m ON m.id = t.purchase_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code;
+  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit;
+
+-- sales lines for GSTR-1
+CREATE VIEW vw_gst_r1_report AS
+SELECT g.id, g.entity_type, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.PlaceOfSupply, g.ReverseCharge,
+  g.InvoiceType, g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount,
+  g.master_id, g.cust_supp_type
+FROM vw_gst_sales_lines g;
 
 -- sales lines for B2C small (the screen picks the parties and values)
 CREATE VIEW vw_b2bcs_report AS
-SELECT t.id * 10 + 1 AS id, 'OE' AS Type, m.tr_date AS InvoiceDate, IFNULL(st.id, 0) AS placeid,
-  st.id || '-' || st.name AS PlaceOfSupply, m.id AS master_id, m.ref_no AS RefNo,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
-  m.gross_amount AS InvoiceValue,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, a.cust_supp_type, a.E_Com_GSTIN
-FROM sales_tran_tbl t JOIN sales_tran_main_tbl m ON m.id = t.sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-UNION ALL
-SELECT t.id * 10 + 2 AS id, 'OE' AS Type, m.tr_date AS InvoiceDate, IFNULL(st.id, 0) AS placeid,
-  st.id || '-' || st.name AS PlaceOfSupply, m.id AS master_id, m.ref_no AS RefNo,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
-  m.gross_amount AS InvoiceValue,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, a.cust_supp_type, a.E_Com_GSTIN
-FROM cash_sales_tran_tbl t JOIN cash_sales_tran_main_tbl m ON m.id = t.cash_sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-UNION ALL
-SELECT t.id * 10 + 3 AS id, 'OE' AS Type, m.tr_date AS InvoiceDate, IFNULL(st.id, 0) AS placeid,
-  st.id || '-' || st.name AS PlaceOfSupply, m.id AS master_id, m.ref_no AS RefNo,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
-  m.gross_amount AS InvoiceValue,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, a.cust_supp_type, a.E_Com_GSTIN
-FROM wholesales_tran_tbl t JOIN wholesales_tran_main_tbl m ON m.id = t.wholesales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-UNION ALL
-SELECT t.id * 10 + 4 AS id, 'OE' AS Type, m.tr_date AS InvoiceDate, IFNULL(st.id, 0) AS placeid,
-  st.id || '-' || st.name AS PlaceOfSupply, m.id AS master_id, m.ref_no AS RefNo,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
-  m.gross_amount AS InvoiceValue,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, a.cust_supp_type, a.E_Com_GSTIN
-FROM wcash_sales_tran_tbl t JOIN wcash_sales_tran_main_tbl m ON m.id = t.wcash_sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code;
+SELECT g.id, 'OE' AS Type, g.InvoiceDate, g.placeid, g.PlaceOfSupply, g.master_id, g.RefNo, g.Rate, g.InvoiceValue,
+  g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount, g.cust_supp_type, g.E_Com_GSTIN
+FROM vw_gst_sales_lines g;
+
+-- purchase lines for GSTR-2
+CREATE VIEW vw_gst_r2_report AS
+SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.PlaceOfSupply, g.ReverseCharge, g.InvoiceType,
+  g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount, g.master_id,
+  IFNULL(g.cust_supp_type, 0) AS cust_supp_type
+FROM vw_gst_purchase_lines g;
 
 -- notes to suppliers: purchase return and item-wise debit note lines (id = line id * 10 + 1 or 2)
 CREATE VIEW vw_cdn_report AS
-SELECT t.id * 10 + 1 AS id, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
-  m.gross_amount AS InvoiceValue, 'Purchase Return' AS Reason, st.id || '-' || st.name AS PlaceOfSupply,
-  'N' AS ReverseCharge, 'D' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, g.PlaceOfSupply, g.ReverseCharge,
+  g.InvoiceType, g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount,
+  g.master_id, g.cust_supp_type
+FROM (
+SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
+  m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'D' AS InvoiceType,
+  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id,
-  IFNULL(a.cust_supp_type, 0) AS cust_supp_type
+  IFNULL(a.cust_supp_type, 0) AS cust_supp_type, IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty,
+  t.Total, i.Name AS Description, u.name AS UQC, 'Purchase Return' AS Reason
 FROM PR_tran_tbl t JOIN PR_tran_main_tbl m ON m.id = t.PR_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
   LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 UNION ALL
-SELECT t.id * 10 + 2 AS id, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
-  m.gross_amount AS InvoiceValue, 'Debit Note' AS Reason, st.id || '-' || st.name AS PlaceOfSupply,
-  'N' AS ReverseCharge, 'D' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
+  m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'D' AS InvoiceType,
+  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + 0) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, 0 AS CessAmount, m.id AS master_id,
-  IFNULL(a.cust_supp_type, 0) AS cust_supp_type
+  IFNULL(a.cust_supp_type, 0) AS cust_supp_type, IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty,
+  t.Total, i.Name AS Description, u.name AS UQC, 'Debit Note' AS Reason
 FROM itemwise_debitnote_tran_tbl t JOIN itemwise_debitnote_tran_main_tbl m ON m.id = t.itemwise_debitnote_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code;
+  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
+) g;
 
 -- notes to customers: sales return and item-wise credit note lines (id = line id * 10 + 1 or 2)
 CREATE VIEW vw_cdn_r1_report AS
-SELECT t.id * 10 + 1 AS id, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
-  m.gross_amount AS InvoiceValue, 'Sales Return' AS Reason, st.id || '-' || st.name AS PlaceOfSupply,
-  'N' AS ReverseCharge, 'C' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, g.PlaceOfSupply, g.ReverseCharge,
+  g.InvoiceType, g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount,
+  g.master_id, g.cust_supp_type
+FROM (
+SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
+  m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'C' AS InvoiceType,
+  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id,
-  IFNULL(a.cust_supp_type, 0) AS cust_supp_type
+  IFNULL(a.cust_supp_type, 0) AS cust_supp_type, IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty,
+  t.Total, i.Name AS Description, u.name AS UQC, 'Sales Return' AS Reason
 FROM SR_tran_tbl t JOIN SR_tran_main_tbl m ON m.id = t.SR_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
   LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 UNION ALL
-SELECT t.id * 10 + 2 AS id, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
-  m.gross_amount AS InvoiceValue, 'Credit Note' AS Reason, st.id || '-' || st.name AS PlaceOfSupply,
-  'N' AS ReverseCharge, 'C' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
+  m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'C' AS InvoiceType,
+  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + 0) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, 0 AS CessAmount, m.id AS master_id,
-  IFNULL(a.cust_supp_type, 0) AS cust_supp_type
+  IFNULL(a.cust_supp_type, 0) AS cust_supp_type, IFNULL(st.id, 0) AS placeid, m.ref_no AS RefNo, t.HSN_ACS, t.Qty,
+  t.Total, i.Name AS Description, u.name AS UQC, 'Credit Note' AS Reason
 FROM itemwise_creditnote_tran_tbl t JOIN itemwise_creditnote_tran_main_tbl m ON m.id = t.itemwise_creditnote_master_id
   LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code;
+  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
+  LEFT JOIN item_master_tbl i ON i.id = t.Name
+  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
+) g;
 
 -- purchase lines summed per HSN code and bill date
 CREATE VIEW vw_HSNSUM_reports AS
 SELECT MIN(id) AS id, InvoiceDate, HSN_ACS, MIN(Description) AS Description, MIN(UQC) AS UQC, SUM(Qty) AS TotalQty,
   SUM(Total) AS Total, SUM(TaxableValue) AS TaxableValue, SUM(CGSTAmount) AS CGSTAmount, SUM(SGSTAmount) AS SGSTAmount,
   SUM(IGSTAmount) AS IGSTAmount, SUM(CessAmount) AS CessAmount
-FROM (
-SELECT t.id * 1 + 0 AS id, m.tr_date AS InvoiceDate, t.HSN_ACS, i.Name AS Description, u.name AS UQC, t.Qty, t.Total,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount
-FROM purchase_tran_tbl t JOIN purchase_tran_main_tbl m ON m.id = t.purchase_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-  LEFT JOIN item_master_tbl i ON i.id = t.Name
-  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
-) GROUP BY HSN_ACS, InvoiceDate;
+FROM vw_gst_purchase_lines GROUP BY HSN_ACS, InvoiceDate;
 
 -- sales lines of the four kinds summed per HSN code and bill date
 CREATE VIEW vw_HSNSUM_R1_reports AS
 SELECT MIN(id) AS id, InvoiceDate, HSN_ACS, MIN(Description) AS Description, MIN(UQC) AS UQC, SUM(Qty) AS TotalQty,
   SUM(Total) AS Total, SUM(TaxableValue) AS TaxableValue, SUM(CGSTAmount) AS CGSTAmount, SUM(SGSTAmount) AS SGSTAmount,
   SUM(IGSTAmount) AS IGSTAmount, SUM(CessAmount) AS CessAmount
-FROM (
-SELECT t.id * 10 + 1 AS id, m.tr_date AS InvoiceDate, t.HSN_ACS, i.Name AS Description, u.name AS UQC, t.Qty, t.Total,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount
-FROM sales_tran_tbl t JOIN sales_tran_main_tbl m ON m.id = t.sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-  LEFT JOIN item_master_tbl i ON i.id = t.Name
-  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
-UNION ALL
-SELECT t.id * 10 + 2 AS id, m.tr_date AS InvoiceDate, t.HSN_ACS, i.Name AS Description, u.name AS UQC, t.Qty, t.Total,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount
-FROM cash_sales_tran_tbl t JOIN cash_sales_tran_main_tbl m ON m.id = t.cash_sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-  LEFT JOIN item_master_tbl i ON i.id = t.Name
-  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
-UNION ALL
-SELECT t.id * 10 + 3 AS id, m.tr_date AS InvoiceDate, t.HSN_ACS, i.Name AS Description, u.name AS UQC, t.Qty, t.Total,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount
-FROM wholesales_tran_tbl t JOIN wholesales_tran_main_tbl m ON m.id = t.wholesales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-  LEFT JOIN item_master_tbl i ON i.id = t.Name
-  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
-UNION ALL
-SELECT t.id * 10 + 4 AS id, m.tr_date AS InvoiceDate, t.HSN_ACS, i.Name AS Description, u.name AS UQC, t.Qty, t.Total,
-  IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
-  IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
-  IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount
-FROM wcash_sales_tran_tbl t JOIN wcash_sales_tran_main_tbl m ON m.id = t.wcash_sales_master_id
-  LEFT JOIN ac_master_tbl a ON a.id = m.account_id
-  LEFT JOIN gst_state_code_master_tbl st ON st.id = a.Gst_State_Code
-  LEFT JOIN item_master_tbl i ON i.id = t.Name
-  LEFT JOIN unit_1_tbl u ON u.id = t.Unit
-) GROUP BY HSN_ACS, InvoiceDate;
+FROM vw_gst_sales_lines GROUP BY HSN_ACS, InvoiceDate;
 
 -- accounts for the Tally ledger export: type = party type (GST registration type), states = GST state name;
 -- is_active, is_permanent, Patti_Party_id, city_village are read by UCTallyTransfer.2 (every account is active, none permanent)
