@@ -57,8 +57,8 @@ public class SQLiteDataExtensionTests : IDisposable
         string opened = null;
         SQLiteConnectionEventHandler seen = (s, e) =>
         {
-            var cs = ((SQLiteConnection)s).ConnectionString;
-            if (e.EventType == SQLiteConnectionEventType.Opening && cs.Contains(db)) opened = cs;
+            if (e.EventType != SQLiteConnectionEventType.Opening || !(s is SQLiteConnection c)) return;
+            if (c.ConnectionString.Contains(db)) opened = c.ConnectionString;
         };
         SQLiteConnection.Changed += seen;
         try
