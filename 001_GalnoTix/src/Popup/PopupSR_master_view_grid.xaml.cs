@@ -308,7 +308,7 @@ namespace GalnoTix.Popup
 
         private void print_Click(object sender, RoutedEventArgs e)
         {
-            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text, AllowFiltering: true, ShowRowHeader: true, PadngToColumn: 50, TabelWiseFilter: 0);
+            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

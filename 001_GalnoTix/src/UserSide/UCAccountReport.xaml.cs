@@ -1,6 +1,7 @@
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid;
+using Syncfusion.UI.Xaml.Grid.Converter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

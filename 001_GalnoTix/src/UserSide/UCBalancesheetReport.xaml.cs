@@ -824,6 +824,9 @@ namespace GalnoTix.UserSide
         private void grdItem_KeyUp(object sender, KeyEventArgs e) //grdItem key press
         {
         }
+        private void grdItem_AutoGeneratingColumn(object sender, AutoGeneratingColumnArgs e)
+        {
+        }
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {

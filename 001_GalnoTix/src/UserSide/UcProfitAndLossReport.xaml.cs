@@ -511,6 +511,9 @@ namespace GalnoTix.UserSide
         private void grdItem_KeyUp(object sender, KeyEventArgs e)
         {
         }
+        private void grdItem_AutoGeneratingColumn(object sender, Syncfusion.UI.Xaml.Grid.AutoGeneratingColumnArgs e)
+        {
+        }
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Return)

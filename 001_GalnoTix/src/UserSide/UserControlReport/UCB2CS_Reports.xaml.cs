@@ -315,7 +315,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // A null date text is passed to the print settings as an empty string.
             string from = txt_from.Text != null ? txt_from.Text : "";
             string to = txt_to.Text != null ? txt_to.Text : "";
-            PropGetSet.PrintSetting(grdItem: grdItem, compayHeader: "GST R1 B2B Report", fromDate: from, toDate: to);
+            PropGetSet.PrintSetting(grdItem: grdItem, reportName: "GST R1 B2B Report", fromDate: from, toDate: to);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

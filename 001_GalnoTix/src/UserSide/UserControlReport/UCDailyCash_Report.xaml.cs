@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;
 using GalnoTix.model_cs;
+using Syncfusion.UI.Xaml.Grid.Converter;
 
 namespace GalnoTix.UserSide.UserControlReport
 

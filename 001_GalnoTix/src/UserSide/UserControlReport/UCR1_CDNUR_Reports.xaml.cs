@@ -277,7 +277,7 @@ namespace GalnoTix.UserSide.UserControlReport
         private void print_Click(object sender, RoutedEventArgs e)
         {
             // The printout carries the heading and the date texts exactly as typed in the pickers.
-            PropGetSet.PrintSetting(grdItem, Heading: "GST R1 CDNUR Report", FromDate: txt_from.Text, ToDate: txt_to.Text, visible_fst_row: true, visible_lst_row: false, width: 10, Page_no: 0);
+            PropGetSet.PrintSetting(grdItem, "GST R1 CDNUR Report", txt_from.Text, txt_to.Text, true, false, 10, 0);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

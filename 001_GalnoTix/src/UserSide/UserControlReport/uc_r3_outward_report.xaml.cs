@@ -288,7 +288,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // The from and to texts are passed as shown in the boxes, so the printout carries the
             // same date strings.
             PropGetSet.PrintSetting(grdItem, "GST R3 Outward Supplies Report", txt_from.Text, txt_to.Text, true, false, 10,
-                0, PrintOrientation.Default);
+                0, PrintOrientation.Portrait);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)
