@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion's report viewer, report parameters and report writer (Syncfusion.ReportViewer.Wpf,
-// Syncfusion.ReportWriter.Base). The writer is a renderer stand-in: it opens the .rdl template it is given and saves
-// it unrendered to the output path; the viewer shows nothing.
+// Syncfusion.ReportWriter.Base). The writer is a renderer stand-in: it opens the .rdl template it is given and saves a
+// PDF with one blank page (through PDFsharp), so that the file it writes opens as a PDF; the viewer shows nothing.
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Controls;
@@ -23,16 +23,19 @@ namespace Syncfusion.ReportWriter
 
     public class ReportWriter
     {
-        readonly byte[] template;
-
-        public ReportWriter(string reportPath) { template = File.ReadAllBytes(reportPath); }
+        public ReportWriter(string reportPath) { File.ReadAllBytes(reportPath); }
 
         public ProcessingMode ReportProcessingMode { get; set; }
 
         /// <summary>The stand-in renders nothing, so the parameters are not used.</summary>
         public void SetParameters(List<ReportParameter> parameters) { }
 
-        public void Save(string fileName, WriterFormat format) => File.WriteAllBytes(fileName, template);
+        public void Save(string fileName, WriterFormat format)
+        {
+            var document = new PdfSharp.Pdf.PdfDocument();
+            document.AddPage();
+            document.Save(fileName);
+        }
     }
 }
 
