@@ -5,14 +5,8 @@ using System.Linq;
 
 namespace GalnoTix
 {
-    class PropGetSet
+    partial class PropGetSet
     {
-        public static string Server
-        {
-            get;
-            set;
-        }
-
         public static ledger_tran_tbl InsertLedgerList(long entity_id, Nullable<long> account_id, Nullable<decimal> amount, string tr_no, string ref_no, Nullable<DateTime> tr_date, Nullable<long> tr_id, Nullable<long> tr_main_id, Boolean flag, string narration1 = "", Nullable<long> isclear = 1, string narration = "", Nullable<decimal> interest = 0)
         {
             var ledgertbl = new ledger_tran_tbl();

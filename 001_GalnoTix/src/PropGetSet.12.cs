@@ -7,7 +7,7 @@ using System.Windows.Controls;
 
 namespace GalnoTix
 {
-    class PropGetSet
+    partial class PropGetSet
     {
         /// <summary>
         /// Applies print settings and a built header template to grdItem, then opens the preview.

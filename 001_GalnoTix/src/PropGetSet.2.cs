@@ -23,7 +23,7 @@ namespace GalnoTix
 
             Logging log = new Logging("PropGetSet", System.Reflection.MethodInfo.GetCurrentMethod().Name, "CreateStock started", masterid, entity, stock_tran_id, null, null);
             Logging.log.Info(log.ToString());
-            KDEDBContext db = new KDEDBContext(ErpGlobal.Server);
+            KDEDBContext db = new KDEDBContext(Server);
             bool flag = false;
             // Rows with a nonzero entity are matched on entity and id; rows with entity 0 are
             // matched on self_id plus item, so the same stock_tran_id can map to different rows

@@ -1,4 +1,3 @@
-using Pelsaza.ERP;
 using log4net;
 using System.Linq;
 using System.Reflection;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using GalnoTix.ViewModel;
 
 
 
@@ -21,10 +20,6 @@ using Syncfusion.Pdf;
 using Syncfusion.Reporting.Windows;
 using Syncfusion.Windows.Reports.Viewer;
 
-using GalnoTix.BLL.ResultClasses;
-using GalnoTix.BLL;
-using GalnoTix.BLL.Repositories;
-using GalnoTix.BLL.Services;
 using System.Windows.Documents;
 using System.Windows.Controls.Primitives;
 

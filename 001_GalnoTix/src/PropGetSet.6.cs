@@ -4,7 +4,6 @@ namespace GalnoTix
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
-    using GalnoTixDAL;
     internal partial class PropGetSet
     {
         /// <summary>

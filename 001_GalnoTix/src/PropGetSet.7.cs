@@ -1,4 +1,3 @@
-using WelriFen;
 using System;
 using System.Collections.Generic;
 namespace GalnoTix

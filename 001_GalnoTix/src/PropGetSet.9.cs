@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using EntityUti = GalnoTix.PropGetSet;
 namespace GalnoTix
 {
     partial class PropGetSet

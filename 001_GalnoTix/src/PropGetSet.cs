@@ -7,7 +7,6 @@ using System.Windows;
 using GalnoTix.model;
 using System.Data.Entity.Core.EntityClient;
 using GalnoTix.model_cs;
-using GalnoTix.Class_Files;
 using System.Xml.XPath;
 
 
@@ -17,7 +16,7 @@ namespace GalnoTix
     /// Session-wide state shared through static members, so every window sees the same login,
     /// company, connection and selected-document values until they are reassigned.
     /// </summary>
-    class PropGetSet
+    partial class PropGetSet
     {
         private static string _UserName, _Initial, _pwd, _Key, _Uid, _Spwd, _Server, _Database, _Schema, _ErrLogPath, _CompanyName;
         private static int _UserId, _ItemId, _UserType, _SetCompanyLimit,_SetCompanyId;

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using GalnoTix.M_operationWindow;
 
 namespace GalnoTix.model
 {

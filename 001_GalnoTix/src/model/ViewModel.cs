@@ -1,4 +1,3 @@
-using WelriFen.model;
 
 namespace GalnoTix.model
 {
