@@ -1,5 +1,3 @@
-using WelriFen.Models;
-using GalnoTix.Models;
 using Syncfusion.UI.Xaml.Grid;
 using System.Linq;
 using System.Windows;
