@@ -239,7 +239,7 @@ namespace GalnoTix.Popup
                         {
                             vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
                         }
-                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityTypeEnum.Cash_Sales && r.entity_master_id == item.item.Id);
+                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.cash_sales_tran_main_tbl && r.entity_master_id == item.item.Id);
                         if (stock_tran_tbl != null)
                         {
                             vm.stock_tran_tbl.RemoveRange(stock_tran_tbl);

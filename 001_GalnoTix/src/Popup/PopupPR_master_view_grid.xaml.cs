@@ -167,7 +167,7 @@ namespace GalnoTix.Popup
 						//--------6th stock_tran_tbl---------------						
 						IQueryable<stock_tran_tbl> stock_tran_tbl_qry;
 						stock_tran_tbl_qry = vm.stock_tran_tbl
-							.Where(r => r.entity == (long)Entity_Types.Purchase_Return
+							.Where(r => r.entity == (long)EntityEnum.PR_tran_main_tbl
 							&& r.entity_master_id == sltditem.Id);
 
 						if (stock_tran_tbl_qry != null)
