@@ -1,6 +1,4 @@
 using GalnoTix.model;
-using GalnoTix.Class;
-using GalnoTix.Method;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,7 +21,7 @@ namespace GalnoTix.Popup
         KDEDBContext vm;
         public PullItemQC_Popup()
         {
-            vm = new KDEDBContext(model.PropGetSet.Server);
+            vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year, so
             // CurrentYear N gives 01/04/N to 31/03/N+1. The dd/MM/yyyy text is parsed back later
