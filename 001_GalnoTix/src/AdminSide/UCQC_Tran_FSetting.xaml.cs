@@ -1,4 +1,3 @@
-using GalnoTix.Controller;
 using GalnoTix.model;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using GalnoTix.model;
-using GalnoTix.model.Json_model;
 using System.Windows.Automation.Peers;
 
 namespace GalnoTix.Popup
