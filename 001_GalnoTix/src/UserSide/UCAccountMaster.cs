@@ -33,7 +33,7 @@ namespace GalnoTix.UserSide
             base.Store(r);
             var lst = new List<ledger_tran_tbl>();
             if ((a.Opening_Balance ?? 0) != 0)
-                lst.Add(PropGetSet.InsertLedgerList(2, a.id, a.Opening_Balance, "", a.ac_supp_cust_id, new DateTime(PropGetSet.CurrentYear, 4, 1), a.id, a.id, a.CRDR != 2, "Opening Balance"));
+                lst.Add(PropGetSet.InsertLedgerList(2, a.id, a.Opening_Balance, a.ac_supp_cust_id, a.ac_supp_cust_id, new DateTime(PropGetSet.CurrentYear, 4, 1), a.id, a.id, a.CRDR != 2, "Opening Balance"));
             // Replaces the account's earlier opening entry; an empty list just removes it.
             PropGetSet.LedgerEntry(2, lst, a.id);
         }

@@ -24,7 +24,7 @@ namespace GalnoTix.UserSide
 
         public UCItemMaster()
         {
-            stockForm = new FieldSet(vm, Settings("stock_field_setting_tbl"), pnlStockFields, Source);
+            stockForm = new FieldSet(vm, typeof(stock_tran_tbl), Settings("stock_field_setting_tbl"), pnlStockFields, Source);
             PropGetSet.stock_Item_master_id = 0;
             grid.load();
             grid.MyEvent += StockPicked;

@@ -43,7 +43,7 @@ namespace GalnoTix.UserSide
             this.refField = refField;
             this.numName = numName;
             pnlRef.Visibility = refField == null ? Visibility.Collapsed : Visibility.Visible;
-            form = new FieldSet(vm, fields.Where(f => f.Name != refField), pnlFields, Source);
+            form = new FieldSet(vm, type, fields.Where(f => f.Name != refField), pnlFields, Source);
             Show(0);
         }
 
@@ -219,7 +219,7 @@ namespace GalnoTix.UserSide
 
     /// <summary>
     /// Builds a label and a box per field into a panel, fills the boxes from a row and copies them
-    /// back by column name.
+    /// back by column name. Fields that are no column of the row type are left out.
     /// </summary>
     public class FieldSet
     {
@@ -228,10 +228,10 @@ namespace GalnoTix.UserSide
         readonly List<Control> boxes = new List<Control>();
         readonly Func<string, IEnumerable> source;
 
-        public FieldSet(KDEDBContext vm, IEnumerable<Field> fields, Panel panel, Func<string, IEnumerable> source)
+        public FieldSet(KDEDBContext vm, Type type, IEnumerable<Field> fields, Panel panel, Func<string, IEnumerable> source)
         {
             this.vm = vm;
-            this.fields = fields.ToList();
+            this.fields = fields.Where(f => f.Name != null && type.GetProperty(f.Name) != null).ToList();
             this.source = source;
             foreach (var f in this.fields)
             {
@@ -307,7 +307,7 @@ namespace GalnoTix.UserSide
                 var p = row.GetType().GetProperty(f.Name);
                 if (t == "" && f.Required)
                     return "Please fill the value in " + f.Title;
-                if (t == "" || p == null)
+                if (t == "")
                     continue;
                 object v = t;
                 if (boxes[i] is DatePicker d)
