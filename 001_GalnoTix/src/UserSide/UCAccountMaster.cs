@@ -30,6 +30,8 @@ namespace GalnoTix.UserSide
         {
             var a = (ac_master_tbl)r;
             a.Is_cust_supp_other = kind;
+            // Left empty, the group is the one marked for this kind (Sundry Debtors for customers...).
+            a.ac_group_master = a.ac_group_master ?? vm.ac_group_master_tbl.FirstOrDefault(g => g.Is_cust_supp_other == kind)?.id;
             base.Store(r);
             var lst = new List<ledger_tran_tbl>();
             if ((a.Opening_Balance ?? 0) != 0)
