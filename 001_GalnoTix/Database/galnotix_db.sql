@@ -240,9 +240,11 @@ CREATE TABLE customer_field_setting_tbl (
     field_name VARCHAR(40),
     name VARCHAR(40),
     is_visible INTEGER,
+    allow_null INTEGER,
     sequence INTEGER,
     source_table VARCHAR(50),
     data_type VARCHAR(10),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -291,9 +293,11 @@ CREATE TABLE bank_field_setting_tbl (
     field_name VARCHAR(40),
     name VARCHAR(40),
     is_visible INTEGER,
+    allow_null INTEGER,
     sequence INTEGER,
     source_table VARCHAR(50),
     data_type VARCHAR(10),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -314,9 +318,11 @@ CREATE TABLE bank_loan_field_setting_tbl (
     field_name VARCHAR(40),
     name VARCHAR(40),
     is_visible INTEGER,
+    allow_null INTEGER,
     sequence INTEGER,
     source_table VARCHAR(50),
     data_type VARCHAR(10),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -2166,9 +2172,11 @@ CREATE TABLE asset_field_setting_tbl (
     field_name VARCHAR(40),
     name VARCHAR(40),
     is_visible INTEGER,
+    allow_null INTEGER,
     sequence INTEGER,
     source_table VARCHAR(50),
     data_type VARCHAR(10),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -2179,9 +2187,11 @@ CREATE TABLE asset_master_field_setting_tbl (
     field_name VARCHAR(40),
     name VARCHAR(40),
     is_visible INTEGER,
+    allow_null INTEGER,
     sequence INTEGER,
     source_table VARCHAR(50),
     data_type VARCHAR(10),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -2198,6 +2208,7 @@ CREATE TABLE asset_master_tbl (
     total_purchase_valuation DECIMAL,
     total_current_valuation DECIMAL,
     description VARCHAR(250),
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -2206,6 +2217,7 @@ CREATE TABLE asset_type_tbl (
     id INTEGER PRIMARY KEY,
     name VARCHAR(50),
     status INTEGER,
+    creater_user_id INTEGER,
     insert_date DATETIME,
     modify_date DATETIME
 );
@@ -2287,8 +2299,10 @@ CREATE TABLE expense_entry_tbl (
     account_id INTEGER,
     amount DECIMAL,
     narration VARCHAR(500),
+    bank_account_id INTEGER,
     checkno VARCHAR(100),
     bank_narration VARCHAR(500),
+    status INTEGER,
     clearing_date DATETIME,
     user_id INTEGER,
     insert_date DATETIME,
@@ -3046,7 +3060,17 @@ INSERT INTO ref_numbering_setting_tbl (id, name, current_no, status, year) VALUE
     (11, 'sqc', 0, 1, 2024),
     (12, 'sr', 0, 1, 2024),
     (13, 'wcash', 0, 1, 2024),
-    (14, 'wsales', 0, 1, 2024);
+    (14, 'wsales', 0, 1, 2024),
+    (15, 'customer', 0, 1, 2024),
+    (16, 'supplier', 0, 1, 2024),
+    (17, 'bankmaster', 0, 1, 2024),
+    (18, 'bankloan', 0, 1, 2024),
+    (19, 'employee', 0, 1, 2024),
+    (20, 'expenses', 0, 1, 2024),
+    (21, 'loan', 0, 1, 2024),
+    (22, 'item', 0, 1, 2024),
+    (23, 'assetmaster', 0, 1, 2024),
+    (24, 'account', 0, 1, 2024);
 
 INSERT INTO cs_billing_configration_tbl (id, name, type, abbr, bill_start_from_no, current_billing, current_wholesale_billing, current_cash_sales_billing, current_wcash_sales_billing, status, year) VALUES
     (1, 'Tax Invoice', 0, 'TI', 1, 0, 0, 0, 0, 1, 2024);
@@ -3251,11 +3275,11 @@ INSERT INTO gst_state_code_master_tbl (id, name, state_code_for_gst, state_type,
 INSERT INTO stock_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
     (1, 'date', 'tran_date', 'tran date', 1, 1, 1, NULL, 'date'),
     (2, 'txt', 'narration', 'narration', 1, 1, 2, NULL, 'string'),
-    (3, 'txt', 'item_master_id', 'item master id', 1, 1, 3, NULL, 'long'),
+    (3, 'txt', 'item_master_id', 'item master id', 0, 1, 3, NULL, 'long'),
     (4, 'txt', 'qty', 'qty', 1, 1, 4, NULL, 'decimal'),
     (5, 'txt', 'rate', 'rate', 1, 1, 5, NULL, 'decimal'),
-    (6, 'txt', 'godown', 'godown', 1, 1, 6, NULL, 'long'),
-    (7, 'txt', 'place', 'place', 1, 1, 7, NULL, 'long'),
+    (6, 'cmb', 'godown', 'godown', 1, 1, 6, 'godown_master_tbl', 'long'),
+    (7, 'cmb', 'place', 'place', 1, 1, 7, 'place_master_tbl', 'long'),
     (8, 'txt', 'godown_1', 'godown 1', 1, 1, 8, NULL, 'string'),
     (9, 'txt', 'place_1', 'place 1', 1, 1, 9, NULL, 'string'),
     (10, 'txt', 'batch_no', 'batch no', 1, 1, 10, NULL, 'string'),
@@ -3264,20 +3288,177 @@ INSERT INTO stock_field_setting_tbl (id, controller_type, field_name, name, is_v
     (13, 'txt', 'serial_no', 'serial no', 1, 1, 13, NULL, 'string'),
     (14, 'txt', 'imei_no', 'imei no', 1, 1, 14, NULL, 'string'),
     (15, 'date', 'warranty_date', 'warranty date', 1, 1, 15, NULL, 'date'),
-    (16, 'txt', 'creater_user_id', 'creater user id', 1, 1, 16, NULL, 'long'),
-    (17, 'date', 'insert_date', 'insert date', 1, 1, 17, NULL, 'date'),
-    (18, 'date', 'modify_date', 'modify date', 1, 1, 18, NULL, 'date'),
-    (19, 'txt', 'entity', 'entity', 1, 1, 19, NULL, 'long'),
-    (20, 'txt', 'entity_master_id', 'entity master id', 1, 1, 20, NULL, 'long'),
-    (21, 'txt', 'self_id', 'self id', 1, 1, 21, NULL, 'long'),
-    (22, 'txt', 'status', 'status', 1, 1, 22, NULL, 'long'),
-    (23, 'txt', 'name', 'name', 1, 1, 23, NULL, 'string'),
-    (24, 'txt', 'des', 'des', 1, 1, 24, NULL, 'string'),
+    (16, 'txt', 'creater_user_id', 'creater user id', 0, 1, 16, NULL, 'long'),
+    (17, 'date', 'insert_date', 'insert date', 0, 1, 17, NULL, 'date'),
+    (18, 'date', 'modify_date', 'modify date', 0, 1, 18, NULL, 'date'),
+    (19, 'txt', 'entity', 'entity', 0, 1, 19, NULL, 'long'),
+    (20, 'txt', 'entity_master_id', 'entity master id', 0, 1, 20, NULL, 'long'),
+    (21, 'txt', 'self_id', 'self id', 0, 1, 21, NULL, 'long'),
+    (22, 'txt', 'status', 'status', 0, 1, 22, NULL, 'long'),
+    (23, 'txt', 'name', 'name', 0, 1, 23, NULL, 'string'),
+    (24, 'txt', 'des', 'des', 0, 1, 24, NULL, 'string'),
     (25, 'txt', 'ref_no', 'ref no', 1, 1, 25, NULL, 'string'),
     (26, 'txt', 'rate_inc', 'rate inc', 1, 1, 26, NULL, 'decimal'),
-    (27, 'txt', 'ac_no', 'ac no', 1, 1, 27, NULL, 'long'),
-    (28, 'txt', 'total_amount', 'total amount', 1, 1, 28, NULL, 'decimal'),
-    (29, 'txt', 'total_qty', 'total qty', 1, 1, 29, NULL, 'decimal');
+    (27, 'txt', 'ac_no', 'ac no', 0, 1, 27, NULL, 'long'),
+    (28, 'txt', 'total_amount', 'total amount', 0, 1, 28, NULL, 'decimal'),
+    (29, 'txt', 'total_qty', 'total qty', 0, 1, 29, NULL, 'decimal');
+
+-- Master screens (UCMasterForm): field_name = the row's column, allow_null 0 = must be filled.
+INSERT INTO customer_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Contact_Person', 'Contact Person', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Detailed_Address', 'Address', 1, 1, 3, NULL, 'string'),
+    (4, 'cmb', 'Area', 'Area', 1, 1, 4, 'area_or_branch_master_tbl', 'long'),
+    (5, 'txt', 'Phone', 'Phone', 1, 1, 5, NULL, 'string'),
+    (6, 'txt', 'Mobile', 'Mobile', 1, 1, 6, NULL, 'string'),
+    (7, 'txt', 'Email', 'Email', 1, 1, 7, NULL, 'string'),
+    (8, 'txt', 'GSTIN', 'GSTIN', 1, 1, 8, NULL, 'string'),
+    (9, 'cmb', 'Gst_State_Code', 'State', 1, 1, 9, 'gst_state_code_master_tbl', 'long'),
+    (10, 'cmb', 'cust_supp_type', 'GST Type', 1, 1, 10, 'cust_supp_type_tbl', 'long'),
+    (11, 'txt', 'Pan_No', 'PAN No', 1, 1, 11, NULL, 'string'),
+    (12, 'txt', 'E_Com_GSTIN', 'E-Commerce GSTIN', 0, 1, 12, NULL, 'string'),
+    (13, 'txt', 'Adharcard_No', 'Aadhaar No', 0, 1, 13, NULL, 'string'),
+    (14, 'txt', 'Credit_Limit_Amount', 'Credit Limit Amount', 1, 1, 14, NULL, 'decimal'),
+    (15, 'txt', 'Credit_Limit_Days', 'Credit Limit Days', 1, 1, 15, NULL, 'decimal'),
+    (16, 'cmb', 'ac_group_master', 'Group', 1, 1, 16, 'ac_group_master_tbl', 'long'),
+    (17, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 17, NULL, 'decimal'),
+    (18, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 18, 'ac_crdr_master_tbl', 'long'),
+    (19, 'txt', 'Remark', 'Remark', 1, 1, 19, NULL, 'string');
+
+INSERT INTO supplier_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Contact_Person', 'Contact Person', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Detailed_Address', 'Address', 1, 1, 3, NULL, 'string'),
+    (4, 'cmb', 'Area', 'Area', 1, 1, 4, 'area_or_branch_master_tbl', 'long'),
+    (5, 'txt', 'Phone', 'Phone', 1, 1, 5, NULL, 'string'),
+    (6, 'txt', 'Mobile', 'Mobile', 1, 1, 6, NULL, 'string'),
+    (7, 'txt', 'Email', 'Email', 1, 1, 7, NULL, 'string'),
+    (8, 'txt', 'GSTIN', 'GSTIN', 1, 1, 8, NULL, 'string'),
+    (9, 'cmb', 'Gst_State_Code', 'State', 1, 1, 9, 'gst_state_code_master_tbl', 'long'),
+    (10, 'cmb', 'cust_supp_type', 'GST Type', 1, 1, 10, 'cust_supp_type_tbl', 'long'),
+    (11, 'txt', 'Pan_No', 'PAN No', 1, 1, 11, NULL, 'string'),
+    (12, 'txt', 'Bank_Name', 'Bank Name', 1, 1, 12, NULL, 'string'),
+    (13, 'txt', 'Bank_ac_no', 'Bank A/c No', 1, 1, 13, NULL, 'string'),
+    (14, 'txt', 'Bank_IFSC', 'IFSC', 1, 1, 14, NULL, 'string'),
+    (15, 'txt', 'Credit_Limit_Days', 'Credit Days', 1, 1, 15, NULL, 'decimal'),
+    (16, 'cmb', 'ac_group_master', 'Group', 1, 1, 16, 'ac_group_master_tbl', 'long'),
+    (17, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 17, NULL, 'decimal'),
+    (18, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 18, 'ac_crdr_master_tbl', 'long'),
+    (19, 'txt', 'Remark', 'Remark', 1, 1, 19, NULL, 'string');
+
+INSERT INTO bank_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Account Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Bank_Name', 'Bank Name', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Bank_ac_no', 'Bank A/c No', 1, 1, 3, NULL, 'string'),
+    (4, 'txt', 'Bank_IFSC', 'IFSC', 1, 1, 4, NULL, 'string'),
+    (5, 'cmb', 'Bank_account_type', 'Account Type', 1, 1, 5, 'ac_bank_account_type_tbl', 'long'),
+    (6, 'txt', 'Detailed_Address', 'Branch Address', 1, 1, 6, NULL, 'string'),
+    (7, 'txt', 'Phone', 'Phone', 1, 1, 7, NULL, 'string'),
+    (8, 'cmb', 'ac_group_master', 'Group', 1, 1, 8, 'ac_group_master_tbl', 'long'),
+    (9, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 9, NULL, 'decimal'),
+    (10, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 10, 'ac_crdr_master_tbl', 'long'),
+    (11, 'txt', 'Remark', 'Remark', 1, 1, 11, NULL, 'string');
+
+INSERT INTO bank_loan_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Loan Account Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Bank_Name', 'Bank Name', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Bank_ac_no', 'Loan A/c No', 1, 1, 3, NULL, 'string'),
+    (4, 'cmb', 'Bank_account_type', 'Loan Type', 1, 1, 4, 'ac_bank_account_type_tbl1', 'long'),
+    (5, 'txt', 'Detailed_Address', 'Branch Address', 1, 1, 5, NULL, 'string'),
+    (6, 'cmb', 'ac_group_master', 'Group', 1, 1, 6, 'ac_group_master_tbl', 'long'),
+    (7, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 7, NULL, 'decimal'),
+    (8, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 8, 'ac_crdr_master_tbl', 'long'),
+    (9, 'txt', 'Remark', 'Remark', 1, 1, 9, NULL, 'string');
+
+INSERT INTO ac_account_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'cmb', 'ac_group_master', 'Group', 1, 0, 2, 'ac_group_master_tbl', 'long'),
+    (3, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 3, NULL, 'decimal'),
+    (4, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 4, 'ac_crdr_master_tbl', 'long'),
+    (5, 'txt', 'Remark', 'Remark', 1, 1, 5, NULL, 'string');
+
+INSERT INTO employee_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'cmb', 'Department', 'Department', 1, 1, 2, 'department_master_tbl', 'long'),
+    (3, 'txt', 'Designation', 'Designation', 1, 1, 3, NULL, 'string'),
+    (4, 'txt', 'Qualification', 'Qualification', 1, 1, 4, NULL, 'string'),
+    (5, 'date', 'Date_of_Birth', 'Date of Birth', 1, 1, 5, NULL, 'date'),
+    (6, 'date', 'Date_of_Join', 'Date of Join', 1, 1, 6, NULL, 'date'),
+    (7, 'txt', 'Monthly_Basic_Payment', 'Monthly Basic Pay', 1, 1, 7, NULL, 'decimal'),
+    (8, 'txt', 'Detailed_Address', 'Address', 1, 1, 8, NULL, 'string'),
+    (9, 'txt', 'Phone', 'Phone', 1, 1, 9, NULL, 'string'),
+    (10, 'txt', 'Mobile', 'Mobile', 1, 1, 10, NULL, 'string'),
+    (11, 'txt', 'Email', 'Email', 1, 1, 11, NULL, 'string'),
+    (12, 'txt', 'Pan_No', 'PAN No', 1, 1, 12, NULL, 'string'),
+    (13, 'txt', 'Adharcard_No', 'Aadhaar No', 1, 1, 13, NULL, 'string'),
+    (14, 'txt', 'Bank_Name', 'Bank Name', 1, 1, 14, NULL, 'string'),
+    (15, 'txt', 'Bank_ac_no', 'Bank A/c No', 1, 1, 15, NULL, 'string'),
+    (16, 'txt', 'Bank_IFSC', 'IFSC', 1, 1, 16, NULL, 'string'),
+    (17, 'cmb', 'ac_group_master', 'Group', 1, 1, 17, 'ac_group_master_tbl', 'long'),
+    (18, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 18, NULL, 'decimal'),
+    (19, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 19, 'ac_crdr_master_tbl', 'long'),
+    (20, 'txt', 'Remark', 'Remark', 1, 1, 20, NULL, 'string');
+
+INSERT INTO ac_expense_master_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Expense Head', 1, 0, 1, NULL, 'string'),
+    (2, 'cmb', 'ac_group_master', 'Group', 1, 0, 2, 'ac_group_master_tbl', 'long'),
+    (3, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 3, NULL, 'decimal'),
+    (4, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 4, 'ac_crdr_master_tbl', 'long'),
+    (5, 'txt', 'Remark', 'Remark', 1, 1, 5, NULL, 'string');
+
+INSERT INTO unsecured_loan_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Contact_Person', 'Contact Person', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Detailed_Address', 'Address', 1, 1, 3, NULL, 'string'),
+    (4, 'txt', 'Phone', 'Phone', 1, 1, 4, NULL, 'string'),
+    (5, 'txt', 'Mobile', 'Mobile', 1, 1, 5, NULL, 'string'),
+    (6, 'txt', 'Pan_No', 'PAN No', 1, 1, 6, NULL, 'string'),
+    (7, 'cmb', 'ac_group_master', 'Group', 1, 1, 7, 'ac_group_master_tbl', 'long'),
+    (8, 'txt', 'Opening_Balance', 'Opening Balance', 1, 1, 8, NULL, 'decimal'),
+    (9, 'cmb', 'CRDR', 'Dr / Cr', 1, 1, 9, 'ac_crdr_master_tbl', 'long'),
+    (10, 'txt', 'Remark', 'Remark', 1, 1, 10, NULL, 'string');
+
+INSERT INTO item_master_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'Name', 'Name', 1, 0, 1, NULL, 'string'),
+    (2, 'txt', 'Item_Code', 'Item Code', 1, 1, 2, NULL, 'string'),
+    (3, 'txt', 'Item_Description', 'Description', 1, 1, 3, NULL, 'string'),
+    (4, 'cmb', 'Brand_Name', 'Brand', 1, 1, 4, 'company_for_item_brand_tbl', 'long'),
+    (5, 'cmb', 'Item_Type', 'Item Type', 1, 1, 5, 'item_type_master_tbl', 'long'),
+    (6, 'cmb', 'Company_Name', 'Company', 1, 1, 6, 'item_of_company_tbl', 'long'),
+    (7, 'txt', 'Packing_Size', 'Packing Size', 1, 1, 7, NULL, 'string'),
+    (8, 'cmb', 'Unit', 'Unit', 1, 1, 8, 'unit_1_tbl', 'long'),
+    (9, 'cmb', 'Base_Unit', 'Unit 2', 1, 1, 9, 'unit_2_tbl', 'long'),
+    (10, 'txt', 'Base_Unit_Qty', 'Unit 2 Qty', 1, 1, 10, NULL, 'decimal'),
+    (11, 'txt', 'HSN_ACS', 'HSN / SAC', 1, 1, 11, NULL, 'string'),
+    (12, 'txt', 'CGST_in_per', 'CGST %', 1, 1, 12, NULL, 'decimal'),
+    (13, 'txt', 'SGST_in_per', 'SGST %', 1, 1, 13, NULL, 'decimal'),
+    (14, 'txt', 'IGST_in_per', 'IGST %', 1, 1, 14, NULL, 'decimal'),
+    (15, 'txt', 'Cess_in_per', 'Cess %', 1, 1, 15, NULL, 'decimal'),
+    (16, 'txt', 'MRP', 'MRP', 1, 1, 16, NULL, 'decimal'),
+    (17, 'txt', 'Pur_Rate', 'Purchase Rate', 1, 1, 17, NULL, 'decimal'),
+    (18, 'txt', 'Credit_Sale_Rate', 'Credit Sale Rate', 1, 1, 18, NULL, 'decimal'),
+    (19, 'txt', 'Cash_Sale_Rate', 'Cash Sale Rate', 1, 1, 19, NULL, 'decimal'),
+    (20, 'txt', 'Wolesale_Credit_Sale_Rate', 'Wholesale Credit Rate', 1, 1, 20, NULL, 'decimal'),
+    (21, 'txt', 'Wolesale_Cash_Sale_Rate', 'Wholesale Cash Rate', 1, 1, 21, NULL, 'decimal'),
+    (22, 'txt', 'Disc_in_Per', 'Discount %', 1, 1, 22, NULL, 'decimal'),
+    (23, 'txt', 'Reorder_Level_Stock', 'Reorder Level', 1, 1, 23, NULL, 'decimal'),
+    (24, 'txt', 'Colour', 'Colour', 1, 1, 24, NULL, 'string'),
+    (25, 'txt', 'ItemSize', 'Size', 1, 1, 25, NULL, 'decimal'),
+    (26, 'txt', 'ModelNo', 'Model No', 1, 1, 26, NULL, 'string'),
+    (27, 'txt', 'Vat_in_Per', 'VAT %', 0, 1, 27, NULL, 'decimal'),
+    (28, 'txt', 'Exp_in_Per', 'Expense %', 0, 1, 28, NULL, 'decimal'),
+    (29, 'txt', 'Exempted', 'Exempted', 0, 1, 29, NULL, 'decimal'),
+    (30, 'txt', 'Is_Tax_Exclude', 'Tax Exclude', 0, 1, 30, NULL, 'long'),
+    (31, 'txt', 'Maintain_Stock', 'Maintain Stock', 0, 1, 31, NULL, 'decimal');
+
+INSERT INTO asset_master_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type) VALUES
+    (1, 'txt', 'name', 'Asset Name', 1, 0, 1, NULL, 'string'),
+    (2, 'cmb', 'asset_type_id', 'Asset Type', 1, 1, 2, 'asset_type_tbl', 'long'),
+    (3, 'cmb', 'ac_group_master', 'Group', 1, 1, 3, 'ac_group_master_tbl', 'long'),
+    (4, 'txt', 'purchase_rate_per_unit', 'Purchase Rate', 1, 1, 4, NULL, 'decimal'),
+    (5, 'txt', 'qty', 'Qty', 1, 1, 5, NULL, 'decimal'),
+    (6, 'txt', 'current_rate_per_unit', 'Current Rate', 1, 1, 6, NULL, 'decimal'),
+    (7, 'txt', 'description', 'Description', 1, 1, 7, NULL, 'string');
 
 INSERT INTO stock_current_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'txt', 'Uid', 'Uid', 1, 1, 1, NULL, 'string', 0),

@@ -93,7 +93,7 @@ public class DatabaseTests
         int i = m.Index + m.Length, depth = 1, j = i;
         for (; depth > 0; j++) depth += AllSource[j] == '{' ? 1 : AllSource[j] == '}' ? -1 : 0;
         return Regex.Matches(AllSource.Substring(i, j - i),
-                @"((?:\[[^\]]*\]\s*)*)public\s+(?:virtual\s+)?[\w<>.?,]+\s+(\w+)\s*\{\s*(?:get;\s*(?:\w+\s+)?set;|set;\s*get;)\s*\}")
+                @"((?:\[[^\]]*\]\s*)*)public\s+(?:virtual\s+)?[\w<>.,]+(?:\?\s*|\s+)(\w+)\s*\{\s*(?:get;\s*(?:\w+\s+)?set;|set;\s*get;)\s*\}")
             .Where(p => !p.Groups[1].Value.Contains("NotMapped"))
             .Select(p => Regex.Match(p.Groups[1].Value, "Column\\(\\s*\"([^\"]+)\"") is { Success: true } c ? c.Groups[1].Value : p.Groups[2].Value);
     }

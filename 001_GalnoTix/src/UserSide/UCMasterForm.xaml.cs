@@ -244,13 +244,13 @@ namespace GalnoTix.UserSide
         }
 
         /// <summary>
-        /// Visible rows in sequence order. allow_null set means the field must be filled, as the
-        /// voucher screens read it ("t" → "Please fill the value in …").
+        /// Visible rows in sequence order. A field must be filled where allow_null is 0: the setting
+        /// screens show the flag as "Allow Null".
         /// </summary>
         public static List<Field> From(IEnumerable<object> settings)
         {
             return settings.Where(s => Convert.ToInt64(Get(s, "is_visible")) == 1).OrderBy(s => Convert.ToInt64(Get(s, "sequence")))
-                .Select(s => new Field((string)Get(s, "field_name"), (string)Get(s, "name"), (string)Get(s, "controller_type"), (string)Get(s, "source_table"), Convert.ToInt64(Get(s, "allow_null")) != 0)).ToList();
+                .Select(s => new Field((string)Get(s, "field_name"), (string)Get(s, "name"), (string)Get(s, "controller_type"), (string)Get(s, "source_table"), Equals(Get(s, "allow_null"), 0L))).ToList();
         }
 
         public static object Get(object o, string name)
