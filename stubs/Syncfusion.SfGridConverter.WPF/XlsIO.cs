@@ -50,7 +50,7 @@ namespace Syncfusion.XlsIO
 
     public interface IRange
     {
-        object Value { get; set; }
+        object Value { set; }
         IStyle CellStyle { set; }
         int IndentLevel { set; }
         string Hyperlink { set; }
@@ -104,6 +104,8 @@ namespace Syncfusion.XlsIO
         public void SetRowHeightInPixels(int row, double pixels) => sheet.Row(row).Height = pixels * 0.75;
         public void GroupRows(int firstRow, int lastRow, bool collapsed)
         {
+            // A node's row is above its children, so the outline button goes above the group.
+            sheet.Outline.SummaryVLocation = XLOutlineSummaryVLocation.Top;
             var rows = sheet.Rows(firstRow, lastRow);
             rows.Group(collapsed);
             if (collapsed)
@@ -115,7 +117,7 @@ namespace Syncfusion.XlsIO
     {
         readonly IXLCell cell;
         public XlsRange(IXLCell cell) { this.cell = cell; }
-        public object Value { get => cell.Value.ToString(); set => cell.Value = XLCellValue.FromObject(value); }
+        public object Value { set => cell.Value = XLCellValue.FromObject(value); }
         public IStyle CellStyle
         {
             set
