@@ -5,7 +5,6 @@ using System.Windows;
 using GalnoTix.model;
 using System.Data;
 using System.Windows.Input;
-using GalnoTix.Bll;
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid.Converter;
 namespace GalnoTix.Popup

@@ -5,4 +5,5 @@ namespace GalnoTix.UserSide
     class xz { public long id { get; set; } }
     class up { public long id { get; set; } }
     class adb { public long id { get; set; } public int? year { get; set; } }
+    class ma { public long id { get; set; } }
 }

@@ -5,9 +5,7 @@ using System.Windows.Controls;
 using GalnoTix.model;
 using System.Windows;
 using GalnoTix.model_cs;
-using GalnoTix.UserControl_Zoom;
 using Syncfusion.UI.Xaml.Grid;
-using GalnoTix.Css;
 using System.Data.Entity;
 
 namespace GalnoTix.UserSide

@@ -1,6 +1,4 @@
-using GalnoTix.FilterShotcutKey;
 using GalnoTix.model;
-using GalnoTix.ViewModel;
 using System;
 using System.Data;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using GalnoTix.AddNewPopup;
 using GalnoTix.model;
 using CollectionView = System.Windows.Data.CollectionView;
 using Control = System.Windows.Controls.Control;

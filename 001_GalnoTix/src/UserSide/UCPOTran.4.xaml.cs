@@ -198,7 +198,7 @@ namespace GalnoTix.UserSide
             // No id, or an id with no stored row, means a new order.
             if (PO_main == null)
             {
-                PO_main = new model.PO_tran_main_tbl();
+                PO_main = new PO_tran_main_tbl();
             }
 
             //here Saving Master Entries

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GalnoTix.model;
 using System.Linq;
-using GalnoTix.DbModel;
 namespace GalnoTix.UserSide {
     public partial class UCPRTran : UserControl {
         /// <summary>

@@ -7,15 +7,12 @@ using System.Windows.Input;
 using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Controls.Input;
 using Syncfusion.Windows.Shared;
-using GalnoTix.CommonClasses;
-using GalnoTix.DataSets;
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using Syncfusion.Windows.Controls.Grid.Converter;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using GalnoTix.Popup;
-using GalnoTix.Reports;
 
 namespace GalnoTix.UserSide
 {

@@ -1,7 +1,4 @@
 using GalnoTix.model;
-using GalnoTix.report;
-using GalnoTix.Reports;
-using GalnoTix.Reports.Invoice.POSInvoice;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;

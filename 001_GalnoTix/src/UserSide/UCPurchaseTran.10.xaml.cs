@@ -15,10 +15,8 @@ using Syncfusion.XlsIO;
 using Syncfusion.Windows.Reports;
 using Syncfusion.ReportWriter;
 using Syncfusion.Windows.Reports.Viewer;
-using GalnoTix.controller;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
-using GalnoTix.Common;
 using System.Data.Entity.Infrastructure;
 using System.Net.Mime;
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using GalnoTix.model;
 using System.Reflection;
-using GalnoTix.UserSide.report;
 
 namespace GalnoTix.UserSide
 {

@@ -1,5 +1,4 @@
 using GalnoTix.Popup;
-using GalnoTix.System_Initial;
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using System;

@@ -1,6 +1,3 @@
-using GalnoTix.CommonLookup;
-using GalnoTix.CommonTransaction;
-using GalnoTix.CommonUserControlButton;
 using GalnoTix.model;
 using GalnoTix.Popup;
 using System;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GalnoTix.model;
 using GalnoTix.model_cs;
-using GalnoTix.NonPopup;
 using GalnoTix.Popup;
 
 namespace GalnoTix.UserSide

@@ -44,11 +44,11 @@ namespace GalnoTix.UserSide
         private GalnoTix.model.purchase_Additional_info_tbl purchase_additional_info = new GalnoTix.model.purchase_Additional_info_tbl();
        
         public List<GalnoTix.model.vw_purchase_tran> vw_purchase = new List<GalnoTix.model.vw_purchase_tran>();
-        public List<GalnoTix.model.purchase_tran_tbl> purchase = new List<GalnoTix.model.purchase_tran_tbl>();
+        public List<GalnoTix.purchase_tran_tbl> purchase = new List<GalnoTix.purchase_tran_tbl>();
         public List<long> PO_ids = new List<long>();
         public List<long> QC_ids = new List<long>();
         public List<long> DC_ids = new List<long>();
-        private GalnoTix.model.KDEDBContext vm = new GalnoTix.model.KDEDBContext(PropGetSet.Server);
+        private GalnoTix.KDEDBContext vm = new GalnoTix.KDEDBContext(PropGetSet.Server);
         private readonly BackgroundWorker worker = new BackgroundWorker();
 
         #endregion varibale
@@ -84,7 +84,7 @@ namespace GalnoTix.UserSide
         {
             // A fresh context is created so the voucher number and masters are read from the
             // database, not from entities cached by the earlier context.
-            vm = new GalnoTix.model.KDEDBContext(PropGetSet.Server);
+            vm = new GalnoTix.KDEDBContext(PropGetSet.Server);
             var maxVoucherNumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
 
             // Throws if no transaction number row has status 1, since the result is used without a

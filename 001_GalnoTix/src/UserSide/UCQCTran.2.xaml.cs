@@ -7,11 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using GalnoTix.model;
-using GalnoTix.Transactions.Stock;
 using System.Windows.Threading;
 using GalnoTix.Popup;
 using Syncfusion.UI.Xaml.Grid;
-using GalnoTix.Popup.PaymentPopup;
 
 namespace GalnoTix.UserSide
 {

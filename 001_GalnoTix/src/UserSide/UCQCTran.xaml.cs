@@ -11,7 +11,6 @@ using Syncfusion.UI.Xaml.Grid;
 using GalnoTix.model;
 using GalnoTix;
 using Syncfusion.XlsIO;
-using GalnoTix.Class;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Data.Extensions;
 
