@@ -111,6 +111,27 @@ public class AlertTests
         Assert.Equal(("KEY1", "GALNO", "7", "9876543210", expected), (m.AuthKey, m.SenderId, m.RouteId, m.MobileNumbers, m.Message));
     }
 
+    [Fact]
+    public void LedgerBalanceMailReachesTheSmtpServer()
+    {
+        using var smtp = new SmtpMailbox();
+        int port = FreePort();
+        smtp.Start(port, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        // a sale of 1180.50 and a receipt of 1500 (cleared) leave 319.50 to the customer's credit, read back from SQLite as 319.5
+        OpenCompany("insert into email_setting_tbl (id, from_email, password, port, host, auto_send) values (1, 'shop@galno.example', 'pw', @p0, '127.0.0.1', 0);" +
+                    "insert into ledger_tran_tbl (date, debit_amount, credit_amount, is_clear, account_id, entity_type_id) values " +
+                    "('2024-05-02 00:00:00', 1180.50, 0, 1, 41, 4), ('2024-05-09 00:00:00', 0, 1500, 1, 41, 6)", port);
+
+        // as the Ledger report's Email button calls it
+        var cust = new vw_ac_account_master { id = 41, Name = "Sharma Brothers Seeds", Email = "sharma@customer.example" };
+        Assert.Equal("Y", vw_email_model.sendLedger(cust, cust.Email, "Ledger Report from " + PropGetSet.CompanyName));
+
+        var m = Assert.Single(smtp.Messages);
+        Assert.Equal(("shop@galno.example", "sharma@customer.example", "Ledger Report from Galno Agro", "LedgerReportexpert.pdf"),
+            (m.From, m.To, m.Subject, Assert.Single(m.Attachments)));
+        Assert.Equal("Dear Sharma Brothers Seeds,<br/><br/>Ledger Report from Galno Agro: your balance with us is Rs. 319.5.<br/><br/>Regards,<br/>Galno Agro", m.Body);
+    }
+
     // auto_send is the Email Alert Setting's switch; frommain is the voucher's own "send mail" request.
     [Theory]
     [InlineData(1L, false, true)]
