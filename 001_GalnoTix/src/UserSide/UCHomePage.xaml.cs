@@ -1,8 +1,4 @@
 using GalnoTix.model_cs;
-using GalnoTix.UserSide.InventoryMasterDesk;
-using GalnoTix.UserSide.InventoryMasterDesk._Financia1;
-using GalnoTix.UserSide.InventoryMasterDesk._Financial;
-using GalnoTix.UserSide.UserControlInventory;
 using GalnoTix.UserSide.UserControlReport;
 using System;
 using System.Linq;
@@ -39,7 +35,7 @@ namespace GalnoTix.UserSide
             dispatcherTimer.Interval = new TimeSpan(0, 0, 2);
             dispatcherTimer.Start();
             txtbox.Focus();
-            ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(0,0,0));
+            ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(0,0,0));
         }
         void dispatcherTimer_Tick(object sender, EventArgs e)
         {
@@ -89,7 +85,7 @@ namespace GalnoTix.UserSide
                             if (rs == MessageBoxResult.OK)
                             {
                                 var uc = new UCYearClosed();
-                                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                                 (this.Parent as ContentControl).Content = uc;
                             }
 
@@ -198,9 +194,9 @@ namespace GalnoTix.UserSide
         }
         /// <summary>
         /// Every tile handler follows the same pattern. It checks permission first, then swaps this
-        /// page out of its host ContentControl for the target screen. The host chain must be
-        /// ContentControl in DockPanel in ScrollViewer in Grid, otherwise the cast chain throws.
-        /// The Grid background is set to light blue for the screen being opened.
+        /// page out of its host ContentControl for the target screen. The host is MainWindow's
+        /// ContentHolder inside the grdMain Grid, whose background is set to light blue for the
+        /// screen being opened.
         /// </summary>
         private void KrushiTile_MouseLeftButtonDownCustomer(object sender, MouseButtonEventArgs e)
         {
@@ -210,7 +206,7 @@ namespace GalnoTix.UserSide
                 // checkAccess, so a permission refusal message can still appear first.
                 if (this.Parent == null) return;
                 var uc = new UCCustomer();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -220,7 +216,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCSupplier();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -230,7 +226,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCItemMaster();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -240,7 +236,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCAcAccountMaster();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -250,7 +246,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCBackupRestored();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -260,7 +256,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCPurchaseTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -270,7 +266,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCSalesTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -280,7 +276,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCPaymentTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
 
@@ -291,7 +287,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCReceipt();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -301,7 +297,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCBankTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -311,7 +307,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCExpenseTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -321,7 +317,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCDebitNoteTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -331,7 +327,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCCreditNoteTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -341,7 +337,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCPettyCashTran();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -352,7 +348,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCTallyTransfer();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -363,7 +359,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCLedgerReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -374,7 +370,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCStockCurrentReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -385,7 +381,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCGSTR1Report();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -396,7 +392,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCOutstandingReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -407,7 +403,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCBalancesheetReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -421,7 +417,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCExpiryReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
@@ -435,7 +431,7 @@ namespace GalnoTix.UserSide
             {
                 if (this.Parent == null) return;
                 var uc = new UCReorderLevelReport();
-                ((((this.Parent as ContentControl).Parent as DockPanel).Parent as ScrollViewer).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
+                ((this.Parent as ContentControl).Parent as Grid).Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
                 (this.Parent as ContentControl).Content = uc;
             }
         }
