@@ -106,16 +106,17 @@ namespace GalnoTix
 
                 #region Itemwise Notes
                 // The item-wise debit note posts like a purchase return and the item-wise credit
-                // note like a sales return, under their own ledger entities 15 and 16.
+                // note like a sales return, under their own ledger entities 15 and 16; the line
+                // value goes to the Debit Note (26) or Credit Note (27) account, as on the plain notes.
                 case 15:
                     itemwise_debitnote_tran_tbl objDN = ledger as itemwise_debitnote_tran_tbl;
-                    lstLedger.Add(InsertLedgerList(entity_id, 38, Math.Round(Convert.ToDecimal(objDN.Credit_Sale_Rate * objDN.Qty),2), tr_no, ref_no, tr_date, objDN.id, objDN.itemwise_debitnote_master_id, false, narration1, 1,"",0));
+                    lstLedger.Add(InsertLedgerList(entity_id, 26, Math.Round(Convert.ToDecimal(objDN.Credit_Sale_Rate * objDN.Qty),2), tr_no, ref_no, tr_date, objDN.id, objDN.itemwise_debitnote_master_id, false, narration1, 1,"",0));
                     AddToRevLedger(entity_id, lstLedger, tr_no, ref_no, tr_date, narration1, objDN, objDN.itemwise_debitnote_master_id);
                     break;
 
                 case 16:
                     itemwise_creditnote_tran_tbl objCN = ledger as itemwise_creditnote_tran_tbl;
-                    lstLedger.Add(InsertLedgerList(entity_id, 39, Math.Round(Convert.ToDecimal(objCN.Credit_Sale_Rate * objCN.Qty),2), tr_no, ref_no, tr_date, objCN.id, objCN.itemwise_creditnote_master_id, true, narration1, 1,"",0));
+                    lstLedger.Add(InsertLedgerList(entity_id, 27, Math.Round(Convert.ToDecimal(objCN.Credit_Sale_Rate * objCN.Qty),2), tr_no, ref_no, tr_date, objCN.id, objCN.itemwise_creditnote_master_id, true, narration1, 1,"",0));
                     AddToRevLedgerSale(entity_id, lstLedger, tr_no, ref_no, tr_date, narration1, objCN, objCN.itemwise_creditnote_master_id);
                     break;
                 #endregion Itemwise Notes
