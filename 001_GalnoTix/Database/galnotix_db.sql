@@ -3204,6 +3204,12 @@ INSERT INTO ac_group_master_tbl (id, name, ac_under, nature_of_group, Is_cust_su
     (14, 'Capital Account', 12, 4, 'other', 1),
     (15, 'Salary Account', 14, 2, 'employee', 1);
 
+-- the account-type filter of the Account and Outstanding reports: the first row (group 0) filters nothing
+INSERT INTO account_type_tbl (id, name, ac_group_master_id) VALUES
+    (1, 'All', 0),
+    (2, 'Customer', 3),
+    (3, 'Supplier', 4);
+
 INSERT INTO ac_master_tbl (id, ac_supp_cust_id, Name, Is_cust_supp_other, ac_group_master, CRDR, Opening_Balance, Current_Balance, System_Ac) VALUES
     (3, 'A3', 'Cash', 'other', 1, 1, 0, 0, 1),
     (22, 'A22', 'Round Off', 'other', 9, 1, 0, 0, 1),

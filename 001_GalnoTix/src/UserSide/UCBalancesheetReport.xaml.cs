@@ -117,7 +117,7 @@ namespace GalnoTix.UserSide
                 if (query != null && query.Count() > 0)
                 {
                     var acids = query.Select(r => r.id).ToList();
-                    var queryLedger1 = queryLedger.Where(r => acids.Contains(r.AccId));
+                    var queryLedger1 = queryLedger.Where(r => acids.Contains((long)r.AccId));
                     if (queryLedger1 != null)
                     {
                         decimal? totalDR = 0;
@@ -138,7 +138,7 @@ namespace GalnoTix.UserSide
                                 // The OR lets rows dated before the period into this group's
                                 // balance, so it carries an opening amount.
                                 var queryLedger2 = db.vw_ledger_tran.Where(r => (r.EntryDate >= from1 && r.EntryDate <= to && r.entity_type_id == 2) || r.EntryDate < from1);
-                                queryLedger2 = queryLedger2.Where(r => accid.Contains(r.AccId));
+                                queryLedger2 = queryLedger2.Where(r => accid.Contains((long)r.AccId));
                                 // Sum over an empty set comes back null from Entity Framework,
                                 // hence the null checks that set it to zero.
                                 decimal? suma1 = queryLedger2.Where(r => r.is_clear == 1).Sum(r => r.CR);
@@ -155,11 +155,11 @@ namespace GalnoTix.UserSide
                                 totalCR = totalCR + suma1;
                                 St.DR = suma2;
                                 totalCR = totalCR + suma2;
-                                queryLedger1 = queryLedger.Where(r => r.entity_type_id != 2 && accid.Contains(r.AccId));
+                                queryLedger1 = queryLedger.Where(r => r.entity_type_id != 2 && accid.Contains((long)r.AccId));
                             }
                             else
                             {
-                                queryLedger1 = queryLedger.Where(r => accid.Contains(r.AccId));
+                                queryLedger1 = queryLedger.Where(r => accid.Contains((long)r.AccId));
                             }
 
                             decimal? sum1 = queryLedger1.Sum(r => r.DR);
@@ -498,7 +498,7 @@ namespace GalnoTix.UserSide
                 if (query != null && query.Count() > 0)
                 {
                     var acids = query.Select(r => r.id).ToList();
-                    var queryLedger1 = query2.Where(r => acids.Contains(r.AccId));
+                    var queryLedger1 = query2.Where(r => acids.Contains((long)r.AccId));
                     decimal? suma1 = 0;
                     decimal? suma2 = 0;
                     if (queryLedger1 != null)
@@ -557,7 +557,7 @@ namespace GalnoTix.UserSide
                         foreach (var acc1 in acc)
                         {
                             var accid = query.Where(r => r.ac_group_master == acc1).Select(r => r.id).ToList();
-                            var queryLedger = query2.Where(r => accid.Contains(r.AccId));
+                            var queryLedger = query2.Where(r => accid.Contains((long)r.AccId));
                             if (queryLedger != null)
                             {
                                 profitandloss row = new profitandloss();

@@ -88,7 +88,7 @@ namespace GalnoTix.UserSide
                     if (acs != null && acs.Count() > 0)
                     {
                         var acids = acs.Select(r => r.id).ToList();
-                        var oaleger = acctran.Where(r => acids.Contains(r.AccId));
+                        var oaleger = acctran.Where(r => acids.Contains((long)r.AccId));
                         if (oaleger != null)
                         {
                             var oaacc = new vw_trialbalance();
@@ -152,15 +152,15 @@ namespace GalnoTix.UserSide
                                 if (new List<long> { 1, 2, 3, 4, 5, 10, 18, 19, 21, 30 }.Contains(Convert.ToInt64(oale)))
                                 {
                                     var cleared = vm.vw_ledger_tran.Where(r => (r.EntryDate >= a.from && r.EntryDate <= a.to && r.entity_type_id == 2) || r.EntryDate < a.from);
-                                    cleared = cleared.Where(r => acids1.Contains(r.AccId));
+                                    cleared = cleared.Where(r => acids1.Contains((long)r.AccId));
                                     decimal cr1 = cleared.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.CR) ?? 0; decimal dr1 = cleared.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.DR) ?? 0;
                                     oaverr.CR = cr1;
                                     oaverr.DR = dr1;
-                                    oaoaleger = acctran.Where(r => r.entity_type_id != 2 && acids1.Contains(r.AccId));
+                                    oaoaleger = acctran.Where(r => r.entity_type_id != 2 && acids1.Contains((long)r.AccId));
                                 }
                                 else
                                 {
-                                    oaoaleger = oaoaleger.Where(r => acids1.Contains(r.AccId));
+                                    oaoaleger = oaoaleger.Where(r => acids1.Contains((long)r.AccId));
                                 }
 
                                 if (oaoaleger != null)

@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GalnoTix.model_cs;
-using GalnoTix.ViewModel;
 using Syncfusion.UI.Xaml.Grid;
 using System.Data.Entity;
 using Syncfusion.Windows.Tools.Controls;

@@ -212,7 +212,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 // Synthetic row with no tran_main_id or is_clear. Its EntryType "Opening" is
                 // looked up in OpenEntry like any other type.
-                vw_ledger_tran items = new model.vw_ledger_tran();
+                vw_ledger_tran items = new vw_ledger_tran();
               
                 items.EntryType = "Opening";
                 items.EntryDate = from;
@@ -236,7 +236,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 l_list.Insert(0, items);
 
                 // Total row includes only cleared rows.
-                vw_ledger_tran tot = new model.vw_ledger_tran();
+                vw_ledger_tran tot = new vw_ledger_tran();
                 tot.EntryDate = DateTime.Now;
                 tot.Perticular =   "Total";
 
@@ -253,7 +253,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 l_list.Add(tot);
 
-                vw_ledger_tran ind = new model.vw_ledger_tran();
+                vw_ledger_tran ind = new vw_ledger_tran();
                 ind.EntryDate = DateTime.Now;
               
                 ind.Perticular = "Closing Balance";

@@ -1,7 +1,4 @@
 using GalnoTix.model_cs;
-using GalnoTix.ServerSide;
-using GalnoTix.UserSide.UserControlMaster;
-using GalnoTix.UserSide.UserControlTran;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System;
@@ -11,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using vm_Equ;
 
 namespace GalnoTix.UserSide.UserControlReport
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GalnoTix.UserMessage;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;

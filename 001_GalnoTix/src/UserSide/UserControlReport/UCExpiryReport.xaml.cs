@@ -299,7 +299,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         vw_stock_current ledger = (new vw_stock_current());
                         // Each row is copied into a fresh object before it is added, so the grid
                         // holds its own instances rather than the ones the context tracks.
-                        PropGetSet.CopyPropertyValuesForReport(item, ledger);
+                        PropGetSet.CopyPropertyValuesForReport(item, ledger, "");
                         tb_list.Add(ledger);
                         qty = qty + item.qty;
                         rate_sum = rate_sum + item.rate;

@@ -9,13 +9,11 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Data.OleDb;
 using System.Windows.Threading;
-using GalnoTix.UserSide.UserControl_Masters;
 using GalnoTix.model_cs;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.Entity;
-using GalnoTix.Backup;
 using System.Drawing.Printing;
 using GalnoTix;
 
@@ -101,10 +99,10 @@ namespace GalnoTix.UserSide.UserControlReport
                 // entity_type picks the screen that owns the invoice. The shared id is set before
                 // the screen is created so the new screen can read it. Any other value leaves the
                 // report open.
-                case "1": PropGetSet.sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UserControl_Masters.UCSalesTran(); break;
-                case "2": PropGetSet.cash_sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UserControl_Masters.UCCash_SalesTran(); break;
-                case "3": PropGetSet.wholesales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UserControl_Masters.UCWholeSalesTran(); break;
-                case "4": PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UserControl_Masters.UCWCash_SalesTran(); break;
+                case "1": PropGetSet.sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UCSalesTran(); break;
+                case "2": PropGetSet.cash_sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UCCash_SalesTran(); break;
+                case "3": PropGetSet.wholesales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UCWholeSalesTran(); break;
+                case "4": PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(ID); ((ContentControl)this.Parent).Content = new UserSide.UCWCash_SalesTran(); break;
             }
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)

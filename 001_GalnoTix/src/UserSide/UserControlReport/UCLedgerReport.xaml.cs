@@ -12,19 +12,12 @@ namespace GalnoTix.UserSide.UserControlReport
     using System.Windows.Input;
     using GalnoTix.model;
     using GalnoTix.model_cs;
-    using GalnoTix.UserControlPurchase;
-    using GalnoTix.UserControlSales;
-    using GalnoTix.UserControlCash;
     using GalnoTix.UserSide;
     using Syncfusion.Pdf;
     using Syncfusion.Pdf.Graphics;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.Grid.Converter;
     using Syncfusion.XlsIO;
-    using GalnoTix.UserSide.UserControlBank;
-    using GalnoTix.UserControlTransactions;
-    using GalnoTix.UserSide.UserControlDebitNote;
-    using GalnoTix.UserSide.UserControlCreditNote;
 
     public partial class UCLedgerReport : UserControl
     {

@@ -1,5 +1,4 @@
 using GalnoTix.Popup;
-using GalnoTix.UserSide.TriggerHall;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GalnoTix.model;
-using GalnoTix.UserSide.UserControlEntry;
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;

@@ -1,4 +1,3 @@
-using GalnoTix.Model;
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
@@ -83,7 +82,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // culture accepts. Both bounds are inclusive.
             var start_date1 = Convert.ToDateTime(txt_from.Text);
             var end_date1 = Convert.ToDateTime(txt_to.Text);
-            var data = new List<Model.vw_cdn_r1_report>();
+            var data = new List<vw_cdn_r1_report>();
             // Only rows with cust_supp_type 1 are reported. main_data stays a query, so each later
             // Count, Sum or First on it runs again against the database.
             var main_data = vm.vw_cdn_r1_report.Where(r => r.cust_supp_type == 1 && r.InvoiceDate >= start_date1 && r.InvoiceDate <= end_date1);

@@ -1,4 +1,3 @@
-using GalnoTix.Model;
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid;

@@ -14,7 +14,6 @@ using GalnoTix.Popup;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Microsoft.Win32;
 using System.Windows.Threading;
-using GalnoTix.model_cs.ModelCs_Transaction;
 
 namespace GalnoTix.UserSide.UserControlReport
 {
