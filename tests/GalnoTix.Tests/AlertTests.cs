@@ -1,3 +1,4 @@
+using System.Reflection;
 // SMS and e-mail alerts (jobs 133, 134) through vw_SMS_model and vw_email_model as the screens call them: on a
 // company database copied from the shipped template, with the shipped message templates, to the local SMS gateway
 // and SMTP stand-ins.
@@ -29,7 +30,8 @@ public class SQLiteEf6Configuration : DbConfiguration
     {
         SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
         SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
-        SetProviderServices("System.Data.SQLite", (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
+        SetProviderServices("System.Data.SQLite", (DbProviderServices)typeof(SQLiteProviderFactory).Assembly // as App.config names it
+            .GetType("System.Data.SQLite.EF6.SQLiteProviderServices").GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null));
         SetDefaultConnectionFactory(new SQLiteConnections());
         SetDatabaseInitializer<KDEDBContext>(null);
     }
