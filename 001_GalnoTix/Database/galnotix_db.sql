@@ -3206,13 +3206,31 @@ INSERT INTO ac_group_master_tbl (id, name, ac_under, nature_of_group, Is_cust_su
 
 INSERT INTO ac_master_tbl (id, ac_supp_cust_id, Name, Is_cust_supp_other, ac_group_master, CRDR, Opening_Balance, Current_Balance, System_Ac) VALUES
     (3, 'A3', 'Cash', 'other', 1, 1, 0, 0, 1),
+    (6, 'A6', 'Purchase', 'other', 6, 1, 0, 0, 1),
+    (7, 'A7', 'Sales', 'other', 7, 1, 0, 0, 1),
+    (10, 'A10', 'CGST Input', 'other', 5, 1, 0, 0, 1),
+    (11, 'A11', 'CGST Output', 'other', 5, 1, 0, 0, 1),
+    (12, 'A12', 'SGST Input', 'other', 5, 1, 0, 0, 1),
+    (13, 'A13', 'SGST Output', 'other', 5, 1, 0, 0, 1),
+    (14, 'A14', 'IGST Input', 'other', 5, 1, 0, 0, 1),
+    (15, 'A15', 'IGST Output', 'other', 5, 1, 0, 0, 1),
+    (18, 'A18', 'VAT on Purchase', 'other', 5, 1, 0, 0, 1),
+    (19, 'A19', 'VAT on Sales', 'other', 5, 1, 0, 0, 1),
+    (20, 'A20', 'Purchase Expenses', 'other', 8, 1, 0, 0, 1),
+    (21, 'A21', 'Sales Expenses', 'other', 9, 1, 0, 0, 1),
     (22, 'A22', 'Round Off', 'other', 9, 1, 0, 0, 1),
     (23, 'A23', 'Other Charges (+)', 'other', 9, 1, 0, 0, 1),
     (24, 'A24', 'Other Deductions (-)', 'other', 11, 1, 0, 0, 1),
     (25, 'A25', 'Petty Cash', 'other', 1, 1, 0, 0, 1),
     (26, 'A26', 'Debit Note', 'other', 6, 1, 0, 0, 1),
     (27, 'A27', 'Credit Note', 'other', 7, 1, 0, 0, 1),
-    (29, 'A29', 'Salary', 'other', 15, 1, 0, 0, 1);
+    (29, 'A29', 'Salary', 'other', 15, 1, 0, 0, 1),
+    (30, 'A30', 'Discount on Sales', 'other', 9, 1, 0, 0, 1),
+    (31, 'A31', 'Discount on Purchase', 'other', 11, 1, 0, 0, 1),
+    (32, 'A32', 'Scheme on Sales', 'other', 9, 1, 0, 0, 1),
+    (33, 'A33', 'Scheme on Purchase', 'other', 11, 1, 0, 0, 1),
+    (38, 'A38', 'Purchase Return', 'other', 6, 1, 0, 0, 1),
+    (39, 'A39', 'Sales Return', 'other', 7, 1, 0, 0, 1);
 
 INSERT INTO ac_crdr_master_tbl (id, name) VALUES
     (1, 'Dr'),
