@@ -1,6 +1,5 @@
 using GalnoTix.model_server;
 using GalnoTix.Popup;
-using GalnoTix.Properties;
 using System;
 using System.Data.SqlClient;
 using System.IO;
