@@ -1,8 +1,6 @@
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using GalnoTix.Popup;
-using GalnoTix1.user_side;
-using SendSMS;
 using System;
 using System.Collections.Generic;
 using System.Data;
