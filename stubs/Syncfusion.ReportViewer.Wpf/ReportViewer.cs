@@ -13,7 +13,11 @@ namespace Syncfusion.Windows.Reports.Viewer
 
 namespace Syncfusion.Windows.Reports
 {
-    public class ReportParameter { }
+    public class ReportParameter
+    {
+        public string Name { get; set; }
+        public List<string> Values { get; set; } = new List<string>();
+    }
 }
 
 namespace Syncfusion.ReportWriter

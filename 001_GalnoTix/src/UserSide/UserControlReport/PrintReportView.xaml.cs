@@ -1,7 +1,3 @@
-using WelriFen.Models;
-using GalnoTix.Models;
-using GalnoTix.Reports;
-using GalnoTix.Win;
 using log4net;
 using System;
 using System.Collections.Generic;
