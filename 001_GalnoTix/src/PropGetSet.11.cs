@@ -15,7 +15,7 @@ namespace GalnoTix
         /// off first and the scheme comes off the reduced total, so 10% and 5% on 1000 give 900,
         /// then 855.
         /// </summary>
-        public static object Populate_total_for_item(dynamic p, decimal? rate)
+        public static dynamic Populate_total_for_item(dynamic p, decimal? rate)
         {
         p.Total = p.Qty * rate;
 

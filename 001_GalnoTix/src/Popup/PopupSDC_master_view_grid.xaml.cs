@@ -1,5 +1,6 @@
 using GalnoTix.model_cs;
 using Syncfusion.UI.Xaml.Grid;
+using Syncfusion.UI.Xaml.Grid.Converter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -330,7 +330,7 @@ namespace GalnoTix.Popup
 
         private void print_Click(object sender, RoutedEventArgs e)
         {
-            PropGetSet.PrintSetting(grdItem,"Sales Return Report", from_Date:txt_from.Text,to_Date:txt_to.Text);
+            PropGetSet.PrintSetting(grdItem,"Sales Return Report", fromDate:txt_from.Text,toDate:txt_to.Text);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

@@ -10,7 +10,6 @@ namespace GalnoTix.Popup
     using System.Windows.Input;
     using System.Data.Entity;
     using GalnoTix.model_cs;
-    using GalnoTix.Model;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.Grid.Converter;
     using Syncfusion.ReportDesigner.XlsIO.Native;

@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GalnoTix.model_cs;
-using GalnoTix.popup.textbox;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 
@@ -308,7 +307,7 @@ namespace GalnoTix.Popup
 
         private void print_Click(object sender, RoutedEventArgs e)
         {
-            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text, AllowFiltering: true, ShowRowHeader: true, PadngToColumn: 50, TabelWiseFilter: 0);
+            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text, true, true, 50, 0);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

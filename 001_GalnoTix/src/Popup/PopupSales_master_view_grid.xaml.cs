@@ -94,7 +94,7 @@ namespace GalnoTix.Popup
             }
         }
 
-        private void sum(IQueryable<model.vw_sales_tran_main> items)
+        private void sum(IQueryable<vw_sales_tran_main> items)
         {
             lblTotalRecords.Content = items.Count() ;
             lblTotalAmount.Content = Math.Round(Convert.ToDouble(items.Sum(r => r.TotalAmount)), 2);

@@ -95,7 +95,7 @@ namespace GalnoTix.Popup
                             var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
                             // The first overdue day is not charged, so 31 days past the due date
                             // at 14.4 per day gives (31 - 1) * 14.4 = 432.
-                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days;
+                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days ?? 0;
                         }
                         // The ledger row is matched on account, wholesale entity type and invoice
                         // id; if none matches, the computed interest is discarded.
@@ -548,7 +548,7 @@ namespace GalnoTix.Popup
                             // paid, times the rate, divided by 100 twice, then charged for the
                             // overdue days less one.
                             var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
-                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days;
+                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days ?? 0;
                         }
                         var interest_main = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == Convert.ToInt64(GalnoTix.tbl_acc_entity_type.wholesale) && r.tran_main_id == stock.id);
                         if (interest_main != null)

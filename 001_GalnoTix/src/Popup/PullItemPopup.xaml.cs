@@ -1,4 +1,3 @@
-using Pelsaza.ERP.DAL;
 using GalnoTix.model;
 using Microsoft.Win32;
 using System;

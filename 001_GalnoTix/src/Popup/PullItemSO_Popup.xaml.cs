@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Data.SqlClient;
 using GalnoTix.model;
-using GalnoTix.helper;
 namespace GalnoTix.Popup
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using GalnoTix.ObjModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,8 +10,6 @@ namespace GalnoTix.Popup
     using System.Windows.Data;
     using System.Windows.Input;
     using System.Data.Entity;
-    using GalnoTix.DBContext.Conext;
-    using GalnoTix.BL_Classes;
     using GalnoTix.model_cs;
     using System.Data.SqlClient;
     using Syncfusion.UI.Xaml.Grid;

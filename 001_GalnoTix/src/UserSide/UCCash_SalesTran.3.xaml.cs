@@ -16,7 +16,6 @@ using Syncfusion.Pdf.Parsing;
 using log4net;
 using GalnoTix.model;
 using MessageBox = System.Windows.MessageBox;
-using GalnoTix.UI;
 using Syncfusion.XlsIO;
 using GalnoTix.Popup;
 
@@ -29,7 +28,7 @@ namespace GalnoTix.UserSide
     {
         private void ReloadAllCmbForStock()
         {
-            KDEDBContext vm = new GalnoTix.model.KDEDBContext(PropGetSet.Server);
+            KDEDBContext vm = new GalnoTix.KDEDBContext(PropGetSet.Server);
             int x = 0;
             // Only "cmb" rows have a combo box, so x counts combos separately from i.
             for (int i = 0; i < (controllertypeStock.GetLength(0)); i++)

@@ -1,4 +1,3 @@
-using GalnoTix.common;
 using GalnoTix.model;
 using System;
 using System.Linq;

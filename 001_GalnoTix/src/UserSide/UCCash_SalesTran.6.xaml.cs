@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows;
-using GalnoTix.Report_Viewer;
-using GalnoTix.ViewModel;
 using System.Windows.Controls;
 using System.Linq;
 using GalnoTix.model;
 using Syncfusion.Windows.Shared;
 using GalnoTix.model_cs;
 
-using GalnoTix.DataProvider;
 using System.Windows.Threading;
 using System.Linq.Expressions;
 using System.Windows.Interop;
@@ -477,7 +474,7 @@ namespace GalnoTix.UserSide
                 vm.SaveChanges();
                 foreach (var item in cash_sales)
                 {
-                    GalnoTix.model.cash_sales_tran_tbl send = new GalnoTix.model.cash_sales_tran_tbl();
+                    GalnoTix.cash_sales_tran_tbl send = new GalnoTix.cash_sales_tran_tbl();
                     PropGetSet.CopyPropertyValues(item, send);
                     long? idname = item.Name;
                     // FirstOrDefault followed by .Uid throws if the item no longer exists, and the
@@ -497,7 +494,7 @@ namespace GalnoTix.UserSide
                 }
                 foreach (var item in perticular_tran_list)
                 {
-                    GalnoTix.model.cash_sales_taxes_tran_tbl tran = new GalnoTix.model.cash_sales_taxes_tran_tbl();
+                    GalnoTix.cash_sales_taxes_tran_tbl tran = new GalnoTix.cash_sales_taxes_tran_tbl();
                     tran.cash_sales_master_id = cash_sales_main.id;
                     tran.percent = item.percent;
                     tran.perticular = item.perticular;
@@ -514,7 +511,7 @@ namespace GalnoTix.UserSide
                 }
                 foreach (var item in perticular_tran_list1)
                 {
-                    GalnoTix.model.cash_sales_taxes_tran_tbl tran = new GalnoTix.model.cash_sales_taxes_tran_tbl();
+                    GalnoTix.cash_sales_taxes_tran_tbl tran = new GalnoTix.cash_sales_taxes_tran_tbl();
                     tran.cash_sales_master_id = cash_sales_main.id;
                     tran.percent = item.percent;
                     tran.perticular = item.perticular;

@@ -1,7 +1,4 @@
-using GalnoTix.BL;
-using GalnoTix.Model;
 using GalnoTix.model;
-using GalnoTix.Model1;
 using GalnoTix.Popup;
 using Microsoft.Win32;
 using System;
@@ -18,9 +15,7 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Windows.Threading;
 using System.Security.Cryptography;
-using GalnoTix.Security;
 using Sendsms;
-using GalnoTix.UserSide.Validation;
 using Syncfusion.UI.Xaml.Grid;
 namespace GalnoTix.UserSide
 {
@@ -69,6 +64,7 @@ namespace GalnoTix.UserSide
             Logging ll = new Logging(this.GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name, "Cash Sales Started", null, null, null, null, null);
             PropGetSet.log.Info("" + ll.ToString());
             InitializeComponent();
+            ConnectControlEvents();
             // The working lists are cleared before anything is loaded, so rows left from an
             // earlier bill never carry into this one.
             deleteUnsavedTran();

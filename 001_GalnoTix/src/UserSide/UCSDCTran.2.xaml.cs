@@ -1,5 +1,4 @@
 using GalnoTix.model;
-using GalnoTix.Reports;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -556,12 +555,12 @@ namespace GalnoTix.UserSide
 
         /// <summary>
         /// Loads the saved row with this id together with all pending lines, keeping only
-        /// master_side 1. Every kept row is written to the controls in turn, so the last one
+        /// the rows with this id. Every kept row is written to the controls in turn, so the last one
         /// processed stays on screen.
         /// </summary>
         private void fillSingleDataStock(long grdId)
         {
-            foreach (SDC_tran_tbl _item in vm.SDC_tran_tbl.Where(r => r.id == grdId).ToList().Union(this.SDC).Where(r=>r.master_side==1).ToList())
+            foreach (SDC_tran_tbl _item in vm.SDC_tran_tbl.Where(r => r.id == grdId).ToList().Union(this.SDC).Where(r=>r.id==grdId).ToList())
             {
                 for (int j = 0; j < countTxtStockController; j++)
                 {

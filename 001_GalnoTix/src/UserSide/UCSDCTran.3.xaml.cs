@@ -8,11 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using GalnoTix.model;
-using GalnoTix.Class;
 using System.Windows.Automation.Peers;
-using GalnoTix.Controller;
 using Syncfusion.XlsIO;
-using GalnoTix.Report.purchase;
 using GalnoTix.Popup;
 
 namespace GalnoTix.UserSide

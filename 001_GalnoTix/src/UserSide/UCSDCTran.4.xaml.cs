@@ -1,6 +1,3 @@
-using GalnoTix.Sugar;
-using GalnoTix.UserSide.Popup;
-using NetErp;
 using System;
 using System.Data.Entity;
 using System.Linq;

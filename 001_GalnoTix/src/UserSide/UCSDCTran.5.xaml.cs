@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
 using GalnoTix.model;
-using GalnoTix.PrintView;
 using GalnoTix.model_cs;
 
 namespace GalnoTix.UserSide

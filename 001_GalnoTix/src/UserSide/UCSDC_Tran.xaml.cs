@@ -22,11 +22,6 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCSDCTran : UserControl
     {
-        List<vw_purchase_taxes_tran_tbl> perticular_tran_list = new List<vw_purchase_taxes_tran_tbl>();
-        List<vw_purchase_taxes_tran_tbl> perticular_tran_list1 = new List<vw_purchase_taxes_tran_tbl>();
-
-        public List<vw_SDC_tran> vw_SDC = new List<vw_SDC_tran>();
-
         void calculate()
         {
             txt_total_amount.Text = "0";

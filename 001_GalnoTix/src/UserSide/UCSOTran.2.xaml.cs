@@ -1,15 +1,6 @@
-using GalnoTix.APIConnect;
-using GalnoTix.FarmerRegChild;
-using GalnoTix.CommonChildWindow;
-using GalnoTix.DashBoard;
 using GalnoTix.model;
-using GalnoTix.Repository;
-using GalnoTix.ViewModel;
-using GalnoTix.Window;
-using GalnoTix.Report.Common;
 using log4net;
 using Sendsms;
-using Sendsms1;
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -20,15 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using Image = System.Windows.Controls.Image;
-using WelvoraDesktop.Helper_Class;
-using Progress = GalnoTix.Window.Progress;
-using WelvoraDesktop.Helper_dbContextscs;
 using Syncfusion.Windows.Controls.Grid;
-using GalnoTix.Common;
-using vldateDateCustom;
-using GalnoTix.SettingWindows;
-using GalnoTix.Report;
-using WelriFen.APIConnect;
 namespace GalnoTix.UserSide
 {
     /// <summary>

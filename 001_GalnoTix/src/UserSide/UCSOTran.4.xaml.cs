@@ -1,6 +1,5 @@
 using GalnoTix.model;
 using GalnoTix.Popup;
-using GalnoTix.PrintingReport.CrystalReport;
 using System;
 using System.Collections.Generic;
 using System.Linq;

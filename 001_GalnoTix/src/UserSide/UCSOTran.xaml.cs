@@ -1,17 +1,14 @@
 using System;
 using log4net;
 using GalnoTix.model;
-using GalnoTix.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GalnoTix.LabelPrinter;
 using System.ComponentModel;
 using System.Data.Entity;
 using Syncfusion.UI.Xaml.Grid;
-using GalnoTix.ErrorHandling;
 using System.Linq.Expressions;
 using Syncfusion.UI.Xaml.Grid.Converter;
 

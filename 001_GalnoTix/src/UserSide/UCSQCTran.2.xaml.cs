@@ -1,7 +1,5 @@
 using GalnoTix.model;
-using GalnoTix.modelGST;
 using GalnoTix.Popup;
-using GalnoTix.Report;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,5 +1,4 @@
 using GalnoTix.model;
-using GalnoTix.model.model_report;
 using GalnoTix.model_cs;
 using Microsoft.CSharp.RuntimeBinder;
 using Syncfusion.Data.Extensions;

@@ -1,6 +1,5 @@
 using GalnoTix.model;
 using GalnoTix.Popup;
-using GalnoTix.ReportPrints;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,5 +1,4 @@
 using System;
-using GalnoTix.controller;
 using System.Collections.Generic;
 using System.Data.Entity.Validation;
 using System.Linq;

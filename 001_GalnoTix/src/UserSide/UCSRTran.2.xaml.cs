@@ -81,14 +81,14 @@ namespace GalnoTix.UserSide
                 }
 
                 long itemstockid = 0;
-                model.SR_tran_tbl its;
-                model.vw_SR_tran itss;
+                SR_tran_tbl its;
+                vw_SR_tran itss;
                 // An empty hidden id means a new line; otherwise the line being edited is looked
                 // up first in the database and then in the pending in-memory lists.
                 if (txtitemstockid.Text == "")
                 {
-                    its = new model.SR_tran_tbl();
-                    itss = new model.vw_SR_tran();
+                    its = new SR_tran_tbl();
+                    itss = new vw_SR_tran();
                     // Overwritten a few lines below. The final id is the largest stored id plus
                     // the largest pending id plus 1, not a count. Example: stored max 40, pending
                     // max 3 gives 44.
@@ -331,7 +331,7 @@ namespace GalnoTix.UserSide
         {
             int index = e.Row.GetIndex();
             index = index + 1;
-            model.vw_SR_tran it = e.Row.Item as model.vw_SR_tran;
+            vw_SR_tran it = e.Row.Item as vw_SR_tran;
             if (it != null)
                 it.Sr_No = index.ToString();
         }
@@ -387,7 +387,7 @@ namespace GalnoTix.UserSide
                         // row of an unordered query, is used ahead of the item's credit sale rate.
                         var salesHistory = from s in vm.sales_tran_tbl
                                       join m in vm.sales_tran_main_tbl on s.sales_master_id equals m.id
-                                      where m.account_id == account_id && s.Name == iii.Uid
+                                      where m.account_id == account_id && s.Name == iii.id
                                       select s;
                         var History_to_auto_fill = salesHistory.ToList().LastOrDefault();
 
@@ -469,7 +469,7 @@ namespace GalnoTix.UserSide
         {
             var itembind = new KDEDBContext(PropGetSet.Server).SR_tran_tbl.Where(r => r.id == grdId).ToList();
             itembind = itembind.Union(SR.Where(r => r.id == grdId)).ToList();
-            foreach (model.SR_tran_tbl sstt in itembind)
+            foreach (SR_tran_tbl sstt in itembind)
             {
                 for (int i = 0; i < countTxtStockController; i++)
                 {
@@ -544,7 +544,7 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void clearStockpage()
         {
-            model.SR_tran_tbl its = new model.SR_tran_tbl();
+            SR_tran_tbl its = new SR_tran_tbl();
             PropertyInfo[] properties = its.GetType().GetProperties();
             foreach (PropertyInfo p in properties)
             {

@@ -1,6 +1,5 @@
 using GalnoTix.model;
 using GalnoTix.model_cs;
-using GalnoTix.user_control;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

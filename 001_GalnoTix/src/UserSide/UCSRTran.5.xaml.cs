@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GalnoTix.model_cs;
-using static GalnoTix.model.KDEDBContext;
 
 namespace GalnoTix.UserSide
 {

@@ -1,5 +1,3 @@
-using GalnoTix.AddWindow;
-using GalnoTix.Common;
 using GalnoTix.model;
 using Microsoft.Win32;
 using System;
@@ -13,8 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using SMS;
-using GalnoTix.Common.Properties;
 
 namespace GalnoTix.UserSide
 {
@@ -51,6 +47,7 @@ namespace GalnoTix.UserSide
         public UCSRTran()
         {
             InitializeComponent();
+            HookLayoutEvents();
             // The lists are emptied before anything loads, so rows from a previous use of this
             // screen never appear in a new return.
             deleteUnsavedTran();

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using GalnoTix.BLL;
 using GalnoTix.model;
 using GalnoTix.Popup;
 

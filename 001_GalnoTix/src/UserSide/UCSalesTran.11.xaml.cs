@@ -1,5 +1,3 @@
-using GalnoTix.Authentication;
-using GalnoTix.custom_report;
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using GalnoTix.Popup;

@@ -1,6 +1,4 @@
 using GalnoTix.AdminSide;
-using GalnoTix.Authentication;
-using GalnoTix.BackupProcess;
 using GalnoTix.model;
 using System;
 using System.Collections.Generic;

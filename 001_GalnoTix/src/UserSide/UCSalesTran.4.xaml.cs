@@ -7,9 +7,7 @@ using System.Windows.Controls;
 using System.Data;
 using System.Data.SqlClient;
 using GalnoTix.model;
-using GalnoTix.Datalayer;
 using GalnoTix.Popup;
-using GalnoTix.Popup.Reports;
 using System.Data.OleDb;
 
 namespace GalnoTix.UserSide

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using GalnoTix.Utils;
 using GalnoTix.model;
 using System.Data.Entity;
 

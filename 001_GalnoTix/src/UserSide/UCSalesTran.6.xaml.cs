@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using GalnoTix.model;
-using BillingEntity;
 using System.Data.OleDb;
 using System.Data;
 using System.Linq;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Syncfusion.Windows.ToolBar;
-using History;
 using System.Windows;
 using Device = Syncfusion.Windows.Forms.Tools.Device;
 using System.Windows.Controls;

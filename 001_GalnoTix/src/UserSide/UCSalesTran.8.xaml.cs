@@ -1,7 +1,6 @@
 using GalnoTix;
 using GalnoTix.model;
 using GalnoTix.Popup;
-using GalnoTix.Report.ReportViews.Sales;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GalnoTix.Report.ReportView;
 using System.Data.Entity;
 
 namespace GalnoTix.UserSide
@@ -26,7 +24,7 @@ namespace GalnoTix.UserSide
             // cust and frommain. A null argument or a different type makes para null and throws at
             // the next line.
             Param para = e.Argument as Param;
-            var sales = para.sales;
+            dynamic sales = para.sales;
             vw_ac_account_master cust = para.cust;
 
             // Sends the gross amount, the customer name and email, and an invoice line built from

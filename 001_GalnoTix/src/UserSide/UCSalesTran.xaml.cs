@@ -25,12 +25,12 @@ namespace GalnoTix.UserSide
         private void worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             var argu = e.Argument as Param;
-            var sales = argu.sales;
+            dynamic sales = argu.sales;
             var cust = argu.cust;
             // Runs on the background worker thread, so it must not touch WPF controls; everything
             // it needs comes in through the Param argument. The subject line is built from the
             // invoice number and date.
-            sendsales(typeof(vw_email_model), sales.gross_amount, "", cust.Name, cust.Email, "Invoice No : " + sales.tr_no + " on dated : " + sales.tr_date, argu.frommain);
+            vw_email_model.sendsales(sales.gross_amount, "", cust.Name, cust.Email, "Invoice No : " + sales.tr_no + " on dated : " + sales.tr_date, argu.frommain);
             // Cleared only after the send returns, so a report file name stored here stays in
             // place for the whole send.
             PropGetSet.ReportSave = "";

@@ -11,16 +11,10 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCSRTran : UserControl
     {
-        public UCSRTran()
-        {
-            // The named controls are only assigned by InitializeComponent, so events must be
-            // hooked after it.
-            InitializeComponent();
-            // Call this only once, because each call adds every handler again and each event would
-            // then run them more than once.
-            HookLayoutEvents();
-        }
-
+        /// <summary>
+        /// Called once, by the constructor in UCSRTran.xaml.cs right after InitializeComponent:
+        /// each call adds every handler again.
+        /// </summary>
         private void HookLayoutEvents()
         {
             // If the content is not a Grid, the key-up handler and the close-image click are never

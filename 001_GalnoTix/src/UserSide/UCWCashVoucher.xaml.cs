@@ -8,8 +8,6 @@ namespace GalnoTix.UserSide
     using System.Windows.Controls;
     using GalnoTix.model;
     using GalnoTix.Popup;
-    using GalnoTix.Report.Win;
-    using GalnoTix.View.Quotation;
     using Syncfusion.UI.Xaml.Grid;
 
     public partial class UCWCash_SalesTran : UserControl

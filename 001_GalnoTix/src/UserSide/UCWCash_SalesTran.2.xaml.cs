@@ -1,4 +1,3 @@
-using GalnoTix.Class;
 using GalnoTix.model;
 using GalnoTix.Popup;
 using Microsoft.CSharp.RuntimeBinder;

@@ -1,11 +1,4 @@
-using GalnoTix.APIService;
-using GalnoTix.APIService.GST;
 using GalnoTix.model;
-using GalnoTix.UserSide.Cash_Sales;
-using GalnoTix.UserSide.cash_sales_tran;
-using GalnoTix.UserSide.pop_up;
-using GalnoTix.UserSide_S7B.Sales_Quatation;
-using GalnoTixReport.UserSide.report;
 using System;
 using System.Data;
 using System.Linq;

@@ -1,7 +1,5 @@
 using GalnoTix.model;
 using GalnoTix.model_cs;
-using GalnoTix.UserSide.search;
-using PrintConfiguration;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;
@@ -531,7 +529,7 @@ namespace GalnoTix.UserSide
 
 
             #region Stock Ledger
-            ledger_list = new List<ledger_tran_tbl>();
+            var ledger_list = new List<ledger_tran_tbl>();
             string Perticular = string.Empty;
             foreach (var item in wcash_sales)
             {
@@ -565,7 +563,7 @@ namespace GalnoTix.UserSide
                 // true flag.
                 if (item.plusminus == "+")
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 24, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id));
+                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 24, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
                 }
                 else
                 {
@@ -586,7 +584,7 @@ namespace GalnoTix.UserSide
                     var Qry = vm.ac_master_tbl.FirstOrDefault(r => r.Name.Trim() == item.perticular.Trim());
                     if (item.plusminus == "+")
                     {
-                        ledger_list.Add(PropGetSet.InsertLedgerList(9, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id));
+                        ledger_list.Add(PropGetSet.InsertLedgerList(9, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
                     }
                     else
                     {
@@ -607,7 +605,7 @@ namespace GalnoTix.UserSide
             if (wcash_sales_main.cash_paid != 0)
             {
                 ledger_list.Add(PropGetSet.InsertLedgerList(9, 3, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
-                ledger_list.Add(PropGetSet.InsertLedgerList(9, wcash_sales_main.account_id, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id));
+                ledger_list.Add(PropGetSet.InsertLedgerList(9, wcash_sales_main.account_id, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
             }
 
             #endregion
@@ -621,7 +619,7 @@ namespace GalnoTix.UserSide
             {
                 if (wcash_sales_main.round_off > 0)
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 22, wcash_sales_main.round_off, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id));
+                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 22, wcash_sales_main.round_off, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
 
                 }
                 else

@@ -17,8 +17,6 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCWCash_SalesTran : UserControl
     {
-        string[] labelnameStock;
-
         /// <summary>
         /// Loads the invoice whose id is in PropGetSet.wcash_sales_tran_main_id into the screen:
         /// header fields, stock rows, both charge lists and additional info. An id of 0 means

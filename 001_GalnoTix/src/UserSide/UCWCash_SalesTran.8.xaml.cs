@@ -1,7 +1,5 @@
-using GalnoTix.Classes;
 using GalnoTix.model;
 using GalnoTix.model_cs;
-using GalnoTix.Other;
 using GalnoTix.Popup;
 using Syncfusion.UI.Xaml.Grid;
 using System;

@@ -8,8 +8,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using KdGodownStock;
-using GalnoTix.master;
 
 namespace GalnoTix.UserSide
 {

@@ -1,4 +1,3 @@
-using GalnoTix.Class;
 using GalnoTix.Popup;
 using System;
 using System.Linq;

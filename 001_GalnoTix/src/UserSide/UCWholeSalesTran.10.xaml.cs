@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Drawing.Imaging;
 using static System.Net.WebRequestMethods;
 using System.Net.NetworkInformation;
-using GalnoTix.model_cs.logic;
 
 namespace GalnoTix.UserSide
 {

@@ -1,5 +1,3 @@
-using Krushi_Doterp.CommanClasses;
-using GalnoTix.BLL;
 using GalnoTix.model;
 using GalnoTix.Popup;
 using System;

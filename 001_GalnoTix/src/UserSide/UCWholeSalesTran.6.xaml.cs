@@ -1,4 +1,3 @@
-using Curd;
 using GalnoTix.model;
 using GalnoTix.model_cs;
 using System;

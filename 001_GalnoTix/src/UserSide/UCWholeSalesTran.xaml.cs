@@ -1,9 +1,5 @@
 using GalnoTix.model;
 using GalnoTix.Popup;
-using GalnoTix.report;
-using GalnoTix.reports;
-using GalnoTix.CommonDataControls;
-using GalnoTix.SettingsSide;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;

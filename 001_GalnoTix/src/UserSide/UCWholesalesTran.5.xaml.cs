@@ -1,4 +1,3 @@
-using GalnoTix.Modal;
 using GalnoTix.model;
 using Syncfusion.UI.Xaml.Grid;
 using System;

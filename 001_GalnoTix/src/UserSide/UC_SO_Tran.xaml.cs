@@ -1,7 +1,5 @@
-using ENTITY_MODEL;
 using GalnoTix.Popup;
 using GalnoTix.model;
-using GalnoTix.UserSide.Master;
 using Syncfusion.ReportWriter;
 using System;
 using System.Collections.Generic;

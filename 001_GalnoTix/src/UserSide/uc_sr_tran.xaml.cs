@@ -6,11 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using log4net.Util;
 using GalnoTix.UserSide;
-using GalnoTix.Purchase.model;
-using Masters.model;
 using Syncfusion.XlsIO;
 using System.Xml.Serialization;
-using SumberSwftReport;
 using log4net;
 using Syncfusion.Windows.PdfViewer;
 
