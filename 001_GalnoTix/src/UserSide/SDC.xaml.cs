@@ -21,8 +21,8 @@ namespace GalnoTix.UserSide
         /// Relative pack URIs resolve against the ERP assembly and load once for each control
         /// instance.
         /// </summary>
-        ImageSource imgEdit = new BitmapImage(new Uri("/ERP;component/Assets/img/Edit.png", UriKind.Relative));
-        ImageSource imgUpdate = new BitmapImage(new Uri("/ERP;component/Assets/img/update.png", UriKind.Relative));
+        ImageSource imgEdit = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/Edit.png", UriKind.Relative));
+        ImageSource imgUpdate = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/update.png", UriKind.Relative));
 
         /// <summary>
         /// The root Grid has no rows or columns, so children added later in the list draw on top of

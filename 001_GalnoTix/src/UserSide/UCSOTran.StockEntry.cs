@@ -49,7 +49,7 @@ namespace GalnoTix.UserSide
                     // Choosing an item fills the line from the item master and shows its stock.
                     if (c.field_name == "Name" || c.field_name == "Uid")
                     {
-                        cmb.SelectionChanged += (s, e) => { var item = vm.item_master_tbl.Find(Convert.ToInt64(cmb.SelectedValue)); if (item != null) { fillSingleItemStock(item.Uid); } };
+                        cmb.SelectionChanged += cboxItem_SelectionChanged;
                     }
                     if (c.field_name == "Name")
                     {
@@ -104,6 +104,22 @@ namespace GalnoTix.UserSide
         private void LoadStock()
         {
             grdrStockReload();
+        }
+
+        /// <summary>
+        /// fillSingleItemStock sets the item boxes again, so this handler is off while it runs.
+        /// </summary>
+        private void cboxItem_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            SfMultiColumnDropDownControl cmb = sender as SfMultiColumnDropDownControl;
+            item_master_tbl item = vm.item_master_tbl.Find(Convert.ToInt64(cmb.SelectedValue));
+            if (item == null)
+            {
+                return;
+            }
+            cmb.SelectionChanged -= cboxItem_SelectionChanged;
+            fillSingleItemStock(item.Uid);
+            cmb.SelectionChanged += cboxItem_SelectionChanged;
         }
 
         /// <summary>
