@@ -307,7 +307,7 @@ namespace GalnoTix.Popup
 
         private void print_Click(object sender, RoutedEventArgs e)
         {
-            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text, true, true, 50, 0);
+            PropGetSet.PrintSetting(grdItem, "Sales Return Report", txt_from.Text, txt_to.Text);
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)
