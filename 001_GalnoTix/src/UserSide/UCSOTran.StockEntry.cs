@@ -15,8 +15,8 @@ namespace GalnoTix.UserSide
         /// Fills the field arrays from the visible field settings in sequence order and puts a
         /// labelled box for each above the line grid: "cmb" rows get a drop-down of their
         /// source_table, "date" rows a date picker, any other row a text box. Each box is named
-        /// after its field, which is how the rest of the screen finds it. allow_null is stored as
-        /// "f" when it equals 0 and "t" for any other value, as UCStockGrid does.
+        /// after its field, which is how the rest of the screen finds it. Column 2 of txtnameStock
+        /// is "t" for a required field (valiStock), that is one whose "Allow Null" is off.
         /// </summary>
         public void loadGridStock()
         {
@@ -41,7 +41,7 @@ namespace GalnoTix.UserSide
                 labelnameStock[i] = c.name;
                 txtnameStock[i, 0] = c.field_name;
                 txtnameStock[i, 1] = c.data_type;
-                txtnameStock[i, 2] = (c.allow_null == 0) ? "f" : "t";
+                txtnameStock[i, 2] = (c.allow_null == 0) ? "t" : "f";
                 Control box;
                 if (c.controller_type == "cmb")
                 {
