@@ -193,7 +193,7 @@ namespace GalnoTix.AdminSide
                 foreach (var file in Directory.GetFiles("./ReportTemplate/" + company_data.template))
                 {
                     System.IO.StreamReader FileRead = new System.IO.StreamReader(file);
-                    string destFileName = file.Replace(company_data.template, company_data.template + "/" + company_data.company_id);
+                    string destFileName = "./ReportTemplate/" + company_data.template + "/" + company_data.company_id + "/" + Path.GetFileName(file);
 
                     if (!Directory.Exists("./ReportTemplate/" + company_data.template + "/" + company_data.company_id))
                     {

@@ -158,7 +158,7 @@ namespace GalnoTix.UserSide
                 tran.Commit();
 
                 MessageBox.Show("Transaction Saved Successfully");
-                PrintInvoiceSetting.PrintReport(Convert.ToString(main.id), "UnitConvert", true, "", NumberToWord.WordConvert(Convert.ToDecimal(value)));
+                PrintInvoiceSetting.PrintReport(Convert.ToString(main.id), "UnitConvert", false, "", NumberToWord.WordConvert(Convert.ToDecimal(value)));
             }
             btnClear_Click(null, null);
         }
@@ -181,7 +181,7 @@ namespace GalnoTix.UserSide
             if (txtid.Text != "")
             {
                 PropGetSet.FromPrintButton = 1;
-                PrintInvoiceSetting.PrintReport(txtid.Text, "UnitConvert", true, "", NumberToWord.WordConvert(Convert.ToDecimal(vm.unit_convert_tran_main_tbl.Find(Convert.ToInt64(txtid.Text)).gross_amount)));
+                PrintInvoiceSetting.PrintReport(txtid.Text, "UnitConvert", false, "", NumberToWord.WordConvert(Convert.ToDecimal(vm.unit_convert_tran_main_tbl.Find(Convert.ToInt64(txtid.Text)).gross_amount)));
             }
         }
 
