@@ -176,7 +176,8 @@ CREATE TABLE ac_group_master_tbl (
     Is_cust_supp_other VARCHAR(25),
     System_Ac INTEGER,
     insert_date DATETIME,
-    modify_date DATETIME
+    modify_date DATETIME,
+    is_active BIT DEFAULT 1
 );
 
 CREATE TABLE ac_nature_of_group_tbl (

@@ -22,6 +22,10 @@ namespace GalnoTix
         public Nullable<long> System_Ac { get; set; }
         public Nullable<System.DateTime> insert_date { get; set; }
         public Nullable<System.DateTime> modify_date { get; set; }
+        /// <summary>
+        /// Groups made in code start active, as the column's default makes the seeded ones.
+        /// </summary>
+        public bool is_active { get; set; } = true;
     }
 }
 namespace GalnoTix

@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using GalnoTix.model;
-using GalnoTix.UserSide.ADO;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.ComponentModel;

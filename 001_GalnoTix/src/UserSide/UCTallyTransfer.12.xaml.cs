@@ -13,7 +13,6 @@ namespace GalnoTix.UserSide
 {
     public partial class UCTallyTransfer : UserControl
     {
-        KDEDBContext vm = new KDEDBContext();
 
 
         /// <summary>

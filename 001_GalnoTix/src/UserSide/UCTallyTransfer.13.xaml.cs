@@ -1,8 +1,4 @@
-using KDE.ERP.DAL;
 using GalnoTix.model;
-using GalnoTix.model.ExceptionHandler;
-using WelriFen.XML_STucture;
-using WelriFen.XML_STucture.TYPE;
 using log4net;
 using Microsoft.Win32;
 using System;
@@ -24,7 +20,6 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCTallyTransfer : UserControl
     {
-        KDEDBContext vm;
 
         #region PaymentPurchaseVoucher
         private XmlDocument PaymentPurchaseVoucher(object sender, ref int i, dynamic payment, int first)

@@ -1,8 +1,3 @@
-using GalnoTix.Accounting;
-using GalnoTix.administration;
-using GalnoTix.Farmer;
-using GalnoTix.ItemMaster;
-using GalnoTix.manageref;
 using GalnoTix.model;
 using log4net;
 using Microsoft.Win32;
@@ -25,7 +20,6 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCTallyTransfer : UserControl
     {
-        KDEDBContext vm;
 
         /// <summary>
         /// Builds one ledger document from the ledger template for a single account. It bumps the

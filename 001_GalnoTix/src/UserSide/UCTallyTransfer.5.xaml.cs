@@ -16,7 +16,6 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCTallyTransfer : UserControl
     {
-        KDEDBContext vm;
 
         #region Purchase
         /// <summary>

@@ -1,4 +1,3 @@
-using GalnoTix.controler_function;
 using GalnoTix.model;
 using System;
 using System.ComponentModel;

@@ -6,10 +6,8 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 using System.Xml;
 using GalnoTix.model;
-using GalnoTix.Reports;
 using Syncfusion.Windows.Tools.Controls;
 using System.Data.SqlClient;
-using GalnoTix.UserControls;
 using System.Data.OleDb;
 using System.Data;
 

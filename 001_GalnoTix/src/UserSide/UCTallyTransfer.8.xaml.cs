@@ -3,9 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using GalnoTix.Controls;
 using GalnoTix.model;
-using GalnoTix.Utility;
 
 namespace GalnoTix.UserSide
 {

@@ -92,5 +92,9 @@ namespace GalnoTix.model
         public string type { get; set; }
         [StringLength(100)]
         public string states { get; set; }
+        public bool is_active { get; set; }
+        public bool is_permanent { get; set; }
+        public Nullable<long> Patti_Party_id { get; set; }
+        public string city_village { get; set; }
     }
 }
