@@ -1,7 +1,6 @@
 namespace GalnoTix.UserSide.UserControlReport
 {
     using model;
-    using SfGridConverter;
     using Syncfusion.Data.Extensions;
     using Syncfusion.SfGrid.WPF;
     using Syncfusion.Windows.Controls;

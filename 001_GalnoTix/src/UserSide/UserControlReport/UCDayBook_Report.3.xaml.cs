@@ -6,10 +6,7 @@ namespace GalnoTix.UserSide.UserControlReport
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using GalnoTix.ApplicationClass;
     using GalnoTix.model;
-    using GalnoTix.Reports.Dataset;
-    using GalnoTix.Reports.OtherReports;
     using Syncfusion.Data.Extensions;
     using Syncfusion.ReportViewer.Wpf;
     using Syncfusion.UI.Xaml.Grid;
