@@ -313,18 +313,14 @@ namespace GalnoTix.UserSide
 
                             envelope = doc.CreateElement("ENVELOPE");
 
-                            // Only the inner XML of the template's ENVELOPE is copied into this
-                            // fresh element.
-                            envelope.InnerXml = Ledger(sender, ref i, account).SelectSingleNode("//ENVELOPE").InnerXml;
-                            doc.AppendChild(envelope);
+                            // The ledger's TALLYMESSAGE goes into this element, then into
+                            // REQUESTDATA after the entries before it.
+                            envelope.InnerXml = Ledger(sender, ref i, account).InnerXml;
+                            oldRequest.InnerXml += envelope.InnerXml;
                             doc.Save(@"TallyTemplate\LedgerTest.xml");
 
                             xmlDataFirst = xmlDataFirst + doc.SelectSingleNode("//BODY/DESC/STATICVARIABLES") + "@";
 
-                            // Clears the request data after each entry, so the next entry starts
-                            // again from an empty REQUESTDATA.
-                            oldRequest.RemoveAll();
-                            doc.DocumentElement.FirstChild.InnerXml = oldRequest.InnerXml;
 
                         }
                         decimal BalanceCash = 0.00M;
@@ -433,24 +429,22 @@ namespace GalnoTix.UserSide
                             {
                                 envelope.InnerXml = Group(doc, group, temp, "", "", count, true, account1.LastOrDefault()).SelectSingleNode("//ENVELOPE").InnerXml;
                             }
-                            doc.AppendChild(envelope);
+                            oldRequest.InnerXml += envelope.InnerXml;
                             doc.Save(@"TallyTemplate\Tally_Master_Working.xml");
 
                             xmlDataFirst = xmlDataFirst + doc.SelectSingleNode("//BODY/DESC/STATICVARIABLES") + "@";
-                            oldRequest.RemoveAll();
-                            doc.DocumentElement.FirstChild.InnerXml = oldRequest.InnerXml;
                         }
                         #endregion
                         #endregion
                     }
 
-                    // Any existing file at the chosen path is deleted first, because File.Copy
-                    // without overwrite throws when the target already exists.
+                    // Any existing file at the chosen path is deleted first. The copy turns "#4;"
+                    // into the character reference "&#4;", as the master export does.
                     if (File.Exists(saveFileDialog.FileName))
                     {
                         File.Delete(saveFileDialog.FileName);
                     }
-                    File.Copy(@"TallyTemplate\Tally_Master_Working.xml", saveFileDialog.FileName);
+                    File.WriteAllText(saveFileDialog.FileName, File.ReadAllText(@"TallyTemplate\Tally_Master_Working.xml").Replace("#4;", "&#4;"));
                 });
             }
         }
