@@ -101,7 +101,7 @@ namespace GalnoTix.Tests
             Assert.Equal(new object[] { "Bank X", "Cust X" }, Rows("SELECT DebitAccountName, CreditAccountName FROM vw_journal_main WHERE Id = 901").Single());
         }
 
-        // Issue 9: stock, profit, ledger, trial balance, GST.
+        // Issue 9: stock, profit, GST (the stock and ledger posting itself: PostingTests).
         [Fact]
         public void CurrentStockPerBatchAndProfitOfTheSale()
         {
@@ -120,26 +120,6 @@ namespace GalnoTix.Tests
             Assert.Equal(new long[] { 9001, 9002, 9006 }, Rows("SELECT id FROM vw_stock_tran WHERE item_master_id = 9001 ORDER BY id").Select(r => (long)r[0]));
             var p = Rows("SELECT id, pid, sales_amount, pur_amount, EntryType FROM vw_profit_report").Single();
             Assert.Equal(new object[] { 9003L, 9001L, 600m, 400m, "Credit Sale" }, new[] { p[0], p[1], Dec(p[2]), Dec(p[3]), p[4] });
-        }
-
-        [Fact]
-        public void VoucherOnTwoAccountsGivesLedgerLinesAndTrialBalance()
-        {
-            Exec(@"INSERT OR IGNORE INTO ledger_entity_type_tbl(id, type, narration) VALUES (2, 'Opening', 'Opening'), (10, 'Receipt', 'Receipt');
-                   INSERT INTO ac_under_tbl(id, name, sequence) VALUES (901, 'Assets X', 1);
-                   INSERT INTO ac_group_master_tbl(id, name, ac_under) VALUES (901, 'Debtors X', 901);
-                   INSERT INTO ac_master_tbl(id, Name, ac_group_master) VALUES (9001, 'Cash X', 901), (9002, 'Cust X', 901);
-                   INSERT INTO ledger_tran_tbl(account_id, entity_type_id, tran_main_id, date, debit_amount, credit_amount, is_clear) VALUES
-                     (9002, 2, 0, '2024-04-01 00:00:00', 200, 0, 1),
-                     (9001, 10, 901, '2024-04-10 00:00:00', 500, 0, 1), (9002, 10, 901, '2024-04-10 00:00:00', 0, 500, 1);");
-            var lines = Rows("SELECT AccId, DR, CR, EntryType FROM vw_ledger_tran WHERE tran_main_id = 901 ORDER BY AccId");
-            Assert.Equal(new object[] { 9001L, 500m, 0m, One("SELECT type FROM ledger_entity_type_tbl WHERE id = 10") }, lines[0].Select(v => v is long || v is string ? v : Dec(v)));
-            Assert.Equal(500m, Dec(lines[1][2]));
-            // The trial balance screen: accounts under the head, each totalled from its ledger lines.
-            var tb = Rows(@"SELECT t.id, SUM(l.DR) - SUM(l.CR) FROM vw_trailbalance_report t JOIN vw_ledger_tran l ON l.AccId = t.id
-                            WHERE t.ac_under = 901 AND l.is_clear = 1 GROUP BY t.id ORDER BY t.id");
-            Assert.Equal(new[] { 500m, -300m }, tb.Select(r => Dec(r[1])));
-            Assert.Equal("Assets X", One("SELECT [name:2] FROM vw_trailbalance_report WHERE id = 9001"));
         }
 
         [Fact]

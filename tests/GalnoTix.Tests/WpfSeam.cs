@@ -9,6 +9,25 @@ namespace System.Windows
     }
 }
 namespace Syncfusion.Windows.Tools.Controls { }
+// The namespaces that the stock and ledger parts of PropGetSet (PropGetSet.2-.10, .14) open and never use.
+namespace System.Windows.Controls.Primitives { }
+namespace System.Windows.Documents { }
+namespace System.Windows.Media.Animation { }
+namespace System.Windows.Threading { }
+namespace Syncfusion.UI.Xaml.Grid.Converter { }
+namespace Syncfusion.XlsIO.Implementation { }
+namespace Syncfusion.ReportWriter { }
+namespace Syncfusion.Windows.Shared { }
+namespace Syncfusion.Windows.PdfViewer { }
+namespace Syncfusion.Windows.Reports.Viewer { }
+namespace Syncfusion.Pdf { }
+namespace Syncfusion.Reporting.Windows { }
+// The help viewer that PropGetSet.OpenYoutubeHelp opens; no test opens it.
+namespace System.Windows.Forms
+{
+    enum HelpNavigator { KeywordIndex }
+    static class Help { public static void ShowHelp(object parent, string url, HelpNavigator command, object parameter) { } }
+}
 // Five entity classes that KDEDBContext maps live in a WPF window's file (model/PopupAdditionalInfo.xaml.cs);
 // the alerts never read them, so they stand here bare, with their key only.
 namespace GalnoTix.model

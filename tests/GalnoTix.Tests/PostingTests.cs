@@ -1,0 +1,112 @@
+// Stock and ledger posting (issues 5 and 9) through PropGetSet's own helpers, called as the purchase and credit-sale
+// screens' Save calls them, on a company database copied from the shipped template; the views read the result.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GalnoTix;
+using Xunit;
+
+[Collection("PropGetSet")] // the helpers open PropGetSet.Server
+public class PostingTests
+{
+    const long Soap = 9001, Cust = 9002;
+
+    static KDEDBContext OpenCompany()
+    {
+        var d = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(d, "GalnoTix.sln"))) d = Path.GetDirectoryName(d);
+        var db = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
+        File.Copy(Path.Combine(d, "001_GalnoTix", "Database", "galnotix_db.s3db"), db);
+        PropGetSet.Server = "data source=" + db + ";Integrated Security=True;";
+        return new KDEDBContext(PropGetSet.Server);
+    }
+
+    // UCPurchaseTran's Save: each line's stock row (status 1), its id handed back to the line.
+    static long[] Purchase(params (string batch, decimal qty, int day)[] lines) => lines.Select(l =>
+    {
+        var main = new purchase_tran_main_tbl { id = 1, tr_no = "1", tr_date = new DateTime(2024, 4, l.day) };
+        var line = new purchase_tran_tbl { Name = Soap, Qty = l.qty, Pur_Rate = 100, base_rate = 100, BatchNo = l.batch, Total = l.qty * 100 };
+        PropGetSet.CreateStock(1, "Purchase ", line.stock_tran_id, main, line, 1, line.Pur_Rate);
+        return line.stock_tran_id.Value;
+    }).ToArray();
+
+    // UCSalesTran's Save: void the bill's old draws, draw each line (the picked batch first), drop what stayed voided.
+    static void Sale(KDEDBContext vm, long id, long? batch, decimal qty)
+    {
+        var main = new sales_tran_main_tbl { id = id, tr_no = id.ToString(), tr_date = new DateTime(2024, 4, 10), account_id = Cust };
+        var line = new sales_tran_tbl { Name = Soap, Qty = qty, Credit_Sale_Rate = 150, base_rate = 150, Total = qty * 150, stock_tran_id = batch };
+        PropGetSet.DeleteStock(2, id, vm);
+        vm.SaveChanges();
+        PropGetSet.UpdateStock(2, "Credit Sale ", id, main, line, line.Name, line.stock_tran_id, 2, line.Credit_Sale_Rate, vm);
+        PropGetSet.DeleteUnusedStock(2, id, vm);
+        vm.SaveChanges();
+    }
+
+    static decimal?[] Left(KDEDBContext vm, long[] batches) =>
+        batches.Select(b => vm.vw_stock_current.Single(r => r.id == b).qty).ToArray();
+
+    [Theory]
+    [InlineData(0, 3, 7, 5)]  // part of the picked batch A
+    [InlineData(1, 8, 7, 0)]  // all of B, the rest from the oldest, A
+    [InlineData(-1, 12, 0, 3)] // none picked: oldest first
+    public void SaleDrawsFromThePickedBatchThenTheOldestAndCannotExceedStock(int picked, decimal qty, decimal leftA, decimal leftB)
+    {
+        using var vm = OpenCompany();
+        var batches = Purchase(("A", 10, 1), ("B", 5, 2));
+        Sale(vm, 1, picked < 0 ? 0 : batches[picked], qty);
+
+        Assert.Equal(new decimal?[] { leftA, leftB }, Left(vm, batches));
+        decimal? adjust = 0; // the sales line check: what is left may be sold, no more
+        Assert.True(PropGetSet.CheckUpdateStock(null, Soap, leftA + leftB, ref adjust));
+        adjust = 0;
+        Assert.False(PropGetSet.CheckUpdateStock(null, Soap, leftA + leftB + 1, ref adjust));
+        decimal? remaining; // a purchase line of A may go down to what was drawn from it, no lower
+        Assert.True(PropGetSet.CheckStock(1, batches[0], Soap, 10 - leftA, out remaining));
+        Assert.Equal(leftA, remaining);
+        Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
+    }
+
+    [Fact]
+    public void ResavedSaleReplacesItsDrawsAndCleanupRemovesOnlyVoidedRows()
+    {
+        using var vm = OpenCompany();
+        var batches = Purchase(("A", 10, 1), ("B", 5, 2));
+        Sale(vm, 1, batches[0], 4);
+        Sale(vm, 2, batches[1], 2);
+        Sale(vm, 1, batches[0], 6); // sale 1 saved again with 6
+        Assert.Equal(new decimal?[] { 4, 3 }, Left(vm, batches));
+        Assert.Equal(4, vm.stock_tran_tbl.Count());
+
+        PropGetSet.DeleteStock(2, 2, vm); // sale 2's save stopped after voiding its rows
+        vm.SaveChanges();
+        PropGetSet.StockCleanup();
+        Assert.Equal(new long?[] { 1, 1, 2 }, new KDEDBContext(PropGetSet.Server).stock_tran_tbl.OrderBy(r => r.id).Select(r => r.status).ToArray());
+        Assert.Equal(new decimal?[] { 4, 5 }, Left(new KDEDBContext(PropGetSet.Server), batches));
+    }
+
+    [Fact]
+    public void SalePostsToSalesAndCustomerAndResaveReplacesItsLines()
+    {
+        using var vm = OpenCompany();
+        vm.Database.ExecuteSqlCommand("insert into ac_master_tbl (id, Name, ac_group_master) values (@p0, 'Cust X', 1)", Cust);
+        foreach (var qty in new decimal[] { 3, 4 }) // saved, then saved again with 4
+        {
+            // UCSalesTran's Save: the line to Sales (7) with its GST, the customer with the gross.
+            var line = new sales_tran_tbl { id = 1, sales_master_id = 1, Qty = qty, Credit_Sale_Rate = 150, DisAmt = 0, SchemeAmt = 0, VATAmt = 0, ExpAmt = 0, CGST_in_Amt = 9 * qty, SGST_in_Amt = 9 * qty, IGST_in_Amt = 0 };
+            var list = new List<ledger_tran_tbl>();
+            PropGetSet.CreateLederList(4, line, list, "1", "", new DateTime(2024, 4, 10), "Soap - " + qty);
+            list.Add(PropGetSet.InsertLedgerList(4, Cust, 168 * qty, "1", "", new DateTime(2024, 4, 10), null, 1, true, "Soap - " + qty));
+            PropGetSet.LedgerEntry(4, list, 1);
+        }
+
+        var lines = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.Where(r => r.tran_main_id == 1).OrderBy(r => r.AccId).ToList()
+            .Select(r => $"{r.AccId} {r.DR:0.##} {r.CR:0.##} {r.EntryType}");
+        Assert.Equal(new[] { "7 0 600 Sales", "11 0 36 Sales", "13 0 36 Sales", "9002 672 0 Sales" }, lines);
+        // the trial balance screen: each head's accounts (vw_trailbalance_report) totalled from their ledger lines
+        var ledger = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.ToList();
+        var heads = vm.vw_trailbalance_report.ToList().GroupBy(t => t.ac_under, t => (long?)t.id).OrderBy(g => g.Key)
+            .Select(g => ledger.Where(l => g.Contains(l.AccId)).Sum(l => l.DR - l.CR)).Where(b => b != 0);
+        Assert.Equal(new decimal?[] { 672, -600, -72 }, heads);
+    }
+}
