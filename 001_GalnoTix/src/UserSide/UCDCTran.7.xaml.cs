@@ -5,7 +5,8 @@ namespace GalnoTix.UserSide
 {
     /// <summary>
     /// The line-entry members the other pieces call (see StockEntry): the entry boxes are built
-    /// in pnlStock from the visible rows of DC_tran_field_setting_tbl, and the grid shows the pending lines in vw_DC.
+    /// in pnlStock from the visible rows of DC_tran_field_setting_tbl, and the grid shows the pending
+    /// lines in vw_DC.
     /// </summary>
     public partial class UCDCTran : UserControl
     {

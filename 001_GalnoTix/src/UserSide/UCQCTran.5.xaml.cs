@@ -5,7 +5,8 @@ namespace GalnoTix.UserSide
 {
     /// <summary>
     /// The line-entry members the other pieces call (see StockEntry): the entry boxes are built
-    /// in pnlStock from the visible rows of QC_tran_field_setting_tbl, and the grid shows the pending lines in vw_PO.
+    /// in pnlStock from the visible rows of QC_tran_field_setting_tbl, and the grid shows the pending
+    /// lines in vw_PO.
     /// </summary>
     public partial class UCQCTran : UserControl
     {
