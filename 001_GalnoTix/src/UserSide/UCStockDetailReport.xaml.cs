@@ -745,7 +745,7 @@ namespace GalnoTix.UserSide
                             (this.Parent as ContentControl).Content = new UCCash_SalesTran();
                             break;
                         case (long)ControlEntities.EntryCode.WholeSalersCashSales:
-                            PropGetSet.wholesales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
+                            PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCWCash_SalesTran();
                             break;
                         case (long)ControlEntities.EntryCode.WholeSales:

@@ -400,7 +400,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         main6.Content = new UCCash_SalesTran();
                         break;
                     case 9:
-                        PropGetSet.wholesales_tran_main_id = PropGetSet.ledger_main_id;
+                        PropGetSet.wcash_sales_tran_main_id = PropGetSet.ledger_main_id;
                         var main8 = this.Parent as ContentControl;
                         main8.Content = new UCWCash_SalesTran();
                         break;

@@ -392,10 +392,8 @@ namespace GalnoTix.UserSide.UserControlReport
                     PropGetSet.cash_sales_tran_main_id = PropGetSet.ledger_main_id;
                     (this.Parent as ContentControl).Content = new UCCash_SalesTran();
                     break;
-                // Types 7 and 9 both store the id in wholesales_tran_main_id but open different
-                // forms.
                 case 9:
-                    PropGetSet.wholesales_tran_main_id = PropGetSet.ledger_main_id;
+                    PropGetSet.wcash_sales_tran_main_id = PropGetSet.ledger_main_id;
                     (this.Parent as ContentControl).Content = new UCWCash_SalesTran();
                     break;
 

@@ -553,7 +553,7 @@ namespace GalnoTix.UserSide.UserControlReport
                             (this.Parent as ContentControl).Content = new UCCash_SalesTran();
                             break;
                         case (long)EntityEnum.wholesales_tran_main_tbl:
-                            PropGetSet.wholesales_tran_main_id = Convert.ToInt64(stock_main.sales_master_id);
+                            PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(stock_main.sales_master_id);
                             (this.Parent as ContentControl).Content = new UCWCash_SalesTran();
                             break;
                         case (long)EntityEnum.wholesales1_tran_main_tbl:

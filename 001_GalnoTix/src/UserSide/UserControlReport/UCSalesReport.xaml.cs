@@ -594,10 +594,8 @@ namespace GalnoTix.UserSide.UserControlReport
                         PropGetSet.cash_sales_tran_main_id = Convert.ToInt64(stock_main.sales_master_id);
                         (Parent as ContentControl).Content = new UCCash_SalesTran();
                         break;
-                    // Whole cash sales and whole sales share wholesales_tran_main_id but open
-                    // different screens.
                     case (long)stock_entity.wholecashsales:
-                        PropGetSet.wholesales_tran_main_id = Convert.ToInt64(stock_main.sales_master_id);
+                        PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(stock_main.sales_master_id);
                         (Parent as ContentControl).Content = new UCWCash_SalesTran();
                         break;
                     case (long)stock_entity.wholesales:
