@@ -179,7 +179,7 @@ namespace GalnoTix.AdminSide
                 {
 
                     login_menu_tbl loginmenudata = new login_menu_tbl();
-                    loginmenudata.company_id = PropGetSet.SetCompanyId;
+                    loginmenudata.company_id = companyid;
                     loginmenudata.login_cs_id = data.login_cs_id;
                     loginmenudata.menu_id = a.id;
                     loginmenudata.status = 1;
