@@ -69,7 +69,7 @@ namespace Sendsms
 		      try
 		      {
 		         string str1 = "http://" + url + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authKey;
-			     string str2 = "{\"smsContent\":\"" + message.Replace("\"", "\\\"") + "\",\"routeId\":\"" + routeId + "\",\"mobileNumbers\":\"" + mobileNo + "\",\"senderId\":\"" + senderId + "\",\"smsContentType\":\"" + smsType + "\"";
+			     string str2 = "{\"smsContent\":\"" + message.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\",\"routeId\":\"" + routeId + "\",\"mobileNumbers\":\"" + mobileNo + "\",\"senderId\":\"" + senderId + "\",\"smsContentType\":\"" + smsType + "\"";
 			     if (groupName!=null && !groupName.Equals(""))
 			     {
 						str2 += ",\"groupName\":\"" + groupName + "\"";
