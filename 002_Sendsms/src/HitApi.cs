@@ -11,7 +11,7 @@ namespace Sendsms
 		
     public string hitGetApi(string serverURL, string authkey, string message, string senderId, string routeId, string mobileNos, string smsContentType, string groupId, string scheduleddate, string signature, string groupName	)
 	{
-		var url=Uri.EscapeUriString(message);
+		var url=Uri.EscapeDataString(message);
 		try
 		{
 			string URL = "http://" + serverURL + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authkey + "&message=" + url + "&senderId=" + senderId + "&routeId=" + routeId + "&mobileNos=" + mobileNos + "&smsContentType=" + smsContentType;
@@ -130,7 +130,7 @@ namespace Sendsms
 				{
 				string xmlData="<Sms>"+
 					"<AUTH_KEY>"+ authkey+"</AUTH_KEY>"+
-					"<smsContent>"+message+"</smsContent>"+
+					"<smsContent>"+System.Security.SecurityElement.Escape(message)+"</smsContent>"+
 					"<senderId>"+senderId+"</senderId>"+
 					"<routeId>"+routeId+"</routeId>"+
 					"<smsContentType>"+smsContentType+"</smsContentType>"+

@@ -20,11 +20,11 @@ public class SendsmsTests
     {
         var hit = new HitApi();
         if (api == "get")
-            return hit.hitGetApi(server, "KEY1", "Bill 42 \"paid\"\nRice 2", "GALNO", "7", mobile, "Unicode", group, schedule, signature, group);
+            return hit.hitGetApi(server, "KEY1", "Bill 42 \"paid\"\nRice & Tea 2", "GALNO", "7", mobile, "Unicode", group, schedule, signature, group);
         if (api == "post")
-            return hit.hitPostApi(server, "KEY1", "Bill 42 \"paid\"\nRice 2", "GALNO", "7", mobile, "Unicode", schedule, signature, group, group);
+            return hit.hitPostApi(server, "KEY1", "Bill 42 \"paid\"\nRice & Tea 2", "GALNO", "7", mobile, "Unicode", schedule, signature, group, group);
         System.Console.SetIn(new StringReader("\n\n")); // hitXmlApi waits for two console lines
-        return hit.hitXmlApi(server, "KEY1", "Bill 42 \"paid\"\nRice 2", "GALNO", "7", mobile, "Unicode", group, schedule, signature, group);
+        return hit.hitXmlApi(server, "KEY1", "Bill 42 \"paid\"\nRice & Tea 2", "GALNO", "7", mobile, "Unicode", group, schedule, signature, group);
     }
 
     [Theory]
@@ -41,7 +41,7 @@ public class SendsmsTests
 
         Assert.Contains("success", reply);
         var m = Assert.Single(gateway.Messages);
-        Assert.Equal(("KEY1", "Bill 42 \"paid\"\nRice 2", "9876543210,9123456789", "GALNO", "7", "Unicode"),
+        Assert.Equal(("KEY1", "Bill 42 \"paid\"\nRice & Tea 2", "9876543210,9123456789", "GALNO", "7", "Unicode"),
             (m.AuthKey, m.Message, m.MobileNumbers, m.SenderId, m.RouteId, m.SmsContentType));
     }
 
