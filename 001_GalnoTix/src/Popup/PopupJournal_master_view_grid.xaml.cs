@@ -78,10 +78,10 @@ namespace GalnoTix.Popup
                         var item = grid.SelectedItem as vw_journal_main;
                         // Where never returns null, so RemoveRange always runs with whatever rows
                         // match the selected id.
-                        var journal_id = vm.journal_main_tbl.Where(r => r.id == item.Id);
+                        var journal_id = vm.journal_tran_tbl.Where(r => r.journal_master_id == item.Id);
                         if (journal_id !=null)
                         {
-                            vm.journal_main_tbl.RemoveRange(journal_id);
+                            vm.journal_tran_tbl.RemoveRange(journal_id);
 
                         }                        
                         var journal_main_data = vm.journal_main_tbl.FirstOrDefault(r => r.id == item.Id);

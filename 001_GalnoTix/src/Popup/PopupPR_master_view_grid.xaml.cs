@@ -99,9 +99,9 @@ namespace GalnoTix.Popup
 
 						var sltditem = item as vw_PR_tran_main;
 
-						// Only status 0 may be deleted; opening a record by click or Enter needs
-						// the opposite, a status other than 0.
-						if (sltditem.status != 0)
+						// A status of 0 may not be deleted, as opening a record by click or Enter
+						// refuses it too.
+						if (sltditem.status == 0)
 						{
 							if (MessageBox.Show("Can not delete this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK) == MessageBoxResult.OK)
 							{

@@ -67,10 +67,10 @@ namespace GalnoTix.Popup
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         var item = dataGrid.SelectedItem as vw_petty_cash_tran_main;
-                        var items = vm.petty_cash_main_tbl.Where(r => r.id == item.Id);
+                        var items = vm.petty_cash_tran_tbl.Where(r => r.petty_cash_main_id == item.Id);
                         if (items != null)
                         {
-                            vm.petty_cash_main_tbl.RemoveRange(items);
+                            vm.petty_cash_tran_tbl.RemoveRange(items);
                         }
                         var itemss = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.petty_cash_main_tbl.Remove(itemss);

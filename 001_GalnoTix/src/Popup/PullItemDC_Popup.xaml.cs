@@ -32,7 +32,7 @@ namespace GalnoTix.Popup
                 var dx = "31/03/" + (PropGetSet.CurrentYear + 1);
                 txt_to.Text = dx;
 
-            var items = vm.vw_DC_tran_main.Where(r => r.status == 1 && r.remaining_qty == 1);
+            var items = vm.vw_DC_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
             grdItem.ItemsSource = null;
             grdItem.ItemsSource = items.ToList(); 
             grdItem.CanUserAddRows = false;

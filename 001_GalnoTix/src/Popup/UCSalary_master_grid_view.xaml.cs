@@ -91,13 +91,7 @@ namespace GalnoTix.Popup
                         IQueryable<ledger_tran_tbl> ledgerRef = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.id && r.entity_type_id == (int)enums.ledger_entity_type_list.TRAN_ENTITY_SALARY_SLIP);
                         if (ledgerRef != null && ledgerRef.Count() > 0)
                         {
-                            // The ledger master is found from the first matching ledger row only.
-                            long? ledgerId = ledgerRef.FirstOrDefault().ledger_master_id;
-                            if (ledgerId != null)
-                            {
-                                var ledgerMaster = vm.ledger_master_tbl.FirstOrDefault(r => r.id == ledgerId);
-                                if (ledgerMaster != null) { vm.ledger_master_tbl.Remove(ledgerMaster); }
-                            }
+                            // Only this slip's lines go: the ledger master is shared by every salary slip.
                             vm.ledger_tran_tbl.RemoveRange(ledgerRef);
                         }
                         vm.SaveChanges();

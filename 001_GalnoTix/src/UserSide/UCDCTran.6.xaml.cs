@@ -356,6 +356,11 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void view()
         {
+            // An id of 0 means nothing was picked in the popup, and the screen is left as it was.
+            if (PropGetSet.DC_tran_main_id == 0)
+            {
+                return;
+            }
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
 

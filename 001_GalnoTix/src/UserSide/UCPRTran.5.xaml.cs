@@ -326,6 +326,9 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void view()
         {
+            // An id of 0 means nothing was picked in the popup, and the screen is left as it was.
+            if (PropGetSet.PR_tran_main_id == 0)
+                return;
             var id = new qn();
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear(); clearStockpage(); PO.Clear(); vw_PO.Clear();

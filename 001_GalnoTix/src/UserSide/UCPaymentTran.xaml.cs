@@ -524,10 +524,10 @@ namespace GalnoTix.UserSide
             }
             else if (cmbCash.SelectedIndex == 1)
             {
-                // The flag is 1 while the cheque is Pending and 0 once it is Clear or Bounce. Cash
+                // The flag is 1 while the cheque is Pending or Clear and 0 once it is Bounce. Cash
                 // rows always pass 1.
                 long neft = 1;
-                if (cmbStatus.SelectedIndex != 0)
+                if (cmbStatus.SelectedIndex == 2)
                 {
                     neft = 0;
                 }

@@ -24,6 +24,9 @@ namespace GalnoTix.UserSide
             // current database state and not entities cached by an earlier load.
             vm = new KDEDBContext(PropGetSet.Server);
             uc.ShowDialog();
+            // An id of 0 means nothing was picked in the popup, and the screen is left as it was.
+            if (PropGetSet.QC_tran_main_id == 0)
+                return;
 
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();

@@ -505,10 +505,9 @@ namespace GalnoTix.UserSide
             }
             else if (cmbCash.SelectedIndex == 1)
             {
-                // The ledger status is 1 only while the cheque is Pending. Clear and Bounce both
-                // post with 0.
+                // The ledger status is 1 while the cheque is Pending or Clear. A Bounce posts with 0.
                 int bank_status = 1;
-                if (cmbStatus.SelectedIndex != 0)
+                if (cmbStatus.SelectedIndex == 2)
                 {
                     bank_status = 0;
                 }
