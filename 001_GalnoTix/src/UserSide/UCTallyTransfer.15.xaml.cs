@@ -16,12 +16,10 @@ using System.Windows.Controls;
 using log4net;
 using log4net.Config;
 using log4net.Repository;
-using GalnoTix.Report;
 using System.Data;
 using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
 using System.Linq;
-using GalnoTix.Classes;
 using GalnoTix.model;
 
 namespace GalnoTix.UserSide
@@ -31,13 +29,13 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCTallyTransfer : UserControl
     {
-        private void btn_export_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// The vouchers of Export Daybook as a "Vouchers" import request, written to fileName (picked in
+        /// btn_exportDaybook_Click). sender is the Daybook worker the builders report progress to; this runs inside
+        /// its Dispatcher.Invoke, since it reads the date pickers.
+        /// </summary>
+        private void ExportVouchers(object sender, string fileName)
         {
-            Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
-            // Nothing is built or written unless the user confirms a file name.
-            if (saveFileDialog.ShowDialog() != true)
-                return;
-
             XmlDocument doc = new XmlDocument();
             int i = 0;
             //1 create the declaration
@@ -129,11 +127,146 @@ namespace GalnoTix.UserSide
 
                 first++;
             }
+            // One loop per voucher view that has a builder, in the form of the two above; bank entries are
+            // deposits (PaymentMode 0, cash to bank) or withdrawals (1), as setMaxProgress counts them.
+            first = 0;
+            foreach (vw_DC_tran_main data in vm.vw_DC_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = purchaseDC(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_SDC_tran_main data in vm.vw_SDC_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = salesDC(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_PR_tran_main data in vm.vw_PR_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = PRVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_sales_tran_main data in vm.vw_sales_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = SalesVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_wholesales_tran_main data in vm.vw_wholesales_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = WholeSalesVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_wcash_sales_tran_main data in vm.vw_wcash_sales_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = WholeSalesCashVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_cash_sales_tran_main data in vm.vw_cash_sales_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = SalesCashVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_SR_tran_main data in vm.vw_SR_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = SalesReturnVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_payment_entry data in vm.vw_payment_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = PaymentVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_expense_entry data in vm.vw_expense_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ExpenseVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_receipt_entry data in vm.vw_receipt_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ReveiptVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_debitnote_entry data in vm.vw_debitnote_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = DebitNoteVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_creditnote_entry data in vm.vw_creditnote_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = CreditNoteVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_bank_entry data in vm.vw_bank_entry.Where(r => r.PaymentMode == 0 && r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = DepositeVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_bank_entry data in vm.vw_bank_entry.Where(r => r.PaymentMode == 1 && r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = WithdrawlVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_itemwise_debitnote_tran_main data in vm.vw_itemwise_debitnote_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ItemwiseDebitNoteVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_itemwise_creditnote_tran_main data in vm.vw_itemwise_creditnote_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ItemwiseCreditNoteVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_petty_cash_tran_main data in vm.vw_petty_cash_tran_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = PettyCashVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (vw_journal_main data in vm.vw_journal_main.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = JournalVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
 
             //Save XML file
             string text = doc.InnerXml; // doc is XmlDocument
             System.Xml.XmlTextWriter Twriter = new System.Xml.XmlTextWriter
-                (saveFileDialog.FileName, null);
+                (fileName, null);
             // The raw text is post-processed before writing: "#4;" gains a leading ampersand to
             // become a character reference, and the inventory list element carrying the UDF
             // namespace declaration is renamed, so these replacements depend on the exact text the

@@ -261,13 +261,31 @@ namespace GalnoTix.UserSide
             return doc;
         }
 
+        /// <summary>
+        /// Both dialogs open here, on the UI thread: the masters (ledgers and groups) go to the DayBook file, the
+        /// vouchers to a second file, since a Tally import request names one report, "All Masters" (Org_Master.xml)
+        /// or "Vouchers" (ExportVouchers). The two file names go to the worker as its argument.
+        /// </summary>
         private void btn_exportDaybook_Click(object sender, RoutedEventArgs e)
         {
+            Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+            saveFileDialog.FileName = "DayBook";
+            saveFileDialog.Filter = "XML file (*.xml)|*.xml";
+            saveFileDialog.InitialDirectory = @"C:\Program Files\Tally";
+            bool? IsSaveFileDialog = saveFileDialog.ShowDialog();
+            if (IsSaveFileDialog != true)
+                return;
+            Microsoft.Win32.SaveFileDialog voucherDialog = new Microsoft.Win32.SaveFileDialog();
+            voucherDialog.FileName = "Vouchers";
+            voucherDialog.Filter = "XML file (*.xml)|*.xml";
+            voucherDialog.InitialDirectory = @"C:\Program Files\Tally";
+            if (voucherDialog.ShowDialog() != true)
+                return;
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.DoWork += Worker_DoWork_Daybook;
             worker.ProgressChanged += Worker_ProgressChanged;
-            worker.RunWorkerAsync();
+            worker.RunWorkerAsync(new[] { saveFileDialog.FileName, voucherDialog.FileName });
         }
 
         /// <summary>
@@ -277,13 +295,8 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void Worker_DoWork_Daybook(object sender, DoWorkEventArgs e)
         {
-            Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
-            saveFileDialog.FileName = "DayBook";
-            saveFileDialog.Filter = "XML file (*.xml)|*.xml";
-            saveFileDialog.InitialDirectory = @"C:\Program Files\Tally";
-            bool? IsSaveFileDialog = saveFileDialog.ShowDialog();
-
-            if (IsSaveFileDialog == true)
+            // The DayBook and vouchers file names picked in btn_exportDaybook_Click.
+            string[] fileNames = (string[])e.Argument;
             {
                 (sender as BackgroundWorker).ReportProgress(1);
                 Thread.Sleep(50);
@@ -440,11 +453,14 @@ namespace GalnoTix.UserSide
 
                     // Any existing file at the chosen path is deleted first. The copy turns "#4;"
                     // into the character reference "&#4;", as the master export does.
-                    if (File.Exists(saveFileDialog.FileName))
+                    if (File.Exists(fileNames[0]))
                     {
-                        File.Delete(saveFileDialog.FileName);
+                        File.Delete(fileNames[0]);
                     }
-                    File.WriteAllText(saveFileDialog.FileName, File.ReadAllText(@"TallyTemplate\Tally_Master_Working.xml").Replace("#4;", "&#4;"));
+                    File.WriteAllText(fileNames[0], File.ReadAllText(@"TallyTemplate\Tally_Master_Working.xml").Replace("#4;", "&#4;"));
+
+                    // The vouchers of the dates on the screen, as their own "Vouchers" request.
+                    ExportVouchers(sender, fileNames[1]);
                 });
             }
         }

@@ -42,11 +42,20 @@ namespace GalnoTix.UserSide
 
         private void btn_export_Click(object sender, RoutedEventArgs e)
         {
+            // The dialog opens here, on the UI thread, and its file name goes to the worker as its argument.
+            Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
+            saveFileDialog1.FileName = "Master";
+            saveFileDialog1.Filter = "XML file (*.xml)|*.xml";
+            // This is only the dialog's starting folder. The file goes wherever the user picks.
+            saveFileDialog1.InitialDirectory = @"C:\Program Files\Tally";
+            bool? result = saveFileDialog1.ShowDialog();
+            if (result != true)
+                return;
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.DoWork += Worker_DoWork;
             worker.ProgressChanged += Worker_ProgressChanged;
-            worker.RunWorkerAsync();
+            worker.RunWorkerAsync(saveFileDialog1.FileName);
         }
 
 
@@ -64,13 +73,8 @@ namespace GalnoTix.UserSide
 
             DateTime From_Date1 = Convert.ToDateTime("01/04/" + PropGetSet.CurrentYear);
             DateTime To_Date1 = Convert.ToDateTime("31/03/" + (PropGetSet.CurrentYear + 1));
-            Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
-            saveFileDialog1.FileName = "Master";
-            saveFileDialog1.Filter = "XML file (*.xml)|*.xml";
-            // This is only the dialog's starting folder. The file goes wherever the user picks.
-            saveFileDialog1.InitialDirectory = @"C:\Program Files\Tally";
-            bool? result = saveFileDialog1.ShowDialog();
-            if (result == true)
+            // The file name picked in btn_export_Click.
+            string fileName = (string)e.Argument;
             {
                 XmlDocument newRequest = new XmlDocument();
                 // The template is loaded from a relative path, so it resolves against the
@@ -237,7 +241,7 @@ namespace GalnoTix.UserSide
 
                 }
                 string WriteStr = newRequest.InnerXml;
-                XmlTextWriter textWritter = new XmlTextWriter(saveFileDialog1.FileName, null);
+                XmlTextWriter textWritter = new XmlTextWriter(fileName, null);
                 // The text is written raw, so it is not escaped again. "#4;" becomes the character
                 // reference "&#4;".
                 textWritter.WriteRaw(WriteStr.Replace("#4;", "&#4;"));
