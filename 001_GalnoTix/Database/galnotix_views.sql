@@ -1076,12 +1076,12 @@ WHERE e.iscash <> 0 AND e.status = 1;
 
 -- (not mapped) every sales line of the four kinds of sale with its GST figures: entity_type '1' sales, '2' cash,
 -- '3' whole sale, '4' whole sale cash; id = line id * 10 + entity_type; TaxableValue = line total less its taxes;
--- Rate = CGST + SGST + IGST %
+-- Rate = CGST + SGST + IGST % (cast to DECIMAL: the screens match it with a decimal parameter, bound as text)
 CREATE VIEW vw_gst_sales_lines AS
 SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
@@ -1095,7 +1095,7 @@ UNION ALL
 SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
@@ -1109,7 +1109,7 @@ UNION ALL
 SELECT t.id * 10 + 3 AS id, '3' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
@@ -1123,7 +1123,7 @@ UNION ALL
 SELECT t.id * 10 + 4 AS id, '4' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
@@ -1139,7 +1139,7 @@ CREATE VIEW vw_gst_purchase_lines AS
 SELECT t.id * 1 + 0 AS id, '0' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge,
   'Regular' AS InvoiceType, a.E_Com_GSTIN,
-  IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id, a.cust_supp_type,
@@ -1159,8 +1159,8 @@ FROM vw_gst_sales_lines g;
 
 -- sales lines for B2C small (the screen picks the parties and values)
 CREATE VIEW vw_b2bcs_report AS
-SELECT g.id, 'OE' AS Type, g.InvoiceDate, g.placeid, g.PlaceOfSupply, g.master_id, g.RefNo, g.Rate, g.InvoiceValue,
-  g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount, g.cust_supp_type, g.E_Com_GSTIN
+SELECT g.id, 'OE' AS Type, g.InvoiceDate, g.placeid, g.PlaceOfSupply, g.master_id, g.entity_type, g.RefNo, g.Rate,
+  g.InvoiceValue, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount, g.cust_supp_type, g.E_Com_GSTIN
 FROM vw_gst_sales_lines g;
 
 -- purchase lines for GSTR-2
@@ -1170,7 +1170,8 @@ SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.PlaceOfS
   IFNULL(g.cust_supp_type, 0) AS cust_supp_type
 FROM vw_gst_purchase_lines g;
 
--- notes to suppliers: purchase return and item-wise debit note lines (id = line id * 10 + 1 or 2)
+-- notes to suppliers: purchase return and item-wise debit note lines (id = line id * 10 + 1 or 2); each kind numbers
+-- from 1, so the screens tell the notes apart, and open each, by Reason
 CREATE VIEW vw_cdn_report AS
 SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, g.PlaceOfSupply, g.ReverseCharge,
   g.InvoiceType, g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount,
@@ -1178,7 +1179,7 @@ SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, 
 FROM (
 SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'D' AS InvoiceType,
-  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  a.E_Com_GSTIN, CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id,
@@ -1192,7 +1193,7 @@ FROM PR_tran_tbl t JOIN PR_tran_main_tbl m ON m.id = t.PR_master_id
 UNION ALL
 SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'D' AS InvoiceType,
-  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  a.E_Com_GSTIN, CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + 0) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, 0 AS CessAmount, m.id AS master_id,
@@ -1205,7 +1206,8 @@ FROM itemwise_debitnote_tran_tbl t JOIN itemwise_debitnote_tran_main_tbl m ON m.
   LEFT JOIN unit_1_tbl u ON u.id = t.Unit
 ) g;
 
--- notes to customers: sales return and item-wise credit note lines (id = line id * 10 + 1 or 2)
+-- notes to customers: sales return and item-wise credit note lines (id = line id * 10 + 1 or 2); each kind numbers
+-- from 1, so the screens tell the notes apart, and open each, by Reason
 CREATE VIEW vw_cdn_r1_report AS
 SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, g.PlaceOfSupply, g.ReverseCharge,
   g.InvoiceType, g.E_Com_GSTIN, g.Rate, g.TaxableValue, g.CGSTAmount, g.SGSTAmount, g.IGSTAmount, g.CessAmount,
@@ -1213,7 +1215,7 @@ SELECT g.id, g.GSTIN, g.InvoiceNumber, g.InvoiceDate, g.InvoiceValue, g.Reason, 
 FROM (
 SELECT t.id * 10 + 1 AS id, '1' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'C' AS InvoiceType,
-  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  a.E_Com_GSTIN, CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + IFNULL(t.Cess_in_Amt, 0)) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, IFNULL(t.Cess_in_Amt, 0) AS CessAmount, m.id AS master_id,
@@ -1227,7 +1229,7 @@ FROM SR_tran_tbl t JOIN SR_tran_main_tbl m ON m.id = t.SR_master_id
 UNION ALL
 SELECT t.id * 10 + 2 AS id, '2' AS entity_type, a.GSTIN, m.tr_no AS InvoiceNumber, m.tr_date AS InvoiceDate,
   m.gross_amount AS InvoiceValue, st.id || '-' || st.name AS PlaceOfSupply, 'N' AS ReverseCharge, 'C' AS InvoiceType,
-  a.E_Com_GSTIN, IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS Rate,
+  a.E_Com_GSTIN, CAST(IFNULL(t.CGST_in_per, 0) + IFNULL(t.SGST_in_per, 0) + IFNULL(t.IGST_in_per, 0) AS DECIMAL) AS Rate,
   IFNULL(t.Total, 0) - (IFNULL(t.CGST_in_Amt, 0) + IFNULL(t.SGST_in_Amt, 0) + IFNULL(t.IGST_in_Amt, 0) + 0) AS TaxableValue,
   IFNULL(t.CGST_in_Amt, 0) AS CGSTAmount, IFNULL(t.SGST_in_Amt, 0) AS SGSTAmount,
   IFNULL(t.IGST_in_Amt, 0) AS IGSTAmount, 0 AS CessAmount, m.id AS master_id,

@@ -22,6 +22,7 @@ namespace GalnoTix {
         public long placeid { get; set; }
         public string PlaceOfSupply { get; set; }
         public long master_id { get; set; }
+        public string entity_type { get; set; }
         public string RefNo { get; set; }
         public Nullable<decimal> Rate { get; set; }
         public Nullable<decimal> InvoiceValue { get; set; }

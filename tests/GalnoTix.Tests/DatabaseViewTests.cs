@@ -141,6 +141,42 @@ namespace GalnoTix.Tests
             Assert.Equal(0L, One("SELECT COUNT(*) FROM vw_gst_r2_report"));
         }
 
+        // Issue 29: the GST screens pick each invoice's lines by Rate through the context with a decimal, and keep
+        // invoices of different kinds apart (sales by entity_type, notes by Reason); every kind numbers from 1.
+        [Fact]
+        public void GstScreensFindEachFirstInvoiceByRateAndKind()
+        {
+            Exec(@"INSERT INTO ac_master_tbl(id, Name, GSTIN, cust_supp_type) VALUES (9001, 'Party X', '24AAA', 2);
+                   INSERT INTO sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO cash_sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO wholesales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO purchase_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO PR_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO itemwise_debitnote_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO SR_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO itemwise_creditnote_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
+                   INSERT INTO sales_tran_tbl(id, sales_master_id, CGST_in_per, SGST_in_per, Total) VALUES (1, 1, 9, 9, 118);
+                   INSERT INTO cash_sales_tran_tbl(id, cash_sales_master_id, CGST_in_per, SGST_in_per, Total) VALUES (1, 1, 9, 9, 118);
+                   INSERT INTO wholesales_tran_tbl(id, wholesales_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO purchase_tran_tbl(id, purchase_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO PR_tran_tbl(id, PR_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO itemwise_debitnote_tran_tbl(id, itemwise_debitnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO SR_tran_tbl(id, SR_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO itemwise_creditnote_tran_tbl(id, itemwise_creditnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);");
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
+            Exec("VACUUM INTO '" + file + "'");
+            using (var vm = new KDEDBContext("data source=" + file))
+            {
+                decimal? rate = 18;
+                Assert.Equal(3, vm.vw_gst_r1_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.entity_type }).Distinct().Count());
+                Assert.Equal(3, vm.vw_b2bcs_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.entity_type }).Distinct().Count());
+                Assert.Single(vm.vw_gst_r2_report.Where(r => r.Rate == rate));
+                Assert.Equal(2, vm.vw_cdn_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.Reason }).Distinct().Count());
+                Assert.Equal(2, vm.vw_cdn_r1_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.Reason }).Distinct().Count());
+            }
+            File.Delete(file);
+        }
+
         /// <summary>The columns EF maps for each vw_* set of KDEDBContext, read off the entity classes.</summary>
         public static IEnumerable<object[]> MappedViews()
         {

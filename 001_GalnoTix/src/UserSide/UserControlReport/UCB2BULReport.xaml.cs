@@ -193,9 +193,9 @@ namespace GalnoTix.UserSide.UserControlReport
                         }
                     }
 
-                    // Invoice value is added once per invoice, outside the rate loop. It sums
-                    // InvoiceValue over every line of that invoice, whatever the rate.
-                    totalInoiceValue = totalInoiceValue + (from r in mywhere select r.InvoiceValue).Sum();
+                    // Invoice value is added once per invoice, outside the rate loop; every line of
+                    // that invoice repeats it, whatever the rate.
+                    totalInoiceValue = totalInoiceValue + (from r in mywhere select r.InvoiceValue).Max();
                 }
             }
             grdItem.ItemsSource = myList;

@@ -103,9 +103,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 query = query.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
             }
 
-            // Each distinct master_id is one invoice. This set drives both the invoice count and
-            // the grouping loop below.
-            var distinct_items = query.OrderBy(r => r.InvoiceDate).Select(r => r.master_id).Distinct();
+            // Each distinct master_id and entity_type is one invoice. This set drives both the invoice
+            // count and the grouping loop below.
+            var distinct_items = query.OrderBy(r => r.InvoiceDate).Select(r => new { r.master_id, r.entity_type }).Distinct();
 
             if (distinct_items == null)
             {
@@ -126,7 +126,7 @@ namespace GalnoTix.UserSide.UserControlReport
             foreach (var distinct_item in distinct_items)
             {
 
-                var Master_Group_LIST = query.Where(r => r.master_id == distinct_item);
+                var Master_Group_LIST = query.Where(r => r.master_id == distinct_item.master_id && r.entity_type == distinct_item.entity_type);
                 if (Master_Group_LIST != null)
                 {
                     // An invoice becomes one grid row per distinct tax rate. For example, an
@@ -176,10 +176,9 @@ namespace GalnoTix.UserSide.UserControlReport
                         }
                     }
 
-                    // Invoice value is added once per invoice group, outside the rate loop.
-                    // Splitting an invoice into several rate rows therefore does not change this
-                    // total.
-                    totalInoiceValue = totalInoiceValue + Master_Group_LIST.Sum(r => r.InvoiceValue);
+                    // Invoice value is added once per invoice group, outside the rate loop; every
+                    // line repeats it, so it is taken once.
+                    totalInoiceValue = totalInoiceValue + Master_Group_LIST.Max(r => r.InvoiceValue);
                 }
             }
 

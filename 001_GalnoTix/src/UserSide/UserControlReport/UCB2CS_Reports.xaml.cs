@@ -83,9 +83,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 item = from r in item where r.E_Com_GSTIN == txt_search.Text.Trim() select r;
             }
 
-            // ToList runs the query once. Each invoice's master_id then appears once, in
+            // ToList runs the query once. Each invoice (master_id and kind) then appears once, in
             // invoice-date order.
-            var distinct_list = (from r in item.OrderBy(r => r.InvoiceDate).ToList() select r.master_id).Distinct();
+            var distinct_list = (from r in item.OrderBy(r => r.InvoiceDate).ToList() select new { r.master_id, r.entity_type }).Distinct();
 
             if (distinct_list == null) { return; }
 
@@ -97,11 +97,11 @@ namespace GalnoTix.UserSide.UserControlReport
             decimal? overallTotalCGST = new decimal?(0);
             decimal? overallTotalSGST = new decimal?(0);
             decimal? overallTotalIGST = new decimal?(0);
-            foreach (long distinct_item in distinct_list)
+            foreach (var distinct_item in distinct_list)
             {
                 // calcution of tax rate
 
-                var listitem = item.Where(r => r.master_id == distinct_item);
+                var listitem = item.Where(r => r.master_id == distinct_item.master_id && r.entity_type == distinct_item.entity_type);
                 if (listitem != null)
                 {
                     // Each distinct tax rate on an invoice becomes its own report row.

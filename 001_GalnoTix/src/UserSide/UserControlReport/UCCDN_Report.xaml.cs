@@ -77,8 +77,10 @@ namespace GalnoTix.UserSide.UserControlReport
                 {
                     return;
                 }
-                // The selected note's id is passed to UCPRTran through the shared PR_tran_main_id,
-                // so it must be set before the screen is created.
+                // The selected note's id is passed to UCPRTran (or, for an item-wise debit note, to its
+                // screen) through the shared id, so it must be set before the screen is created.
+                if ((item as vw_cdn_report).Reason == "Debit Note")
+                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id); (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran(); return; }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(id);
                 (this.Parent as ContentControl).Content = new UCPRTran();
             }
@@ -104,11 +106,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 report = report.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
             }
 
-            IQueryable<long?> distict = null;
-
-            // Each distinct master_id is one note. Every query below derives from this deferred
-            // query, so each loop step sends its own database query.
-            distict = report.OrderBy(r => r.InvoiceDate).Select(r => r.master_id).Distinct();
+            // Each distinct master_id and Reason (the kind of note) is one note. Every query below
+            // derives from this deferred query, so each loop step sends its own database query.
+            var distict = report.OrderBy(r => r.InvoiceDate).Select(r => new { r.master_id, r.Reason }).Distinct();
 
             if (distict == null)
             {
@@ -135,7 +135,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // grid rows, the first holding the summed amounts of its two lines.
             foreach (var distinct_item in distict)
             {
-                var cr = report.Where(r => r.master_id == distinct_item);
+                var cr = report.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
 
                 if (cr == null)
                 {
@@ -184,10 +184,8 @@ namespace GalnoTix.UserSide.UserControlReport
                         }
                     }
                 }
-                // InvoiceValue is summed over every line of the note, not once per rate group. A
-                // note with three lines therefore adds its invoice value three times if each line
-                // repeats it.
-                InvoiceValue = InvoiceValue + cr.Sum(r => r.InvoiceValue);
+                // InvoiceValue is added once per note; every line repeats it.
+                InvoiceValue = InvoiceValue + cr.Max(r => r.InvoiceValue);
             }
 
             grdItem.ItemsSource = bindlist;
@@ -249,6 +247,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 {
                     return;
                 }
+                if ((item as vw_cdn_report).Reason == "Debit Note")
+                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id); (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran(); return; }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(id);
                 (this.Parent as ContentControl).Content = new UCPRTran();
             }

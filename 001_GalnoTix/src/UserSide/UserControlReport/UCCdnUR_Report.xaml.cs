@@ -76,7 +76,9 @@ namespace GalnoTix.UserSide.UserControlReport
                     return;
                 }
                 // The document id is stored in the shared PropGetSet before the opened screen
-                // replaces this one in the parent.
+                // replaces this one in the parent; an item-wise debit note opens its own screen.
+                if ((selected_item as vw_cdn_report).Reason == "Debit Note")
+                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(selectedItem); ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran(); return; }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(selectedItem);                
 
                 ((((ContentControl)this.Parent))).Content = new UCPRTran();
@@ -101,8 +103,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 cr = cr.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
             }
 
-            // Each distinct master_id is one document. Its count becomes the invoice total.
-            var checkDistinct = cr.OrderBy(r => r.InvoiceDate).Select(r => r.master_id).Distinct();
+            // Each distinct master_id and Reason (the kind of note) is one document. Its count
+            // becomes the invoice total.
+            var checkDistinct = cr.OrderBy(r => r.InvoiceDate).Select(r => new { r.master_id, r.Reason }).Distinct();
             if (checkDistinct == null)
                 return;
             // Recipients are counted as distinct GSTIN values across all matching lines, not per
@@ -113,7 +116,7 @@ namespace GalnoTix.UserSide.UserControlReport
             decimal? totalInvoiceValue = 0, totalTaxableValue = 0, totalCessAmount = 0, totalCGSTAmount = 0, totalSGSTAmount = 0, totalIGSTAmount = 0;
             foreach (var distinct_item in checkDistinct)
             {
-                var count = cr.Where(r => r.master_id == distinct_item);
+                var count = cr.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
                 if (count != null)
                 {
                     // The grid gets one row per distinct document and rate pair. For example, two
@@ -156,10 +159,10 @@ namespace GalnoTix.UserSide.UserControlReport
                             }
                         }
                     }
-                    // Invoice value is added once per document, outside the rate loop, and summed
-                    // over all of its lines. A document with lines at 5% and 18% gives two grid
+                    // Invoice value is added once per document, outside the rate loop (every line
+                    // repeats it). A document with lines at 5% and 18% gives two grid
                     // rows but one contribution to the invoice total.
-                    totalInvoiceValue = totalInvoiceValue + count.Sum(r => r.InvoiceValue);
+                    totalInvoiceValue = totalInvoiceValue + count.Max(r => r.InvoiceValue);
                 }
             }
 
@@ -230,6 +233,8 @@ namespace GalnoTix.UserSide.UserControlReport
                     return;
                 }
                 // This Enter key path mirrors the double-click path and opens the same document.
+                if ((selectedItem as vw_cdn_report).Reason == "Debit Note")
+                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(strID); ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran(); return; }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(strID);
                 ((((ContentControl)this.Parent))).Content = new UCPRTran();
             }

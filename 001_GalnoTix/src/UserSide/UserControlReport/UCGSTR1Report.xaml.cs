@@ -128,8 +128,8 @@ namespace GalnoTix.UserSide.UserControlReport
             if (txt_search.Text != "")
                 res = res.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
 
-            // Each invoice is counted once, however many lines it has.
-            var distinct_master = res.OrderBy(r => r.InvoiceDate).Select(r => r.master_id).Distinct();
+            // Each invoice is counted once, however many lines it has; each kind of sale numbers from 1.
+            var distinct_master = res.OrderBy(r => r.InvoiceDate).Select(r => new { r.master_id, r.entity_type }).Distinct();
             if (distinct_master == null)
                 return;
 
@@ -150,7 +150,7 @@ namespace GalnoTix.UserSide.UserControlReport
             foreach (var distinct_item in distinct_master)
             {
                 var qry = from r in res
-                          where r.master_id == distinct_item
+                          where r.master_id == distinct_item.master_id && r.entity_type == distinct_item.entity_type
                           select r;
 
                 if (qry == null)
@@ -207,9 +207,8 @@ namespace GalnoTix.UserSide.UserControlReport
                     }
                 }
 
-                // Invoice value is added once per invoice after the rate loop, taken from all of
-                // that invoice's lines rather than per rate row.
-                totalInoiceValue = totalInoiceValue + qry.Sum(r => r.InvoiceValue);
+                // Invoice value is added once per invoice after the rate loop; every line repeats it.
+                totalInoiceValue = totalInoiceValue + qry.Max(r => r.InvoiceValue);
             }
             // Setting a new list rebuilds the grid. Columns are regenerated through
             // grdItem_AutoGeneratingColumn.

@@ -162,9 +162,9 @@ namespace GalnoTix.UserSide.UserControlReport
                             }
                         }
                     }
-                    // Invoice value is summed over every line of the invoice, outside the rate
-                    // loop. It is added once per invoice, not once per rate row.
-                    tiv = tiv + filtered_data.Sum(r => r.InvoiceValue);
+                    // Invoice value is added once per invoice, outside the rate loop; every line
+                    // repeats it.
+                    tiv = tiv + filtered_data.Max(r => r.InvoiceValue);
                 }
             }
             grdItem.ItemsSource = ret;

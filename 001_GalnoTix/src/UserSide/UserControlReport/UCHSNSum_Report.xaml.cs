@@ -140,25 +140,24 @@ namespace GalnoTix.UserSide.UserControlReport
                     totalIGST = totalIGST + item.IGSTAmount;//for final
                     // The first item always opens a summary row. It is copied with the running
                     // sums, which at this point hold only that item's amounts.
-                    if (current_hsn == "")
+                    if (list2.Count == 0)
                     {
                         current_hsn = item.HSN_ACS;
                         tempHsn = copy(list2, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, count2);
                         count2++;
                     }
-                    else if (current_hsn != tempHsn)
+                    else if (current_hsn != item.HSN_ACS)
                     {
+                        // A new code opens a new summary row; its subtotals start from this item.
+                        tempHsnQty = item.TotalQty;//for subtotal
+                        tempHsnTotal = item.Total;//for subtotal
+                        tempHsnTaxable = item.TaxableValue;//for subtotal
+                        tempHsnCess = item.CessAmount;//for subtotal
+                        tempHsnCGST = item.CGSTAmount;//for subtotal
+                        tempHsnSGST = item.SGSTAmount;//for subtotal
+                        tempHsnIGST = item.IGSTAmount;//for subtotal
                         tempHsn = copy(list2, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, count2);
                         count2++;
-                        
-                        tempHsnQty = 0;//for subtotal
-                        tempHsnTotal = 0;//for subtotal
-                        tempHsnTaxable = 0;//for subtotal
-                        tempHsnCess = 0;//for subtotal
-                        tempHsnCGST = 0;//for subtotal
-                        tempHsnSGST = 0;//for subtotal
-                        tempHsnIGST = 0;//for subtotal
-                        tempHsnQty = 0;//for subtotal
                     }
                     else if (list2.Count > 0)
                     {
@@ -171,7 +170,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         list2.Last().IGSTAmount = tempHsnIGST;
                     }
                     // current_hsn holds the previous item's code on each pass. The branches above
-                    // compare it with tempHsn, which is the code of the last summary row added.
+                    // compare it with this item's code.
                     current_hsn = item.HSN_ACS;
                 }
                 this.grdItem.ItemsSource = list2;

@@ -70,6 +70,8 @@ namespace GalnoTix.UserSide.UserControlReport
             {
                 if (master_id == "")
                     return;
+                if ((item as vw_cdn_r1_report).Reason == "Credit Note")
+                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran(); return; }
                 // Convert.ToInt64 throws if the id text is not numeric.
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 (this.Parent as ContentControl).Content = new UCSRTran();
@@ -92,10 +94,10 @@ namespace GalnoTix.UserSide.UserControlReport
             // equals either its GSTIN or its E_Com_GSTIN.
             if (txt_search.Text != "")
                 main_data = main_data.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
-            // xx is the set of distinct document ids, one per invoice. It drives both the invoice
-            // count and the outer loop.
+            // xx is the set of distinct document ids and kinds (Reason), one per invoice. It drives
+            // both the invoice count and the outer loop.
             var xx = main_data.OrderBy(r => r.InvoiceDate).
-            Select(r => r.master_id).Distinct();
+            Select(r => new { r.master_id, r.Reason }).Distinct();
             if (xx == null) return;
 
             // Recipients are distinct GSTIN values across all filtered rows, not across documents.
@@ -113,7 +115,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // For example, a note with three lines at 5, 5 and 12 gives two rows.
             foreach (var distinct_item in xx)
             {
-                var data_by_master_id = main_data.Where(r => r.master_id == distinct_item);
+                var data_by_master_id = main_data.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
 
                 if (data_by_master_id != null)
                 {
@@ -162,10 +164,9 @@ namespace GalnoTix.UserSide.UserControlReport
                             }
                         }
                     }
-                    // Invoice value is added once per document, from all of its rows, outside the
-                    // rate loop. It is therefore summed at document level, not from the rate rows
-                    // shown in the grid.
-                    totalInoiceValue = totalInoiceValue + data_by_master_id.Sum(r => r.InvoiceValue);                    
+                    // Invoice value is added once per document, outside the rate loop; every row
+                    // of the document repeats it.
+                    totalInoiceValue = totalInoiceValue + data_by_master_id.Max(r => r.InvoiceValue);                    
                 }
             }
             
@@ -220,6 +221,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 string master_id = (item as vw_cdn_r1_report).master_id.ToString();
                 if (master_id == "")
                     return;
+                if ((item as vw_cdn_r1_report).Reason == "Credit Note")
+                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran(); return; }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 (this.Parent as ContentControl).Content = new UCSRTran();
             }

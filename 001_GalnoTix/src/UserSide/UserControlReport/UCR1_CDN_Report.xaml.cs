@@ -64,11 +64,13 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             // Both the double-click handler and the Enter key handler store the selected note's
             // master_id in SR_tran_main_id. The sales-return entry screen that replaces this
-            // control then opens that note.
+            // control then opens that note (an item-wise credit note opens in its own screen).
             string master_id = ((_Item as vw_cdn_r1_report).master_id.ToString());
             if (e.ClickCount > 0)
             {
                 if (master_id == "") { return; }
+                if ((_Item as vw_cdn_r1_report).Reason == "Credit Note")
+                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran(); return; }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 ((this.Parent as ContentControl).Content) = new UCSRTran();
             }
@@ -91,15 +93,15 @@ namespace GalnoTix.UserSide.UserControlReport
                 gridqurey = gridqurey.Where(r => r.GSTIN == (txt_search.Text.Trim()) || r.E_Com_GSTIN == (txt_search.Text.Trim()));
             }
 
-            IQueryable<long?> distinct_masters = null;
-            distinct_masters = gridqurey.OrderBy(r=>r.InvoiceDate).Select(r => r.master_id).Distinct();
+            var distinct_masters = gridqurey.OrderBy(r=>r.InvoiceDate).Select(r => new { r.master_id, r.Reason }).Distinct();
 
             if (distinct_masters == null)
             {
                 return;
             }
             // The recipient count is the number of distinct GSTIN values among the filtered rows.
-            // Every credit and debit note is counted as one invoice, keyed by master_id.
+            // Every credit and debit note is counted as one invoice, keyed by master_id and Reason
+            // (the kind of note).
             int receipents = gridqurey.Select(r => r.GSTIN).Distinct().Count();
             int totolInoices = (distinct_masters).Count();
             decimal? totalInoiceValue = 0, totalTaxableValue = 0, totalCessAmount = 0, totalCGSTAmount = 0, totalSGSTAmount = 0, totalIGSTAmount = 0;
@@ -108,7 +110,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // summed amounts for its own rate.
             foreach (var distinct_item in distinct_masters)
             {
-                var q = gridqurey.Where(r => r.master_id == distinct_item);
+                var q = gridqurey.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
                 if (q != null)
                 {
                     var rateitem = q.Select(r => r.Rate).Distinct();
@@ -151,10 +153,8 @@ namespace GalnoTix.UserSide.UserControlReport
                         }
                     }
 
-                    // Invoice value is summed over every line of the note rather than once per
-                    // rate group. For example, if the view repeats a note value of 1000 on three
-                    // lines, 3000 is added.
-                    totalInoiceValue = totalInoiceValue + q.Sum(r => r.InvoiceValue);
+                    // Invoice value is added once per note; the view repeats it on every line.
+                    totalInoiceValue = totalInoiceValue + q.Max(r => r.InvoiceValue);
                 }
             }
             // The grid always gets a new list, so the previous rows and the totals labels are both
@@ -211,6 +211,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 }
                 string master_id = ((_Item as vw_cdn_r1_report).master_id.ToString());
                 if (master_id == "") { return; }
+                if ((_Item as vw_cdn_r1_report).Reason == "Credit Note")
+                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran(); return; }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 ((this.Parent as ContentControl).Content) = new UCSRTran();
             }

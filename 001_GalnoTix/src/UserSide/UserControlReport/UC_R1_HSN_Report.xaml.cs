@@ -121,8 +121,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 decimal? grandSGST = 0;
                 decimal? grandIGST = 0;
 
-                // These running totals are added into the current grouped row. They go back to
-                // zero only when a new row is started in the second branch.
+                // These running totals are added into the current grouped row. They start again
+                // from the row's own amounts only when a new row is started in the second branch.
                 decimal? toalQty = 0;
                 decimal? toalValue = 0;
                 decimal? totalTaxableValue = 0;
@@ -153,26 +153,25 @@ namespace GalnoTix.UserSide.UserControlReport
 
                     // The first row read starts the first grouped row with totals that already
                     // include it.
-                    if (current_hsn == "" )
+                    if (report.Count == 0)
                     {
                         current_hsn = item.HSN_ACS;
                         flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess,
                             totalCGST, totalSGST, totalIGST, item, repo, srno);
                         
-                    }else if (current_hsn != flag )
+                    }else if (current_hsn != item.HSN_ACS)
                     {
-                        // A new grouped row is added when the HSN code from the previous iteration
-                        // differs from the code last copied into a row.
+                        // A new grouped row is added when this row's HSN code differs from the
+                        // previous row's; its totals start from this row.
+                        toalValue = item.Total;
+                        toalCess = item.CessAmount;
+                        totalTaxableValue = item.TaxableValue;
+                        totalCGST = item.CGSTAmount;
+                        totalSGST = item.SGSTAmount;
+                        totalIGST = item.IGSTAmount;
+                        toalQty = item.TotalQty;
                         flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess, totalCGST,
                             totalSGST, totalIGST, item, repo, srno);
-
-                        toalValue = 0;
-                        toalCess = 0;
-                        totalTaxableValue = 0;
-                        totalCGST = 0;
-                        totalSGST = 0;
-                        totalIGST = 0;
-                        toalQty = 0;
 
                     }
                     else if (report.Count > 0)
