@@ -837,18 +837,19 @@ WHERE s.status IN (1, 3);
 CREATE VIEW vw_stock_report AS
 SELECT s.id, s.item_master_id, i.Uid, i.Company_Name, i.Item_Type, s.godown, s.place, s.entity_master_id, s.entity,
   i.Name, s.tran_date AS EntryDate,
-  CASE s.entity WHEN 0 THEN 'Opening Stock' WHEN 1 THEN 'Purchase' WHEN 2 THEN 'Credit Sale' WHEN 3 THEN 'Purchase DC' WHEN 4 THEN 'Sales Return' WHEN 5 THEN 'Cash Sale' WHEN 6 THEN 'Whole Sale Cash' WHEN 7 THEN 'Whole Sale Credit' WHEN 8 THEN 'Sale Delivary Challan' WHEN 9 THEN 'Purchase Return' WHEN 10 THEN 'Stock Transfer Out' WHEN 11 THEN 'Stock Transfer In' WHEN 12 THEN 'Unit Convert Out' WHEN 13 THEN 'Unit Convert In' END AS EntryType,
+  CASE s.entity WHEN 0 THEN 'Opening Stock' WHEN 1 THEN 'Purchase' WHEN 2 THEN 'Credit Sale' WHEN 3 THEN 'Purchase DC' WHEN 4 THEN 'Sales Return' WHEN 5 THEN 'Cash Sale' WHEN 6 THEN 'Whole Sale Cash' WHEN 7 THEN 'Whole Sale Credit' WHEN 8 THEN 'Sale Delivary Challan' WHEN 9 THEN 'Purchase Return' WHEN 10 THEN 'Stock Transfer Out' WHEN 11 THEN 'Stock Transfer In' WHEN 12 THEN 'Unit Convert Out' WHEN 13 THEN 'Unit Convert In' WHEN 14 THEN 'Disposed' END AS EntryType,
   s.tr_no, s.ref_no, s.qty, s.batch_no, s.serial_no, s.imei_no, s.mfg_date, s.expiry_date, s.warranty_date,
   s.rate AS Base_Rate, s.rate_inc AS Rate, a.Name AS PartyName, s.status
 FROM stock_tran_tbl s LEFT JOIN item_master_tbl i ON i.id = s.item_master_id
   LEFT JOIN ac_master_tbl a ON a.id = s.ac_no
 WHERE s.status <> 0;
 
--- each stock-out row beside the stock-in row it drew on (self_id); amounts = qty x base rate (rate, else rate_inc)
+-- each sale's stock-out row (credit, cash, whole sale, whole sale cash, delivery challan) beside the stock-in row
+-- it drew on (self_id); amounts = qty x base rate (rate, else rate_inc)
 CREATE VIEW vw_profit_report AS
 SELECT o.id, i.Uid, i.Company_Name, i.Item_Type, o.godown, o.place, i.Name, g.name AS "name:1", o.item_master_id,
   o.tran_date AS EntryDate,
-  CASE o.entity WHEN 0 THEN 'Opening Stock' WHEN 1 THEN 'Purchase' WHEN 2 THEN 'Credit Sale' WHEN 3 THEN 'Purchase DC' WHEN 4 THEN 'Sales Return' WHEN 5 THEN 'Cash Sale' WHEN 6 THEN 'Whole Sale Cash' WHEN 7 THEN 'Whole Sale Credit' WHEN 8 THEN 'Sale Delivary Challan' WHEN 9 THEN 'Purchase Return' WHEN 10 THEN 'Stock Transfer Out' WHEN 11 THEN 'Stock Transfer In' WHEN 12 THEN 'Unit Convert Out' WHEN 13 THEN 'Unit Convert In' END AS EntryType,
+  CASE o.entity WHEN 0 THEN 'Opening Stock' WHEN 1 THEN 'Purchase' WHEN 2 THEN 'Credit Sale' WHEN 3 THEN 'Purchase DC' WHEN 4 THEN 'Sales Return' WHEN 5 THEN 'Cash Sale' WHEN 6 THEN 'Whole Sale Cash' WHEN 7 THEN 'Whole Sale Credit' WHEN 8 THEN 'Sale Delivary Challan' WHEN 9 THEN 'Purchase Return' WHEN 10 THEN 'Stock Transfer Out' WHEN 11 THEN 'Stock Transfer In' WHEN 12 THEN 'Unit Convert Out' WHEN 13 THEN 'Unit Convert In' WHEN 14 THEN 'Disposed' END AS EntryType,
   o.tr_no, o.ref_no, o.qty, o.batch_no, o.serial_no, o.imei_no, o.expiry_date, o.warranty_date, o.rate AS Base_Rate,
   o.rate_inc AS Rate, o.qty * COALESCE(o.rate, o.rate_inc) AS sales_amount, a.Name AS PartyName, o.status,
   o.entity_master_id, o.entity, s.id AS pid, s.rate AS Base_Rate1, s.rate_inc AS Rate1,
@@ -857,7 +858,7 @@ FROM stock_tran_tbl o JOIN stock_tran_tbl s ON s.id = o.self_id
   LEFT JOIN item_master_tbl i ON i.id = o.item_master_id
   LEFT JOIN godown_master_tbl g ON g.id = o.godown
   LEFT JOIN ac_master_tbl a ON a.id = o.ac_no
-WHERE o.status = 2;
+WHERE o.status = 2 AND o.entity IN (2, 5, 6, 7, 8);
 
 -- purchase lines with their bill header
 CREATE VIEW vw_purchase_report AS
@@ -893,13 +894,14 @@ FROM purchase_tran_tbl t LEFT JOIN item_master_tbl i ON i.id = t.Name
   LEFT JOIN area_or_branch_master_tbl ar ON ar.id = a.Area;
 
 -- the lines of the four kinds of sale with their bill header; entity = the stock entity code as text
--- ('2' credit sale, '5' cash sale, '7' whole sale, '6' whole sale cash); Credit_Sale_Rate carries each kind's rate
+-- ('2' credit sale, '5' cash sale, '7' whole sale, '6' whole sale cash); Credit_Sale_Rate carries each kind's rate;
+-- "id:1" = line id * 10 + entity, so the key stays unique across the kinds (each numbers its lines from 1)
 CREATE VIEW vw_sales_report AS
 SELECT t.id, t.Uid, t.Item_Code, br.name AS Brand_Name, i.Name, t.Item_Description, ty.name AS Item_Type,
   co.name AS Company_Name, t.Packing_Size, g.name AS godown, p.name AS location, t.Colour, t.ItemSize, t.UNO,
   t.SysBatchNo, t.imei_no, t.serial_no, t.warranty_date, t.mfg_date, t.ModelNo, t.BatchNo, t.ExpDate, t.Qty,
   u.name AS Unit, t.Credit_Sale_Rate, t.MRP, t.Amount, t.FreeQty, t.Disc_in_Per, t.DisAmt, t.SchemePer, t.SchemeAmt,
-  t.Vat_in_Per, t.VATAmt, t.ExpPer, t.ExpAmt, t.Total, t.status, t.base_rate AS BaseRate, t.id AS "id:1",
+  t.Vat_in_Per, t.VATAmt, t.ExpPer, t.ExpAmt, t.Total, t.status, t.base_rate AS BaseRate, t.id * 10 + 2 AS "id:1",
   t.Uid AS "Uid:1", t.sales_master_id, t.Item_Code AS "Item_Code:1", t.Brand_Name AS "Brand_Name:1",
   t.Name AS "Name:1", t.Item_Description AS "Item_Description:1", t.Company_Name AS "Company_Name:1",
   t.Packing_Size AS "Packing_Size:1", t.Colour AS "Colour:1", t.ItemSize AS "ItemSize:1", t.ModelNo AS "ModelNo:1",
@@ -933,7 +935,7 @@ SELECT t.id, t.Uid, t.Item_Code, br.name AS Brand_Name, i.Name, t.Item_Descripti
   t.SysBatchNo, t.imei_no, t.serial_no, t.warranty_date, t.mfg_date, t.ModelNo, t.BatchNo, t.ExpDate, t.Qty,
   u.name AS Unit, t.Cash_Sale_Rate AS Credit_Sale_Rate, t.MRP, t.Amount, t.FreeQty, t.Disc_in_Per, t.DisAmt,
   t.SchemePer, t.SchemeAmt, t.Vat_in_Per, t.VATAmt, t.ExpPer, t.ExpAmt, t.Total, t.status, t.base_rate AS BaseRate,
-  t.id AS "id:1", t.Uid AS "Uid:1", t.cash_sales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
+  t.id * 10 + 5 AS "id:1", t.Uid AS "Uid:1", t.cash_sales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
   t.Brand_Name AS "Brand_Name:1", t.Name AS "Name:1", t.Item_Description AS "Item_Description:1",
   t.Company_Name AS "Company_Name:1", t.Packing_Size AS "Packing_Size:1", t.Colour AS "Colour:1",
   t.ItemSize AS "ItemSize:1", t.ModelNo AS "ModelNo:1", t.BatchNo AS "BatchNo:1", t.ExpDate AS "ExpDate:1",
@@ -966,7 +968,7 @@ SELECT t.id, t.Uid, t.Item_Code, br.name AS Brand_Name, i.Name, t.Item_Descripti
   t.SysBatchNo, t.imei_no, t.serial_no, t.warranty_date, t.mfg_date, t.ModelNo, t.BatchNo, t.ExpDate, t.Qty,
   u.name AS Unit, t.Wolesale_Credit_Sale_Rate AS Credit_Sale_Rate, t.MRP, t.Amount, t.FreeQty, t.Disc_in_Per, t.DisAmt,
   t.SchemePer, t.SchemeAmt, t.Vat_in_Per, t.VATAmt, t.ExpPer, t.ExpAmt, t.Total, t.status, t.base_rate AS BaseRate,
-  t.id AS "id:1", t.Uid AS "Uid:1", t.wholesales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
+  t.id * 10 + 7 AS "id:1", t.Uid AS "Uid:1", t.wholesales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
   t.Brand_Name AS "Brand_Name:1", t.Name AS "Name:1", t.Item_Description AS "Item_Description:1",
   t.Company_Name AS "Company_Name:1", t.Packing_Size AS "Packing_Size:1", t.Colour AS "Colour:1",
   t.ItemSize AS "ItemSize:1", t.ModelNo AS "ModelNo:1", t.BatchNo AS "BatchNo:1", t.ExpDate AS "ExpDate:1",
@@ -999,7 +1001,7 @@ SELECT t.id, t.Uid, t.Item_Code, br.name AS Brand_Name, i.Name, t.Item_Descripti
   t.SysBatchNo, t.imei_no, t.serial_no, t.warranty_date, t.mfg_date, t.ModelNo, t.BatchNo, t.ExpDate, t.Qty,
   u.name AS Unit, t.Wolesale_Cash_Sale_Rate AS Credit_Sale_Rate, t.MRP, t.Amount, t.FreeQty, t.Disc_in_Per, t.DisAmt,
   t.SchemePer, t.SchemeAmt, t.Vat_in_Per, t.VATAmt, t.ExpPer, t.ExpAmt, t.Total, t.status, t.base_rate AS BaseRate,
-  t.id AS "id:1", t.Uid AS "Uid:1", t.wcash_sales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
+  t.id * 10 + 6 AS "id:1", t.Uid AS "Uid:1", t.wcash_sales_master_id AS sales_master_id, t.Item_Code AS "Item_Code:1",
   t.Brand_Name AS "Brand_Name:1", t.Name AS "Name:1", t.Item_Description AS "Item_Description:1",
   t.Company_Name AS "Company_Name:1", t.Packing_Size AS "Packing_Size:1", t.Colour AS "Colour:1",
   t.ItemSize AS "ItemSize:1", t.ModelNo AS "ModelNo:1", t.BatchNo AS "BatchNo:1", t.ExpDate AS "ExpDate:1",
@@ -1058,21 +1060,21 @@ FROM ac_master_tbl a LEFT JOIN area_or_branch_master_tbl ar ON ar.id = a.Area
   LEFT JOIN ledger_tran_tbl l ON l.account_id = a.id AND l.is_clear = 1 AND l.entity_type_id <> 2
 GROUP BY a.id;
 
--- receipts made by bank (iscash <> 0) still pending (status 1)
+-- receipts made by bank (iscash <> 0) still pending (status 0)
 CREATE VIEW vw_bank_reconcilation AS
 SELECT ROW_NUMBER() OVER (ORDER BY e.tr_date, e.id) AS "rowid", e.id AS Id, e.tr_date AS TrDate,
   'Receipt' AS EntryType, e.tr_no AS TrNo, e.ref_no AS RefNo, e.account_id AS Account_Id, a.Name,
   e.narration AS Narration, e.amount AS Amount, e.bank_account_id
 FROM receipt_entry_tbl e LEFT JOIN ac_master_tbl a ON a.id = e.account_id
-WHERE e.iscash <> 0 AND e.status = 1;
+WHERE e.iscash <> 0 AND e.status = 0;
 
--- payments made by bank (iscash <> 0) still pending (status 1)
+-- payments made by bank (iscash <> 0) still pending (status 0)
 CREATE VIEW vw_bank_reconcilation_payment AS
 SELECT ROW_NUMBER() OVER (ORDER BY e.tr_date, e.id) AS "rowid", e.id AS Id, e.tr_date AS TrDate,
   'Payment' AS EntryType, e.tr_no AS TrNo, e.ref_no AS RefNo, e.account_id AS Account_Id, a.Name,
   e.narration AS Narration, e.amount AS Amount, e.bank_account_id
 FROM payment_entry_tbl e LEFT JOIN ac_master_tbl a ON a.id = e.account_id
-WHERE e.iscash <> 0 AND e.status = 1;
+WHERE e.iscash <> 0 AND e.status = 0;
 
 -- (not mapped) every sales line of the four kinds of sale with its GST figures: entity_type '1' sales, '2' cash,
 -- '3' whole sale, '4' whole sale cash; id = line id * 10 + entity_type; TaxableValue = line total less its taxes;

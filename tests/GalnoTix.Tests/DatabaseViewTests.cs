@@ -93,11 +93,14 @@ namespace GalnoTix.Tests
         {
             Exec(@"INSERT INTO ac_master_tbl(id, Name) VALUES (9001, 'Cust X'), (9002, 'Bank X');
                    INSERT INTO receipt_entry_tbl(id, tr_no, tr_date, iscash, account_id, amount, bank_account_id, status)
-                     VALUES (901, 5, '2024-04-10 00:00:00', 1, 9001, 500, 9002, 1);
+                     VALUES (901, 5, '2024-04-10 00:00:00', 1, 9001, 500, 9002, 0), (902, 6, '2024-04-10 00:00:00', 1, 9001, 80, 9002, 1);
+                   INSERT INTO payment_entry_tbl(id, tr_date, iscash, account_id, amount, status)
+                     VALUES (901, '2024-04-10 00:00:00', 1, 9001, 40, 0), (902, '2024-04-10 00:00:00', 1, 9001, 40, 2);
                    INSERT INTO journal_main_tbl(id, tr_no, debit_total) VALUES (901, '3', 70);
                    INSERT INTO journal_tran_tbl(journal_master_id, ac_id, amount, status) VALUES (901, 9002, 70, 1), (901, 9001, 70, 2);");
-            Assert.Equal(new object[] { "Cust X", "Bank X", 1L }, Rows("SELECT Name, Bank, Status FROM vw_receipt_entry WHERE Id = 901").Single());
-            Assert.Equal("Receipt", One("SELECT EntryType FROM vw_bank_reconcilation WHERE Id = 901"));
+            Assert.Equal(new object[] { "Cust X", "Bank X", 0L }, Rows("SELECT Name, Bank, Status FROM vw_receipt_entry WHERE Id = 901").Single());
+            // Issue 30: the pending cheques (status 0) are listed, the cleared (1) and bounced (2) are not.
+            Assert.Equal(new[] { "Receipt 901", "Payment 901" }, Rows("SELECT EntryType || ' ' || Id FROM vw_bank_reconcilation UNION ALL SELECT EntryType || ' ' || Id FROM vw_bank_reconcilation_payment").Select(r => r[0]));
             Assert.Equal(new object[] { "Bank X", "Cust X" }, Rows("SELECT DebitAccountName, CreditAccountName FROM vw_journal_main WHERE Id = 901").Single());
         }
 
@@ -114,12 +117,29 @@ namespace GalnoTix.Tests
                      (9003, 9001, '2024-04-05 00:00:00', 4, 150, 150, 'A', 2, 2, 7, 9001),
                      (9004, 9001, '2024-04-05 00:00:00', 3, 150, 150, 'A', 0, 2, 8, 9001),
                      (9005, 9001, '2024-04-03 00:00:00', 8, 90, 90, 'C', 1, 3, 2, NULL),
-                     (9006, 9001, '2024-04-04 00:00:00', 8, 90, 90, 'C', 3, 1, 3, 9005);");
+                     (9006, 9001, '2024-04-04 00:00:00', 8, 90, 90, 'C', 3, 1, 3, 9005),
+                     (9007, 9001, '2024-04-06 00:00:00', 1, 120, 120, 'B', 2, 10, 1, 9002),
+                     (9008, 9001, '2024-04-06 00:00:00', 1, 120, 120, 'B', 2, 12, 1, 9002),
+                     (9009, 9001, '2024-04-06 00:00:00', 1, 120, 120, 'B', 2, 14, 1, 9002);");
             var cur = Rows("SELECT id, qty FROM vw_stock_current WHERE item_master_id = 9001 ORDER BY id").ToDictionary(r => (long)r[0], r => Dec(r[1]));
-            Assert.Equal(new Dictionary<long, decimal> { [9001] = 6, [9002] = 5, [9005] = 0, [9006] = 8 }, cur);
+            Assert.Equal(new Dictionary<long, decimal> { [9001] = 6, [9002] = 2, [9005] = 0, [9006] = 8 }, cur);
             Assert.Equal(new long[] { 9001, 9002, 9006 }, Rows("SELECT id FROM vw_stock_tran WHERE item_master_id = 9001 ORDER BY id").Select(r => (long)r[0]));
             var p = Rows("SELECT id, pid, sales_amount, pur_amount, EntryType FROM vw_profit_report").Single();
             Assert.Equal(new object[] { 9003L, 9001L, 600m, 400m, "Credit Sale" }, new[] { p[0], p[1], Dec(p[2]), Dec(p[3]), p[4] });
+            // Issue 30: a transfer (10), a unit conversion (12) and a disposal (14) draw stock but are no sale.
+            Assert.Equal("Disposed", One("SELECT EntryType FROM vw_stock_report WHERE id = 9009"));
+        }
+
+        // Issue 30: each kind of sale numbers its bills and lines from 1; the view's key still tells their lines apart.
+        [Fact]
+        public void SalesReportKeepsALineOfEachKindApart()
+        {
+            Exec(@"INSERT INTO ac_master_tbl(id, Name) VALUES (9001, 'Cust X');
+                   INSERT INTO sales_tran_main_tbl(id, tr_no, account_id) VALUES (1, '1', 9001);
+                   INSERT INTO cash_sales_tran_main_tbl(id, tr_no, account_id) VALUES (1, '1', 9001);
+                   INSERT INTO sales_tran_tbl(id, sales_master_id, Qty) VALUES (1, 1, 2);
+                   INSERT INTO cash_sales_tran_tbl(id, cash_sales_master_id, Qty) VALUES (1, 1, 3);");
+            Assert.Equal(2L, One("SELECT COUNT(DISTINCT id || ' ' || [id:1] || ' ' || [Id:2] || ' ' || Account_Id) FROM vw_sales_report"));
         }
 
         [Fact]
