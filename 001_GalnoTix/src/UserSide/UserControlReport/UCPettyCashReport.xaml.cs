@@ -81,7 +81,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     return;
                 }
                 PropGetSet.petty_cash_main_id = Convert.ToInt64((id));
-                (this.Parent as ContentControl).Content = new UCPettyCashReport();
+                (this.Parent as ContentControl).Content = new UCPettyCashTran();
             }
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
@@ -161,7 +161,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     return;
                 }
                 PropGetSet.petty_cash_main_id = Convert.ToInt64((id));
-                (this.Parent as ContentControl).Content = new UCPettyCashReport();
+                (this.Parent as ContentControl).Content = new UCPettyCashTran();
             }
         }
 

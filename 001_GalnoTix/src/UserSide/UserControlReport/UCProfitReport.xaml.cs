@@ -320,6 +320,8 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         return;
                     }
+                    // OpenEntry reads entity_master_id only, so the purchase side's master id goes there.
+                    stock_main.entity_master_id = stock_main.entity_master_id1;
                     PropGetSet.stock_tran_id = Convert.ToInt64(ID);
                 }
 
@@ -645,6 +647,8 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         return;
                     }
+                    // OpenEntry reads entity_master_id only, so the purchase side's master id goes there.
+                    stock_main.entity_master_id = stock_main.entity_master_id1;
                     PropGetSet.stock_tran_id = Convert.ToInt64(ID);
                 }
 

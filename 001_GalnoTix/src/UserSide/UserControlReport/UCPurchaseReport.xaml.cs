@@ -224,18 +224,16 @@ namespace GalnoTix.UserSide.UserControlReport
                 var stock_main = grdItem.SelectedItem;
                 if (stock_main == null)
                     return;
-                var main = stock_main as vw_sales_report;
+                var main = stock_main as vw_purchase_report;
                 if (main == null)
                     return;
-                var ID = main.sales_master_id;
-                var entity = new long?(0);
+                var ID = main.purchase_master_id;
                 // An id of null or 0 means the row has no source transaction, so nothing is
                 // opened.
                 if (Convert.ToString(ID) != "" && ID != 0)
                 {
-                    entity = Convert.ToInt32(main.entity);
-                    PropGetSet.stock_tran_id = Convert.ToInt64(ID);
-                    OpenEntry(main, ID, entity);
+                    PropGetSet.Purchase_tran_main_id = Convert.ToInt64(ID);
+                    (this.Parent as ContentControl).Content = new UCPurchaseTran();
                 }
             }
         }
@@ -504,16 +502,14 @@ namespace GalnoTix.UserSide.UserControlReport
                 var stock_main = grdItem.SelectedItem;
                 if (stock_main == null)
                     return;
-                var main = stock_main as vw_sales_report;
+                var main = stock_main as vw_purchase_report;
                 if (main == null)
                     return;
-                var ID = main.sales_master_id;
-                var entity = new long?(0);
+                var ID = main.purchase_master_id;
                 if (Convert.ToString(ID) != "" && ID != 0)
                 {
-                    entity = Convert.ToInt32(main.entity);
-                    PropGetSet.stock_tran_id = Convert.ToInt64(ID);
-                    OpenEntry(main, ID, entity);
+                    PropGetSet.Purchase_tran_main_id = Convert.ToInt64(ID);
+                    (this.Parent as ContentControl).Content = new UCPurchaseTran();
                 }
             }
         }
