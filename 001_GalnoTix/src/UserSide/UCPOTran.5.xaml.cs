@@ -24,14 +24,19 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btn_view_Click(object sender, RoutedEventArgs e)
         {
-            pm pm = new pm();
             PopupPO_master_view_grid psvw = new PopupPO_master_view_grid();
             // A new context is created on each view so the reload reads current rows, not entities
             // cached from an earlier load.
             this.vm = new KDEDBContext(PropGetSet.Server);
 
             psvw.ShowDialog();
+            view();
+        }
 
+        /// <summary>Loads the order whose id PropGetSet.PO_tran_main_id holds (the picker's choice, or a report's).</summary>
+        private void view()
+        {
+            pm pm = new pm();
             // Nothing was picked, so the current screen is left as it is.
             if (PropGetSet.PO_tran_main_id == 0)
             {

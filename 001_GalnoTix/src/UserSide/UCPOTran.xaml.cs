@@ -55,6 +55,7 @@ namespace GalnoTix.UserSide
             {
                 chkIncludeVat.IsChecked = setting.include;
             }
+            view();
         }
 
         private void loadAccountandGodown()

@@ -24,7 +24,12 @@ namespace GalnoTix.UserSide
             // current database state and not entities cached by an earlier load.
             vm = new KDEDBContext(PropGetSet.Server);
             uc.ShowDialog();
+            view();
+        }
 
+        /// <summary>Loads the quotation whose id PropGetSet.QC_tran_main_id holds (the list's choice, or a report's).</summary>
+        private void view()
+        {
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
 

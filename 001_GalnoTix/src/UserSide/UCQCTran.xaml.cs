@@ -39,6 +39,8 @@ namespace GalnoTix.UserSide
             {
                 chkIncludeVat.IsChecked = vt.include;
             }
+            if (PropGetSet.QC_tran_main_id != 0)
+                view();
         }
         #region Transaction
 

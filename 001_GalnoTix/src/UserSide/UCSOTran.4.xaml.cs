@@ -289,12 +289,18 @@ namespace GalnoTix.UserSide
 
         private void btn_view_Click(object sender, RoutedEventArgs e)
         {
-            var a = new { id = (Int64?)0 };
             PopupSO_master_view_grid popup = new PopupSO_master_view_grid();
             // A fresh context is created before the popup, so the reload below reads current rows
             // rather than entities cached by the old context.
             vm = new KDEDBContext(PropGetSet.Server);
             popup.ShowDialog();
+            view();
+        }
+
+        /// <summary>Loads the order whose id PropGetSet.SO_tran_main_id holds (the popup's choice, or a report's).</summary>
+        private void view()
+        {
+            var a = new { id = (Int64?)0 };
             // The popup signals a pick through PropGetSet.SO_tran_main_id; zero means nothing was
             // chosen and the screen is left untouched.
             if (PropGetSet.SO_tran_main_id == 0) return;

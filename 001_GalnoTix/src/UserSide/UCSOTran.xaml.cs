@@ -60,6 +60,7 @@ namespace GalnoTix.UserSide
                 chkIncludeVat.IsChecked = itax.include;
             }
             worker.DoWork += worker_DoWork;
+            view();
         }
         private string getMax()
         {

@@ -342,6 +342,12 @@ namespace GalnoTix.UserSide
             // the server.
             this.vm = new KDEDBContext(PropGetSet.Server);
             wind.ShowDialog();
+            view();
+        }
+
+        /// <summary>Loads the quotation whose id PropGetSet.SQC_tran_main_id holds (the popup's choice, or a report's).</summary>
+        private void view()
+        {
             if (PropGetSet.SQC_tran_main_id != 0)
             {
                 perticular_tran_list.Clear();

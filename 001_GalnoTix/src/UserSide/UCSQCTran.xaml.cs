@@ -58,6 +58,7 @@ namespace GalnoTix.UserSide
                 chkIncludeVat.IsChecked = i.include;
             }
             worker.DoWork += worker_DoWork;
+            view();
         }
 
         private string getMax()

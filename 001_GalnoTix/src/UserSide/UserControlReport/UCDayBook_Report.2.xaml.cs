@@ -238,17 +238,18 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // Get Unit Convert
             lst_alltransaction.AddRange(
-                (from obj in vm.unit_convert_tran_main_tbl join a in vm.ac_master_tbl on obj.account_id equals a.id where obj.tr_date == fromdate && obj.status == 1 select new
+                (from obj in vm.unit_convert_tran_main_tbl where obj.tr_date == fromdate && obj.status == 1 select new
                 {
                     // Only unit conversions with status equal to 1 are listed; rows with any other
-                    // status are skipped even when their date matches.
+                    // status are skipped even when their date matches. They have no account, as
+                    // stock transfers have none.
                     id = obj.id,
                     TR_Date = obj.tr_date,
                     EntryType = "Unit Convert",
                     Tr_No = obj.tr_no,
                     Ref_No = obj.ref_no,
                     Acount_Id = obj.account_id,
-                    Perticular = a.Name,
+                    Perticular = "Unit Convert",
                     Amount = obj.total_amount
                 }).AsEnumerable().Select(x => new vw_daybook_alltransaction
                 {
