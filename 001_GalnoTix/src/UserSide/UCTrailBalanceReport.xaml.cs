@@ -223,14 +223,13 @@ namespace GalnoTix.UserSide
             }
             if (act != null)
             {
-                // This sums every row in the list, including group and opening stock detail rows
-                // and the difference row. With detail rows present it can differ from totaldr and
-                // totalcr.
+                // This sums the header rows and the difference row. The group and opening stock
+                // detail rows (indented) are already counted in their header.
                 item.Add(new vw_trialbalance   
                 {
                     Perticular = "Total",
-                    CR = item.Sum(r => r.CR),
-                    DR = item.Sum(r => r.DR)
+                    CR = item.Where(r => !r.Perticular.StartsWith("   ")).Sum(r => r.CR),
+                    DR = item.Where(r => !r.Perticular.StartsWith("   ")).Sum(r => r.DR)
                 });
 
                 grdItem.ItemsSource = item;

@@ -84,16 +84,16 @@ namespace GalnoTix.UserSide.UserControlReport
                     decimal? openqty1 = 0;
                     if (pl2Openingstock != null)
                     {
-                        openqty = pl2Openingstock.Sum(r => r.total_qty);
+                        openqty = pl2Openingstock.Sum(r => r.qty);
                     }
                     if (plRetenPurchaseRetenStockIn != null)
                     {
-                        openqty1 = plRetenPurchaseRetenStockIn.Sum(r => r.total_qty);
+                        openqty1 = plRetenPurchaseRetenStockIn.Sum(r => r.qty);
                     }
-                    // Sum over a nullable column returns null when no rows match, and then opening
-                    // stock falls back to 0. Example: 50 in and 10 out gives 40, but with 50 in
-                    // and no rows out the null second sum makes it 0.
-                    types.Op_Stock = (openqty != null && openqty1 != null ? openqty - openqty1 : 0);
+                    // Sum over a nullable column returns null when no rows match, and then that
+                    // side counts 0. Example: 50 in and 10 out gives 40, and 50 in with no rows
+                    // out gives 50.
+                    types.Op_Stock = (openqty ?? 0) - (openqty1 ?? 0);
 
                     var plTotalInward = pl2.Where(r => r.status == (long)SaleType.SaleInvoice && r.tran_date >= sdate && r.tran_date < edate);
                     var plTotalOutward = pl2.Where(r => r.status == (long)SaleType.PurchaseReturn && r.tran_date >= sdate && r.tran_date < edate);
@@ -101,11 +101,11 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         // A null sum (no rows in the month) becomes 0, so ClStock below is not
                         // made null by it.
-                        types.TotalInward = plTotalInward.Sum(r => r.total_qty) != null ? plTotalInward.Sum(r => r.total_qty) : 0;
+                        types.TotalInward = plTotalInward.Sum(r => r.qty) != null ? plTotalInward.Sum(r => r.qty) : 0;
                     }
                     if (plTotalOutward != null)
                     {
-                        types.OutWard = plTotalOutward.Sum(r => r.total_qty) != null ? plTotalOutward.Sum(r => r.total_qty) : 0;
+                        types.OutWard = plTotalOutward.Sum(r => r.qty) != null ? plTotalOutward.Sum(r => r.qty) : 0;
                     }
                     // Closing = opening + inward - outward. Example: 40 + 25 - 5 = 60.
                     types.ClStock = types.Op_Stock + types.TotalInward - types.OutWard;

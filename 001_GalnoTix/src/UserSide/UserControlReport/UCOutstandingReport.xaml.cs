@@ -126,7 +126,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // Operator precedence groups this as (in range AND is_clear == 1) OR (before fdate),
             // so every transaction dated before the start is counted whether cleared or not,
             // giving an opening balance plus only cleared movements in the period.
-            var ledger1 = (from g in vm.ledger_tran_tbl where g.date >= fdate && g.date <= tdate && g.is_clear == 1 || g.date < fdate select new { id = g.account_id, cr = g.credit_amount, dr = g.debit_amount }).ToList();
+            var ledger1 = (from g in vm.ledger_tran_tbl where g.date >= fdate && g.date <= tdate && g.is_clear == 1 || g.date < fdate select new { id = g.account_id, cr = g.credit_amount, dr = g.debit_amount, interest = g.interest }).ToList();
           
 
             List<Accountsitem> items = new List<Accountsitem>();
@@ -196,6 +196,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     // Values are copied property by property into the view type, then every row
                     // starts ticked for sending, matching chkAll's initial IsChecked="True".
                     PropGetSet.CopyPropertyValues(item, main_item);
+                    main_item.Interest = ledger1.Where(r => (long?)r.id == item.id).Sum(r => r.interest);
                     main_item.isSend = true;
 
                     l_list.Add(main_item);
