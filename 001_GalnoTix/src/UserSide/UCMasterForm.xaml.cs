@@ -67,7 +67,7 @@ namespace GalnoTix.UserSide
 
         protected virtual IEnumerable<cmbDummy> Rows()
         {
-            return vm.Set(type).Cast<object>().ToList().Select(r => new cmbDummy { id = Id(r), name = Convert.ToString(FieldSet.Get(r, "Name") ?? FieldSet.Get(r, "name")) });
+            return ((IEnumerable)vm.Set(type)).Cast<object>().ToList().Select(r => new cmbDummy { id = Id(r), name = Convert.ToString(FieldSet.Get(r, "Name") ?? FieldSet.Get(r, "name")) });
         }
 
         /// <summary>
