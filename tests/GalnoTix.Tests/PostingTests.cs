@@ -1,4 +1,4 @@
-// Stock and ledger posting (issues 5 and 9) through PropGetSet's own helpers, called as the purchase and credit-sale
+// Stock and ledger posting (issues 5, 9 and 23) through PropGetSet's own helpers, called as the purchase and credit-sale
 // screens' Save calls them, on a company database copied from the shipped template; the views read the result.
 using System;
 using System.Collections.Generic;
@@ -65,6 +65,19 @@ public class PostingTests
         Assert.True(PropGetSet.CheckStock(1, batches[0], Soap, 10 - leftA, out remaining));
         Assert.Equal(leftA, remaining);
         Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
+    }
+
+    [Fact]
+    public void FirstPurchaseAddsToTheItemsOpeningStock()
+    {
+        using var vm = OpenCompany();
+        // UCItemMaster's Store: the opening row (entity 0, status 1), then its own id in self_id.
+        var open = vm.stock_tran_tbl.Add(new stock_tran_tbl { item_master_id = Soap, entity_master_id = Soap, entity = 0, status = 1, tran_date = new DateTime(2024, 4, 1), narration = "Opening Stock", qty = 10, total_qty = 10, rate = 100, rate_inc = 100, total_amount = 1000 });
+        vm.SaveChanges();
+        open.self_id = open.id;
+        vm.SaveChanges();
+        Purchase(("A", 3, 2));
+        Assert.Equal((decimal?)13, new KDEDBContext(PropGetSet.Server).vw_stock_current.Where(r => r.item_master_id == Soap).Sum(r => r.qty));
     }
 
     [Fact]

@@ -40,13 +40,14 @@ namespace GalnoTix.UserSide
 
         protected override void Shown(object r)
         {
-            stock = new stock_tran_tbl();
-            stockForm.Fill(stock);
             PropGetSet.stock_Item_master_id = Id(r);
             if (Id(r) == 0)
                 grid.grdstockdetail.ItemsSource = null;
             else
                 grid.grdrStockReload();
+            grid.grdstockdetail.SelectedIndex = -1;
+            stock = new stock_tran_tbl();
+            stockForm.Fill(stock);
             PropGetSet.stock_Item_master_id = keep;
         }
 
@@ -81,6 +82,8 @@ namespace GalnoTix.UserSide
             Stamp(stock);
             if (stock.id == 0)
                 vm.stock_tran_tbl.Add(stock);
+            vm.SaveChanges();
+            stock.self_id = stock.id;
             vm.SaveChanges();
         }
 
