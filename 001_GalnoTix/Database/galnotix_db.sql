@@ -3203,7 +3203,8 @@ INSERT INTO ac_group_master_tbl (id, name, ac_under, nature_of_group, Is_cust_su
     (12, 'Fixed Assets', 3, 3, 'other', 1),
     (13, 'Loans (Liability)', 11, 4, 'bankloan', 1),
     (14, 'Capital Account', 12, 4, 'other', 1),
-    (15, 'Salary Account', 14, 2, 'employee', 1);
+    (15, 'Salary Account', 14, 2, 'employee', 1),
+    (16, 'Unsecured Loans', 11, 4, 'loan', 1);
 
 -- the account-type filter of the Account and Outstanding reports: the first row (group 0) filters nothing
 INSERT INTO account_type_tbl (id, name, ac_group_master_id) VALUES

@@ -64,6 +64,9 @@ namespace GalnoTix.Tests
             var c = Rows("SELECT Name, ac_group_master_1, area_1 FROM vw_customer_master WHERE id >= 9001").Single();
             Assert.Equal(new object[] { "Cust X", "Debtors X", "North X" }, c);
             Assert.Equal(2L, One("SELECT COUNT(*) FROM vw_ac_account_master WHERE id >= 9001"));
+            // issue 23: a loan saved with its group left blank takes the group marked for loans (UCAccountMaster), so the trial balance lists it
+            Exec("INSERT INTO ac_master_tbl(id, Name, Is_cust_supp_other, ac_group_master) VALUES (9003, 'Loan X', 'loan', (SELECT id FROM ac_group_master_tbl WHERE Is_cust_supp_other = 'loan'))");
+            Assert.Equal(1L, One("SELECT COUNT(*) FROM vw_trailbalance_report WHERE id = 9003"));
         }
 
         [Fact]

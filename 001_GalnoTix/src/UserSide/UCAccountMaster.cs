@@ -9,7 +9,7 @@ namespace GalnoTix.UserSide
     /// Account masters: each keeps ac_master_tbl rows of one kind (Is_cust_supp_other), with its
     /// form from its field-setting table and its account number from its ref_numbering counter.
     /// The opening balance is posted to the ledger as an opening entry (entity type 2) dated on
-    /// the first day of the working year: debit, or credit when CRDR is 2.
+    /// the first day of the working year it is first saved in: debit, or credit when CRDR is 2.
     /// </summary>
     public class UCAccountMaster : UCMasterForm
     {
@@ -32,10 +32,12 @@ namespace GalnoTix.UserSide
             a.Is_cust_supp_other = kind;
             // Left empty, the group is the one marked for this kind (Sundry Debtors for customers...).
             a.ac_group_master = a.ac_group_master ?? vm.ac_group_master_tbl.FirstOrDefault(g => g.Is_cust_supp_other == kind)?.id;
+            // An employee added through a voucher's add-salesman prompt is in Sales (1), where the vouchers list salesmen.
+            a.Department = fromMain && kind == "employee" ? a.Department ?? 1 : a.Department;
             base.Store(r);
             var lst = new List<ledger_tran_tbl>();
             if ((a.Opening_Balance ?? 0) != 0)
-                lst.Add(PropGetSet.InsertLedgerList(2, a.id, a.Opening_Balance, a.ac_supp_cust_id, a.ac_supp_cust_id, new DateTime(PropGetSet.CurrentYear, 4, 1), a.id, a.id, a.CRDR != 2, "Opening Balance"));
+                lst.Add(PropGetSet.InsertLedgerList(2, a.id, a.Opening_Balance, a.ac_supp_cust_id, a.ac_supp_cust_id, vm.ledger_tran_tbl.FirstOrDefault(l => l.entity_type_id == 2 && l.tran_main_id == a.id)?.date ?? new DateTime(PropGetSet.CurrentYear, 4, 1), a.id, a.id, a.CRDR != 2, "Opening Balance"));
             // Replaces the account's earlier opening entry; an empty list just removes it.
             PropGetSet.LedgerEntry(2, lst, a.id);
         }
