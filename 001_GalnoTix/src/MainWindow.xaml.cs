@@ -485,6 +485,20 @@ namespace GalnoTix
             ContentHolder.Content = ucGroup;
         }
 
+        private void misubAssetMasterFieldetting_Click(object sender, RoutedEventArgs e)
+        {
+            UCAssetMasterFSetting ucGroup = new UCAssetMasterFSetting();
+            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            ContentHolder.Content = ucGroup;
+        }
+
+        private void misubUnsecuredLoanMasterFieldetting_Click(object sender, RoutedEventArgs e)
+        {
+            UCUnsecuredLoanFSetting ucGroup = new UCUnsecuredLoanFSetting();
+            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            ContentHolder.Content = ucGroup;
+        }
+
         private void misubEmployeeMaser_Click(object sender, RoutedEventArgs e)
         {
             UCEmployee ucGroup = new UCEmployee();
