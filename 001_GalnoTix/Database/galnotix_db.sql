@@ -3095,6 +3095,24 @@ INSERT INTO GST_Setting_tbl (id, name, value, status) VALUES
     (1, 'Hamali', 0, 1),
     (2, 'Fright', 0, 1);
 
+INSERT INTO purchase_add_taxes_tbl (id, name, status) VALUES
+    (1, 'Total Amount', 1),
+    (2, 'Net Amount', 1),
+    (3, 'Net Amount', 2),
+    (4, 'Gross Amount', 2),
+    (5, 'CGST Input', 3),
+    (6, 'SGST Input', 3),
+    (7, 'IGST Input', 3);
+
+INSERT INTO sales_add_taxes_tbl (id, name, status) VALUES
+    (1, 'Total Amount', 1),
+    (2, 'Net Amount', 1),
+    (3, 'Net Amount', 2),
+    (4, 'Gross Amount', 2),
+    (5, 'CGST Output', 3),
+    (6, 'SGST Output', 3),
+    (7, 'IGST Output', 3);
+
 INSERT INTO interest_rate_tbl (id, name, rate) VALUES
     (1, 'sale', 0),
     (2, 'wholesale', 0);
@@ -3898,7 +3916,7 @@ INSERT INTO PO_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (43, 'txt', 'ExpPer', 'ExpPer', 1, 1, 43, NULL, 'decimal', 0),
     (44, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 44, NULL, 'decimal', 0),
     (45, 'txt', 'Total', 'Total', 1, 1, 45, NULL, 'decimal', 0),
-    (46, 'txt', 'BaseRate', 'BaseRate', 1, 1, 46, NULL, 'decimal', 0);
+    (46, 'txt', 'base_rate', 'base rate', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO QC_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -3946,7 +3964,7 @@ INSERT INTO QC_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (43, 'txt', 'ExpPer', 'ExpPer', 1, 1, 43, NULL, 'decimal', 0),
     (44, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 44, NULL, 'decimal', 0),
     (45, 'txt', 'Total', 'Total', 1, 1, 45, NULL, 'decimal', 0),
-    (46, 'txt', 'BaseRate', 'BaseRate', 1, 1, 46, NULL, 'decimal', 0);
+    (46, 'txt', 'base_rate', 'base rate', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO DC_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -3985,7 +4003,16 @@ INSERT INTO DC_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO PR_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4024,7 +4051,16 @@ INSERT INTO PR_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO sales_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4063,7 +4099,16 @@ INSERT INTO sales_tran_field_setting_tbl (id, controller_type, field_name, name,
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO SO_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4102,7 +4147,16 @@ INSERT INTO SO_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO SQC_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4141,7 +4195,16 @@ INSERT INTO SQC_tran_field_setting_tbl (id, controller_type, field_name, name, i
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO SDC_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4180,7 +4243,16 @@ INSERT INTO SDC_tran_field_setting_tbl (id, controller_type, field_name, name, i
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO SR_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4219,7 +4291,16 @@ INSERT INTO SR_tran_field_setting_tbl (id, controller_type, field_name, name, is
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO wholesales_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4258,7 +4339,16 @@ INSERT INTO wholesales_tran_field_setting_tbl (id, controller_type, field_name, 
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO cash_sales_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4297,7 +4387,16 @@ INSERT INTO cash_sales_tran_field_setting_tbl (id, controller_type, field_name, 
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO wcash_sales_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4336,7 +4435,16 @@ INSERT INTO wcash_sales_tran_field_setting_tbl (id, controller_type, field_name,
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0),
+    (45, 'txt', 'Cess_in_per', 'Cess in per', 1, 1, 45, NULL, 'decimal', 0),
+    (46, 'txt', 'Cess_in_Amt', 'Cess in Amt', 1, 1, 46, NULL, 'decimal', 0);
 
 INSERT INTO itemwise_debitnote_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4375,7 +4483,14 @@ INSERT INTO itemwise_debitnote_tran_field_setting_tbl (id, controller_type, fiel
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0);
 
 INSERT INTO itemwise_creditnote_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4414,7 +4529,14 @@ INSERT INTO itemwise_creditnote_tran_field_setting_tbl (id, controller_type, fie
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0),
+    (38, 'txt', 'HSN_ACS', 'HSN ACS', 1, 1, 38, NULL, 'string', 0),
+    (39, 'txt', 'CGST_in_per', 'CGST in per', 1, 1, 39, NULL, 'decimal', 0),
+    (40, 'txt', 'CGST_in_Amt', 'CGST in Amt', 1, 1, 40, NULL, 'decimal', 0),
+    (41, 'txt', 'SGST_in_per', 'SGST in per', 1, 1, 41, NULL, 'decimal', 0),
+    (42, 'txt', 'SGST_in_Amt', 'SGST in Amt', 1, 1, 42, NULL, 'decimal', 0),
+    (43, 'txt', 'IGST_in_per', 'IGST in per', 1, 1, 43, NULL, 'decimal', 0),
+    (44, 'txt', 'IGST_in_Amt', 'IGST in Amt', 1, 1, 44, NULL, 'decimal', 0);
 
 INSERT INTO unit_convert_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4453,7 +4575,7 @@ INSERT INTO unit_convert_tran_field_setting_tbl (id, controller_type, field_name
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0);
 
 INSERT INTO stock_transfer_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
@@ -4492,4 +4614,4 @@ INSERT INTO stock_transfer_tran_field_setting_tbl (id, controller_type, field_na
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
     (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'BaseRate', 'BaseRate', 1, 1, 37, NULL, 'decimal', 0);
+    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0);

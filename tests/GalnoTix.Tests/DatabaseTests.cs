@@ -137,4 +137,41 @@ public class DatabaseTests
         Assert.Empty(absent.Select(w => w.ToString()).Concat(menus));
         Assert.Single(Query(db, "SELECT 1 FROM working_year_tbl w JOIN transaction_number_tbl t ON t.year = w.working_year AND t.status = 1 WHERE w.status = 1"));
     }
+
+    static readonly string Shipped = Path.Combine(Root, "001_GalnoTix/Database/galnotix_db.s3db");
+    static readonly string[] Gst = { "HSN_ACS", "CGST_in_per", "CGST_in_Amt", "SGST_in_per", "SGST_in_Amt", "IGST_in_per", "IGST_in_Amt", "Cess_in_per", "Cess_in_Amt" };
+
+    // A voucher's line boxes are its field-setting rows (StockEntry.Fill), each named after a
+    // column of its line table; the GST boxes are what the line totals and GST postings read.
+    // Unit convert and stock transfer carry no tax, so only their names are checked.
+    [Fact]
+    public void VoucherFieldSettingsNameLineColumnsAndShowEveryGstColumn()
+    {
+        var taxed = "purchase PO QC DC PR sales SO SQC SDC SR wholesales cash_sales wcash_sales itemwise_debitnote itemwise_creditnote".Split(' ');
+        var wrong = new List<string>();
+        foreach (var kind in taxed.Concat(new[] { "unit_convert", "stock_transfer" }))
+        {
+            var columns = Query(Shipped, $"SELECT name FROM pragma_table_info('{kind}_tran_tbl')").Select(r => (string)r[0]).ToList();
+            var rows = Query(Shipped, $"SELECT field_name, is_visible FROM {kind}_tran_field_setting_tbl").ToDictionary(r => (string)r[0], r => Convert.ToInt64(r[1]));
+            wrong.AddRange(rows.Keys.Except(columns).Select(f => kind + " names " + f));
+            if (taxed.Contains(kind))
+                wrong.AddRange(Gst.Intersect(columns).Where(c => !rows.TryGetValue(c, out var v) || v != 1).Select(c => kind + " lacks " + c));
+        }
+        Assert.Empty(wrong);
+    }
+
+    // "Add Charges" (status 1) and "Add GST" (status 2) list the "calculate on" names that
+    // calculate() sums by, in the order the add code reads by index (charges: 0 total, 1 net);
+    // the GST particulars (status 3) are account names Save posts to.
+    [Theory]
+    [InlineData("purchase_add_taxes_tbl")]
+    [InlineData("sales_add_taxes_tbl")]
+    public void ChargeListsHoldTheNamesCalculateAndSaveUse(string table)
+    {
+        string[] Names(int status) => Query(Shipped, $"SELECT name FROM {table} WHERE status = {status} ORDER BY id").Select(r => (string)r[0]).ToArray();
+        Assert.Equal(new[] { "Total Amount", "Net Amount" }, Names(1));
+        Assert.Equal(new[] { "Net Amount", "Gross Amount" }, Names(2));
+        Assert.NotEmpty(Names(3));
+        Assert.All(Names(3), n => Assert.Single(Query(Shipped, $"SELECT 1 FROM ac_master_tbl WHERE Name = '{n}'")));
+    }
 }
