@@ -273,7 +273,7 @@ namespace GalnoTix.Popup
                 {
                     return;
                 }
-                var editItem = Convert.ToInt64((selectData as vw_sales_tran_main).Id);
+                var editItem = Convert.ToInt64((selectData as vw_SO_tran_main).Id);
                 var val = editItem.ToString();
 
                 if (val == "")
@@ -281,7 +281,7 @@ namespace GalnoTix.Popup
                     return;
                 }
                
-                PrintInvoiceSetting.PrintReport(val, "Invoice", true, "", "");
+                PrintInvoiceSetting.PrintReport(val, "SalesOrder", true, "", "");
 
             }
         }

@@ -18,13 +18,6 @@ namespace GalnoTix.UserSide
     public partial class UCSDCTran : UserControl
     {
         /// <summary>
-        /// Relative pack URIs resolve against the ERP assembly and load once for each control
-        /// instance.
-        /// </summary>
-        ImageSource imgEdit = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/Edit.png", UriKind.Relative));
-        ImageSource imgUpdate = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/update.png", UriKind.Relative));
-
-        /// <summary>
         /// The root Grid has no rows or columns, so children added later in the list draw on top of
         /// earlier ones.
         /// </summary>

@@ -634,7 +634,7 @@ namespace GalnoTix.UserSide
 
                 vm.SaveChanges();
 
-                vw_SMS_model.sendsales(cash_sales_main.gross_amount, stockItems, txt_order_no.Text, txt_dc_no.Text);
+                vw_SMS_model.sendsales(cash_sales_main.gross_amount, stockItems, (cmb_account.SelectedItem as vw_ac_account_master).Name, (cmb_account.SelectedItem as vw_ac_account_master).Mobile);
 
 
                 String word = NumberToWord.WordConvert(Convert.ToDecimal(cash_sales_main.gross_amount));

@@ -77,6 +77,8 @@ namespace GalnoTix.UserSide
                 line.CGST_in_per = line.CGST_in_per ?? item.CGST_in_per;
                 line.SGST_in_per = line.SGST_in_per ?? item.SGST_in_per;
                 line.HSN_ACS = item.HSN_ACS;
+                line.Item_Code = item.Item_Code;
+                line.Uid = item.Uid;
                 line.SchemePer = 0;
                 line.ExpAmt = 0;
                 PropGetSet.Populate_total_for_item(line, line.Credit_Sale_Rate);

@@ -8,6 +8,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Threading;
 
@@ -15,6 +17,13 @@ namespace GalnoTix.UserSide
 {
     public partial class UCSDCTran : UserControl
     {
+        /// <summary>
+        /// Relative pack URIs resolve against the ERP assembly and load once for each control
+        /// instance.
+        /// </summary>
+        ImageSource imgEdit = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/Edit.png", UriKind.Relative));
+        ImageSource imgUpdate = new BitmapImage(new Uri("/GalnoTix;component/Assets/img/update.png", UriKind.Relative));
+
         KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
 
         string[,] txtnameStock = new string[20, 20];
@@ -29,7 +38,7 @@ namespace GalnoTix.UserSide
         public List<SDC_tran_tbl> SDC = new List<SDC_tran_tbl>();
         string original_rate = string.Empty;
         public List<long> SO_ids = new List<long>();
-        int rateboxnumber = -1, uidboxnumber = -1, itemnameboxnumber = -1, baserateboxnumber = -1;
+        int rateboxnumber = 0, uidboxnumber = -1, itemnameboxnumber = -1, baserateboxnumber = -1;
         int godownnumber = -1, locationnumber = -1, batchnumber = -1;
         int mfg_datenumber = -1, expiry_datenumber = -1;
         int serial_number = -1, imei_number = -1, warranty_date = -1;

@@ -375,7 +375,7 @@ namespace GalnoTix.UserSide
             if (c == 1 && Key.P == e.Key && txtid.Text != "")
             {
                 var txt_total_amount_in_words = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                PrintInvoiceSetting.PrintReport(txtid.Text, "SalesOrders", true, lblBalance.Content.ToString(), txt_total_amount_in_words);
+                PrintInvoiceSetting.PrintReport(txtid.Text, "SalesOrder", true, lblBalance.Content.ToString(), txt_total_amount_in_words);
             }
             if (c == 1 && Key.F == e.Key)
             {

@@ -32,7 +32,7 @@ namespace GalnoTix.UserSide
         private int countDateStockController;
         int godownnumber = -1;
         int locationnumber = -1;
-        int rateboxnumber = -1;
+        int rateboxnumber = 0;
         int uidboxnumber = -1;
 
         int batchnumber = -1;

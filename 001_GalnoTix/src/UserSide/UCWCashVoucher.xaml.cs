@@ -57,7 +57,7 @@ namespace GalnoTix.UserSide
         /// <summary>
         /// This Global Type Is Used For get Rate of Sales Tran
         /// </summary>
-        private int rateboxnumber = -1;
+        private int rateboxnumber = 0;
         /// <summary>
         /// This Global Type Is Used For get Uid of Sales Tran
         /// </summary>

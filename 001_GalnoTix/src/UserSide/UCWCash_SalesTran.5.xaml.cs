@@ -641,7 +641,7 @@ namespace GalnoTix.UserSide
 
             #region SMS
             // The SMS is sent after the final save, so a failed save sends nothing.
-            vw_SMS_model.sendsales(wcash_sales_main.gross_amount, Perticular, txt_order_no.Text, txt_dc_no.Text);
+            vw_SMS_model.sendsales(wcash_sales_main.gross_amount, Perticular, (cmb_account.SelectedItem as vw_ac_account_master).Name, (cmb_account.SelectedItem as vw_ac_account_master).Mobile);
 
             #endregion
 

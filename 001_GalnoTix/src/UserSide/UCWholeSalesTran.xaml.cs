@@ -59,7 +59,7 @@ namespace GalnoTix.UserSide
         int countTxtStockController = 0;
         int countCmbStockController = 0;
         int countDateStockController = 0;
-        int rateboxnumber = -1;
+        int rateboxnumber = 0;
         int uidboxnumber = -1;
         int itemnameboxnumber = -1;
         int baserateboxnumber = -1;
