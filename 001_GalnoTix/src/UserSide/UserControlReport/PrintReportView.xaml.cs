@@ -67,12 +67,13 @@ namespace GalnoTix.UserSide.UserControlReport
             // This second GUID replaces the first and names the file loaded below.
             PropGetSet.ReportSave = System.Guid.NewGuid().ToString();
             reportWriter.Save("pdf\\" + PropGetSet.ReportSave + "expert.pdf", Syncfusion.ReportWriter.WriterFormat.Pdf);
-            // With _default 0 and FromPrintButton 0 or 2, only the PDF is written.
+            // With _default 0 and FromPrintButton 0 or 2, only the PDF is written and the view closes.
             if (printsetting._default == 0)
             {
                 if (PropGetSet.FromPrintButton == 0 || PropGetSet.FromPrintButton == 2)
                 {
                     PropGetSet.FromPrintButton = 0;
+                    Close();
                     return;
                 }
             }
@@ -92,6 +93,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 dispatcherTimer.Tick += dispatcherTimer_Tick;
                 dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
                 dispatcherTimer.Start();
+            }
+            else if (PropGetSet.FromPrintButton == 2)
+            {
+                // The e-mail path keeps the view hidden and prints nothing: it closes.
+                Close();
             }
             // Reset so the next window starts without this print mode.
             PropGetSet.FromPrintButton = 0;
