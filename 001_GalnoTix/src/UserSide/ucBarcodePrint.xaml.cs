@@ -185,6 +185,7 @@ namespace GalnoTix.UserSide
             }
             vm.SaveChanges();
 
+            PropGetSet.FromPrintButton = 1;
             PrintInvoiceSetting.PrintReport("1", "Barcode", false, "", "");
         }
     }
