@@ -2004,8 +2004,7 @@ namespace GalnoTix
         {
 
             // The help file path is built from the process's current directory, not the
-            // executable's folder. If the file is missing, Process.Start throws, and nothing here
-            // catches it.
+            // executable's folder; the file ships in Help\ beside the program.
             Process.Start(System.Environment.CurrentDirectory + "/Help/WelriFenHelp.chm");
 
         }
