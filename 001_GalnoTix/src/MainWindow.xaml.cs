@@ -1917,7 +1917,8 @@ namespace GalnoTix
             {
                 miPurchase_Click(null, null);
             }
-            if (Key.F10 == e.Key && Message())
+            // WPF reports F10 as Key.System, the key itself in e.SystemKey (with Alt held too).
+            if (Key.F10 == e.SystemKey && Keyboard.Modifiers != ModifierKeys.Alt && Message())
             {
                 miijouranalvoucher_Click(null, null);
             }
