@@ -229,7 +229,7 @@ namespace GalnoTix.AdminSide
                 int Day = (int)dayOfyear.TotalDays;
                 int byyear = DateTime.Now.Year;
                 int diff = byyear - year;
-                if (DateTime.Now.Month < 3)
+                if (DateTime.Now.Month <= 3)
                 {
                     diff -= 1;
                 }
