@@ -48,6 +48,8 @@ namespace GalnoTix.AdminSide
                     treeGrid.ItemsSource = null;
                     return;
                 }
+                // A fresh context: vw_menu is keyed on the menu id, so a kept one hands back the last user's rows.
+                obj = new KDECSDBContext();
                 var menu = obj.vw_menu.Where(r => r.company_id == PropGetSet.SetCompanyId && r.login_cs_id==user.login_cs_id);
                 // The same collection instance is reused across users; btnsave_Click writes
                 // whatever it holds, so it must be refilled for each selection.
