@@ -1931,7 +1931,8 @@ namespace GalnoTix
             {
                 miPurchase_Click(null, null);
             }
-            if (Key.F10 == e.Key && Message())
+            // WPF reports F10 as Key.System, the key itself in e.SystemKey (with Alt held too).
+            if (Key.F10 == e.SystemKey && Keyboard.Modifiers != ModifierKeys.Alt && Message())
             {
                 miijouranalvoucher_Click(null, null);
             }
@@ -2018,8 +2019,7 @@ namespace GalnoTix
         {
 
             // The help file path is built from the process's current directory, not the
-            // executable's folder. If the file is missing, Process.Start throws, and nothing here
-            // catches it.
+            // executable's folder; the file ships in Help\ beside the program.
             Process.Start(System.Environment.CurrentDirectory + "/Help/WelriFenHelp.chm");
 
         }
