@@ -63,17 +63,16 @@ namespace GalnoTix
         }
 
         /// <summary>
-        /// A stock-out line fits when qty is at most the item's stock (in rows, status 1 or 3, less
-        /// out rows, status 2) plus adjust, which the caller sets to the quantity the line held when
+        /// A stock-out line fits when qty is at most the item's stock (what is left of its rows, as
+        /// vw_stock_tran counts it) plus adjust, which the caller sets to the quantity the line held when
         /// saved less the other unsaved lines of the item. adjust comes back as that sum. master_id
         /// is not needed: the saved document's own rows are already given back through adjust.
         /// </summary>
         public static bool CheckUpdateStock(long? master_id, long? item_master_id, decimal? qty, ref decimal? adjust)
         {
-            var rows = new KDEDBContext(Server).stock_tran_tbl.Where(r => r.item_master_id == item_master_id);
-            decimal stockIn = rows.Where(r => r.status == 1 || r.status == 3).Sum(r => r.qty) ?? 0;
-            decimal stockOut = rows.Where(r => r.status == 2).Sum(r => r.qty) ?? 0;
-            adjust = stockIn - stockOut + (adjust ?? 0);
+            var rows = new KDEDBContext(Server).vw_stock_tran.Where(r => r.item_master_id == item_master_id);
+            decimal stockIn = rows.Sum(r => r.qty) ?? 0;
+            adjust = stockIn + (adjust ?? 0);
             return qty <= adjust;
         }
 

@@ -56,7 +56,9 @@ namespace GalnoTix
             stock.insert_date = System.DateTime.Now;
             stock.modify_date = System.DateTime.Now;
             stock.tran_date = main.tr_date;
-            stock.self_id = stock_tran_id;
+            // A new row points at the row it is drawn from; a row saved again keeps its own.
+            if (!flag)
+                stock.self_id = stock_tran_id;
             try
             {
                 stock.rate = item.base_rate;

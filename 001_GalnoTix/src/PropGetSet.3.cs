@@ -1,4 +1,5 @@
 using log4net;
+using System.Data.Entity;
 using System.Linq;
 using System.Reflection;
 
@@ -20,7 +21,7 @@ namespace GalnoTix
 
             if (stock_tran_id != 0)
             {
-                vw_stock_tran current = vm.vw_stock_tran.FirstOrDefault(r => r.item_master_id == item_master_id && r.id == stock_tran_id);
+                vw_stock_tran current = vm.vw_stock_tran.AsNoTracking().FirstOrDefault(r => r.item_master_id == item_master_id && r.id == stock_tran_id);
                 if (current != null)
                 {
                     qty = commonStockUpdate(entity, narration, main, item, status, rate_inc, vm, qty, current);
@@ -29,7 +30,7 @@ namespace GalnoTix
 
             // Excludes stock_tran_id so the entry already handled above is not updated twice, and
             // orders by tran_date so the oldest entries take the remainder first.
-            foreach (vw_stock_tran stock in vm.vw_stock_tran.Where(r => r.item_master_id == item_master_id && r.id != stock_tran_id).OrderBy(r => r.tran_date))
+            foreach (vw_stock_tran stock in vm.vw_stock_tran.AsNoTracking().Where(r => r.item_master_id == item_master_id && r.id != stock_tran_id).OrderBy(r => r.tran_date))
             {
                 // Stops once the whole quantity has been placed.
                 if (qty == 0)
@@ -38,6 +39,8 @@ namespace GalnoTix
                 }
                 qty = commonStockUpdate(entity, narration, main, item, status, rate_inc, vm, qty, stock);
             }
+            // Saved here, so the next line of the same item sees what this one drew.
+            vm.SaveChanges();
 
             // Logs the quantity left over, which is nonzero when the item's entries could not take
             // all of it.

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GalnoTix;
+using GalnoTix.model;
 using Xunit;
 
 [Collection("PropGetSet")] // the helpers open PropGetSet.Server
@@ -32,13 +33,16 @@ public class PostingTests
     }).ToArray();
 
     // UCSalesTran's Save: void the bill's old draws, draw each line (the picked batch first), drop what stayed voided.
-    static void Sale(KDEDBContext vm, long id, long? batch, decimal qty)
+    static void Sale(KDEDBContext vm, long id, long? batch, params decimal[] lines)
     {
         var main = new sales_tran_main_tbl { id = id, tr_no = id.ToString(), tr_date = new DateTime(2024, 4, 10), account_id = Cust };
-        var line = new sales_tran_tbl { Name = Soap, Qty = qty, Credit_Sale_Rate = 150, base_rate = 150, Total = qty * 150, stock_tran_id = batch };
         PropGetSet.DeleteStock(2, id, vm);
         vm.SaveChanges();
-        PropGetSet.UpdateStock(2, "Credit Sale ", id, main, line, line.Name, line.stock_tran_id, 2, line.Credit_Sale_Rate, vm);
+        foreach (var qty in lines)
+        {
+            var line = new sales_tran_tbl { Name = Soap, Qty = qty, Credit_Sale_Rate = 150, base_rate = 150, Total = qty * 150, stock_tran_id = batch };
+            PropGetSet.UpdateStock(2, "Credit Sale ", id, main, line, line.Name, line.stock_tran_id, 2, line.Credit_Sale_Rate, vm);
+        }
         PropGetSet.DeleteUnusedStock(2, id, vm);
         vm.SaveChanges();
     }
@@ -50,11 +54,12 @@ public class PostingTests
     [InlineData(0, 3, 7, 5)]  // part of the picked batch A
     [InlineData(1, 8, 7, 0)]  // all of B, the rest from the oldest, A
     [InlineData(-1, 12, 0, 3)] // none picked: oldest first
-    public void SaleDrawsFromThePickedBatchThenTheOldestAndCannotExceedStock(int picked, decimal qty, decimal leftA, decimal leftB)
+    [InlineData(-1, 6, 0, 3, 2)] // two lines of 6: the second sees what the first drew from A
+    public void SaleDrawsFromThePickedBatchThenTheOldestAndCannotExceedStock(int picked, decimal qty, decimal leftA, decimal leftB, int lines = 1)
     {
         using var vm = OpenCompany();
         var batches = Purchase(("A", 10, 1), ("B", 5, 2));
-        Sale(vm, 1, picked < 0 ? 0 : batches[picked], qty);
+        Sale(vm, 1, picked < 0 ? 0 : batches[picked], Enumerable.Repeat(qty, lines).ToArray());
 
         Assert.Equal(new decimal?[] { leftA, leftB }, Left(vm, batches));
         decimal? adjust = 0; // the sales line check: what is left may be sold, no more
@@ -65,6 +70,37 @@ public class PostingTests
         Assert.True(PropGetSet.CheckStock(1, batches[0], Soap, 10 - leftA, out remaining));
         Assert.Equal(leftA, remaining);
         Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
+    }
+
+    [Fact]
+    public void PurchasePulledFromADCCountsItsStockOnceAndKeepsItWhenSavedAgain()
+    {
+        using var vm = OpenCompany();
+        var dc = new DC_tran_tbl { id = 1, Name = Soap, Qty = 10, Pur_Rate = 100, base_rate = 100, Total = 1000 };
+        PropGetSet.CreateStock(3, "Purchase DC ", dc.stock_tran_id, new DC_tran_main_tbl { id = 1, tr_no = "1", tr_date = new DateTime(2024, 4, 1) }, dc, 1, dc.Pur_Rate);
+        var line = new purchase_tran_tbl { Name = Soap, Qty = 10, Pur_Rate = 100, base_rate = 100, Total = 1000, DC_tran_id = dc.id, stock_tran_id = dc.stock_tran_id };
+        for (int save = 1; save <= 2; save++)
+        {
+            // UCPurchaseTran's Save of a bill pulled from the DC: void its rows, cap the line at what the DC line's row
+            // holds, post it as status 3 drawn from that row, drop what stayed voided.
+            PropGetSet.DeleteStock(1, 1, vm);
+            vm.SaveChanges();
+            var posted = new purchase_tran_tbl();
+            PropGetSet.CopyPropertyValues(line, posted);
+            posted.Qty = Math.Min(line.Qty.Value, new KDEDBContext(PropGetSet.Server).vw_stock_current.Single(r => r.id == dc.stock_tran_id).qty.Value);
+            PropGetSet.CreateStock(1, "Purchase ", posted.stock_tran_id, new purchase_tran_main_tbl { id = 1, tr_no = "1", tr_date = new DateTime(2024, 4, 2) }, posted, 3, line.Pur_Rate);
+            line.stock_tran_id = posted.stock_tran_id;
+            PropGetSet.DeleteUnusedStock(1, 1, vm);
+            vm.SaveChanges();
+            if (save == 1)
+            {
+                decimal? adjust = 0; // a sale line of 15 is refused: 10 came in, once
+                Assert.False(PropGetSet.CheckUpdateStock(null, Soap, 15, ref adjust));
+                Assert.Equal(10, adjust);
+                Sale(vm, 1, 0, 4);
+            }
+        }
+        Assert.Equal(6, new KDEDBContext(PropGetSet.Server).vw_stock_tran.Where(r => r.item_master_id == Soap).Sum(r => r.qty));
     }
 
     [Fact]

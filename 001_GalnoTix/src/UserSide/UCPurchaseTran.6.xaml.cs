@@ -455,12 +455,14 @@ namespace GalnoTix.UserSide
                 PropGetSet.CreateLederList(1, purchase_obj, ledger_list, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, stringdefination);
 
                 // A line taken from a delivery note moves stock already recorded against that
-                // note, so its quantity is capped by what is still in stock. Example: stock 40,
-                // line 50, so 40 is posted; if no stock row is found, zero is posted.
+                // note, so its quantity is capped by what the note line's stock row still holds.
+                // Example: stock 40, line 50, so 40 is posted; if no stock row is found, zero is
+                // posted.
                 if (item.DC_tran_id != null && item.DC_tran_id != 0)
                 {
                     decimal? qty = 0;
-                    vw_stock_current stock = vm.vw_stock_current.FirstOrDefault(r => r.id == purchase_obj.stock_tran_id);
+                    long? dc_stock_id = vm.DC_tran_tbl.FirstOrDefault(r => r.id == item.DC_tran_id)?.stock_tran_id;
+                    vw_stock_current stock = vm.vw_stock_current.FirstOrDefault(r => r.id == dc_stock_id);
                     if (stock != null)
                     {
                         if (stock.qty > purchase_obj.Qty)
