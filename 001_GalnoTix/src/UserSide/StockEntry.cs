@@ -24,10 +24,10 @@ namespace GalnoTix.UserSide
         /// its field, which is how the rest of the screen finds it. Column 2 of txtname is "t" for
         /// a required field (valiStock), that is one whose "Allow Null" is off.
         /// A purchase-side screen sizes the box arrays to their kind, gives only "txt" rows a text
-        /// box and has no read-only boxes or item look-up; a sales-side screen sizes them to all
-        /// rows, gives every other row a text box, and has its Name and Uid drop-downs fill the line
-        /// through fillUid (see Pick; vm gives the screen's context as it is at the time) and its
-        /// Uid text box too (a Uid typed in full is looked up when the box is left).
+        /// box and has no read-only boxes; a sales-side screen sizes them to all rows and gives
+        /// every other row a text box. A screen that passes fillUid has its Name and Uid drop-downs
+        /// fill the line through it (see Pick; vm gives the screen's context as it is at the time)
+        /// and its Uid text box too (a Uid typed in full is looked up when the box is left).
         /// </summary>
         public static void Fill(Panel panel, IEnumerable<dynamic> settings, bool purchase,
             ref string[] labelname, ref string[,] txtname, ref string[,] controllertype, ref string[] cmbtablename,
@@ -63,7 +63,7 @@ namespace GalnoTix.UserSide
                 {
                     SfMultiColumnDropDownControl cmb = new SfMultiColumnDropDownControl { IsEditable = true, SelectedValuePath = "id", DisplayMemberPath = !purchase && field == "Uid" ? "uid" : "name", Width = purchase ? 150 : 120 };
                     // Choosing an item fills the line from the item master and shows its stock.
-                    if (!purchase && (field == "Name" || field == "Uid"))
+                    if (fillUid != null && (field == "Name" || field == "Uid"))
                     {
                         cmb.SelectionChanged += picked;
                     }
@@ -85,7 +85,7 @@ namespace GalnoTix.UserSide
                     if (field == "Uid")
                     {
                         uidbox = t;
-                        if (!purchase)
+                        if (fillUid != null)
                         {
                             tb.LostFocus += (s, e) => { if (tb.Text != "") fillUid(tb.Text); };
                         }
