@@ -192,14 +192,15 @@ namespace GalnoTix.UserSide
         }
 
         /// <summary>
-        /// One movement of qty of the drawn stock row's batch, valued at that row's rate.
+        /// One movement of qty of the drawn stock row's batch, valued at that row's tax-inclusive
+        /// rate (its base rate where it has none).
         /// </summary>
         private stock_tran_tbl stockRow(stock_transfer_tran_main_tbl main, vw_stock_tran available, decimal? qty, long entity, long status, long? godown, long? self_id)
         {
             return new stock_tran_tbl
             {
                 item_master_id = available.item_master_id, tran_date = main.tr_date, narration = "Stock Transfer ", qty = qty, total_qty = qty,
-                rate = available.rate, rate_inc = available.rate, total_amount = qty * available.rate, godown = godown,
+                rate = available.rate, rate_inc = available.rate_inc ?? available.rate, total_amount = qty * (available.rate_inc ?? available.rate), godown = godown,
                 batch_no = available.batch_no, expiry_date = available.expiry_date, mfg_date = available.mfg_date, serial_no = available.serial_no,
                 imei_no = available.imei_no, warranty_date = available.warranty_date, entity = entity, entity_master_id = main.id, self_id = self_id,
                 status = status, ref_no = main.ref_no, tr_no = main.tr_no, insert_date = DateTime.Now, modify_date = DateTime.Now

@@ -124,12 +124,14 @@ namespace GalnoTix.UserSide
                         break;
                     }
                     decimal? take = available.qty < qty ? available.qty : qty;
+                    // Valued at the drawn row's tax-inclusive rate (its base rate where it has none).
+                    decimal? cost = available.rate_inc ?? available.rate;
                     qty = qty - take;
-                    value = value + take * available.rate;
+                    value = value + take * cost;
                     vm.stock_tran_tbl.Add(new stock_tran_tbl
                     {
                         item_master_id = from.Name, tran_date = main.tr_date, narration = "Unit Convert ", qty = take, total_qty = take,
-                        rate = available.rate, rate_inc = available.rate, total_amount = take * available.rate, godown = main.godown_id,
+                        rate = available.rate, rate_inc = cost, total_amount = take * cost, godown = main.godown_id,
                         place = available.place, batch_no = available.batch_no, expiry_date = available.expiry_date, mfg_date = available.mfg_date,
                         serial_no = available.serial_no, imei_no = available.imei_no, warranty_date = available.warranty_date, entity = 12,
                         entity_master_id = main.id, self_id = available.id, status = 2, ref_no = main.ref_no, tr_no = main.tr_no,
