@@ -1,9 +1,12 @@
+using GalnoTix.model;
 using GalnoTix.model_cs;
 using GalnoTix.Popup;
+using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -13,8 +16,10 @@ namespace GalnoTix.UserSide
     /// Unit convert: takes a quantity of one item out of a godown and brings a quantity of another
     /// item (the same goods in another unit, e.g. boxes into pieces) in. The out line (isFrom 1)
     /// draws the godown's oldest stock rows with stock_tran_tbl rows of entity 12, status 2; the in
-    /// line (isFrom 0) adds one row of entity 13, status 1, valued at the cost drawn. It opens the
-    /// conversion in PropGetSet.unit_convert_tran_main_id when a report or the list popup sets it.
+    /// line (isFrom 0) adds one row of entity 13, status 1, valued at the cost drawn. Each line's
+    /// boxes come from unit_convert_tran_field_setting_tbl (see StockEntry), named after
+    /// unit_convert_tran_tbl's columns. It opens the conversion in
+    /// PropGetSet.unit_convert_tran_main_id when a report or the list popup sets it.
     /// </summary>
     public partial class UCUnitConvertTran : UserControl
     {
@@ -25,7 +30,8 @@ namespace GalnoTix.UserSide
         {
             InitializeComponent();
             items = vm.item_master_tbl.ToList();
-            cmb_from_item.ItemsSource = cmb_to_item.ItemsSource = items;
+            loadGridStock(pnlFrom);
+            loadGridStock(pnlTo);
             cmb_godown.ItemsSource = vm.godown_master_tbl.ToList();
             txt_tr_no.Text = Convert.ToString(vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).unit_convert_tran_no);
             txt_tran_date.SelectedDate = DateTime.Now;
@@ -52,10 +58,54 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedValue = main.godown_id;
             unit_convert_tran_tbl from = vm.unit_convert_tran_tbl.FirstOrDefault(r => r.unit_convert_master_id == id && r.isFrom == 1);
             unit_convert_tran_tbl to = vm.unit_convert_tran_tbl.FirstOrDefault(r => r.unit_convert_master_id == id && r.isFrom == 0);
-            cmb_from_item.SelectedValue = from.Name;
-            txt_from_qty.Text = Convert.ToString(from.Qty);
-            cmb_to_item.SelectedValue = to.Name;
-            txt_to_qty.Text = Convert.ToString(to.Qty);
+            show(pnlFrom, from);
+            show(pnlTo, to);
+        }
+
+        /// <summary>
+        /// Puts in panel a box for each visible field setting, each drop-down filled from its
+        /// source table.
+        /// </summary>
+        private void loadGridStock(Panel panel)
+        {
+            string[] labels = null, tables = null;
+            string[,] fields = null, types = null;
+            TextBox[] txt = null;
+            SfMultiColumnDropDownControl[] cbox = null;
+            DatePicker[] dp = null;
+            int countTxt = 0, countCmb = 0, countDate = 0, uid = 0, item = 0;
+            StockEntry.Fill(panel, vm.unit_convert_tran_field_setting_tbl.Where(a => a.is_visible == 1).OrderBy(a => a.sequence), true,
+                ref labels, ref fields, ref types, ref tables, ref txt, ref cbox, ref dp,
+                ref countTxt, ref countCmb, ref countDate, ref uid, ref item, delegate { }, null, null, null);
+            for (int i = 0; i < countCmb; i++)
+            {
+                cbox[i].ItemsSource = vm.GetTable(tables[i])?.ToList();
+            }
+        }
+
+        /// <summary>
+        /// The boxes StockEntry.Fill put in panel, each the second child of its cell.
+        /// </summary>
+        private static IEnumerable<Control> boxes(Panel panel)
+        {
+            return panel.Children.OfType<StackPanel>().Select(c => (Control)c.Children[1]);
+        }
+
+        /// <summary>
+        /// Shows a saved line in the boxes of panel.
+        /// </summary>
+        private void show(Panel panel, unit_convert_tran_tbl line)
+        {
+            foreach (Control box in boxes(panel))
+            {
+                object value = typeof(unit_convert_tran_tbl).GetProperty(box.Name)?.GetValue(line);
+                if (box is TextBox)
+                    ((TextBox)box).Text = Convert.ToString(value);
+                else if (box is DatePicker)
+                    ((DatePicker)box).SelectedDate = (DateTime?)value;
+                else
+                    ((SfMultiColumnDropDownControl)box).SelectedItem = (((SfMultiColumnDropDownControl)box).ItemsSource as List<cmbDummy>)?.FirstOrDefault(r => Convert.ToString(r.id) == Convert.ToString(value));
+            }
         }
 
         private void btn_view_Click(object sender, RoutedEventArgs e)
@@ -72,13 +122,13 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            decimal from_qty, to_qty;
-            if (cmb_godown.SelectedIndex == -1 || cmb_from_item.SelectedIndex == -1 || cmb_to_item.SelectedIndex == -1
-                || !decimal.TryParse(txt_from_qty.Text, out from_qty) || !decimal.TryParse(txt_to_qty.Text, out to_qty) || from_qty <= 0 || to_qty <= 0)
+            unit_convert_tran_tbl from = line(pnlFrom, 1), to = line(pnlTo, 0);
+            if (cmb_godown.SelectedIndex == -1 || from == null || to == null)
             {
                 MessageBox.Show("Please Enter Valid Godown, Items and Quantities");
                 return;
             }
+            decimal from_qty = from.Qty.Value, to_qty = to.Qty.Value;
 
             using (DbContextTransaction tran = vm.Database.BeginTransaction())
             {
@@ -113,8 +163,11 @@ namespace GalnoTix.UserSide
                 vm.unit_convert_tran_tbl.RemoveRange(vm.unit_convert_tran_tbl.Where(r => r.unit_convert_master_id == main.id));
                 vm.SaveChanges();
 
-                unit_convert_tran_tbl from = line(main, Convert.ToInt64(cmb_from_item.SelectedValue), from_qty, 1);
-                unit_convert_tran_tbl to = line(main, Convert.ToInt64(cmb_to_item.SelectedValue), to_qty, 0);
+                from.unit_convert_master_id = to.unit_convert_master_id = main.id;
+                // Both lines are in the voucher's godown, whatever their own godown box holds.
+                from.godown = to.godown = main.godown_id;
+                vm.unit_convert_tran_tbl.Add(from);
+                vm.unit_convert_tran_tbl.Add(to);
                 decimal? qty = from_qty, value = 0;
                 // Oldest stock first, as PropGetSet.UpdateStock draws, but only from this godown.
                 foreach (vw_stock_tran available in vm.vw_stock_tran.Where(r => r.item_master_id == from.Name && r.godown == main.godown_id && r.qty > 0).OrderBy(r => r.tran_date).ToList())
@@ -140,7 +193,7 @@ namespace GalnoTix.UserSide
                 }
                 if (qty > 0)
                 {
-                    MessageBox.Show("Stock not available for " + cmb_from_item.Text);
+                    MessageBox.Show("Stock not available for " + items.First(r => r.id == from.Name).Name);
                     vm = new KDEDBContext(PropGetSet.Server);
                     return;
                 }
@@ -166,16 +219,41 @@ namespace GalnoTix.UserSide
         }
 
         /// <summary>
-        /// Adds a conversion line of qty of the item, in the item's own unit.
+        /// A conversion line from the boxes of panel (each set on the column it is named after), in
+        /// the item's own unit; null without an item and a quantity above 0, when a box the field
+        /// settings require is empty, or when a box holds what its column cannot take.
         /// </summary>
-        private unit_convert_tran_tbl line(unit_convert_tran_main_tbl main, long item_id, decimal qty, long isFrom)
+        private unit_convert_tran_tbl line(Panel panel, long isFrom)
         {
-            item_master_tbl item = items.First(r => r.id == item_id);
-            return vm.unit_convert_tran_tbl.Add(new unit_convert_tran_tbl
+            List<string> required = vm.unit_convert_tran_field_setting_tbl.Where(a => a.allow_null == 0).Select(a => a.field_name).ToList();
+            unit_convert_tran_tbl line = new unit_convert_tran_tbl { isFrom = isFrom, status = 1 };
+            foreach (Control box in boxes(panel))
             {
-                unit_convert_master_id = main.id, Name = item.id, Uid = item.Uid, Item_Code = item.Item_Code, Unit = item.Unit, HSN_ACS = item.HSN_ACS,
-                Qty = qty, godown = main.godown_id, isFrom = isFrom, status = 1
-            });
+                object value = box is TextBox ? ((TextBox)box).Text : box is DatePicker ? ((DatePicker)box).SelectedDate : ((SfMultiColumnDropDownControl)box).SelectedValue;
+                PropertyInfo column = typeof(unit_convert_tran_tbl).GetProperty(box.Name);
+                if (Convert.ToString(value) == "")
+                {
+                    if (required.Contains(box.Name))
+                        return null;
+                    continue;
+                }
+                try
+                {
+                    column?.SetValue(line, Convert.ChangeType(value, Nullable.GetUnderlyingType(column.PropertyType) ?? column.PropertyType));
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            item_master_tbl item = items.FirstOrDefault(r => r.id == line.Name);
+            if (item == null || !(line.Qty > 0))
+                return null;
+            line.Uid = item.Uid;
+            line.Item_Code = item.Item_Code;
+            line.Unit = item.Unit;
+            line.HSN_ACS = item.HSN_ACS;
+            return line;
         }
 
         private void btn_print_Click(object sender, RoutedEventArgs e)
