@@ -1,5 +1,5 @@
-// Stock and ledger posting (issues 5 and 9) through PropGetSet's own helpers, called as the purchase and credit-sale
-// screens' Save calls them, on a company database copied from the shipped template; the views read the result.
+// Stock and ledger posting (issues 5, 9 and 25) through PropGetSet's own helpers, called as the purchase, DC and
+// credit-sale screens' Save calls them, on a company database copied from the shipped template; the views read the result.
 using System;
 using System.Collections.Generic;
 using System.IO;
