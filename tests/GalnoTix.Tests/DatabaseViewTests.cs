@@ -187,7 +187,11 @@ namespace GalnoTix.Tests
                    INSERT INTO SR_tran_tbl(id, SR_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
                    INSERT INTO itemwise_creditnote_tran_tbl(id, itemwise_creditnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);");
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
-            Exec("VACUUM INTO '" + file + "'");
+            using (var c = new SQLiteCommand("VACUUM INTO @file", db))
+            {
+                c.Parameters.AddWithValue("@file", file);
+                c.ExecuteNonQuery();
+            }
             using (var vm = new KDEDBContext("data source=" + file))
             {
                 decimal? rate = 18;

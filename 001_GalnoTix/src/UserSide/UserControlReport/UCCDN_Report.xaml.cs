@@ -80,7 +80,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 // The selected note's id is passed to UCPRTran (or, for an item-wise debit note, to its
                 // screen) through the shared id, so it must be set before the screen is created.
                 if ((item as vw_cdn_report).Reason == "Debit Note")
-                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id); (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id);
+                    (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran();
+                    return;
+                }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(id);
                 (this.Parent as ContentControl).Content = new UCPRTran();
             }
@@ -248,7 +252,11 @@ namespace GalnoTix.UserSide.UserControlReport
                     return;
                 }
                 if ((item as vw_cdn_report).Reason == "Debit Note")
-                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id); (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id);
+                    (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran();
+                    return;
+                }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(id);
                 (this.Parent as ContentControl).Content = new UCPRTran();
             }

@@ -78,7 +78,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 // The document id is stored in the shared PropGetSet before the opened screen
                 // replaces this one in the parent; an item-wise debit note opens its own screen.
                 if ((selected_item as vw_cdn_report).Reason == "Debit Note")
-                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(selectedItem); ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(selectedItem);
+                    ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran();
+                    return;
+                }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(selectedItem);                
 
                 ((((ContentControl)this.Parent))).Content = new UCPRTran();
@@ -234,7 +238,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 }
                 // This Enter key path mirrors the double-click path and opens the same document.
                 if ((selectedItem as vw_cdn_report).Reason == "Debit Note")
-                { PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(strID); ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(strID);
+                    ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran();
+                    return;
+                }
                 PropGetSet.PR_tran_main_id = Convert.ToInt64(strID);
                 ((((ContentControl)this.Parent))).Content = new UCPRTran();
             }

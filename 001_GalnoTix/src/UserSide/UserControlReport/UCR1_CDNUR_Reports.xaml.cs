@@ -71,7 +71,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (master_id == "")
                     return;
                 if ((item as vw_cdn_r1_report).Reason == "Credit Note")
-                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id);
+                    (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran();
+                    return;
+                }
                 // Convert.ToInt64 throws if the id text is not numeric.
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 (this.Parent as ContentControl).Content = new UCSRTran();
@@ -222,7 +226,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (master_id == "")
                     return;
                 if ((item as vw_cdn_r1_report).Reason == "Credit Note")
-                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id);
+                    (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran();
+                    return;
+                }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 (this.Parent as ContentControl).Content = new UCSRTran();
             }

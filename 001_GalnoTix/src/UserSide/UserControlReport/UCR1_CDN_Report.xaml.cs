@@ -70,7 +70,11 @@ namespace GalnoTix.UserSide.UserControlReport
             {
                 if (master_id == "") { return; }
                 if ((_Item as vw_cdn_r1_report).Reason == "Credit Note")
-                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id);
+                    ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran();
+                    return;
+                }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 ((this.Parent as ContentControl).Content) = new UCSRTran();
             }
@@ -212,7 +216,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 string master_id = ((_Item as vw_cdn_r1_report).master_id.ToString());
                 if (master_id == "") { return; }
                 if ((_Item as vw_cdn_r1_report).Reason == "Credit Note")
-                { PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id); ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran(); return; }
+                {
+                    PropGetSet.itemwise_creditnote_tran_main_id = Convert.ToInt64(master_id);
+                    ((this.Parent as ContentControl).Content) = new UCItemwise_creditnoteTran();
+                    return;
+                }
                 PropGetSet.SR_tran_main_id = Convert.ToInt64(master_id);
                 ((this.Parent as ContentControl).Content) = new UCSRTran();
             }
