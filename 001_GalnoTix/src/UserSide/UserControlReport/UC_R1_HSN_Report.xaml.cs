@@ -158,7 +158,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         current_hsn = item.HSN_ACS;
                         flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess,
                             totalCGST, totalSGST, totalIGST, item, repo, srno);
-                        
+                        srno++;
                     }else if (current_hsn != item.HSN_ACS)
                     {
                         // A new grouped row is added when this row's HSN code differs from the
@@ -172,7 +172,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         toalQty = item.TotalQty;
                         flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess, totalCGST,
                             totalSGST, totalIGST, item, repo, srno);
-
+                        srno++;
                     }
                     else if (report.Count > 0)
                     {
@@ -208,8 +208,8 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         /// <summary>
         /// This clones item into repo, overwrites the amounts with the running totals, appends the
-        /// result to report and returns the HSN code. srno is a copy, so the increment here is not
-        /// seen by the caller.
+        /// result to report and returns the HSN code. The row's SrNo is srno + 1; the caller counts
+        /// srno up after each row it adds.
         /// </summary>
         private static string copy(List<vw_HSNSUM_R1_reports> report, string current_hsn, decimal? totalValue, decimal? totalTaxableValue, decimal? toalCess, decimal? totalCGST, decimal? totalSGST, decimal? totalIGST,
             vw_HSNSUM_R1_reports item, vw_HSNSUM_R1_reports repo, int srno)
