@@ -166,10 +166,12 @@ namespace GalnoTix.Tests
 
         // Issue 29: the GST screens pick each invoice's lines by Rate through the context with a decimal, and keep
         // invoices of different kinds apart (sales by entity_type, notes by Reason); every kind numbers from 1.
+        // Issue 36: B2CS and B2CL read the same parties (types 1, 4 and none): a small sale to a consumer, a large cash
+        // sale to the seeded Cash ledger (id 3).
         [Fact]
         public void GstScreensFindEachFirstInvoiceByRateAndKind()
         {
-            Exec(@"INSERT INTO ac_master_tbl(id, Name, GSTIN, cust_supp_type) VALUES (9001, 'Party X', '24AAA', 2);
+            Exec(@"INSERT INTO ac_master_tbl(id, Name, GSTIN, cust_supp_type) VALUES (9001, 'Party X', '24AAA', 2), (9002, 'Consumer X', NULL, 4);
                    INSERT INTO sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
                    INSERT INTO cash_sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
                    INSERT INTO wholesales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (1, '1', '2024-04-10 00:00:00', 9001, 118);
@@ -185,7 +187,11 @@ namespace GalnoTix.Tests
                    INSERT INTO PR_tran_tbl(id, PR_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
                    INSERT INTO itemwise_debitnote_tran_tbl(id, itemwise_debitnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
                    INSERT INTO SR_tran_tbl(id, SR_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
-                   INSERT INTO itemwise_creditnote_tran_tbl(id, itemwise_creditnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);");
+                   INSERT INTO itemwise_creditnote_tran_tbl(id, itemwise_creditnote_master_id, IGST_in_per, Total) VALUES (1, 1, 18, 118);
+                   INSERT INTO sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (2, '2', '2024-04-10 00:00:00', 9002, 100);
+                   INSERT INTO cash_sales_tran_main_tbl(id, tr_no, tr_date, account_id, gross_amount) VALUES (3, '3', '2024-04-10 00:00:00', 3, 300000);
+                   INSERT INTO sales_tran_tbl(id, sales_master_id, Total) VALUES (2, 2, 100);
+                   INSERT INTO cash_sales_tran_tbl(id, cash_sales_master_id, Total) VALUES (3, 3, 300000);");
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
             using (var c = new SQLiteCommand("VACUUM INTO @file", db))
             {
@@ -200,6 +206,8 @@ namespace GalnoTix.Tests
                 Assert.Single(vm.vw_gst_r2_report.Where(r => r.Rate == rate));
                 Assert.Equal(2, vm.vw_cdn_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.Reason }).Distinct().Count());
                 Assert.Equal(2, vm.vw_cdn_r1_report.Where(r => r.Rate == rate).Select(r => new { r.master_id, r.Reason }).Distinct().Count());
+                Assert.Equal(2L, vm.vw_b2bcs_report.Where(r => (r.cust_supp_type == (long)CustSupp.Customer || r.cust_supp_type == 4 || r.cust_supp_type == null) && r.InvoiceValue <= 250000).Select(r => r.master_id).Single());
+                Assert.Equal(3L, vm.vw_gst_r1_report.Where(r => (r.cust_supp_type == 1 || r.cust_supp_type == 4 || r.cust_supp_type == null) && r.InvoiceValue > 250000).Select(r => r.master_id).Single());
             }
             File.Delete(file);
         }

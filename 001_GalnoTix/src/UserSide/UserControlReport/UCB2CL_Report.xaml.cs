@@ -93,9 +93,10 @@ namespace GalnoTix.UserSide.UserControlReport
             var to = Convert.ToDateTime(txt_to.Text);
 
             List<vw_gst_r1_report> list_report = new List<vw_gst_r1_report>();
-            // Only rows with cust_supp_type 1 or 4 and an invoice value above 250000 are reported.
+            // Only rows with cust_supp_type 1 or 4, or no party type (the Cash ledger), and an invoice
+            // value above 250000 are reported; B2CS takes the same parties at or below it.
             // Both ends of the date range are inclusive.
-            var query = vm.vw_gst_r1_report.Where(r => ((r.cust_supp_type == 1 || r.cust_supp_type == 4) && r.InvoiceValue > 250000) && r.InvoiceDate >= from && r.InvoiceDate <= to);
+            var query = vm.vw_gst_r1_report.Where(r => ((r.cust_supp_type == 1 || r.cust_supp_type == 4 || r.cust_supp_type == null) && r.InvoiceValue > 250000) && r.InvoiceDate >= from && r.InvoiceDate <= to);
             if (txt_search.Text != "")
             {
                 // A non-empty search box must match either the buyer GSTIN or the e-commerce GSTIN

@@ -72,9 +72,9 @@ namespace GalnoTix.UserSide.UserControlReport
             var from = Convert.ToDateTime(txt_from.Text);
             var to = Convert.ToDateTime(txt_to.Text);
             var report = new List<vw_b2bcs_report>() { };
-            // Only customer rows, or rows with no party type, with an invoice value of at most
-            // 250000 are kept. Both date ends are inclusive.
-            var item = from r in vm.vw_b2bcs_report where (r.cust_supp_type == (long)CustSupp.Customer || r.cust_supp_type == null) && (r.InvoiceValue <= 250000) && r.InvoiceDate >= @from && r.InvoiceDate <= to select r;
+            // Only rows with cust_supp_type 1 or 4, or no party type (the Cash ledger), with an invoice
+            // value of at most 250000 are kept, the same parties as B2CL. Both date ends are inclusive.
+            var item = from r in vm.vw_b2bcs_report where (r.cust_supp_type == (long)CustSupp.Customer || r.cust_supp_type == 4 || r.cust_supp_type == null) && (r.InvoiceValue <= 250000) && r.InvoiceDate >= @from && r.InvoiceDate <= to select r;
 
             // An empty search box means no marketplace filter. Otherwise the trimmed text must
             // equal E_Com_GSTIN exactly.
