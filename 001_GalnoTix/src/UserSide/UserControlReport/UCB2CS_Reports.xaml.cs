@@ -132,7 +132,7 @@ namespace GalnoTix.UserSide.UserControlReport
                                     totalCGST = new decimal?(0);
                                     totalSGST = new decimal?(0);
                                     totalIGST = new decimal?(0);
-                                    sumgst(report, ref overallInvoiceValue, ref overallTotalTaxable, ref overallTotalCess, ref overallTotalCGST, ref overallTotalSGST, ref overallTotalIGST, listitem, rateitem, ref totalInvoiceValue, ref totalTaxableValue, ref toalCess, ref totalCGST, ref totalSGST, ref totalIGST);
+                                    sumgst(report, ref overallTotalTaxable, ref overallTotalCess, ref overallTotalCGST, ref overallTotalSGST, ref overallTotalIGST, listitem, rateitem, ref totalInvoiceValue, ref totalTaxableValue, ref toalCess, ref totalCGST, ref totalSGST, ref totalIGST);
                                 }
                                 else
                                 {
@@ -144,13 +144,16 @@ namespace GalnoTix.UserSide.UserControlReport
                                     totalIGST = new decimal?(0);
                                     foreach (var dis_GSTIN in distinctGSTIN)
                                     {
-                                        sumgst(report, ref overallInvoiceValue, ref overallTotalTaxable, ref overallTotalCess, ref overallTotalCGST, ref overallTotalSGST, ref overallTotalIGST, listitem, rateitem, ref totalInvoiceValue, ref totalTaxableValue, ref toalCess, ref totalCGST, ref totalSGST, ref totalIGST);
+                                        sumgst(report, ref overallTotalTaxable, ref overallTotalCess, ref overallTotalCGST, ref overallTotalSGST, ref overallTotalIGST, listitem, rateitem, ref totalInvoiceValue, ref totalTaxableValue, ref toalCess, ref totalCGST, ref totalSGST, ref totalIGST);
                                     }
 
                                 }
                             }
                         }
                     }
+                    // Invoice value is added once per invoice, outside the rate loop; every line
+                    // repeats it.
+                    overallInvoiceValue = overallInvoiceValue + listitem.Max(r => r.InvoiceValue);
                 }
             }
             grdItem.ItemsSource = report;
@@ -162,10 +165,10 @@ namespace GalnoTix.UserSide.UserControlReport
 
         /// <summary>
         /// Builds one summary row for a single invoice at a single rate. It adds that row to the
-        /// report and adds its amounts to the overall totals. For example, two lines at 18% with
+        /// report and adds its tax amounts to the overall totals. For example, two lines at 18% with
         /// taxable values 100 and 50 give one row with taxable value 150.
         /// </summary>
-        private static void sumgst(List<vw_b2bcs_report> report, ref decimal? overallInvoiceValue, ref decimal? overallTotalTaxable, ref decimal? overallTotalCess, ref decimal? overallTotalCGST, ref decimal? overallTotalSGST, ref decimal? overallTotalIGST, IQueryable<vw_b2bcs_report> listitem, decimal? rateitem, ref decimal? totalInvoiceValue, ref decimal? totalTaxableValue, ref decimal? toalCess, ref decimal? totalCGST, ref decimal? totalSGST, ref decimal? totalIGST)
+        private static void sumgst(List<vw_b2bcs_report> report, ref decimal? overallTotalTaxable, ref decimal? overallTotalCess, ref decimal? overallTotalCGST, ref decimal? overallTotalSGST, ref decimal? overallTotalIGST, IQueryable<vw_b2bcs_report> listitem, decimal? rateitem, ref decimal? totalInvoiceValue, ref decimal? totalTaxableValue, ref decimal? toalCess, ref decimal? totalCGST, ref decimal? totalSGST, ref decimal? totalIGST)
         {
             var summryRate = listitem.Where(r => r.Rate == rateitem);
             var summarydata = new vw_b2bcs_report();
@@ -194,7 +197,6 @@ namespace GalnoTix.UserSide.UserControlReport
             overallTotalCGST = overallTotalCGST + totalCGST;
             overallTotalSGST = overallTotalSGST + totalSGST;
             overallTotalIGST = overallTotalIGST + totalIGST;
-            overallInvoiceValue = overallInvoiceValue + totalInvoiceValue;
         }
 
         /// <summary>
