@@ -193,9 +193,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 foreach (var item in itmMain)
                 {
                     vw_outstanding_report main_item = new vw_outstanding_report();
-                    // Values are copied property by property into the view type, then every row
-                    // starts ticked for sending, matching chkAll's initial IsChecked="True".
+                    // Values are copied property by property into the view type (id, which the copy
+                    // skips, is set after it), then every row starts ticked for sending, matching
+                    // chkAll's initial IsChecked="True".
                     PropGetSet.CopyPropertyValues(item, main_item);
+                    main_item.id = item.id;
                     main_item.Interest = ledger1.Where(r => (long?)r.id == item.id).Sum(r => r.interest);
                     main_item.isSend = true;
 
