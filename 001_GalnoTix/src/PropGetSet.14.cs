@@ -77,6 +77,18 @@ namespace GalnoTix
         }
 
         /// <summary>
+        /// The item's quantity on hand at the date to (the closing stock of P&amp;L and Balance Sheet): its
+        /// stock rows in (status 1 or 3) dated up to to, less what was drawn from them (status 2 or 3) up
+        /// to to. vw_stock_current's qty is what they hold now, after draws of any date.
+        /// </summary>
+        public static decimal StockOnHand(KDEDBContext db, long? item_master_id, DateTime to)
+        {
+            var rows = db.stock_tran_tbl.Where(r => (r.status == 1 || r.status == 3) && r.tran_date <= to && r.item_master_id == item_master_id);
+            var drawn = db.stock_tran_tbl.Where(r => (r.status == 2 || r.status == 3) && r.tran_date <= to && rows.Any(s => s.id == r.self_id));
+            return (rows.Sum(r => r.qty) ?? 0) - (drawn.Sum(r => r.qty) ?? 0);
+        }
+
+        /// <summary>
         /// After a save: removes the document's stock rows that DeleteStock voided and the save did
         /// not take up again. Nothing is saved here; the caller saves vm.
         /// </summary>

@@ -1,4 +1,4 @@
-// Stock and ledger posting (issues 5, 9, 23 and 25) through PropGetSet's own helpers, called as the purchase, DC and
+// Stock and ledger posting (issues 5, 9, 23, 25 and 35) through PropGetSet's own helpers, called as the purchase, DC and
 // credit-sale screens' Save calls them, on a company database copied from the shipped template; the views read the result.
 using System;
 using System.Collections.Generic;
@@ -70,6 +70,19 @@ public class PostingTests
         Assert.True(PropGetSet.CheckStock(1, batches[0], Soap, 10 - leftA, out remaining));
         Assert.Equal(leftA, remaining);
         Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
+    }
+
+    // Issue 35: P&L and Balance Sheet value the closing stock at what was on hand at the To date, not at what is left now.
+    [Fact]
+    public void ClosingStockAtAnEarlierToDateIsWhatWasOnHandThen()
+    {
+        using var vm = OpenCompany();
+        Purchase(("A", 10, 1), ("B", 5, 2), ("C", 4, 20));
+        Sale(vm, 1, 0, 12); // on 10/04: all of A, 2 of B
+        Assert.Equal(15, PropGetSet.StockOnHand(vm, Soap, new DateTime(2024, 4, 5)));
+        Assert.Equal(3, PropGetSet.StockOnHand(vm, Soap, new DateTime(2024, 4, 10)));
+        // at the year's end: what is on hand now, 7
+        Assert.Equal(vm.vw_stock_current.Where(r => r.item_master_id == Soap).Sum(r => r.qty), PropGetSet.StockOnHand(vm, Soap, new DateTime(2025, 3, 31)));
     }
 
     [Fact]

@@ -486,9 +486,9 @@ namespace GalnoTix.UserSide
                         }
                     }
                 }
-                // Closing value is the item's quantity on hand times its accumulated weighted
-                // rate. When the received quantity is zero, the rate stays 0 and nothing is added.
-                ClosingTotal = ClosingTotal + ((queryClosingStock.Where(r => r.item_master_id == distinct_item).Sum(r => r.qty) ?? 0) * ClStockRate);
+                // Closing value is the item's quantity on hand at the To date times its accumulated
+                // weighted rate. When the received quantity is zero, the rate stays 0 and nothing is added.
+                ClosingTotal = ClosingTotal + (PropGetSet.StockOnHand(vm, distinct_item, to) * ClStockRate);
             }
 
             var query2 = vm.vw_ledger_tran.Where(r => r.EntryDate >= from && r.EntryDate <= to);

@@ -203,9 +203,9 @@ namespace GalnoTix.UserSide
 
                 }
                 // closing_value builds up as a quantity-weighted rate per unit across the loops
-                // above, and is then multiplied by the quantity on hand. An item whose status-1
-                // quantity sums to zero skips the loops and adds nothing.
-                closing_stock = closing_stock + ((current_stock.Where(r => r.item_master_id == distinct_item).Sum(r => r.qty) ?? 0) * closing_value);
+                // above, and is then multiplied by the quantity on hand at the To date. An item whose
+                // status-1 quantity sums to zero skips the loops and adds nothing.
+                closing_stock = closing_stock + (PropGetSet.StockOnHand(_dbcontext, distinct_item, dt_data.to) * closing_value);
             }
 
             decimal? cr = 0, db = 0, dc = 0, @do = 0, dr = 0, ds = 0;
