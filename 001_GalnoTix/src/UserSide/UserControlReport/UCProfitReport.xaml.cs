@@ -320,8 +320,9 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         return;
                     }
-                    // OpenEntry reads entity_master_id only, so the purchase side's master id goes there.
-                    stock_main.entity_master_id = stock_main.entity_master_id1;
+                    // OpenEntry reads entity_master_id only, so a row of the purchase side's master id goes
+                    // to it and the grid's row is left as it is.
+                    stock_main = new vw_profit_report { entity_master_id = stock_main.entity_master_id1 };
                     PropGetSet.stock_tran_id = Convert.ToInt64(ID);
                 }
 
@@ -647,8 +648,9 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         return;
                     }
-                    // OpenEntry reads entity_master_id only, so the purchase side's master id goes there.
-                    stock_main.entity_master_id = stock_main.entity_master_id1;
+                    // OpenEntry reads entity_master_id only, so a row of the purchase side's master id goes
+                    // to it and the grid's row is left as it is.
+                    stock_main = new vw_profit_report { entity_master_id = stock_main.entity_master_id1 };
                     PropGetSet.stock_tran_id = Convert.ToInt64(ID);
                 }
 
