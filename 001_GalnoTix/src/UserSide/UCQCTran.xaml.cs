@@ -39,8 +39,7 @@ namespace GalnoTix.UserSide
             {
                 chkIncludeVat.IsChecked = vt.include;
             }
-            if (PropGetSet.QC_tran_main_id != 0)
-                view();
+            view();
         }
         #region Transaction
 
