@@ -27,16 +27,17 @@ namespace GalnoTix.UserSide
         /// box and has no read-only boxes; a sales-side screen sizes them to all rows and gives
         /// every other row a text box. A screen that passes fillUid has its Name and Uid drop-downs
         /// fill the line through it (see Pick; vm gives the screen's context as it is at the time)
-        /// and its Uid text box too (a Uid typed in full is looked up when the box is left).
+        /// and its Uid text box too (a Uid typed in full is looked up when the box is left); a line
+        /// being edited (its id in the screen's editing box) keeps its own values.
         /// </summary>
         public static void Fill(Panel panel, IEnumerable<dynamic> settings, bool purchase,
             ref string[] labelname, ref string[,] txtname, ref string[,] controllertype, ref string[] cmbtablename,
             ref TextBox[] txt, ref SfMultiColumnDropDownControl[] cbox, ref DatePicker[] dp,
             ref int countTxt, ref int countCmb, ref int countDate, ref int uidbox, ref int itembox,
-            TextChangedEventHandler changed, Func<KDEDBContext> vm, Action<string> fillUid, Action<long> open)
+            TextChangedEventHandler changed, Func<KDEDBContext> vm, Action<string> fillUid, Action<long> open, TextBox editing)
         {
             SelectionChangedEventHandler picked = null;
-            picked = (s, e) => Pick(s, vm(), picked, fillUid, open);
+            picked = (s, e) => { if (editing.Text == "") Pick(s, vm(), picked, fillUid, open); };
             List<dynamic> rows = settings.ToList();
             int count = rows.Count;
             labelname = new string[count];
@@ -87,7 +88,7 @@ namespace GalnoTix.UserSide
                         uidbox = t;
                         if (fillUid != null)
                         {
-                            tb.LostFocus += (s, e) => { if (tb.Text != "") fillUid(tb.Text); };
+                            tb.LostFocus += (s, e) => { if (tb.Text != "" && editing.Text == "") fillUid(tb.Text); };
                         }
                     }
                     box = txt[t++] = tb;

@@ -15,7 +15,7 @@ namespace GalnoTix.UserSide
             StockEntry.Fill(pnlStock, vm.PO_tran_field_setting_tbl.Where(a => a.is_visible == 1).OrderBy(a => a.sequence), true,
                 ref labelnameStock, ref txtnameStock, ref controllertypeStock, ref cmbtablenameStock, ref txtStock, ref cboxStock, ref dpStock,
                 ref countTxtStockController, ref countCmbStockController, ref countDateStockController, ref uidboxnumber, ref itemnameboxnumber,
-                txtStock_TextChanged, () => vm, fillSingleItemStock, null);
+                txtStock_TextChanged, () => vm, fillSingleItemStock, null, txtitemstockid);
             ReloadAllCmbForStock();
         }
 

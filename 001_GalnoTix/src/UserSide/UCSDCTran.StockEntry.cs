@@ -15,7 +15,7 @@ namespace GalnoTix.UserSide
             StockEntry.Fill(panel, vm.SDC_tran_field_setting_tbl.Where(a => a.is_visible == 1).OrderBy(a => a.sequence), false,
                 ref labelnameStock, ref txtnameStock, ref controllertypeStock, ref cmbtablenameStock, ref txtStock, ref cboxStock, ref dpStock,
                 ref countTxtStockController, ref countCmbStockController, ref countDateStockController, ref uidboxnumber, ref itemnameboxnumber,
-                txtStock_TextChanged, () => vm, fillSingleItemStock, OpenStockInfo);
+                txtStock_TextChanged, () => vm, fillSingleItemStock, OpenStockInfo, txtitemstockid);
             StockEntry.Place(tblstock, grdstockdetail, panel, btnadd_Click);
             ReloadAllCmbForStock();
         }

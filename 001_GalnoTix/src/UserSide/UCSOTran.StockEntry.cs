@@ -14,7 +14,7 @@ namespace GalnoTix.UserSide
             StockEntry.Fill(panel, vm.SO_tran_field_setting_tbl.Where(a => a.is_visible == 1).OrderBy(a => a.sequence), false,
                 ref labelnameStock, ref txtnameStock, ref controllertypeStock, ref cmbtablenameStock, ref txtStock, ref cboxStock, ref dpStock,
                 ref countTxtStockController, ref countCmbStockController, ref countDateStockController, ref uidboxnumber, ref itemnameboxnumber,
-                txtStock_TextChanged, () => vm, fillSingleItemStock, null);
+                txtStock_TextChanged, () => vm, fillSingleItemStock, null, txtitemstockid);
             StockEntry.Place(tblstock, grdstockdetail, panel, btnadd_Click);
             ReloadAllCmbForStock();
         }

@@ -76,7 +76,7 @@ namespace GalnoTix.UserSide
             int countTxt = 0, countCmb = 0, countDate = 0, uid = 0, item = 0;
             StockEntry.Fill(panel, vm.unit_convert_tran_field_setting_tbl.Where(a => a.is_visible == 1).OrderBy(a => a.sequence), true,
                 ref labels, ref fields, ref types, ref tables, ref txt, ref cbox, ref dp,
-                ref countTxt, ref countCmb, ref countDate, ref uid, ref item, delegate { }, null, null, null);
+                ref countTxt, ref countCmb, ref countDate, ref uid, ref item, delegate { }, null, null, null, null);
             for (int i = 0; i < countCmb; i++)
             {
                 cbox[i].ItemsSource = vm.GetTable(tables[i])?.ToList();
