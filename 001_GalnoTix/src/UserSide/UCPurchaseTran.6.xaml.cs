@@ -509,8 +509,8 @@ namespace GalnoTix.UserSide
             #endregion
 
             // GST rows are posted to the account whose name equals the particular, trimmed; that
-            // account must exist.
-            if (chkIncGST.IsChecked == true)
+            // account must exist. Posted only when GST is not included, as calculate() adds them.
+            if (chkIncGST.IsChecked == false)
             {
                 foreach (var tran in perticular_tran_list1)
                 {
