@@ -32,7 +32,7 @@ namespace GalnoTix.UserSide
         string original_rate = string.Empty;
         int godownnumber = -1; int locationnumber = -1; int batchnumber = -1; int mfg_datenumber = -1; int expiry_datenumber = -1;
         int serial_number = -1; int imei_number = -1; int warranty_date = -1;
-        int rateboxnumber = -1; int uidboxnumber = -1; int itemnameboxnumber = -1; int baserateboxnumber = -1;
+        int rateboxnumber = 0; int uidboxnumber = -1; int itemnameboxnumber = -1; int baserateboxnumber = -1;
         private List<vw_purchase_taxes_tran_tbl> perticular_tran_list = new List<vw_purchase_taxes_tran_tbl>();
         private List<vw_purchase_taxes_tran_tbl> perticular_tran_list1 = new List<vw_purchase_taxes_tran_tbl>();
         private PR_Additional_info_tbl PR_additional_info = new PR_Additional_info_tbl();
