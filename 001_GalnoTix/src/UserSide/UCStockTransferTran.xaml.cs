@@ -163,7 +163,7 @@ namespace GalnoTix.UserSide
                     vm.stock_transfer_tran_tbl.Add(line);
                     decimal? qty = line.Qty;
                     // Oldest stock first, as PropGetSet.UpdateStock draws, but only from the source godown.
-                    foreach (vw_stock_tran available in vm.vw_stock_tran.Where(r => r.item_master_id == line.Name && r.godown == main.godown_id && r.qty > 0).OrderBy(r => r.tran_date).ToList())
+                    foreach (vw_stock_tran available in vm.vw_stock_tran.AsNoTracking().Where(r => r.item_master_id == line.Name && r.godown == main.godown_id && r.qty > 0).OrderBy(r => r.tran_date).ToList())
                     {
                         if (qty == 0)
                         {
