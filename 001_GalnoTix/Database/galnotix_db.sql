@@ -4541,14 +4541,14 @@ INSERT INTO itemwise_creditnote_tran_field_setting_tbl (id, controller_type, fie
 
 INSERT INTO unit_convert_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),
-    (2, 'txt', 'Uid', 'Uid', 1, 1, 2, NULL, 'string', 0),
-    (3, 'txt', 'Item_Code', 'Item Code', 1, 1, 3, NULL, 'string', 0),
+    (2, 'txt', 'Uid', 'Uid', 0, 1, 2, NULL, 'string', 0),
+    (3, 'txt', 'Item_Code', 'Item Code', 0, 1, 3, NULL, 'string', 0),
     (4, 'cmb', 'Brand_Name', 'Brand Name', 1, 1, 4, 'company_for_item_brand_tbl', 'string', 0),
     (5, 'txt', 'Item_Description', 'Item Description', 1, 1, 5, NULL, 'string', 0),
     (6, 'cmb', 'Item_Type', 'Item Type', 1, 1, 6, 'item_type_master_tbl', 'string', 0),
     (7, 'cmb', 'Company_Name', 'Company Name', 1, 1, 7, 'item_of_company_tbl', 'string', 0),
     (8, 'txt', 'Packing_Size', 'Packing Size', 1, 1, 8, NULL, 'string', 0),
-    (9, 'cmb', 'godown', 'godown', 1, 1, 9, 'godown_master_tbl', 'string', 0),
+    (9, 'cmb', 'godown', 'godown', 0, 1, 9, 'godown_master_tbl', 'string', 0),
     (10, 'cmb', 'location', 'location', 1, 1, 10, 'place_master_tbl', 'string', 0),
     (11, 'txt', 'Colour', 'Colour', 1, 1, 11, NULL, 'string', 0),
     (12, 'txt', 'ItemSize', 'ItemSize', 1, 1, 12, NULL, 'decimal', 0),
@@ -4562,8 +4562,8 @@ INSERT INTO unit_convert_tran_field_setting_tbl (id, controller_type, field_name
     (20, 'txt', 'BatchNo', 'BatchNo', 1, 1, 20, NULL, 'string', 0),
     (21, 'date', 'ExpDate', 'ExpDate', 1, 1, 21, NULL, 'date', 0),
     (22, 'txt', 'Qty', 'Qty', 1, 1, 22, NULL, 'decimal', 0),
-    (23, 'cmb', 'Unit', 'Unit', 1, 1, 23, 'unit_1_tbl', 'string', 0),
-    (24, 'txt', 'Pur_Rate', 'Pur Rate', 1, 1, 24, NULL, 'decimal', 0),
+    (23, 'cmb', 'Unit', 'Unit', 0, 1, 23, 'unit_1_tbl', 'string', 0),
+    (24, 'txt', 'Pur_Rate', 'Pur Rate', 0, 1, 24, NULL, 'decimal', 0),
     (25, 'txt', 'MRP', 'MRP', 1, 1, 25, NULL, 'decimal', 0),
     (26, 'txt', 'Amount', 'Amount', 1, 1, 26, NULL, 'decimal', 0),
     (27, 'txt', 'FreeQty', 'FreeQty', 1, 1, 27, NULL, 'decimal', 0),
@@ -4575,8 +4575,8 @@ INSERT INTO unit_convert_tran_field_setting_tbl (id, controller_type, field_name
     (33, 'txt', 'VATAmt', 'VATAmt', 1, 1, 33, NULL, 'decimal', 0),
     (34, 'txt', 'ExpPer', 'ExpPer', 1, 1, 34, NULL, 'decimal', 0),
     (35, 'txt', 'ExpAmt', 'ExpAmt', 1, 1, 35, NULL, 'decimal', 0),
-    (36, 'txt', 'Total', 'Total', 1, 1, 36, NULL, 'decimal', 0),
-    (37, 'txt', 'base_rate', 'base rate', 1, 1, 37, NULL, 'decimal', 0);
+    (36, 'txt', 'Total', 'Total', 0, 1, 36, NULL, 'decimal', 0),
+    (37, 'txt', 'base_rate', 'base rate', 0, 1, 37, NULL, 'decimal', 0);
 
 INSERT INTO stock_transfer_tran_field_setting_tbl (id, controller_type, field_name, name, is_visible, allow_null, sequence, source_table, data_type, is_readonly) VALUES
     (1, 'cmb', 'Name', 'Name', 1, 1, 1, 'item_master_tbl', 'string', 0),

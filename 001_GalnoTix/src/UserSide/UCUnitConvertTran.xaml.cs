@@ -204,7 +204,8 @@ namespace GalnoTix.UserSide
                 stock_tran_tbl stock_in = vm.stock_tran_tbl.Add(new stock_tran_tbl
                 {
                     item_master_id = to.Name, tran_date = main.tr_date, narration = "Unit Convert ", qty = to.Qty, total_qty = to.Qty,
-                    rate = to.Pur_Rate, rate_inc = to.Pur_Rate, total_amount = value, godown = main.godown_id, entity = 13,
+                    rate = to.Pur_Rate, rate_inc = to.Pur_Rate, total_amount = value, godown = main.godown_id, batch_no = to.BatchNo,
+                    expiry_date = to.ExpDate, mfg_date = to.mfg_date, serial_no = to.serial_no, imei_no = to.imei_no, warranty_date = to.warranty_date, entity = 13,
                     entity_master_id = main.id, status = 1, ref_no = main.ref_no, tr_no = main.tr_no, insert_date = DateTime.Now, modify_date = DateTime.Now
                 });
                 vm.SaveChanges();
