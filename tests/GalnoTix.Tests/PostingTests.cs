@@ -1,5 +1,6 @@
-// Stock and ledger posting (issues 5, 9, 23 and 25) through PropGetSet's own helpers, called as the purchase, DC and
-// credit-sale screens' Save calls them, on a company database copied from the shipped template; the views read the result.
+// Stock and ledger posting (issues 5, 9, 23, 25 and 34) through PropGetSet's own helpers, called as the purchase, DC and
+// credit-sale screens' Save calls them, and the stock transfer's draw as its Save makes it, on a company database copied
+// from the shipped template; the views read the result.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ using Xunit;
 [Collection("PropGetSet")] // the helpers open PropGetSet.Server
 public class PostingTests
 {
-    const long Soap = 9001, Cust = 9002;
+    const long Soap = 9001, Cust = 9002, Supp = 9003;
 
     static KDEDBContext OpenCompany()
     {
@@ -27,7 +28,7 @@ public class PostingTests
     static long[] Purchase(params (string batch, decimal qty, int day)[] lines) => lines.Select(l =>
     {
         var main = new purchase_tran_main_tbl { id = 1, tr_no = "1", tr_date = new DateTime(2024, 4, l.day) };
-        var line = new purchase_tran_tbl { Name = Soap, Qty = l.qty, Pur_Rate = 100, base_rate = 100, BatchNo = l.batch, Total = l.qty * 100 };
+        var line = new purchase_tran_tbl { Name = Soap, Qty = l.qty, Pur_Rate = 100, base_rate = 100, BatchNo = l.batch, Total = l.qty * 100, godown = 1 };
         PropGetSet.CreateStock(1, "Purchase ", line.stock_tran_id, main, line, 1, line.Pur_Rate);
         return line.stock_tran_id.Value;
     }).ToArray();
@@ -45,6 +46,30 @@ public class PostingTests
         }
         PropGetSet.DeleteUnusedStock(2, id, vm);
         vm.SaveChanges();
+    }
+
+    // UCStockTransferTran's Save, from godown 1 to 2: each line draws oldest first on what vw_stock_tran (read untracked)
+    // leaves in godown 1, an out row (10, status 2) and an in row (11, status 1) per batch drawn, saved per line; what a
+    // line cannot draw refuses the save.
+    static decimal? Transfer(KDEDBContext vm, params decimal[] lines)
+    {
+        using var tran = vm.Database.BeginTransaction();
+        foreach (var qty in lines)
+        {
+            decimal? left = qty;
+            foreach (var available in vm.vw_stock_tran.AsNoTracking().Where(r => r.item_master_id == Soap && r.godown == 1 && r.qty > 0).OrderBy(r => r.tran_date).ToList())
+            {
+                if (left == 0) break;
+                decimal? take = available.qty < left ? available.qty : left;
+                left = left - take;
+                vm.stock_tran_tbl.Add(new stock_tran_tbl { item_master_id = Soap, qty = take, godown = 1, batch_no = available.batch_no, entity = 10, entity_master_id = 1, self_id = available.id, status = 2, tran_date = new DateTime(2024, 4, 10) });
+                vm.stock_tran_tbl.Add(new stock_tran_tbl { item_master_id = Soap, qty = take, godown = 2, batch_no = available.batch_no, entity = 11, entity_master_id = 1, status = 1, tran_date = new DateTime(2024, 4, 10) });
+            }
+            if (left > 0) return left;
+            vm.SaveChanges();
+        }
+        tran.Commit();
+        return 0;
     }
 
     static decimal?[] Left(KDEDBContext vm, long[] batches) =>
@@ -70,6 +95,17 @@ public class PostingTests
         Assert.True(PropGetSet.CheckStock(1, batches[0], Soap, 10 - leftA, out remaining));
         Assert.Equal(leftA, remaining);
         Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
+    }
+
+    [Fact]
+    public void StockTransferLinesOfOneItemSplitOverTheBatchesAndCannotExceedStock()
+    {
+        using var vm = OpenCompany();
+        var batches = Purchase(("A", 8, 1), ("B", 5, 2));
+        Assert.Equal(0, Transfer(vm, 5, 5)); // the second line sees the 3 the first left in A
+        Assert.Equal(new decimal?[] { 0, 3 }, Left(new KDEDBContext(PropGetSet.Server), batches));
+        Assert.Equal(new[] { "A 5", "A 3", "B 2" }, new KDEDBContext(PropGetSet.Server).vw_stock_tran.Where(r => r.godown == 2).OrderBy(r => r.id).ToList().Select(r => $"{r.batch_no} {r.qty:0.##}"));
+        Assert.Equal(1, Transfer(vm, 2, 2)); // 3 are left: the second line of 2 is refused
     }
 
     [Fact]
@@ -157,5 +193,35 @@ public class PostingTests
         var heads = vm.vw_trailbalance_report.ToList().GroupBy(t => t.ac_under, t => (long?)t.id).OrderBy(g => g.Key)
             .Select(g => ledger.Where(l => g.Contains(l.AccId)).Sum(l => l.DR - l.CR)).Where(b => b != 0);
         Assert.Equal(new decimal?[] { 672, -600, -72 }, heads);
+    }
+
+    [Theory]
+    [InlineData(false)] // the CGST Input row is in the supplier's gross and posted to its account
+    [InlineData(true)]  // GST included: the gross is the net and the row is not posted
+    public void PurchaseWithAnAddGstRowBalancesWhetherGstIsIncludedOrNot(bool incGst)
+    {
+        using var vm = OpenCompany();
+        var date = new DateTime(2024, 4, 10);
+        var lines = new[]
+        {
+            new purchase_tran_tbl { id = 1, purchase_master_id = 1, Qty = 2, Pur_Rate = 100, DisAmt = 10, SchemeAmt = 0, VATAmt = 0, ExpAmt = 0, CGST_in_Amt = 9.5m, SGST_in_Amt = 9.5m, IGST_in_Amt = 0, Total = 209 },
+            new purchase_tran_tbl { id = 2, purchase_master_id = 1, Qty = 1, Pur_Rate = 180, DisAmt = 0, SchemeAmt = 0, VATAmt = 0, ExpAmt = 5, CGST_in_Amt = 4.5m, SGST_in_Amt = 4.5m, IGST_in_Amt = 0, Total = 194 },
+        };
+        // calculate(): the lines and a charge of 18.80 on the total make the net, a +5 % "CGST Input" row on the net
+        // the gross, which is the net when GST is included.
+        decimal net = lines.Sum(l => l.Total.Value) + 18.80m, gst = Math.Round(net * 5 / 100, 2), gross = incGst ? net : net + gst;
+        // UCPurchaseTran's Save: each line, the charge to Other Charges (23), the GST row to its account when GST is not
+        // included, the supplier with the gross.
+        var list = new List<ledger_tran_tbl>();
+        foreach (var line in lines)
+            PropGetSet.CreateLederList(1, line, list, "1", "", date, "Soap - " + line.Qty);
+        list.Add(PropGetSet.InsertLedgerList(1, 23, 18.80m, "1", "", date, null, 1, true, "", 1));
+        if (!incGst)
+            list.Add(PropGetSet.InsertLedgerList(1, vm.ac_master_tbl.Single(r => r.Name == "CGST Input").id, gst, "1", "", date, null, 1, true, "", 1));
+        list.Add(PropGetSet.InsertLedgerList(1, Supp, gross, "1", "", date, null, 1, false, "Soap", 1));
+        PropGetSet.LedgerEntry(1, list, 1);
+
+        var ledger = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.Where(r => r.tran_main_id == 1).ToList();
+        Assert.Equal(ledger.Sum(r => r.DR), ledger.Sum(r => r.CR));
     }
 }
