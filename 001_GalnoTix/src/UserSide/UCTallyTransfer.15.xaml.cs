@@ -185,6 +185,50 @@ namespace GalnoTix.UserSide
                 oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
                 first++;
             }
+            // The cash paid at a bill (cash_paid above zero, as setMaxProgress counts them): a payment for a
+            // purchase or a sales return, a receipt for a sale of each kind, as the bill's Save posts it.
+            first = 0;
+            foreach (purchase_tran_main_tbl data in vm.purchase_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = PaymentPurchaseVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (SR_tran_main_tbl data in vm.SR_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = PaymentPurchaseVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (sales_tran_main_tbl data in vm.sales_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ReceiptSaleVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (wholesales_tran_main_tbl data in vm.wholesales_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ReceiptSaleVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (cash_sales_tran_main_tbl data in vm.cash_sales_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ReceiptSaleVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
+            first = 0;
+            foreach (wcash_sales_tran_main_tbl data in vm.wcash_sales_tran_main_tbl.Where(r => r.cash_paid > 0 && r.tr_date >= txt_from.SelectedDate && r.tr_date <= txt_to.SelectedDate))
+            {
+                XmlDocument xdoc = ReceiptSaleVoucher(sender, ref i, data, first);
+                oldRequest.InnerXml = oldRequest.InnerXml + xdoc.InnerXml;
+                first++;
+            }
             first = 0;
             foreach (vw_payment_entry data in vm.vw_payment_entry.Where(r => r.TrDate >= txt_from.SelectedDate && r.TrDate <= txt_to.SelectedDate))
             {
