@@ -3255,6 +3255,8 @@ INSERT INTO ac_master_tbl (id, ac_supp_cust_id, Name, Is_cust_supp_other, ac_gro
     (31, 'A31', 'Discount on Purchase', 'other', 11, 1, 0, 0, 1),
     (32, 'A32', 'Scheme on Sales', 'other', 9, 1, 0, 0, 1),
     (33, 'A33', 'Scheme on Purchase', 'other', 11, 1, 0, 0, 1),
+    (36, 'A36', 'Cess Input', 'other', 5, 1, 0, 0, 1),
+    (37, 'A37', 'Cess Output', 'other', 5, 1, 0, 0, 1),
     (38, 'A38', 'Purchase Return', 'other', 6, 1, 0, 0, 1),
     (39, 'A39', 'Sales Return', 'other', 7, 1, 0, 0, 1);
 

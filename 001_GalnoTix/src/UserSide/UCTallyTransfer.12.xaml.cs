@@ -213,8 +213,8 @@ namespace GalnoTix.UserSide
 
         }
         /// <summary>
-        /// Fills payment.xml for one petty-cash payment. Both ledger names are fixed to "Misc.
-        /// Expenses", so no account lookup is made.
+        /// Fills payment.xml for one petty-cash payment. Both ledger names are fixed to "Petty
+        /// Cash", the account the Save debits, so no account lookup is made.
         /// </summary>
         private XmlDocument PettyCashVoucher(object sender, ref int i, vw_petty_cash_tran_main payment, int first)
         {
@@ -250,14 +250,14 @@ namespace GalnoTix.UserSide
             vOUCHERNUMBER.InnerText = Convert.ToString(payment.TrNo); ;
 
             XmlNode pARTYLEDGERNAME = doc.SelectSingleNode("//VOUCHER/PARTYLEDGERNAME");
-            pARTYLEDGERNAME.InnerText = ("Misc. Expenses");
+            pARTYLEDGERNAME.InnerText = ("Petty Cash");
 
             XmlNode EFFECTIVEDATE = doc.SelectSingleNode("//VOUCHER/EFFECTIVEDATE");
             EFFECTIVEDATE.InnerText = payment.TrDate.Value.ToString("yyyyMMdd");
 
 
             XmlNode lEDGERNAME = doc.SelectSingleNode("//VOUCHER/ALLLEDGERENTRIES.LIST[1]/LEDGERNAME");
-            lEDGERNAME.InnerText = ("Misc. Expenses");
+            lEDGERNAME.InnerText = ("Petty Cash");
 
 
             XmlNode aMOUNT = doc.SelectSingleNode("//VOUCHER/ALLLEDGERENTRIES.LIST[1]/AMOUNT");

@@ -74,6 +74,7 @@ namespace GalnoTix.UserSide
                 tmp.SelectSingleNode("//STOCKITEMNAME").InnerText = item.Name.ToUpper();
                 tmp.SelectSingleNode("//ISDEEMEDPOSITIVE").InnerText = "No";
                 tmp.SelectSingleNode("//ISLASTDEEMEDPOSITIVE").InnerText = "No";
+                tmp.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/LEDGERNAME").InnerText = "Purchase Return";
                 // Rate is written as value/unit, e.g. 12.50/KG.
                 tmp.SelectSingleNode("//RATE").InnerText = Convert.ToString(item.base_rate) + "/" +item.Unit;
                 XmlNode f1 = tmp.SelectSingleNode("//AMOUNT");

@@ -69,6 +69,7 @@ namespace GalnoTix.UserSide
                 newXml.SelectSingleNode("//STOCKITEMNAME").InnerText = acc.Name.ToUpper();
                 newXml.SelectSingleNode("//ISDEEMEDPOSITIVE").InnerText = "Yes";
                 newXml.SelectSingleNode("//ISLASTDEEMEDPOSITIVE").InnerText = "Yes";
+                newXml.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/LEDGERNAME").InnerText = "Sales Return";
                 newXml.SelectSingleNode("//RATE").InnerText = Convert.ToString(acc.base_rate) + "/" + acc.Unit;
                 newXml.SelectSingleNode("//AMOUNT").InnerText = Convert.ToString((acc.base_rate * acc.Qty) * sign);
                 newXml.SelectSingleNode("//ACTUALQTY").InnerText = Convert.ToString(acc.Qty) + " " + acc.Unit;
