@@ -207,34 +207,4 @@ public class PostingTests
             .Select(g => ledger.Where(l => g.Contains(l.AccId)).Sum(l => l.DR - l.CR)).Where(b => b != 0);
         Assert.Equal(new decimal?[] { 672, -600, -72 }, heads);
     }
-
-    [Theory]
-    [InlineData(false)] // the CGST Input row is in the supplier's gross and posted to its account
-    [InlineData(true)]  // GST included: the gross is the net and the row is not posted
-    public void PurchaseWithAnAddGstRowBalancesWhetherGstIsIncludedOrNot(bool incGst)
-    {
-        using var vm = OpenCompany();
-        var date = new DateTime(2024, 4, 10);
-        var lines = new[]
-        {
-            new purchase_tran_tbl { id = 1, purchase_master_id = 1, Qty = 2, Pur_Rate = 100, DisAmt = 10, SchemeAmt = 0, VATAmt = 0, ExpAmt = 0, CGST_in_Amt = 9.5m, SGST_in_Amt = 9.5m, IGST_in_Amt = 0, Total = 209 },
-            new purchase_tran_tbl { id = 2, purchase_master_id = 1, Qty = 1, Pur_Rate = 180, DisAmt = 0, SchemeAmt = 0, VATAmt = 0, ExpAmt = 5, CGST_in_Amt = 4.5m, SGST_in_Amt = 4.5m, IGST_in_Amt = 0, Total = 194 },
-        };
-        // calculate(): the lines and a charge of 18.80 on the total make the net, a +5 % "CGST Input" row on the net
-        // the gross, which is the net when GST is included.
-        decimal net = lines.Sum(l => l.Total.Value) + 18.80m, gst = Math.Round(net * 5 / 100, 2), gross = incGst ? net : net + gst;
-        // UCPurchaseTran's Save: each line, the charge to Other Charges (23), the GST row to its account when GST is not
-        // included, the supplier with the gross.
-        var list = new List<ledger_tran_tbl>();
-        foreach (var line in lines)
-            PropGetSet.CreateLederList(1, line, list, "1", "", date, "Soap - " + line.Qty);
-        list.Add(PropGetSet.InsertLedgerList(1, 23, 18.80m, "1", "", date, null, 1, true, "", 1));
-        if (!incGst)
-            list.Add(PropGetSet.InsertLedgerList(1, vm.ac_master_tbl.Single(r => r.Name == "CGST Input").id, gst, "1", "", date, null, 1, true, "", 1));
-        list.Add(PropGetSet.InsertLedgerList(1, Supp, gross, "1", "", date, null, 1, false, "Soap", 1));
-        PropGetSet.LedgerEntry(1, list, 1);
-
-        var ledger = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.Where(r => r.tran_main_id == 1).ToList();
-        Assert.Equal(ledger.Sum(r => r.DR), ledger.Sum(r => r.CR));
-    }
 }

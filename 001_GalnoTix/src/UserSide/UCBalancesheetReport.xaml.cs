@@ -256,7 +256,7 @@ namespace GalnoTix.UserSide
             {
                 r1.Assets = "Profit And Loss A/c";
                 r1.Amount1 = ProfitLoss * Sign;
-                AssetsTotal = AssetsTotal + ProfitLoss;
+                AssetsTotal = AssetsTotal + (ProfitLoss * Sign);
             }
             BalanceSheetList.Add(r1);
 

@@ -241,10 +241,10 @@ namespace GalnoTix.UserSide
 
                 System.Xml.XmlNode agst = xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
                 // The party ledger balances the voucher: it is the negated sum of item value, all
-                // three GST totals, freight, hamali and plus charges, less discounts and minus
+                // three GST totals, cess, freight, hamali and plus charges, less discounts and minus
                 // charges. Example: items 1000, CGST 25, SGST 25, discount 50, no other charges
                 // gives -1000.
-                agst.InnerText = Convert.ToString((tcst + tvat + tsat + tigt - tdis + texp + tttax + ppmtax - mmmtax) * neg);
+                agst.InnerText = Convert.ToString((tcst + tvat + tsat + tigt + ttax - tdis + texp + tttax + ppmtax - mmmtax) * neg);
                 return xmlDoc;
             }
         }

@@ -327,10 +327,11 @@ namespace GalnoTix.UserSide
 
 
             #region CreditItem
-            // Credit lines are written negative and debit lines positive, so a journal of two
-            // credits of 300 and 200 against one debit of 500 yields -300, -200 and 500, which sum
-            // to zero.
-            var openitems = vm.journal_tran_tbl.Where(r => r.journal_master_id == payment.Id && r.status == (int)Status.Credit);
+            // In the voucher file a negative amount is a debit: debit lines are written negative
+            // (the journal_credit template, deemed positive) and credit lines positive, so a journal
+            // of two debits of 300 and 200 against one credit of 500 yields -300, -200 and 500,
+            // which sum to zero.
+            var openitems = vm.journal_tran_tbl.Where(r => r.journal_master_id == payment.Id && r.status == (int)Status.Debit);
             foreach (var openitem in openitems)
             {
                 XmlDocument docitem = new XmlDocument();
@@ -351,7 +352,7 @@ namespace GalnoTix.UserSide
 
 
                 // Each pass reparses the voucher's whole inner XML with the new entry appended, so
-                // credit entries always come before debit entries and each set keeps query order;
+                // debit entries always come before credit entries and each set keeps query order;
                 // the template's own children stay first.
                 doc.SelectSingleNode("//VOUCHER").InnerXml += docitem.InnerXml;
             }
@@ -361,7 +362,7 @@ namespace GalnoTix.UserSide
             #region DebitItem
             // A journal with no debit rows, or no credit rows, still returns a voucher that holds
             // only the entries that exist.
-            var openitemsd = vm.journal_tran_tbl.Where(r => r.journal_master_id == payment.Id && r.status == (int)Status.Debit);
+            var openitemsd = vm.journal_tran_tbl.Where(r => r.journal_master_id == payment.Id && r.status == (int)Status.Credit);
             foreach (var openitem in openitemsd)
             {
                 XmlDocument docitem = new XmlDocument();

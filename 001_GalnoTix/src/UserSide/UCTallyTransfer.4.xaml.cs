@@ -232,10 +232,9 @@ namespace GalnoTix.UserSide
             doc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = System.Convert.ToString(expance1);
 
             XmlNode totAmt = doc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
-            // The party amount is items + IGST + CGST + SGST - schemes + freight + handling +
-            // discount - other. For example, 1000 + 0 + 90 + 90 - 20 + 50 + 10 + 0 - 0 gives 1220.
-            // Cess is left out of this total.
-            totAmt.InnerText = System.Convert.ToString((((((((amt) + (IGST) + (CGST) + (SGST)) - (schems)) + (frightIn)) + (expanse)) + (discount)) - (expance1)));
+            // The party amount is items + IGST + CGST + SGST + cess - schemes + freight + handling +
+            // discount - other. For example, 1000 + 0 + 90 + 90 + 0 - 20 + 50 + 10 + 0 - 0 gives 1220.
+            totAmt.InnerText = System.Convert.ToString((((((((amt) + (IGST) + (CGST) + (SGST) + (Cess)) - (schems)) + (frightIn)) + (expanse)) + (discount)) - (expance1)));
 
             return doc;
         }

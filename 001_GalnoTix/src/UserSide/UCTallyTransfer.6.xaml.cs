@@ -200,10 +200,10 @@ namespace GalnoTix.UserSide
             XmlNode f10 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT");
             f10.InnerText = Convert.ToString(mp * fto);
             XmlNode f11 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
-            // Party total is the value plus all taxes, minus discount, plus freight, handling and
-            // additions, minus deductions, then negated. For example, 1000 + 90 + 90 - 50 + 20 + 0
-            // + 0 - 0 = 1150, written as -1150.
-            f11.InnerText = Convert.ToString(((((((((c + ftp) + d) + e) - h) + i1) + j) + pt) - mp) * fto);
+            // Party total is the value plus all taxes and cess, minus discount, plus freight, handling
+            // and additions, minus deductions, then negated. For example, 1000 + 90 + 90 + 0 - 50 + 20
+            // + 0 + 0 - 0 = 1150, written as -1150.
+            f11.InnerText = Convert.ToString(((((((((c + ftp) + d) + e + g) - h) + i1) + j) + pt) - mp) * fto);
 
             return masters;
         }

@@ -250,10 +250,9 @@ namespace GalnoTix.UserSide
             XmlNode axb = adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
 
             // The party ledger gets the voucher total with its sign flipped. For example, taxable
-            // 1000, CGST 90, SGST 90, discount 50, freight 20, Vat 0, roundAdd 0.4 and roundSub 0
-            // give (1000+0+90+90-50+20+0+0.4-0)*-1 = -1150.4. CessTax and the ledger 10 amount are
-            // not part of this sum.
-            axb.InnerText = Convert.ToString(((taxable + Igst + cgst + Sgst - dis + fright + Vat + roundAdd) - roundSub) * ftv);
+            // 1000, CGST 90, SGST 90, cess 0, discount 50, freight 20, Vat 0, roundAdd 0.4 and
+            // roundSub 0 give (1000+0+90+90+0-50+20+0+0.4-0)*-1 = -1150.4.
+            axb.InnerText = Convert.ToString(((taxable + Igst + cgst + Sgst + CessTax - dis + fright + Vat + roundAdd) - roundSub) * ftv);
 
             return adfa;
         }

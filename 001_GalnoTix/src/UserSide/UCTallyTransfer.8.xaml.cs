@@ -229,10 +229,10 @@ namespace GalnoTix.UserSide
             doc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(total_tax_amt1*plusMinus);
 
             System.Xml.XmlNode node5 = doc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
-            // The party ledger takes the signed sum of the sale value and the other ledger totals,
-            // negated by plusMinus. For example, total_sale 1000, total_taxable_amt 90,
-            // total_gst_amt 90 and everything else 0 gives -1180.
-            node5.InnerText = Convert.ToString((total_sale + total_igst_amt + total_taxable_amt + total_gst_amt - total_cess_amt + total_dis_amt + total_exp_amt + total_tax_amt - total_tax_amt1) * plusMinus);
+            // The party ledger takes the signed sum of the sale value and the other ledger totals
+            // (total_cgst_amt holds the cess), negated by plusMinus. For example, total_sale 1000,
+            // total_taxable_amt 90, total_gst_amt 90 and everything else 0 gives -1180.
+            node5.InnerText = Convert.ToString((total_sale + total_igst_amt + total_taxable_amt + total_gst_amt + total_cgst_amt - total_cess_amt + total_dis_amt + total_exp_amt + total_tax_amt - total_tax_amt1) * plusMinus);
             #endregion
             return doc;
         }

@@ -198,9 +198,9 @@ namespace GalnoTix.UserSide {
             node11.InnerText = Convert.ToString(tot_minus * multipyval);
 
             System.Xml.XmlNode node6 = doc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
-            // Party amount balances all other entries. For example, items 1000 + CGST 90 + SGST 90
-            // - discount 50 gives (1000+90+90-50) * -1 = -1130.
-            node6.InnerText = Convert.ToString((totalamount1 + IGST_in_Amt + CGST_in_Amt + SGST_in_Amt - DisAmt + VATAmt + ExpAmt + tot_plus - tot_minus) * multipyval);
+            // Party amount balances all other entries, cess included. For example, items 1000 + CGST
+            // 90 + SGST 90 - discount 50 gives (1000+90+90-50) * -1 = -1130.
+            node6.InnerText = Convert.ToString((totalamount1 + IGST_in_Amt + CGST_in_Amt + SGST_in_Amt + Cess_in_Amt - DisAmt + VATAmt + ExpAmt + tot_plus - tot_minus) * multipyval);
             return doc;
         }
     }

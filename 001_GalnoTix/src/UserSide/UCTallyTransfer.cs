@@ -189,10 +189,10 @@ namespace GalnoTix.UserSide
             xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(sla);
 
             // The party ledger holds the positive grand total, so it must balance the negated
-            // entries above. For example, subTotal 1000, CGST 90, SGST 90, IGST 0, discount 50,
-            // freight 20, handling 10, additions 5 and deductions 3 give 1000+0+90+90-50+20+10+5-3
-            // = 1162.
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString((subTotal + igstAmt + (cgstAmt) + (sgstAmt) - (discCess) + (expCess) + (otherTaxAmt) + (ad) - sla));
+            // entries above. For example, subTotal 1000, CGST 90, SGST 90, IGST 0, cess 0, discount
+            // 50, freight 20, handling 10, additions 5 and deductions 3 give
+            // 1000+0+90+90+0-50+20+10+5-3 = 1162.
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString((subTotal + igstAmt + (cgstAmt) + (sgstAmt) + (cessAmt) - (discCess) + (expCess) + (otherTaxAmt) + (ad) - sla));
             return xmlDoc;
         }
     }
