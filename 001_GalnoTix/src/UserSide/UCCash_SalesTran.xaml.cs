@@ -241,6 +241,7 @@ namespace GalnoTix.UserSide
                         LoadStock();
 
                         calculate();
+                        if (txtitemstockid.Text == stock.id.ToString()) clearStockpage();
                     }
                 }
             }

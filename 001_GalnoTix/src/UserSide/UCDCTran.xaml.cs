@@ -133,6 +133,7 @@ namespace GalnoTix.UserSide {
                         // rows still present.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == ObjJV.id.ToString()) clearStockpage();
                     }
                 }
             }

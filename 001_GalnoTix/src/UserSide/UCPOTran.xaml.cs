@@ -126,6 +126,7 @@ namespace GalnoTix.UserSide
                         // changed, so totals never count a deleted row.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == selectedItem.id.ToString()) clearStockpage();
                     }
                 }
             }

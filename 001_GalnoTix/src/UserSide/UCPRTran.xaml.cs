@@ -125,6 +125,7 @@ namespace GalnoTix.UserSide
                         // from the lists after the row has been removed.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == gd.id.ToString()) clearStockpage();
                     }
                 }
             }

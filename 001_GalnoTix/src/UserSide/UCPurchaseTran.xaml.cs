@@ -172,6 +172,7 @@ namespace GalnoTix.UserSide
                         // updated, otherwise the totals would still count the removed line.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == m.id.ToString()) clearStockpage();
                     }
                 }
             }

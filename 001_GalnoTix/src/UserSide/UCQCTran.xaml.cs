@@ -98,6 +98,7 @@ namespace GalnoTix.UserSide
                         // from the list without the deleted line.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == item.id.ToString()) clearStockpage();
                     }
 
                 }

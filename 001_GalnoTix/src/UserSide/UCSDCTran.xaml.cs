@@ -157,6 +157,7 @@ namespace GalnoTix.UserSide
                         // updated, so the grid and totals never show the deleted row.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == vd.id.ToString()) clearStockpage();
                     }
                 }
             }

@@ -143,6 +143,7 @@ namespace GalnoTix.UserSide
                         // reflect the lists after the removal.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == q.id.ToString()) clearStockpage();
                     }
                 }
             }

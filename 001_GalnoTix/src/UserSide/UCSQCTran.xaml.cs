@@ -131,6 +131,7 @@ namespace GalnoTix.UserSide
                     // match the remaining lines.
                     LoadStock();
                     calculate();
+                    if (txtitemstockid.Text == item.id.ToString()) clearStockpage();
                 }
             }
         }

@@ -167,6 +167,7 @@ namespace GalnoTix.UserSide
                         // reflect the rows that remain.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == dg.id.ToString()) clearStockpage();
                     }
                 }
             }

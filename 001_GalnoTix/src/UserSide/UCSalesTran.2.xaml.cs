@@ -190,6 +190,7 @@ namespace GalnoTix.UserSide
                         // longer counts in the invoice.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == o.id.ToString()) clearStockpage();
                     }
                 }
             }

@@ -235,6 +235,7 @@ namespace GalnoTix.UserSide
                         // removal, so both reflect the deleted line.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == obj.id.ToString()) clearStockpage();
                     }
                 }
             }

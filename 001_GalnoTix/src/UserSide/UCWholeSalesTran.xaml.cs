@@ -203,6 +203,7 @@ namespace GalnoTix.UserSide
                         // displayed sum matches the remaining lines.
                         LoadStock();
                         calculate();
+                        if (txtitemstockid.Text == tmp2.id.ToString()) clearStockpage();
                     }
                 }
             }
