@@ -364,6 +364,7 @@ namespace GalnoTix.UserSide
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
 
+            clearStockpage();
             DC.Clear();
             vw_DC.Clear();
 

@@ -47,6 +47,7 @@ namespace GalnoTix.UserSide
             // previous order never mix with this one.
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
+            clearStockpage();
             PO.Clear();
             vw_PO.Clear();
             txtid.Text = PropGetSet.PO_tran_main_id.ToString();

@@ -337,6 +337,7 @@ namespace GalnoTix.UserSide
             // an earlier bill never mix with this one.
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
+            clearStockpage();
             purchase.Clear();
             vw_purchase.Clear();
             txtid.Text = PropGetSet.Purchase_tran_main_id.ToString();

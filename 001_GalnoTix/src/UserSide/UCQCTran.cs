@@ -36,6 +36,7 @@ namespace GalnoTix.UserSide
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
 
+            clearStockpage();
             PO.Clear();
             vw_PO.Clear();
 

@@ -306,6 +306,7 @@ namespace GalnoTix.UserSide
             if (PropGetSet.SO_tran_main_id == 0) return;
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
+            clearStockpage();
             SO.Clear();
             vw_SO.Clear();
             txtid.Text = PropGetSet.SO_tran_main_id.ToString();

@@ -352,6 +352,7 @@ namespace GalnoTix.UserSide
             {
                 perticular_tran_list.Clear();
                 perticular_tran_list1.Clear();
+                clearStockpage();
                 SQC.Clear();
                 vw_SQC.Clear();
                 txtid.Text = PropGetSet.SQC_tran_main_id.ToString();

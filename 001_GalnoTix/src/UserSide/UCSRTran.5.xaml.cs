@@ -33,6 +33,7 @@ namespace GalnoTix.UserSide
             // rows left over from the previous one.
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear();
+            clearStockpage();
             SR.Clear();
             vw_SR.Clear();
 
