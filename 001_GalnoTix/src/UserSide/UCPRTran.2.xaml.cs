@@ -226,8 +226,8 @@ namespace GalnoTix.UserSide
                 PRel.creater_user_id = PropGetSet.UserId;
                 PRel.status = 0;
                 // stock_Item_master_id is used only once. It is copied to this line and then
-                // reset, so the next line does not inherit it. Without a value, any stock_tran_id
-                // already on the row is reset to 0.
+                // reset, so the next line does not inherit it. Without a value, a new line gets
+                // stock_tran_id 0 and an edited line keeps its own batch.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     PRel.stock_tran_id = PropGetSet.stock_Item_master_id;
@@ -235,7 +235,7 @@ namespace GalnoTix.UserSide
                 }
                 else
                 {
-                    if (PRel.stock_tran_id != 0)
+                    if (PRel.stock_tran_id == null)
                     {
                         PRel.stock_tran_id = 0;
                     }
