@@ -554,7 +554,8 @@ namespace GalnoTix.UserSide
             // Round off posts to account 22 with its absolute value, the flag showing its sign.
             // Example: -0.40 posts 0.40 with the flag false. Zero falls to the second branch and
             // posts a zero amount.
-            if (txt_round_off.Text != "")
+            // Posted only when GST is not included, as calculate() adds it to the gross.
+            if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
             {
                 if (purchase_main.round_off > 0)
                 {
