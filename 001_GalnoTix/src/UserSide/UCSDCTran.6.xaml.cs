@@ -315,7 +315,8 @@ namespace GalnoTix.UserSide
 
                     long id = Convert.ToInt64((obj as vw_SDC_tran).Name_1);
                     OpenStockInfo(id);
-                    // The stock list selects its first batch; the line keeps its own unless another is picked.
+                    // The stock list selects its first batch; the line keeps its own batch unless
+                    // another is picked.
                     PropGetSet.stock_Item_master_id = SDC.FirstOrDefault(r => r.id == v)?.stock_tran_id ?? 0;
 
                 }

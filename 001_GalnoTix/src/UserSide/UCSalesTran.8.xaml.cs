@@ -319,7 +319,8 @@ namespace GalnoTix.UserSide
                 // Name_1 is converted to the item id, so it must hold a numeric string.
                 var item_id = Convert.ToInt64((item as vw_sales_tran).Name_1);
                 OpenStockInfo(item_id);
-                // The stock list selects its first batch; the line keeps its own unless another is picked.
+                // The stock list selects its first batch; the line keeps its own batch unless
+                // another is picked.
                 PropGetSet.stock_Item_master_id = sales.FirstOrDefault(r => r.id == i_id)?.stock_tran_id ?? 0;
             }
         }

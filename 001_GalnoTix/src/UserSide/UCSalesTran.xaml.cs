@@ -331,7 +331,8 @@ namespace GalnoTix.UserSide
                 // Name_1 on the stock row holds the item id used to open the stock info.
                 long item_ID = Convert.ToInt64((ss as vw_cash_sales_tran).Name_1);
                 OpenStockInfo(item_ID);
-                // The stock list selects its first batch; the line keeps its own unless another is picked.
+                // The stock list selects its first batch; the line keeps its own batch unless
+                // another is picked.
                 PropGetSet.stock_Item_master_id = cash_sales.FirstOrDefault(r => r.id == s_id)?.stock_tran_id ?? 0;
             }
 

@@ -283,7 +283,8 @@ namespace GalnoTix.UserSide
                 // Name_1 on the row is converted to the item id for the stock info view.
                 Int64 itemId = Convert.ToInt64((item as vw_wcash_sales_tran).Name_1);
                 OpenStockInfo(itemId);
-                // The stock list selects its first batch; the line keeps its own unless another is picked.
+                // The stock list selects its first batch; the line keeps its own batch unless
+                // another is picked.
                 PropGetSet.stock_Item_master_id = wcash_sales.FirstOrDefault(r => r.id == Id)?.stock_tran_id ?? 0;
             }
         }

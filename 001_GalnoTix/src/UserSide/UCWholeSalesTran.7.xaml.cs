@@ -299,7 +299,8 @@ namespace GalnoTix.UserSide
                 // here.
                 long tr_id = Convert.ToInt64((selectedItem as vw_wholesales_tran).Name_1);
                 OpenStockInfo(tr_id);
-                // The stock list selects its first batch; the line keeps its own unless another is picked.
+                // The stock list selects its first batch; the line keeps its own batch unless
+                // another is picked.
                 PropGetSet.stock_Item_master_id = wholesales.FirstOrDefault(r => r.id == Id_)?.stock_tran_id ?? 0;
             }
 
