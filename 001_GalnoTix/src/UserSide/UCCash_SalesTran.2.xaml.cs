@@ -91,10 +91,9 @@ namespace GalnoTix.UserSide
                 {
                     sn = new cash_sales_tran_tbl();
                     vwsn = new vw_cash_sales_tran();
-                    // The new id counts the saved view rows plus the unsaved lines, plus one. For
-                    // example, 5 saved and 2 pending rows give id 8. It stays unique only while
-                    // rows are never removed from either list before saving.
-                    sn.id = vm.vw_cash_sales_tran.Count() + vw_cash_sales.Count() + 1;
+                    // The new id is the largest saved id plus the largest unsaved id, plus one. For
+                    // example, saved max 40 and pending max 3 give id 44.
+                    sn.id = (vm.vw_cash_sales_tran.Max(r => (long?)r.id) ?? 0) + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
                     vwsn.id = sn.id;
                 }
                 else

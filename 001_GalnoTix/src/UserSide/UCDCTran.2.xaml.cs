@@ -89,10 +89,10 @@ namespace GalnoTix.UserSide
                 vw_DC_tran vw1 = new vw_DC_tran();
                 if (txtitemstockid.Text == "")
                 {
-                    // The id is the count of saved lines plus the count of unsaved lines plus one.
-                    // For example, with 5 saved and 2 pending lines the new line gets id 8. The id
-                    // is assigned in memory only, and the lines are told apart by it.
-                    o1.id = vm.vw_DC_tran.Count() + vw_DC.Count() + 1;
+                    // The id is the largest saved id plus the largest unsaved id plus one. For
+                    // example, saved max 40 and pending max 3 give id 44. The id is assigned in
+                    // memory only, and the lines are told apart by it.
+                    o1.id = (vm.vw_DC_tran.Max(r => (long?)r.id) ?? 0) + (vw_DC.Max(r => (long?)r.id) ?? 0) + 1;
                     vw1.id = o1.id;
                 }
                 else

@@ -81,10 +81,10 @@ namespace GalnoTix.UserSide
                 {
                     entrystockitem = new wcash_sales_tran_tbl();
                     entrystockview = new vw_wcash_sales_tran();
-                    // New ids continue past the rows already saved plus the lines held in this
-                    // session, so a line added before saving gets a distinct id. Example: 12 saved
-                    // and 3 pending gives id 16.
-                    entrystockitem.id = this.vm.vw_wcash_sales_tran.Count() + vw_wcash_sales.Count() + 1;
+                    // New ids continue past the largest saved id plus the largest id held in this
+                    // session, so a line added before saving gets a distinct id. Example: saved
+                    // max 40 and pending max 3 give id 44.
+                    entrystockitem.id = (this.vm.vw_wcash_sales_tran.Max(r => (long?)r.id) ?? 0) + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0) + 1;
                     entrystockview.id = entrystockitem.id;
                 }
                 else

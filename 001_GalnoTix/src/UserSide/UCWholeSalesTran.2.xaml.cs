@@ -78,10 +78,10 @@ namespace GalnoTix.UserSide
                 {
                     m = new wholesales_tran_tbl();
                     vm = new vw_wholesales_tran();
-                    // A new line's id is the number of saved rows in the view plus the number of
-                    // pending rows plus one. For example, 10 saved and 2 pending gives id 13. The
+                    // A new line's id is the largest saved id in the view plus the largest pending
+                    // id plus one. For example, saved max 40 and pending max 3 give id 44. The
                     // same id is copied onto the view row so the two stay paired.
-                    m.id = this.vm.vw_wholesales_tran.Count() + vw_wholesales.Count() + 1;
+                    m.id = (this.vm.vw_wholesales_tran.Max(r => (long?)r.id) ?? 0) + (vw_wholesales.Max(r => (long?)r.id) ?? 0) + 1;
                     vm.id = m.id;
                 }
                 else
