@@ -614,8 +614,8 @@ namespace GalnoTix.UserSide
                 // A negative round-off is multiplied by sign (-1) so the posted amount is always
                 // positive and the direction is carried by the flag instead. For example, -0.40 is
                 // posted as 0.40 with the flag set to true.
-                // Posted only when GST is not included, as calculate() adds it to the gross.
-                if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+                // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+                if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
                 {
                     if (cash_sales_main.round_off > 0)
                     {

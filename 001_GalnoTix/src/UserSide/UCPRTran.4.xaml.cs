@@ -386,8 +386,8 @@ namespace GalnoTix.UserSide
                 ledgerlist.Add(PropGetSet.InsertLedgerList(19, 3, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
                 ledgerlist.Add(PropGetSet.InsertLedgerList(19, PR_main.account_id, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
             }
-            // Posted only when GST is not included, as calculate() adds it to the gross.
-            if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+            // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+            if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
             {
                 // Round-off is posted to account 22 on the side given by its sign. A negative
                 // value is multiplied by fsz (-1) so the posted amount is positive. A zero

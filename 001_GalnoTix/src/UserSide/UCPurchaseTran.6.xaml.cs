@@ -554,8 +554,8 @@ namespace GalnoTix.UserSide
             // Round off posts to account 22 with its absolute value, the flag showing its sign.
             // Example: -0.40 posts 0.40 with the flag false. Zero falls to the second branch and
             // posts a zero amount.
-            // Posted only when GST is not included, as calculate() adds it to the gross.
-            if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+            // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+            if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
             {
                 if (purchase_main.round_off > 0)
                 {

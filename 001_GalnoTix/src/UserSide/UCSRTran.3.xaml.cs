@@ -504,8 +504,8 @@ namespace GalnoTix.UserSide
 
                 //ledger =SR round off
 
-                // Posted only when GST is not included, as calculate() adds it to the gross.
-                if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+                // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+                if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
                 {
                     // Round-off account 22 takes positive values on one side. Negative values are
                     // made positive and posted on the other side. For example, -0.40 is posted as

@@ -632,8 +632,8 @@ namespace GalnoTix.UserSide
                 }
                 // Positive round-off goes to account 22 on one side; negative round-off is made
                 // positive and goes to the other side.
-                // Posted only when GST is not included, as calculate() adds it to the gross.
-                if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+                // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+                if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
                 {
                     if (salesmain.sales_main.round_off > 0)
                     {

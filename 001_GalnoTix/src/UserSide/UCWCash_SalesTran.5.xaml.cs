@@ -615,8 +615,8 @@ namespace GalnoTix.UserSide
             // Round off always goes to account 22 as a positive amount, and the sign picks the
             // flag. For example, -0.40 is posted as 0.40 with the true flag, and +0.40 is posted
             // without it.
-            // Posted only when GST is not included, as calculate() adds it to the gross.
-            if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+            // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+            if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
             {
                 if (wcash_sales_main.round_off > 0)
                 {

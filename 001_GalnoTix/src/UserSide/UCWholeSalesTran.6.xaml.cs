@@ -631,8 +631,8 @@ namespace GalnoTix.UserSide
                 createvalidlist.Add(PropGetSet.InsertLedgerList(7, wholesales_main.account_id, wholesales_main.cash_paid, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false));
             }
 
-            // Posted only when GST is not included, as calculate() adds it to the gross.
-            if (txt_round_off.Text != "" && chkIncGST.IsChecked == false)
+            // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
+            if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
             {
                 if (wholesales_main.round_off > 0)
                 {
