@@ -268,6 +268,8 @@ namespace GalnoTix.UserSide
                 txtitemstockid.Text = "";
                 txtitemstockid.Text = id.ToString();
                 fillSingleDataStock(id);
+                // A batch picked before for another line is dropped, so Add keeps this line's own.
+                PropGetSet.stock_Item_master_id = 0;
             }
         }
         public class qn
