@@ -12,7 +12,7 @@ using Xunit;
 [Collection("PropGetSet")] // the helpers open PropGetSet.Server
 public class PostingTests
 {
-    const long Soap = 9001, Cust = 9002, Supp = 9003;
+    const long Soap = 9001, Cust = 9002;
 
     static KDEDBContext OpenCompany()
     {

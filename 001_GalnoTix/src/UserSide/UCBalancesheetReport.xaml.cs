@@ -154,7 +154,7 @@ namespace GalnoTix.UserSide
                                 St.CR = suma1;
                                 totalCR = totalCR + suma1;
                                 St.DR = suma2;
-                                totalCR = totalCR + suma2;
+                                totalDR = totalDR + suma2;
                                 queryLedger1 = queryLedger.Where(r => r.entity_type_id != 2 && accid.Contains((long)r.AccId));
                             }
                             else

@@ -326,7 +326,7 @@ namespace GalnoTix.UserSide
             EFFECTIVEDATE.InnerText = payment.TrDate.Value.ToString("yyyyMMdd");
 
 
-            #region CreditItem
+            #region DebitItem
             // In the voucher file a negative amount is a debit: debit lines are written negative
             // (the journal_credit template, deemed positive) and credit lines positive, so a journal
             // of two debits of 300 and 200 against one credit of 500 yields -300, -200 and 500,
@@ -359,7 +359,7 @@ namespace GalnoTix.UserSide
             #endregion
 
 
-            #region DebitItem
+            #region CreditItem
             // A journal with no debit rows, or no credit rows, still returns a voucher that holds
             // only the entries that exist.
             var openitemsd = vm.journal_tran_tbl.Where(r => r.journal_master_id == payment.Id && r.status == (int)Status.Credit);
