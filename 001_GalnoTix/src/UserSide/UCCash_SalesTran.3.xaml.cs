@@ -98,10 +98,10 @@ namespace GalnoTix.UserSide
                     long maxid = 0;
                     try { maxid = vm.cash_sales_tran_tbl.Select(r => r.id).Max(); }
                     catch (Exception) { maxid = 0; }
-                    // The new id is the stored maximum plus the rows already pending plus one. For
-                    // example, with a maximum of 40 and 2 pending rows, the id is 43. Max throws
-                    // on an empty table, so the catch falls back to 0.
-                    crt.id = maxid + cash_sales.Count() + 1;
+                    // The new id is the stored maximum plus the largest pending id plus one. For
+                    // example, with a maximum of 40 and pending ids up to 2, the id is 43. Max
+                    // throws on an empty table, so the catch falls back to 0.
+                    crt.id = maxid + (cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
                     // Lines with a remaining quantity of zero or less are fully drawn and are
                     // skipped.
                     if (SO_tran.Qty > 0 && SO_tran.remaining_qty > 0)
@@ -140,9 +140,9 @@ namespace GalnoTix.UserSide
                     long maxid = 0;
                     try { maxid = vm.vw_cash_sales_tran.Select(r => r.id).Max(); }
                     catch (Exception) { maxid = 0; }
-                    // The view ids follow the same scheme as the table ids, counted against
+                    // The view ids follow the same scheme as the table ids, run on from the ids in
                     // vw_cash_sales.
-                    vw_cash.id = maxid + vw_cash_sales.Count() + 1;
+                    vw_cash.id = maxid + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
                     if (vw_SO_tran.Qty > 0 && vw_SO_tran.remaining_qty > 0)
                     {
                         if (!vw_cash_sales.Exists(r => r.SO_tran_id == vw_SO_tran.id))

@@ -66,9 +66,9 @@ namespace GalnoTix.UserSide
                         ma = 0;
                     }
 
-                    // The id is the table's highest id plus the lines already in the grid plus
-                    // one. With a highest id of 40 and 2 lines in the grid, the new line gets 43.
-                    itc.id = ma + cash_sales.Count() + 1;
+                    // The id is the table's highest id plus the grid's highest id plus one. With a
+                    // highest id of 40 and grid ids up to 2, the new line gets 43.
+                    itc.id = ma + (cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // A line is added only when both Qty and remaining quantity are positive and
                     // its source line is not yet in the grid.
@@ -117,7 +117,7 @@ namespace GalnoTix.UserSide
                         ma = 0;
                     }
 
-                    tfg.id = ma + vw_cash_sales.Count + 1;
+                    tfg.id = ma + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item1.Qty > 0)
                     {

@@ -66,10 +66,10 @@ namespace GalnoTix.UserSide
                         cash_sales_id = 0;
                     }
 
-                    // Ids are taken as the saved maximum plus the lines already pulled plus one,
-                    // so new rows keep going upward. For example, with a saved maximum of 40 and
-                    // two pulled lines, the next line gets id 43.
-                    cash_sales1.id = cash_sales_id + cash_sales.Count() + 1;
+                    // Ids are taken as the saved maximum plus the largest id already on the screen
+                    // plus one, so new rows keep going upward. For example, with a saved maximum
+                    // of 40 and screen ids up to 2, the next line gets id 43.
+                    cash_sales1.id = cash_sales_id + (cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // A line is added only when it has quantity left to sell and is not already
                     // pulled, so pulling the same challan twice does not duplicate its lines.
@@ -108,7 +108,7 @@ namespace GalnoTix.UserSide
                         cash_sales_id = 0;
                     }
 
-                    vw_cash_sales1.id = cash_sales_id + vw_cash_sales.Count() + 1;
+                    vw_cash_sales1.id = cash_sales_id + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item1.Qty > 0 && item1.remaining_qty > 0
                      && !vw_cash_sales.Exists(r => r.SDC_tran_id == item1.id))

@@ -51,14 +51,14 @@ namespace GalnoTix.UserSide
                         dcltbl.PO_tran_id = item.id;
                         try
                         {
-                            // Fresh ids start above the saved maximum and step past lines already
-                            // pulled. With a stored max of 40 and 2 lines in DC, the next id is
-                            // 43.
-                            dcltbl.id = vm.DC_tran_tbl.Max(r => r.id) + DC.Count() + 1;
+                            // Fresh ids start above the saved maximum and step past the largest id
+                            // in DC; an empty table or list counts as 0. With a stored max of 40
+                            // and DC ids up to 2, the next id is 43.
+                            dcltbl.id = (vm.DC_tran_tbl.Max(r => (long?)r.id) ?? 0) + (DC.Max(r => (long?)r.id) ?? 0) + 1;
                         }
                         catch (Exception)
                         {
-                            // Max throws on an empty table, so the first line ever gets id 1.
+                            // Reached only if the query itself fails.
                             dcltbl.id = 1;
                         }
                         // A line is added only while it has quantity left to deliver and only once
@@ -86,7 +86,7 @@ namespace GalnoTix.UserSide
                         vw_dcltbl.PO_tran_id = item.id;
                         try
                         {
-                            vw_dcltbl.id = vm.vw_DC_tran.Max(r => r.id) + vw_DC.Count() + 1;
+                            vw_dcltbl.id = (vm.vw_DC_tran.Max(r => (long?)r.id) ?? 0) + (vw_DC.Max(r => (long?)r.id) ?? 0) + 1;
                         }
                         catch (Exception)
                         {

@@ -60,10 +60,10 @@ namespace GalnoTix.UserSide
                     {
                         max_id = 0;
                     }
-                    // The new id is the current table maximum plus the rows already pulled plus
-                    // one, so rows added in this session get distinct ids before saving; with max
-                    // 40 and two rows already in the list, the next row gets 43.
-                    db.id = max_id + purchase.Count() + 1;
+                    // The new id is the current table maximum plus the largest id already in the
+                    // list plus one, so rows added in this session get distinct ids before saving;
+                    // with max 40 and list ids up to 2, the next row gets 43.
+                    db.id = max_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     // Only order lines with quantity and remaining quantity above zero are taken,
                     // and a line already pulled by PO_tran_id is never added twice when the same
                     // order is pulled again.
@@ -105,8 +105,8 @@ namespace GalnoTix.UserSide
                         max_id = 0;
                     }
                     // The view list gets its id the same way as the table rows, from the view's
-                    // maximum plus the rows already in vw_purchase.
-                    db.id = max_id + vw_purchase.Count() + 1;
+                    // maximum plus the largest id already in vw_purchase.
+                    db.id = max_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
 
 
 

@@ -199,7 +199,7 @@ namespace GalnoTix.UserSide
                         item_id = 0;
                     }
 
-                    pr_tran.id = item_id + purchase.Count() + 1;
+                    pr_tran.id = item_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     // Only lines with both a positive Qty and a positive remainder are added. The
                     // Exists check on QC_tran_id stops the same QC line from being added twice
                     // when a QC order is pulled again.
@@ -251,7 +251,7 @@ namespace GalnoTix.UserSide
                         item_id = 0;
                     }
 
-                    pr_tran.id = item_id + vw_purchase.Count() + 1;
+                    pr_tran.id = item_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     if (QC_tran.Qty > 0 && QC_tran.remaining_qty > 0)
                     {
                         if (vw_purchase.Exists(r => r.QC_tran_id == QC_tran.id) == false)

@@ -52,10 +52,10 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    // Temporary id sits past both the stored maximum and every row already pulled
-                    // into this bill, so lines pulled from several challans in one pass do not
-                    // collide. Example: stored max 40 with 3 pulled rows gives 44.
-                    purchasetran.id = id + purchase.Count() + 1;
+                    // Temporary id sits past both the stored maximum and every id already in this
+                    // bill, so lines pulled from several challans in one pass do not collide.
+                    // Example: stored max 40 with bill ids up to 3 gives 44.
+                    purchasetran.id = id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     // Lines with nothing left to bill are skipped, as is any challan line already
                     // on the bill, so pulling the same challan twice adds no duplicates.
                     if (v.Qty > 0 && v.remaining_qty > 0)
@@ -90,7 +90,7 @@ namespace GalnoTix.UserSide
                     }
                     // Same id rule as the table rows, applied to the view list that drives the
                     // grid.
-                    purchasetran.id = id + vw_purchase.Count() + 1;
+                    purchasetran.id = id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     if (v.Qty > 0 && v.remaining_qty > 0)
                         if (!vw_purchase.Exists(r => r.DC_tran_id == v.id))
                         {

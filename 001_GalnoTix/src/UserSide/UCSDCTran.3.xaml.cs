@@ -63,9 +63,9 @@ namespace GalnoTix.UserSide
                    {
                        max_id = 0;
                    }
-                   // New ids start after the stored maximum and count rows already added. Example:
-                   // max 40 with 2 pending rows gives 43.
-                   _o.id = max_id + SDC.Count() + 1;
+                   // New ids start after the stored maximum and the largest id already added.
+                   // Example: max 40 with pending ids up to 2 gives 43.
+                   _o.id = max_id + (SDC.Max(r => (long?)r.id) ?? 0) + 1;
                    if (data.Qty > 0)
                    {
                        // Rows with no remaining quantity are skipped. A sales order line already
@@ -105,7 +105,7 @@ namespace GalnoTix.UserSide
                    {
                        max_id = 0;
                    }
-                   _o.id = max_id + vw_SDC.Count() + 1;
+                   _o.id = max_id + (vw_SDC.Max(r => (long?)r.id) ?? 0) + 1;
                    if (data.Qty > 0)
                    {
                        if (data.remaining_qty > 0 && !vw_SDC.Exists(r => r.SO_tran_id == data.id))

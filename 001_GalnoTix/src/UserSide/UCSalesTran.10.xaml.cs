@@ -68,10 +68,10 @@ namespace GalnoTix.UserSide
                         maxId = 0;
                     }
 
-                    // Temporary id: the highest stored id plus the lines already in the list plus
-                    // one, e.g. max 40 with 3 lines pulled gives 44, so new lines don't collide
+                    // Temporary id: the highest stored id plus the highest id in the list plus
+                    // one, e.g. max 40 with list ids up to 3 gives 44, so new lines don't collide
                     // with each other or with saved rows.
-                    sales_tran_curr.id = maxId + sales.Count() + 1;
+                    sales_tran_curr.id = maxId + (sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // Lines with zero quantity or nothing remaining (fully used) are skipped.
                     if (item.Qty > 0 && item.remaining_qty > 0)
@@ -114,7 +114,7 @@ namespace GalnoTix.UserSide
                         maxId = 0;
                     }
 
-                    vw_sales_curr.id = maxId + vw_sales.Count() + 1;
+                    vw_sales_curr.id = maxId + (vw_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {

@@ -60,10 +60,10 @@ namespace GalnoTix.UserSide
                     {
                         maxId = 0;
                     }
-                    // Temporary id is one past the stored maximum plus the lines already queued,
-                    // so each pulled line gets a distinct id until saved. Example: stored max 40
-                    // with 2 queued lines gives 43.
-                    sales_tran.id = maxId + sales.Count() + 1;
+                    // Temporary id is one past the stored maximum plus the largest queued id, so
+                    // each pulled line gets a distinct id until saved. Example: stored max 40
+                    // with queued ids up to 2 gives 43.
+                    sales_tran.id = maxId + (sales.Max(r => (long?)r.id) ?? 0) + 1;
                     // Lines with nothing left to bill, or already pulled by the same challan line
                     // id, are skipped, so pulling the same challan twice adds no duplicates.
                     if (item.Qty > 0 && item.remaining_qty > 0 && !sales.Exists(r => r.SDC_tran_id == item.id))
@@ -89,7 +89,7 @@ namespace GalnoTix.UserSide
                         maxId = 0;
                     }
 
-                    vw_sales_tran.id = maxId + vw_sales.Count() + 1;
+                    vw_sales_tran.id = maxId + (vw_sales.Max(r => (long?)r.id) ?? 0) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0 && !vw_sales.Exists(r => r.SDC_tran_id == item.id))
                     {
                         vw_sales_tran = PropGetSet.Populate_total_for_item(vw_sales_tran, vw_sales_tran.Credit_Sale_Rate);

@@ -67,10 +67,10 @@ namespace GalnoTix.UserSide
                     {
                         last_id = 0;
                     }
-                    // The new id goes past the highest saved id plus the rows already pending. For
-                    // example, a saved max of 40 with 2 pending gives 43. Max throws on an empty
-                    // table, so the catch starts the count from 0.
-                    db.id = last_id + sales.Count() + 1;
+                    // The new id goes past the highest saved id plus the largest pending id. For
+                    // example, a saved max of 40 with pending ids up to 2 gives 43. Max throws on
+                    // an empty table, so the catch starts from 0.
+                    db.id = last_id + (sales.Max(r => (long?)r.id) ?? 0) + 1;
                   
                     if (item.Qty > 0 && item.remaining_qty>0)
                     {
@@ -113,7 +113,7 @@ namespace GalnoTix.UserSide
                     {
                         last_id = 0;
                     }
-                    db.id = last_id + vw_sales.Count() + 1;
+                    db.id = last_id + (vw_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {

@@ -68,10 +68,10 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    // New ids run on past the stored maximum, one for each line already in the
-                    // list. For example, with a stored max of 20 and 3 lines in the list, the new
-                    // id is 24.
-                    prtskdrt.id = (id + wcash_sales.Count()) + 1;
+                    // New ids run on past the stored maximum and the largest id already in the
+                    // list. For example, with a stored max of 20 and list ids up to 3, the new id
+                    // is 24.
+                    prtskdrt.id = (id + (wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {
                         // Pulling the same order twice adds nothing, because a source line already
@@ -110,7 +110,7 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    prtskdrt.id = (id + vw_wcash_sales.Count()) + 1;
+                    prtskdrt.id = (id + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {
                         if (!vw_wcash_sales.Exists(r => r.SO_tran_id == item.id))

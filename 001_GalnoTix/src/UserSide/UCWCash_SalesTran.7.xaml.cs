@@ -69,10 +69,10 @@ namespace GalnoTix.UserSide
                             max_id = 0;
                         }
 
-                        // Ids are made unique in memory as the stored maximum plus the lines
-                        // already pulled plus one, e.g. max 40 with 2 pulled lines gives 43. With
-                        // no stored rows Max throws and the base falls back to 0.
-                        salesTran.id = max_id + wcash_sales.Count() + 1;
+                        // Ids are made unique in memory as the stored maximum plus the largest id
+                        // already in the list plus one, e.g. max 40 with list ids up to 2 gives
+                        // 43. With no stored rows Max throws and the base falls back to 0.
+                        salesTran.id = max_id + (wcash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                        
                         // Lines with nothing left, or already pulled by SQC_tran_id, are skipped,
@@ -122,7 +122,7 @@ namespace GalnoTix.UserSide
                             max_id = 0;
                         }
 
-                        salesTran.id = max_id + vw_wcash_sales.Count() + 1;
+                        salesTran.id = max_id + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
 
                         if (item.Qty > 0 && item.remaining_qty > 0 && !vw_wcash_sales.Exists(r => r.SQC_tran_id == item.id))

@@ -62,10 +62,10 @@ namespace GalnoTix.UserSide
                     {
                         id1 = 0;
                     }
-                    // The new id is the highest stored id plus the lines already pulled plus one.
-                    // For example, a stored max of 40 with 2 lines already in the list gives 43,
-                    // so ids stay unique within this batch.
-                    pt.id = id1 + wcash_sales.Count() + 1;
+                    // The new id is the highest stored id plus the highest id in the list plus
+                    // one. For example, a stored max of 40 with list ids up to 2 gives 43, so ids
+                    // stay unique within this batch.
+                    pt.id = id1 + (wcash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // A line is pulled only when it has quantity left and its challan line id is
                     // not already in the list. Pulling the same challan twice therefore adds no
@@ -103,7 +103,7 @@ namespace GalnoTix.UserSide
                     {
                         id1 = 0;
                     }
-                    pt.id = id1 + vw_wcash_sales.Count() + 1;
+                    pt.id = id1 + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item.Qty > 0)
                         if (item.remaining_qty > 0)

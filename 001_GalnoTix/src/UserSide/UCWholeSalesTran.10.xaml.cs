@@ -70,10 +70,10 @@ namespace GalnoTix.UserSide
                         {
                             Max_id = 0;
                         }
-                        // The temporary id is the stored maximum plus the lines already in the
-                        // list plus one. For example, with a max of 40 and 3 pulled lines, the
-                        // next id is 44.
-                        wolesale_obj.id = Max_id + wholesales.Count() + 1;
+                        // The temporary id is the stored maximum plus the largest id already in
+                        // the list plus one. For example, with a max of 40 and list ids up to 3,
+                        // the next id is 44.
+                        wolesale_obj.id = Max_id + (wholesales.Max(r => (long?)r.id) ?? 0) + 1;
                         if (item.Qty > 0)
                         {
                             // A line needs both Qty and remaining_qty above zero and must not
@@ -119,7 +119,7 @@ namespace GalnoTix.UserSide
                         {
                             Max_id = 0;
                         }
-                        wolesale_obj.id = Max_id + vw_wholesales.Count() + 1;
+                        wolesale_obj.id = Max_id + (vw_wholesales.Max(r => (long?)r.id) ?? 0) + 1;
                         if (item.Qty > 0)
                         {
                             if (item.remaining_qty > 0 && !vw_wholesales.Exists(r => r.SDC_tran_id == item.id))

@@ -60,7 +60,7 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    iitem.id = id + wholesales.Count() + 1;
+                    iitem.id = id + (wholesales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // Only lines that still have open quantity are pulled.
                     if (item.Qty > 0 && item.remaining_qty > 0)
@@ -105,7 +105,7 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    iitem.id = id + vw_wholesales.Count() + 1;
+                    iitem.id = id + (vw_wholesales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {

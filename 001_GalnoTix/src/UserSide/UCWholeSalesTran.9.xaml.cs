@@ -61,9 +61,9 @@ namespace GalnoTix.UserSide
                     {
                         MaxId = 0;
                     }
-                    // Ids for unsaved rows run on from the stored maximum by the number already in
-                    // the grid, e.g. max 40 with 3 rows pending gives 44.
-                    Wholesale_Item.id = MaxId + wholesales.Count() + 1;
+                    // Ids for unsaved rows run on from the stored maximum by the largest id already
+                    // in the grid, e.g. max 40 with pending ids up to 3 gives 44.
+                    Wholesale_Item.id = MaxId + (wholesales.Max(r => (long?)r.id) ?? 0) + 1;
                     // A line is added only while stock remains, and at most once per quotation
                     // line, so pulling the same quotation twice does not duplicate rows.
                     if (item.Qty > 0 && item.remaining_qty > 0 && (!(wholesales.Exists(r => r.SQC_tran_id == item.id))))
@@ -99,7 +99,7 @@ namespace GalnoTix.UserSide
                     {
                         MaxId = 0;
                     }
-                    Wholesale_Item.id = MaxId + vw_wholesales.Count() + 1;
+                    Wholesale_Item.id = MaxId + (vw_wholesales.Max(r => (long?)r.id) ?? 0) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0 && (!(vw_wholesales.Exists(r => r.SQC_tran_id == item.id))))
                     {
                         Wholesale_Item.Wolesale_Credit_Sale_Rate = item.Credit_Sale_Rate;
