@@ -185,9 +185,9 @@ namespace GalnoTix.UserSide
 
 
 
-                    // The new id is the table's current maximum plus the count already in the
+                    // The new id is the table's current maximum plus the largest id already in the
                     // pending list plus one, so lines added in this pull do not collide; for
-                    // example a max of 40 with 2 pending lines gives 43. Max throws on an empty
+                    // example a max of 40 with pending ids up to 2 gives 43. Max throws on an empty
                     // table, which the catch turns into a start from 0.
                     long item_id = 0;
                     try

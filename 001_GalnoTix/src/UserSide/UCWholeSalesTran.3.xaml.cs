@@ -53,7 +53,7 @@ namespace GalnoTix.UserSide
                     try
                     {
                         // Max throws on an empty sequence, which the catch turns into 0. For
-                        // example, a max of 40 with 3 lines already in the list gives an id of 44.
+                        // example, a max of 40 with pending ids up to 3 gives an id of 44.
                         id = vm.wholesales_tran_tbl.Max(r => r.id);
                     }
                     catch (Exception)

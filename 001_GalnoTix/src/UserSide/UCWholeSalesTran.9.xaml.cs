@@ -53,8 +53,8 @@ namespace GalnoTix.UserSide
                     long MaxId = 0;
                     try
                     {
-                        // Max throws on an empty table, so the catch makes the first id 0 + count
-                        // + 1.
+                        // Max throws on an empty table, so the catch makes the first id 0 + the
+                        // largest pending id + 1.
                         MaxId = vm.wholesales_tran_tbl.Max(r => r.id);
                     }
                     catch (Exception)
