@@ -71,6 +71,7 @@ namespace GalnoTix.AdminSide
                 var fromisvisible = ((chktmpcolumisvisible.IsChecked == true) ? "t" : "f");
                 var fromalw = ((chktmpcolumALW.IsChecked == true) ? "t" : "f");
                 item_master_field_setting_tbl M_Field = kDEDBContext.item_master_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (M_Field == null) continue;
                 M_Field.is_visible = Convert.ToInt64(fromisvisible == "t" ? 1 : 0);
                 M_Field.allow_null = Convert.ToInt64(fromalw == "t" ? 1 : 0);
                 // The display name is trimmed here, unlike on the stock and wholesale screens.
@@ -116,7 +117,7 @@ namespace GalnoTix.AdminSide
             if (dataGrid.SelectedItem == null) return;
             List<item_master_field_setting_tbl> itsc = (grditemfield.ItemsSource as IEnumerable<item_master_field_setting_tbl>).ToList();
             int rowIndex = dataGrid.SelectedIndex;
-            if (rowIndex > 0)
+            if (rowIndex > 0 && rowIndex < itsc.Count)
             {
                 item_master_field_setting_tbl M_Field = dataGrid.SelectedItem as item_master_field_setting_tbl;
                 itsc.RemoveAt(rowIndex);
