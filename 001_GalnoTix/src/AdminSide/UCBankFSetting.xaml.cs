@@ -70,6 +70,7 @@ namespace GalnoTix.AdminSide
                 string chcecknull = c4.IsChecked == true ? "t" : "f";
 
                 bank_field_setting_tbl item1 = (from t in db.bank_field_setting_tbl where t.id == Fromtblid select t).FirstOrDefault();
+                if (item1 == null) continue;
                 item1.name = c2.Text;
                 item1.is_visible = Convert.ToInt64(chfceck == "t" ? 1 : 0);
                 item1.allow_null = Convert.ToInt64(chcecknull == "t" ? 1 : 0);
@@ -98,7 +99,7 @@ namespace GalnoTix.AdminSide
             var list = ie.ToList();
 
             int index = dataGrid.SelectedIndex;
-            if (index > 0)
+            if (index > 0 && index < list.Count)
             {
                 var item = dataGrid.SelectedItem as bank_field_setting_tbl;
                 list.RemoveAt(index);
