@@ -44,9 +44,15 @@ namespace GalnoTix.AdminSide
                 vE = new email_setting_tbl();
             }
             vE.host = txt_serverURL.Text;
-            // The Port box must hold an integer; empty or non-numeric text throws a
-            // FormatException before anything is saved.
-            vE.port = Convert.ToInt64(txt_SenderId.Text);
+            // The Port box must hold an integer; empty or non-numeric text is reported
+            // and nothing is saved.
+            long port;
+            if (!long.TryParse(txt_SenderId.Text, out port))
+            {
+                MessageBox.Show("Port must be a number");
+                return;
+            }
+            vE.port = port;
             vE.from_email = txt_userId.Text;
             vE.password = txt_Password.Password;
 
