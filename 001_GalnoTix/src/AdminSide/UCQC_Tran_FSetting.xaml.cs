@@ -100,6 +100,8 @@ namespace GalnoTix.AdminSide
                               .Where(u => u.id == Fromtblid)
                               .FirstOrDefault();
 
+                if (query == null) continue;
+
                 query.name = cellcontent_fromtblid.Text;
                 query.is_visible =Convert.ToInt64(isvisi =="t"?1: 0);
                 query.allow_null = Convert.ToInt64(allow_null=="t"?1: 0);
@@ -224,8 +226,8 @@ namespace GalnoTix.AdminSide
             var itemList = items.ToList();
             var index = sico.SelectedIndex;
 
-            // Row 0 cannot move up.
-            if (index > 0)
+            // Row 0 cannot move up, and the new-item row is not in the list.
+            if (index > 0 && index < itemList.Count)
             {
                 var selected = (sico.SelectedItem as QC_tran_field_setting_tbl);
                 itemList.RemoveAt(index);
