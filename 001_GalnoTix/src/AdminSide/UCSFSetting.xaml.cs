@@ -71,6 +71,7 @@ namespace GalnoTix.AdminSide
                 var fromisvisible = ((chktmpcolumisvisible.IsChecked == true) ? "t" : "f");
                 var fromalw = ((chktmpcolumALW.IsChecked == true) ? "t" : "f");
                 stock_field_setting_tbl M_Field = kDEDBContext.stock_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (M_Field == null) continue;
                 M_Field.name = txttmpcolumtablename.Text;
                 M_Field.is_visible = Convert.ToInt64(fromisvisible == "t" ? 1 : 0);
                 M_Field.allow_null = Convert.ToInt64(fromalw == "t" ? 1 : 0);
@@ -118,7 +119,7 @@ namespace GalnoTix.AdminSide
             if (dataGrid.SelectedItem == null) return;
             List<stock_field_setting_tbl> itsc = (grditemfield.ItemsSource as IEnumerable<stock_field_setting_tbl>).ToList();
             int rowIndex = dataGrid.SelectedIndex;
-            if (rowIndex > 0)
+            if (rowIndex > 0 && rowIndex < itsc.Count)
             {
                 stock_field_setting_tbl M_Field = dataGrid.SelectedItem as stock_field_setting_tbl;
                 itsc.RemoveAt(rowIndex);
