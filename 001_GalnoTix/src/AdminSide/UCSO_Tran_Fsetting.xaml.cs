@@ -72,6 +72,7 @@ namespace GalnoTix.AdminSide
                 // The row is reloaded by id in a new context. This only works if the id column
                 // holds an existing key.
                 var Fromrows = vm.SO_tran_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (Fromrows == null) continue;
                 
                 Fromrows.name=tablename.Text;
                 Fromrows.is_visible = Convert.ToInt64((is_visibleYN=="t"?1:0));
@@ -194,7 +195,7 @@ namespace GalnoTix.AdminSide
             var ItemSource = orgItemSource.ToList();
             int toIndex = currentGrid.SelectedIndex;
             // The first row cannot move up.
-            if (toIndex > 0)
+            if (toIndex > 0 && toIndex < ItemSource.Count)
             {
                 var temp = currentGrid.SelectedItem as SO_tran_field_setting_tbl;
                 ItemSource.RemoveAt(toIndex);
