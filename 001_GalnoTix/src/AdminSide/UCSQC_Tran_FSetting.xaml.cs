@@ -66,9 +66,10 @@ namespace GalnoTix.AdminSide
                 is_visibleYN = (chk_is_visible.IsChecked == true ? true : false) == true ? "t" : "f";
                 allow_nullYN = (chk_allow_null.IsChecked == true ? true : false) == true ? "t" : "f";
 
-                // The row is looked up by the displayed id in a new context and is expected to
-                // exist.
+                // The row is looked up by the displayed id in a new context; a row with no stored
+                // id, such as one added in the new-item row, is skipped.
                 var Fromrows = vm.SQC_tran_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (Fromrows == null) continue;
 
                 Fromrows.name = tablename.Text;
                 Fromrows.is_visible = Convert.ToInt64((is_visibleYN == "t" ? 1 : 0));
@@ -182,7 +183,7 @@ namespace GalnoTix.AdminSide
             var ItemSource = orgItemSource.ToList();
             int toIndex = currentGrid.SelectedIndex;
             // Index 0 is already the top row.
-            if (toIndex > 0)
+            if (toIndex > 0 && toIndex < ItemSource.Count)
             {
                 var temp = currentGrid.SelectedItem as SQC_tran_field_setting_tbl;
                 ItemSource.RemoveAt(toIndex);
