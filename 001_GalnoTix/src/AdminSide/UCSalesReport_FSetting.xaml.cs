@@ -83,6 +83,7 @@ namespace GalnoTix.AdminSide
 
 
                 var trans = kd1.sales_report_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (trans == null) continue;
                 trans.name = FieldName.Text;
                 trans.is_visible = Convert.ToInt64(visible == "t" ? 1 : 0);
                 // allow_null is always stored as 1 on this screen. The Allow Null checkbox is not
@@ -210,8 +211,8 @@ namespace GalnoTix.AdminSide
                 var lst = collection.ToList();
                 // Get the current index and make sure it's valid
                 var index = grid.SelectedIndex;
-                // The first row can't move up.
-                if (index > 0)
+                // The first row can't move up, and the blank new-item row isn't in the list.
+                if (index > 0 && index < lst.Count)
                 {
                     // Remove and re-insert
                     var t = grid.SelectedItem as sales_report_field_setting_tbl;
