@@ -58,11 +58,12 @@ namespace GalnoTix.AdminSide
                 {
                     menus.Add(menuitem);
                 }
-                // With no rows the grid is left alone, so it keeps showing the previous user's
-                // tree while menus is empty.
+                // With no rows the grid is cleared, so it does not keep showing the previous
+                // user's tree while menus is empty.
                 if (menus.Count() > 0) {
-                    // The handler is attached only for this repopulate and detached right after,
-                    // so the grid asks for children during RepopulateTree and never later.
+                    // Any earlier subscription is removed before attaching, so the handler stays
+                    // attached once and the grid can ask for children when nodes are expanded.
+                    treeGrid.RequestTreeItems -= this.treeGrid_RequestTreeItems;
                     treeGrid.RequestTreeItems += this.treeGrid_RequestTreeItems;
                     // A root value of -1 leaves the tree to be built from RequestTreeItems rather
                     // than a self relation.
@@ -70,8 +71,11 @@ namespace GalnoTix.AdminSide
                     treeGrid.AutoExpandMode = AutoExpandMode.RootNodesExpanded;
                     treeGrid.ItemsSource = menus;
                     treeGrid.RepopulateTree();
-                    treeGrid.RequestTreeItems -= this.treeGrid_RequestTreeItems;
 
+                }
+                else
+                {
+                    treeGrid.ItemsSource = null;
                 }
             }
         }
