@@ -77,6 +77,7 @@ namespace GalnoTix.AdminSide
                 var fromisvisible = ((chktmpcolumisvisible.IsChecked == true) ? "t" : "f");
                 var fromalw = ((chktmpcolumALW.IsChecked == true) ? "t" : "f");
                 wholesales_tran_field_setting_tbl M_Field = kDEDBContext.wholesales_tran_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (M_Field == null) continue;
                 M_Field.name = txttmpcolumtablename.Text;
                 M_Field.is_visible = Convert.ToInt64(fromisvisible == "t" ? 1 : 0);
                 M_Field.allow_null = Convert.ToInt64(fromalw == "t" ? 1 : 0);
@@ -198,7 +199,7 @@ namespace GalnoTix.AdminSide
             if (dataGrid.SelectedItem == null) return;
             List<wholesales_tran_field_setting_tbl> itsc = (grditemfield.ItemsSource as IEnumerable<wholesales_tran_field_setting_tbl>).ToList();
             int rowIndex = dataGrid.SelectedIndex;
-            if (rowIndex > 0)
+            if (rowIndex > 0 && rowIndex < itsc.Count)
             {
                 wholesales_tran_field_setting_tbl M_Field = dataGrid.SelectedItem as wholesales_tran_field_setting_tbl;
                 itsc.RemoveAt(rowIndex);
