@@ -64,6 +64,7 @@ namespace GalnoTix.AdminSide
                 var isvisible = chkIsVisible.IsChecked == true ? "t" : "f";
                 
                 var r = (from a in db.modules_selection where a.id == selid select a).FirstOrDefault();
+                if (r == null) continue;
                 r.name = txtname.Text;
                 r.isvisible= Convert.ToInt64(isvisible == "t" ? 1 : 0);
                 db.SaveChanges();
@@ -146,11 +147,11 @@ namespace GalnoTix.AdminSide
             DataGrid grid = grditemfield;
             if (grid.SelectedItem != null)
             {
-                List<DC_tran_field_setting_tbl> tlist = (grditemfield.ItemsSource as IEnumerable<DC_tran_field_setting_tbl>).ToList();
+                List<modules_selection> tlist = (grditemfield.ItemsSource as IEnumerable<modules_selection>).ToList();
                 int i = grid.SelectedIndex;
                 if (i < maxrow)
                 {
-                    DC_tran_field_setting_tbl temp = grid.SelectedItem as DC_tran_field_setting_tbl;
+                    modules_selection temp = grid.SelectedItem as modules_selection;
                     tlist.RemoveAt(i);
                     tlist.Insert((i + 1), temp);
                     // Assigning a new list rebuilds the rows, so the moved item is selected again
@@ -166,12 +167,13 @@ namespace GalnoTix.AdminSide
             DataGrid grid = grditemfield;
             if (grid.SelectedItem != null)
             {
-                List<DC_tran_field_setting_tbl> tlist = (grditemfield.ItemsSource as IEnumerable<DC_tran_field_setting_tbl>).ToList();
+                List<modules_selection> tlist = (grditemfield.ItemsSource as IEnumerable<modules_selection>).ToList();
                 int i = grid.SelectedIndex;
-                // Row 0 is already at the top, so nothing moves.
-                if (i > 0)
+                // Row 0 is already at the top, so nothing moves; the new-row placeholder is not in
+                // the list.
+                if (i > 0 && i < tlist.Count)
                 {
-                    DC_tran_field_setting_tbl temp = grid.SelectedItem as DC_tran_field_setting_tbl;
+                    modules_selection temp = grid.SelectedItem as modules_selection;
                     tlist.RemoveAt(i);
                     tlist.Insert((i - 1), temp);
                     grditemfield.ItemsSource = tlist;
