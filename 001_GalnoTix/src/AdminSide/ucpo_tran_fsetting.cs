@@ -62,6 +62,7 @@ namespace GalnoTix.AdminSide
                 var allowNull = chkAllow_null.IsChecked == true ? "t" : "f";
                 
                 var r = (from a in db.PO_tran_field_setting_tbl where a.id == Fromtblid select a).FirstOrDefault();
+                if (r == null) continue;
                 r.name = txtname.Text;
                 r.is_visible = Convert.ToInt64(isvisible == "t" ? 1 : 0);
                 r.allow_null = Convert.ToInt64(allowNull == "t" ? 1 : 0);
@@ -166,7 +167,7 @@ namespace GalnoTix.AdminSide
                 // Works on a copy of the current order, so any earlier Up or Down moves are kept.
                 List<PO_tran_field_setting_tbl> tlist = (grditemfield.ItemsSource as IEnumerable<PO_tran_field_setting_tbl>).ToList();
                 int i = grid.SelectedIndex;
-                if (i > 0)
+                if (i > 0 && i < tlist.Count)
                 {
                     PO_tran_field_setting_tbl temp = grid.SelectedItem as PO_tran_field_setting_tbl;
                     tlist.RemoveAt(i);
