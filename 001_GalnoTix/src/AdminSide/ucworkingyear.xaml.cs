@@ -36,6 +36,10 @@ namespace GalnoTix.AdminSide
         }
         private void btn_close_Click(object sender, RoutedEventArgs e)
         {
+            if (!(cmbYear.SelectedItem is string))
+            {
+                return;
+            }
             // Every year is cleared first so that at most one row has status 1 after saving.
             foreach (var item in vm.working_year_tbl)
             {
