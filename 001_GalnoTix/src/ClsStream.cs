@@ -40,9 +40,12 @@ namespace GalnoTix
             }
             catch (Exception ex)
             {
-                // This retries the same method; if writing keeps failing, the recursion does not
-                // stop.
-                WriteLog("Error is sending the mail", ex.ToString(), "LogFile");
+                // This retries the same method once; a failure while writing to LogFile is not
+                // retried.
+                if (fileName != "LogFile")
+                {
+                    WriteLog("Error is sending the mail", ex.ToString(), "LogFile");
+                }
             }
         }
     }
