@@ -74,7 +74,7 @@ namespace GalnoTix
 
                 if (presenter == null)
                 {
-                    grid.ScrollIntoView(row, grid.Columns[column]);
+                    grid.ScrollIntoView(row.Item, grid.Columns[column]);
                     presenter = GetVisualChild<DataGridCellsPresenter>(row);
                 }
 
