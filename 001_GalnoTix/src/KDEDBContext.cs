@@ -949,10 +949,11 @@ namespace GalnoTix
             }
             else if (tableName == "ac_bank_account_type_tbl")
             {
-                // Only the name is set on the new account type row, and the type column is left at
-                // its default value.
+                // The new account type row gets the name and the "bank" type, so the plain
+                // GetTable key lists it.
                 ac_bank_account_type_tbl a = new ac_bank_account_type_tbl();
                 a.name = txtcontent.Trim();
+                a.type = "bank";
                 dbContext.ac_bank_account_type_tbl.Add(a);
                 dbContext.SaveChanges();
                 return a.id;
