@@ -20,15 +20,15 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
-            // the next; with CurrentYear 2023 the boxes show 01/04/2023 and 31/03/2024.
-            string _first_date_curent_year = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next, written in the current culture's short date format.
+            string _first_date_curent_year = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = _first_date_curent_year;
-            string _last_date_curent_year = "31/03/" + ((PropGetSet.CurrentYear) + 1).ToString();
+            string _last_date_curent_year = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = _last_date_curent_year;
 
-            // The first load lists every row of the view with no date filter, so the grid can hold
-            // more than the range boxes show until a search runs.
-            var _product = vm.vw_bank_entry;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var _product = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = _product.ToList();
 
             grdItem.CanUserAddRows = false;
@@ -68,7 +68,7 @@ namespace GalnoTix.Popup
             if (grdVouchers != null && grdVouchers.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)grdVouchers.ItemContainerGenerator.ContainerFromIndex(grdVouchers.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?",
                         "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No)
@@ -77,10 +77,6 @@ namespace GalnoTix.Popup
                         vw_bank_entry item = grdVouchers.SelectedItem as vw_bank_entry;
                         var _bank_entry_del = vm.bank_entry_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.bank_entry_tbl.Remove(_bank_entry_del);
-                        vm.SaveChanges();
-                        // The grid reloads after the entry itself is saved as removed but before
-                        // its ledger postings are removed.
-                        btnSearch_Click(null, null);
 
                         // Ledger postings belong to this entry when tran_main_id matches its Id
                         // and entity_type_id is 12.
@@ -89,9 +85,10 @@ namespace GalnoTix.Popup
                         {
                             vm.ledger_tran_tbl.RemoveRange(_del_led);
                         }
-                        // This second save removes the ledger postings, so they can outlive the
-                        // entry if this save fails.
+                        // One save removes the entry and its ledger postings together; the grid
+                        // then reloads.
                         vm.SaveChanges();
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -126,10 +123,13 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The date boxes are parsed with the current culture, so the dd/MM/yyyy defaults rely
-            // on a culture that reads day first.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // The date boxes are read in the current culture, in which they are written; a box
+            // that holds no date, such as an empty or half-typed one, leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var _product = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to).AsQueryable();
             // account_id stays 0 when the search text is not a whole number, so the Account_Id
             // test then matches only account 0.
