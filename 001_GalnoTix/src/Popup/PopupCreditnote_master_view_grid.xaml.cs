@@ -22,14 +22,15 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The default range spans the financial year from 1 April of the current year to 31
-            // March of the next, for example 01/04/2024 to 31/03/2025 when CurrentYear is 2024.
-            string tt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // March of the next, written in the current culture's short date format.
+            string tt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = tt;
-            string tt1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string tt1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = tt1;
-            // The first load shows every entry in the view without the date filter, while later
-            // searches apply the From and To dates.
-            var itemmaster = vm.vw_creditnote_entry;
+            // The first load applies the From and To dates as later searches do.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var itemmaster = vm.vw_creditnote_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = itemmaster.ToList();
 
             grdItem.CanUserAddRows = false;
@@ -73,7 +74,7 @@ namespace GalnoTix.Popup
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Only the Delete key on a selected row that is not being edited triggers
                 // deletion; the container can be null if the row is virtualized off screen.
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     MessageBoxResult rsltMessageBox = MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete",
                                MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
@@ -84,21 +85,19 @@ namespace GalnoTix.Popup
                             var items = grid.SelectedItem as vw_creditnote_entry;
                             var v = vm.creditnote_entry_tbl.Where(r => r.id == items.Id).FirstOrDefault();
                             vm.creditnote_entry_tbl.Remove(v);
-                            vm.SaveChanges();
-
-                            // Reloads the grid and totals from the current date range and search
-                            // text so the removed entry disappears.
-                            btnSearch_Click(null, null);
                             // Ledger postings for this credit note are matched by the entry id and
-                            // entity type 13. They are loaded after the entry is saved as removed
-                            // and the grid is refreshed, so the entry and its postings go out in
-                            // two separate SaveChanges calls.
+                            // entity type 13. They are marked for removal before SaveChanges, so
+                            // the entry and its postings are saved together.
                             var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == items.Id && r.entity_type_id == 13).ToList();
                             if (ledger != null)
                             {
                                 vm.ledger_tran_tbl.RemoveRange(ledger);
                             }
                             vm.SaveChanges();
+
+                            // Reloads the grid and totals from the current date range and search
+                            // text so the removed entry disappears.
+                            btnSearch_Click(null, null);
                             break;
 
                         case MessageBoxResult.No:
