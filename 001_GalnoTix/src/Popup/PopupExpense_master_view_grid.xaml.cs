@@ -47,15 +47,18 @@ namespace GalnoTix.Popup
 
             InitializeComponent();
             // The default range runs from 1 April of CurrentYear to 31 March of the next year,
-            // e.g. CurrentYear 2023 gives 01/04/2023 to 31/03/2024.
-            string strFrom = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            // written in the current culture's short date format.
+            string strFrom = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = strFrom;
-            string strTo = "31/03/" + (PropGetSet.CurrentYear+1).ToString();
+            string strTo = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = strTo;
 
-            // The first load is unfiltered, so every expense entry is shown, whatever the date
-            // range in the pickers says.
-            var item = vm.vw_expense_entry;
+            // The first load shows only the expense entries in the date range the pickers show.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var item = from r in vm.vw_expense_entry
+                       where r.TrDate >= @from && r.TrDate <= to
+                       select r;
 
             grdItem.ItemsSource = item.ToList();
             grdItem.CanUserAddRows = false;
@@ -97,11 +100,11 @@ namespace GalnoTix.Popup
 
             if (grid != null && grid.SelectedIndex != -1)
             {
-                // Returns null when the selected row has no container, and then the IsEditing
-                // check throws.
+                // Returns null when the selected row has no container, and such a row is not
+                // being edited.
                 var rowItemsControl = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
 
-                if (e.Key == Key.Delete && !rowItemsControl.IsEditing)
+                if (e.Key == Key.Delete && (rowItemsControl == null || !rowItemsControl.IsEditing))
 
                 {
 
@@ -111,15 +114,9 @@ namespace GalnoTix.Popup
 
                         var item = grid.SelectedItem as vw_expense_entry;
 
-                        // The entry row is saved away before its ledger postings are removed, so a
-                        // failure in between leaves those postings in place.
+                        // The entry row and its ledger postings are removed together in one save.
                         var expense_entry_tbl = vm.expense_entry_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.expense_entry_tbl.Remove(expense_entry_tbl);
-
-                        vm.SaveChanges();
-                        // Refreshes the grid and totals from the saved state before the postings
-                        // are removed.
-                        btnSearch_Click(null, null);
 
                         // Entity type 22 marks postings that belong to an expense entry, keyed by
                         // the entry's id.
@@ -132,6 +129,8 @@ namespace GalnoTix.Popup
                             vm.ledger_tran_tbl.RemoveRange(items);
                         }
                         vm.SaveChanges();
+                        // Refreshes the grid and totals from the saved state.
+                        btnSearch_Click(null, null);
 
                     }
 
@@ -181,8 +180,8 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The date text is parsed with the current culture; the defaults are written
-            // day-first.
+            // The date text is parsed with the current culture, in which the defaults are also
+            // written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
 
