@@ -24,17 +24,18 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // Sets the financial year from 1 April of CurrentYear to 31 March of the next year;
-            // for CurrentYear 2023 that gives 01/04/2023 to 31/03/2024.
-            string fdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the dates are written in the current culture's short date format.
+            string fdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fdate;
 
-            string toDate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string toDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = toDate;
 
 
-            // The first load lists every note without the date filter; only the search applies the
-            // from/to range.
-            var items = vm.vw_itemwise_debitnote_tran_main;
+            // The first load applies the same from/to range as the search.
+            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
+            DateTime todate = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_itemwise_debitnote_tran_main.Where(r => r.TrDate >= fromdate && r.TrDate <= todate);
             grdItem.ItemsSource = items.ToList();
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -69,8 +70,8 @@ namespace GalnoTix.Popup
         }
 
         /// <summary>
-        /// Delete removes the note's lines and its header in one save, refreshes the grid, and then
-        /// removes its ledger entries in a second save.
+        /// Delete removes the note's lines, its header and its ledger entries in one save, and then
+        /// refreshes the grid.
         /// </summary>
         void GrdItem_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -78,7 +79,7 @@ namespace GalnoTix.Popup
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow dr = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !dr.IsEditing)
+                if (e.Key == Key.Delete && (dr == null || !dr.IsEditing))
                 {
                     MessageBoxResult result = MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (result == MessageBoxResult.Yes)
@@ -95,13 +96,6 @@ namespace GalnoTix.Popup
                         var do_main_tbl = vm.itemwise_debitnote_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
 
                         vm.itemwise_debitnote_tran_main_tbl.Remove(do_main_tbl);
-                        vm.SaveChanges();
-
-                        // The grid and the totals are refreshed before the ledger entries are
-                        // removed.
-                        btnSearch_Click(null, null);
-
-
 
                         // Ledger rows for debit notes carry entity_type_id 15; tran_main_id holds
                         // the note id.
@@ -110,8 +104,11 @@ namespace GalnoTix.Popup
                         {
                             vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
                         }
-
                         vm.SaveChanges();
+
+                        // The grid and the totals are refreshed after the ledger entries are
+                        // removed.
+                        btnSearch_Click(null, null);
 
                     }
                 }
@@ -141,8 +138,8 @@ namespace GalnoTix.Popup
         /// </summary>
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The date text is parsed with the current culture, while the default text is written
-            // day first (dd/MM/yyyy).
+            // The date text is parsed with the current culture, in which the default text is also
+            // written.
             DateTime fromdate = Convert.ToDateTime(txt_from.Text);
             DateTime todate = Convert.ToDateTime(txt_to.Text);
 
