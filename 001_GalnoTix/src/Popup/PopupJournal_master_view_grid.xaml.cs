@@ -20,17 +20,18 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
 
-            // The default range spans one financial year running 1 April to 31 March, built as
-            // day/month/year strings; with CurrentYear 2023 this gives 01/04/2023 to 31/03/2024.
-            string current_date1 = "01/04/" + PropGetSet.CurrentYear;
+            // The default range spans one financial year running 1 April to 31 March, written in
+            // the current culture's short date format.
+            string current_date1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = current_date1;
 
-            string current_date2 = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string current_date2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = current_date2;
 
-            // The first load is not filtered by these dates, so the grid and totals start with
-            // every voucher.
-            var items = vm.vw_journal_main;
+            // The first load and its totals are filtered by these dates, as a search is.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_journal_main.Where(r=>r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = items.ToList();
 
             grdItem.CanUserAddRows = false;
@@ -71,7 +72,7 @@ namespace GalnoTix.Popup
             {
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
 
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
@@ -86,20 +87,17 @@ namespace GalnoTix.Popup
                         }                        
                         var journal_main_data = vm.journal_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.journal_main_tbl.Remove(journal_main_data);
-                        vm.SaveChanges();
-                        // The grid is refreshed between the two saves, so it reloads before the
-                        // ledger postings are removed.
-                        btnSearch_Click(null, null);  
 
                         // Ledger postings for this voucher are those whose tran_main_id is the
-                        // voucher id and whose entity_type_id is 17; they are saved in a second
-                        // SaveChanges after the journal row is gone.
+                        // voucher id and whose entity_type_id is 17; they are saved in the same
+                        // SaveChanges as the journal rows, and the grid then reloads.
                         var ledgr_id = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 17);
                         if (ledgr_id != null)
                         {
                             vm.ledger_tran_tbl.RemoveRange(ledgr_id);
                         }
                         vm.SaveChanges();
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -131,8 +129,8 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, so the dd/MM strings above rely
-            // on a day-first locale.
+            // Convert.ToDateTime parses with the current culture, in which the dates above are
+            // written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
             var items = vm.vw_journal_main.Where(r=>r.TrDate >= from && r.TrDate <= to);
