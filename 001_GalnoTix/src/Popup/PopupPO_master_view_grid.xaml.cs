@@ -20,14 +20,15 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The default range is the year from 1 April of CurrentYear to 31 March of the next
-            // year. For CurrentYear Y, that is 01/04/Y to 31/03/Y+1, written day first.
-            var current_year = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            // year, written in the current culture's short date format.
+            var current_year = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = current_year.ToString();
-            var current_year1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            var current_year1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = current_year1.ToString();
-            // The first load shows every row of the view. The date range filter is applied only
-            // after a search runs.
-            var items = vm.vw_PO_tran_main;
+            // The first load applies the date range filter, as a search does.
+            DateTime dtfrom = Convert.ToDateTime(txt_from.Text);
+            DateTime dtto = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_PO_tran_main.Where(r => r.TrDate >= dtfrom && r.TrDate <= dtto);
             grdItem.ItemsSource = items.ToList();
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
@@ -89,23 +90,13 @@ namespace GalnoTix.Popup
                         }
                     }
 
-                    // The order lines are queued for removal before their header, and both go in
-                    // the same SaveChanges.
+                    // The order lines, tax and additional-info rows are queued for removal before
+                    // their header, and all go in the same SaveChanges.
                     var tran = vm.PO_tran_tbl.Where(r => r.PO_master_id == obj.Id);
                     if (tran != null)
                     {
                         vm.PO_tran_tbl.RemoveRange(tran);
                     }
-                    var main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == obj.Id);
-                    vm.PO_tran_main_tbl.Remove(main);
-                    vm.SaveChanges();
-                    // The list and totals are refreshed from the database before the tax and
-                    // additional-info rows are removed.
-                    btnSearch_Click(null, null);
-
-
-                    // Tax and additional-info rows are committed by a second SaveChanges, separate
-                    // from the header and lines.
                     var taxes = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == obj.Id);
                     if (taxes != null)
                     {
@@ -116,7 +107,11 @@ namespace GalnoTix.Popup
                     {
                         vm.PO_Additional_info_tbl.RemoveRange(info);
                     }
+                    var main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == obj.Id);
+                    vm.PO_tran_main_tbl.Remove(main);
                     vm.SaveChanges();
+                    // The list and totals are refreshed from the database after the removal.
+                    btnSearch_Click(null, null);
 
                 }
             }
@@ -158,8 +153,7 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The text is parsed with the current culture, so the day-first default only parses
-            // where the culture reads dates as day/month.
+            // The text is parsed with the current culture, in which the defaults are also written.
             DateTime dtfrom = Convert.ToDateTime(txt_from.Text);
             DateTime dtto = Convert.ToDateTime(txt_to.Text);
             var items = vm.vw_PO_tran_main.Where(r => r.TrDate >= dtfrom && r.TrDate <= dtto);
