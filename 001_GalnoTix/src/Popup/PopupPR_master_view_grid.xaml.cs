@@ -29,17 +29,18 @@ namespace GalnoTix.Popup
 		{
 			InitializeComponent();
 
-            // The default range is a financial year from 1 April to 31 March; CurrentYear 2023
-            // gives 01/04/2023 to 31/03/2024.
-            var _from = "01/04/" + PropGetSet.CurrentYear.ToString();                                              
+            // The default range is a financial year from 1 April to 31 March, written in the
+            // current culture's short date format.
+            var _from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();                                              
 			txt_from.Text = _from;
 			
-			var _to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+			var _to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 			txt_to.Text = _to;
 
-			// This first load lists every row of the view, not just the default range; the range
-			// only applies once a search runs.
-			var _qurey = vm.vw_PR_tran_main;
+			// This first load lists the rows in the default range, as a search does.
+			var _fromDate = Convert.ToDateTime(txt_from.Text);
+			var _toDate = Convert.ToDateTime(txt_to.Text);
+			var _qurey = vm.vw_PR_tran_main.Where(r => r.TrDate >= _fromDate && r.TrDate <= _toDate);
 			grdItem.ItemsSource = _qurey.ToList();
 			grdItem.SelectionController = new GalnoTix.model_cs.GridSelectionControllerExt(grdItem);            
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
@@ -125,11 +126,8 @@ namespace GalnoTix.Popup
 						PR_tran_main_tbl sltd_PR_tran_main_tbl;
 						sltd_PR_tran_main_tbl = vm.PR_tran_main_tbl.FirstOrDefault(r => r.id == sltditem.Id);
 						vm.PR_tran_main_tbl.Remove(sltd_PR_tran_main_tbl);
-						// This first save covers the linked rows and the main row; the grid then
-						// refreshes before the tax, additional info, ledger and stock rows are
-						// removed.
-						vm.SaveChanges();
-						btnSearch_Click(null, null);
+						// The linked rows, the main row and the tax, additional info, ledger and
+						// stock rows all go out in one save at the end; the grid then refreshes.
 						//--------End 2nd-------------------------     
 
 						//--------3rd PR_taxes_tran_tbl------------
@@ -177,6 +175,7 @@ namespace GalnoTix.Popup
 						//--------End 6th------------------------      
 
 						vm.SaveChanges();
+						btnSearch_Click(null, null);
 					}
 				}
 			}
@@ -215,8 +214,8 @@ namespace GalnoTix.Popup
 
 		private void btnSearch_Click(object sender, RoutedEventArgs e)
 		{			
-			// The date text is parsed with the current culture, while the defaults are written day
-			// first, so the two must agree.
+			// The date text is parsed with the current culture, in which the defaults are also
+			// written.
 			var _from = Convert.ToDateTime(txt_from.Text);
 			var _to = Convert.ToDateTime(txt_to.Text);
 
