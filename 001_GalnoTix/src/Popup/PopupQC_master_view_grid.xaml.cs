@@ -22,14 +22,15 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The range runs over a financial year from 1 April of CurrentYear to 31 March of the
-            // next year, so a CurrentYear of N gives 01/04/N to 31/03/N+1.
-            string d1 = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            // next year, written in the current culture's short date format.
+            string d1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = (d1);
-            string d2 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string d2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = (d2);
-            // The first load takes every row of the view, not only those in the date range. The
-            // date range applies only once btnSearch_Click runs.
-            var query = vm.vw_QC_tran_main;
+            // The first load takes only the rows in the date range, as btnSearch_Click does.
+            DateTime From = Convert.ToDateTime(txt_from.Text);
+            DateTime To = Convert.ToDateTime(txt_to.Text);
+            var query = vm.vw_QC_tran_main.Where(r => r.TrDate >= From && r.TrDate <= To);
             grdItem.ItemsSource = query.ToList();
 
 
@@ -99,14 +100,6 @@ namespace GalnoTix.Popup
                             vm.QC_tran_tbl.RemoveRange(qC_tran_tbl);
                         }
 
-                        QC_tran_main_tbl r1 = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == user.Id);
-                        vm.QC_tran_main_tbl.Remove(r1);
-                        // This first save commits the detail rows and the header. The grid is then
-                        // refreshed before the tax and additional-info rows are queued for
-                        // removal.
-                        vm.SaveChanges();
-                        btnSearch_Click(null, null);
-
                         IQueryable<GalnoTix.model.QC_taxes_tran_tbl> qC_taxes_tran_tbl = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == user.Id);
                         if (qC_taxes_tran_tbl != null)
                         {
@@ -117,9 +110,12 @@ namespace GalnoTix.Popup
                         {
                             vm.QC_Additional_info_tbl.RemoveRange(qC_Additional_info_tbl);
                         }
-                        // The second save commits the tax and additional-info removals for the
-                        // same Id.
+                        QC_tran_main_tbl r1 = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == user.Id);
+                        vm.QC_tran_main_tbl.Remove(r1);
+                        // One save commits the detail, tax and additional-info removals and the
+                        // header together. The grid is then refreshed.
                         vm.SaveChanges();
+                        btnSearch_Click(null, null);
 
                     }
                 }
@@ -161,8 +157,8 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, so the dd/MM/yyyy text depends
-            // on the culture reading day first.
+            // Convert.ToDateTime parses with the current culture, in which the default text is
+            // also written.
             DateTime From = Convert.ToDateTime(txt_from.Text);
             DateTime To = Convert.ToDateTime(txt_to.Text);
 
