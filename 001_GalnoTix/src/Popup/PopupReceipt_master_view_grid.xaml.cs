@@ -21,11 +21,13 @@ namespace GalnoTix.Popup
         public PopupReceipt_master_view_grid()
         {
             InitializeComponent();
-            String fromdate = "01/04/" + PropGetSet.CurrentYear;
+            String fromdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fromdate;
-            String todate = "31/03/" + (PropGetSet.CurrentYear + 1);
+            String todate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = todate;
-            var items = vm.vw_receipt_entry;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_receipt_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = items.ToList();
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
             sum(items);
@@ -66,16 +68,15 @@ namespace GalnoTix.Popup
                     {
                         var item1 = vm.receipt_entry_tbl.FirstOrDefault(r => r.id == receipt.Id);
                         vm.receipt_entry_tbl.Remove(item1);
-                        vm.SaveChanges();
 
                         //delete for ledger entry
-                        btnSearch_Click(null, null);
                         var itm = vm.ledger_tran_tbl.Where(r => r.tran_main_id == receipt.Id && r.entity_type_id == (int)TranEntityEnum.receipt);
                         if (itm != null)
                         {
                             vm.ledger_tran_tbl.RemoveRange(itm);
                         }
                         vm.SaveChanges();
+                        btnSearch_Click(null, null);
                     }
                 }
             }
