@@ -24,16 +24,17 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The default range is one financial year, from 1 April of CurrentYear to 31 March of
-            // the next year. Example: 2023 gives 01/04/2023 to 31/03/2024.
-            string startdate = "01/04/" + PropGetSet.CurrentYear;
+            // the next year, written in the current culture's short date format.
+            string startdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = startdate;
 
-            string enddate = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string enddate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = enddate;
 
-            var items = vm.vw_SDC_tran_main;
-            // The list first opens with every challan, and the date range is applied only by the
-            // first search. The totals below also cover every challan.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_SDC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            // The list first opens with the challans in the date range, and so do the totals below.
             grdItem.ItemsSource = items.ToList();
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
@@ -135,9 +136,30 @@ namespace GalnoTix.Popup
                         var main_po = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.SDC_tran_main_tbl.Remove(main_po);
 
-                        // This first save commits the detail and header deletes and the order-line
-                        // changes. The loop below sums remaining_qty in the database, so it needs
-                        // these values saved before it runs.
+                        var taxes = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == item.Id);
+                        if (taxes != null)
+                        {
+                            vm.SDC_taxes_tran_tbl.RemoveRange(taxes);
+                        }
+
+                        var ainfo = vm.SDC_Additional_info_tbl.Where(r => r.SDC_master_id == item.Id);
+                        if (ainfo != null)
+                        {
+                            vm.SDC_Additional_info_tbl.RemoveRange(ainfo);
+                        }
+
+                        // Stock rows for this challan are keyed by entity 8 together with the
+                        // challan id.
+                        var tran = vm.stock_tran_tbl.Where(r => r.entity == 8 && r.entity_master_id == item.Id);
+                        if (tran != null)
+                        {
+                            vm.stock_tran_tbl.RemoveRange(tran);
+                        }
+
+                        // This first save commits the detail, header, tax, additional-info and
+                        // stock deletes and the order-line changes together. The loop below sums
+                        // remaining_qty in the database, so it needs these values saved before it
+                        // runs.
                         vm.SaveChanges();
 
                         #region Status
@@ -173,32 +195,7 @@ namespace GalnoTix.Popup
                         vm.SaveChanges();
                         #endregion
 
-                        // The grid is refreshed before taxes, additional info and stock rows are
-                        // removed. Those removals are saved separately below, so a failure there
-                        // leaves the challan deleted while its child rows remain.
                         btnSearch_Click(null, null);
-
-                        var taxes = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == item.Id);
-                        if (taxes != null)
-                        {
-                            vm.SDC_taxes_tran_tbl.RemoveRange(taxes);
-                        }
-
-                        var ainfo = vm.SDC_Additional_info_tbl.Where(r => r.SDC_master_id == item.Id);
-                        if (ainfo != null)
-                        {
-                            vm.SDC_Additional_info_tbl.RemoveRange(ainfo);
-                        }
-
-                        // Stock rows for this challan are keyed by entity 8 together with the
-                        // challan id.
-                        var tran = vm.stock_tran_tbl.Where(r => r.entity == 8 && r.entity_master_id == item.Id);
-                        if (tran != null)
-                        {
-                            vm.stock_tran_tbl.RemoveRange(tran);
-                        }
-
-                        vm.SaveChanges();
                     }
                 }
             }
@@ -233,8 +230,7 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The text is parsed using the current culture. The dd/MM/yyyy defaults need a culture
-            // that reads the day first.
+            // The text is parsed using the current culture, in which the defaults are also written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
 
