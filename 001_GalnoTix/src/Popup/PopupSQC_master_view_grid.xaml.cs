@@ -28,14 +28,15 @@ namespace GalnoTix.Popup
         public PopupSQC_master_view_grid()
         {
             InitializeComponent();
-            // The range covers the financial year from 1 April to 31 March. For CurrentYear Y it
-            // is 01/04/Y to 31/03/(Y+1). The strings are day-first and are parsed back in
-            // btnSearch_Click.
-            var yearSt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // The range covers the financial year from 1 April to 31 March. The strings are written
+            // in the current culture's short date format and are parsed back in btnSearch_Click.
+            var yearSt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = yearSt;
-            var yearEnd = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            var yearEnd = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = yearEnd;
-            var items = vm.vw_SQC_tran_main;
+            var tran_from = Convert.ToDateTime(txt_from.Text);
+            var tran_to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_SQC_tran_main.Where(r => r.TrDate >= tran_from && r.TrDate <= tran_to);
             grdItem.ItemsSource = items.ToList();
             // The custom selection controller is set before PreviewKeyDown is attached, so Delete
             // is handled against the current selection.
@@ -107,19 +108,18 @@ namespace GalnoTix.Popup
                             if (tran_tab != null) vm.SQC_tran_tbl.RemoveRange(tran_tab);
                             var st1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
                             vm.SQC_tran_main_tbl.Remove(st1);
-                            // Child rows in SQC_tran_tbl and the main row are removed together in
-                            // this single SaveChanges.
-                            vm.SaveChanges();
-                            // Requery so the deleted entry drops out of the grid and the totals.
-                            btnSearch_Click(null, null);
 
-                            // These two removals are only tracked by vm; they reach the database
-                            // at the next SaveChanges on the same context, not the one above.
                             var tran_tab_taxes = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item.Id);
                             if (tran_tab_taxes != null) vm.SQC_taxes_tran_tbl.RemoveRange(tran_tab_taxes);
 
                             var tran_tab_Addl = vm.SQC_Additional_info_tbl.Where(r => r.SQC_master_id == item.Id);
                             if (tran_tab_Addl != null) vm.SQC_Additional_info_tbl.RemoveRange(tran_tab_Addl);
+
+                            // Child rows in SQC_tran_tbl, the tax and additional-info rows and the
+                            // main row are removed together in this single SaveChanges.
+                            vm.SaveChanges();
+                            // Requery so the deleted entry drops out of the grid and the totals.
+                            btnSearch_Click(null, null);
 
                         }
                     }
@@ -161,8 +161,8 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime uses the current culture, so the day-first text must match that
-            // culture's date order.
+            // Convert.ToDateTime uses the current culture, in which the default text is also
+            // written.
             var tran_from = Convert.ToDateTime(txt_from.Text);
             var tran_to = Convert.ToDateTime(txt_to.Text);
             var items = vm.vw_SQC_tran_main.Where(r => r.TrDate >= tran_from && r.TrDate <= tran_to);
