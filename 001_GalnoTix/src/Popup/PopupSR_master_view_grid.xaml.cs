@@ -28,23 +28,23 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // Defaults the range to a financial year from 1 April to 31 March. For CurrentYear Y
-            // this shows 01/04/Y to 31/03/(Y+1).
-            string dt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // this shows 1 April Y to 31 March (Y+1) in the current culture's short date format.
+            string dt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear), 4, 1).ToShortDateString();
             txt_from.Text = dt;
-            string dt1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string dt1 = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear) + 1, 3, 31).ToShortDateString();
             txt_to.Text = dt1;
 
-            var items = vm.vw_SR_tran_main; 
-            // The first load lists every return from the view, not just those inside the default
-            // dates shown above.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_SR_tran_main.Where(r => (r.TrDate >= from && r.TrDate <= to));
+            // The first load lists the returns inside the default dates shown above.
             grdItem.ItemsSource = items.ToList();
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
 
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
 
-            // The totals are taken from the same unfiltered query, so on opening they match the
-            // full grid.
+            // The totals are taken from the same query, so on opening they match the grid.
             sum(items);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
@@ -122,11 +122,8 @@ namespace GalnoTix.Popup
                             }
                             var Tran2 = vm.SR_tran_main_tbl.FirstOrDefault(r => r.id == srItem.Id);
                             this.vm.SR_tran_main_tbl.Remove(Tran2);
-                            // This save commits only the lines and the master row. The grid is
-                            // refreshed before the tax, additional-info, ledger and stock rows are
-                            // removed.
-                            vm.SaveChanges();
-                            btnSearch_Click(null, null);
+                            // The lines and the master row are committed together with the tax,
+                            // additional-info, ledger and stock rows by the single save below.
 
                             //Delete Tax table
                             var Tran3 = vm.SR_taxes_tran_tbl.Where(r => r.SR_master_id == srItem.Id);
@@ -155,9 +152,10 @@ namespace GalnoTix.Popup
                             {
                                 this.vm.stock_tran_tbl.RemoveRange(Tran6);
                             }
-                            // This second save commits the dependent-table removals queued since
-                            // the first save.
+                            // This save commits all the removals queued above in one transaction,
+                            // then the grid is refreshed.
                             vm.SaveChanges();
+                            btnSearch_Click(null, null);
                         }
                     }
                 }
@@ -196,8 +194,8 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The dates are parsed with the current culture, and the pickers start with dd/MM/yyyy
-            // text.
+            // The dates are parsed with the current culture, and the pickers start with text in
+            // that culture's short date format.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
             var items = vm.vw_SR_tran_main.Where(r => (r.TrDate >= from && r.TrDate <= to));
