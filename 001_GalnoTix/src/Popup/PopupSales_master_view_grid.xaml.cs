@@ -22,15 +22,17 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // Get Current Year
             
-            string Fontyear = "01/04/"+PropGetSet.CurrentYear;
-            // Default range is one financial year, 1 April of CurrentYear to 31 March of the next;
-            // e.g. CurrentYear 2023 gives "01/04/2023" to "31/03/2024". The text is later read
-            // back with Convert.ToDateTime, so it must parse under the current culture.
+            string Fontyear = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            // Default range is one financial year, 1 April of CurrentYear to 31 March of the next,
+            // written in the current culture's short date format. The text is read back with
+            // Convert.ToDateTime, which parses it under that same culture.
             txt_from.Text = Fontyear;
-            string Toyear = "31/03/" + (PropGetSet.CurrentYear+1);
+            string Toyear = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = Toyear;
 
-            var itemsource = vm.vw_sales_tran_main;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var itemsource = vm.vw_sales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = itemsource.ToList();
             grdItem.AllowEditing = true;
             grdItem.SelectionController = new model_cs.GridSelectionControllerExt(grdItem);
@@ -67,7 +69,7 @@ namespace GalnoTix.Popup
                 {
                     var value_interest = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
                     if (value_interest != null)
-                        Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * (Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1);
+                        Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
                     
                     // Entity type 4 picks the sales ledger row for this invoice; the same filter
                     // is used when the invoice is deleted.
@@ -189,8 +191,34 @@ namespace GalnoTix.Popup
                     // remove main
                     var remove_main = vm.sales_tran_main_tbl.FirstOrDefault(r => r.id == stock_main.Id);
                     vm.sales_tran_main_tbl.Remove(remove_main);
-                    // This first save must commit the restored quantities before the sums below,
-                    // since those sums are database queries and see only saved data.
+
+                    // sales taxes remove
+                    var taxes_gr = vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == stock_main.Id);
+                    if (taxes_gr != null)
+                    {
+                        vm.sales_taxes_tran_tbl.RemoveRange(taxes_gr);
+                    }
+
+                    var sales_add_info = vm.sales_Additional_info_tbl.Where(r => r.sales_master_id == stock_main.Id);
+                    if (sales_add_info != null)
+                    {
+                        vm.sales_Additional_info_tbl.RemoveRange(sales_add_info);
+                    }
+
+                    // remove ledger informastion
+                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == stock_main.Id && r.entity_type_id == 4);
+                    if (ledger != null)
+                        vm.ledger_tran_tbl.RemoveRange(ledger);
+
+                    // stock information remove
+
+                    var stock = vm.stock_tran_tbl.Where(r => r.entity == 2 && r.entity_master_id == stock_main.Id);
+                    if (stock != null)
+                        vm.stock_tran_tbl.RemoveRange(stock);
+
+                    // This first save commits the removals above together with the restored
+                    // quantities. It must come before the sums below, since those sums are
+                    // database queries and see only saved data.
                     vm.SaveChanges();
 
                     if (li != null)
@@ -244,37 +272,7 @@ namespace GalnoTix.Popup
                     }
 
                     vm.SaveChanges();
-                    // The grid is refreshed here, before taxes, additional info, ledger and stock
-                    // rows are removed. These removals are only stored by the last save.
                     btnSearch_Click(null, null);
-
-                    // sales taxes remove
-                    var taxes_gr = vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == stock_main.Id);
-                    if (taxes_gr != null)
-                    {
-                        vm.sales_taxes_tran_tbl.RemoveRange(taxes_gr);
-                    }
-
-                    var sales_add_info = vm.sales_Additional_info_tbl.Where(r => r.sales_master_id == stock_main.Id);
-                    if (sales_add_info != null)
-                    {
-                        vm.sales_Additional_info_tbl.RemoveRange(sales_add_info);
-                    }
-
-                    // remove ledger informastion
-                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == stock_main.Id && r.entity_type_id == 4);
-                    if (ledger != null)
-                        vm.ledger_tran_tbl.RemoveRange(ledger);
-
-                    // stock information remove
-
-                    var stock = vm.stock_tran_tbl.Where(r => r.entity == 2 && r.entity_master_id == stock_main.Id);
-                    if (stock != null)
-                        vm.stock_tran_tbl.RemoveRange(stock);
-
-
-
-                    vm.SaveChanges();
                 }
             }
          }
@@ -448,7 +446,7 @@ namespace GalnoTix.Popup
                 {
                     var value_interest = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
                     if(value_interest != null)
-                    Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * (Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1);
+                    Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
 
                     var ledger = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == 4 && r.tran_main_id == stock.id);
                     if (ledger != null)
