@@ -18,17 +18,18 @@ namespace GalnoTix.Popup
         public PopupStockTransfer_view_master_grid()
         {
             InitializeComponent();
-            // Default range is 1 April of CurrentYear to 31 March of the next year, e.g. 2023
-            // gives 01/04/2023 to 31/03/2024; Convert.ToDateTime in the search reads these with
-            // the current culture.
-            string txtfromdt = "01/04/" +PropGetSet.CurrentYear;
+            // Default range is 1 April of CurrentYear to 31 March of the next year, written in the
+            // current culture's short date format; Convert.ToDateTime in the search reads these
+            // with the current culture.
+            string txtfromdt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear), 4, 1).ToShortDateString();
             txt_from.Text = txtfromdt;
-            string txttodt = "31/03/" + (PropGetSet.CurrentYear+1 );
+            string txttodt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear) + 1, 3, 31).ToShortDateString();
             txt_to.Text = txttodt;
-            var item = vm.vw_stock_transfer_tran_main;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var item = vm.vw_stock_transfer_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 
-            // The first load lists every row of the view without the date filter; the filter
-            // applies only once a search is triggered.
+            // The first load applies the date filter, as a search does.
             grdItem.ItemsSource = item.ToList();
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -69,7 +70,7 @@ namespace GalnoTix.Popup
                 {
                     var c = senders.ItemContainerGenerator.ContainerFromIndex(senders.SelectedIndex);
                     var row = (DataGridRow)c;
-                    if (e.Key == System.Windows.Input.Key.Delete && row.IsEditing == false)
+                    if (e.Key == System.Windows.Input.Key.Delete && (row == null || row.IsEditing == false))
                     {
                         if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                         {
