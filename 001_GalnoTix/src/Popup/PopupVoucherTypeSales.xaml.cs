@@ -67,8 +67,8 @@ namespace GalnoTix.Popup
 
             {
 
-                // At index 0 the selection stays put; with no selection it moves from -1 to -2.
-                if (lstboxvoucher.SelectedIndex != 0)
+                // At index 0, or with no selection, the selection stays put.
+                if (lstboxvoucher.SelectedIndex > 0)
 
                 {
 
@@ -84,8 +84,8 @@ namespace GalnoTix.Popup
 
             {
 
-                // Down only moves when the last item is already selected.
-                if (lstboxvoucher.SelectedIndex == lstboxvoucher.Items.Count - 1)
+                // Down moves until the last item is selected.
+                if (lstboxvoucher.SelectedIndex < lstboxvoucher.Items.Count - 1)
 
                 {
 
