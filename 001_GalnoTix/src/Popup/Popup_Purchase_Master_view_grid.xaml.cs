@@ -24,18 +24,19 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
 
-            // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
-            // CurrentYear 2023 the fields show 01/04/2023 to 31/03/2024. The text is parsed with
-            // Convert.ToDateTime, so it depends on the current culture reading day first.
-            string fDate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // The default range runs from 1 April of CurrentYear to 31 March of the next year,
+            // written in the current culture's short date format, in which Convert.ToDateTime
+            // parses it back.
+            string fDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fDate;
 
-            string tDate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string tDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = tDate;
 
-            // The first load is not filtered by the default dates. It lists every row of the view,
-            // and the totals cover all of them until a search runs.
-            var data = vm.vw_purchse_tran_main;
+            // The first load and its totals are filtered by the default dates, as a search is.
+            var fromDate = Convert.ToDateTime(txt_from.Text);
+            var todate = Convert.ToDateTime(txt_to.Text);
+            var data = vm.vw_purchse_tran_main.Where(r => r.TrDate >= fromDate && r.TrDate <= todate);
             grdItem.ItemsSource = data.ToList();
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
             sum(data);
@@ -88,18 +89,20 @@ namespace GalnoTix.Popup
                     if (ob != null)
                     {
 
-                        foreach (var po_remove in ob)
+                        // Every line is checked before any edit is made. The first line whose
+                        // stock entry fails the check stops the whole delete, so no line is
+                        // removed and no edit stays pending in the context.
+                        foreach (var po_check in ob)
                         {
-                            // Checking happens line by line before anything is removed. The first
-                            // line whose stock entry fails the check stops the whole delete. Since
-                            // nothing has been saved yet, no line is removed, although edits
-                            // already made in the context stay pending.
-                            if (PropGetSet.checkDelete(po_remove.stock_tran_id) == false)
+                            if (PropGetSet.checkDelete(po_check.stock_tran_id) == false)
                             {
                                 MessageBox.Show("Can't delete this record item has been sold for this");
                                 return;
                             }
+                        }
 
+                        foreach (var po_remove in ob)
+                        {
                             list.Add(po_remove);
                             //delete PO record
 
@@ -194,6 +197,36 @@ namespace GalnoTix.Popup
 
                     var ov = vm.purchase_tran_main_tbl.Where(r => r.id == item.Id).FirstOrDefault();
                     vm.purchase_tran_main_tbl.Remove(ov);
+
+                    var v = vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == item.Id);
+                    if (v != null)
+                    {
+                        vm.purchase_taxes_tran_tbl.RemoveRange(v);
+                    }
+
+                    var a1 = vm.purchase_Additional_info_tbl.Where(r => r.purchase_master_id == item.Id);
+                    if (a1 != null)
+                    {
+                        vm.purchase_Additional_info_tbl.RemoveRange(a1);
+                    }
+
+                    // Ledger and stock rows are matched by both the purchase id and the Purchase
+                    // transaction type, because tran_main_id and entity_master_id are shared
+                    // across other transaction types.
+                    var l = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)TransactionType.Purchase);
+                    if (l != null)
+                    {
+                        vm.ledger_tran_tbl.RemoveRange(l);
+                    }
+
+                    var s = vm.stock_tran_tbl.Where(r => r.entity == (long)TransactionType.Purchase && r.entity_master_id == item.Id);
+                    if (s != null)
+                    {
+                        vm.stock_tran_tbl.RemoveRange(s);
+                    }
+
+                    // Taxes, extra info, ledger and stock rows go in this first save together with
+                    // the lines and the header.
                     vm.SaveChanges();
 
 
@@ -262,41 +295,7 @@ namespace GalnoTix.Popup
                     }
 
                     vm.SaveChanges();
-
-
-                    // The grid refreshes here, before taxes, extra info, ledger and stock rows are
-                    // removed. Those removals are saved only by the last SaveChanges, so a failure
-                    // there leaves the purchase gone but those rows still in place.
                     btnSearch_Click(null, null);
-
-                    var v = vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == item.Id);
-                    if (v != null)
-                    {
-                        vm.purchase_taxes_tran_tbl.RemoveRange(v);
-                    }
-
-                    var a1 = vm.purchase_Additional_info_tbl.Where(r => r.purchase_master_id == item.Id);
-                    if (a1 != null)
-                    {
-                        vm.purchase_Additional_info_tbl.RemoveRange(a1);
-                    }
-
-                    // Ledger and stock rows are matched by both the purchase id and the Purchase
-                    // transaction type, because tran_main_id and entity_master_id are shared
-                    // across other transaction types.
-                    var l = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)TransactionType.Purchase);
-                    if (l != null)
-                    {
-                        vm.ledger_tran_tbl.RemoveRange(l);
-                    }
-
-                    var s = vm.stock_tran_tbl.Where(r => r.entity == (long)TransactionType.Purchase && r.entity_master_id == item.Id);
-                    if (s != null)
-                    {
-                        vm.stock_tran_tbl.RemoveRange(s);
-                    }
-
-                    vm.SaveChanges();
 
                 }
 
