@@ -18,17 +18,18 @@ namespace GalnoTix.Popup
         public PopupDebitnote_master_view_grid()
         {
             InitializeComponent();
-            // The window opens on the April-to-March financial year. For CurrentYear N the range
-            // is 01/04/N to 31/03/N+1, which btnSearch_Click later reads back as dd/MM/yyyy text.
-            string dtFrom = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // The window opens on the April-to-March financial year, written in the current
+            // culture's short date format, in which btnSearch_Click later reads it back.
+            string dtFrom = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             
             txt_from.Text = dtFrom;
-            string dtTo = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string dtTo = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             
             txt_to.Text = dtTo;
-            // This first load lists every entry and totals them all, without the date range shown
-            // above.
-            var query1 = vm.vw_debitnote_entry;
+            // This first load lists and totals the entries in the date range shown above.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var query1 = vm.vw_debitnote_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = query1.ToList();
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -69,9 +70,9 @@ namespace GalnoTix.Popup
                 return;
             // In case that the current cell is in edit mode.
             var rowContainer = grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex) as DataGridRow;
-            // Delete acts only when the selected row is not in edit mode. The entry is removed
-            // first, then its ledger rows in a second save.
-            if (e.Key == Key.Delete && rowContainer.IsEditing == false)
+            // Delete acts only when the selected row is not in edit mode. The entry and its
+            // ledger rows are removed in one save.
+            if (e.Key == Key.Delete && (rowContainer == null || rowContainer.IsEditing == false))
             {
                 // User is attempting to delete the row
                 var result = MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
@@ -83,15 +84,14 @@ namespace GalnoTix.Popup
                     //remove from debitnote_entry_tbl
                     var dr = vm.debitnote_entry_tbl.FirstOrDefault(r => r.id == item.Id);
                     vm.debitnote_entry_tbl.Remove(dr);
-                    vm.SaveChanges();
-                    // This refreshes the grid and totals with the current filters before the
-                    // ledger rows are removed.
-                    btnSearch_Click(null, null);
                     //remove from ledger
                     var xi = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)14);
                     if (xi != null)
                     { vm.ledger_tran_tbl.RemoveRange(xi); }
                     vm.SaveChanges();
+                    // This refreshes the grid and totals with the current filters after the
+                    // entry and its ledger rows are removed.
+                    btnSearch_Click(null, null);
                 }
             }
         }
