@@ -14,16 +14,17 @@ namespace GalnoTix.Popup
         public Popupunit_convert_master_view_grid()
         {
             InitializeComponent();
-           // Dates are built as dd/MM/yyyy for the financial year, 1 April to 31 March. For
-           // CurrentYear 2023 this gives 01/04/2023 to 31/03/2024.
-           string strFromdate = "01/04/" +  PropGetSet.CurrentYear;
+           // Dates are built for the financial year, 1 April to 31 March, in the current culture's
+           // short date format.
+           string strFromdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = strFromdate;
-            string strTodate = "31/03/" + (PropGetSet.CurrentYear+1);
+            string strTodate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = strTodate;
 
-            // The first load is the whole view with no date filter. The date boxes only apply once
-            // a search runs.
-            var item = vm.vw_unit_convert_tran_main;
+            // The first load applies the date boxes, as a search does.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var item = vm.vw_unit_convert_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = item.ToList();
            grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -65,13 +66,13 @@ namespace GalnoTix.Popup
                 if (senderItem.SelectedIndex != -1)
                 {
                     // The container can be null if the selected row has been virtualised out of
-                    // view, and row.IsEditing then throws.
+                    // view; such a row is treated as not being edited.
                     var row = (DataGridRow)senderItem.ItemContainerGenerator.ContainerFromIndex(senderItem.SelectedIndex);
 
 
                     if (e.Key == System.Windows.Input.Key.Delete)
                     {
-                        if (row.IsEditing == false)
+                        if (row == null || row.IsEditing == false)
                         {
 
                            
@@ -165,8 +166,8 @@ namespace GalnoTix.Popup
         
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime reads these strings with the current culture. A culture that is
-            // not day-first reads 01/04 as 4 January, and 31/03 fails.
+            // Convert.ToDateTime reads these strings with the current culture, in which they are
+            // written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
 
