@@ -25,11 +25,11 @@ namespace GalnoTix.Popup
             InitializeComponent();
            
                 // The range runs from 1 April of the current year to 31 March of the next, e.g.
-                // year 2023 gives 01/04/2023 to 31/03/2024; parsing later depends on the culture
-                // reading day first.
-                var d = "01/04/" + PropGetSet.CurrentYear;
+                // year 2023 gives 01/04/2023 to 31/03/2024; the text is written in the current
+                // culture's short date format, the one parsing later reads.
+                var d = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
                 txt_from.Text = d;
-                var dx = "31/03/" + (PropGetSet.CurrentYear + 1);
+                var dx = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
                 txt_to.Text = dx;
 
             var items = vm.vw_DC_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
@@ -70,11 +70,12 @@ namespace GalnoTix.Popup
 
 
             // The row container is fetched before the key is checked; under virtualization it can
-            // be null for an off-screen row, so the Delete path dereferences only a realized row.
+            // be null for an off-screen row, so the Delete path checks IsEditing only on a realized
+            // row.
             DataGridRow row = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
             if (e.Key == Key.Delete)
             {
-                if (!row.IsEditing)
+                if (row == null || !row.IsEditing)
                 {
                     MessageBoxResult res = MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (res == MessageBoxResult.Yes)
@@ -89,17 +90,8 @@ namespace GalnoTix.Popup
                             vm.DC_tran_tbl.RemoveRange(b);
                         }
 
-                        var a = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.DC_tran_main_tbl.Remove(a);
-                        vm.SaveChanges();
-
-                        // The grid is refreshed after the first SaveChanges, so the challan and
-                        // its lines are already gone before taxes and additional info are removed
-                        // in a second save.
-                        btnSearch_Click(null, null);
-
-                        // Taxes and additional info are committed by a separate SaveChanges; a
-                        // failure there leaves these child rows without their challan.
+                        // Taxes and additional info are removed before the challan and committed
+                        // with it in a single SaveChanges.
                         var c = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item.Id);
                         if (c != null)
                         {
@@ -111,7 +103,13 @@ namespace GalnoTix.Popup
                         {
                             vm.DC_Additional_info_tbl.RemoveRange(d);
                         }
+
+                        var a = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.DC_tran_main_tbl.Remove(a);
                         vm.SaveChanges();
+
+                        // The grid is refreshed once the challan and all its child rows are gone.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -126,9 +124,8 @@ namespace GalnoTix.Popup
 
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
-            // This search ignores the status and remaining_qty filter applied in the constructor,
-            // so any refresh can list challans that were hidden on open.
-            var item = vm.vw_DC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            // This search keeps the status and remaining_qty filter applied in the constructor.
+            var item = vm.vw_DC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // Stays 0 when the text is not a whole number, so account 0 also matches any
             // non-numeric search.
             long account_id = 0;
@@ -183,9 +180,8 @@ namespace GalnoTix.Popup
             {
                 if (grdItem.SelectedItem == null) return;
 
-                // Index is shifted by one from the selected row; at the first row this asks for
-                // index -1.
-                var chk = grdItem.GetCell(grdItem.SelectedIndex-1, 0).Content as CheckBox;
+                // Column 0 of the selected row holds its checkbox.
+                var chk = grdItem.GetCell(grdItem.SelectedIndex, 0).Content as CheckBox;
 
                 if(chk.IsChecked == true)
                 {
@@ -200,9 +196,8 @@ namespace GalnoTix.Popup
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
             CheckBox chk = (CheckBox)sender;
-            // The id comes from the selected row, not the row owning the checkbox, so ticking a
-            // box on an unselected row records the selected challan.
-            var ctx = grdItem.SelectedItem;
+            // The id comes from the row owning the checkbox.
+            var ctx = chk.DataContext;
 
 
             if (ctx == null) return;
