@@ -3,6 +3,7 @@ using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -30,11 +31,11 @@ namespace GalnoTix.Popup
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
             // next year; for example 2023 gives 01/04/2023 to 31/03/2024.
             string yearstart = "01/04/"+PropGetSet.CurrentYear.ToString();
-            txt_from.Text = yearstart;
+            txt_from.Text = DateTime.ParseExact(yearstart, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToShortDateString();
             string yearend = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
-            txt_to.Text = yearend;
+            txt_to.Text = DateTime.ParseExact(yearend, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToShortDateString();
             // The first load ignores the date range and search text; it only filters on status and
-            // remaining_qty.
+            // remaining_qty, which every later search keeps.
             var Items = vm.vw_PO_tran_main.Where(r=>r.status==1 || r.remaining_qty==1);
             grdItem.ItemsSource = null;
             grdItem.ItemsSource = Items.ToList();
@@ -77,7 +78,7 @@ namespace GalnoTix.Popup
                 // ContainerFromIndex returns null when the selected row has no generated
                 // container, for example when it is scrolled out of view.
                 var Row = (DataGridRow)datagrid.ItemContainerGenerator.ContainerFromIndex(datagrid.SelectedIndex);
-                if (e.Key == Key.Delete && !Row.IsEditing)
+                if (e.Key == Key.Delete && (Row == null || !Row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
@@ -89,15 +90,6 @@ namespace GalnoTix.Popup
                         {
                             vm.PO_tran_tbl.RemoveRange(PO_trans);
                         }
-                        var PO_main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.PO_tran_main_tbl.Remove(PO_main);
-                        vm.SaveChanges();
-
-                        // The grid is refreshed here, after the lines and the header have been
-                        // saved, but before the taxes and additional info are removed in a second
-                        // save.
-                        btnSearch_Click(null, null);
-
                         var PO_taxes = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == item.Id);
                         if (PO_taxes != null)
                         {
@@ -108,7 +100,13 @@ namespace GalnoTix.Popup
                         {
                             vm.PO_Additional_info_tbl.RemoveRange(PO_info);
                         }
+                        var PO_main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.PO_tran_main_tbl.Remove(PO_main);
                         vm.SaveChanges();
+
+                        // The grid is refreshed once the lines, header, taxes and additional info
+                        // have gone in that one save.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -121,13 +119,14 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, and it throws when the text is
-            // empty or not a date.
-            var fromdate = Convert.ToDateTime(txt_from.Text);
-            var todate = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture; the search is skipped when either
+            // text is empty or not a date.
+            DateTime fromdate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
+                return;
 
 
-            var po = vm.vw_PO_tran_main.Where(r => r.TrDate >= fromdate && r.TrDate <= todate);
+            var po = vm.vw_PO_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= fromdate && r.TrDate <= todate);
             long account_id=0;
             // Non-numeric text leaves account_id at 0, so the account match becomes Account_Id ==
             // 0.
@@ -180,9 +179,9 @@ namespace GalnoTix.Popup
             {
                 if (grdItem.SelectedItem == null)
                     return;
-                // The row index is SelectedIndex - 1, so Space toggles the row just above the
-                // selection; DataGridExtensions.GetCell works from that index.
-                var cell = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex - 1, 0);
+                // The row index is SelectedIndex, so Space toggles the selected row;
+                // DataGridExtensions.GetCell works from that index.
+                var cell = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex, 0);
                 var cellContent = cell.Content as CheckBox;
                 if (cellContent.IsChecked == true)
                     cellContent.IsChecked = false;
@@ -195,9 +194,8 @@ namespace GalnoTix.Popup
         {
             // This handles both Checked and Unchecked, and it branches on IsChecked.
             var checkbox = (CheckBox)sender;
-            // The id comes from the grid's selected item, not from the checkbox's own row, so
-            // clicking a checkbox in a row that is not selected records the wrong order.
-            var selecteditem = grdItem.SelectedItem;
+            // The id comes from the checkbox's own row, whichever row is selected.
+            var selecteditem = checkbox.DataContext;
             if (selecteditem == null)
                 return;
 
