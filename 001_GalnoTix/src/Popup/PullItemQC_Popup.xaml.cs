@@ -24,15 +24,15 @@ namespace GalnoTix.Popup
             vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year, so
-            // CurrentYear N gives 01/04/N to 31/03/N+1. The dd/MM/yyyy text is parsed back later
-            // by btnSearch_Click.
-            string from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // CurrentYear N gives 01/04/N to 31/03/N+1. The text is written in the current
+            // culture's short date format, the one btnSearch_Click parses back.
+            string from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
-            string to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
             // The first load filters on status and remaining_qty only, not on the date range
             // shown. The first search or date change replaces this list with the date-filtered
-            // one.
+            // one under the same status filter.
             var item = (from r in vm.vw_QC_tran_main
                         where r.status == 1 || r.remaining_qty == 1
                                                select r);
@@ -78,7 +78,7 @@ namespace GalnoTix.Popup
             {
                 DataGridRow row = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
 
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
@@ -91,14 +91,6 @@ namespace GalnoTix.Popup
                         {
                             vm.QC_tran_tbl.RemoveRange(tran_tbl);
                         }
-                        var main_tbl = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.QC_tran_main_tbl.Remove(main_tbl);
-                        vm.SaveChanges();
-                        // Re-running the current search drops the deleted entry from the grid and
-                        // recomputes the totals.
-                        btnSearch_Click(null, null);
-
-
                         var QC_tax_tbl = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == item.Id);
                         if (QC_tax_tbl != null)
                         {
@@ -110,6 +102,12 @@ namespace GalnoTix.Popup
                         {
                             vm.QC_Additional_info_tbl.RemoveRange(QC_Add_tbl);
                         }
+                        var main_tbl = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.QC_tran_main_tbl.Remove(main_tbl);
+                        vm.SaveChanges();
+                        // Re-running the current search drops the deleted entry from the grid and
+                        // recomputes the totals.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -124,10 +122,12 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Parsing uses the current culture, and the fields are seeded in dd/MM/yyyy form.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
-            var SO_master_tbl = vm.vw_QC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            // Parsing uses the current culture, the one the fields are seeded in; the search is
+            // skipped when either text is empty or not a date.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
+            var SO_master_tbl = vm.vw_QC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // account_id stays 0 when the search text is not a whole number. Matching on RefNo and
             // Name still applies.
             long account_id = 0;
@@ -187,14 +187,14 @@ namespace GalnoTix.Popup
         }
 
         /// <summary>
-        /// The same handler serves Checked and Unchecked. The id comes from the grid's selected
-        /// row, not from the row that owns the clicked checkbox.
+        /// The same handler serves Checked and Unchecked. The id comes from the row that owns
+        /// the clicked checkbox.
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
             CheckBox abc = (CheckBox)sender;
 
-            var item = grdItem.SelectedItem;
+            var item = abc.DataContext;
             if (item == null)
                 return;
             string id = (item as vw_QC_tran_main).Id.ToString();
