@@ -21,14 +21,15 @@ namespace GalnoTix.Popup
             vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The defaults cover the year from April to March, so year N gives 01/04/N to
-            // 31/03/N+1. They are written day first and read back in btnSearch_Click with
-            // Convert.ToDateTime, which uses the current culture.
-            string from_date = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // 31/03/N+1. They are written in the current culture's short date format and read
+            // back in btnSearch_Click with Convert.ToDateTime, which uses the current culture.
+            string from_date = new DateTime(PropGetSet.CurrentYear, 4, 1).ToString("d");
             txt_from.Text = from_date;
-            string to_date = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to_date = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToString("d");
             txt_to.Text = to_date;
             // The first load filters on status and remaining_qty only, not on the date range. The
-            // first search or date change replaces it with the date-filtered list.
+            // first search or date change replaces it with the date-filtered list under the same
+            // status filter.
             var data = vm.vw_SDC_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
             grdItem.ItemsSource = null;
             grdItem.ItemsSource = data.ToList();
@@ -76,28 +77,20 @@ namespace GalnoTix.Popup
             {
                 DataGridRow row = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
 
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete",
     MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
 
                         var data = (grd.SelectedItem as vw_SDC_tran_main);
-                        // Detail lines are removed before the master row and saved together with
-                        // it. Taxes and additional info are removed after the grid refresh and
-                        // need the second SaveChanges.
+                        // Detail lines, taxes and additional info are removed before the master row
+                        // and saved together with it.
                         var trandtl = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == data.Id);
                         if (trandtl != null)
                         {
                             vm.SDC_tran_tbl.RemoveRange(trandtl);
                         }
-                        var trandmail = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == data.Id);
-                        vm.SDC_tran_main_tbl.Remove(trandmail);
-                        vm.SaveChanges();
-                        // Reruns the current search so the deleted row and its amounts leave the
-                        // grid and totals.
-                        btnSearch_Click(null, null);
-
                         var tax = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == data.Id);
                         if (tax != null)
                         {
@@ -109,9 +102,12 @@ namespace GalnoTix.Popup
                         {
                             vm.SDC_Additional_info_tbl.RemoveRange(addinfo);
                         }
-                        // Commits the tax and additional-info removals queued after the first
-                        // save.
+                        var trandmail = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == data.Id);
+                        vm.SDC_tran_main_tbl.Remove(trandmail);
                         vm.SaveChanges();
+                        // Reruns the current search so the deleted row and its amounts leave the
+                        // grid and totals.
+                        btnSearch_Click(null, null);
 
                     }
 
@@ -130,7 +126,7 @@ namespace GalnoTix.Popup
             // Both dates are inclusive bounds on TrDate.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
-            var data = vm.vw_SDC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            var data = vm.vw_SDC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // Stays 0 when the search text is not a whole number, so only reference and name
             // matching depend on the text then.
             long account_id = 0;
@@ -204,7 +200,7 @@ namespace GalnoTix.Popup
                 }
 
 
-                var chkbox = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex - 1, 0).Content as CheckBox;
+                var chkbox = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex, 0).Content as CheckBox;
 
                 if (chkbox.IsChecked == true)
                 {
@@ -219,14 +215,13 @@ namespace GalnoTix.Popup
         }
 
         /// <summary>
-        /// Wired to both Checked and Unchecked. The id comes from the grid's selected row, not from
-        /// the row that holds the checkbox.
+        /// Wired to both Checked and Unchecked. The id comes from the row that holds the checkbox.
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
 
             var chkbox = (CheckBox)sender;
-            var myCell = grdItem.SelectedItem;
+            var myCell = chkbox.DataContext as vw_SDC_tran_main;
             if (myCell == null)
             {
                 return;
@@ -238,7 +233,7 @@ namespace GalnoTix.Popup
             if (chkbox.IsChecked == true)
             {
 
-                // Ticking the same selected row again adds its id again.
+                // Ticking the same row again adds its id again.
                 SDC_ids.Add(Convert.ToInt64(cheked_id));
             }
             else
