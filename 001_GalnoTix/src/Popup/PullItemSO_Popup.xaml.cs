@@ -27,13 +27,13 @@ namespace GalnoTix.Popup
             vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The default range is a financial year running from 1 April of CurrentYear to 31
-            // March of the next year. For year Y that is "01/04/Y" to "31/03/Y+1".
-            string from_date = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // March of the next year, written in the current culture's short date format.
+            string from_date = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from_date;
-            string to_date = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to_date = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to_date;
             // The first load filters on status and remaining_qty only, not on the date range. The
-            // date range applies from the first search onward.
+            // date range applies, with the same status filter, from the first search onward.
             var so_items = (from r in vm.vw_SO_tran_main
                              where r.status == 1 || r.remaining_qty == 1
                              select r);
@@ -80,15 +80,15 @@ namespace GalnoTix.Popup
                 // Only a Delete on a row that is not being edited removes the order. All other
                 // keys pass through.
                 DataGridRow row = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n" + "\n" + "Proceed?", "Delete", MessageBoxButton.YesNo,
                         MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
 
                         vw_SO_tran_main selected_item = grd.SelectedItem as vw_SO_tran_main;
-                        // Order lines go first, then the header row, and both are committed in one
-                        // SaveChanges.
+                        // Order lines, tax rows and extra details go first, then the header row,
+                        // and all are committed in one SaveChanges.
                         var atran_tbl = from r in vm.SO_tran_tbl
                                         where r.SO_master_id == selected_item.Id
                                         select r;
@@ -96,16 +96,6 @@ namespace GalnoTix.Popup
                         {
                             vm.SO_tran_tbl.RemoveRange(atran_tbl);
                         }
-                        var atran_main_tbl = (from r in vm.SO_tran_main_tbl
-                                              where r.id == selected_item.Id
-                                              select r).FirstOrDefault();
-                        vm.SO_tran_main_tbl.Remove(atran_main_tbl);
-                        vm.SaveChanges();
-                       
-                        // The grid and totals are refreshed here, before the tax rows and extra
-                        // details are removed and saved in a second SaveChanges.
-                        btnSearch_Click(null, null);
-
                         var atran_taxex_tbl = from r in vm.SO_taxes_tran_tbl
                                               where r.SO_master_id == selected_item.Id
                                               select r;
@@ -122,7 +112,14 @@ namespace GalnoTix.Popup
                         {
                             vm.SO_Additional_info_tbl.RemoveRange(additional_info_tbl);
                         }
+                        var atran_main_tbl = (from r in vm.SO_tran_main_tbl
+                                              where r.id == selected_item.Id
+                                              select r).FirstOrDefault();
+                        vm.SO_tran_main_tbl.Remove(atran_main_tbl);
                         vm.SaveChanges();
+
+                        // The grid and totals are refreshed once the order is gone.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -134,12 +131,12 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Both dates are parsed with the current culture. The "dd/MM/yyyy" defaults therefore
-            // depend on a culture that reads day before month.
+            // Both dates are parsed with the current culture, the one the defaults are written in.
             DateTime dt_from = Convert.ToDateTime(txt_from.Text);
             DateTime dt_to = Convert.ToDateTime(txt_to.Text);
             var items = (from r in vm.vw_SO_tran_main
-                         where r.TrDate >= dt_from && r.TrDate <= dt_to 
+                         where r.TrDate >= dt_from && r.TrDate <= dt_to
+                         && (r.status == 1 || r.remaining_qty == 1)
                          select r);
             // If the search text is not a whole number, the parse fails quietly and account_id
             // stays 0. The account test below then compares against 0.
@@ -209,7 +206,7 @@ namespace GalnoTix.Popup
                 }
                 // Column 0 is the "Select" checkbox. Toggling it here fires CheckBox_Checked, just
                 // as a click would.
-                CheckBox chk = grdItem.GetCell(grdItem.SelectedIndex - 1, 0).Content as CheckBox;
+                CheckBox chk = grdItem.GetCell(grdItem.SelectedIndex, 0).Content as CheckBox;
                 if (chk.IsChecked == true)
                 {
                     chk.IsChecked = false;
@@ -223,14 +220,13 @@ namespace GalnoTix.Popup
         }
 
         /// <summary>
-        /// This handles both Checked and Unchecked. It acts on the grid's selected row, not on the
-        /// row that owns the checkbox.
+        /// This handles both Checked and Unchecked. It acts on the row that owns the checkbox.
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
             CheckBox chk = (CheckBox)sender;
-            object selected_item = grdItem.SelectedItem;
-            // With no row selected, the tick is not recorded in SO_ids.
+            object selected_item = chk.DataContext;
+            // With no row behind the checkbox, the tick is not recorded in SO_ids.
             if (selected_item == null)
             {
                 return;
