@@ -20,14 +20,14 @@ namespace GalnoTix.Popup
             vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The financial year runs 1 April to 31 March, so CurrentYear 2023 gives a range of
-            // 01/04/2023 to 31/03/2024.
-            var firstDayOfYear = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // 01/04/2023 to 31/03/2024, written in the current culture's short date format.
+            var firstDayOfYear = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = firstDayOfYear;
 
-            var lastDayOfYear = "31/03/" + (PropGetSet.CurrentYear + 1);
+            var lastDayOfYear = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = lastDayOfYear;
             // The first list is filtered on status and remaining quantity, not on the date range.
-            // Any later search replaces it with the date-range query.
+            // Any later search replaces it with the date-range query under the same status filter.
             var items = vm.vw_SQC_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
             grdItem.ItemsSource = null;
             grdItem.ItemsSource = items.ToList();
@@ -71,27 +71,18 @@ namespace GalnoTix.Popup
             {
                 var rowContainer = grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex) as DataGridRow;
 
-                if (e.Key == Key.Delete && !rowContainer.IsEditing)
+                if (e.Key == Key.Delete && (rowContainer == null || !rowContainer.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\n" + "Proceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // Deletion runs in two saves. The first removes the lines and the header,
-                        // then the grid is refreshed. The second removes the taxes and additional
-                        // info for the same id.
+                        // Deletion runs in one save that removes the lines, taxes, additional info
+                        // and the header, then the grid is refreshed.
                         var itemGRN = grid.SelectedItem as vw_SQC_tran_main;
                         var item_remove = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == itemGRN.Id);
                         if (item_remove != null)
                         {
                             vm.SQC_tran_tbl.RemoveRange(item_remove);
                         }
-
-                        var item_remove_1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == itemGRN.Id);
-                        vm.SQC_tran_main_tbl.Remove(item_remove_1);
-
-                        vm.SaveChanges();
-                        // The list is rebuilt through the search routine so the current dates and
-                        // search text stay applied.
-                        btnSearch_Click(null, null);
 
                         var item_remove_tax = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == itemGRN.Id);
                         if (item_remove_tax != null)
@@ -105,7 +96,14 @@ namespace GalnoTix.Popup
                             vm.SQC_Additional_info_tbl.RemoveRange(item_remove_info);
 
                         }
+
+                        var item_remove_1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == itemGRN.Id);
+                        vm.SQC_tran_main_tbl.Remove(item_remove_1);
+
                         vm.SaveChanges();
+                        // The list is rebuilt through the search routine so the current dates and
+                        // search text stay applied.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -118,11 +116,11 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The picker text is parsed with the current culture, so that culture must read the
-            // dd/MM/yyyy form set in the constructor.
+            // The picker text is parsed with the current culture, the one the constructor writes
+            // the range in.
             var from = Convert.ToDateTime(txt_from.Text);
             var to = Convert.ToDateTime(txt_to.Text);
-            var items = vm.vw_SQC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            var items = vm.vw_SQC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
 
             // The account id stays 0 when the search text is not a whole number. The text is then
             // matched only against reference number and name.
@@ -186,7 +184,7 @@ namespace GalnoTix.Popup
                 if (grdItem.SelectedItem == null)
                     return;
 
-                CheckBox chk = grdItem.GetCell(grdItem.SelectedIndex - 1, 0).Content as CheckBox;
+                CheckBox chk = grdItem.GetCell(grdItem.SelectedIndex, 0).Content as CheckBox;
 
                 if (chk.IsChecked == true)
                 {
@@ -202,10 +200,10 @@ namespace GalnoTix.Popup
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
             // This one handler serves both Checked and Unchecked and reads the box's new state.
-            // The id comes from the grid's selected row, not from the row that holds the box.
+            // The id comes from the row that holds the box.
             CheckBox chk = (CheckBox)sender;
             string strID;
-            object item = grdItem.SelectedItem;
+            object item = chk.DataContext;
             if (item == null)
                 return;
 
