@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -23,12 +24,12 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // Financial year runs April to March. For CurrentYear N the range is 1 April N to 31
             // March N+1.
-            string FromDate = string.Format("01/04/{0}", PropGetSet.CurrentYear);
+            string FromDate = DateTime.ParseExact(string.Format("01/04/{0}", PropGetSet.CurrentYear), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToShortDateString();
             txt_from.Text = FromDate;
-            string ToDate = string.Format("31/03/{0}", PropGetSet.CurrentYear + 1);
+            string ToDate = DateTime.ParseExact(string.Format("31/03/{0}", PropGetSet.CurrentYear + 1), "dd/MM/yyyy", CultureInfo.InvariantCulture).ToShortDateString();
             txt_to.Text = ToDate;           
             // The first load filters on status 1 or remaining_qty 1 and not on the date range
-            // shown. The first search replaces it with a date-only filter.
+            // shown. The first search adds the date range to the same filter.
             var items = vm.vw_SR_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
             grdItem.ItemsSource = null;
             grdItem.ItemsSource = items.ToList<vw_SR_tran_main>();
@@ -71,25 +72,19 @@ namespace GalnoTix.Popup
                 System.Windows.Controls.DataGridRow DtgRow = (System.Windows.Controls.DataGridRow)PreviedKeyGrd.ItemContainerGenerator.ContainerFromIndex(PreviedKeyGrd.SelectedIndex);
 
                 // Delete only acts when the selected row is not being edited.
-                if (e.Key == Key.Delete && !DtgRow.IsEditing)
+                if (e.Key == Key.Delete && (DtgRow == null || !DtgRow.IsEditing))
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question,
                                      MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         vw_SR_tran_main SelectedItem = PreviedKeyGrd.SelectedItem as vw_SR_tran_main;
                         // Removes the detail rows linked by SR_master_id together with the header
-                        // in the first SaveChanges.
+                        // in one SaveChanges.
                         var Transactions = vm.SR_tran_tbl.Where(r => r.SR_master_id == SelectedItem.Id);
                         if (Transactions != null)
                         {
                             vm.SR_tran_tbl.RemoveRange(Transactions);
                         }
-                        var TranMain = vm.SR_tran_main_tbl.FirstOrDefault(r => r.id == SelectedItem.Id);
-                        vm.SR_tran_main_tbl.Remove(TranMain);
-                        vm.SaveChanges();
-                        // The grid and totals are reloaded here, between the first save and the
-                        // second one that removes taxes and additional info.
-                        btnSearch_Click(null, null);
                         var TaxList = vm.SR_taxes_tran_tbl.Where(r => r.SR_master_id == SelectedItem.Id);
                         if (TaxList != null)
                         {
@@ -100,7 +95,12 @@ namespace GalnoTix.Popup
                         {
                             vm.SR_Additional_info_tbl.RemoveRange(AdditionalInfo);
                         }
+                        var TranMain = vm.SR_tran_main_tbl.FirstOrDefault(r => r.id == SelectedItem.Id);
+                        vm.SR_tran_main_tbl.Remove(TranMain);
                         vm.SaveChanges();
+                        // The grid and totals are reloaded here, after the save that removes the
+                        // header, details, taxes and additional info.
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -112,11 +112,11 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture. The dd/MM/yyyy text set in the
-            // constructor reads correctly only where that culture puts day before month.
+            // Convert.ToDateTime parses with the current culture, the same culture the
+            // constructor formats the range text with.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
-            var items = vm.vw_SR_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            var items = vm.vw_SR_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // Stays 0 when the search text is not a whole number, so the account match is then
             // against 0.
             Int64 account_id = 0;
@@ -147,7 +147,7 @@ namespace GalnoTix.Popup
 
         private void grdItem_AutoGeneratingColumn(object sender, System.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)
         {
-            // Dates are shown as dd/MM/yyyy, the same order the date range text uses.
+            // Dates are shown as dd/MM/yyyy.
             if (e.PropertyName == "TrDate" || e.PropertyName == "DueDate")
             {
                 (e.Column as System.Windows.Controls.DataGridTextColumn).Binding.StringFormat = "dd/MM/yyyy";
@@ -177,7 +177,7 @@ namespace GalnoTix.Popup
                 {
                     return;
                 }
-                var cb = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex - 1, 0).Content as System.Windows.Controls.CheckBox;
+                var cb = DataGridExtensions.GetCell(grdItem, grdItem.SelectedIndex, 0).Content as System.Windows.Controls.CheckBox;
                 if (cb.IsChecked == true)
                 {
                     cb.IsChecked = false;
@@ -191,10 +191,10 @@ namespace GalnoTix.Popup
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            // This one handler serves both Checked and Unchecked. The id comes from the grid's
-            // selected row, not from the checkbox's own row.
+            // This one handler serves both Checked and Unchecked. The id comes from the
+            // checkbox's own row.
             System.Windows.Controls.CheckBox cb = (System.Windows.Controls.CheckBox)sender;
-            var item = grdItem.SelectedItem;
+            var item = cb.DataContext;
             if (item == null)
             {
                 return;
