@@ -26,15 +26,20 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The financial year runs from 1 April to 31 March, so a CurrentYear of N gives
-            // 01/04/N to 31/03/N+1.
-            string fdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // 01/04/N to 31/03/N+1, written in the current culture's short date format.
+            string fdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fdate;
-            string tdate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string tdate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = tdate;
            
 
-            // The first load is unfiltered; the date pickers only take effect after a search.
-            var items = vm.vw_salaryslips_main;
+            // The first load takes the slips of the months in the date range, as the search does.
+            DateTime fromDate = Convert.ToDateTime(txt_from.Text);
+            DateTime toDate = Convert.ToDateTime(txt_to.Text);
+            int fromKey = fromDate.Year * 100 + fromDate.Month;
+            int toKey = toDate.Year * 100 + toDate.Month;
+            var items = vm.vw_salaryslips_main.
+                        Where(r => r.year * 100 + r.month >= fromKey && r.year * 100 + r.month <= toKey);
             grdItem.ItemsSource = items.ToList();
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -69,7 +74,7 @@ namespace GalnoTix.Popup
             {
                 DataGridRow row = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
 
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
@@ -121,13 +126,14 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The text is parsed with the current culture, and the defaults are written as
-            // dd/MM/yyyy.
+            // The text is parsed with the current culture, the one the defaults are written in.
             DateTime fromDate = Convert.ToDateTime(txt_from.Text);
             DateTime toDate = Convert.ToDateTime(txt_to.Text);
 
+            int fromKey = fromDate.Year * 100 + fromDate.Month;
+            int toKey = toDate.Year * 100 + toDate.Month;
             var items = vm.vw_salaryslips_main.
-                        Where(r => r.month >= fromDate.Month || r.year <= toDate.Year);
+                        Where(r => r.year * 100 + r.month >= fromKey && r.year * 100 + r.month <= toKey);
 
             // The name must match exactly, not in part.
             if (txtSearch.Text != "") { items = items.Where(r => r.EmployeeName == txtSearch.Text); }
