@@ -21,16 +21,19 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year. A
-            // CurrentYear of N gives 01/04/N to 31/03/N+1.
-            string stdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // CurrentYear of N gives 1 April N to 31 March N+1, written in the current culture's
+            // short date format.
+            string stdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = stdate;
 
-            string ldate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string ldate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = ldate;
 
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
             // The unexecuted query is kept so sum can run its aggregates in the database, and not
             // over the loaded list.
-            var items = vm.vw_DC_tran_main;
+            var items = vm.vw_DC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = items.ToList();
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
@@ -94,13 +97,16 @@ namespace GalnoTix.Popup
                         // Every line is checked with checkDelete before anything is saved. One
                         // sold line returns early, and no change from this delete reaches the
                         // database.
-                        foreach (var po_remove in remove_items)
+                        foreach (var po_check in remove_items)
                         {
-                            if (PropGetSet.checkDelete(po_remove.stock_tran_id) == false)
+                            if (PropGetSet.checkDelete(po_check.stock_tran_id) == false)
                             {
                                 MessageBox.Show("Can't delete this record item has been sold for this");
                                 return;
                             }
+                        }
+                        foreach (var po_remove in remove_items)
+                        {
                             po_data.Add(po_remove);
 
                             var po = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.PO_master_id);
@@ -130,9 +136,37 @@ namespace GalnoTix.Popup
                         var main_rmv = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.DC_tran_main_tbl.Remove(main_rmv);
 
-                        // This save must come before the loop below. Those Sum queries read
-                        // PO_tran_tbl from the database, so the restored remaining_qty values have
-                        // to be stored first, or the totals would not match.
+                        //ADDITIONAL TAXT LINE MASTER DELETE
+
+                        var delobj_2 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item.Id);
+
+                        if (delobj_2 != null)
+                        {
+                            vm.DC_taxes_tran_tbl.RemoveRange(delobj_2);
+                        }
+
+                        //ADDITIONAL INFO MASTER DELETE
+
+                        var delobj_3 = vm.DC_Additional_info_tbl.Where(r => r.DC_master_id == item.Id);
+
+                        if (delobj_3 != null)
+                        {
+                            vm.DC_Additional_info_tbl.RemoveRange(delobj_3);
+                        }
+
+                        //Stock Remove
+
+                        var stk_obj = vm.stock_tran_tbl.Where(r => r.entity == 3 && r.entity_master_id == item.Id);
+                        if (stk_obj != null)
+                        {
+                            vm.stock_tran_tbl.RemoveRange(stk_obj);
+                        }
+
+                        // The taxes, extra details and stock rows go in this save together with the
+                        // lines and the header. This save must come before the loop below. Those
+                        // Sum queries read PO_tran_tbl from the database, so the restored
+                        // remaining_qty values have to be stored first, or the totals would not
+                        // match.
                         vm.SaveChanges();
 
                         foreach (var po_remove in po_data)
@@ -160,38 +194,7 @@ namespace GalnoTix.Popup
                         }
 
                         vm.SaveChanges();
-
-                        // The list is refreshed before the taxes, extra details and stock rows are
-                        // removed. Those removals are stored by the last SaveChanges.
                         btnSearch_Click(null, null);
-
-                        //ADDITIONAL TAXT LINE MASTER DELETE
-
-                        var delobj_2 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item.Id);
-
-                        if (delobj_2 != null)
-                        {
-                            vm.DC_taxes_tran_tbl.RemoveRange(delobj_2);
-                        }
-
-                        //ADDITIONAL INFO MASTER DELETE
-
-                        var delobj_3 = vm.DC_Additional_info_tbl.Where(r => r.DC_master_id == item.Id);
-
-                        if (delobj_3 != null)
-                        {
-                            vm.DC_Additional_info_tbl.RemoveRange(delobj_3);
-                        }
-
-                        //Stock Remove
-
-                        var stk_obj = vm.stock_tran_tbl.Where(r => r.entity == 3 && r.entity_master_id == item.Id);
-                        if (stk_obj != null)
-                        {
-                            vm.stock_tran_tbl.RemoveRange(stk_obj);
-                        }
-
-                        vm.SaveChanges();
                     }
                 }
             }
@@ -238,10 +241,13 @@ namespace GalnoTix.Popup
         {
             var item = vm.vw_DC_tran_main;
 
-            // Convert.ToDateTime parses in the current culture. The constructor writes dd/MM/yyyy
-            // text, so the range only reads correctly where the culture parses day first.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // The dates are parsed in the current culture, in which the constructor writes them.
+            // Text that is not a valid date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
 
             var filtered = item.Where(r => r.TrDate >= from && r.TrDate <= to);
 
