@@ -25,11 +25,13 @@ namespace GalnoTix.Popup
         public PopupWCash_Sales_master_view_grid()
         {
             InitializeComponent();
-            string CurYear = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            string CurYear = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = CurYear;
-            string CurYear1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string CurYear1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = CurYear1;
-            var items = vm.vw_wcash_sales_tran_main;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_wcash_sales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = items.ToList();
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
@@ -68,10 +70,10 @@ namespace GalnoTix.Popup
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         var item = selectedDetails as vw_wcash_sales_tran_main;
-                        // Detail rows of this sale are found by Wolesale_Cash_Sale_Rate holding
-                        // the master id; every one of them is walked to give its quantity back to
-                        // the SO, SQC and SDC lines it drew from.
-                        var itemDetails = vm.wcash_sales_tran_tbl.Where(r => r.Wolesale_Cash_Sale_Rate == item.Id).ToList();
+                        // Detail rows of this sale are found by wcash_sales_master_id holding the
+                        // master id; every one of them is walked to give its quantity back to the
+                        // SO, SQC and SDC lines it drew from.
+                        var itemDetails = vm.wcash_sales_tran_tbl.Where(r => r.wcash_sales_master_id == item.Id).ToList();
                         foreach (var po_remove in itemDetails)
                         {
                             SO_tran_main_tbl su = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
@@ -90,7 +92,7 @@ namespace GalnoTix.Popup
                                 // The line is reset to open only when no other cash sale still
                                 // draws on the same order; the sale being deleted is left out of
                                 // the count because it is not yet removed.
-                                if (vm.wcash_sales_tran_tbl.Count(r => r.SO_master_id == po_remove.SO_master_id && r.Wolesale_Cash_Sale_Rate != item.Id) == 0)
+                                if (vm.wcash_sales_tran_tbl.Count(r => r.SO_master_id == po_remove.SO_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
                                     c.status = 1;
                                 }
@@ -104,7 +106,7 @@ namespace GalnoTix.Popup
                             if (s != null)
                             {
                                 s.remaining_qty = s.remaining_qty + po_remove.Qty;
-                                if (vm.wcash_sales_tran_tbl.Count(r => r.SQC_master_id == po_remove.SQC_master_id && r.Wolesale_Cash_Sale_Rate != item.Id) == 0)
+                                if (vm.wcash_sales_tran_tbl.Count(r => r.SQC_master_id == po_remove.SQC_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
                                     s.status = 1;
                                 }
@@ -118,20 +120,43 @@ namespace GalnoTix.Popup
                             if (vm1 != null)
                             {
                                 vm1.remaining_qty = vm1.remaining_qty + po_remove.Qty;
-                                // This check counts SDC lines, not cash sale rows, unlike the SO
-                                // and SQC checks above.
-                                if (vm.SDC_tran_tbl.Count(r => r.SDC_master_id == po_remove.SDC_master_id && r.SDC_master_id != item.Id) == 0)
+                                // This check counts cash sale rows of other sales, like the SO and
+                                // SQC checks above.
+                                if (vm.wcash_sales_tran_tbl.Count(r => r.SDC_master_id == po_remove.SDC_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
                                     vm1.status = 1;
                                 }
                             }
                         }
-                        // Details and header go in one SaveChanges together with the quantity
-                        // changes, so the restored quantities and the removal are written as one
-                        // unit.
+                        // Details, header, tax, extra-info, ledger and stock rows go in one
+                        // SaveChanges together with the quantity changes, so the restored
+                        // quantities and the removal are written as one unit.
                         vm.wcash_sales_tran_tbl.RemoveRange(itemDetails);
                         var pEmpRemove = vm.wcash_sales_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.wcash_sales_tran_main_tbl.Remove(pEmpRemove);
+                        var taxes = vm.wcash_sales_taxes_tran_tbl.Where(r => r.wcash_sales_master_id == item.Id);
+                        if (taxes != null)
+                        {
+                            vm.wcash_sales_taxes_tran_tbl.RemoveRange(taxes);
+                        }
+
+                        var Additional_info = vm.wcash_sales_Additional_info_tbl.Where(r => r.wcash_sales_master_id == item.Id);
+                        if (Additional_info != null)
+                        {
+                            vm.wcash_sales_Additional_info_tbl.RemoveRange(Additional_info);
+                        }
+                        // Ledger rows are tied to a sale by entity type 9 and stock rows by entity
+                        // 6; these numbers must match the ones written when the sale is saved.
+                        var ladgers = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 9);
+                        if (ladgers != null)
+                        {
+                            vm.ledger_tran_tbl.RemoveRange(ladgers);
+                        }
+                        var stocks = vm.stock_tran_tbl.Where(r => r.entity == 6 && r.entity_master_id == item.Id);
+                        if (stocks != null)
+                        {
+                            vm.stock_tran_tbl.RemoveRange(stocks);
+                        }
                         vm.SaveChanges();
 
                         // The sums below need the restored quantities already saved, which is why
@@ -181,34 +206,7 @@ namespace GalnoTix.Popup
                             }
                         }
                         vm.SaveChanges();
-
-                        // The grid is refreshed before the tax, extra-info, ledger and stock rows
-                        // are removed; those tables are not part of the listed view.
                         btnSearch_Click(null, null);
-                        var taxes = vm.wcash_sales_taxes_tran_tbl.Where(r => r.wcash_sales_master_id == item.Id);
-                        if (taxes != null)
-                        {
-                            vm.wcash_sales_taxes_tran_tbl.RemoveRange(taxes);
-                        }
-
-                        var Additional_info = vm.wcash_sales_Additional_info_tbl.Where(r => r.wcash_sales_master_id == item.Id);
-                        if (Additional_info != null)
-                        {
-                            vm.wcash_sales_Additional_info_tbl.RemoveRange(Additional_info);
-                        }
-                        // Ledger rows are tied to a sale by entity type 9 and stock rows by entity
-                        // 6; these numbers must match the ones written when the sale is saved.
-                        var ladgers = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 9);
-                        if (ladgers != null)
-                        {
-                            vm.ledger_tran_tbl.RemoveRange(ladgers);
-                        }
-                        var stocks = vm.stock_tran_tbl.Where(r => r.entity == 6 && r.entity_master_id == item.Id);
-                        if (stocks != null)
-                        {
-                            vm.stock_tran_tbl.RemoveRange(stocks);
-                        }
-                        vm.SaveChanges();
                     }
                 }
             }
