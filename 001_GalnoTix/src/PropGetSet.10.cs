@@ -131,18 +131,17 @@ namespace GalnoTix
             {
                 var mastertbl = new ledger_master_tbl();
                 mastertbl.type = entity_id;
-                mastertbl.Total_Credit_Amount = 0;
-                mastertbl.Total_Debit_Amount = 0;
+                mastertbl.Total_Credit_Amount = lstLedger.Sum(r => r.credit_amount);
+                mastertbl.Total_Debit_Amount = lstLedger.Sum(r => r.debit_amount);
 
                 master = _dbcontext.ledger_master_tbl.Add(mastertbl);
             }
             else
             {
-                // The subtraction uses the sums of the incoming lines, not of the rows about to be
-                // removed. Totals are never increased in this method. If any amount is null, the
-                // summed value is null and the total becomes null.
-                master.Total_Credit_Amount = master.Total_Credit_Amount - lstLedger.Sum(r => r.credit_amount);
-                master.Total_Debit_Amount = master.Total_Debit_Amount - lstLedger.Sum(r => r.debit_amount);
+                // The sums of the rows about to be removed are taken off and the sums of the
+                // incoming lines are added. If a total is null, it stays null.
+                master.Total_Credit_Amount = master.Total_Credit_Amount - (_dbcontext.ledger_tran_tbl.Where(r => r.ledger_master_id == master.id && r.entity_type_id == entity_id && r.tran_main_id == tr_main_id).Sum(r => r.credit_amount) ?? 0) + lstLedger.Sum(r => r.credit_amount);
+                master.Total_Debit_Amount = master.Total_Debit_Amount - (_dbcontext.ledger_tran_tbl.Where(r => r.ledger_master_id == master.id && r.entity_type_id == entity_id && r.tran_main_id == tr_main_id).Sum(r => r.debit_amount) ?? 0) + lstLedger.Sum(r => r.debit_amount);
             }
 
             // This is a deferred query, so it is never null and the check below always passes. For
@@ -156,17 +155,22 @@ namespace GalnoTix
 
             }
             // The first save inserts a new master and assigns its id before the loop copies
-            // master.id onto the lines. It also commits the removals separately from the inserts.
-            _dbcontext.SaveChanges();
-            foreach (var _m in lstLedger)
+            // master.id onto the lines. It also sends the removals before the inserts; both saves
+            // are committed together in one transaction.
+            using (var dbTran = _dbcontext.Database.BeginTransaction())
             {
-                _m.ledger_master_id = master.id;
-                // The entity narration is put in front of the line's own narration, so "Feed"
-                // becomes "<entity narration> : Feed".
-                _m.narration = entity.narration + " : " + _m.narration;
-                _dbcontext.ledger_tran_tbl.Add(_m);
+                _dbcontext.SaveChanges();
+                foreach (var _m in lstLedger)
+                {
+                    _m.ledger_master_id = master.id;
+                    // The entity narration is put in front of the line's own narration, so "Feed"
+                    // becomes "<entity narration> : Feed".
+                    _m.narration = entity.narration + " : " + _m.narration;
+                    _dbcontext.ledger_tran_tbl.Add(_m);
+                }
+                _dbcontext.SaveChanges();
+                dbTran.Commit();
             }
-            _dbcontext.SaveChanges();
         }
 
 
