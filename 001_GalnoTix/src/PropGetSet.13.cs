@@ -3,6 +3,7 @@ using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
 using System;
+using System.Collections.Generic;
 using System.Data.Entity;
 using System.IO;
 using System.Linq;
@@ -74,6 +75,7 @@ namespace GalnoTix
 												(status = 0 or status = 1 or status = 3)
 												)")
                         .ToList();
+            var matched = new HashSet<stock_tran_tbl>();
 
             foreach (stock_tran_tbl detail in ds)
             {
@@ -84,6 +86,7 @@ namespace GalnoTix
                     if ((dr.qty >= detail.qty) && (dr.batch_no == detail.batch_no))
                     {
                         detail.self_id = dr.id;
+                        matched.Add(detail);
                         detail.modify_date = DateTime.Now;
                         break;
                     }
@@ -92,6 +95,7 @@ namespace GalnoTix
 
             foreach (stock_tran_tbl detail in ds)
             {
+                if (matched.Contains(detail)) continue;
                 foreach (vw_stock_current dr in db.vw_stock_current.Where(r => r.item_master_id == detail.item_master_id).OrderByDescending(r => r.id))
                 {
                     // The same search, but without the batch condition.
