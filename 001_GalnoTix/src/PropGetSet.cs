@@ -262,8 +262,9 @@ namespace GalnoTix
             vm.SaveChanges();            
         }
         /// <summary>
-        /// Balance is debit minus credit over cleared entries (is_clear == 1) only. It returns 0
-        /// when the account has no non-opening entries, even if it has an opening balance.
+        /// Balance is debit minus credit over the opening balance and the cleared entries
+        /// (is_clear == 1). It returns 0 when the account has no non-opening entries, even if it
+        /// has an opening balance.
         /// </summary>
         public static decimal? GetLedgerBalance(Int64 ac_id)
         {
@@ -290,6 +291,7 @@ namespace GalnoTix
                 vm2.EntryType = "Opening";
                 vm2.EntryDate = from;
                 vm2.Perticular = "Opening Balance";
+                vm2.is_clear = 1;
                 var cr = opening.Where(r => r.is_clear == 1).Sum(r => r.CR);
                 if (cr == null) cr = 0;
                 var dr = opening.Where(r => r.is_clear == 1).Sum(r => r.DR);
@@ -309,8 +311,8 @@ namespace GalnoTix
                 vw_ledger_tran vm3 = new vw_ledger_tran();
                 vm3.EntryDate = DateTime.Now;
                 vm3.Perticular = "Total";
-                // The opening row has no is_clear value set here, so these totals count only the
-                // cleared transaction rows.
+                // The opening row is marked cleared here, so these totals count it together with
+                // the cleared transaction rows.
                 vm3.CR = list.Where(r => r.is_clear == 1).Sum(r => r.CR);
                 vm3.DR = list.Where(r => r.is_clear == 1).Sum(r => r.DR);
                 // Example: transactions DR 100 and CR 250 give DR 100 minus CR 250, which is -150.
