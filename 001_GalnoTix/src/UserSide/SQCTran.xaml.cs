@@ -91,26 +91,26 @@ namespace GalnoTix.UserSide
                 {
                     if(!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        qty = Convert.ToDecimal(txtStock[i].Text);
+                        qty = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        baserate = Convert.ToDecimal(txtStock[i].Text);
+                        baserate = ParseBoxDecimal(txtStock[i].Text);
                         original_rate = baserate.ToString();
                     }
                     // Box indexes stay 0 when a field is absent, and 0 is treated as "not found"
                     // wherever a box is written. A field at index 0 is never written. Unhooking
-                    // and rehooking on index 0 is still done, in matched pairs.
+                    // and rehooking on index 0 is skipped or done in matched pairs.
                     baserateboxnumber = i;
                 }
                 if (txtStock[i].Name == "Credit_Sale_Rate")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        baserate = Convert.ToDecimal(txtStock[i].Text);
+                        baserate = ParseBoxDecimal(txtStock[i].Text);
                         // original_rate is only filled when it is empty. A base_rate value, or one
                         // kept from an earlier call, therefore wins over Credit_Sale_Rate.
                         // baserate itself takes whichever of the two fields is read last.
@@ -126,7 +126,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        VatAmt = Convert.ToDecimal(txtStock[i].Text);
+                        VatAmt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     vatnumber = i;
                 }
@@ -134,7 +134,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        CGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        CGSTAmt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     cgstnumber = i;
                 }
@@ -142,7 +142,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        SGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        SGSTAmt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     sgstnumber = i;
                 }
@@ -150,7 +150,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        IGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        IGSTAmt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     igstnumber = i;
                 }
@@ -158,7 +158,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        CessAmt = Convert.ToDecimal(txtStock[i].Text);
+                        CessAmt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     cessnumber = i;
                 }
@@ -166,49 +166,49 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        vatper = Convert.ToDecimal(txtStock[i].Text);
+                        vatper = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "CGST_in_per")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cgst = Convert.ToDecimal(txtStock[i].Text);
+                        cgst = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "SGST_in_per")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        sgst = Convert.ToDecimal(txtStock[i].Text);
+                        sgst = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "IGST_in_per")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        igst = Convert.ToDecimal(txtStock[i].Text);
+                        igst = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "Cess_in_per")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cess = Convert.ToDecimal(txtStock[i].Text);
+                        cess = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "Disc_in_Per")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        discper = Convert.ToDecimal(txtStock[i].Text);
+                        discper = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        discamt = Convert.ToDecimal(txtStock[i].Text);
+                        discamt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     discamtnumber = i;
                 }
@@ -216,14 +216,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schemeper = Convert.ToDecimal(txtStock[i].Text);
+                        schemeper = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schemeamt = Convert.ToDecimal(txtStock[i].Text);
+                        schemeamt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     schemeamtnumber = i;
                 }
@@ -231,14 +231,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expper = Convert.ToDecimal(txtStock[i].Text);
+                        expper = ParseBoxDecimal(txtStock[i].Text);
                     }
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                        expamt = ParseBoxDecimal(txtStock[i].Text);
                     }
                     expamtnumber = i;
                 }
@@ -330,7 +330,7 @@ namespace GalnoTix.UserSide
                 {
                     // VAT is reversed after GST, on the GST-free amount. The order mirrors the
                     // forward path, where VAT is added before GST is charged.
-                    decimal newonepercent = Math.Round(Convert.ToDecimal(100 * onepercent / (100 + vatper)),8);
+                    decimal newonepercent = Math.Round(Convert.ToDecimal(100 * (expper != decimal.Zero ? onepercent : onepercent - expamt) / (100 + vatper + expper)),8);
                     VatAmt = Math.Round(Convert.ToDecimal(newonepercent * vatper / 100),2);
                     onepercent = newonepercent;
                 }
@@ -342,13 +342,13 @@ namespace GalnoTix.UserSide
                 }
                 if (expper != decimal.Zero)
                 {
-                    // Expenses are reversed the same way as VAT, and in the same place, just
-                    // before the scheme.
-                    decimal newonepercent = Math.Round(Convert.ToDecimal(100 * onepercent / (100 + expper)), 8);
+                    // Expenses share VAT's base, so with a VAT percent that base was already
+                    // backed out above; otherwise they are reversed the same way as VAT.
+                    decimal newonepercent = vatper != decimal.Zero ? onepercent : Math.Round(Convert.ToDecimal(100 * onepercent / (100 + expper)), 8);
                     expamt = Math.Round(Convert.ToDecimal(newonepercent * expper / 100), 2);
                     onepercent = newonepercent;
                 }
-                else
+                else if (vatper == decimal.Zero)
                 {
                     onepercent = onepercent - expamt;
                 }
@@ -380,14 +380,14 @@ namespace GalnoTix.UserSide
                 }
                 // All the derived boxes are detached before any of them is written. A change event
                 // could otherwise recalculate from half-updated values.
-                txtStock[vatnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[expamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[cgstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[sgstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[igstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[cessnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[discamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[schemeamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (vatnumber != 0) txtStock[vatnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (expamtnumber != 0) txtStock[expamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (cgstnumber != 0) txtStock[cgstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (sgstnumber != 0) txtStock[sgstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (igstnumber != 0) txtStock[igstnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (cessnumber != 0) txtStock[cessnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (discamtnumber != 0) txtStock[discamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (schemeamtnumber != 0) txtStock[schemeamtnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
                 if (discamtnumber != 0)
                 {
                     txtStock[discamtnumber].Text = discamt.ToString();
@@ -422,14 +422,14 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[schemeamtnumber].Text = schemeamt.ToString();
                 }
-                txtStock[schemeamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[expamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[vatnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[cgstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[sgstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[igstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[cessnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[discamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (schemeamtnumber != 0) txtStock[schemeamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (expamtnumber != 0) txtStock[expamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (vatnumber != 0) txtStock[vatnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (cgstnumber != 0) txtStock[cgstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (sgstnumber != 0) txtStock[sgstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (igstnumber != 0) txtStock[igstnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (cessnumber != 0) txtStock[cessnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
+                if (discamtnumber != 0) txtStock[discamtnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
                 if (rateboxnumber != 0 && qty != 0)
                 {
@@ -469,7 +469,7 @@ namespace GalnoTix.UserSide
                     // The net freight is the sum of "+" particulars minus the sum of "-"
                     // particulars whose name contains "Fright". That net is prorated onto this
                     // line. For example, net 300 over a total quantity of 60, with this line at
-                    // 20, gives 100. A total of zero makes the division throw.
+                    // 20, gives 100. A total of zero gives a share of 0.
                     decimal? frightsum = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "+").Sum(r => r.amount);
                     frightsum = frightsum ?? 0;
                     decimal? negativefrightsum = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount);
@@ -480,11 +480,11 @@ namespace GalnoTix.UserSide
                     {
                         // Here baserate, not original_rate, is the line's weight. It has to use
                         // the same kind of figure that built totalfrietprice.
-                        u1 = (splitrate1 / totalfrietprice) * (qty * baserate);
+                        u1 = (totalfrietprice == 0 ? 0m : splitrate1 / totalfrietprice) * (qty * baserate);
                     }
                     else
                     {
-                        u1 = (splitrate1 / totalfrietprice) * qty;
+                        u1 = (totalfrietprice == 0 ? 0m : splitrate1 / totalfrietprice) * qty;
                     }
                     expamt = Math.Round(Convert.ToDecimal(u1), 2);
 
@@ -499,11 +499,11 @@ namespace GalnoTix.UserSide
                     decimal? u = Convert.ToDecimal(0);
                     if (hamali == 0)
                     {
-                        u = (splitrate / totalqty) * (qty * baserate);
+                        u = (totalqty == 0 ? 0m : splitrate / totalqty) * (qty * baserate);
                     }
                     else
                     {
-                        u = (splitrate / totalqty) * qty;
+                        u = (totalqty == 0 ? 0m : splitrate / totalqty) * qty;
                     }
                     // On the record path, VATAmt holds this line's share of the loading charge. It
                     // replaces any percentage VAT worked out above.
@@ -623,6 +623,12 @@ namespace GalnoTix.UserSide
                     txtStock[totalnumber].TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtStock_TextChanged);
                 }
             }
+        }
+
+        private static decimal ParseBoxDecimal(string text)
+        {
+            decimal value;
+            return decimal.TryParse(text, out value) ? value : 0;
         }
     }
 }
