@@ -372,6 +372,12 @@ namespace GalnoTix.UserSide
                 msg += "Please Enter Valid Account \n";
                 valid = false;
             }
+            decimal amount_check;
+            if (!decimal.TryParse(txt_amount.Text, out amount_check))
+            {
+                msg += "Please Enter Valid Amount \n";
+                valid = false;
+            }
             if (!valid)
             {
                 MessageBox.Show(msg);
@@ -427,7 +433,7 @@ namespace GalnoTix.UserSide
             if (txtid.Text == "")
             {
                 vm.bank_entry_tbl.Add(entry);
-                if (!String.IsNullOrEmpty(entry.ref_no))
+                if (!String.IsNullOrEmpty(entry.ref_no) && entry.ref_no.Any(char.IsDigit))
                 {
                     // Only the digits of the reference are kept before conversion. For example,
                     // "RB-0042" becomes 42, which is then passed to CheckInsertMax for "banktran".
