@@ -208,7 +208,7 @@ namespace GalnoTix.UserSide
             // A nonzero percent wins over a fixed amount and the other field is zeroed; for
             // example 5 percent with 200 typed in amount stores percent 5 and amount 0 before the
             // amount is worked out below.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 vm.amount = 0;
                 vm.percent = Convert.ToDecimal(txt_per.Text);
@@ -245,7 +245,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                if (cmb_on.SelectedIndex == 1 && vm.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && vm.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         txt_net_amount.Text = "0";
