@@ -73,6 +73,9 @@ namespace GalnoTix.UserSide
             {
                 var selectedSO = new { SO_id = id };
                 i++;
+                // An order whose lines are already in this bill has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = cash_sales.Exists(r => r.SO_master_id == selectedSO.SO_id);
 
                 var SO_tran_list = vm.SO_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id).ToList();
 
@@ -178,7 +181,7 @@ namespace GalnoTix.UserSide
                 }
                 // Status 1 taxes go to the first particulars grid and status 2 taxes to the
                 // second.
-                var taxes = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 1).ToList();
+                var taxes = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 1 && !alreadyPulled).ToList();
 
                 foreach (SO_taxes_tran_tbl ptran in taxes)
                 {
@@ -193,7 +196,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var taxes_ = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 2).ToList();
+                var taxes_ = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 2 && !alreadyPulled).ToList();
 
                 foreach (SO_taxes_tran_tbl ptran in taxes_)
                 {
