@@ -81,14 +81,14 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "Qty")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        n = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out n);
 
                 }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        o = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out o);
                         // base_rate always sets original_rate; Cash_Sale_Rate below only fills it
                         // while it is still empty.
                         original_rate = o.ToString();
@@ -99,7 +99,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        o = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out o);
                         if (original_rate == "")
                             original_rate = o.ToString();
                     }
@@ -109,95 +109,95 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "VATAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        w = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out w);
                     VatAmtboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "CGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        p = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out p);
                     CGSTboxnumber = i;
                 }
                 if (txtStock[i].Name == "SGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        s = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out s);
                     SGSTboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "IGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        dd = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out dd);
                     IGSTboxnumber = i;
                 }
                 if (txtStock[i].Name == "Cess_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        t = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out t);
                     CessAmtboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "Vat_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        u = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out u);
                 }
                 if (txtStock[i].Name == "CGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        v = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out v);
                 }
 
                 if (txtStock[i].Name == "SGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        x = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out x);
                 }
 
                 if (txtStock[i].Name == "IGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        y = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out y);
                 }
                 if (txtStock[i].Name == "Cess_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        z = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out z);
                 }
 
                 if (txtStock[i].Name == "Disc_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        lf = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out lf);
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        DisAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out DisAmt);
                     DiscAmtboxnumber = i;
                 }
                 if (txtStock[i].Name == "SchemePer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        lq = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out lq);
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        le = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out le);
                     Schememtboxnumber = i;
                 }
                 if (txtStock[i].Name == "ExpPer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        ld = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out ld);
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out expamt);
                     hamaliboxnumber = i;
                 }
                 if (txtStock[i].Name == "Total")
@@ -285,29 +285,22 @@ namespace GalnoTix.UserSide
                 decimal newx = Math.Round(((includeVatbyrate * x) / 100), 2);
                 decimal newy = Math.Round(((includeVatbyrate * y) / 100), 2);
                 decimal newz = Math.Round(((includeVatbyrate * z) / 100), 2);
-                // A VAT percentage removes VAT the same way. With no percentage, a typed VAT
-                // amount is subtracted as a fixed figure.
-                if (u != 0)
-                {
-                    decimal mn = Math.Round(((100 * includeVatbyrate) / (100 + u)), 8);
-                    w = Math.Round(((mn * u) / 100), 2);
-                    includeVatbyrate = mn;
-                }
-
-                else
+                // A typed VAT or expense amount (no percentage) is subtracted as a fixed figure
+                // first. VAT and expense percentages are both taken on the same net figure, so
+                // they are removed together in one step.
+                if (u == 0)
                     includeVatbyrate -= w;
-
-                // Expense is stripped like VAT: by percentage when ld is set, otherwise as the
-                // typed amount.
-                if (ld != 0)
+                if (ld == 0)
+                    includeVatbyrate -= expamt;
+                if (u != 0 || ld != 0)
                 {
-                    decimal mn = Math.Round(((100 * includeVatbyrate) / (100 + ld)), 8);
-
-                    expamt = Math.Round(((mn * ld) / 100), 2);
+                    decimal mn = Math.Round(((100 * includeVatbyrate) / (100 + u + ld)), 8);
+                    if (u != 0)
+                        w = Math.Round(((mn * u) / 100), 2);
+                    if (ld != 0)
+                        expamt = Math.Round(((mn * ld) / 100), 2);
                     includeVatbyrate = mn;
                 }
-                else
-                    includeVatbyrate -= expamt;
 
                 if (lq != 0)
                 {
@@ -339,14 +332,14 @@ namespace GalnoTix.UserSide
 
                 // All amount boxes are detached before any is written. Otherwise each write would
                 // re-enter the calculation with half-updated values.
-                txtStock[VatAmtboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[Schememtboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[CGSTboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[SGSTboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[IGSTboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[CessAmtboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[DiscAmtboxnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[hamaliboxnumber].TextChanged -= txtStock_TextChanged;
+                if (VatAmtboxnumber != 0) txtStock[VatAmtboxnumber].TextChanged -= txtStock_TextChanged;
+                if (Schememtboxnumber != 0) txtStock[Schememtboxnumber].TextChanged -= txtStock_TextChanged;
+                if (CGSTboxnumber != 0) txtStock[CGSTboxnumber].TextChanged -= txtStock_TextChanged;
+                if (SGSTboxnumber != 0) txtStock[SGSTboxnumber].TextChanged -= txtStock_TextChanged;
+                if (IGSTboxnumber != 0) txtStock[IGSTboxnumber].TextChanged -= txtStock_TextChanged;
+                if (CessAmtboxnumber != 0) txtStock[CessAmtboxnumber].TextChanged -= txtStock_TextChanged;
+                if (DiscAmtboxnumber != 0) txtStock[DiscAmtboxnumber].TextChanged -= txtStock_TextChanged;
+                if (hamaliboxnumber != 0) txtStock[hamaliboxnumber].TextChanged -= txtStock_TextChanged;
 
                 // Index 0 means the box was not found, so nothing is written there.
                 if (DiscAmtboxnumber != 0)
@@ -365,14 +358,14 @@ namespace GalnoTix.UserSide
                     txtStock[IGSTboxnumber].Text = newy.ToString();
                 if (CessAmtboxnumber != 0)
                     txtStock[CessAmtboxnumber].Text = newz.ToString();
-                txtStock[hamaliboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[VatAmtboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[DiscAmtboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[CGSTboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[SGSTboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[IGSTboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[CessAmtboxnumber].TextChanged += txtStock_TextChanged;
-                txtStock[Schememtboxnumber].TextChanged += txtStock_TextChanged;
+                if (hamaliboxnumber != 0) txtStock[hamaliboxnumber].TextChanged += txtStock_TextChanged;
+                if (VatAmtboxnumber != 0) txtStock[VatAmtboxnumber].TextChanged += txtStock_TextChanged;
+                if (DiscAmtboxnumber != 0) txtStock[DiscAmtboxnumber].TextChanged += txtStock_TextChanged;
+                if (CGSTboxnumber != 0) txtStock[CGSTboxnumber].TextChanged += txtStock_TextChanged;
+                if (SGSTboxnumber != 0) txtStock[SGSTboxnumber].TextChanged += txtStock_TextChanged;
+                if (IGSTboxnumber != 0) txtStock[IGSTboxnumber].TextChanged += txtStock_TextChanged;
+                if (CessAmtboxnumber != 0) txtStock[CessAmtboxnumber].TextChanged += txtStock_TextChanged;
+                if (Schememtboxnumber != 0) txtStock[Schememtboxnumber].TextChanged += txtStock_TextChanged;
 
                 // The recovered pre-discount total divided by quantity becomes the rate shown.
                 // E.g. 1000 / 10 = 100.00. With n zero the box is left alone, which avoids a
@@ -417,7 +410,9 @@ namespace GalnoTix.UserSide
                     decimal? freightminus = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? freight = freightplus - freightminus;
                     decimal? freightshare = 0;
-                    if (freightrate == 0)
+                    if (totalqty == 0)
+                        freightshare = 0;
+                    else if (freightrate == 0)
                         freightshare = freight / totalqty * (n * o);
                     else
                         freightshare = freight / totalqty * n;
@@ -428,7 +423,9 @@ namespace GalnoTix.UserSide
                     decimal? hamaliminus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? hamali = hamaliplus - hamaliminus;
                     decimal? hamalishare = 0;
-                    if (hamalirate == 0)
+                    if (totalamt == 0)
+                        hamalishare = 0;
+                    else if (hamalirate == 0)
                         hamalishare = hamali / totalamt * (n * o);
                     else
                         hamalishare = hamali / totalamt * n;
