@@ -48,8 +48,9 @@ namespace GalnoTix.UserSide
 
             if (chk_manual.IsChecked == true)
             {
-                if (txt_round_off.Text != "")
-                    t_amt = t_amt + Convert.ToDecimal(txt_round_off.Text);
+                decimal round_off;
+                if (decimal.TryParse(txt_round_off.Text, out round_off))
+                    t_amt = t_amt + round_off;
             }
             txt_gross_amount.Text = t_amt.ToString();
 
