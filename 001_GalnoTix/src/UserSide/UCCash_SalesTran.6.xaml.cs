@@ -42,9 +42,8 @@ namespace GalnoTix.UserSide
                     valid += "Please Enter Valid Account \n";
                     validate = false;
                 }
-                // Saving is blocked only when both the local list and the view model's lines are
-                // empty.
-                if (vw_cash_sales.Count==0 && vm.vw_cash_sales_tran.Count() == 0)
+                // Saving is blocked only when both the local list and its line list are empty.
+                if (vw_cash_sales.Count==0 && cash_sales.Count == 0)
                 {
                     valid += "Please Enter Valid Transactions \n";
                     validate = false;
@@ -59,21 +58,22 @@ namespace GalnoTix.UserSide
                 calculate();
 
                 // A godown typed in but not found in the list is added as a new master. The godown
-                // id below is still taken from SelectedValue.
+                // id is taken from SelectedValue, or from the new master once it is saved.
+                godown_master_tbl newGodown = null;
                 if (cmb_godown.SelectedIndex == -1)
                 {
                     godown_master_tbl g = new godown_master_tbl();
                     g.name = cmb_godown.Text;
                     vm.godown_master_tbl.Add(g);
+                    newGodown = g;
                 }
                 if (txtid.Text != "")
                 {
                     long cash_sales_old_id = Convert.ToInt64(txtid.Text);
                     // On edit, the existing invoice is loaded. If the id is not found, a new
-                    // invoice is created below but is not added to the context, because the add
-                    // happens only when the id text is blank.
+                    // invoice is created below and added as a new entry.
                     cash_sales_main = (from r in vm.cash_sales_tran_main_tbl where r.id == cash_sales_old_id select r).FirstOrDefault();
-                    if (cash_sales_main.main_type != null)
+                    if (cash_sales_main?.main_type != null)
                     {
 
                     }
@@ -136,7 +136,10 @@ namespace GalnoTix.UserSide
                 {
                     txt_round_off.Text = "0";
                 }
-                cash_sales_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+                // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+                decimal round_off;
+                decimal.TryParse(txt_round_off.Text, out round_off);
+                cash_sales_main.round_off = round_off;
                 if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
                 {
                     txt_gross_amount.Text = "0";
@@ -172,9 +175,10 @@ namespace GalnoTix.UserSide
 
 
 
-                // A blank id means a new entry. Only in this case are the transaction counter, the
-                // billing series counter and the stored maximum reference number advanced.
-                if (txtid.Text == "")//save
+                // A header with no stored id is a new entry. Only in this case are the transaction
+                // counter, the billing series counter and the stored maximum reference number
+                // advanced.
+                if (cash_sales_main.id == 0)//save
                 {
                     vm.cash_sales_tran_main_tbl.Add(cash_sales_main);
 
@@ -190,12 +194,12 @@ namespace GalnoTix.UserSide
                         tr.current_billing = tr.current_billing + 1;
 
                     }
-                    if (!string.IsNullOrEmpty(cash_sales_main.ref_no))
+                    if (!string.IsNullOrEmpty(cash_sales_main.ref_no) && cash_sales_main.ref_no.Any(char.IsDigit))
                     {
                         long mt = Convert.ToInt64(cmbMainType.SelectedValue);
                         // Only the digits of the reference number are kept. For example, "CS-0042"
-                        // becomes 42. A reference with no digits makes Convert.ToInt64 fail on the
-                        // empty string.
+                        // becomes 42. A reference with no digits is not checked against the
+                        // maximum.
                         PropGetSet.CheckInsertMax("cashsales", Convert.ToInt64(new string(cash_sales_main.ref_no.Where(char.IsDigit).ToArray())), mt);
                     }
                 }
@@ -207,6 +211,10 @@ namespace GalnoTix.UserSide
                 vm.UndoUpdates(vm);
 
                 vm.SaveChanges();
+                if (newGodown != null)
+                {
+                    cash_sales_main.godown_id = newGodown.id;
+                }
                 #endregion
 
 
@@ -330,8 +338,8 @@ namespace GalnoTix.UserSide
                             last_id = item.SQC_master_id;
                         }
                         // Unlike the challan block, this counts other saved cash-sales lines
-                        // directly, excluding only the row with this line's id.
-                        var q = (from r in vm.cash_sales_tran_tbl where r.SQC_tran_id == item.SQC_tran_id && r.id != item.id select r.Qty).Sum();
+                        // directly, excluding this invoice's own saved lines.
+                        var q = (from r in vm.cash_sales_tran_tbl where r.SQC_tran_id == item.SQC_tran_id && r.cash_sales_master_id != cash_sales_main.id select r.Qty).Sum();
                         var totalSales = cash_sales.Where(r => r.SQC_tran_id == item.SQC_tran_id).Sum(r => r.Qty);
 
                         var main = (from r in vm.SQC_tran_tbl where r.id == item.SQC_tran_id select r).FirstOrDefault();
@@ -408,7 +416,7 @@ namespace GalnoTix.UserSide
                         // This follows the same rule as the quotation block: remaining equals the
                         // sales order line quantity minus saved quantities on other cash-sales
                         // lines minus the quantities on this invoice.
-                        var q = (from r in vm.cash_sales_tran_tbl where r.SO_tran_id == item.SO_tran_id && r.id != item.id select r.Qty).Sum();
+                        var q = (from r in vm.cash_sales_tran_tbl where r.SO_tran_id == item.SO_tran_id && r.cash_sales_master_id != cash_sales_main.id select r.Qty).Sum();
                         var totalSales = cash_sales.Where(r => r.SO_tran_id == item.SO_tran_id).Sum(r => r.Qty);
                        
 
