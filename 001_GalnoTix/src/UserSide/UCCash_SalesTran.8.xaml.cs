@@ -34,6 +34,9 @@ namespace GalnoTix.UserSide
                 long SDC_id = item;
 
                 count++;
+                // A challan whose lines are already in this bill has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = cash_sales.Exists(r => r.SDC_master_id == SDC_id);
                 foreach (var item1 in vm.SDC_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id).ToList())
                 {
                     cash_sales_tran_tbl cash_sales1 = new cash_sales_tran_tbl();
@@ -140,7 +143,7 @@ namespace GalnoTix.UserSide
 
                 // Status 1 taxes go into the first particulars grid and status 2 taxes into the
                 // second one.
-                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 1).ToList())
+                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
                     vw_perticular_tran1.id = Convert.ToString(item1.id);
@@ -153,7 +156,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 2).ToList())
+                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
                     vw_perticular_tran1.id = Convert.ToString(item1.id);
@@ -321,9 +324,10 @@ namespace GalnoTix.UserSide
             param.sales = sales;
             param.cust = model;
             param.frommain = true;
-            // The email is sent on the background worker so the screen stays responsive. Starting
-            // it again while it is still busy throws.
-            worker.RunWorkerAsync(param);
+            // The email is sent on the background worker so the screen stays responsive. It is not
+            // started again while it is still busy.
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(param);
 
         }
     }
