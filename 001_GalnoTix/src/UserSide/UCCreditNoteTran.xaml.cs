@@ -156,6 +156,7 @@ namespace GalnoTix.UserSide
                 txt_amount.Text = Convert.ToString(cm.amount);
                 txt_narration.Text = Convert.ToString(cm.narration);
                 cmbStatus.SelectedIndex = Convert.ToInt32(cm.status);
+                txt_clear_date.Text = Convert.ToString(cm.clearing_date);
                 // Sets cmb_account by id through SelectedValuePath. cmb_account_SelectionChanged
                 // then copies the index over to cmb_account_no.
                 cmb_account.SelectedValue = cm.account_id;
@@ -401,6 +402,12 @@ namespace GalnoTix.UserSide
                 msg += "Please Enter Valid Account \n";
                 flg = false;
             }
+            decimal amountCheck;
+            if (!decimal.TryParse(txt_amount.Text, out amountCheck))
+            {
+                msg += "Please Enter Valid Amount \n";
+                flg = false;
+            }
 
             if (!flg)
             {
@@ -419,6 +426,8 @@ namespace GalnoTix.UserSide
             {
                 creditnote_tbl = new creditnote_entry_tbl();
                 transaction_number_tbl trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+                vm.Entry(trnumber).Reload();
+                txt_tr_no.Text = Convert.ToString(trnumber.creditnote_tran_no);
                 // The counter is increased in memory only and is written by the SaveChanges below,
                 // together with the new note. Throws if no counter row has status 1.
                 trnumber.creditnote_tran_no = trnumber.creditnote_tran_no + 1;
@@ -442,7 +451,7 @@ namespace GalnoTix.UserSide
             }
 
             creditnote_tbl.iscash = cmbCash.SelectedIndex == 0 ? 0 : 1;
-            // Throws on an empty or malformed amount. Only the keystroke filter below limits what
+            // The amount has been checked above. Only the keystroke filter below limits what
             // can be typed.
             creditnote_tbl.amount = Convert.ToDecimal(txt_amount.Text);
             creditnote_tbl.narration = txt_narration.Text;
@@ -456,11 +465,10 @@ namespace GalnoTix.UserSide
             if (txtid.Text == "")
             {
                 vm.creditnote_entry_tbl.Add(creditnote_tbl);
-                if (!string.IsNullOrEmpty(creditnote_tbl.ref_no))
+                if (!string.IsNullOrEmpty(creditnote_tbl.ref_no) && creditnote_tbl.ref_no.Any(char.IsDigit))
                 {
                     // Only the digits of the reference are passed on, for example "CN-0042"
-                    // becomes 42. A reference with no digits makes Convert.ToInt64 throw on the
-                    // empty string.
+                    // becomes 42. A reference with no digits leaves the maximum as it is.
                     PropGetSet.CheckInsertMax("creditnote", Convert.ToInt64(new string(creditnote_tbl.ref_no.Where(char.IsDigit).ToArray())));
                 }
             }
