@@ -33,6 +33,9 @@ namespace GalnoTix.UserSide
             {
                 counter++;
                 {
+                    // An order that already has lines here was pulled before, so its charges are
+                    // not added again below.
+                    bool charges_pulled = DC.Exists(r => r.PO_master_id == PO_id);
                     foreach (PO_tran_tbl item in vm.PO_tran_tbl.Where(r => r.PO_master_id == PO_id).ToList())
                     {
                         GalnoTix.model.DC_tran_tbl dcltbl = new GalnoTix.model.DC_tran_tbl();
@@ -120,8 +123,8 @@ namespace GalnoTix.UserSide
                         }
                     }
                     // Charges with status 1 and status 2 go to separate grids. Each chosen order
-                    // adds its own rows, so charges from several orders pile up.
-                    foreach (PO_taxes_tran_tbl s in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 1).ToList())
+                    // adds its own rows once, so charges from several orders pile up.
+                    foreach (PO_taxes_tran_tbl s in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 1 && !charges_pulled).ToList())
                     {
                         vw_purchase_taxes_tran_tbl p = new vw_purchase_taxes_tran_tbl();
                         p.id = Convert.ToString(s.id);
@@ -134,7 +137,7 @@ namespace GalnoTix.UserSide
                     }
                     datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                    foreach (PO_taxes_tran_tbl s in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 2).ToList())
+                    foreach (PO_taxes_tran_tbl s in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 2 && !charges_pulled).ToList())
                     {
                         vw_purchase_taxes_tran_tbl p = new vw_purchase_taxes_tran_tbl();
                         p.id = Convert.ToString(s.id);
