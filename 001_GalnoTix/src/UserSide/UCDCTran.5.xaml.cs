@@ -35,9 +35,8 @@ namespace GalnoTix.UserSide
                 stringValidate += "Please Enter Valid Account \n";
                 Validate = false;
             }
-            // The save goes ahead if either the view list or the stored lines for the view hold
-            // rows.
-            if (vw_DC.Count == 0 && vm.vw_DC_tran.Count() == 0)
+            // The save goes ahead if either the view list or the grid lines hold rows.
+            if (vw_DC.Count == 0 && DC.Count() == 0)
             {
                 stringValidate += "Please Enter Valid Transactions \n";
                 Validate = false;
@@ -49,11 +48,12 @@ namespace GalnoTix.UserSide
             }
             #endregion
             calculate();
-            // Typed text that matches no godown adds a new godown. The challan still takes its
-            // godown_id from SelectedValue.
+            // Typed text that matches no godown adds a new godown. The challan takes the new
+            // godown's id once it has been saved.
+            godown_master_tbl godown = null;
             if (cmb_godown.SelectedIndex == -1)
             {
-                godown_master_tbl godown = new godown_master_tbl();
+                godown = new godown_master_tbl();
                 godown.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godown);
             }
@@ -113,7 +113,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            DC_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            DC_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -130,7 +133,7 @@ namespace GalnoTix.UserSide
             }
             DC_main.incGST = chkIncGST.IsChecked == true ? 1 : 0;
             DC_main.status = 1;
-            if (txtid.Text == "")
+            if (DC_main.id == 0)
             {
                 vm.DC_tran_main_tbl.Add(DC_main);
                 // The challan number counter moves on only for a new entry, never on an edit.
@@ -141,6 +144,10 @@ namespace GalnoTix.UserSide
             // Saving here gives a new header its id, which the lines, taxes, address and stock
             // rows below take as DC_master_id.
             vm.SaveChanges();
+            if (godown != null)
+            {
+                DC_main.godown_id = Convert.ToInt64(godown.id);
+            }
 
             #region Save DC_tran
             long? PO_Ids = 0;
@@ -162,9 +169,9 @@ namespace GalnoTix.UserSide
                         PO_Ids = item.PO_master_id;
                     }
                     // Qty already taken against this PO line by other saved challan lines, with
-                    // this line's own row left out. For example, PO qty 10, 4 taken elsewhere and
+                    // this challan's own rows left out. For example, PO qty 10, 4 taken elsewhere and
                     // 3 on this challan gives remaining 3.
-                    var discharge_qty = vm.DC_tran_tbl.Where(r => r.PO_tran_id == item.PO_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    var discharge_qty = vm.DC_tran_tbl.Where(r => r.PO_tran_id == item.PO_tran_id && r.DC_master_id != DC_main.id).Sum(r => r.Qty);
                     // The sum covers every line of this challan on the same PO line, so split
                     // lines count together.
                     var current_qty = DC.Where(r => r.PO_tran_id == item.PO_tran_id).Sum(r => r.Qty);
