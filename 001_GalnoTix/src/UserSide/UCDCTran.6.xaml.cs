@@ -100,12 +100,14 @@ namespace GalnoTix.UserSide
                 DataGridRow dr = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
                 // A Delete key pressed while a cell is being edited is left to the editor and does
                 // not remove the row.
-                if (e.Key == Key.Delete && !dr.IsEditing)
+                if (e.Key == Key.Delete && (dr == null || !dr.IsEditing))
                 {
                     // The dialog defaults to No, so pressing Enter does not delete the row.
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) == System.Windows.MessageBoxResult.Yes)
                     {
-                        perticular_tran_list.RemoveAt(dg.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to this list or a
+                        // copy holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(dg.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         // Totals are recalculated because the removed charge or deduction no
                         // longer counts.
@@ -121,11 +123,11 @@ namespace GalnoTix.UserSide
             if (dg != null && dg.SelectedIndex != -1)
             {
                 DataGridRow dr = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
-                if (e.Key == Key.Delete && !dr.IsEditing)
+                if (e.Key == Key.Delete && (dr == null || !dr.IsEditing))
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) == System.Windows.MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(dg.SelectedIndex);
+                        perticular_tran_list1.Remove(dg.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
@@ -563,7 +565,7 @@ namespace GalnoTix.UserSide
 
             vw_ptt.perticular_on = cmb_on.Text;
 
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 vw_ptt.amount = 0;
                 // In percent mode, the amount is computed below from the base selected in cmb_on.
@@ -603,7 +605,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                if (cmb_on.SelectedIndex == 1 && vw_ptt.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && vw_ptt.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         txt_net_amount.Text = "0";
