@@ -87,7 +87,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        Qty = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out Qty);
                     }
                 }
 
@@ -95,7 +95,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out rate);
                         // original_rate keeps the rate as typed, before any tax-inclusive
                         // back-calculation, so the line value always starts from the entered rate.
                         original_rate = rate.ToString();
@@ -106,7 +106,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out rate);
                         // A base_rate found earlier in the loop takes priority. Pur_Rate only
                         // fills original_rate when it is still empty.
                         if(original_rate == "")
@@ -121,7 +121,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        VatAmt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out VatAmt);
                     }
                     // contol_dis_amt holds the position of the VATAmt box.
                     contol_dis_amt = currentItemNumber;
@@ -131,7 +131,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        cgst_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out cgst_amt);
                     }
                     // contol_exp_amt holds the position of the CGST amount box.
                     contol_exp_amt = currentItemNumber;
@@ -140,7 +140,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        sgst_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out sgst_amt);
                     }
                     // contol_scheme_amt holds the position of the SGST amount box.
                     contol_scheme_amt = currentItemNumber;
@@ -149,7 +149,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        igst_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out igst_amt);
                     }
                     // control_pur_rate holds the position of the IGST amount box.
                     control_pur_rate = currentItemNumber;
@@ -158,7 +158,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        cess_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out cess_amt);
                     }
                     // control_base_rate holds the position of the Cess amount box.
                     control_base_rate = currentItemNumber;
@@ -167,7 +167,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        vat_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out vat_per);
                     }
                 }
 
@@ -175,28 +175,28 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        cgst_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out cgst_per);
                     }
                 }
                 if (txtStock[currentItemNumber].Name == "SGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        sgst_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out sgst_per);
                     }
                 }
                 if (txtStock[currentItemNumber].Name == "IGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        igst_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out igst_per);
                     }
                 }
                 if (txtStock[currentItemNumber].Name == "Cess_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        cess_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out cess_per);
                     }
                 }
 
@@ -204,7 +204,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        dis_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out dis_per);
                     }
                 }
 
@@ -212,7 +212,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        dis_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out dis_amt);
                     }
                     // contol_dis_per holds the position of the DisAmt box.
                     contol_dis_per = currentItemNumber;
@@ -222,14 +222,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        scheme_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out scheme_per);
                     }
                 }
                 if (txtStock[currentItemNumber].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        scheme_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out scheme_amt);
                     }
                     // contol_scheme_per holds the position of the SchemeAmt box.
                     contol_scheme_per = currentItemNumber;
@@ -238,14 +238,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        exp_per = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out exp_per);
                     }
                 }
                 if (txtStock[currentItemNumber].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[currentItemNumber].Text))
                     {
-                        exp_amt = Convert.ToDecimal(txtStock[currentItemNumber].Text);
+                        decimal.TryParse(txtStock[currentItemNumber].Text, out exp_amt);
                     }
                     // contol_exp_per holds the position of the ExpAmt box.
                     contol_exp_per = currentItemNumber;
@@ -258,10 +258,12 @@ namespace GalnoTix.UserSide
             }
 
             // Values from a passed row replace whatever the loop read from the boxes. Null or zero
-            // base_rate and Pur_Rate are skipped, so the rate read from the boxes stays.
+            // base_rate and Pur_Rate are skipped. original_rate is cleared first, so it never keeps
+            // a rate from the boxes or from an earlier row.
             if (stockvalues != null)
             {
                 Qty = Convert.ToDecimal(stockvalues.Qty);
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     rate = Convert.ToDecimal(stockvalues.base_rate);
@@ -334,9 +336,11 @@ namespace GalnoTix.UserSide
                 decimal cess = Math.Round(includevat * cess_per / 100, 2);
                 if (vat_per != 0)
                 {
-                    // VAT is taken out of what remains after GST. Without a VAT percent, a fixed
-                    // VatAmt already on the line is subtracted instead.
-                    decimal temp_includevat = Math.Round(100 * includevat / (100 + vat_per), 8);
+                    // VAT is taken out of what remains after GST. VAT and expense are charged on
+                    // the same base, so the expense percent, or else a fixed exp_amt, comes out
+                    // with it. Without a VAT percent, a fixed VatAmt already on the line is
+                    // subtracted instead.
+                    decimal temp_includevat = Math.Round(100 * (exp_per != 0 ? includevat : includevat - exp_amt) / (100 + vat_per + exp_per), 8);
                     VatAmt = Math.Round(temp_includevat * vat_per / 100, 2);
                     includevat = temp_includevat;
                 }
@@ -348,12 +352,12 @@ namespace GalnoTix.UserSide
                 if (exp_per != 0)
                 {
                     // Expense is removed the same way: by percent when one is given, otherwise as
-                    // a fixed amount.
-                    decimal temp_includevat = Math.Round(100 * includevat / (100 + exp_per), 8);
+                    // a fixed amount. With a VAT percent it is already out of includevat.
+                    decimal temp_includevat = vat_per != 0 ? includevat : Math.Round(100 * includevat / (100 + exp_per), 8);
                     exp_amt = Math.Round(temp_includevat * exp_per / 100, 2);
                     includevat = temp_includevat;
                 }
-                else
+                else if (vat_per == 0)
                 {
                     includevat = includevat - exp_amt;
                 }
@@ -430,13 +434,21 @@ namespace GalnoTix.UserSide
                     txtStock[contol_scheme_per].Text = scheme_amt.ToString();
                 }
 
+                txtStock[contol_scheme_per].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_scheme_per].TextChanged += txtStock_TextChanged;
+                txtStock[contol_exp_amt].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_exp_amt].TextChanged += txtStock_TextChanged;
+                txtStock[contol_dis_amt].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_dis_amt].TextChanged += txtStock_TextChanged;
+                txtStock[control_base_rate].TextChanged -= txtStock_TextChanged;
                 txtStock[control_base_rate].TextChanged += txtStock_TextChanged;
+                txtStock[control_pur_rate].TextChanged -= txtStock_TextChanged;
                 txtStock[control_pur_rate].TextChanged += txtStock_TextChanged;
+                txtStock[contol_exp_per].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_exp_per].TextChanged += txtStock_TextChanged;
+                txtStock[contol_dis_per].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_dis_per].TextChanged += txtStock_TextChanged;
+                txtStock[contol_scheme_amt].TextChanged -= txtStock_TextChanged;
                 txtStock[contol_scheme_amt].TextChanged += txtStock_TextChanged;
 
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
@@ -476,9 +488,8 @@ namespace GalnoTix.UserSide
                 }
 
                 // For a passed row, freight and hamali are shared out from the net "+" minus "-"
-                // entries in perticular_tran_list1 rather than taken from percents. A zero divisor
-                // raises DivideByZeroException here. A null divisor gives a null share, which
-                // becomes 0.
+                // entries in perticular_tran_list1 rather than taken from percents. A zero or null
+                // divisor gives a share of 0.
                 if (stockvalues != null)
                 {
                     challan_qty = challan_qty ?? 0;
@@ -490,13 +501,13 @@ namespace GalnoTix.UserSide
                     {
                         // Example (by value): net freight 300 over a challan value of 10000, for a
                         // line worth 2000, gives 60.00.
-                        fright_amt = (T_challan_qty / challan_qty) * (Qty * rate);
+                        fright_amt = challan_qty == 0 ? 0 : (T_challan_qty / challan_qty) * (Qty * rate);
                     }
                     else
                     {
                         // Example (by quantity): net freight 300 over a total Qty of 100, for a
                         // line Qty of 20, gives 60.00.
-                        fright_amt = (T_challan_qty / challan_qty) * Qty;
+                        fright_amt = challan_qty == 0 ? 0 : (T_challan_qty / challan_qty) * Qty;
                     }
                     // The freight share is stored as the line's expense amount.
                     exp_amt = Math.Round(Convert.ToDecimal(fright_amt), 2);
@@ -516,11 +527,11 @@ namespace GalnoTix.UserSide
                     decimal? hamali_amt = 0;
                     if (hamali == 0)
                     {
-                        hamali_amt = (T_bill_qty / bill_qty) * (Qty * rate);
+                        hamali_amt = bill_qty == 0 ? 0 : (T_bill_qty / bill_qty) * (Qty * rate);
                     }
                     else
                     {
-                        hamali_amt = (T_bill_qty / bill_qty) * Qty;
+                        hamali_amt = bill_qty == 0 ? 0 : (T_bill_qty / bill_qty) * Qty;
                     }
                     // The hamali share is stored in VatAmt, so for a passed row it reaches the
                     // VATAmt field in place of a VAT percent result.
