@@ -448,6 +448,13 @@ namespace GalnoTix.UserSide
                 error_string += "Please Enter Valid Account \n";
                 validate = false; //account no is automatically slected if Account combo is selected
             }
+            //amount checking
+            decimal amount_check;
+            if (!decimal.TryParse(txt_amount.Text, out amount_check))
+            {
+                error_string += "Please Enter Valid Amount \n";
+                validate = false;
+            }
 
             if (!validate)
             {
@@ -504,7 +511,7 @@ namespace GalnoTix.UserSide
             {
                 vm.debitnote_entry_tbl.Add(debitnote_entry_tbl);
                 //checking if max in debitnote tran no
-                if (!string.IsNullOrEmpty(debitnote_entry_tbl.ref_no))
+                if (!string.IsNullOrEmpty(debitnote_entry_tbl.ref_no) && debitnote_entry_tbl.ref_no.Any(char.IsDigit))
                     PropGetSet.CheckInsertMax("debitnote", Convert.ToInt64(new string(debitnote_entry_tbl.ref_no.Where(char.IsDigit).ToArray())), 0);
 
             }
