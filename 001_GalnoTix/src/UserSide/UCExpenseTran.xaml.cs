@@ -70,6 +70,8 @@ namespace GalnoTix.UserSide
             chkAllAccount.IsChecked = false;
 
             txt_bank_cheque.Text = "";
+            txtid.Text = "";
+            txt_bounce_amount.Text = "";
             cmbStatus.SelectedIndex = 0;
             txt_clear_date.Text = Convert.ToString(DateTime.Now);
             loadAccount();
@@ -79,9 +81,10 @@ namespace GalnoTix.UserSide
         {
             int isCtrl = Keyboard.Modifiers == ModifierKeys.Control ? 1 : 0;
             // Ctrl+P prints only a voucher that has been saved or loaded, i.e. one that has an id.
-            if (isCtrl == 1 && Key.P == e.Key && txtid.Text != "")
+            decimal printAmount;
+            if (isCtrl == 1 && Key.P == e.Key && txtid.Text != "" && decimal.TryParse(txt_amount.Text, out printAmount))
             {
-                string Amtinwordswithpaisa = NumberToWord.WordConvert(Convert.ToDecimal(txt_amount.Text));
+                string Amtinwordswithpaisa = NumberToWord.WordConvert(printAmount);
                 PrintInvoiceSetting.PrintReport(txtid.Text, "Expense", false, lblBalance.Content.ToString(), Amtinwordswithpaisa);
             }
 
@@ -415,6 +418,12 @@ namespace GalnoTix.UserSide
                 valid = false;
             }
 
+            if (cmbCash.SelectedIndex == 1 && cmb_account_no_bank.SelectedIndex == -1)
+            {
+                errmsg += "Please Enter Valid Bank Account" + "\n";
+                valid = false;
+            }
+
             // Bank charges are required only for a bounced cheque. Their numeric form is checked
             // only by the Convert below.
             if (cmbStatus.SelectedIndex == 2 && txt_bounce_amount.Text.Trim() == "")
@@ -609,10 +618,11 @@ namespace GalnoTix.UserSide
 
         private void btn_print_Click(object sender, RoutedEventArgs e)
         {
-            if (txtid.Text != "")
+            decimal printAmount;
+            if (txtid.Text != "" && decimal.TryParse(txt_amount.Text, out printAmount))
             {
                 PropGetSet.FromPrintButton = 1;
-                string Amtinwordswithpaisa = NumberToWord.WordConvert(Convert.ToDecimal(txt_amount.Text));
+                string Amtinwordswithpaisa = NumberToWord.WordConvert(printAmount);
                 PrintInvoiceSetting.PrintReport(txtid.Text, "Expense", false, lblBalance.Content.ToString(), Amtinwordswithpaisa);
             }
         }
