@@ -55,10 +55,9 @@ namespace GalnoTix.UserSide
                     DateTime fromStart = new DateTime(PropGetSet.CurrentYear, 4, 1);
                     DateTime toExpiry = new DateTime(PropGetSet.CurrentYear + 1, 3, 31);
 
-                    // Convert.ToDateTime parses with the current culture, so the "dd/MM/yyyy" text
-                    // matches only where the day comes first. Under a month-first culture there is
-                    // no month 31, and the FormatException lands in the catch below.
-                    DateTime dt1 = Convert.ToDateTime(toDate);
+                    // ParseExact reads the "dd/MM/yyyy" text with the invariant culture, so the
+                    // result does not depend on the machine's date settings.
+                    DateTime dt1 = DateTime.ParseExact(toDate, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     DateTime dt2 = DateTime.Now;
                     TimeSpan result = dt2.Subtract(dt1);
                     // The difference is truncated toward zero, so any time on 1 April gives 0.
@@ -181,10 +180,9 @@ namespace GalnoTix.UserSide
             if (list.Count() > 0)
             {
                 // If the user has menu rows but none named menuname, FirstOrDefault returns null
-                // and reading .status throws. The caller's click handler does not catch that
-                // exception.
-                var status = list.FirstOrDefault(r => r.menu_name == menuname).status;
-                if (status == false)
+                // and access is allowed by default.
+                var row = list.FirstOrDefault(r => r.menu_name == menuname);
+                if (row != null && row.status == false)
                 {
                     MessageBox.Show("Un-Autorized Access Please contact Admin");
                     return false;
