@@ -64,8 +64,7 @@ namespace GalnoTix.UserSide
             cmb_account.SelectedIndex = -1;
             cmb_account1.SelectedIndex = -1;
             // ToList gives the grid a new list instance, which makes it refresh; binding the field
-            // list itself would not show in-place changes. The copy keeps the same order, so a
-            // grid row index equals the list index.
+            // list itself would not show in-place changes. The copy holds the same objects.
             dataGridDebit.ItemsSource = debit_entry.ToList();
             dataGridCredit.ItemsSource = credit_entry.ToList();
 
@@ -197,14 +196,14 @@ namespace GalnoTix.UserSide
                 // Gets the visual row for the selection, so that Delete pressed while a cell is
                 // being edited is left to the grid.
                 DataGridRow row = (System.Windows.Controls.DataGridRow)datagrid.ItemContainerGenerator.ContainerFromIndex(datagrid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     MessageBoxResult messageBoxResult = System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (messageBoxResult == MessageBoxResult.Yes)
                     {
-                        // Removes by grid index, which matches the list index because the grid is
-                        // bound to an ordered copy of debit_entry.
-                        debit_entry.RemoveAt(datagrid.SelectedIndex);
+                        // Removes by reference. The grid is bound to a copy of debit_entry holding
+                        // the same objects, which a sorted view shows in another order.
+                        debit_entry.Remove(datagrid.SelectedItem as vw_journal_tran);
 
                         loadDebitCredit();
 
@@ -219,12 +218,12 @@ namespace GalnoTix.UserSide
             if (sender is System.Windows.Controls.DataGrid datagrid && datagrid.SelectedIndex != -1)
             {
                 DataGridRow row = (System.Windows.Controls.DataGridRow)datagrid.ItemContainerGenerator.ContainerFromIndex(datagrid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     MessageBoxResult messageBoxResult = System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (messageBoxResult == MessageBoxResult.Yes)
                     {
-                        credit_entry.RemoveAt(datagrid.SelectedIndex);
+                        credit_entry.Remove(datagrid.SelectedItem as vw_journal_tran);
                         loadDebitCredit();
                     }
                 }
@@ -258,6 +257,12 @@ namespace GalnoTix.UserSide
             else
             {
                 debit = debit_entry.FirstOrDefault(r => r.id == txthiddebit.Text);
+                if (debit == null)
+                {
+                    debit = new vw_journal_tran();
+                    debit.id = Guid.NewGuid().ToString();
+                    txthiddebit.Text = "";
+                }
             }
 
             debit.AccountId = Convert.ToInt64(cmb_account.SelectedValue);
@@ -302,6 +307,12 @@ namespace GalnoTix.UserSide
             else
             {
                 credit = credit_entry.FirstOrDefault(r => r.id == txthidcredit.Text);
+                if (credit == null)
+                {
+                    credit = new vw_journal_tran();
+                    credit.id = Guid.NewGuid().ToString();
+                    txthidcredit.Text = "";
+                }
             }
             credit.AccountId = Convert.ToInt64(cmb_account1.SelectedValue);
             credit.Name = cmb_account1.Text;
@@ -339,9 +350,9 @@ namespace GalnoTix.UserSide
                 valid = false;
             }
 
-            // Compares the total texts written by loadDebitCredit. For example, debits 60 + 40
-            // against a credit of 100 give "100" on both sides, so the voucher saves.
-            if (txt_credit_total.Text != txt_debit_total.Text)
+            // Compares the totals written by loadDebitCredit as numbers. For example, debits 60 + 40
+            // against a credit of 100 give 100 on both sides, so the voucher saves.
+            if (Convert.ToDecimal(txt_credit_total.Text) != Convert.ToDecimal(txt_debit_total.Text))
             {
                 errorMessage += "Debit and Credit Entry are not matched \n";
                 valid = false;
