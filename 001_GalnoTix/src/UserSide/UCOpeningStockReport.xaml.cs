@@ -50,10 +50,10 @@ namespace GalnoTix.UserSide
             this.InitializeComponent();
 
             // The default range is 1 April of CurrentYear to 31 March of the next year, written as
-            // dd/MM text. Convert.ToDateTime in the search parses it with the current culture.
-            string frm_dt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // current culture short date text, which Convert.ToDateTime in the search reads back.
+            string frm_dt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear), 4, 1).ToShortDateString();
             this.txt_from.Text = frm_dt;
-            string to_dt = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to_dt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear) + 1, 3, 31).ToShortDateString();
             this.txt_to.Text = to_dt;
             this.grdItem.SelectionController = new GridSelectionControllerExt(this.grdItem);
             this.grdItem.PreviewKeyDown += new KeyEventHandler(this.GrdItem_PreviewKeyDown);
@@ -186,11 +186,10 @@ namespace GalnoTix.UserSide
             // whatever its date. The to date is read but never used as a filter.
             var vt = from r in this.vm.vw_opening_stock where r.tran_date < fromDate || r.entity == 0 select r;
 
-            if (this.cmb_textnos.SelectedIndex == 0 && vt != null)
+            if (this.cmb_textnos.SelectedIndex == 0 && vt != null && this.txt_search.Text != string.Empty)
             {
-                // Contains on an empty search text matches any non-null value. Rows where the
-                // chosen number field is null are still dropped, because the Batch No filter is on
-                // by default.
+                // Contains on an empty search text matches any non-null value. The Batch No filter
+                // is on by default, so it is skipped for empty search text to keep null batch rows.
                 vt = from r in vt where r.batch_no.Contains(this.txt_search.Text) select r;
             }
 
