@@ -260,7 +260,7 @@ namespace GalnoTix.UserSide
             var retvalue = true;
             for (var i = 0; i < countTxtStockController; i++)
             {
-                for (var j = 0; j < txtnameStock.Length; j++)
+                for (var j = 0; j < txtnameStock.GetLength(0); j++)
                 {
                     if (txtStock[i].Name == txtnameStock[j, 0])
                     {
@@ -275,7 +275,7 @@ namespace GalnoTix.UserSide
             }
             for (var i = 0; i < countCmbStockController; i++)
             {
-                for (var j = 0; j < txtnameStock.Length; j++)
+                for (var j = 0; j < txtnameStock.GetLength(0); j++)
                 {
                     if (cboxStock[i].Name == txtnameStock[j, 0])
                     {
