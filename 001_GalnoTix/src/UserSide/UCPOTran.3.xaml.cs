@@ -104,13 +104,13 @@ namespace GalnoTix.UserSide
             {
                 if (txtStock[i].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    qty = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out qty);
                 }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        original = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out original);
                         // original_rate keeps the first rate seen. A rate box later overwritten
                         // with a backed-out rate does not replace it, so repeated recalculation
                         // starts from the entered rate.
@@ -122,7 +122,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        original = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out original);
                         if (original_rate == "")
                         {
                             original_rate = original.ToString();
@@ -134,7 +134,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        vatamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vatamt);
                     }
                     vatamt_posection = i;
                 }
@@ -142,7 +142,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cgstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgstamt);
                     }
                     cgst_posection = i;
                 }
@@ -150,7 +150,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        sgstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgstamt);
                     }
                     sgst_posection = i;
                 }
@@ -158,7 +158,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        igstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igstamt);
                     }
                     igst_posection = i;
                 }
@@ -166,63 +166,63 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cessval = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cessval);
                     }
                     cess_posection = i;
                 }
                 if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    vatp = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out vatp);
                 }
                 if (txtStock[i].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    cgstp = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out cgstp);
                 }
                 if (txtStock[i].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    sgstp = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out sgstp);
                 }
                 if (txtStock[i].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    igstp = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out igstp);
                 }
                 if (txtStock[i].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    cessratio = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out cessratio);
                 }
                 if (txtStock[i].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    disper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out disper);
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        disamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out disamt);
                     }
                     disamtposection = i;
                 }
                 if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    schemeper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out schemeper);
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schemeamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out schemeamt);
                     }
                     schemeamt_position = i;
                 }
                 if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    expper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out expper);
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out expamt);
                     }
                     expamt_position = i;
                 }
@@ -237,7 +237,9 @@ namespace GalnoTix.UserSide
             {
                 qty = Convert.ToDecimal(stockvalues.Qty);
                 // A non-zero base_rate wins over Pur_Rate: original_rate is set from base_rate and
-                // only taken from Pur_Rate while it is still empty.
+                // only taken from Pur_Rate while it is still empty. It is cleared first, so a rate
+                // left from the boxes or an earlier row is not used.
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     original = Convert.ToDecimal(stockvalues.base_rate);
@@ -306,11 +308,12 @@ namespace GalnoTix.UserSide
                 decimal baseigstamt = Math.Round(basevalue * igstp / new decimal(100), 2);
                 decimal basecessamt = Math.Round(basevalue * cessratio / new decimal(100), 2);
                 // The back-out peels charges off in the reverse of the forward order: GST and cess
-                // first, then VAT, expense, scheme and finally discount. With a rate of 0, the
-                // amount typed in is subtracted or added as it stands.
+                // first, then VAT and expense together as they share one base, then scheme and
+                // finally discount. With a rate of 0, the amount typed in is subtracted or added
+                // as it stands.
                 if (vatp != decimal.Zero)
                 {
-                    decimal basevatamt = Math.Round(new decimal(100) * basevalue / (new decimal(100) + vatp), 8);
+                    decimal basevatamt = Math.Round(new decimal(100) * (expper != decimal.Zero ? basevalue : basevalue - expamt) / (new decimal(100) + vatp + expper), 8);
                     vatamt = Math.Round(basevatamt * vatp / new decimal(100), 2);
                     basevalue = basevatamt;
                 }
@@ -320,11 +323,11 @@ namespace GalnoTix.UserSide
                 }
                 if (expper != decimal.Zero)
                 {
-                    decimal baseexpamt = Math.Round(new decimal(100) * basevalue / (new decimal(100) + expper), 8);
+                    decimal baseexpamt = vatp != decimal.Zero ? basevalue : Math.Round(new decimal(100) * basevalue / (new decimal(100) + expper), 8);
                     expamt = Math.Round(baseexpamt * expper / new decimal(100), 2);
                     basevalue = baseexpamt;
                 }
-                else
+                else if (vatp == decimal.Zero)
                 {
                     basevalue -= expamt;
                 }
@@ -393,13 +396,21 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[schemeamt_position].Text = schemeamt.ToString();
                 }
+                txtStock[schemeamt_position].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[schemeamt_position].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[expamt_position].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[expamt_position].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[vatamt_posection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[vatamt_posection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[cgst_posection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[cgst_posection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[sgst_posection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[sgst_posection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[igst_posection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[igst_posection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[cess_posection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[cess_posection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[disamtposection].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[disamtposection].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (rateboxnumber != 0 && qty != decimal.Zero)
@@ -444,9 +455,12 @@ namespace GalnoTix.UserSide
                     decimal? currexpamt = 0M;
                     // This line's share of freight is its value, or its qty, divided by the order
                     // total from above. Example: 200 freight over an order worth 5000 gives a line
-                    // worth 1000 a share of 40. An order total of 0 makes the decimal division
-                    // throw.
-                    if (fright == 0L)
+                    // worth 1000 a share of 40. An order total of 0 gives a share of 0.
+                    if (totalrate == 0M)
+                    {
+                        currexpamt = 0M;
+                    }
+                    else if (fright == 0L)
                     {
                         currexpamt = totalexpamt / totalrate * (qty * original);
                     }
@@ -463,7 +477,11 @@ namespace GalnoTix.UserSide
                     decimal? currhamaliamt = 0M;
                     // Hamali is shared the same way, using totalqty as the order total. Example by
                     // quantity: 100 over 50 units gives a line of 10 units a share of 20.
-                    if (hamali == 0L)
+                    if (totalqty == 0M)
+                    {
+                        currhamaliamt = 0M;
+                    }
+                    else if (hamali == 0L)
                     {
                         currhamaliamt = totalhamaliamt / totalqty * (qty * original);
                     }
