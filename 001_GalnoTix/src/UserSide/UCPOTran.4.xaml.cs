@@ -61,7 +61,11 @@ namespace GalnoTix.UserSide
             // blank box is ignored.
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                sum = sum + Convert.ToDecimal(txt_round_off.Text);
+                decimal round_off;
+                if (decimal.TryParse(txt_round_off.Text, out round_off))
+                {
+                    sum = sum + round_off;
+                }
             }
             txt_gross_amount.Text = sum.ToString();
 
@@ -159,7 +163,7 @@ namespace GalnoTix.UserSide
                 save = false;
             }
 
-            if (vw_PO.Count == 0 && vm.vw_PO_tran.Count() == 0)
+            if (vw_PO.Count == 0)
             {
                 err = err + "Please Enter Valid Transactions " + "\n";
                 save = false;
@@ -179,12 +183,13 @@ namespace GalnoTix.UserSide
 
             vw_ac_account_master ac;
             string amount_word;
+            godown_master_tbl godown = null;
             // Text typed into the godown box that matches no entry is added as a new godown on the
-            // next save.
+            // next save. The order takes the new godown's id once that save has given it one.
             if (cmb_godown.SelectedIndex == -1)
             {
                 // New Entry Of Godown
-                godown_master_tbl godown = new godown_master_tbl();
+                godown = new godown_master_tbl();
                 godown.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godown);
             }
@@ -241,7 +246,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            PO_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            PO_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -260,7 +268,7 @@ namespace GalnoTix.UserSide
             PO_main.status = 1; //new entry
             // The shared transaction number moves on only for new orders. Editing keeps the number
             // already used.
-            if (txtid.Text == "")
+            if (PO_main.id == 0)
             {
                 vm.PO_tran_main_tbl.Add(PO_main);
                 vm.transaction_number_tbl.FirstOrDefault(r=> r.status == 1).PO_tran_no = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).PO_tran_no + 1;
@@ -270,6 +278,10 @@ namespace GalnoTix.UserSide
             // This save gives a new header its id. The lines, taxes and extra details below all
             // take PO_main.id, so they must come after it.
             vm.SaveChanges();
+            if (godown != null)
+            {
+                PO_main.godown_id = Convert.ToInt64(godown.id);
+            }
             // Lines are replaced, not merged. All stored lines for the order are removed, then the
             // in-memory lines are added again.
             PO_tran = vm.PO_tran_tbl.Where(r => r.PO_master_id == PO_main.id);
@@ -450,14 +462,15 @@ namespace GalnoTix.UserSide
                 // Delete works only on a row that is not being edited, and the dialog defaults to
                 // No. Totals are recomputed because the removed row may have fed later percentage
                 // rows.
-                if (e.Key == System.Windows.Input.Key.Delete && !row.IsEditing)
+                if (e.Key == System.Windows.Input.Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         {
-                            // The selected grid index is used as the list index. This holds
-                            // because the grid source is a copy of this list in the same order.
-                            perticular_tran_list.RemoveAt(i.SelectedIndex);
+                            // The row is removed by reference. The grid is bound to this list or
+                            // a copy holding the same objects, which a sorted view shows in
+                            // another order.
+                            perticular_tran_list.Remove(i.SelectedItem as vw_purchase_taxes_tran_tbl);
                             Load_Perticular();
                             calculate();
 
@@ -475,12 +488,12 @@ namespace GalnoTix.UserSide
             if (i != null && i.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)i.ItemContainerGenerator.ContainerFromIndex(i.SelectedIndex);
-                if (e.Key == System.Windows.Input.Key.Delete && !row.IsEditing)
+                if (e.Key == System.Windows.Input.Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         {
-                            perticular_tran_list1.RemoveAt(i.SelectedIndex);
+                            perticular_tran_list1.Remove(i.SelectedItem as vw_purchase_taxes_tran_tbl);
                             Load_Perticular1();
                             calculate();
 
