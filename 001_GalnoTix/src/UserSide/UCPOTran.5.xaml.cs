@@ -226,7 +226,7 @@ namespace GalnoTix.UserSide
 
             // A non-zero percent takes priority and the typed amount is ignored. The amount is
             // then worked out from the chosen base.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 pm.amount = 0;
                 pm.percent = Convert.ToDecimal(txt_per.Text);
@@ -276,7 +276,7 @@ namespace GalnoTix.UserSide
             else
             {
 
-                if (cmb_on.SelectedIndex == 1)
+                if (cmb_on.SelectedIndex == 0)
                 {
                     if (pm.percent != 0)
                     {
