@@ -86,6 +86,7 @@ namespace GalnoTix.UserSide
 
             txt_tran_date.SelectedDate = DateTime.Now;
 
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
 
             borderTaxes.Visibility = Visibility.Hidden;
@@ -98,9 +99,9 @@ namespace GalnoTix.UserSide
             if (datagrid != null && datagrid.SelectedIndex != -1)
             {
                 // Row can be null when the selected row is scrolled out of view and not realized;
-                // the IsEditing check below then throws.
+                // such a row cannot be in edit mode.
                 DataGridRow row = (DataGridRow)datagrid.ItemContainerGenerator.ContainerFromIndex(datagrid.SelectedIndex);
-                if (e.Key == System.Windows.Input.Key.Delete && !row.IsEditing)
+                if (e.Key == System.Windows.Input.Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
