@@ -31,6 +31,8 @@ namespace GalnoTix.UserSide
                 var cmbid = cboxStock[0].SelectedValue;
                 PR_tran_tbl PRel;
                 vw_PR_tran vw_PRel;
+                PR_tran_tbl PRorig = null;
+                vw_PR_tran vw_PRorig = null;
                 for (int i = 0; i < countCmbStockController; i++)
                 {
                     cmbid = cboxStock[i].SelectedValue;
@@ -115,6 +117,20 @@ namespace GalnoTix.UserSide
                         {
                             PRel = PO.FirstOrDefault(r => r.id == itemstockid);
                             vw_PRel = vw_PO.FirstOrDefault(r => r.id == itemstockid);
+                        }
+                        // The form is written into copies; the listed rows change only after the
+                        // stock check passes.
+                        PRorig = PRel;
+                        vw_PRorig = vw_PRel;
+                        if (PRorig != null)
+                        {
+                            PRel = new PR_tran_tbl();
+                            PropGetSet.CopyPropertyValues(PRorig, PRel);
+                        }
+                        if (vw_PRorig != null)
+                        {
+                            vw_PRel = new vw_PR_tran();
+                            PropGetSet.CopyPropertyValues(vw_PRorig, vw_PRel);
                         }
                 }
                 decimal? Existing_Qty;
@@ -249,8 +265,8 @@ namespace GalnoTix.UserSide
                 }
 
                 // A new line is added to the context and to both pending lists. An edit copies the
-                // values into the objects already in the lists, so the grid keeps the same row
-                // instances.
+                // values into the rows it was loaded from and the objects already in the lists, so
+                // the grid keeps the same row instances.
                 if (txtitemstockid.Text == "")
                 {
                     kc.PR_tran_tbl.Add(PRel);
@@ -259,6 +275,14 @@ namespace GalnoTix.UserSide
                 }
                 else
                 {
+                    if (vw_PRorig != null)
+                    {
+                        PropGetSet.CopyPropertyValues(vw_PRel, vw_PRorig);
+                    }
+                    if (PRorig != null)
+                    {
+                        PropGetSet.CopyPropertyValues(PRel, PRorig);
+                    }
                     vw_PR_tran vw_Prel = vw_PO.FirstOrDefault(r => r.id == itemstockid);
                     if (vw_Prel != null)
                     {
