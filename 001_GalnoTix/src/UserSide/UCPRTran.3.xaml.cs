@@ -46,11 +46,11 @@ namespace GalnoTix.UserSide {
             // the later box wins.
             for (int i = 0; i < countTxtStockController; i++) {
                 if (txtStock[i].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    Qty = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out Qty);
                 }
                 if (txtStock[i].Name == "base_rate") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        base_rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out base_rate);
                         original_rate = base_rate.ToString();
                     }
                     baserateboxnumber = i;
@@ -59,7 +59,7 @@ namespace GalnoTix.UserSide {
                 // original_rate, however, keeps the base_rate text when base_rate already set it.
                 if (txtStock[i].Name == "Pur_Rate") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        base_rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out base_rate);
                         if(original_rate=="") {
                             original_rate = base_rate.ToString();
                         }
@@ -68,73 +68,73 @@ namespace GalnoTix.UserSide {
                 }
                 if (txtStock[i].Name == "VATAmt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        VATamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out VATamt);
                     }
                     VatAmtnumber = i;
                 }
                 if (txtStock[i].Name == "CGST_in_Amt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        CGST_in_Amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out CGST_in_Amt);
                     }
                     cgstboxnumber = i;
                 }
                 if (txtStock[i].Name == "SGST_in_Amt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        SGST_in_Amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out SGST_in_Amt);
                     }
                     SgstAmtnumber = i;
                 }
                 if (txtStock[i].Name == "IGST_in_Amt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        IGST_in_Amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out IGST_in_Amt);
                     }
                     IgstAmtnumber = i;
                 }
                 if (txtStock[i].Name == "Cess_in_Amt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        cessamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cessamt);
                     }
                     CessAmtnumber = i;
                 }
                 if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    VatPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out VatPer);
                 }
                 if (txtStock[i].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    CGST_in_per = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out CGST_in_per);
                 }
                 if (txtStock[i].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    SGST_in_per = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out SGST_in_per);
                 }
                 if (txtStock[i].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    IGST_in_per = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out IGST_in_per);
                 }
                 if (txtStock[i].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    cess_per = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out cess_per);
                 }
                 if (txtStock[i].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    Disc_in_Per = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out Disc_in_Per);
                 }
                 if (txtStock[i].Name == "DisAmt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        DisAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out DisAmt);
                     }
                     DiscAmtnumber = i;
                 }
                 if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    SchePer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out SchePer);
                 }
                 if (txtStock[i].Name == "SchemeAmt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        SchemeAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out SchemeAmt);
                     }
                     SchemeAmtnumber = i;
                 }
                 if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                    ExpPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out ExpPer);
                 }
                 if (txtStock[i].Name == "ExpAmt") {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text)) {
-                        ExpAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out ExpAmt);
                     }
                     ExpAmtnumber = i;
                 }
@@ -151,7 +151,7 @@ namespace GalnoTix.UserSide {
                 }
                 if (!(stockvalues.Pur_Rate == null || stockvalues.Pur_Rate == 0)) {
                     base_rate = Convert.ToDecimal(stockvalues.Pur_Rate);
-                    if (original_rate == "") {
+                    if (stockvalues.base_rate == null || stockvalues.base_rate == 0) {
                         original_rate = base_rate.ToString();
                     }
                 }
@@ -205,8 +205,10 @@ namespace GalnoTix.UserSide {
                 decimal IGST_TAX = Math.Round((res * IGST_in_per) / 100, 2);
                 decimal cess_TAX = Math.Round((res * cess_per) / 100, 2);
                 //vat remove step :2
+                // VAT and expense share one base going forward, so a VAT percent comes out
+                // together with the expense percent, or after a fixed expense amount.
                 if (VatPer != 0) {
-                    decimal beforeVatTax = Math.Round((100 * res) / (100 + VatPer), 8);
+                    decimal beforeVatTax = Math.Round((100 * (ExpPer != 0 ? res : res - ExpAmt)) / (100 + VatPer + ExpPer), 8);
                     VATamt = Math.Round((beforeVatTax * VatPer) / 100, 2);
                     res = beforeVatTax;
                 } else {
@@ -214,10 +216,10 @@ namespace GalnoTix.UserSide {
                 }
                 //expense remove step :3
                 if (ExpPer != 0) {
-                    decimal beforeExpTax = Math.Round((100 * res) / (100 + ExpPer), 8);
+                    decimal beforeExpTax = VatPer != 0 ? res : Math.Round((100 * res) / (100 + ExpPer), 8);
                     ExpAmt = Math.Round((beforeExpTax * ExpPer) / 100, 2);
                     res = beforeExpTax;
-                } else {
+                } else if (VatPer == 0) {
                     res = res - ExpAmt;
                 }
                 //scheme discount remove step :4
@@ -273,13 +275,21 @@ namespace GalnoTix.UserSide {
                 if (SchemeAmtnumber != 0) {
                     txtStock[SchemeAmtnumber].Text = SchemeAmt.ToString();
                 }
+                txtStock[SchemeAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[SchemeAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[ExpAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[ExpAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[VatAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[VatAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[cgstboxnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[cgstboxnumber].TextChanged += txtStock_TextChanged;
+                txtStock[SgstAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[SgstAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[IgstAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[IgstAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[CessAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[CessAmtnumber].TextChanged += txtStock_TextChanged;
+                txtStock[DiscAmtnumber].TextChanged -= txtStock_TextChanged;
                 txtStock[DiscAmtnumber].TextChanged += txtStock_TextChanged;
                 // The net rate per unit is written back to the rate box. With Qty 0 the box is
                 // left unchanged, which also avoids dividing by zero.
@@ -321,7 +331,9 @@ namespace GalnoTix.UserSide {
                     // Share = net charge / total basis * this line's basis. For example, a net
                     // freight of 300 over a value total of 6000 gives a line worth 1200 a share of
                     // 300 / 6000 * 1200 = 60.
-                    if (isFright == 0) {
+                    if (total_frieght_disc == 0) {
+                        PerkgbasedFrt = 0;
+                    } else if (isFright == 0) {
                         PerkgbasedFrt = (tot_Frt_result / total_frieght_disc) * (Qty * base_rate);
                     } else {
                         PerkgbasedFrt = (tot_Frt_result / total_frieght_disc) * Qty;
@@ -333,7 +345,9 @@ namespace GalnoTix.UserSide {
                     decimal? tot_Hamal_result = (tot_plus_Hamal - tot_minus_Hamal);
                     decimal? Perkgbased = 0;
 
-                    if (isHamali == 0) {
+                    if (total_frieght == 0) {
+                        Perkgbased = 0;
+                    } else if (isHamali == 0) {
                         Perkgbased = (tot_Hamal_result / total_frieght) * (Qty * base_rate);
                     } else {
                         Perkgbased = (tot_Hamal_result / total_frieght) * Qty;
