@@ -82,6 +82,7 @@ namespace GalnoTix.UserSide
             cmb_godown.ItemsSource = (from r in vm.godown_master_tbl select r).ToList();
             cmb_godown.DisplayMemberPath = "name"; cmb_godown.SelectedValuePath = "id"; cmb_godown.SelectedIndex = 0;
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Collapsed;
            
@@ -101,7 +102,7 @@ namespace GalnoTix.UserSide
 
                 // Delete only acts when the row is not in edit mode, so pressing Delete inside a
                 // cell edits the text and keeps the row.
-                if (e.Key == Key.Delete && !currentrow.IsEditing)
+                if (e.Key == Key.Delete && (currentrow == null || !currentrow.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                                          MessageBoxButton.YesNo, MessageBoxImage.Question,
