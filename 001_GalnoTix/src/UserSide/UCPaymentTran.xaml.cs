@@ -422,6 +422,17 @@ namespace GalnoTix.UserSide
                 strSaveErrors += "Please Enter Valid Account " + "\n";
                 blSave = false;
             }
+            decimal amountCheck;
+            if (!decimal.TryParse(txt_amount.Text, out amountCheck))
+            {
+                strSaveErrors += "Please Enter Valid Amount" + "\n";
+                blSave = false;
+            }
+            if (cmbCash.SelectedIndex == 1 && cmb_account_no_bank.SelectedIndex == -1)
+            {
+                strSaveErrors += "Please Enter Valid Bank Account" + "\n";
+                blSave = false;
+            }
 
             // A bounced cheque needs the bank charges amount before saving.
             if (cmbStatus.SelectedIndex == 2)
@@ -507,7 +518,7 @@ namespace GalnoTix.UserSide
                 vm.payment_entry_tbl.Add(t);
                 // Only the digits of the reference go to CheckInsertMax. For example, "PV-0042"
                 // passes 42.
-                if (!string.IsNullOrEmpty(t.ref_no))
+                if (!string.IsNullOrEmpty(t.ref_no) && t.ref_no.Any(char.IsDigit))
                     PropGetSet.CheckInsertMax("payment", Convert.ToInt64(new string(t.ref_no.Where(char.IsDigit).ToArray())), 0);
             }
 
