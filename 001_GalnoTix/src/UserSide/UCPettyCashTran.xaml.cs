@@ -55,11 +55,13 @@ namespace GalnoTix.UserSide
             if (dg != null && dg.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        petty_cash_list.RemoveAt(dg.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to a copy of this
+                        // list holding the same objects, which a sorted view shows in another order.
+                        petty_cash_list.Remove(dg.SelectedItem as vw_petty_cash_tran);
                         loadPettyCash();
                     }
                 }
@@ -70,6 +72,8 @@ namespace GalnoTix.UserSide
         {
             if (cmb_perticular.Text == "") { System.Windows.MessageBox.Show("Please Select Account"); cmb_perticular.Focus(); return; }
             if (string.IsNullOrEmpty(txt_perticular_amount.Text)) { System.Windows.MessageBox.Show("Please Enter Amount"); txt_perticular_amount.Focus(); return; }
+            decimal amount;
+            if (!decimal.TryParse(txt_perticular_amount.Text, out amount)) { System.Windows.MessageBox.Show("Please Enter Amount"); txt_perticular_amount.Focus(); return; }
             vw_petty_cash_tran temp = new vw_petty_cash_tran();
             if (txthiddebit.Text == "")
             {
@@ -78,9 +82,10 @@ namespace GalnoTix.UserSide
             else
             {
                 temp = petty_cash_list.FirstOrDefault(r => r.id == txthiddebit.Text);
+                if (temp == null) { temp = new vw_petty_cash_tran(); temp.id = Guid.NewGuid().ToString(); txthiddebit.Text = ""; }
             }
             temp.perticular = Convert.ToString(cmb_perticular.Text);
-            temp.amount = Convert.ToDecimal(txt_perticular_amount.Text);
+            temp.amount = amount;
             temp.status = 1;
             if (txthiddebit.Text == "")
             {
@@ -153,6 +158,7 @@ namespace GalnoTix.UserSide
         private void clearMasterPage()
         {
             txt_tr_no.Text = Convert.ToString(vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).petty_cash_tran_no);
+            txtid.Text = "";
             cmb_perticular.SelectedIndex = -1;
             txt_total_amount.Text = "";
             petty_cash_list.Clear();
