@@ -132,17 +132,17 @@ namespace GalnoTix.UserSide
                             }
                             if (b == "System.Nullable`1[System.UInt64]" || b == "System.UInt64")
                             {
-                                // This branch and the Int64 one below write the view property
-                                // first and then the table property, looked up by the same name,
+                                // This branch and the Int64 one below write the table property
+                                // first and then the view property, looked up by the same name,
                                 // so both objects end up with the number. A non-numeric text
                                 // throws a FormatException here.
-                                propertyItem.SetValue(stkmasterNew, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
-                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(itemStock, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
+                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
+                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
                             }
                             if (b == "System.Nullable`1[System.Int64]" || b == "System.Int64")
                             {
-                                propertyItem.SetValue(stkmasterNew, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
-                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(itemStock, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
+                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
+                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
                             }
                             if (b == "System.Nullable`1[System.Decimal]" || b == "System.Decimal")
                             {
