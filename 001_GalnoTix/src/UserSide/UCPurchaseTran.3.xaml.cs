@@ -29,6 +29,9 @@ namespace GalnoTix.UserSide
             foreach (var PO_id in PropGetSet.PO_ids)
             {
                 cnt++;
+                // An order that already has lines on this bill was pulled before, so its taxes
+                // and charges are not added again below.
+                bool already_pulled = purchase.Exists(r => r.PO_master_id == PO_id);
                 var PO_tran = vm.PO_tran_tbl.Where(r => r.PO_master_id == PO_id).ToList();
 
 
@@ -146,7 +149,7 @@ namespace GalnoTix.UserSide
                 }
 
                 // Status 1 rows fill the first particulars grid and status 2 rows the second.
-                var PO_taxes_tran = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 1).ToList();
+                var PO_taxes_tran = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 1 && !already_pulled).ToList();
                 foreach (var item in PO_taxes_tran)
                 {
 
@@ -165,7 +168,7 @@ namespace GalnoTix.UserSide
                 datagrid_perticular.ItemsSource = null;
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var PO_taxes_tran1 = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 2).ToList();
+                var PO_taxes_tran1 = vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PO_id && r.status == 2 && !already_pulled).ToList();
                 foreach (var item in PO_taxes_tran1)
                 {
 
