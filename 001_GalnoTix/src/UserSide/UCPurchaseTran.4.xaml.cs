@@ -61,12 +61,12 @@ namespace GalnoTix.UserSide
 
                 if (txtStock[i].Name == "Qty")
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        qty = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out qty);
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!String.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out rate);
                         original_rate = rate.ToString();
                     }
                     baserateboxnumber = i;
@@ -78,7 +78,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out rate);
                         if (original_rate == "")
                             original_rate = rate.ToString();
                     }
@@ -87,91 +87,91 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "VATAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        vat_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vat_amt);
                     vatamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "CGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        cgst_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgst_amt);
                     cgstamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "SGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        sgst_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgst_amt);
                     sgstamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "IGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        igst_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igst_amt);
                     igstamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "Cess_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        cess_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cess_amt);
                     cessamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "Vat_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        vat_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vat_per);
                 }
                 if (txtStock[i].Name == "CGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        cgst_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgst_per);
                 }
                 if (txtStock[i].Name == "SGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        sgst_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgst_per);
                 }
                 if (txtStock[i].Name == "IGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        igst_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igst_per);
                 }
                 if (txtStock[i].Name == "Cess_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        cess_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cess_per);
                 }
 
 
                 if (txtStock[i].Name == "Disc_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        discount_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out discount_per);
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        discount_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out discount_amt);
                     discountamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "SchemePer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        scheme_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out scheme_per);
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        scheme_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out scheme_amt);
                     schemeamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "ExpPer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        extraexp_per = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out extraexp_per);
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        extraexp_amt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out extraexp_amt);
                     extraexpamountboxnumber = i;
                 }
                 if (txtStock[i].Name == "Total")
@@ -182,7 +182,9 @@ namespace GalnoTix.UserSide
             if (stockvalues != null)
             {
                 qty = Convert.ToDecimal(stockvalues.Qty);
-                // A null or zero rate on the row is ignored, so an existing original_rate is kept.
+                // A null or zero rate on the row is ignored. original_rate is cleared first, so a
+                // rate left from the boxes or an earlier row is not kept.
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     rate = Convert.ToDecimal(stockvalues.base_rate);
@@ -245,10 +247,10 @@ namespace GalnoTix.UserSide
                 decimal cess_in_amt = System.Math.Round(base_with_tax * cess_per / 100, 2);
                 if (vat_per != 0)
                 {
-                    // VAT and extra expense were on top of the post-scheme base, so each is backed
-                    // out the same way as GST. When the percent is zero, a typed fixed amount is
-                    // subtracted instead.
-                    tmpcalrate = System.Math.Round(100 * base_with_tax / (100 + vat_per), 8);
+                    // VAT and extra expense were both on top of the post-scheme base, so they are
+                    // backed out together the same way as GST. When a percent is zero, its typed
+                    // fixed amount is subtracted instead.
+                    tmpcalrate = System.Math.Round(100 * (extraexp_per != 0 ? base_with_tax : base_with_tax - extraexp_amt) / (100 + vat_per + extraexp_per), 8);
                     vat_amt = System.Math.Round(tmpcalrate * vat_per / 100, 2);
                     base_with_tax = tmpcalrate;
                 }
@@ -257,11 +259,11 @@ namespace GalnoTix.UserSide
 
                 if (extraexp_per != 0)
                 {
-                    tmpcalrate = System.Math.Round(100 * base_with_tax / (100 + extraexp_per), 8);
+                    tmpcalrate = vat_per != 0 ? base_with_tax : System.Math.Round(100 * base_with_tax / (100 + extraexp_per), 8);
                     extraexp_amt = System.Math.Round(tmpcalrate * extraexp_per / 100, 2);
                     base_with_tax = tmpcalrate;
                 }
-                else
+                else if (vat_per == 0)
                     base_with_tax =  base_with_tax - extraexp_amt;
                 if (scheme_per != 0)
                 {
@@ -310,13 +312,21 @@ namespace GalnoTix.UserSide
                     txtStock[cessamountboxnumber].Text = cess_in_amt.ToString();
                 if (schemeamountboxnumber != 0)
                     txtStock[schemeamountboxnumber].Text = scheme_amt.ToString();
+                txtStock[schemeamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[schemeamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[extraexpamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[extraexpamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[vatamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[vatamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[cgstamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[cgstamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[sgstamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[sgstamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[igstamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[igstamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[cessamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[cessamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                txtStock[discountamountboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[discountamountboxnumber].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (rateboxnumber != 0 && qty != 0)
@@ -353,7 +363,9 @@ namespace GalnoTix.UserSide
                     decimal? vatFrieghtAmount, ExpFrieghtAmount;
                     // Example: net freight 50 and a value-based total of 1000. A line worth 200
                     // gets 10.00.
-                    if (fright_sign == 0)
+                    if (frighttotalamount == 0)
+                        vatFrieghtAmount = 0;
+                    else if (fright_sign == 0)
                         vatFrieghtAmount = (frighttaxesum / frighttotalamount) * (qty * rate);
                     else
                         vatFrieghtAmount = (frighttaxesum / frighttotalamount) * qty;
@@ -363,7 +375,9 @@ namespace GalnoTix.UserSide
                     // Hamali is shared the same way, using its own setting and total. The share is
                     // stored in vat_amt and added to the base before GST.
                     decimal? hamalitaxtotal = (perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+")?.Sum(r => r.amount) ?? 0) - (perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-")?.Sum(r => r.amount) ?? 0);
-                    if (hamali_sign == 0)
+                    if (hamalitotalamount == 0)
+                        ExpFrieghtAmount = 0;
+                    else if (hamali_sign == 0)
                         ExpFrieghtAmount = (hamalitaxtotal / hamalitotalamount) * (qty * rate);
                     else
                         ExpFrieghtAmount = (hamalitaxtotal / hamalitotalamount) * qty;
