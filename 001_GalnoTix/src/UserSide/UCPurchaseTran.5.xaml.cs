@@ -34,8 +34,7 @@ namespace GalnoTix.UserSide {
             Load_Perticular1();
             // The round-off is added only when the box is ticked and not empty. It goes on after
             // all tax rows.
-            if ((chk_manual.IsChecked == true) && (txt_round_off.Text != "")) {
-                temp = Convert.ToDecimal(txt_round_off.Text);
+            if ((chk_manual.IsChecked == true) && (txt_round_off.Text != "") && decimal.TryParse(txt_round_off.Text, out temp)) {
                 sum = sum + temp;
             }
             txt_gross_amount.Text = sum.ToString();
