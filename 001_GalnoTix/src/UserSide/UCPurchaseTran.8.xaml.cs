@@ -158,6 +158,9 @@ namespace GalnoTix.UserSide
                 var QC_id = ids;
                 
                 QC_Count = QC_Count + 1;
+                // A QC order that already has lines on this bill was pulled before, so its tax
+                // rows are not added again below.
+                bool already_pulled = purchase.Exists(r => r.QC_master_id == QC_id);
                 IEnumerable<QC_tran_tbl> QC_tran_List = vm.QC_tran_tbl.Where(r => r.QC_master_id == QC_id).ToList();
 
                 foreach (QC_tran_tbl QC_tran in QC_tran_List)
@@ -291,7 +294,7 @@ namespace GalnoTix.UserSide
                 // Tax rows with status 1 fill the first particulars grid and rows with status 2
                 // fill the second. Double-clicking a row records which grid it came from in
                 // txt_tax as "1" or "2".
-                IEnumerable<QC_taxes_tran_tbl> qc_tax_list = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == QC_id && r.status == 1).ToList();
+                IEnumerable<QC_taxes_tran_tbl> qc_tax_list = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == QC_id && r.status == 1 && !already_pulled).ToList();
 
                 foreach (QC_taxes_tran_tbl tax in qc_tax_list)
                 {
@@ -306,7 +309,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                IEnumerable<QC_taxes_tran_tbl> qc_tax_list1 = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == QC_id && r.status == 2).ToList();
+                IEnumerable<QC_taxes_tran_tbl> qc_tax_list1 = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == QC_id && r.status == 2 && !already_pulled).ToList();
 
 
                 foreach (QC_taxes_tran_tbl tax in qc_tax_list1)
