@@ -24,6 +24,9 @@ namespace GalnoTix.UserSide
             foreach (long item in PropGetSet.DC_ids)
             {
                 count++;
+                // A challan that already has lines on this bill was pulled before, so its taxes and
+                // charges are not added again below.
+                bool already_pulled = purchase.Exists(r => r.DC_master_id == item);
                 var results1 = vm.DC_tran_tbl.Where(r => r.DC_master_id == item).ToList();
                 foreach (var v in results1)
                 {
@@ -121,7 +124,7 @@ namespace GalnoTix.UserSide
 
                 // Status 1 rows fill the first particulars grid and status 2 rows the second; both
                 // lists accumulate across every selected challan.
-                var results3 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 1).ToList();
+                var results3 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 1 && !already_pulled).ToList();
                 foreach (var v in results3)
                 {
                     vw_purchase_taxes_tran_tbl dummy_item = new vw_purchase_taxes_tran_tbl();
@@ -135,7 +138,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var results4 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 2).ToList();
+                var results4 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 2 && !already_pulled).ToList();
                 foreach (var v in results4)
                 {
                     vw_purchase_taxes_tran_tbl dummy_item = new vw_purchase_taxes_tran_tbl();
@@ -204,10 +207,12 @@ namespace GalnoTix.UserSide
 
         private void btn_email_Click(object sender, RoutedEventArgs e)
         {
+            if (worker.IsBusy)
+                return;
             if (txtid.Text != "")
             {
                 PropGetSet.FromPrintButton = 2;
-                string word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                string word = NumberToWord.WordConvert(string.IsNullOrWhiteSpace(txt_gross_amount.Text) ? 0 : Convert.ToDecimal(txt_gross_amount.Text));
                 PrintInvoiceSetting.PrintReport(txtid.Text, "purchase", true, lblBalance.Content.ToString(), word);
             }
             purchase_tran_main_tbl purchase = new purchase_tran_main_tbl();
