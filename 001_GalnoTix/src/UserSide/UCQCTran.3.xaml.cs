@@ -101,14 +101,14 @@ namespace GalnoTix.UserSide
 
             // The boxes are matched by control Name, so order doesn't matter. An index stays 0
             // when no box with that name exists, and the writes further down are skipped when
-            // their index is 0. Convert.ToDecimal throws on text that isn't numeric.
+            // their index is 0. Text that isn't numeric reads as 0.
             for (int text_box_number = 0; text_box_number < countTxtStockController; text_box_number++)
             {
                 if ((txtStock[text_box_number].Name == "Qty"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        Qty = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out Qty);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "base_rate"))
@@ -117,7 +117,7 @@ namespace GalnoTix.UserSide
                     {
                         // original_rate keeps the first rate seen. base_rate wins over Pur_Rate,
                         // which only fills original_rate when it is still empty.
-                        base_rate_ = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out base_rate_);
                         original_rate = base_rate_.ToString();
                     }
                     // The rate box index is kept in fields so the rate can be written back later
@@ -128,7 +128,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        base_rate_ = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out base_rate_);
                         if (original_rate == "")
                         {
                             original_rate = base_rate_.ToString();
@@ -140,7 +140,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        VATAmt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out VATAmt);
                     }
                     vat_index = text_box_number;
                 }
@@ -148,7 +148,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        CGST_in_Amt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out CGST_in_Amt);
                     }
                     cshg_index = text_box_number;
                 }
@@ -156,7 +156,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        SGST_in_Amt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out SGST_in_Amt);
                     }
                     sshg_index = text_box_number;
                 }
@@ -164,7 +164,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        IGST_in_Amt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out IGST_in_Amt);
                     }
                     fright_index = text_box_number;
                 }
@@ -172,7 +172,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        Cess_in_Amt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out Cess_in_Amt);
                     }
                     cess_index = text_box_number;
                 }
@@ -181,42 +181,42 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        Vat_in_Per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out Vat_in_Per);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "CGST_in_per"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        CGST_in_per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out CGST_in_per);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "SGST_in_per"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        SGST_in_per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out SGST_in_per);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "IGST_in_per"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        IGST_in_per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out IGST_in_per);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "Cess_in_per"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        Cess_in_per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out Cess_in_per);
                     }
                 }
                 if ((txtStock[text_box_number].Name == "Disc_in_Per"))
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        Disc_in_Per = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out Disc_in_Per);
                     }
                 }
 
@@ -224,7 +224,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        DisAmt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out DisAmt);
                     }
                     disc_index = text_box_number;
                 }
@@ -233,7 +233,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        SchemePer = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out SchemePer);
                     }
                 }
 
@@ -241,7 +241,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        SchemeAmt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out SchemeAmt);
                     }
                     scheme_index = text_box_number;
                 }
@@ -250,7 +250,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        ExpPer = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out ExpPer);
                     }
                 }
 
@@ -259,7 +259,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[text_box_number].Text))
                     {
-                        ExpAmt = Convert.ToDecimal(txtStock[text_box_number].Text);
+                        decimal.TryParse(txtStock[text_box_number].Text, out ExpAmt);
                     }
                     expand_index = text_box_number;
                 }
@@ -275,11 +275,13 @@ namespace GalnoTix.UserSide
             }
 
             // Values from the row replace anything read from the boxes. A null or zero rate in the
-            // row leaves the rate from the boxes in place.
+            // row is skipped; original_rate is cleared first, so a rate left from the boxes or an
+            // earlier row is not used.
             if ((stockvalues != null))
             {
 
                 Qty = Convert.ToDecimal(stockvalues.Qty);
+                original_rate = "";
 
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
@@ -357,9 +359,9 @@ namespace GalnoTix.UserSide
 
             item_total = Other_amt;
             // Tax-inclusive mode runs only for on-screen entry. It peels the charges off in
-            // reverse order: GST and cess, then VAT, then expense, then scheme, then discount. The
-            // result is the pre-discount gross, and that gross divided by Qty becomes the new
-            // rate.
+            // reverse order: GST and cess, then VAT and expense together, then scheme, then
+            // discount. The result is the pre-discount gross, and that gross divided by Qty
+            // becomes the new rate.
             if ((chkIncludeVat.IsChecked == true && stockvalues == null))
             {
                 // All GST and cess percentages are stripped in one step. For example, an amount of
@@ -370,28 +372,28 @@ namespace GalnoTix.UserSide
                 var sgst = Math.Round((ckh_include_rate * SGST_in_per) / new decimal(100), 2);
                 var igst = Math.Round((ckh_include_rate * IGST_in_per) / new decimal(100), 2);
                 var cess = Math.Round((ckh_include_rate * Cess_in_per) / new decimal(100), 2);
-                if ((Vat_in_Per != decimal.Zero))
-                {
-                    var base_rate = Math.Round((new decimal(100) * ckh_include_rate) / (new decimal(100) + Vat_in_Per), 8);
-                    VATAmt = Math.Round((base_rate * Vat_in_Per) / new decimal(100), 2);
-                    ckh_include_rate = base_rate;
-                }
-                else
+                if ((Vat_in_Per == decimal.Zero))
                 {
                     // When no VAT percentage is set, any VAT amount already entered is taken off
                     // as a fixed figure instead.
                     ckh_include_rate = ckh_include_rate - VATAmt;
                 }
-                if ((ExpPer != decimal.Zero))
-                {
-                    var base_rate = Math.Round((new decimal(100) * ckh_include_rate) / (new decimal(100) + ExpPer), 8);
-                    ExpAmt = Math.Round((base_rate * ExpPer) / new decimal(100), 2);
-                    ckh_include_rate = base_rate;
-                }
-                else
+                if ((ExpPer == decimal.Zero))
                 {
                     ckh_include_rate = ckh_include_rate - ExpAmt;
                 }
+                // VAT and expense are both worked out on the same base going forward, so their
+                // percentages are taken off together.
+                var vat_exp_base = Math.Round((new decimal(100) * ckh_include_rate) / (new decimal(100) + Vat_in_Per + ExpPer), 8);
+                if ((Vat_in_Per != decimal.Zero))
+                {
+                    VATAmt = Math.Round((vat_exp_base * Vat_in_Per) / new decimal(100), 2);
+                }
+                if ((ExpPer != decimal.Zero))
+                {
+                    ExpAmt = Math.Round((vat_exp_base * ExpPer) / new decimal(100), 2);
+                }
+                ckh_include_rate = vat_exp_base;
                 // This undoes a percentage taken off the gross rather than added on. Dividing by
                 // (100 - SchemePer) and multiplying by 100 recovers the gross: 950 at 5% gives
                 // 950/95 = 10, so SchemeAmt = 50 and the gross is 1000. A SchemePer of 100 divides
@@ -421,7 +423,8 @@ namespace GalnoTix.UserSide
                 }
                 // Each box being written is unhooked first so the writes don't fire
                 // txtStock_TextChanged and recalculate mid-update. Every -= here is matched by a
-                // += after the writes.
+                // += after the writes, each taking its own -= first, so box 0, which stands for
+                // every absent field, still ends with one handler.
                 txtStock[vat_index].TextChanged -= txtStock_TextChanged;
                 txtStock[expand_index].TextChanged -= txtStock_TextChanged;
                 txtStock[cshg_index].TextChanged -= txtStock_TextChanged;
@@ -462,13 +465,21 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[scheme_index].Text = SchemeAmt.ToString();
                 }
+                txtStock[scheme_index].TextChanged -= txtStock_TextChanged;
                 txtStock[scheme_index].TextChanged += txtStock_TextChanged;
+                txtStock[expand_index].TextChanged -= txtStock_TextChanged;
                 txtStock[expand_index].TextChanged += txtStock_TextChanged;
+                txtStock[vat_index].TextChanged -= txtStock_TextChanged;
                 txtStock[vat_index].TextChanged += txtStock_TextChanged;
+                txtStock[cshg_index].TextChanged -= txtStock_TextChanged;
                 txtStock[cshg_index].TextChanged += txtStock_TextChanged;
+                txtStock[sshg_index].TextChanged -= txtStock_TextChanged;
                 txtStock[sshg_index].TextChanged += txtStock_TextChanged;
+                txtStock[fright_index].TextChanged -= txtStock_TextChanged;
                 txtStock[fright_index].TextChanged += txtStock_TextChanged;
+                txtStock[cess_index].TextChanged -= txtStock_TextChanged;
                 txtStock[cess_index].TextChanged += txtStock_TextChanged;
+                txtStock[disc_index].TextChanged -= txtStock_TextChanged;
                 txtStock[disc_index].TextChanged += txtStock_TextChanged;
                 // The handler is detached while the rate box is rewritten, so setting Text does
                 // not re-enter this method through txtStock_TextChanged. The rate is only written
@@ -533,8 +544,12 @@ namespace GalnoTix.UserSide
                     // When the Fright setting is 0 the share follows line value, otherwise it
                     // follows quantity. For example, net freight of 200, an order value of 10000
                     // and a line value of 2500 give 200/10000*2500 = 50. If super_qty_qty is 0,
-                    // the decimal division throws.
-                    if (fright_setting == 0)
+                    // the share is 0.
+                    if (super_qty_qty == decimal.Zero)
+                    {
+                        stockAdditionalExpRate = 0;
+                    }
+                    else if (fright_setting == 0)
                     {
                         // base_rate_ here is the last rate read, from Pur_Rate if it is set and
                         // otherwise from base_rate.
@@ -561,7 +576,11 @@ namespace GalnoTix.UserSide
 
                     // Hamali is spread the same way, using the Hamali setting and super_qty_amt as
                     // the denominator. Its share is stored in VATAmt and added to the total.
-                    if (hamali_setting == 0)
+                    if (super_qty_amt == decimal.Zero)
+                    {
+                        stockAdditionalExpRate1 = 0;
+                    }
+                    else if (hamali_setting == 0)
                     {
                         stockAdditionalExpRate1 = qty_list21 / super_qty_amt * (Qty * base_rate_);
                     }
