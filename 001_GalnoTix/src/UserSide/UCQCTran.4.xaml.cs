@@ -63,8 +63,10 @@ namespace GalnoTix.UserSide
             // a percent charge.
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                temp = txt_round_off.Text == "" ? 0 : Convert.ToDecimal(txt_round_off.Text);
-                sum = sum + temp;
+                if (decimal.TryParse(txt_round_off.Text, out temp))
+                {
+                    sum = sum + temp;
+                }
             }
             txt_gross_amount.Text = sum.ToString();
             // With tax-inclusive pricing the gross shown is the net amount; charges from the
@@ -144,7 +146,7 @@ namespace GalnoTix.UserSide
                 error = error + "Please Enter Valid Account \n";
                 valid = false;
             }
-            if ((vw_PO.Count == 0) && vm.vw_QC_tran.Count() == 0)
+            if ((vw_PO.Count == 0) && PO.Count == 0)
             {
                 error = error + "Please Enter Valid Transactions \n";
                 valid = false;
@@ -163,10 +165,11 @@ namespace GalnoTix.UserSide
             IQueryable<QC_Additional_info_tbl> itemAdditionInfo;
             #region GodownAdd
             // A godown name typed but not chosen from the list is added as a new master row by the
-            // SaveChanges call below.
+            // SaveChanges call below, and the voucher takes its id after that save.
+            godown_master_tbl gdm = null;
             if (cmb_godown.SelectedIndex == -1)
             {
-                godown_master_tbl gdm = new godown_master_tbl();
+                gdm = new godown_master_tbl();
                 gdm.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(gdm);
             }
@@ -215,7 +218,10 @@ namespace GalnoTix.UserSide
             QC_main.net_amount = Convert.ToDecimal(txt_net_amount.Text);
             QC_main.is_manual = chk_manual.IsChecked;
             if (string.IsNullOrEmpty(txt_round_off.Text.Trim())) { txt_round_off.Text = "0"; }
-            QC_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            QC_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim())) { txt_gross_amount.Text = "0"; }
             QC_main.gross_amount = Convert.ToDecimal(txt_gross_amount.Text);
             if (string.IsNullOrEmpty(txt_cash_paid.Text.Trim())) { txt_cash_paid.Text = "0"; }
@@ -232,7 +238,7 @@ namespace GalnoTix.UserSide
 
             // Only a new voucher advances the shared transaction counter, so editing never uses up
             // a number.
-            if (txtid.Text == "")
+            if (QC_main.id == 0)
             {
                 vm.QC_tran_main_tbl.Add(QC_main);
                 transaction_number_tbl tran = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
@@ -242,6 +248,10 @@ namespace GalnoTix.UserSide
             // are linked to it.
             vm.UndoUpdates(vm);
             vm.SaveChanges();
+            if (gdm != null)
+            {
+                QC_main.godown_id = Convert.ToInt64(gdm.id);
+            }
             #endregion
             #region PoTranSave
             // Table QC_tran_tbl
@@ -416,14 +426,14 @@ namespace GalnoTix.UserSide
                 DataGridRow r = (DataGridRow)gd.ItemContainerGenerator.ContainerFromIndex(gd.SelectedIndex);
                 // Delete is handled only when the row is not being edited, so Delete inside a cell
                 // edits its text instead of removing the row.
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     //Suppress Delete if in edit mode.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // The index into the list matches the grid only because the grid is always
-                        // bound to a copy of this list in the same order.
-                        perticular_tran_list.RemoveAt(gd.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to a copy of this
+                        // list holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(gd.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         calculate();
                     }
@@ -437,12 +447,12 @@ namespace GalnoTix.UserSide
             {
                 DataGridRow r = (DataGridRow)gd.ItemContainerGenerator.ContainerFromIndex(gd.SelectedIndex);
 
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     //Suppress Delete if in edit mode.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(gd.SelectedIndex);
+                        perticular_tran_list1.Remove(gd.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
