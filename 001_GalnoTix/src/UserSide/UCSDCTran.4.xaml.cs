@@ -64,7 +64,7 @@ namespace GalnoTix.UserSide
             {
                 if (txtStock[k].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    QtySum = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out QtySum);
                 }
                 // A non-blank base_rate sets original_rate. Credit_Sale_Rate then fills
                 // original_rate only if it is still empty, so base_rate takes precedence even
@@ -73,7 +73,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        rtper = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out rtper);
                         original_rate = rtper.ToString();
                     }
                     baserateboxnumber = k;
@@ -82,7 +82,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        rtper = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out rtper);
                         if (original_rate == "")
                         {
                             original_rate = rtper.ToString();
@@ -95,7 +95,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        vat_amt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out vat_amt);
                     }
 
                     vatamtrow = k;
@@ -104,7 +104,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        cgst_in_amt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out cgst_in_amt);
                     }
 
                     cgstamtrow = k;
@@ -113,7 +113,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        sgst_in_amt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out sgst_in_amt);
                     }
 
                     sgstamtrow = k;
@@ -122,7 +122,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        igst_in_amt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out igst_in_amt);
                     }
 
                     igstamtrow = k;
@@ -131,7 +131,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        cess_in_amt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out cess_in_amt);
                     }
 
                     cessamtrow = k;
@@ -139,60 +139,60 @@ namespace GalnoTix.UserSide
 
                 if (txtStock[k].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    vat_in_per = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out vat_in_per);
                 }
                 if (txtStock[k].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    cgst_in_per = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out cgst_in_per);
                 }
                 if (txtStock[k].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    sgst_in_per = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out sgst_in_per);
                 }
                 if (txtStock[k].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    igst_in_per = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out igst_in_per);
                 }
                 if (txtStock[k].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    cess_in_per = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out cess_in_per);
                 }
 
                 if (txtStock[k].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    discper = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out discper);
                 }
                 if (txtStock[k].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        discamt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out discamt);
                     }
 
                     discamtrow = k;
                 }
                 if (txtStock[k].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    schper = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out schper);
                 }
                 if (txtStock[k].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        schamt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out schamt);
                     }
 
                     schamtrow = k;
                 }
                 if (txtStock[k].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[k].Text))
                 {
-                    ExpPer = Convert.ToDecimal(txtStock[k].Text);
+                    decimal.TryParse(txtStock[k].Text, out ExpPer);
                 }
                 if (txtStock[k].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[k].Text))
                     {
-                        ExpAmt = Convert.ToDecimal(txtStock[k].Text);
+                        decimal.TryParse(txtStock[k].Text, out ExpAmt);
                     }
 
                     exmamtrow = k;
@@ -286,8 +286,9 @@ namespace GalnoTix.UserSide
                 if (vat_in_per != 0)
                 {
                     // VAT comes out of the amount that is already net of GST. Example: 1050 at 5%
-                    // gives 1000, so VAT is 50.
-                    decimal baseamounttemp = Math.Round((100 * totalwithouttaxes) / (100 + vat_in_per), 8);
+                    // gives 1000, so VAT is 50. Expense is charged on the same base, so it comes
+                    // out in the same step: a percentage in the divisor, a fixed ExpAmt first.
+                    decimal baseamounttemp = Math.Round((100 * (ExpPer != 0 ? totalwithouttaxes : totalwithouttaxes - ExpAmt)) / (100 + vat_in_per + ExpPer), 8);
                     vat_amt = Math.Round(((baseamounttemp * vat_in_per) / 100), 2);
                     totalwithouttaxes = baseamounttemp;
                 }
@@ -297,15 +298,15 @@ namespace GalnoTix.UserSide
                     // charge and subtracted instead.
                     totalwithouttaxes = totalwithouttaxes - vat_amt;
                 }
-                // Expense is handled the same way as VAT: a percentage is divided out, or a fixed
-                // ExpAmt is subtracted.
+                // Without a VAT percentage, expense is handled the same way as VAT: a percentage is
+                // divided out, or a fixed ExpAmt is subtracted.
                 if (ExpPer != 0)
                 {
-                    decimal baseamounttemp = Math.Round((100 * totalwithouttaxes) / (100 + ExpPer), 8);
+                    decimal baseamounttemp = vat_in_per != 0 ? totalwithouttaxes : Math.Round((100 * totalwithouttaxes) / (100 + ExpPer), 8);
                     ExpAmt = Math.Round(((baseamounttemp * ExpPer) / 100), 2);
                     totalwithouttaxes = baseamounttemp;
                 }
-                else
+                else if (vat_in_per == 0)
                 {
                     totalwithouttaxes = totalwithouttaxes - ExpAmt;
                 }
@@ -337,14 +338,14 @@ namespace GalnoTix.UserSide
 
                 // Every amount box is detached before any of them is written. This keeps each
                 // write from triggering a recalculation in the middle of the update.
-                txtStock[vatamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[exmamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[cgstamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[sgstamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[igstamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[cessamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[discamtrow].TextChanged -= txtStock_TextChanged;
-                txtStock[schamtrow].TextChanged -= txtStock_TextChanged;
+                if (vatamtrow != 0) txtStock[vatamtrow].TextChanged -= txtStock_TextChanged;
+                if (exmamtrow != 0) txtStock[exmamtrow].TextChanged -= txtStock_TextChanged;
+                if (cgstamtrow != 0) txtStock[cgstamtrow].TextChanged -= txtStock_TextChanged;
+                if (sgstamtrow != 0) txtStock[sgstamtrow].TextChanged -= txtStock_TextChanged;
+                if (igstamtrow != 0) txtStock[igstamtrow].TextChanged -= txtStock_TextChanged;
+                if (cessamtrow != 0) txtStock[cessamtrow].TextChanged -= txtStock_TextChanged;
+                if (discamtrow != 0) txtStock[discamtrow].TextChanged -= txtStock_TextChanged;
+                if (schamtrow != 0) txtStock[schamtrow].TextChanged -= txtStock_TextChanged;
 
                 if (discamtrow != 0)
                 {
@@ -378,14 +379,14 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[schamtrow].Text = schamt.ToString();
                 }
-                txtStock[schamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[exmamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[vatamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[cgstamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[sgstamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[igstamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[cessamtrow].TextChanged += txtStock_TextChanged;
-                txtStock[discamtrow].TextChanged += txtStock_TextChanged;
+                if (schamtrow != 0) txtStock[schamtrow].TextChanged += txtStock_TextChanged;
+                if (exmamtrow != 0) txtStock[exmamtrow].TextChanged += txtStock_TextChanged;
+                if (vatamtrow != 0) txtStock[vatamtrow].TextChanged += txtStock_TextChanged;
+                if (cgstamtrow != 0) txtStock[cgstamtrow].TextChanged += txtStock_TextChanged;
+                if (sgstamtrow != 0) txtStock[sgstamtrow].TextChanged += txtStock_TextChanged;
+                if (igstamtrow != 0) txtStock[igstamtrow].TextChanged += txtStock_TextChanged;
+                if (cessamtrow != 0) txtStock[cessamtrow].TextChanged += txtStock_TextChanged;
+                if (discamtrow != 0) txtStock[discamtrow].TextChanged += txtStock_TextChanged;
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                 if (rateboxnumber != 0 && QtySum != 0)
                 {
@@ -437,11 +438,11 @@ namespace GalnoTix.UserSide
 
                     if (Fright == 0)
                     {
-                        FrightAmt = (FrightAmount / TotalFrightVRate) * (QtySum * rtper);
+                        FrightAmt = (TotalFrightVRate == 0 ? 0m : FrightAmount / TotalFrightVRate) * (QtySum * rtper);
                     }
                     else
                     {
-                        FrightAmt = (FrightAmount / TotalFrightVRate) * QtySum;
+                        FrightAmt = (TotalFrightVRate == 0 ? 0m : FrightAmount / TotalFrightVRate) * QtySum;
                     }
                     ExpAmt = Math.Round(Convert.ToDecimal(FrightAmt), 2);
 
@@ -457,11 +458,11 @@ namespace GalnoTix.UserSide
 
                     if (Hamali == 0)
                     {
-                        HamaliAmt = (HamaliAmount / TotalHamaliVRate) * (QtySum * rtper);
+                        HamaliAmt = (TotalHamaliVRate == 0 ? 0m : HamaliAmount / TotalHamaliVRate) * (QtySum * rtper);
                     }
                     else
                     {
-                        HamaliAmt = (HamaliAmount / TotalHamaliVRate) * QtySum;
+                        HamaliAmt = (TotalHamaliVRate == 0 ? 0m : HamaliAmount / TotalHamaliVRate) * QtySum;
                     }
                     vat_amt = Math.Round(Convert.ToDecimal(HamaliAmt), 2);
                     total += vat_amt;
