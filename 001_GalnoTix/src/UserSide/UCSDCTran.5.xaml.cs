@@ -28,7 +28,7 @@ namespace GalnoTix.UserSide
                 err += "Please Enter Valid Account \n";
                 validates = false;
             }
-            if (vw_SDC.Count == 0 && vm.vw_SDC_tran.Count() == 0)
+            if (vw_SDC.Count == 0 && SDC.Count == 0)
             {
                 err += "Please Enter Valid Transactions \n";
                 validates = false;
@@ -39,13 +39,15 @@ namespace GalnoTix.UserSide
                 return;
             }
             calculate();
-            // A godown typed but not in the list is added as a new master; the challan's godown_id
-            // below still reads the unselected combo value.
-            if (cmb_godown.SelectedIndex == -1)
+            // A godown typed but not in the list is added as a new master; the challan is linked to
+            // it once the first save assigns its id.
+            godown_master_tbl new_godown = null;
+            if (cmb_godown.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_godown.Text))
             {
                 var godown_master_tbl = new godown_master_tbl();
                 godown_master_tbl.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godown_master_tbl);
+                new_godown = godown_master_tbl;
             }
             if (txtid.Text != "")
             {
@@ -105,7 +107,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            SDC_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            SDC_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -130,15 +135,15 @@ namespace GalnoTix.UserSide
             SDC_main.status = 1;
             // Only a new challan is added and advances the running challan number; the digits in
             // the reference number are passed on as a possible new maximum.
-            if (txtid.Text == "")
+            if (SDC_main.id == 0)
             {
                 vm.SDC_tran_main_tbl.Add(SDC_main);
                 var master_tbl = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
                 master_tbl.SDC_tran_no = master_tbl.SDC_tran_no + 1;
-                if (!string.IsNullOrEmpty(SDC_main.ref_no))
+                if (!string.IsNullOrEmpty(SDC_main.ref_no) && SDC_main.ref_no.Any(char.IsDigit))
                 {
                     // Taking only the digits means a reference with no digits gives an empty
-                    // string, which Convert.ToInt64 rejects.
+                    // string, which Convert.ToInt64 rejects, so such a reference is skipped.
                     PropGetSet.CheckInsertMax("sdc", Convert.ToInt64(new string(SDC_main.ref_no.Where(char.IsDigit).ToArray())), 0);
                 }
             }
@@ -147,6 +152,10 @@ namespace GalnoTix.UserSide
             vm.UndoUpdates(vm);
             // This save assigns SDC_main.id, which every child row below uses as its master id.
             vm.SaveChanges();
+            if (new_godown != null)
+            {
+                SDC_main.godown_id = Convert.ToInt64(new_godown.id);
+            }
 
             //Update So
             Int64? SO_master_id = 0;
@@ -166,9 +175,9 @@ namespace GalnoTix.UserSide
                         all_so_updated = false;
                         SO_master_id = item.SO_master_id;
                     }
-                    // Excludes this line's own stored row by id so a re-saved challan does not
+                    // Excludes this challan's own stored rows so a re-saved challan does not
                     // count its earlier quantity twice.
-                    var used_qty = vm.SDC_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    var used_qty = vm.SDC_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.SDC_master_id != SDC_main.id).Sum(r => r.Qty);
                     var current = SDC.Where(r => r.SO_tran_id == item.SO_tran_id).Sum(r => r.Qty);
                     var ordert = vm.SO_tran_tbl.FirstOrDefault(r => r.id == item.SO_tran_id);
                     if (ordert != null)
