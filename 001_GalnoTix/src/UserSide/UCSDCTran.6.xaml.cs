@@ -100,18 +100,18 @@ namespace GalnoTix.UserSide
             DataGrid grid = (sender as DataGrid);
             if (grid != null && grid.SelectedIndex != -1)
             {
-                // The container can be null when the selected row is virtualized off screen, which
-                // would make the IsEditing check throw.
+                // The container can be null when the selected row is virtualized off screen, in
+                // which case the row cannot be in edit mode.
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Delete is acted on only outside cell editing, so the key still deletes text
                 // inside a cell being edited.
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // SelectedIndex lines up with the list index only because the grid shows
-                        // an unsorted copy of perticular_tran_list.
-                        perticular_tran_list.RemoveAt(grid.SelectedIndex);
+                        // The grid shows a copy holding the same objects as perticular_tran_list,
+                        // so the selected item is removed by reference whatever the sort order.
+                        perticular_tran_list.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         // Totals are recalculated after removal so the amounts match the remaining
                         // rows.
@@ -127,11 +127,11 @@ namespace GalnoTix.UserSide
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(grid.SelectedIndex);
+                        perticular_tran_list1.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
