@@ -123,6 +123,7 @@ namespace GalnoTix.UserSide
 
             txt_tran_date.SelectedDate = DateTime.Now;
 
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
 
             borderTaxes.Visibility = Visibility.Collapsed;
@@ -135,8 +136,8 @@ namespace GalnoTix.UserSide
             {
                 var rowContainer = grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex) as DataGridRow;
                 // rowContainer is only non-null while the selected row is realized; a virtualized,
-                // scrolled-off selection would make this dereference throw.
-                if (e.Key == Key.Delete && !rowContainer.IsEditing)
+                // scrolled-off selection has no container and is treated as not editing.
+                if (e.Key == Key.Delete && (rowContainer == null || !rowContainer.IsEditing))
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?",
                                 "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
