@@ -67,8 +67,9 @@ namespace GalnoTix.UserSide
             {
                 if (txt_round_off.Text != "")
                 {
-                    decimal round_off = Convert.ToDecimal(txt_round_off.Text);
-                    sum = (sum + round_off);
+                    decimal round_off;
+                    if (decimal.TryParse(txt_round_off.Text, out round_off))
+                        sum = (sum + round_off);
                 }
             }
             txt_gross_amount.Text = sum.ToString();
