@@ -66,14 +66,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        Qty = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out Qty);
                     }
                 }
                 if (txtStock[counter].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        rate = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out rate);
                         original_rate = rate.ToString();
 
                     }
@@ -84,7 +84,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        rate = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out rate);
                         if (original_rate == "")
                         {
                             original_rate = rate.ToString();
@@ -97,7 +97,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        VATAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out VATAmt);
                     }
                     VATTotal = counter;
                 }
@@ -106,7 +106,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        CUSTAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out CUSTAmt);
                     }
                     CUSTTotal = counter;
                 }
@@ -115,7 +115,7 @@ namespace GalnoTix.UserSide
 
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        SGSTAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out SGSTAmt);
                     }
                     SGSTTotal = counter;
                 }
@@ -124,7 +124,7 @@ namespace GalnoTix.UserSide
 
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        IGSTAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out IGSTAmt);
                     }
                     IGSTTotal = counter;
                 }
@@ -132,7 +132,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        CESSAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out CESSAmt);
                     }
 
                     CESSTotal = counter;
@@ -141,7 +141,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        VAT_in_Per = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out VAT_in_Per);
                     }
 
                 }
@@ -149,7 +149,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        CUST_in_Per = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out CUST_in_Per);
                     }
 
                 }
@@ -157,7 +157,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        SGST_in_Per = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out SGST_in_Per);
                     }
 
                 }
@@ -165,7 +165,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        IGST_in_Per = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out IGST_in_Per);
                     }
 
                 }
@@ -173,7 +173,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        CESS_in_Per = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out CESS_in_Per);
                     }
 
                 }
@@ -181,7 +181,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        DisPer = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out DisPer);
                     }
 
                 }
@@ -190,7 +190,7 @@ namespace GalnoTix.UserSide
 
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        DiscountAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out DiscountAmt);
                     }
                     Discounttotal = counter;
                 }
@@ -199,7 +199,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        SchemePer = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out SchemePer);
                     }
 
                 }
@@ -208,7 +208,7 @@ namespace GalnoTix.UserSide
 
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        SchemeAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out SchemeAmt);
                     }
                     SchemeTotal = counter;
                 }
@@ -216,7 +216,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        ExpPer = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out ExpPer);
                     }
 
                 }
@@ -225,7 +225,7 @@ namespace GalnoTix.UserSide
 
                     if (!string.IsNullOrWhiteSpace(txtStock[counter].Text.ToString()))
                     {
-                        ExpAmt = Convert.ToDecimal(txtStock[counter].Text);
+                        decimal.TryParse(txtStock[counter].Text, out ExpAmt);
                     }
                     ExpTotal = counter;
                 }
@@ -300,7 +300,7 @@ namespace GalnoTix.UserSide
                 decimal CESS_in_Amount = Math.Round(amt * CESS_in_Per / 100, 2);
                 if (VAT_in_Per != 0)
                 {
-                    decimal VATinTotal = Math.Round(100 * amt / (100 + VAT_in_Per), 8);
+                    decimal VATinTotal = Math.Round(100 * (ExpPer != 0 ? amt : amt - ExpAmt) / (100 + VAT_in_Per + ExpPer), 8);
                     VATAmt = Math.Round(VATinTotal * VAT_in_Per / 100, 2);
                     amt = VATinTotal;
                 }
@@ -310,11 +310,11 @@ namespace GalnoTix.UserSide
                 }
                 if (ExpPer != 0)
                 {
-                    decimal ExpinTotal = Math.Round(100 * amt / (100 + ExpPer), 8);
+                    decimal ExpinTotal = VAT_in_Per != 0 ? amt : Math.Round(100 * amt / (100 + ExpPer), 8);
                     ExpAmt = Math.Round(ExpinTotal * ExpPer / 100, 2);
                     amt = ExpinTotal;
                 }
-                else
+                else if (VAT_in_Per == 0)
                 {
                     amt -= ExpAmt;
                 }
@@ -339,14 +339,14 @@ namespace GalnoTix.UserSide
                     amt += DiscountAmt;
                 }
 
-                txtStock[VATTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[ExpTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[CUSTTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[SGSTTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[IGSTTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[CESSTotal].TextChanged -= txtStock_TextChanged;
-                txtStock[Discounttotal].TextChanged -= txtStock_TextChanged;
-                txtStock[SchemeTotal].TextChanged -= txtStock_TextChanged;
+                if (VATTotal != 0) txtStock[VATTotal].TextChanged -= txtStock_TextChanged;
+                if (ExpTotal != 0) txtStock[ExpTotal].TextChanged -= txtStock_TextChanged;
+                if (CUSTTotal != 0) txtStock[CUSTTotal].TextChanged -= txtStock_TextChanged;
+                if (SGSTTotal != 0) txtStock[SGSTTotal].TextChanged -= txtStock_TextChanged;
+                if (IGSTTotal != 0) txtStock[IGSTTotal].TextChanged -= txtStock_TextChanged;
+                if (CESSTotal != 0) txtStock[CESSTotal].TextChanged -= txtStock_TextChanged;
+                if (Discounttotal != 0) txtStock[Discounttotal].TextChanged -= txtStock_TextChanged;
+                if (SchemeTotal != 0) txtStock[SchemeTotal].TextChanged -= txtStock_TextChanged;
                 if (Discounttotal != 0)
                 {
                     txtStock[Discounttotal].Text = DiscountAmt.ToString();
@@ -379,14 +379,14 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[SchemeTotal].Text = SchemeAmt.ToString();
                 }
-                txtStock[SchemeTotal].TextChanged += txtStock_TextChanged;
-                txtStock[ExpTotal].TextChanged += txtStock_TextChanged;
-                txtStock[VATTotal].TextChanged += txtStock_TextChanged;
-                txtStock[CUSTTotal].TextChanged += txtStock_TextChanged;
-                txtStock[SGSTTotal].TextChanged += txtStock_TextChanged;
-                txtStock[IGSTTotal].TextChanged += txtStock_TextChanged;
-                txtStock[CESSTotal].TextChanged += txtStock_TextChanged;
-                txtStock[Discounttotal].TextChanged += txtStock_TextChanged;
+                if (SchemeTotal != 0) txtStock[SchemeTotal].TextChanged += txtStock_TextChanged;
+                if (ExpTotal != 0) txtStock[ExpTotal].TextChanged += txtStock_TextChanged;
+                if (VATTotal != 0) txtStock[VATTotal].TextChanged += txtStock_TextChanged;
+                if (CUSTTotal != 0) txtStock[CUSTTotal].TextChanged += txtStock_TextChanged;
+                if (SGSTTotal != 0) txtStock[SGSTTotal].TextChanged += txtStock_TextChanged;
+                if (IGSTTotal != 0) txtStock[IGSTTotal].TextChanged += txtStock_TextChanged;
+                if (CESSTotal != 0) txtStock[CESSTotal].TextChanged += txtStock_TextChanged;
+                if (Discounttotal != 0) txtStock[Discounttotal].TextChanged += txtStock_TextChanged;
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                 if (rateboxnumber != 0 && Qty != 0)
                 {
@@ -425,7 +425,11 @@ namespace GalnoTix.UserSide
                     decimal? minusFreight = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? FAmt = (plusFreight - minusFreight);
                     decimal? FreightShare = 0;
-                    if (FrightPercentage == 0)
+                    if (total2 == 0)
+                    {
+                        FreightShare = 0;
+                    }
+                    else if (FrightPercentage == 0)
                     {
                         FreightShare = FAmt / total2 * (Qty * rate);
                     }
@@ -439,7 +443,11 @@ namespace GalnoTix.UserSide
                     decimal? minusHamali = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? TaxableAmt1 = (plusHamali - minusHamali);
                     decimal? HamaliShare = 0;
-                    if (HamaliPercentage == 0)
+                    if (qty == 0)
+                    {
+                        HamaliShare = 0;
+                    }
+                    else if (HamaliPercentage == 0)
                     {
                         HamaliShare = TaxableAmt1 / qty * (Qty * rate);
                     }
