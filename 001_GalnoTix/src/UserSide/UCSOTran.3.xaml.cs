@@ -54,7 +54,7 @@ namespace GalnoTix.UserSide
             // added after every particular, so no percent is worked out on it.
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                number1 = Convert.ToDecimal(txt_round_off.Text);
+                decimal.TryParse(txt_round_off.Text, out number1);
                 sum = sum + number1;
             }
             txt_gross_amount.Text = sum.ToString();
@@ -123,6 +123,7 @@ namespace GalnoTix.UserSide
         {
 
             SO_tran_main_tbl SO_main = null;
+            bool is_new = false;
             bool errors = true;
             string errormsg = string.Empty;
             // Every failed check is gathered into one message before returning, so the user sees
@@ -137,8 +138,8 @@ namespace GalnoTix.UserSide
                 errormsg += "Please Enter Valid Account \n";
                 errors = false;
             }
-            // Lines count as present if either the grid list or the stored view has any.
-            if (vw_SO.Count == 0 && vm.vw_SO_tran.Count() == 0)
+            // Lines count as present if either the grid list or the line list has any.
+            if (vw_SO.Count == 0 && SO.Count == 0)
             {
                 errormsg += "Please Enter Valid Transactions \n";
                 errors = false;
@@ -157,9 +158,10 @@ namespace GalnoTix.UserSide
 
             // A godown typed into the box but not picked from the list is added here as a new
             // master record and is saved by the next SaveChanges.
-            if (cmb_godown.SelectedIndex == -1)
+            godown_master_tbl godown = null;
+            if (cmb_godown.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_godown.Text))
             {
-                var godown = new godown_master_tbl();
+                godown = new godown_master_tbl();
                 godown.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godown);
             }
@@ -172,6 +174,7 @@ namespace GalnoTix.UserSide
             if (SO_main == null)
             {
                 SO_main = new SO_tran_main_tbl();
+                is_new = true;
             }
             SO_main.tr_no = txt_tr_no.Text;
             // With no reference number, the transaction number is used as the reference.
@@ -220,7 +223,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            SO_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            SO_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -241,13 +247,13 @@ namespace GalnoTix.UserSide
             }
             SO_main.incGST = chkIncGST.IsChecked == true ? 1 : 0;
             SO_main.status = 1;
-            if (txtid.Text == "")
+            if (is_new)
             {
                 vm.SO_tran_main_tbl.Add(SO_main);
                 // Only a new order moves on the sales order counter of the active (status 1)
                 // numbering row.
                 vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).SO_tran_no += 1;
-                if (!string.IsNullOrEmpty(SO_main.ref_no))
+                if (!string.IsNullOrEmpty(SO_main.ref_no) && SO_main.ref_no.Any(char.IsDigit))
                 {
                     // Only the digits of the reference are used: "SO-0042" gives 42.
                     PropGetSet.CheckInsertMax("so", Convert.ToInt64(new string(SO_main.ref_no.Where(char.IsDigit).ToArray())), 0);
@@ -257,6 +263,10 @@ namespace GalnoTix.UserSide
             // This save gives a new order its id, which the lines, taxes and extra details below
             // use as SO_master_id.
             vm.SaveChanges();
+            if (godown != null)
+            {
+                SO_main.godown_id = godown.id;
+            }
             // Stored lines are deleted and written again from the grid, so an edit replaces them
             // rather than merging.
             transs = vm.SO_tran_tbl.Where(r => r.SO_master_id == SO_main.id);
