@@ -191,7 +191,8 @@ namespace GalnoTix.UserSide
             p.frommain = true;
             // Mailing runs on the background worker so the screen stays responsive. Calling
             // RunWorkerAsync while the worker is still busy throws.
-            worker.RunWorkerAsync(p);
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(p);
         }
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
