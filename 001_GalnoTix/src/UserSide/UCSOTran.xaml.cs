@@ -107,6 +107,7 @@ namespace GalnoTix.UserSide
             LoadSalesMan();
 
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
 
             borderTaxes.Visibility = Visibility.Hidden;
@@ -125,7 +126,7 @@ namespace GalnoTix.UserSide
                 var row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(rowIndex);
                 // A Delete pressed while the row is being edited is left to the cell editor, so
                 // editing text never removes the row.
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row." +
                         "\n\nProceed?", "Delete",
