@@ -477,12 +477,13 @@ namespace GalnoTix.UserSide
             }
         }
         /// <summary>
-        /// Loads a line for editing from the in-memory list and from the database, so unsaved lines
-        /// can be edited as well.
+        /// Loads a line for editing from the in-memory list, or from the database when the list
+        /// lacks it, so unsaved lines and unsaved edits can be edited as well.
         /// </summary>
         private void fillSingleDataStock(long grdId)
         {
-            foreach (var ob1 in SQC.Where(r => r.id == grdId).ToList().Union(new KDEDBContext(PropGetSet.Server).SQC_tran_tbl.Where(r => r.id == grdId).ToList()).ToList())
+            var localLines = SQC.Where(r => r.id == grdId).ToList();
+            foreach (var ob1 in localLines.Count != 0 ? localLines : new KDEDBContext(PropGetSet.Server).SQC_tran_tbl.Where(r => r.id == grdId).ToList())
             {
                 for (int i = 0; i < countTxtStockController; i++)
                 {
