@@ -59,7 +59,7 @@ namespace GalnoTix.UserSide
             // text is non-empty. A negative value lowers the gross.
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                j = Convert.ToDecimal(txt_round_off.Text);
+                decimal.TryParse(txt_round_off.Text, out j);
                 sum = sum + j;
             }
             txt_gross_amount.Text = sum.ToString();
@@ -138,8 +138,8 @@ namespace GalnoTix.UserSide
                 valid_msg += "Please Enter Valid Account \n";
                 valid = false;
             }
-            // Entry fails only when both the unsaved line view and the stored lines are empty.
-            if (vw_SQC.Count == 0 && vm.vw_SQC_tran.Count() == 0)
+            // Entry fails only when both the line view and the line list of this screen are empty.
+            if (vw_SQC.Count == 0 && SQC.Count == 0)
             {
                 valid_msg += "Please Enter Valid Transactions \n";
                 valid = false;
@@ -155,9 +155,10 @@ namespace GalnoTix.UserSide
 
             // A godown name typed into the box that matches no item is added as a new master row.
             // It is written by the next SaveChanges.
-            if (cmb_godown.SelectedIndex == -1)
+            godown_master_tbl gtbl = null;
+            if (cmb_godown.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_godown.Text))
             {
-                godown_master_tbl gtbl = new godown_master_tbl();
+                gtbl = new godown_master_tbl();
                 gtbl.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(gtbl);
             }
@@ -218,7 +219,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            SQC_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            SQC_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -243,7 +247,7 @@ namespace GalnoTix.UserSide
             SQC_main.status = 1;
             // Only a new quotation advances the quotation counter on the active numbering row.
             // That row must exist, or the increment throws.
-            if (txtid.Text == "")
+            if (SQC_main.id == 0)
             {
                 vm.SQC_tran_main_tbl.Add(SQC_main);
                 var item = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
@@ -251,15 +255,23 @@ namespace GalnoTix.UserSide
                 if (!string.IsNullOrEmpty(SQC_main.ref_no))
                 {
                     // Only the digits of the reference are kept for the stored maximum. A
-                    // reference with no digits gives an empty string, and Convert.ToInt64 throws
-                    // on it.
-                    PropGetSet.CheckInsertMax("sqc", Convert.ToInt64(new string((SQC_main.ref_no).Where(c => char.IsDigit(c)).ToArray())), 0);
+                    // reference with no digits gives an empty string, and no maximum is stored
+                    // for it.
+                    string ref_digits = new string((SQC_main.ref_no).Where(c => char.IsDigit(c)).ToArray());
+                    if (ref_digits != "")
+                    {
+                        PropGetSet.CheckInsertMax("sqc", Convert.ToInt64(ref_digits), 0);
+                    }
                 }
             }
             vm.UndoUpdates(vm);
             // This save assigns the database id to a new header, and the child rows below are
             // keyed by that id.
             vm.SaveChanges();
+            if (gtbl != null)
+            {
+                SQC_main.godown_id = Convert.ToInt64(gtbl.id);
+            }
             var sqc_olditem = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == SQC_main.id);
             if (sqc_olditem != null)
             {
