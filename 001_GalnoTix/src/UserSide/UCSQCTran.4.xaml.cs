@@ -88,16 +88,16 @@ namespace GalnoTix.UserSide
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // A row being edited is never deleted. The Delete key then goes to the cell editor
                 // instead.
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     MessageBoxResult result = MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                                                               MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (result == MessageBoxResult.Yes)
                     {
-                        // The list is removed from by the grid's selected index. This relies on
-                        // the grid showing the list's rows in the same order, which holds because
-                        // ItemsSource is a direct copy of the list.
-                        perticular_tran_list.RemoveAt(grid.SelectedIndex);
+                        // The selected row is removed by reference. ItemsSource is a copy of the
+                        // list holding the same objects, which a sorted view shows in another
+                        // order.
+                        perticular_tran_list.Remove(grid.SelectedItem as model.vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         calculate();
                     }
@@ -113,13 +113,13 @@ namespace GalnoTix.UserSide
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     MessageBoxResult result = MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                                                               MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (result == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(grid.SelectedIndex);
+                        perticular_tran_list1.Remove(grid.SelectedItem as model.vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
@@ -523,8 +523,8 @@ namespace GalnoTix.UserSide
                 }
                 model.perticular_on = cmb_on.Text;
                 // A non-zero percent takes precedence, and the amount is worked out from it below.
-                // Only when the percent is empty or "0" is the typed amount used as a fixed value.
-                if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+                // Only when the percent is empty or zero is the typed amount used as a fixed value.
+                if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
                 {
                     model.amount = 0;
                     model.percent = Convert.ToDecimal(txt_per.Text);
@@ -574,7 +574,7 @@ namespace GalnoTix.UserSide
                 }
                 else
                 {
-                    if (cmb_on.SelectedIndex == 1)
+                    if (cmb_on.SelectedIndex == 0)
                     {
                         if (model.percent != 0)
                         {
