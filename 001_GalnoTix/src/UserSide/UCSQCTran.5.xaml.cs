@@ -175,6 +175,7 @@ namespace GalnoTix.UserSide
             param.cust = cust;
             param.frommain = true;
             // The worker must not already be busy, or RunWorkerAsync throws.
+            if (worker.IsBusy) return;
             worker.RunWorkerAsync(param);
 
         }
