@@ -120,8 +120,22 @@ namespace GalnoTix.UserSide
                     }
                     else
                     {
-                        its = SR.Where(r => r.id == itemstockid).FirstOrDefault();
-                        itss = vw_SR.Where(r => r.id == itemstockid).FirstOrDefault();
+                        var pendingIts = SR.Where(r => r.id == itemstockid).FirstOrDefault();
+                        var pendingItss = vw_SR.Where(r => r.id == itemstockid).FirstOrDefault();
+                        its = pendingIts;
+                        itss = pendingItss;
+                        // Pending lines are edited on copies so the listed objects change only
+                        // after the stock check passes.
+                        if (pendingIts != null)
+                        {
+                            its = new SR_tran_tbl();
+                            PropGetSet.CopyPropertyValues(pendingIts, its);
+                        }
+                        if (pendingItss != null)
+                        {
+                            itss = new vw_SR_tran();
+                            PropGetSet.CopyPropertyValues(pendingItss, itss);
+                        }
                     }
                 }
                 {
