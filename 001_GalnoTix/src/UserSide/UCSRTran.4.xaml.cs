@@ -91,16 +91,16 @@ namespace GalnoTix.UserSide
             DataGrid grid = sender as DataGrid;
             if (grid != null && grid.SelectedIndex != -1)
             {
-                // ContainerFromIndex returns null when the row is virtualized out of view, and
-                // row.IsEditing would then throw.
+                // ContainerFromIndex returns null when the row is virtualized out of view; such a
+                // row is not being edited.
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // The row is removed by SelectedIndex. This matches the list because
-                        // Load_Perticular binds a fresh ToList copy in the same order.
-                        perticular_tran_list.RemoveAt(grid.SelectedIndex);
+                        // The row is removed by reference. Load_Perticular binds a ToList copy
+                        // holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         // Totals are recalculated after the row is gone, so they no longer include
                         // the deleted line.
@@ -116,11 +116,11 @@ namespace GalnoTix.UserSide
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(grid.SelectedIndex);
+                        perticular_tran_list1.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
