@@ -231,7 +231,7 @@ namespace GalnoTix.UserSide
 
             objTemp.perticular_on = cmb_on.Text;
             //--------------Amount-------------
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 objTemp.amount = 0;
                 objTemp.percent = Convert.ToDecimal(txt_per.Text);
@@ -531,7 +531,8 @@ namespace GalnoTix.UserSide
             pm.frommain = true;
 
             // RunWorkerAsync throws if the worker is still busy with an earlier e-mail.
-            worker.RunWorkerAsync(pm);
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(pm);
         }
 
         #endregion
