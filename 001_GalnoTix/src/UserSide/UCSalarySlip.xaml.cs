@@ -32,7 +32,8 @@ namespace GalnoTix.UserSide
         }
         void UCJournalTran_Loaded(object sender, RoutedEventArgs e)
         {
-            cmb_employee.Focus(); BindBankAccount(); panel_Bank.Visibility = Visibility.Hidden;
+            cmb_employee.Focus(); var ac = cmb_account_no_bank.SelectedValue; BindBankAccount(); cmb_account_no_bank.SelectedValue = ac;
+            panel_Bank.Visibility = cmbCash.SelectedIndex == 1 ? Visibility.Visible : Visibility.Hidden;
         }
 
         void loadDebitCredit()
@@ -84,11 +85,11 @@ namespace GalnoTix.UserSide
             if (dataGrid != null && dataGrid.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)dataGrid.ItemContainerGenerator.ContainerFromIndex(dataGrid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing && System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing) && System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
-                    // RemoveAt relies on the grid index matching debit_entry. That holds because
-                    // the grid shows a copy of this list in the same order.
-                    debit_entry.RemoveAt(dataGrid.SelectedIndex);
+                    // The grid shows a copy of this list holding the same objects, so the selected
+                    // item is removed by reference; a sorted view may differ in order.
+                    debit_entry.Remove(dataGrid.SelectedItem as vw_salaryslip_tran);
                     loadDebitCredit();
                 }
             }
@@ -99,10 +100,11 @@ namespace GalnoTix.UserSide
             if (dataGrid != null && dataGrid.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)dataGrid.ItemContainerGenerator.ContainerFromIndex(dataGrid.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing && System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing) && System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
-                    // Same index rule as the earnings grid, applied to credit_entry.
-                    credit_entry.RemoveAt(dataGrid.SelectedIndex);
+                    // Removed by reference like the earnings grid, as a sorted view may differ in
+                    // order.
+                    credit_entry.Remove(dataGrid.SelectedItem as vw_salaryslip_tran);
                     loadDebitCredit();
                 }
             }
@@ -125,6 +127,12 @@ namespace GalnoTix.UserSide
                 // When editing, the existing object is changed in place. It is already in the
                 // list, so it is not added again below.
                 t = debit_entry.Where(r => r.id == txthiddebit.Text).FirstOrDefault();
+                if (t == null)
+                {
+                    t = new vw_salaryslip_tran();
+                    t.id = Guid.NewGuid().ToString();
+                    txthiddebit.Text = "";
+                }
             }
             t.amount = Convert.ToDecimal(txt_debit.Text);
             t.Name = cmb_perticular.Text;
@@ -158,6 +166,12 @@ namespace GalnoTix.UserSide
                 // When editing a deduction, the existing object is changed in place, not added
                 // again.
                 t = credit_entry.Where(r => r.id == txthidcredit.Text).FirstOrDefault();
+                if (t == null)
+                {
+                    t = new vw_salaryslip_tran();
+                    t.id = Guid.NewGuid().ToString();
+                    txthidcredit.Text = "";
+                }
             }
             t.amount = Convert.ToDecimal(txt_credit.Text);
             t.Name = cmb_perticular1.Text;
@@ -306,6 +320,7 @@ namespace GalnoTix.UserSide
         }
         void clearMasterPage()
         {
+            txtid.Text = "";
             txt_narration.Text = "";
             debit_entry.Clear();
             credit_entry.Clear();
@@ -456,6 +471,9 @@ namespace GalnoTix.UserSide
             txt_paid_leaves.Text = Convert.ToString(salary_main.paid_leaves);
             txt_unpaid_leaves.Text = Convert.ToString(salary_main.unpaid_leaves);
             txt_working_days.Text = Convert.ToString(salary_main.working_dayes);
+            cmbCash.SelectedIndex = Convert.ToInt32(salary_main.modeofpayment);
+            BindBankAccount();
+            cmb_account_no_bank.SelectedValue = salary_main.ac_id;
             // Reset the shared id so later screens built from it do not reload this slip.
             PropGetSet.salary_main_id = 0;
             loadDebitCredit();
