@@ -154,6 +154,7 @@ namespace GalnoTix.UserSide
             txt_tr_no.Text = Convert.ToString(cbt.current_billing + 1);
             LoadSalesMan();
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Hidden;
         }
@@ -168,7 +169,7 @@ namespace GalnoTix.UserSide
                 DataGridRow row = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
                 // Delete while a cell is being edited is left to the editor, so only whole-row
                 // deletes are asked about.
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                           MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
