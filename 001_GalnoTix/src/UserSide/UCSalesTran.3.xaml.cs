@@ -115,8 +115,10 @@ namespace GalnoTix.UserSide
                     }
                     else
                     {
-                        sale = sales.FirstOrDefault(r => r.id == itemstockid);
-                        sale_tran_view = vw_sales.FirstOrDefault(r => r.id == itemstockid);
+                        sale = new sales_tran_tbl();
+                        PropGetSet.CopyPropertyValues(sales.FirstOrDefault(r => r.id == itemstockid), sale);
+                        sale_tran_view = new vw_sales_tran();
+                        PropGetSet.CopyPropertyValues(vw_sales.FirstOrDefault(r => r.id == itemstockid), sale_tran_view);
                     }
                 }
 
@@ -226,7 +228,6 @@ namespace GalnoTix.UserSide
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     sale.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
                 }
                 else
                 {
@@ -244,6 +245,7 @@ namespace GalnoTix.UserSide
                     System.Windows.MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
                 
                 if (txtitemstockid.Text == "")
                 {
