@@ -296,32 +296,32 @@ namespace GalnoTix.UserSide
                 sale_cess_amount = Math.Round(IncludedAmountTotal * cess_per / 100, 2);
 
                 // if vat amount is 0 then include gst against vat and subtract gst from amount because by backcalculation it may have vat amount
-                if (vat_per != 0)
-                {
-                    // VAT is peeled off the GST-exclusive amount, not off the full price. For
-                    // example, 1000 at 5% gives 952.38095238, and the VAT shown is 47.62.
-                    var vat = Math.Round(100 * IncludedAmountTotal / (100 + vat_per), 8);
-                    vat_amount = Math.Round(vat * vat_per / 100, 2);
-                    IncludedAmountTotal = vat;
-                }
-                else
+                if (vat_per == 0)
                 {
                     // With no VAT percent, the VAT amount already in the box is taken off as a
-                    // fixed sum.
+                    // fixed sum; likewise the expense amount with no expense percent.
                     IncludedAmountTotal = IncludedAmountTotal - vat_amount;
                 }
-
-                if (exp_per != 0)
-                {
-                    // Expense comes off after VAT, in the same way, using its percent or else the
-                    // fixed amount in its box.
-                    var expens = Math.Round(100 * IncludedAmountTotal / (100 + exp_per), 8);
-                    exp_amount = Math.Round(expens * exp_per / 100, 2);
-                    IncludedAmountTotal = expens;
-                }
-                else
+                if (exp_per == 0)
                 {
                     IncludedAmountTotal = IncludedAmountTotal - exp_amount;
+                }
+
+                if (vat_per != 0 || exp_per != 0)
+                {
+                    // VAT and expense are peeled off the GST-exclusive amount together, as both
+                    // are charged on the same amount. For example, 1000 at VAT 5% gives
+                    // 952.38095238, and the VAT shown is 47.62.
+                    var vat = Math.Round(100 * IncludedAmountTotal / (100 + vat_per + exp_per), 8);
+                    if (vat_per != 0)
+                    {
+                        vat_amount = Math.Round(vat * vat_per / 100, 2);
+                    }
+                    if (exp_per != 0)
+                    {
+                        exp_amount = Math.Round(vat * exp_per / 100, 2);
+                    }
+                    IncludedAmountTotal = vat;
                 }
 
                 // Scheme and discount were taken from the amount before deduction, so this divides
@@ -353,14 +353,14 @@ namespace GalnoTix.UserSide
                 }
 
                 // disable event
-                txtStock[vat_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[exp_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[cgst_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[sgst_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[igst_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[cess_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[disc_amount_no].TextChanged -= txtStock_TextChanged;
-                txtStock[scheme_amount_no].TextChanged -= txtStock_TextChanged;
+                if (vat_amount_no != 0) txtStock[vat_amount_no].TextChanged -= txtStock_TextChanged;
+                if (exp_amount_no != 0) txtStock[exp_amount_no].TextChanged -= txtStock_TextChanged;
+                if (cgst_amount_no != 0) txtStock[cgst_amount_no].TextChanged -= txtStock_TextChanged;
+                if (sgst_amount_no != 0) txtStock[sgst_amount_no].TextChanged -= txtStock_TextChanged;
+                if (igst_amount_no != 0) txtStock[igst_amount_no].TextChanged -= txtStock_TextChanged;
+                if (cess_amount_no != 0) txtStock[cess_amount_no].TextChanged -= txtStock_TextChanged;
+                if (disc_amount_no != 0) txtStock[disc_amount_no].TextChanged -= txtStock_TextChanged;
+                if (scheme_amount_no != 0) txtStock[scheme_amount_no].TextChanged -= txtStock_TextChanged;
                 // An index of 0 means the box was not found during the scan, so the box at
                 // position 0 is never written.
                 if (disc_amount_no != 0)
@@ -396,14 +396,14 @@ namespace GalnoTix.UserSide
                     txtStock[scheme_amount_no].Text = sceheme_amount.ToString();
                 }
                 // enable events 
-                txtStock[scheme_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[exp_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[vat_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[cgst_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[sgst_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[igst_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[cess_amount_no].TextChanged += txtStock_TextChanged;
-                txtStock[disc_amount_no].TextChanged += txtStock_TextChanged;
+                if (scheme_amount_no != 0) txtStock[scheme_amount_no].TextChanged += txtStock_TextChanged;
+                if (exp_amount_no != 0) txtStock[exp_amount_no].TextChanged += txtStock_TextChanged;
+                if (vat_amount_no != 0) txtStock[vat_amount_no].TextChanged += txtStock_TextChanged;
+                if (cgst_amount_no != 0) txtStock[cgst_amount_no].TextChanged += txtStock_TextChanged;
+                if (sgst_amount_no != 0) txtStock[sgst_amount_no].TextChanged += txtStock_TextChanged;
+                if (igst_amount_no != 0) txtStock[igst_amount_no].TextChanged += txtStock_TextChanged;
+                if (cess_amount_no != 0) txtStock[cess_amount_no].TextChanged += txtStock_TextChanged;
+                if (disc_amount_no != 0) txtStock[disc_amount_no].TextChanged += txtStock_TextChanged;
                 // end of event
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                 if (rateboxnumber != 0 && quantity != 0)
@@ -460,11 +460,11 @@ namespace GalnoTix.UserSide
                     // above.
                     if (fright == 0)
                     {
-                        thisproductfrightamount = (frightamt / frightBase) * (quantity * gross_total);
+                        thisproductfrightamount = (frightBase == 0 ? 0 : frightamt / frightBase) * (quantity * gross_total);
                     }
                     else
                     {
-                        thisproductfrightamount = (frightamt / frightBase) * quantity;
+                        thisproductfrightamount = (frightBase == 0 ? 0 : frightamt / frightBase) * quantity;
                     }
                     // In grid edits the freight share is used as the expense amount, replacing the
                     // expense percent.
@@ -478,11 +478,11 @@ namespace GalnoTix.UserSide
                     decimal? thisproducthamaliamount = 0;
                     if (hamali == 0)
                     {
-                        thisproducthamaliamount = (hamaliamt / hamaliBase) * (quantity * gross_total);
+                        thisproducthamaliamount = (hamaliBase == 0 ? 0 : hamaliamt / hamaliBase) * (quantity * gross_total);
                     }
                     else
                     {
-                        thisproducthamaliamount = (hamaliamt / hamaliBase) * quantity;
+                        thisproducthamaliamount = (hamaliBase == 0 ? 0 : hamaliamt / hamaliBase) * quantity;
                     }
                     vat_amount = Math.Round(Convert.ToDecimal(thisproducthamaliamount), 2);
                     productTotal = productTotal + vat_amount;
