@@ -55,8 +55,11 @@ namespace GalnoTix.UserSide
             Load_Perticular1();
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                decimal tomatch = Convert.ToDecimal(txt_round_off.Text);
-                total = total + tomatch;
+                decimal tomatch;
+                if (decimal.TryParse(txt_round_off.Text, out tomatch))
+                {
+                    total = total + tomatch;
+                }
             }
 
             txt_gross_amount.Text = total.ToString();
