@@ -61,9 +61,9 @@ namespace GalnoTix.UserSide
                     errormsg += "Please Enter Valid Account \n";
                     valid = false;
                 }
-                // Passes if either the pending line list or the grid source has rows, so an edit
-                // with no new lines still gets through.
-                if (vw_sales.Count == 0 && vm.vw_sales_tran.Count() == 0)
+                // Passes if either the grid source or the pending line list has rows; an edit's
+                // stored lines are loaded into both, so it still gets through.
+                if (vw_sales.Count == 0 && sales.Count == 0)
                 {
                     errormsg += "Please Enter Valid Transactions \n";
                     valid = false;
@@ -78,10 +78,11 @@ namespace GalnoTix.UserSide
                 // that match the grid.
                 calculate();
                 // A typed godown name that matches no list entry is added as a new godown;
-                // godown_id is still read from the combo selection below.
+                // godown_id is read from the combo selection, or from the new godown once saved.
+                godown_master_tbl egd = null;
                 if (cmb_godown.SelectedIndex == -1)
                 {
-                    godown_master_tbl egd = new godown_master_tbl();
+                    egd = new godown_master_tbl();
                     egd.name = cmb_godown.Text;
                     vm.godown_master_tbl.Add(egd);
                 }
@@ -91,7 +92,7 @@ namespace GalnoTix.UserSide
                 {
                     var old = new { sales_old_id = Convert.ToInt64(txtid.Text) };
                     salesmain.sales_main = vm.sales_tran_main_tbl.FirstOrDefault(r => r.id == old.sales_old_id);
-                    typeid = salesmain.sales_main.main_type;
+                    typeid = salesmain.sales_main?.main_type;
                 }
                 if (salesmain.sales_main==null)
                 {
@@ -147,7 +148,10 @@ namespace GalnoTix.UserSide
                 {
                     txt_round_off.Text = "0";
                 }
-                salesmain.sales_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+                // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+                decimal round_off;
+                decimal.TryParse(txt_round_off.Text, out round_off);
+                salesmain.sales_main.round_off = round_off;
                 if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
                 {
                     txt_gross_amount.Text = "0";
@@ -196,8 +200,12 @@ namespace GalnoTix.UserSide
                         long type = Convert.ToInt64(cmbMainType.SelectedValue);
 
                         // Only the digits of the reference are kept, so "INV-0042" gives 42. A
-                        // reference with no digits makes Convert.ToInt64 throw on an empty string.
-                        PropGetSet.CheckInsertMax("sales", Convert.ToInt64(new string(salesmain.sales_main.ref_no.Where(char.IsDigit).ToArray())), type);
+                        // reference with no digits is not checked against the maximum.
+                        string refDigits = new string(salesmain.sales_main.ref_no.Where(char.IsDigit).ToArray());
+                        if (refDigits != "")
+                        {
+                            PropGetSet.CheckInsertMax("sales", Convert.ToInt64(refDigits), type);
+                        }
                     }
                 }
                 #endregion                
@@ -207,6 +215,10 @@ namespace GalnoTix.UserSide
                 // Saves the header first so that a new invoice has its generated id before any
                 // line, tax or ledger row refers to it.
                 vm.SaveChanges();
+                if (egd != null)
+                {
+                    salesmain.sales_main.godown_id = egd.id;
+                }
 
                 #region updation of rate and stock in SDC for sales
                 long? inserted_id = 0;
@@ -303,7 +315,7 @@ namespace GalnoTix.UserSide
 
                 #region Updation of rate and stock in SQC for sales
                 // Same balance update for quotations; here the other-billing total comes straight
-                // from saved sales lines, leaving out this line's own id.
+                // from saved sales lines, leaving out this invoice's own lines.
                 inserted_id = 0;
                 islast = false;
                 SQC_ids = new List<long>();
@@ -318,7 +330,7 @@ namespace GalnoTix.UserSide
                             islast = false;
                             inserted_id = item.SQC_master_id;
                         }
-                        decimal? Qty = vm.sales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.id != item.id).Sum(r => r.Qty);
+                        decimal? Qty = vm.sales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.sales_master_id != salesmain.sales_main.id).Sum(r => r.Qty);
                         decimal? Qty1 = sales.Where(r => r.SQC_tran_id == item.SQC_tran_id).Sum(r => r.Qty);
                         var SQC = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == item.SQC_tran_id);
                         if (SQC != null)
@@ -394,7 +406,7 @@ namespace GalnoTix.UserSide
                             islast = false;
                             inserted_id = item.SO_master_id;
                         }
-                        decimal? Qty = vm.sales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.id != item.id).Sum(r => r.Qty);
+                        decimal? Qty = vm.sales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.sales_master_id != salesmain.sales_main.id).Sum(r => r.Qty);
                         decimal? Qty1 = sales.Where(r => r.SO_tran_id == item.SO_tran_id).Sum(r => r.Qty);
                         var SO = vm.SO_tran_tbl.FirstOrDefault(r => r.id == item.SO_tran_id);
                         if (SO != null)
@@ -614,7 +626,7 @@ namespace GalnoTix.UserSide
                             // off as grace. Example: (1000 gross - 200 paid) × 2 / 100 × (6 - 1) =
                             // 80.
                             long days = Convert.ToInt64(timevalue.Value.TotalDays);
-                            intrst = (((salesmain.sales_main.gross_amount - salesmain.sales_main.cash_paid) * rate.rate) / round )*  Convert.ToDecimal(days-1);
+                            intrst = (((salesmain.sales_main.gross_amount - salesmain.sales_main.cash_paid) * rate.rate) / round )*  Convert.ToDecimal(Math.Max(days-1, 0));
                         }
                         salesmain.sales_main.isPaid = false;
                     }
