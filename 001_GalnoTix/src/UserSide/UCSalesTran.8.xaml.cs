@@ -108,18 +108,18 @@ namespace GalnoTix.UserSide
                 var rowContainer = dataGrid.ItemContainerGenerator
                     .ContainerFromIndex(dataGrid.SelectedIndex) as DataGridRow;
                 // rowContainer can be null when the selected row has no generated container, for
-                // example a virtualized row scrolled out of view.
-                if (e.Key == Key.Delete && !rowContainer.IsEditing)
+                // example a virtualized row scrolled out of view; such a row is not being edited.
+                if (e.Key == Key.Delete && (rowContainer == null || !rowContainer.IsEditing))
                 {
                     //Warn for deleting the current row
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                             MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         // The grid's source is a ToList() copy of perticular_tran_list, so the
-                        // selected grid index is used as an index into the backing list.
+                        // selected item's position in that copy is its index in the backing list.
                         // Load_Perticular then rebinds a fresh copy, and calculate recomputes
                         // totals without the removed line.
-                        perticular_tran_list.RemoveAt(dataGrid.SelectedIndex);
+                        perticular_tran_list.RemoveAt(((System.Collections.IList)dataGrid.ItemsSource).IndexOf(dataGrid.SelectedItem));
                         Load_Perticular();
                         calculate();
                     }
@@ -133,7 +133,7 @@ namespace GalnoTix.UserSide
             {
                 var rowContainer = dataGrid.ItemContainerGenerator
                     .ContainerFromIndex(dataGrid.SelectedIndex) as DataGridRow;
-                if (e.Key == Key.Delete && !rowContainer.IsEditing)
+                if (e.Key == Key.Delete && (rowContainer == null || !rowContainer.IsEditing))
                 {
                     //Warn for deleting the current row
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
@@ -141,7 +141,7 @@ namespace GalnoTix.UserSide
                     {
                         // Same removal as the first grid, applied to perticular_tran_list1 and its
                         // own grid, followed by the same recalculation.
-                        perticular_tran_list1.RemoveAt(dataGrid.SelectedIndex);
+                        perticular_tran_list1.RemoveAt(((System.Collections.IList)dataGrid.ItemsSource).IndexOf(dataGrid.SelectedItem));
                         Load_Perticular1();
                         calculate();
                     }
