@@ -230,7 +230,7 @@ namespace GalnoTix.UserSide
             su.perticular_on = cmb_on.Text;
             // A percent other than 0 takes precedence and its amount is worked out below;
             // otherwise txt_amount is used as a fixed amount and must parse as a decimal.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 su.amount = 0;
                 su.percent = Convert.ToDecimal(txt_per.Text);
@@ -269,7 +269,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                if (cmb_on.SelectedIndex == 1 && su.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && su.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text)) { txt_net_amount.Text = "0"; }
 
