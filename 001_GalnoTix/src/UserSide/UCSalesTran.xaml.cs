@@ -109,21 +109,21 @@ namespace GalnoTix.UserSide
 
             if (dg != null && dg.SelectedIndex != -1)
             {
-                // The container can be null when the selected row is virtualised out of view; the
-                // IsEditing check below would then throw.
+                // The container can be null when the selected row is virtualised out of view; such
+                // a row is not being edited.
                 DataGridRow dgr = (DataGridRow)(dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex));
 
 
                 // Delete is ignored while the row is being edited, so the key still removes
                 // characters inside the cell.
-                if (e.Key == Key.Delete && !dgr.IsEditing)
+                if (e.Key == Key.Delete && (dgr == null || !dgr.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                                         MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // Removes by grid index, which works only because the grid is bound to a
-                        // fresh copy of this same list in the same order.
-                        perticular_tran_list.RemoveAt(dg.SelectedIndex);
+                        // The grid is bound to a fresh copy of this same list in the same order,
+                        // so the selected item's position in that copy is its index in the list.
+                        perticular_tran_list.RemoveAt(((System.Collections.IList)dg.ItemsSource).IndexOf(dg.SelectedItem));
                         Load_Perticular();
                         // Totals are recomputed after every removal, so net amount never includes
                         // a deleted charge line.
@@ -143,12 +143,12 @@ namespace GalnoTix.UserSide
                 DataGridRow dgr = (DataGridRow)(dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex));
 
 
-                if (e.Key == Key.Delete && !dgr.IsEditing)
+                if (e.Key == Key.Delete && (dgr == null || !dgr.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",
                                         MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(dg.SelectedIndex);
+                        perticular_tran_list1.RemoveAt(((System.Collections.IList)dg.ItemsSource).IndexOf(dg.SelectedItem));
                         Load_Perticular1();
                         calculate();
                     }
