@@ -45,10 +45,10 @@ namespace GalnoTix.UserSide
         {
             InitializeComponent();
             // The default range covers the financial year, from 1 April of CurrentYear to 31 March
-            // of the next year, in dd/MM/yyyy form.
-            String from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // of the next year, in the current culture's short date format.
+            String from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
-            String to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            String to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             this.grdItem.PreviewKeyDown += new KeyEventHandler(GrdItem_PreviewKeyDown);
@@ -198,7 +198,7 @@ namespace GalnoTix.UserSide
 
             // A null id converts to "", so blank rows and summary rows (Opening/Total/Closing,
             // which have no id) open nothing.
-            if (Convert.ToString(ID) == "" || ID == 0)
+            if ((Convert.ToString(ID) == "" || ID == 0) && (grdItem.CurrentCellInfo != null) && grdItem.Columns.IndexOf(grdItem.CurrentCellInfo.Column) < mid)
             {
                 return;
             }
@@ -248,9 +248,10 @@ namespace GalnoTix.UserSide
                                 where (r.EntryDate >= @from && r.EntryDate <= to) && r.entity == 0 || (r.EntryDate < @from)
                                 select r;
 
-            // Only one number field is searched, chosen by cmb_textnos. An empty search text still
-            // applies Contains, which matches any non-null value.
-            if (cmb_textnos.SelectedIndex == 0)
+            // Only one number field is searched, chosen by cmb_textnos. Contains on an empty search
+            // text matches any non-null value. The Batch No filter is on by default, so it is
+            // skipped for empty search text to keep null batch rows.
+            if (cmb_textnos.SelectedIndex == 0 && txt_search.Text != string.Empty)
             {
                 if (balanceQry != null)
                     balanceQry = balanceQry.Where(r => r.batch_no.Contains(txt_search.Text));
@@ -486,7 +487,10 @@ namespace GalnoTix.UserSide
                 if (balance_qty == null || other_location_stock_tran == null || (balance_qty.Count() <= 0 && other_location_stock_tran.Count() <= 0))
                 {
                     if (!(total > 0))
+                    {
+                        AL.RemoveRange(c, AL.Count - c);
                         continue;
+                    }
                 }
 
                 // Total row: qty is opening plus inward and qty1 is outward. Closing = qty - qty1.
