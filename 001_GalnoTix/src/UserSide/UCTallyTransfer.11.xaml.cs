@@ -79,7 +79,7 @@ namespace GalnoTix.UserSide
                 XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/INSTRUMENTDATE").InnerText = payment.TrDate.Value.ToString("yyyyMMdd");
                 // The allocation NAME is a new GUID each time, so no two allocations share a name.
                 XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/NAME").InnerText = Convert.ToString(Guid.NewGuid());
-                XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(payment.Amount * value);
+                XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(payment.Amount);
             }
             else
             {
@@ -132,7 +132,7 @@ namespace GalnoTix.UserSide
                 XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/DATE").InnerText = payment.TrDate.Value.ToString("yyyyMMdd");
                 XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/INSTRUMENTDATE").InnerText = payment.TrDate.Value.ToString("yyyyMMdd");
                 XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/NAME").InnerText = Convert.ToString(Guid.NewGuid());
-                XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(payment.Amount * value);
+                XMLDoc.SelectSingleNode(@"//VOUCHER/ALLLEDGERENTRIES.LIST[2]/BANKALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(payment.Amount);
             }
             else
             {
@@ -232,9 +232,8 @@ namespace GalnoTix.UserSide
             var company = vm.vw_Tally_Account.FirstOrDefault(r => r.id == debit.Account_Id);
             XMLDoc.SelectSingleNode(@"//VOUCHER/STATENAME").InnerText = Convert.ToString(company.states);
             XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.GSTIN);
-            // This second write to PARTYGSTIN replaces the value set on the line above, so
-            // Tax_Reg_No is what ends up in the XML.
-            XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.Tax_Reg_No);
+            // Tax_Reg_No goes into PARTYGSTIN only when the account has no GSTIN.
+            if (string.IsNullOrEmpty(company.GSTIN)) XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.Tax_Reg_No);
             XMLDoc.SelectSingleNode(@"//VOUCHER/VOUCHERNUMBER").InnerText = Convert.ToString(debit.TrNo);
             XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYLEDGERNAME").InnerText = Convert.ToString(debit.Name);
             XMLDoc.SelectSingleNode(@"//VOUCHER/BASICBASEPARTYNAME").InnerText = Convert.ToString(company.Name);
@@ -291,7 +290,7 @@ namespace GalnoTix.UserSide
             XMLDoc.SelectSingleNode(@"//VOUCHER/STATENAME").InnerText = Convert.ToString(company.states);
 
             XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.GSTIN);
-            XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.Tax_Reg_No);
+            if (string.IsNullOrEmpty(company.GSTIN)) XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYGSTIN").InnerText = Convert.ToString(company.Tax_Reg_No);
 
             XMLDoc.SelectSingleNode(@"//VOUCHER/VOUCHERNUMBER").InnerText = Convert.ToString(credit.TrNo);
             XMLDoc.SelectSingleNode(@"//VOUCHER/PARTYLEDGERNAME").InnerText = Convert.ToString(credit.Name);
