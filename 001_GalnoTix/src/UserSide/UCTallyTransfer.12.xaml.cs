@@ -68,7 +68,7 @@ namespace GalnoTix.UserSide
             dOCUMENTNUMBER.InnerText = acc.GSTIN;
 
             XmlNode CLIENTVATNUMBER = doc.SelectSingleNode("//VOUCHER/PARTYGSTIN");
-            CLIENTVATNUMBER.InnerText = acc.Tax_Reg_No;
+            if (string.IsNullOrEmpty(acc.GSTIN)) CLIENTVATNUMBER.InnerText = acc.Tax_Reg_No;
 
             XmlNode vOUCHERNUMBER = doc.SelectSingleNode("//VOUCHER/VOUCHERNUMBER");
             vOUCHERNUMBER.InnerText = Convert.ToString(debit.TrNo); ;
@@ -164,7 +164,7 @@ namespace GalnoTix.UserSide
             dOCUMENTNUMBER.InnerText = acc.GSTIN;
 
             XmlNode CLIENTVATNUMBER = doc.SelectSingleNode("//VOUCHER/PARTYGSTIN");
-            CLIENTVATNUMBER.InnerText = acc.Tax_Reg_No;
+            if (string.IsNullOrEmpty(acc.GSTIN)) CLIENTVATNUMBER.InnerText = acc.Tax_Reg_No;
 
             XmlNode vOUCHERNUMBER = doc.SelectSingleNode("//VOUCHER/VOUCHERNUMBER");
             vOUCHERNUMBER.InnerText = Convert.ToString(credit.TrNo); ;
