@@ -108,9 +108,9 @@ namespace GalnoTix.UserSide
 
                 first++;
             }
-            // These throw if no start date was selected.
-            int fromYear = txt_from.SelectedDate.Value.Year;
-            int fromMonth = txt_from.SelectedDate.Value.Month;
+            // These fall back to the default date if no start date was selected.
+            int fromYear = txt_from.SelectedDate.GetValueOrDefault().Year;
+            int fromMonth = txt_from.SelectedDate.GetValueOrDefault().Month;
 
 
 
@@ -313,12 +313,12 @@ namespace GalnoTix.UserSide
                 (fileName, null);
             // The raw text is post-processed before writing: "#4;" gains a leading ampersand to
             // become a character reference, and the inventory list element carrying the UDF
-            // namespace declaration is renamed, so these replacements depend on the exact text the
-            // voucher builders emit.
+            // namespace declaration has that declaration removed, so these replacements depend on
+            // the exact text the voucher builders emit.
             Twriter.WriteRaw(text
                 .Replace("#4;", "&#4;").Replace
                 ("ALLINVENTORYENTRIES.LIST xmlns:UDF=\"TallyUDF\"",
-                "ALLINVENTORYENTRIES.LIST4"));
+                "ALLINVENTORYENTRIES.LIST"));
             // Closing flushes the writer; without it the file may be left incomplete or locked.
             Twriter.Close();
             MessageBox.Show("Completed");
