@@ -118,9 +118,9 @@ namespace GalnoTix.UserSide
                 xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = dr.godown;
                 XmlNode xnBatchAmt = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT");
                 xnBatchAmt.ParentNode.RemoveChild(xnBatchAmt);
-                xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
+                xnActQty = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 xnActQty.InnerText = Convert.ToString(dr.remaining_qty) + " " + dr.Unit;
-                xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                xnBilledQty = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 xnBilledQty.InnerText = Convert.ToString(dr.remaining_qty) + " " + dr.Unit;
 
 
@@ -244,9 +244,9 @@ namespace GalnoTix.UserSide
                 xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = dr.godown;
                 XmlNode xnBatchAmt = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT");
                 xnBatchAmt.ParentNode.RemoveChild(xnBatchAmt);
-                xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
+                xnActQty = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 xnActQty.InnerText = Convert.ToString(dr.remaining_qty) + " " + dr.Unit;
-                xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                xnBilledQty = xd.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 xnBilledQty.InnerText = Convert.ToString(dr.remaining_qty) + " " + dr.Unit;
 
 
