@@ -38,6 +38,9 @@ namespace GalnoTix.UserSide
             foreach (var SO_id in PropGetSet.SO_ids)
             {
                 i++;
+                // An order whose lines are already in this bill has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = wcash_sales.Exists(r => r.SO_master_id == SO_id);
         
                 foreach (var item in vm.SO_tran_tbl.Where(r => r.SO_master_id == SO_id).ToList())   
                 {
@@ -150,7 +153,7 @@ namespace GalnoTix.UserSide
 
                 // Rows with status 1 go to the first tax grid and rows with status 2 go to the
                 // second grid.
-                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 1).ToList())
+                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     var obj = new vw_purchase_taxes_tran_tbl();
                     obj.id = Convert.ToString(item.id);
@@ -161,7 +164,7 @@ namespace GalnoTix.UserSide
                     obj.plusminus = item.plusminus;
                     perticular_tran_list.Add(obj);
                 }
-                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 2).ToList())
+                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     var obj = new vw_purchase_taxes_tran_tbl();
                     obj.id = Convert.ToString(item.id);
