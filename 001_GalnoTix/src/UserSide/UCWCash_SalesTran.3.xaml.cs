@@ -91,11 +91,10 @@ namespace GalnoTix.UserSide
 
                 if (txtStock[i].Name == "Qty")
                 {
-                    // A blank box keeps the value 0. Text that is not a number makes
-                    // Convert.ToDecimal throw a FormatException.
+                    // A blank or non-numeric box reads as 0.
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        qty = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out qty);
                     }
                 }
 
@@ -103,7 +102,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        baserate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out baserate);
                         // The base_rate box sets original_rate. The wholesale rate box fills it
                         // only if it is still empty, so the base rate wins when both are present.
                         original_rate = baserate.ToString();
@@ -114,7 +113,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        baserate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out baserate);
                         if (original_rate == "") { original_rate = baserate.ToString(); }
                     }
                     rateboxnumber = i;
@@ -123,7 +122,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        vat = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vat);
                     }
                     vatnumber = i;
                 }
@@ -131,7 +130,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cgst = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgst);
                     }
                     cgstnumber = i;
                 }
@@ -139,7 +138,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        sgst = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgst);
                     }
                     sgstnumber = i;
                 }
@@ -147,7 +146,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        igst = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igst);
                     }
                     igstnumber = i;
                 }
@@ -155,7 +154,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cess = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cess);
                     }
                     cessnumber = i;
                 }
@@ -163,49 +162,49 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        vatper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vatper);
                     }
                 }
                 if (txtStock[i].Name == "CGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cgstper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgstper);
                     }
                 }
                 if (txtStock[i].Name == "SGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        sgstper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgstper);
                     }
                 }
                 if (txtStock[i].Name == "IGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        igstper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igstper);
                     }
                 }
                 if (txtStock[i].Name == "Cess_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cessper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cessper);
                     }
                 }
                 if (txtStock[i].Name == "Disc_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        discper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out discper);
                     }
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        disc = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out disc);
                     }
                     discountnumber = i;
                 }
@@ -213,14 +212,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schemeper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out schemeper);
                     }
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schemeamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out schemeamt);
                     }
                     schemenumber = i;
                 }
@@ -228,14 +227,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expper = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out expper);
                     }
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out expamt);
                     }
                     expnumber = i;
                 }
@@ -320,31 +319,32 @@ namespace GalnoTix.UserSide
                 decimal Reverseigstamt = Math.Round(ReverseBaseAmt * igstper / 100, 2);
                 decimal Reversecessamt = Math.Round(ReverseBaseAmt * cessper / 100, 2);
 
-                if (vatper != 0)
-                {
-                    // VAT is peeled off the same way. A base of 1050 at 5% gives 1000 and VAT of
-                    // 50. With no VAT rate, the VAT amount already in the box is taken off as a
-                    // flat sum instead.
-                    decimal ReverseBaseAmtAfVat = Math.Round((100 * ReverseBaseAmt) / (100 + vatper), 8);
-                    vat = Math.Round(ReverseBaseAmtAfVat * vatper / 100, 2);
-                    ReverseBaseAmt = ReverseBaseAmtAfVat;
-                }
-                else
+                // With no VAT or expense rate, the amount already in its box is taken off as a
+                // flat sum first.
+                if (vatper == 0)
                 {
                     ReverseBaseAmt -= vat;
                 }
-
-                if (expper != 0)
-                {
-                    // Expense is peeled off like VAT: base × 100 / (100 + expper). With no rate,
-                    // the flat amount is subtracted.
-                    decimal ReverseBaseAmtAfExp = Math.Round((100 * ReverseBaseAmt) / (100 + expper), 8);
-                    expamt = Math.Round(ReverseBaseAmtAfExp * expper / 100, 2);
-                    ReverseBaseAmt = ReverseBaseAmtAfExp;
-                }
-                else
+                if (expper == 0)
                 {
                     ReverseBaseAmt -= expamt;
+                }
+
+                if (vatper != 0 || expper != 0)
+                {
+                    // VAT and expense rates are peeled off the same way, together in one step,
+                    // since both are charged on the same amount. A base of 1050 at VAT 5% gives
+                    // 1000 and VAT of 50; 1100 at VAT 5% and expense 5% gives 1000, 50 and 50.
+                    decimal ReverseBaseAmtAfVat = Math.Round((100 * ReverseBaseAmt) / (100 + vatper + expper), 8);
+                    if (vatper != 0)
+                    {
+                        vat = Math.Round(ReverseBaseAmtAfVat * vatper / 100, 2);
+                    }
+                    if (expper != 0)
+                    {
+                        expamt = Math.Round(ReverseBaseAmtAfVat * expper / 100, 2);
+                    }
+                    ReverseBaseAmt = ReverseBaseAmtAfVat;
                 }
 
                 if (schemeper != 0)
@@ -378,14 +378,14 @@ namespace GalnoTix.UserSide
 
                 // All amount boxes are detached first and then filled, so no box's change event
                 // recalculates the line partway through the write-back.
-                txtStock[vatnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[expnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[cgstnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[sgstnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[igstnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[cessnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[discountnumber].TextChanged -= txtStock_TextChanged;
-                txtStock[schemenumber].TextChanged -= txtStock_TextChanged;
+                if (vatnumber != 0) { txtStock[vatnumber].TextChanged -= txtStock_TextChanged; }
+                if (expnumber != 0) { txtStock[expnumber].TextChanged -= txtStock_TextChanged; }
+                if (cgstnumber != 0) { txtStock[cgstnumber].TextChanged -= txtStock_TextChanged; }
+                if (sgstnumber != 0) { txtStock[sgstnumber].TextChanged -= txtStock_TextChanged; }
+                if (igstnumber != 0) { txtStock[igstnumber].TextChanged -= txtStock_TextChanged; }
+                if (cessnumber != 0) { txtStock[cessnumber].TextChanged -= txtStock_TextChanged; }
+                if (discountnumber != 0) { txtStock[discountnumber].TextChanged -= txtStock_TextChanged; }
+                if (schemenumber != 0) { txtStock[schemenumber].TextChanged -= txtStock_TextChanged; }
                 if (discountnumber != 0) { txtStock[discountnumber].Text = Convert.ToString(disc); }
                 if (vatnumber != 0) { txtStock[vatnumber].Text = Convert.ToString(vat); }
                 if (expnumber != 0) { txtStock[expnumber].Text = Convert.ToString(expamt); }
@@ -395,14 +395,14 @@ namespace GalnoTix.UserSide
                 if (cessnumber != 0) { txtStock[cessnumber].Text = Convert.ToString(Reversecessamt); }
                 if (schemenumber != 0) { txtStock[schemenumber].Text = Convert.ToString(schemeamt); }
 
-                txtStock[schemenumber].TextChanged += txtStock_TextChanged;
-                txtStock[expnumber].TextChanged += txtStock_TextChanged;
-                txtStock[vatnumber].TextChanged += txtStock_TextChanged;
-                txtStock[cgstnumber].TextChanged += txtStock_TextChanged;
-                txtStock[sgstnumber].TextChanged += txtStock_TextChanged;
-                txtStock[igstnumber].TextChanged += txtStock_TextChanged;
-                txtStock[cessnumber].TextChanged += txtStock_TextChanged;
-                txtStock[discountnumber].TextChanged += txtStock_TextChanged;
+                if (schemenumber != 0) { txtStock[schemenumber].TextChanged += txtStock_TextChanged; }
+                if (expnumber != 0) { txtStock[expnumber].TextChanged += txtStock_TextChanged; }
+                if (vatnumber != 0) { txtStock[vatnumber].TextChanged += txtStock_TextChanged; }
+                if (cgstnumber != 0) { txtStock[cgstnumber].TextChanged += txtStock_TextChanged; }
+                if (sgstnumber != 0) { txtStock[sgstnumber].TextChanged += txtStock_TextChanged; }
+                if (igstnumber != 0) { txtStock[igstnumber].TextChanged += txtStock_TextChanged; }
+                if (cessnumber != 0) { txtStock[cessnumber].TextChanged += txtStock_TextChanged; }
+                if (discountnumber != 0) { txtStock[discountnumber].TextChanged += txtStock_TextChanged; }
 
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                 if (rateboxnumber != 0 && qty != 0)
@@ -456,11 +456,11 @@ namespace GalnoTix.UserSide
                         // A line's freight share is total freight × its own base ÷ the sum of all
                         // bases. For example, freight of 100 over a total value of 10000 gives a
                         // line worth 2500 a share of 25.
-                        frightshare = frightamt / totalfrightbase * (qty * baserate);
+                        frightshare = totalfrightbase == 0 ? 0 : frightamt / totalfrightbase * (qty * baserate);
                     }
                     else
                     {
-                        frightshare = frightamt / totalfrightbase * qty;
+                        frightshare = totalfrightbase == 0 ? 0 : frightamt / totalfrightbase * qty;
                     }
                     // On the row path, the freight share takes the place of the expense amount,
                     // whatever percentage the row held.
@@ -473,11 +473,11 @@ namespace GalnoTix.UserSide
                     decimal? hamalishare = 0;
                     if (hamaliseting == 0)
                     {
-                        hamalishare = hamaliamt / totalhamalibase * (qty * baserate);
+                        hamalishare = totalhamalibase == 0 ? 0 : hamaliamt / totalhamalibase * (qty * baserate);
                     }
                     else
                     {
-                        hamalishare = hamaliamt / totalhamalibase * qty;
+                        hamalishare = totalhamalibase == 0 ? 0 : hamaliamt / totalhamalibase * qty;
                     }
                     // On the row path, the hamali share is put in the VAT amount and added to the
                     // amount before GST, together with the freight share.
