@@ -41,8 +41,9 @@ namespace GalnoTix.UserSide
                 // The round-off is added last, after every charge line.
                 if (chk_manual.IsChecked == true && txt_round_off.Text != "")
                 {
-                    decimal all = Convert.ToDecimal(txt_round_off.Text);
-                    sum = sum + all;
+                    decimal all;
+                    if (decimal.TryParse(txt_round_off.Text, out all))
+                        sum = sum + all;
                 }
                 txt_gross_amount.Text = sum.ToString();
                 // This overwrites the gross, round-off included, with the net.
