@@ -34,8 +34,8 @@ namespace GalnoTix.UserSide
                 str += "Please Enter Valid Account " + "\n";
                 validate = false;
             }
-            // Saving is allowed when either the grid or the stored view has lines.
-            if (vw_wcash_sales.Count == 0 && vm.vw_wcash_sales_tran.Count() == 0)
+            // Saving is allowed when either the grid or the line list has lines.
+            if (vw_wcash_sales.Count == 0 && wcash_sales.Count == 0)
             {
                 str += "Please Enter Valid Transactions " + "\n";
                 validate = false;
@@ -53,10 +53,11 @@ namespace GalnoTix.UserSide
 
 
             // A godown name typed but not in the list is added as a new master row. godown_id
-            // below is still read from SelectedValue.
+            // is set to its id once it has been saved.
+            godown_master_tbl gm = null;
             if (cmb_godown.SelectedIndex == -1)
             {
-                var gm = new godown_master_tbl();
+                gm = new godown_master_tbl();
                 gm.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(gm);
             }
@@ -67,7 +68,7 @@ namespace GalnoTix.UserSide
 
                 var tempid = new { wcash_sales_old_id = Convert.ToInt64(txtid.Text) };
                 wcash_sales_main = vm.wcash_sales_tran_main_tbl.FirstOrDefault(r => r.id == tempid.wcash_sales_old_id);
-                selectedTran_main_Type = wcash_sales_main.main_type;
+                selectedTran_main_Type = wcash_sales_main?.main_type;
 
             }
             // If the id matches no row, a new header is used instead.
@@ -125,7 +126,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            wcash_sales_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            wcash_sales_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -172,11 +176,11 @@ namespace GalnoTix.UserSide
                     vm.cs_billing_configration_tbl.FirstOrDefault(r => r.id == main_type_id).current_billing += 1;
                 }
 
-                if (!string.IsNullOrEmpty(wcash_sales_main.ref_no))
+                if (!string.IsNullOrEmpty(wcash_sales_main.ref_no) && wcash_sales_main.ref_no.Any(c => char.IsDigit(c)))
                 {
                     long type_id = Convert.ToInt64(cmbMainType.SelectedValue);
                     // Only the digits of ref_no are kept, so "WC-0042" gives 42. A ref_no with no
-                    // digits gives an empty string, which Convert.ToInt64 cannot parse.
+                    // digits is skipped, as an empty string cannot be parsed.
                     PropGetSet.CheckInsertMax("wcash", Convert.ToInt64(new string(wcash_sales_main.ref_no.Where(c => char.IsDigit(c)).ToArray())), type_id);
                 }
 
@@ -187,6 +191,11 @@ namespace GalnoTix.UserSide
             // Pending changes go through vm.UndoUpdates before the header is saved.
             vm.UndoUpdates(vm);
             vm.SaveChanges();
+            if (gm != null)
+            {
+                wcash_sales_main.godown_id = gm.id;
+                vm.SaveChanges();
+            }
 
 
             #region Update SDC Qty
@@ -301,8 +310,8 @@ namespace GalnoTix.UserSide
                     }
 
                     // Unlike the challan pass, prior use here comes from saved wholesale cash sale
-                    // rows only.
-                    var inwards = vm.wcash_sales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    // rows only, leaving out this sale's own rows.
+                    var inwards = vm.wcash_sales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.wcash_sales_master_id != wcash_sales_main.id).Sum(r => r.Qty);
                     var sales = wcash_sales.Where(r => r.SQC_tran_id == item.SQC_tran_id).Sum(r => r.Qty);
                     var po_order_no = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == item.SQC_tran_id);
                     if (po_order_no != null)
@@ -378,7 +387,7 @@ namespace GalnoTix.UserSide
                         tmp_id = item.SO_master_id;
                     }
 
-                    var inwards = vm.wcash_sales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    var inwards = vm.wcash_sales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.wcash_sales_master_id != wcash_sales_main.id).Sum(r => r.Qty);
                     var sales = wcash_sales.Where(r => r.SO_tran_id == item.SO_tran_id).Sum(r => r.Qty);
                     var po_order_no = vm.SO_tran_tbl.FirstOrDefault(r => r.id == item.SO_tran_id);
                     if (po_order_no != null)
