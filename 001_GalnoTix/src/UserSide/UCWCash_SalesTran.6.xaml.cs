@@ -230,7 +230,7 @@ namespace GalnoTix.UserSide
             // A nonzero percent takes priority and the amount is worked out below. Otherwise the
             // typed amount is used as it is. A value that is not a number makes Convert.ToDecimal
             // throw.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 p.amount = 0;
                 p.percent = Convert.ToDecimal(txt_per.Text);
@@ -278,9 +278,9 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                // In the second list, both branches test SelectedIndex 1, so only the net amount
-                // branch can run. For any other selection, the percent entry keeps an amount of 0.
-                if (cmb_on.SelectedIndex == 1)
+                // In the second list, a percent charge on option 0 (Net Amount) uses
+                // txt_net_amount and on option 1 (Gross Amount) uses txt_gross_amount.
+                if (cmb_on.SelectedIndex == 0)
                 {
                     if (p.percent != 0)
                     {
