@@ -34,6 +34,9 @@ namespace GalnoTix.UserSide
             foreach (var id in PropGetSet.SDC_ids)//DC
             {
                 count += 1;
+                // A challan whose lines are already in this bill has its charge rows there too,
+                // so they are not added again below.
+                bool alreadyPulled = wcash_sales.Exists(r => r.SDC_master_id == id);
 
                 foreach (SDC_tran_tbl item in vm.SDC_tran_tbl.Where(r => r.SDC_master_id == id).ToList())//DC Tran
                 {
@@ -134,7 +137,7 @@ namespace GalnoTix.UserSide
                 }
 
                 //Perticular
-                foreach (var item in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == id && r.status == 1).ToList())
+                foreach (var item in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     var pt = new vw_purchase_taxes_tran_tbl();
                     pt.id = Convert.ToString(item.id);
@@ -151,7 +154,7 @@ namespace GalnoTix.UserSide
 
                 //Perticular-1
 
-                foreach (var item in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == id && r.status == 2).ToList())
+                foreach (var item in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     var pt = new vw_purchase_taxes_tran_tbl();
                     pt.id = Convert.ToString(item.id);
@@ -329,7 +332,8 @@ namespace GalnoTix.UserSide
 
             // The mail is sent on the background worker with the sale header and the selected
             // customer. The print above runs only for a saved invoice.
-            worker.RunWorkerAsync(p);
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(p);
         }
         #endregion
 
