@@ -330,8 +330,8 @@ namespace GalnoTix.UserSide
                 SO_tran_tbl stpSO_tbl = dbSmart.SO_tran_tbl.Where(x => x.id == so_id).Single();
                 SO_id = stpSO_tbl.id;
                 // Status 4 means the pulled row counts as a sales order. Any other status files
-                // the same id under the quotation reference instead, and the order number and date
-                // are taken from its linked quotation.
+                // its linked quotation id under the quotation reference instead, and the order
+                // number and date are taken from that quotation.
                 if (stpSO_tbl.status_id == 4)
                     isSO = true;
                 else
@@ -365,7 +365,7 @@ namespace GalnoTix.UserSide
                     stock_id = stpSO_tbl.stock_id,
                     unit_id = stpSO_tbl.unit_id,
                     SO_tran_id = isSO == true ? stpSO_tbl.id : (long?)null,
-                    SQC_tran_id = isSO == false ? stpSO_tbl.id : (long?)null,
+                    SQC_tran_id = isSO == false ? stpSO_tbl.SQC_tran_id : (long?)null,
                 };
                 _trans.Add(st);
                 _vw_trans.Add(new vw_wcash_sales_tran() 
@@ -378,7 +378,7 @@ namespace GalnoTix.UserSide
                     rate_per_borne = st.rate_per_borne, rate_per_literkgs = st.rate_per_literkgs, sale_amount = st.sale_amount,
                     stock_id = st.stock_id, unit_name = stpSO_tbl.stock.item.unit.unit_name, unit_id = st.unit_id,
                     SO_tran_id = isSO == true ? stpSO_tbl.id : (long?)null,
-                    SQC_tran_id = isSO == false ? stpSO_tbl.id : (long?)null,
+                    SQC_tran_id = isSO == false ? stpSO_tbl.SQC_tran_id : (long?)null,
                     SO_no=st.SO_tran_id!=null ? stpSO_tbl.so_no : stpSO_tbl.SQC_tran.qc_no,
                     sqc_date=stpSO_tbl.SQC_tran_id==null ? (DateTime?) null :stpSO_tbl.SQC_tran.qc_date  ,so_date=stpSO_tbl.order_date
                 });
@@ -397,7 +397,7 @@ namespace GalnoTix.UserSide
 
                 Remaining_stock.setState(true);
 
-                cmb_account.Text = stpSO_tbl.account_id.ToString();
+                cmb_account.SelectedValue = stpSO_tbl.account_id;
 
                 txt_ref_no.Text = isSO == true ? stpSO_tbl.so_no.ToString() : stpSO_tbl.SQC_tran.qc_no.ToString();
 
@@ -596,11 +596,14 @@ namespace GalnoTix.UserSide
 
                 _wcash_sales_main = main;
 
-                // The in-memory lines are replaced with the database rows behind the loaded
-                // results, so any unsaved lines added above are discarded here.
-                _trans = new List<wcash_sales_tran_tbl>();
-                List<long> _lids = trans.Select(x => x.trad_tran_id).ToList();
-                _trans = dbSmart.wcash_sales_tran_tbl.Where(x => _lids.Contains(x.id)).ToList();
+                // When editing a saved bill, the in-memory lines are replaced with the database
+                // rows behind the loaded results.
+                if (tran_id != 0)
+                {
+                    _trans = new List<wcash_sales_tran_tbl>();
+                    List<long> _lids = trans.Select(x => x.trad_tran_id).ToList();
+                    _trans = dbSmart.wcash_sales_tran_tbl.Where(x => _lids.Contains(x.id)).ToList();
+                }
 
                 var sids = trans.Select(x => x.stock_id).ToList();
                 _StockItems = dbSmart.vw_stock_master_tran_tbl.Where(x => sids.Contains(x.stock_id)).Select(x => new StockItem
@@ -628,26 +631,25 @@ namespace GalnoTix.UserSide
                         if (SDC_vw_tran_CST > 0)
                         {
                             // Worked example: a grosstotal of 1180 with a CST sum of 180 gives per
-                            // = 180/1180/100 + 1, about 1.0015. So excAmt = 1180 / 1.0015, about
-                            // 1178.2, which rounds to 1178. The CST, VAT and AMT sums therefore
-                            // shift the gross amount only slightly, and the tax shown is
+                            // = 180/1180 + 1, about 1.1525. So excAmt = 1180 / 1.1525, about
+                            // 1023.8, which rounds to 1024. The tax shown is
                             // grosstotal minus this rounded figure. A grosstotal of zero makes
                             // this division throw.
-                            per = (SDC_vw_tran_CST/ (decimal)grosstotal / 100) + 1;
+                            per = (SDC_vw_tran_CST/ (decimal)grosstotal) + 1;
                             excAmt = (decimal)grosstotal / per;
                             excAmt = Math.Round(excAmt, 0);
                             txt_gross_amount.Text = Convert.ToDecimal(excAmt).ToString("######0.00");
                         }
                         else if (SDC_vw_tran_VAT > 0)
                         {
-                            per = (SDC_vw_tran_VAT/ (decimal)grosstotal / 100) + 1;
+                            per = (SDC_vw_tran_VAT/ (decimal)grosstotal) + 1;
                             excAmt = (decimal)grosstotal / per;
                             excAmt = Math.Round(excAmt, 0);
                             txt_gross_amount.Text = Convert.ToDecimal(excAmt).ToString("######0.00");
                         }
                         else if (SDC_vw_tran_AMT > 0)
                         {
-                            per = (SDC_vw_tran_AMT/ (decimal)grosstotal / 100) + 1;
+                            per = (SDC_vw_tran_AMT/ (decimal)grosstotal) + 1;
                             excAmt = (decimal)grosstotal / per;
                             excAmt = Math.Round(excAmt, 0);
                             txt_gross_amount.Text = Convert.ToDecimal(excAmt).ToString("######0.00");
@@ -876,9 +878,12 @@ namespace GalnoTix.UserSide
 
                 _wcash_sales_main = main;
 
-                _trans = new List<wcash_sales_tran_tbl>();
-                List<long> _lids = trans.Select(x => x.trad_tran_id).ToList();
-                _trans = dbSmart.wcash_sales_tran_tbl.Where(x => _lids.Contains(x.id)).ToList();
+                if (tran_id != 0)
+                {
+                    _trans = new List<wcash_sales_tran_tbl>();
+                    List<long> _lids = trans.Select(x => x.trad_tran_id).ToList();
+                    _trans = dbSmart.wcash_sales_tran_tbl.Where(x => _lids.Contains(x.id)).ToList();
+                }
 
                 var sids = trans.Select(x => x.stock_id).ToList();
                 _StockItems = dbSmart.vw_stock_master_tran_tbl.Where(x => sids.Contains(x.stock_id)).Select(x => new StockItem
@@ -1001,11 +1006,13 @@ namespace GalnoTix.UserSide
 
                             _gross_amount.Text = rt.ToString("######0.00");
                         }
+                        else
+                            _gross_amount.Text = nettotal.ToString("######0.00");
                     double Total; decimal _TotalT;
                     Total = Convert.ToDouble(nettotal);
                     // The tax amount is the entered total minus the tax-exclusive gross amount
-                    // shown above. If no tax column had a positive sum, _gross_amount keeps its
-                    // earlier text, so this result depends on what was shown before.
+                    // shown above. If no tax column had a positive sum, _gross_amount holds the
+                    // full total, so the tax is zero.
                     _TotalT = (Convert.ToDecimal(Total) - Convert.ToDecimal(_gross_amount.Text));
                     _tax_amount.Text = _TotalT.ToString("######0.00");
                     var grosstotal = (from _qry in _trans select _qry.sale_amount).Sum();
@@ -1162,10 +1169,10 @@ namespace GalnoTix.UserSide
 
                 cmbDummy cu = (cmb_unit.SelectedItem as cmbDummy);
 
-                // Convert.ToInt32 throws on a decimal quantity such as "2.5", even though qty_kgs
-                // below is parsed as a decimal.
-                int _qBorne = txt_qty.Text == string.Empty ? 0 : Convert.ToInt32(txt_qty.Text);
-                int _qb = txt_qty.Text == string.Empty ? 0 : Convert.ToInt32(txt_qty.Text);
+                // The quantity is parsed as a decimal, as qty_kgs below is, and truncated to a
+                // whole number.
+                int _qBorne = txt_qty.Text == string.Empty ? 0 : (int)Convert.ToDecimal(txt_qty.Text);
+                int _qb = txt_qty.Text == string.Empty ? 0 : (int)Convert.ToDecimal(txt_qty.Text);
 
                 string UM = cmb_unit.Text.ToUpper();
                 // Count-style units such as bags, bori, quintal or ton are refused here. This is
