@@ -201,10 +201,24 @@ public class PostingTests
         var lines = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.Where(r => r.tran_main_id == 1).OrderBy(r => r.AccId).ToList()
             .Select(r => $"{r.AccId} {r.DR:0.##} {r.CR:0.##} {r.EntryType}");
         Assert.Equal(new[] { "7 0 600 Sales", "11 0 36 Sales", "13 0 36 Sales", "9002 672 0 Sales" }, lines);
+        // the Sales master's totals hold the lines now posted, not the first save's as well
+        var master = new KDEDBContext(PropGetSet.Server).ledger_master_tbl.Single(m => m.type == 4);
+        Assert.Equal((672m, 672m), (master.Total_Debit_Amount.Value, master.Total_Credit_Amount.Value));
         // the trial balance screen: each head's accounts (vw_trailbalance_report) totalled from their ledger lines
         var ledger = new KDEDBContext(PropGetSet.Server).vw_ledger_tran.ToList();
         var heads = vm.vw_trailbalance_report.ToList().GroupBy(t => t.ac_under, t => (long?)t.id).OrderBy(g => g.Key)
             .Select(g => ledger.Where(l => g.Contains(l.AccId)).Sum(l => l.DR - l.CR)).Where(b => b != 0);
         Assert.Equal(new decimal?[] { 672, -600, -72 }, heads);
+    }
+
+    [Fact]
+    public void LedgerBalanceCountsTheOpeningBalance()
+    {
+        using var vm = OpenCompany();
+        vm.Database.ExecuteSqlCommand("insert into ac_master_tbl (id, Name, ac_group_master) values (@p0, 'Cust X', 1)", Cust);
+        // UCAccountMaster's Save posts the opening DR 500; a sale then posts DR 672
+        PropGetSet.LedgerEntry(2, new List<ledger_tran_tbl> { PropGetSet.InsertLedgerList(2, Cust, 500, "", "", new DateTime(2024, 4, 1), Cust, Cust, true, "Opening Balance") }, Cust);
+        PropGetSet.LedgerEntry(4, new List<ledger_tran_tbl> { PropGetSet.InsertLedgerList(4, Cust, 672, "1", "", new DateTime(2024, 4, 10), null, 1, true, "Soap - 4") }, 1);
+        Assert.Equal(1172m, PropGetSet.GetLedgerBalance(Cust));
     }
 }
