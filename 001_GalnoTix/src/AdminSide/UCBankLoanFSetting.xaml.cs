@@ -74,6 +74,7 @@ namespace GalnoTix.AdminSide
                 var visb = (chkVisible.IsChecked == true ? "t" : "f");
                 var allow = (chkAllow.IsChecked == true ? "t" : "f"); ;
                 var flsetting = vm.bank_loan_field_setting_tbl.FirstOrDefault(u => u.id == id);
+                if (flsetting == null) continue;
                 flsetting.name = txtFldName.Text;
                 flsetting.is_visible = Convert.ToInt64(visb == "t" ? 1 : 0);
                 flsetting.allow_null = Convert.ToInt64(allow == "t" ? 1 : 0);

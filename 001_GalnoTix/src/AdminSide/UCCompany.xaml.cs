@@ -218,7 +218,7 @@ namespace GalnoTix.AdminSide
                 DateTime maxyr = DateTime.Now;
                 try
                 {
-                    maxyr = Convert.ToDateTime("31/03/" + (year).ToString());
+                    maxyr = DateTime.ParseExact("31/03/" + (year).ToString(), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {

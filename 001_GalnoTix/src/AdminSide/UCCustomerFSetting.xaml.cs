@@ -60,6 +60,7 @@ namespace GalnoTix.AdminSide
                 // The row is matched by the Id cell text, not by grid position, because Up and
                 // Down reorder the list.
                 customer_field_setting_tbl arti = vmcontext.customer_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (arti == null) continue;
                 arti.name = colname.Text;
                 arti.is_visible = Convert.ToInt64((is_visible == "t" ? 1 : 0));
                 arti.allow_null = Convert.ToInt64(allow_null == "t" ? 1 : 0);

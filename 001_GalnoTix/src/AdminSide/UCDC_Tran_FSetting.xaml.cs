@@ -59,6 +59,7 @@ namespace GalnoTix.AdminSide
                 // The record is looked up by the Id shown in the row, because grid position no
                 // longer matches the stored order after moves.
                 DC_tran_field_setting_tbl arti = vmcontext.DC_tran_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (arti == null) continue;
                 arti.name = colname.Text;
                 arti.is_visible = Convert.ToInt64((is_visible == "t" ? 1 : 0));
                 arti.allow_null = Convert.ToInt64(allow_null == "t" ? 1 : 0);

@@ -68,6 +68,7 @@ namespace GalnoTix.AdminSide
                 string isvisible = (chkVisible.IsChecked == true) ? "t" : "f";
                 string AllowNull = (chkdisplayname.IsChecked == true) ? "t" : "f";
                 var item_master_field = vb.employee_field_setting_tbl.FirstOrDefault(u => u.id == tblid);
+                if (item_master_field == null) continue;
                 item_master_field.name = txt_Name.Text;
                 item_master_field.is_visible = Convert.ToInt64((isvisible == "t") ? 1 : 0);
                 item_master_field.allow_null = Convert.ToInt64((AllowNull == "t") ? 1 : 0);
@@ -185,7 +186,7 @@ namespace GalnoTix.AdminSide
             List<employee_field_setting_tbl> leftList = (grditemfield.ItemsSource as IEnumerable<employee_field_setting_tbl>).ToList();
             int currentPos = page.SelectedIndex;
             // The first row cannot move up.
-            if (currentPos > 0)
+            if (currentPos > 0 && currentPos < leftList.Count)
             {
                 employee_field_setting_tbl selectedItem = page.SelectedItem as employee_field_setting_tbl;
                 leftList.RemoveAt(currentPos);

@@ -56,6 +56,7 @@ namespace GalnoTix.AdminSide
 
                 string isvisible = (chkVisible.IsChecked == true) ? "t" : "f";
                 var item_master_field = vb.expiry_report_field_setting_tbl.FirstOrDefault(u => u.id == tblid);
+                if (item_master_field == null) continue;
 
                 item_master_field.name = txt_Name.Text;
                 item_master_field.is_visible = Convert.ToInt64((isvisible == "t") ? 1 : 0);
@@ -172,7 +173,7 @@ namespace GalnoTix.AdminSide
             List<expiry_report_field_setting_tbl> leftList = (grditemfield.ItemsSource as IEnumerable<expiry_report_field_setting_tbl>).ToList();
             int currentPos = page.SelectedIndex;
             // Row 0 cannot move up.
-            if (currentPos > 0)
+            if (currentPos > 0 && currentPos < leftList.Count)
             {
                 expiry_report_field_setting_tbl selectedItem = page.SelectedItem as expiry_report_field_setting_tbl;
                 leftList.RemoveAt(currentPos);

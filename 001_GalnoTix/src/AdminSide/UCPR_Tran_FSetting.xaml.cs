@@ -27,6 +27,7 @@ namespace GalnoTix.AdminSide
             {
                 Int64 Fromtblid = Convert.ToInt64((grditemfield.GetCell(i, 0).Content as TextBlock).Text);
                 PR_tran_field_setting_tbl arti = vmcontext.PR_tran_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (arti == null) continue;
                 arti.name = (grditemfield.GetCell(i, 2).Content as TextBlock).Text.Trim();
                 arti.is_visible = (grditemfield.GetCell(i, 3).Content as CheckBox).IsChecked == true ? 1 : 0;
                 arti.allow_null = (grditemfield.GetCell(i, 4).Content as CheckBox).IsChecked == true ? 1 : 0;

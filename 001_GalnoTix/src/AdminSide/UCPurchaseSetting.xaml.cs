@@ -28,6 +28,7 @@ namespace GalnoTix.AdminSide
             {
                 Int64 Fromtblid = Convert.ToInt64((grditemfield.GetCell(i, 0).Content as TextBlock).Text);
                 purchase_report_field_setting_tbl arti = vmcontext.purchase_report_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (arti == null) continue;
                 arti.name = (grditemfield.GetCell(i, 2).Content as TextBlock).Text.Trim();
                 arti.is_visible = (grditemfield.GetCell(i, 3).Content as CheckBox).IsChecked == true ? 1 : 0;
                 // A report column is never mandatory, so allow_null stays 1 as on the sales report setting.

@@ -84,6 +84,7 @@ namespace GalnoTix.AdminSide
 
 
                 var trans = kd1.sales_tran_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (trans == null) continue;
                 trans.name = FieldName.Text;
                 trans.is_visible = Convert.ToInt64(visible == "t" ? 1 : 0);
                 trans.allow_null = Convert.ToInt64(allownull == "t" ? 1 : 0);
@@ -212,8 +213,8 @@ namespace GalnoTix.AdminSide
                 var lst = collection.ToList();
                 // Get the current index and make sure it's valid
                 var index = grid.SelectedIndex;
-                // The first row can't move up.
-                if (index > 0)
+                // The first row can't move up, and the blank new-item row isn't in the list.
+                if (index > 0 && index < lst.Count)
                 {
                     // Remove and re-insert
                     var t = grid.SelectedItem as sales_tran_field_setting_tbl;

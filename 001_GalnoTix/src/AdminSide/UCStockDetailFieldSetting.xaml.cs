@@ -75,6 +75,7 @@ namespace GalnoTix.AdminSide
                 var is_visible_check = chkgrd_1.IsChecked == true ? "t" : "f";
                 var allow_null_check = chkgrd_2.IsChecked == true ? "t" : "f";
                 var itemMDetails = (cn.stock_detail_report_field_setting_tbl.Where(Qur => Qur.id == primary_id_account2).Select(x => x)).FirstOrDefault();
+                if (itemMDetails == null) continue;
                 
                 itemMDetails.name = txtCellFieldName.Text;
                 itemMDetails.is_visible = Convert.ToInt64(is_visible_check == "t" ? 1 : 0);
@@ -214,7 +215,7 @@ namespace GalnoTix.AdminSide
             var _DataList = _ViewModel.ToList();
 
             int index = DataGrid1.SelectedIndex;
-            if (index > 0)
+            if (index > 0 && index < _DataList.Count)
             {
                 var row = DataGrid1.SelectedItem as stock_detail_report_field_setting_tbl;
                 _DataList.RemoveAt(index);

@@ -47,11 +47,12 @@ namespace GalnoTix.AdminSide
                 TextBlock tb0 = cell_0_0.Content as TextBlock;
                 TextBlock tb1 = cell_1_0.Content as TextBlock;
                 CheckBox cb = cell_2_0.Content as CheckBox;
-                // Column 0 holds the record id, and it must parse as a number that matches an
-                // existing row.
+                // Column 0 holds the record id, and it must parse as a number. A row whose id
+                // matches no stored row, such as one added in the new-item row, is skipped.
                 long Fromtblid = Convert.ToInt64(tb0.Text);
                 String istrue = (cb.IsChecked == true) ? "t" : "f";
                 var EachRow = kDE.stock_current_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (EachRow == null) continue;
                 EachRow.name = tb1.Text;
                 EachRow.is_visible = Convert.ToInt64(((istrue == "t") ? 1 : 0));
                 // On this screen a field is always saved as allow_null = 1, whatever the grid
@@ -169,7 +170,7 @@ namespace GalnoTix.AdminSide
 
             int index = dg.SelectedIndex;
             // The first row has no row above it, so it stays where it is.
-            if (index > 0)
+            if (index > 0 && index < currentzOrder.Count)
             {
                 stock_current_field_setting_tbl item = dg.SelectedItem as stock_current_field_setting_tbl;
 

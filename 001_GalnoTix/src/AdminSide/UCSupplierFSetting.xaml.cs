@@ -51,8 +51,10 @@ namespace GalnoTix.AdminSide
                 long Fromtblid = Convert.ToInt64(tb0.Text);
                 String istrue = (cb.IsChecked == true) ? "t" : "f";
                 String istrue_1 = (cb1.IsChecked == true) ? "t" : "f";
-                // The id in column 0 must match an existing supplier field row.
+                // The row is found by the id in column 0; a row with no stored id, such as one
+                // added in the new-item row, is skipped.
                 var EachRow = kDE.supplier_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (EachRow == null) continue;
                 EachRow.name = tb1.Text;
                 EachRow.is_visible = Convert.ToInt64(((istrue == "t") ? 1 : 0));
                 EachRow.allow_null = Convert.ToInt64(((istrue_1 == "t") ? 1 : 0));
@@ -98,7 +100,7 @@ namespace GalnoTix.AdminSide
 
             int index = dg.SelectedIndex;
             // Index 0 is already at the top.
-            if (index > 0)
+            if (index > 0 && index < currentzOrder.Count)
             {
                 supplier_field_setting_tbl item = dg.SelectedItem as supplier_field_setting_tbl;
 

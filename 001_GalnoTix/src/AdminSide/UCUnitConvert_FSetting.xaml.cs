@@ -48,13 +48,15 @@ namespace GalnoTix.AdminSide
                 TextBlock tb1 = cell_1_0.Content as TextBlock;
                 CheckBox cb = cell_2_0.Content as CheckBox;
                 CheckBox cb1 = cell_3_0.Content as CheckBox;
-                // Column 0 must hold the numeric id of an existing unit-conversion field row.
+                // Column 0 must hold a numeric id. A row whose id matches no unit-conversion field
+                // row, such as one added in the new-item row, is skipped.
                 long Fromtblid = Convert.ToInt64(tb0.Text);
                 String istrue = (cb.IsChecked == true) ? "t" : "f";
                 // Only an explicitly checked box counts as true. Unchecked and indeterminate
                 // states are both saved as 0.
                 String istrue_1 = (cb1.IsChecked == true) ? "t" : "f";
                 var EachRow = kDE.unit_convert_tran_field_setting_tbl.Where(u => u.id == Fromtblid).FirstOrDefault();
+                if (EachRow == null) continue;
                 EachRow.name = tb1.Text;
                 EachRow.is_visible = Convert.ToInt64(((istrue == "t") ? 1 : 0));
                 EachRow.allow_null = Convert.ToInt64(((istrue_1 == "t") ? 1 : 0));
@@ -167,7 +169,7 @@ namespace GalnoTix.AdminSide
 
             int index = dg.SelectedIndex;
             // The top row cannot move up, so index 0 is ignored.
-            if (index > 0)
+            if (index > 0 && index < currentzOrder.Count)
             {
                 unit_convert_tran_field_setting_tbl item = dg.SelectedItem as unit_convert_tran_field_setting_tbl;
 

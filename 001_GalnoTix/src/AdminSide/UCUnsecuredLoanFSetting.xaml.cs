@@ -48,6 +48,7 @@ namespace GalnoTix.AdminSide
                 string isAllowNullcolumn = chkallow.IsChecked == true ? "t" : "f";
 
                 var tmpData = ctx.unsecured_loan_field_setting_tbl.FirstOrDefault(u => u.id == Fromtblid);
+                if (tmpData == null) continue;
                 tmpData.name = toTb.Text;
                 tmpData.is_visible = Convert.ToInt64(isvisiblecolumn == "t" ? 1 : 0);
                 tmpData.allow_null = Convert.ToInt64(isAllowNullcolumn == "t" ? 1 : 0);
@@ -64,7 +65,7 @@ namespace GalnoTix.AdminSide
                 var tmpData = grditemfield.ItemsSource as IEnumerable<unsecured_loan_field_setting_tbl>;
                 var items = tmpData.ToList();
                 var index = dg.SelectedIndex;
-                if (index > 0)
+                if (index > 0 && index < items.Count)
                 {
                     var item = dg.SelectedItem as unsecured_loan_field_setting_tbl;
                     items.RemoveAt(index);

@@ -66,6 +66,7 @@ namespace GalnoTix.AdminSide
                 string allow_null_ = allow_null.IsChecked == true ? "t" : "f";
 
                 wcash_sales_tran_field_setting_tbl hdset_ = hdset.wcash_sales_tran_field_setting_tbl.FirstOrDefault(u => u.id == id_);
+                if (hdset_ == null) continue;
                 hdset_.name = fname.Text;
                 hdset_.is_visible = Convert.ToInt64(visible_ == "t" ? 1 : 0);
                 hdset_.allow_null = Convert.ToInt64(allow_null_ == "t" ? 1 : 0);
@@ -190,7 +191,7 @@ namespace GalnoTix.AdminSide
             var List = (this.grditemfield.ItemsSource as IEnumerable<wcash_sales_tran_field_setting_tbl>).ToList();
             var rowIndex = dataGrid.SelectedIndex;
             // Index 0 is already first, so it is not moved up.
-            if (rowIndex > 0)
+            if (rowIndex > 0 && rowIndex < List.Count)
             {
                 var selectedItem = dataGrid.SelectedItem as wcash_sales_tran_field_setting_tbl;
 
