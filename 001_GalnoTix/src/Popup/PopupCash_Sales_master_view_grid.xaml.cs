@@ -26,14 +26,15 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
-            // the next, e.g. 2023 gives 01/04/2023 to 31/03/2024.
-            string from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next, written in the current culture's short date format.
+            string from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
-            string to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
-            var items = vm.vw_cash_sales_tran_main;
-            // The initial load is unfiltered, even though the date pickers show the financial
-            // year; filtering starts with the first search, date or text change.
+            DateTime fromDate = Convert.ToDateTime(txt_from.Text);
+            DateTime toDate = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_cash_sales_tran_main.Where(r => r.TrDate >= fromDate && r.TrDate <= toDate);
+            // The initial load is filtered to the financial year the date pickers show.
             grdItem.ItemsSource = items.ToList();
             // The custom selection controller replaces the grid's default keyboard and selection
             // handling.
@@ -143,10 +144,9 @@ namespace GalnoTix.Popup
                                 if (SDC_tran_update_remove_qty != null)
                                 {
                                     SDC_tran_update_remove_qty.remaining_qty = SDC_tran_update_remove_qty.remaining_qty + po_remove.Qty;
-                                    // Unlike the two checks above, this count is taken over the
-                                    // delivery note lines themselves, with the master id compared
-                                    // against the cash sale id.
-                                    int total_value = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id && r.SDC_master_id != item.item.Id).Count();
+                                    // Same rule for delivery notes: status returns to 1 only when
+                                    // no other cash sale entry still references this delivery note.
+                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id && r.cash_sales_master_id != item.item.Id).Count();
                                     if (total_value == 0)
                                     {
                                         SDC_tran_update_remove_qty.status = 1;
@@ -160,9 +160,32 @@ namespace GalnoTix.Popup
                         var cash_purchase_main_lines = vm.cash_sales_tran_main_tbl.FirstOrDefault(r => r.id == item.item.Id);
                         vm.cash_sales_tran_main_tbl.Remove(cash_purchase_main_lines);
 
-                        // The first save must commit the restored quantities before the sums below
-                        // are read, since those Sum queries run against the database, not the
-                        // change tracker.
+                        var sales_tran_taxes_tran_tbl = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
+                        if (sales_tran_taxes_tran_tbl != null)
+                        {
+                            vm.cash_sales_taxes_tran_tbl.RemoveRange(sales_tran_taxes_tran_tbl);
+                        }
+                        var cash_sales_Additional_info_tbl = vm.cash_sales_Additional_info_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
+                        if (cash_sales_Additional_info_tbl != null)
+                        {
+                            vm.cash_sales_Additional_info_tbl.RemoveRange(cash_sales_Additional_info_tbl);
+                        }
+                        // Ledger and stock rows are matched by entity type as well as id, because
+                        // tran_main_id and entity_master_id are shared across document types.
+                        var ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.item.Id && r.entity_type_id == (long)EntityTypeEnum.Cash_Sales);
+                        if (ledger_tran_tbl != null)
+                        {
+                            vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
+                        }
+                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.cash_sales_tran_main_tbl && r.entity_master_id == item.item.Id);
+                        if (stock_tran_tbl != null)
+                        {
+                            vm.stock_tran_tbl.RemoveRange(stock_tran_tbl);
+                        }
+
+                        // The first save commits the removals above together with the restored
+                        // quantities. It must come before the sums below are read, since those Sum
+                        // queries run against the database, not the change tracker.
                         vm.SaveChanges();
 
                         if (list_cash_sales_tran_tbl != null)
@@ -215,38 +238,9 @@ namespace GalnoTix.Popup
                             }
                         }
                         vm.SaveChanges();
-                        // Refreshes the grid and totals after the entry and its lines are gone;
-                        // the taxes, additional info, ledger and stock rows are removed after this
-                        // and are not shown in the grid.
+                        // Refreshes the grid and totals after the entry and all its rows are gone.
                         btnSearch_Click(null, null);
                         //////////////////* sales in qty *////////////////////
-
-
-                        var sales_tran_taxes_tran_tbl = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
-                        if (sales_tran_taxes_tran_tbl != null)
-                        {
-                            vm.cash_sales_taxes_tran_tbl.RemoveRange(sales_tran_taxes_tran_tbl);
-                        }
-                        var cash_sales_Additional_info_tbl = vm.cash_sales_Additional_info_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
-                        if (cash_sales_Additional_info_tbl != null)
-                        {
-                            vm.cash_sales_Additional_info_tbl.RemoveRange(cash_sales_Additional_info_tbl);
-                        }
-                        // Ledger and stock rows are matched by entity type as well as id, because
-                        // tran_main_id and entity_master_id are shared across document types.
-                        var ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.item.Id && r.entity_type_id == (long)EntityTypeEnum.Cash_Sales);
-                        if (ledger_tran_tbl != null)
-                        {
-                            vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
-                        }
-                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.cash_sales_tran_main_tbl && r.entity_master_id == item.item.Id);
-                        if (stock_tran_tbl != null)
-                        {
-                            vm.stock_tran_tbl.RemoveRange(stock_tran_tbl);
-                        }
-                        // Third save: a failure here leaves the entry already deleted while its
-                        // tax, ledger and stock rows remain.
-                        vm.SaveChanges();
 
                     }
                 }
@@ -269,8 +263,8 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Dates are parsed with the current culture, so the dd/MM/yyyy defaults set in the
-            // constructor rely on a day-first culture.
+            // Dates are parsed with the current culture, in which the defaults set in the
+            // constructor are also written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
             var Items = vm.vw_cash_sales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);

@@ -21,19 +21,20 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // The default range is one financial year, running from 1 April of CurrentYear to 31
-            // March of the next. For example, a CurrentYear of 2024 gives 01/04/2024 to
-            // 31/03/2025.
-            string frst = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            // March of the next, written in the current culture's short date format.
+            string frst = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = frst;
-            string to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
-            var ss = vm.vw_payment_entry;
-            // The grid starts with every voucher row. Filtering only happens once the search text
-            // or either date changes.
+            var fromDate = Convert.ToDateTime(txt_from.Text);
+            var toDate = Convert.ToDateTime(txt_to.Text);
+            var ss = vm.vw_payment_entry.Where(r => ((r.TrDate) >= fromDate) && ((r.TrDate) <= toDate));
+            // The grid starts with the voucher rows in the date range; the search text applies once
+            // it changes.
             grdItem.ItemsSource = ss.ToList();
 
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
-            // Count and Sum each run as a separate query over the same unfiltered view.
+            // Count and Sum each run as a separate query over the same filtered view.
             sum(ss);
             this.PreviewKeyDown += HandleEsc;
 
@@ -80,10 +81,6 @@ namespace GalnoTix.Popup
                             var item = dataGrid.SelectedItem as GalnoTix.model.vw_payment_entry;
                             var setup = vm.payment_entry_tbl.FirstOrDefault(r => r.id == item.Id);
                             vm.payment_entry_tbl.Remove(setup);
-                            vm.SaveChanges();
-                            // The grid is reloaded right after the voucher row is saved. The
-                            // ledger rows are removed and saved in a second SaveChanges.
-                            btnSearch_Click(null, null);
 
                             // Only ledger rows with entity_type_id 11 that point at this voucher's
                             // Id are removed.
@@ -93,7 +90,10 @@ namespace GalnoTix.Popup
                                 vm.ledger_tran_tbl.RemoveRange(advance_entry);
                             }
 
+                            // One save removes the voucher and its ledger rows together; the grid
+                            // then reloads.
                             vm.SaveChanges();
+                            btnSearch_Click(null, null);
 
 
 

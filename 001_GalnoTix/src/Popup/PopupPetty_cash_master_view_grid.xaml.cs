@@ -19,16 +19,17 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
-            // the next, e.g. CurrentYear 2023 gives 01/04/2023 to 31/03/2024.
-            string fromdate = "01/04/" + PropGetSet.CurrentYear + "";
+            // the next, written in the current culture's short date format.
+            string fromdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fromdate;
 
-            string todate = "31/03/" + (PropGetSet.CurrentYear + 1) + "";
+            string todate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = todate;
 
-            // The grid is filled from the whole view, not filtered to the date range shown in the
-            // pickers; the list only narrows once a search runs.
-            var items = vm.vw_petty_cash_tran_main;
+            // The grid is filled with the rows in the date range shown in the pickers.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_petty_cash_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = items.ToList();
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
@@ -62,7 +63,7 @@ namespace GalnoTix.Popup
             if (dataGrid != null && dataGrid.SelectedIndex != -1)
             {
                 DataGridRow dataGridRow = (DataGridRow)dataGrid.ItemContainerGenerator.ContainerFromIndex(dataGrid.SelectedIndex);
-                if (e.Key == Key.Delete && !dataGridRow.IsEditing)
+                if (e.Key == Key.Delete && (dataGridRow == null || !dataGridRow.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
@@ -74,11 +75,6 @@ namespace GalnoTix.Popup
                         }
                         var itemss = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.petty_cash_main_tbl.Remove(itemss);
-                        vm.SaveChanges();
-                        // The grid is refreshed after the first save, so the ledger rows are
-                        // removed only in the second SaveChanges; a failure there leaves the main
-                        // row gone but its postings kept.
-                        btnSearch_Click(null, null);
 
                         // Only ledger rows of the petty-cash debit entity type that point at this
                         // entry are removed with it.
@@ -87,7 +83,10 @@ namespace GalnoTix.Popup
                         {
                             vm.ledger_tran_tbl.RemoveRange(ledg);
                         }
+                        // One save removes the entry and its ledger rows together; the grid then
+                        // reloads.
                         vm.SaveChanges();
+                        btnSearch_Click(null, null);
                     }
                 }
             }
@@ -113,8 +112,8 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, so the dd/MM/yyyy text depends
-            // on it, and an empty picker throws here.
+            // Convert.ToDateTime parses with the current culture, in which the defaults are also
+            // written, and an empty picker throws here.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
 

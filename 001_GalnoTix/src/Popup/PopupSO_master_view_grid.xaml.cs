@@ -20,18 +20,19 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
-            // next year, written as dd/MM/yyyy text that btnSearch_Click later parses back with
-            // Convert.ToDateTime.
-            var fycode = "01/04/" + PropGetSet.CurrentYear;
+            // next year, written in the current culture's short date format that btnSearch_Click
+            // later parses back with Convert.ToDateTime.
+            var fycode = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fycode;
 
-            var fycode1 = "31/03/" + (PropGetSet.CurrentYear + 1);
+            var fycode1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = fycode1;
 
-            var items = vm.vw_SO_tran_main;
+            var from = Convert.ToDateTime(txt_from.Text);
+            var to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_SO_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 
-            // The first load lists every row of the view without the date range; the range applies
-            // only once a search, date change or typing triggers btnSearch_Click.
+            // The first load lists the rows in the date range, as btnSearch_Click does.
             grdItem.ItemsSource = items.ToList();
 
             grdItem.SelectionController = new model_cs.GridSelectionControllerExt(grdItem);
@@ -106,8 +107,8 @@ namespace GalnoTix.Popup
 
                         }
 
-                        // Order lines are queued for removal before the header row, and both go in
-                        // the same SaveChanges.
+                        // Order lines, taxes and additional info are queued for removal together
+                        // with the header row, and all go in the same SaveChanges.
                         var t = vm.SO_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
                         if (t != null)
                         {
@@ -115,10 +116,6 @@ namespace GalnoTix.Popup
                         }
                         var trm = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == editItem.Id);
                         vm.SO_tran_main_tbl.Remove(trm);
-                        vm.SaveChanges();
-                        // The list refreshes after the first save, so taxes and additional info
-                        // for the order are removed in a second SaveChanges afterwards.
-                        btnSearch_Click(null, null);
 
                         var t1 = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
                         if (t1 != null)
@@ -131,6 +128,8 @@ namespace GalnoTix.Popup
                             vm.SO_Additional_info_tbl.RemoveRange(trmnode1);
                         }
                         vm.SaveChanges();
+                        // The list refreshes after the save.
+                        btnSearch_Click(null, null);
                     }
                 }
             }

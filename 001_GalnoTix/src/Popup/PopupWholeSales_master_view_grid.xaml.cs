@@ -27,15 +27,16 @@ namespace GalnoTix.Popup
             InitializeComponent();
 
             // The default range runs from 1 April of the current year to 31 March of the next,
-            // which relies on a day/month date format.
-            string fdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // written in the current culture's short date format.
+            string fdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fdate;
-            string tdate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string tdate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = tdate;
 
-            // The first load is not filtered by the date range; the range only applies once a
-            // search runs.
-            var items = vm.vw_wholesales_tran_main;
+            // The first load is filtered by the date range, as a search is.
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var items = vm.vw_wholesales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 
 
             grdItem.ItemsSource = items.ToList();
@@ -44,7 +45,7 @@ namespace GalnoTix.Popup
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             grdItem.CurrentCellValueChanged += GrdItem_CurrentCellValueChanged;
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
-            // The first totals cover every row of the view, the same rows the grid shows.
+            // The first totals cover the same rows the grid shows.
             sum(items);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
@@ -95,7 +96,7 @@ namespace GalnoTix.Popup
                             var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
                             // The first overdue day is not charged, so 31 days past the due date
                             // at 14.4 per day gives (31 - 1) * 14.4 = 432.
-                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days ?? 0;
+                            cal_interest = Convert.ToDecimal(Math.Max(total_days - 1, 0)) * get_days ?? 0;
                         }
                         // The ledger row is matched on account, wholesale entity type and invoice
                         // id; if none matches, the computed interest is discarded.
@@ -257,7 +258,22 @@ namespace GalnoTix.Popup
                         vm.stock_tran_tbl.RemoveRange(so_prm_stock_tran_tbl);
                     }
 
-                    // This first save must come before the second pass, because the sums below
+                    // Taxes
+                    var p_tax_id = vm.wholesales_taxes_tran_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
+                    if (p_tax_id != null)
+                    {
+                        vm.wholesales_taxes_tran_tbl.RemoveRange(p_tax_id);
+                    }
+
+                    // additional
+                    var ADDI_INFO = vm.wholesales_Additional_info_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
+                    if (ADDI_INFO != null)
+                    {
+                        vm.wholesales_Additional_info_tbl.RemoveRange(ADDI_INFO);
+                    }
+
+                    // This first save commits all the removals above together with the restored
+                    // quantities. It must come before the second pass, because the sums below
                     // read the restored remaining quantities from the database.
                     vm.SaveChanges();
 
@@ -334,42 +350,7 @@ namespace GalnoTix.Popup
                     }
 
                     vm.SaveChanges();
-
-                    // The grid is refreshed here, before the tax and additional-info rows are
-                    // removed.
                     btnSearch_Click(null, null);
-
-                    // Taxes
-                    var p_tax_id = vm.wholesales_taxes_tran_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
-                    if (p_tax_id != null)
-                    {
-                        vm.wholesales_taxes_tran_tbl.RemoveRange(p_tax_id);
-                    }
-
-                    // additional
-                    var ADDI_INFO = vm.wholesales_Additional_info_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
-                    if (ADDI_INFO != null)
-                    {
-                        vm.wholesales_Additional_info_tbl.RemoveRange(ADDI_INFO);
-                    }
-
-                    // Ledger and stock rows for this invoice are queried again here, after the
-                    // earlier saves.
-                    var d_CRNote = vm.ledger_tran_tbl.Where(r => r.tran_main_id == fps.item.Id && r.entity_type_id == Convert.ToInt64(tbl_acc_entity_type.wholesale));
-                    if (d_CRNote != null)
-                    {
-                        vm.ledger_tran_tbl.RemoveRange(d_CRNote);
-                    }
-
-                    var d_EqentLdgr_pop = vm.stock_tran_tbl.Where(r => r.entity == Convert.ToInt64(tbl_acc_entity_type.wholesale) && r.entity_master_id == fps.item.Id);
-                    if (d_EqentLdgr_pop != null)
-                    {
-                        vm.stock_tran_tbl.RemoveRange(d_EqentLdgr_pop);
-                    }
-
-                    // Third save, which commits the tax, additional-info, ledger and stock
-                    // removals.
-                    vm.SaveChanges();
                 }
 
             }
@@ -548,7 +529,7 @@ namespace GalnoTix.Popup
                             // paid, times the rate, divided by 100 twice, then charged for the
                             // overdue days less one.
                             var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
-                            cal_interest = Convert.ToDecimal(total_days - 1) * get_days ?? 0;
+                            cal_interest = Convert.ToDecimal(Math.Max(total_days - 1, 0)) * get_days ?? 0;
                         }
                         var interest_main = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == Convert.ToInt64(GalnoTix.tbl_acc_entity_type.wholesale) && r.tran_main_id == stock.id);
                         if (interest_main != null)
