@@ -24,10 +24,10 @@ namespace GalnoTix.UserSide
             InitializeComponent();
 
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
-            // next year. For example, 2023 gives 01/04/2023 to 31/03/2024. The dd/MM text assumes
-            // a day-first culture when it is parsed back in the search.
-            string FromDate = "01/04/" + PropGetSet.CurrentYear.ToString();
-            String ToDate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            // next year. For example, 2023 gives 1 April 2023 to 31 March 2024, written in the
+            // current culture's short date format, which the search parses back.
+            string FromDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            String ToDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_from.Text = FromDate;
             txt_to.Text = ToDate;
 

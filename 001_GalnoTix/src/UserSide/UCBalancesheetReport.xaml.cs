@@ -26,10 +26,10 @@ namespace GalnoTix.UserSide
             vm = new KDEDBContext(PropGetSet.Server);
             InitializeComponent();
             // The default period runs from 1 April of the current year to 31 March of the next,
-            // written as day/month/year text.
-            string s = "01/04/"+PropGetSet.CurrentYear.ToString();
+            // written in the current culture's short date format.
+            string s = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = s;
-            string s2 = "31/03/" + (PropGetSet.CurrentYear+1).ToString();
+            string s2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = s2;
             
             // The grid uses the custom selection controller instead of the default one.

@@ -28,10 +28,10 @@ namespace GalnoTix.UserSide
             InitializeComponent();
 
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
-            // the next year.
-            string fs_startdate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next year, written in the current culture's short date format.
+            string fs_startdate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fs_startdate;
-            string fs_enddate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string fs_enddate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = fs_enddate;
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
@@ -190,8 +190,7 @@ namespace GalnoTix.UserSide
             // from the earliest transactions up to the To date. txt_from only feeds the printed
             // header.
             var from_date = Convert.ToDateTime("2000-01-01");
-            // Convert.ToDateTime parses with the current culture, so a "31/03/yyyy" text needs a
-            // day-first culture.
+            // Convert.ToDateTime parses with the current culture, in which the default is written.
             var to_date = Convert.ToDateTime(txt_to.Text);
 
             var result1 = vm.vw_stock_current.Where(r => r.tran_date >= from_date && r.tran_date <= to_date);

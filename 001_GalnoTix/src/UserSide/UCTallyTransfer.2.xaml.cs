@@ -30,10 +30,9 @@ namespace GalnoTix.UserSide
         {
             int Dr_Cr = -1;
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year;
-            // for 2023 that is 01/04/2023 to 31/03/2024. The text is read in the current culture's
-            // date format.
-            DateTime from = Convert.ToDateTime("01/04/" + PropGetSet.CurrentYear);
-            DateTime to = Convert.ToDateTime("31/03/" + (PropGetSet.CurrentYear + 1));
+            // for 2023 that is 1 April 2023 to 31 March 2024.
+            DateTime from = new DateTime(PropGetSet.CurrentYear, 4, 1);
+            DateTime to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31);
 
             XmlDocument doc = new XmlDocument();
             doc.Load(@"TallyTemplate\ledger.xml");

@@ -21,10 +21,10 @@ namespace GalnoTix.UserSide
             InitializeComponent();
 
             // The default range is the financial year, from 1 April of CurrentYear to 31 March of
-            // the next year.
-            string dd = "01/04/" + PropGetSet.CurrentYear;
+            // the next year, written in the current culture's short date format.
+            string dd = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = dd;
-            string d = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string d = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = d;
             this.Loaded += UCTallyTransfer_Loaded;
         }
@@ -71,8 +71,8 @@ namespace GalnoTix.UserSide
             // flipped. A computed value of 700 is written as -700.
             int k = -1;
 
-            DateTime From_Date1 = Convert.ToDateTime("01/04/" + PropGetSet.CurrentYear);
-            DateTime To_Date1 = Convert.ToDateTime("31/03/" + (PropGetSet.CurrentYear + 1));
+            DateTime From_Date1 = new DateTime(PropGetSet.CurrentYear, 4, 1);
+            DateTime To_Date1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31);
             // The file name picked in btn_export_Click.
             string fileName = (string)e.Argument;
             {

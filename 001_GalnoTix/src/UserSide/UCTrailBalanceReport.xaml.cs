@@ -20,11 +20,11 @@ namespace GalnoTix.UserSide
         {
             InitializeComponent();
             // Sets the default range to the financial year, 1 April of CurrentYear to 31 March of
-            // the next year. Convert.ToDateTime later parses these day-first strings with the
-            // current culture.
-            string yearstring = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next year, written in the current culture's short date format, which
+            // Convert.ToDateTime later reads back.
+            string yearstring = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = yearstring;
-            string yearstring1 = "31/03/" + ((PropGetSet.CurrentYear) + 1).ToString();
+            string yearstring1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = yearstring1;
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;

@@ -24,10 +24,10 @@ namespace GalnoTix.UserSide
         {
             InitializeComponent();
             // The default period is the financial year from 1 April of CurrentYear to 31 March of
-            // the next year. The text is in day/month/year order.
-            String year_from = "01/04/" + (PropGetSet.CurrentYear).ToString();
+            // the next year, written in the current culture's short date format.
+            String year_from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = year_from;
-            String year_to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            String year_to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = year_to;
             // The extended selection controller replaces the grid's default selection handling.
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);

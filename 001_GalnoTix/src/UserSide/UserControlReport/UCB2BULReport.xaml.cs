@@ -22,10 +22,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
-            // example, CurrentYear 2023 gives 01/04/2023 to 31/03/2024.
-            string dt1 = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in the current
+            // culture's short date format.
+            string dt1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = dt1;
-            string dt2 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string dt2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = dt2;
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             this.PreviewKeyDown += HandleEsc;

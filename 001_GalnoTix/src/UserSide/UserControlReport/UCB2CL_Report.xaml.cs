@@ -23,11 +23,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range is the financial year, from 1 April of CurrentYear to 31 March of
-            // the next year. The text is in day/month/year form, which the search later reads with
-            // Convert.ToDateTime.
-            string date = "01/04/" + PropGetSet.CurrentYear;
+            // the next year. The text is in the current culture's short date format, which the
+            // search later reads with Convert.ToDateTime.
+            string date = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = date;
-            string todate = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string todate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = todate;
 
             // The grid uses the extended selection controller instead of the default one.

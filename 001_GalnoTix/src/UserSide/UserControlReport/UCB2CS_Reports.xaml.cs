@@ -29,11 +29,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The date range defaults to 1 April of the current year through 31 March of the next,
-            // written day-first.
-            string Fromyear = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // written in the current culture's short date format.
+            string Fromyear = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = Fromyear;
 
-            string Toyear = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string Toyear = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = Toyear;
             // The extended selection controller replaces the grid's default keyboard and mouse
             // selection handling.
@@ -67,8 +67,8 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // The picker text is parsed with the current culture, so it must match the day-first
-            // form set in the constructor.
+            // The picker text is parsed with the current culture, in which the constructor writes
+            // the defaults.
             var from = Convert.ToDateTime(txt_from.Text);
             var to = Convert.ToDateTime(txt_to.Text);
             var report = new List<vw_b2bcs_report>() { };

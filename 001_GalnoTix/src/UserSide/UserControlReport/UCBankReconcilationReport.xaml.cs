@@ -24,11 +24,12 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year; for
-            // CurrentYear 2023 that gives 01/04/2023 to 31/03/2024.
-            string mDate = "01/04/" + PropGetSet.CurrentYear;
+            // CurrentYear 2023 that gives 1 April 2023 to 31 March 2024, in the current culture's
+            // short date format.
+            string mDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = mDate;
 
-            string mDate2 = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string mDate2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = mDate2;
 
             BindBankAccount();
@@ -179,8 +180,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
 
             
-            // Convert.ToDateTime uses the current culture, so the dd/MM/yyyy default text only
-            // parses as intended under a day-first culture.
+            // Convert.ToDateTime uses the current culture, in which the default text is written.
             DateTime fromdate = Convert.ToDateTime(txt_from.Text);
             DateTime todate = Convert.ToDateTime(txt_to.Text);
 
@@ -271,8 +271,7 @@ namespace GalnoTix.UserSide.UserControlReport
             if (e.PropertyName == "TrDate" || e.PropertyName == "ClearingDate")
             {
                 var col = e.Column as DataGridTextColumn;
-                // Both date columns are shown day-first so they match the format of the From and
-                // To fields.
+                // Both date columns are shown day-first.
                 if (col != null) col.Binding.StringFormat = "dd/MM/yyyy";
             }
             

@@ -22,9 +22,10 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
-            // example, with CurrentYear 2023 the range is 01/04/2023 to 31/03/2024.
-            string a = "01/04/" + PropGetSet.CurrentYear.ToString();
-            string b = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            // example, with CurrentYear 2023 the range is 1 April 2023 to 31 March 2024, written in
+            // the current culture's short date format.
+            string a = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            string b = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_from.Text = a;
             txt_to.Text = b;
 
@@ -92,8 +93,8 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime uses the current culture. The default texts set in the
-            // constructor are in day/month/year form.
+            // Convert.ToDateTime uses the current culture, in which the default texts set in the
+            // constructor are written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
 

@@ -20,11 +20,12 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range is one financial year, from 1 April of CurrentYear to 31 March of
-            // the next year. For CurrentYear Y it runs from 01/04/Y to 31/03/(Y+1).
-            string frmdt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next year. For CurrentYear Y it runs from 1 April Y to 31 March (Y+1), written in
+            // the current culture's short date format.
+            string frmdt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = frmdt;
 
-            string todt = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string todt = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = todt;
 
             // The custom selection controller replaces the grid's default keyboard and mouse
@@ -91,8 +92,8 @@ namespace GalnoTix.UserSide.UserControlReport
         #endregion
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, so the dd/MM/yyyy defaults
-            // depend on that culture reading day first.
+            // Convert.ToDateTime parses with the current culture, in which the defaults are
+            // written.
             var filtered_from_date = Convert.ToDateTime(txt_from.Text);
             var filtered_to_date = Convert.ToDateTime(txt_to.Text);
 

@@ -28,11 +28,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
 
-            // The dates are built in day/month order, as 1 April of the current year to 31 March
-            // of the next. Parsing them depends on the current culture.
-            string t_from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // The dates are 1 April of the current year to 31 March of the next, written in the
+            // current culture's short date format.
+            string t_from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = t_from;
-            string t_to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string t_to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = t_to;
 
             // The custom selection controller replaces the grid's default one and must be set

@@ -32,12 +32,12 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
 
-            // The default range is the financial year. For CurrentYear Y it runs from 01/04/Y to
-            // 31/03/(Y+1).
-            string fromDate = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // The default range is the financial year. For CurrentYear Y it runs from 1 April Y to
+            // 31 March (Y+1), written in the current culture's short date format.
+            string fromDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fromDate;
 
-            string toDate = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string toDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = toDate;
 
             // The custom selection controller is set after InitializeComponent, so grdItem already

@@ -23,10 +23,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year.
-            // These strings are parsed later with Convert.ToDateTime under the current culture.
-            string fd = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // These strings are written in the current culture's short date format and parsed
+            // later with Convert.ToDateTime under the same culture.
+            string fd = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fd;
-            string td = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string td = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = td;
 
             var selectionController = new GridSelectionControllerExt(grdItem);

@@ -28,10 +28,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
-            // example, CurrentYear 2023 gives 01/04/2023 to 31/03/2024.
-            string fromDate = "01/04/" + PropGetSet.CurrentYear;
+            // example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in the current
+            // culture's short date format.
+            string fromDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fromDate;
-            string toDate = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string toDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = toDate;
             // No view row is expected to have id -1. This gives the grid an empty list of the
             // right type, so its columns are generated before the first search.

@@ -31,9 +31,9 @@ namespace GalnoTix.UserSide.UserControlReport
         public UCLedgerReport()
         {
             this.InitializeComponent();
-            string from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            string from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
-            string to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
             grdItem.SelectionController = new model_cs.GridSelectionControllerExt(grdItem);
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
@@ -195,8 +195,8 @@ namespace GalnoTix.UserSide.UserControlReport
         private void LEDGERBALANCE()
         {
             int frt = -1;
-            // Convert.ToDateTime parses the text with the current culture. The dd/MM defaults set
-            // in the constructor only parse correctly where the culture reads day first.
+            // Convert.ToDateTime parses the text with the current culture, in which the defaults
+            // set in the constructor are written.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
             // Entity type 2 is left out of the period rows here; those rows are folded into the

@@ -23,11 +23,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range is the year starting 1 April of CurrentYear through 31 March of
-            // the next year, e.g. CurrentYear 2023 gives 01/04/2023 to 31/03/2024. The text is in
-            // dd/MM/yyyy form, so parsing it back depends on the current culture.
-            string fDate = "01/04/" + PropGetSet.CurrentYear;
+            // the next year, e.g. CurrentYear 2023 gives 1 April 2023 to 31 March 2024. The text is
+            // in the current culture's short date format, which the search parses back.
+            string fDate = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fDate;
-            string tDate = "31/03/" + (PropGetSet.CurrentYear + 1);
+            string tDate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = tDate;
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);     // for same cell selected

@@ -25,13 +25,15 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
-            // the next year, e.g. CurrentYear 2023 gives 01/04/2023 to 31/03/2024. The dd/MM text
-            // only parses as intended under a day-first culture.
-            string d1 = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the next year, e.g. CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in
+            // the current culture's short date format.
+            string d1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = d1;
-            string d2 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string d2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = d2;
-            var itms = vm.vw_petty_cash_tran_main;
+            DateTime from = Convert.ToDateTime(txt_from.Text);
+            DateTime to = Convert.ToDateTime(txt_to.Text);
+            var itms = vm.vw_petty_cash_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             grdItem.ItemsSource = itms.ToList();
             // Particulars come from vw_petty_cash_tran, not the main view the grid uses; the
             // Contains check keeps the editable combo free of duplicates.

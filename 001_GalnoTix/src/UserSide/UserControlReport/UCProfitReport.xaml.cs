@@ -26,11 +26,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range is the financial year, from 1 April of CurrentYear to 31 March of
-            // the year after. With CurrentYear = Y, the range is 01/04/Y to 31/03/(Y+1), written
-            // as day/month/year text.
-            string From = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // the year after. With CurrentYear = Y, the range is 1 April Y to 31 March (Y+1),
+            // written in the current culture's short date format.
+            string From = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = From;
-            string To = "31/03/" + (PropGetSet.CurrentYear+1).ToString();
+            string To = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = To;
             grdItem.SelectionController = new GridSelectionControllerExt(this.grdItem);
             grdItem.PreviewKeyDown += new KeyEventHandler(GrdItem_PreviewKeyDown);

@@ -29,13 +29,13 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range is a financial year: 1 April of CurrentYear through 31 March of
-            // the next year. For example, a CurrentYear of Y gives 01/04/Y to 31/03/(Y+1).
-            string fd1 = "01/04/" + PropGetSet.CurrentYear.ToString();
-            // The text is in day/month/year order. btnSearch_Click parses it with
-            // Convert.ToDateTime, so the current culture has to read it the same way.
+            // the next year. For example, a CurrentYear of Y gives 1 April Y to 31 March (Y+1).
+            string fd1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            // The text is in the current culture's short date format, which btnSearch_Click parses
+            // back with Convert.ToDateTime.
             txt_from.Text = fd1;
 
-            string ld1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string ld1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = ld1;
 
             // The grid uses the custom selection controller instead of the default one.

@@ -22,10 +22,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range is one financial year: for CurrentYear N it runs from 1 April of N
-            // to 31 March of N + 1. The dates are written day-first.
-            String aa = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // to 31 March of N + 1. The dates are written in the current culture's short date
+            // format.
+            String aa = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = aa;
-            String bb = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            String bb = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = bb;
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);

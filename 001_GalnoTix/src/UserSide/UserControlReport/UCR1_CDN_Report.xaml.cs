@@ -21,11 +21,11 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
-            // next year. These strings are parsed later by Convert.ToDateTime, so the day/month
-            // order depends on the current culture.
-            String firstday = ("01/04/" + PropGetSet.CurrentYear.ToString());
+            // next year, written in the current culture's short date format, which
+            // Convert.ToDateTime parses later.
+            String firstday = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = firstday;
-            String secondday = ("31/03/" + (PropGetSet.CurrentYear + 1).ToString());
+            String secondday = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = secondday;
             grdItem.SelectionController = new GalnoTix.model_cs.GridSelectionControllerExt(grdItem);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);

@@ -28,12 +28,12 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // Default range is the financial year 1 April to 31 March of the next year; with
-            // CurrentYear 2023 it spans 01/04/2023 to 31/03/2024. The strings are day-first, so
-            // parsing in btnSearch_Click depends on the current culture reading them that way.
-            string firstDt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // CurrentYear 2023 it spans 1 April 2023 to 31 March 2024. The strings are in the
+            // current culture's short date format, which btnSearch_Click parses back.
+            string firstDt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = firstDt;
 
-            string lastDt = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string lastDt = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = lastDt;               
 
             // Installs the custom selection controller before any rows are bound.

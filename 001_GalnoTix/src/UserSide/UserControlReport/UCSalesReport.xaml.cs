@@ -28,12 +28,12 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             InitializeComponent();
             // The default range is one financial year, 1 April of PropGetSet.CurrentYear to 31
-            // March of the following year. For a CurrentYear of N, the range is 01/04/N to
-            // 31/03/N+1. The text is day-first, and btnSearch_Click later parses it back with
-            // Convert.ToDateTime.
-            string fst = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // March of the following year. For a CurrentYear of N, the range is 1 April N to 31
+            // March N+1. The text is in the current culture's short date format, and
+            // btnSearch_Click later parses it back with Convert.ToDateTime.
+            string fst = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fst.ToString();
-            string lst = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string lst = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = lst.ToString();
 
             // Replaces the grid's default selection handling with GridSelectionControllerExt

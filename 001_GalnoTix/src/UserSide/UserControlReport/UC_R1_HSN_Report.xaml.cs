@@ -25,11 +25,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range runs from 1 April of the current year to 31 March of the next. For
-            // example, CurrentYear 2023 gives 01/04/2023 to 31/03/2024. The text is day-first, so
-            // it depends on a culture that parses dd/MM/yyyy.
-            string dtt = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in the current
+            // culture's short date format.
+            string dtt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = dtt;
-            string dtt1 = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string dtt1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = dtt1;
 
             // This filters on id -1, which yields an empty list. The grid can then generate its

@@ -34,11 +34,11 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
-            // year Y the boxes show "01/04/Y" and "31/03/Y+1". The text is day-first and is parsed
-            // back by Convert.ToDateTime using the current culture.
-            string from = "01/04/" + PropGetSet.CurrentYear.ToString();
+            // year Y the boxes show 1 April Y and 31 March Y+1 in the current culture's short date
+            // format, which Convert.ToDateTime parses back.
+            string from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
-            string to = "31/03/" + (PropGetSet.CurrentYear + 1).ToString();
+            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = to;
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);

@@ -27,11 +27,11 @@ namespace GalnoTix.UserSide.UserControlReport
             fieldSetting = new List<expiry_report_field_setting_tbl>();
             InitializeComponent();
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year.
-            // For example, CurrentYear 2023 gives 01/04/2023 to 31/03/2024. The text is written
-            // day first.
-            string st = "01/04/"+ PropGetSet.CurrentYear.ToString();
+            // For example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024. The text is
+            // written in the current culture's short date format.
+            string st = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = st;
-            string ee= "31/03/" + (PropGetSet.CurrentYear+1).ToString();
+            string ee= new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             txt_to.Text = ee;
 
             fieldSetting = vm.expiry_report_field_setting_tbl.ToList();
