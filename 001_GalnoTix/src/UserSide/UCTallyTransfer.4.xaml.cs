@@ -113,12 +113,9 @@ namespace GalnoTix.UserSide
                 inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/GODOWNNAME").InnerText = tran.godown;
                 inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = tran.godown;
                 inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT").InnerText = System.Convert.ToString(tran.base_rate * tran.Qty * deductVatCheck);
-                // These two selects find the nodes but throw away the results. The lines that
-                // follow write again to the top-level ACTUALQTY and BILLEDQTY nodes, not to the
-                // batch nodes.
-                inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
+                qty = inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 qty.InnerText = System.Convert.ToString(tran.Qty) + " " + tran.Unit;
-                inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                Bill = inv.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 Bill.InnerText = System.Convert.ToString(tran.Qty) + " " + tran.Unit;
 
                 inv.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/AMOUNT").InnerText = System.Convert.ToString(tran.base_rate * tran.Qty * deductVatCheck);

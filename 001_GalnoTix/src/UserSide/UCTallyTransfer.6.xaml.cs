@@ -87,9 +87,9 @@ namespace GalnoTix.UserSide
                 tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = item.godown;
                 XmlNode f4 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT");
                 f4.InnerText = Convert.ToString(item.base_rate * item.Qty);
-                tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
+                f2 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 f2.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
-                tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                f3 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 f3.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
 
                 XmlNode f5 = tmp.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/AMOUNT");

@@ -104,9 +104,9 @@ namespace GalnoTix.UserSide
                 doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = r.godown;
                 System.Xml.XmlNode node4 = doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT");
                 node4.InnerText = Convert.ToString((r.base_rate) * (r.Qty));
-                doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
+                node2 = doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 node2.InnerText = Convert.ToString(r.Qty) + " " + r.Unit;
-                doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                node3 = doc1.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 node3.InnerText = Convert.ToString(r.Qty) + " " + r.Unit;
 
                 // With an expiry date, both the element text and its P attribute carry the date.

@@ -78,9 +78,8 @@ namespace GalnoTix.UserSide
                 newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/GODOWNNAME").InnerText = acc.godown;
                 newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = acc.godown;
                 newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString((acc.base_rate * acc.Qty) * sign);
-                newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
-                newXml.SelectSingleNode("//ACTUALQTY").InnerText = Convert.ToString(acc.Qty) + " " + acc.Unit;
-                newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
+                newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY").InnerText = Convert.ToString(acc.Qty) + " " + acc.Unit;
+                BilledQty = newXml.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 BilledQty.InnerText = Convert.ToString(acc.Qty) + " " + acc.Unit;
                 // When an item has no expiry date, the EXPIRYPERIOD node is removed rather than
                 // left empty. When it has one, the same date text goes into both the element and
