@@ -37,6 +37,16 @@ public class MasterSettingsTests
         Assert.Empty(wrong);
     }
 
+    // UCCompany's save logs its error through ClsStream; with no log folder the write fails, and the retry into
+    // LogFile fails the same way, which must end there rather than recurse until the process dies.
+    [Fact]
+    public void CompanySaveErrorWithNoLogFolderIsDropped()
+    {
+        GalnoTix.PropGetSet.ErrLogPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
+        new GalnoTix.ClsStream().WriteLog("btnadd_Click", "System.Exception: disk full", "frmCompany");
+        Assert.False(Directory.Exists(GalnoTix.PropGetSet.ErrLogPath));
+    }
+
     static System.Collections.Generic.List<object[]> Rows(SQLiteConnection c, string sql)
     {
         var rows = new System.Collections.Generic.List<object[]>();
