@@ -61,9 +61,11 @@ namespace GalnoTix.UserSide
             {
                 if (txt_round_off.Text != "")
                 {
-                    // Throws if the round-off text is not a decimal.
-                    var t = Convert.ToDecimal(txt_round_off.Text);
-                    totalAmount = totalAmount + t;
+                    decimal t;
+                    if (decimal.TryParse(txt_round_off.Text, out t))
+                    {
+                        totalAmount = totalAmount + t;
+                    }
 
                 }
             }

@@ -87,6 +87,7 @@ namespace GalnoTix.UserSide {
             cmb_godown.SelectedIndex = 0;
             txt_tran_date.SelectedDate = DateTime.Now;
 
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Hidden;
 
@@ -101,7 +102,7 @@ namespace GalnoTix.UserSide {
 
                 // Delete is only taken as a row delete when the row is not in edit mode, so the
                 // key still clears text inside a cell being edited.
-                if (e.Key == Key.Delete && !dr.IsEditing) {
+                if (e.Key == Key.Delete && (dr == null || !dr.IsEditing)) {
 
 
                     // The default answer is No, so pressing Enter on the prompt keeps the row.

@@ -57,8 +57,11 @@ namespace GalnoTix.UserSide
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
 
-                decimal Roundoff = Convert.ToDecimal(txt_round_off.Text);
-                TotalAmt = TotalAmt + Roundoff;
+                decimal Roundoff;
+                if (decimal.TryParse(txt_round_off.Text, out Roundoff))
+                {
+                    TotalAmt = TotalAmt + Roundoff;
+                }
             }
 
             txt_gross_amount.Text = TotalAmt.ToString();
@@ -142,7 +145,7 @@ namespace GalnoTix.UserSide
                 found = false;
 
             }
-            if (vw_PO.Count == 0 && vm.vw_PR_tran.Count() == 0)
+            if (vw_PO.Count == 0 && PO.Count == 0)
             {
 
                 msg = msg + "Please Enter Valid Transactions \n";
@@ -160,9 +163,11 @@ namespace GalnoTix.UserSide
             // current figures and not stale box values.
             calculate();
             // A godown name typed without picking an entry is added as a new godown master row.
+            // The return takes the new godown's id once it has been saved.
+            godown_master_tbl godown = null;
             if (cmb_godown.SelectedIndex == -1)
             {
-                var godown = new godown_master_tbl();
+                godown = new godown_master_tbl();
                 godown.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godown);
 
@@ -222,7 +227,10 @@ namespace GalnoTix.UserSide
                 txt_round_off.Text = "0";
 
             }
-            PR_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            PR_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -243,7 +251,7 @@ namespace GalnoTix.UserSide
             PR_main.status = 1;
             // Only a new return adds the header and bumps the counter in the
             // transaction_number_tbl row with status 1. This throws if no such row exists.
-            if (txtid.Text == "")
+            if (PR_main.id == 0)
             {
                 vm.PR_tran_main_tbl.Add(PR_main);
                 var add = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
@@ -255,6 +263,10 @@ namespace GalnoTix.UserSide
             // This save gives a new header its id, which the child rows below need as
             // PR_master_id.
             vm.SaveChanges();
+            if (godown != null)
+            {
+                PR_main.godown_id = Convert.ToInt64(godown.id);
+            }
             // Existing item, tax and info lines are deleted and then re-added from the screen, so
             // an edit fully replaces them.
             var tran_list = vm.PR_tran_tbl.Where(r => r.PR_master_id == PR_main.id);

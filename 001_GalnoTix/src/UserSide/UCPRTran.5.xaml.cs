@@ -43,15 +43,15 @@ namespace GalnoTix.UserSide
             if (_grd != null && _grd.SelectedIndex!=-1)
             {
                 DataGridRow dgr = (DataGridRow)_grd.ItemContainerGenerator.ContainerFromIndex(_grd.SelectedIndex);
-                if (e.Key == System.Windows.Input.Key.Delete && !dgr.IsEditing) //allow delete only when not editing
+                if (e.Key == System.Windows.Input.Key.Delete && (dgr == null || !dgr.IsEditing)) //allow delete only when not editing
                 {
                     // The default button is No, so pressing Enter on the prompt keeps the row.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo,
                         MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // The row is removed by its position in the grid. This relies on the grid
-                        // showing the list in the same order as the list itself.
-                        perticular_tran_list.RemoveAt(_grd.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to this list or a
+                        // copy holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(_grd.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         calculate();
                     }
@@ -68,12 +68,12 @@ namespace GalnoTix.UserSide
             if (_grd != null && _grd.SelectedIndex != -1)
             {
                 DataGridRow dgr = (DataGridRow)_grd.ItemContainerGenerator.ContainerFromIndex(_grd.SelectedIndex);
-                if (e.Key == System.Windows.Input.Key.Delete && !dgr.IsEditing) //allow delete only when not editing
+                if (e.Key == System.Windows.Input.Key.Delete && (dgr == null || !dgr.IsEditing)) //allow delete only when not editing
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo,
                         MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(_grd.SelectedIndex);
+                        perticular_tran_list1.Remove(_grd.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
@@ -507,7 +507,7 @@ namespace GalnoTix.UserSide
 
             // A non-zero percent wins over the amount. The amount is then worked out from the base
             // below, so 5% on a total of 1000 gives 50.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 s.amount = 0;
                 s.percent = Convert.ToDecimal(txt_per.Text);
@@ -548,7 +548,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                if (cmb_on.SelectedIndex == 1 && s.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && s.percent != 0)
                 {
                     if (String.IsNullOrWhiteSpace(txt_net_amount.Text))
                     {

@@ -40,9 +40,9 @@ namespace GalnoTix.UserSide
                 suggestion += "Please Enter Valid Account \n";
                 valid = false;
             }
-            // Either the unsaved grid or the saved view must hold lines; an invoice with no lines
-            // is refused.
-            if (vw_purchase.Count == 0 && vm.vw_purchase_tran.Count() == 0)
+            // Either list of this invoice's lines must hold a line; an invoice with no lines is
+            // refused.
+            if (vw_purchase.Count == 0 && purchase.Count == 0)
             {
                 suggestion += "Please Enter Valid Transactions \n";
                 valid = false;
@@ -57,10 +57,11 @@ namespace GalnoTix.UserSide
             calculate();
 
             // A godown name typed but not picked from the list is added as a new master record;
-            // the godown id below is still read from the empty selection.
+            // the invoice takes the new godown's id once it has been saved.
+            godown_master_tbl godow = null;
             if (cmb_godown.SelectedIndex == -1)
             {
-                godown_master_tbl godow = new godown_master_tbl();
+                godow = new godown_master_tbl();
                 godow.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(godow);
             }
@@ -106,7 +107,10 @@ namespace GalnoTix.UserSide
             {
                 txt_round_off.Text = "0";
             }
-            purchase_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            purchase_main.round_off = round_off;
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
             {
                 txt_gross_amount.Text = "0";
@@ -122,7 +126,7 @@ namespace GalnoTix.UserSide
             purchase_main.incGST = chkIncGST.IsChecked == true ? 1 : 0;
             // Only a new invoice consumes a number from the active numbering row, which is assumed
             // to exist.
-            if (txtid.Text == "")
+            if (purchase_main.id == 0)
             {
                 vm.purchase_tran_main_tbl.Add(purchase_main);
                 transaction_number_tbl tr_no = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
@@ -136,6 +140,10 @@ namespace GalnoTix.UserSide
             // The header is saved first so a new invoice gets its id, which every child row below
             // refers to.
             vm.SaveChanges();
+            if (godow != null)
+            {
+                purchase_main.godown_id = Convert.ToInt64(godow.id);
+            }
 
             #region Transaction
 
@@ -162,9 +170,9 @@ namespace GalnoTix.UserSide
                     }
 
                     // Quantity already drawn from this delivery-note line by other saved purchase
-                    // lines, excluding this row's own id; a sum over no rows gives null, which is
-                    // reset to zero below.
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.DC_tran_id == item.DC_tran_id) && (r.id != item.id))).Sum(r => r.Qty);
+                    // invoices, excluding this invoice's own stored lines; a sum over no rows gives
+                    // null, which is reset to zero below.
+                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.DC_tran_id == item.DC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
                     // Quantity drawn by every line of the invoice being saved, this row included,
                     // so a note line split across several invoice rows is counted once in total.
                     decimal? target1 = purchase.Where(r => ((r.DC_tran_id == item.DC_tran_id))).Sum(r => r.Qty);
@@ -246,7 +254,7 @@ namespace GalnoTix.UserSide
                         need_QC_DC_status = false;
                         item_id = item.QC_master_id;
                     }
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.QC_tran_id == item.QC_tran_id) && (r.id != item.id))).Sum(r => r.Qty);
+                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.QC_tran_id == item.QC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
                     decimal? target1 = purchase.Where(r => ((r.QC_tran_id == item.QC_tran_id))).Sum(r => r.Qty);
 
                     QC_tran_tbl target3 = vm.QC_tran_tbl.FirstOrDefault(r => r.id == item.QC_tran_id);
@@ -315,7 +323,7 @@ namespace GalnoTix.UserSide
                         need_QC_DC_status = false;
                         item_id = item.PO_master_id;
                     }
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.PO_tran_id == item.PO_tran_id) && (r.id != item.id))).Sum(r => r.Qty);
+                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.PO_tran_id == item.PO_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
                     decimal? target1 = purchase.Where(r => ((r.PO_tran_id == item.PO_tran_id))).Sum(r => r.Qty);
 
                     PO_tran_tbl target3 = vm.PO_tran_tbl.FirstOrDefault(r => r.id == item.PO_tran_id);

@@ -77,14 +77,13 @@ namespace GalnoTix.UserSide
             {
                 var _row = (DataGridRow)_dataGrid.ItemContainerGenerator.ContainerFromIndex(_dataGrid.SelectedIndex);
 
-                if (e.Key == Key.Delete && !_row.IsEditing)
+                if (e.Key == Key.Delete && (_row == null || !_row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // The row is removed by the grid's selected index. This relies on the grid
-                        // showing the list in the same order, which Load_Perticular keeps because
-                        // it binds a copy in list order.
-                        perticular_tran_list.RemoveAt(_dataGrid.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to this list or a
+                        // copy holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(_dataGrid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         // Totals are recalculated after every removal so the amounts on screen
                         // match the remaining charges.
@@ -101,11 +100,11 @@ namespace GalnoTix.UserSide
             {
                 var _row = (DataGridRow)_dataGrid.ItemContainerGenerator.ContainerFromIndex(_dataGrid.SelectedIndex);
 
-                if (e.Key == Key.Delete && !_row.IsEditing)
+                if (e.Key == Key.Delete && (_row == null || !_row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(_dataGrid.SelectedIndex);
+                        perticular_tran_list1.Remove(_dataGrid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
@@ -514,8 +513,8 @@ namespace GalnoTix.UserSide
             }
             _obj1.perticular_on = cmb_on.Text;
             // A nonzero percent takes priority and the fixed amount is set to 0. Only when the
-            // percent is empty or "0" is txt_amount read as a fixed amount.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            // percent is empty or zero is txt_amount read as a fixed amount.
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 _obj1.amount = 0;
                 _obj1.percent = Convert.ToDecimal(txt_per.Text);

@@ -122,6 +122,7 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedIndex = 0;
             txt_tran_date.SelectedDate = DateTime.Now;
 
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
 
             borderTaxes.Visibility = System.Windows.Visibility.Hidden;

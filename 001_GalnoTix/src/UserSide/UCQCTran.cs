@@ -221,7 +221,7 @@ namespace GalnoTix.UserSide
             // A nonzero percent takes precedence and the amount is worked out from it below.
             // Otherwise the typed amount is used as is with percent 0. A blank or non-numeric
             // amount here makes Convert throw.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 obj.amount = 0;
                 obj.percent = Convert.ToDecimal(txt_per.Text);
@@ -268,7 +268,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                if (cmb_on.SelectedIndex == 1 && obj.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && obj.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                     {
