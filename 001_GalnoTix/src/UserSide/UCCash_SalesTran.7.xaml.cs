@@ -30,6 +30,9 @@ namespace GalnoTix.UserSide
             {
                 long SQC_id = fe;
                 count++;
+                // A quotation whose lines are already in this bill has its tax and charge rows
+                // there too, so they are not added again below.
+                bool alreadyPulled = cash_sales.Exists(r => r.SQC_master_id == SQC_id);
 
                 List<SQC_tran_tbl> ones = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == SQC_id).ToList();
                 foreach (SQC_tran_tbl items in ones)
@@ -159,9 +162,9 @@ namespace GalnoTix.UserSide
                 }
 
                 // fetching taxes
-                List<SQC_taxes_tran_tbl> tp = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 1).ToList();
+                List<SQC_taxes_tran_tbl> tp = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 1 && !alreadyPulled).ToList();
                 // Status 1 rows are taxes and status 2 rows are other charges. They are added onto
-                // the existing lists, so each picked order adds its own rows.
+                // the existing lists, so each picked order adds its own rows once.
                 foreach (SQC_taxes_tran_tbl items2 in tp)
                 {
                     vw_purchase_taxes_tran_tbl tas = new vw_purchase_taxes_tran_tbl();
@@ -176,7 +179,7 @@ namespace GalnoTix.UserSide
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
                 // fetching other cgarges
-                List<SQC_taxes_tran_tbl> bnm = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 2).ToList();
+                List<SQC_taxes_tran_tbl> bnm = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 2 && !alreadyPulled).ToList();
                 foreach (SQC_taxes_tran_tbl items3 in bnm)
                 {
                     vw_purchase_taxes_tran_tbl df = new vw_purchase_taxes_tran_tbl();

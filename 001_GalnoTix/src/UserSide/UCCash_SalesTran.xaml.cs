@@ -201,6 +201,7 @@ namespace GalnoTix.UserSide
             LoadSalesMan();
             txt_tran_date.SelectedDate = DateTime.Now;
 
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Hidden;
         }
@@ -215,7 +216,7 @@ namespace GalnoTix.UserSide
 
                 // Delete is ignored while the row is in edit mode, so the key still deletes text
                 // inside a cell instead of removing the row.
-                if (e.Key == Key.Delete && !lv1.IsEditing)
+                if (e.Key == Key.Delete && (lv1 == null || !lv1.IsEditing))
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {

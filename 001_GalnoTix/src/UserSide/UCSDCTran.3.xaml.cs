@@ -35,6 +35,9 @@ namespace GalnoTix.UserSide
            {
                // Counts orders processed so far; a value of 1 marks the first order.
                flag++;
+               // An order whose lines are already in this challan has its charge rows there too,
+               // so they are not added again below.
+               bool alreadyPulled = SDC.Exists(r => r.SO_master_id == so_id);
                var sotran = vm.SO_tran_tbl.Where(r => r.SO_master_id == so_id).ToList();
 
                foreach (SO_tran_tbl data in sotran)
@@ -143,8 +146,8 @@ namespace GalnoTix.UserSide
                    }
                }
                // Status 1 rows fill the first charges grid and status 2 rows fill the second. Rows
-               // are appended, so each picked order adds its own lines.
-               foreach (var tax in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == so_id && r.status == 1).ToList())
+               // are appended, so each picked order adds its own lines once.
+               foreach (var tax in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == so_id && r.status == 1 && !alreadyPulled).ToList())
                {
                    vw_purchase_taxes_tran_tbl _taxes = new vw_purchase_taxes_tran_tbl();
                    _taxes.id = Convert.ToString(tax.id);
@@ -156,7 +159,7 @@ namespace GalnoTix.UserSide
                    perticular_tran_list.Add(_taxes);
                }
                datagrid_perticular.ItemsSource = perticular_tran_list;
-               foreach (var tax in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == so_id && r.status == 2).ToList())
+               foreach (var tax in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == so_id && r.status == 2 && !alreadyPulled).ToList())
                {
                    vw_purchase_taxes_tran_tbl _taxes = new vw_purchase_taxes_tran_tbl();
                    _taxes.id = Convert.ToString(tax.id);

@@ -220,9 +220,8 @@ namespace GalnoTix.UserSide
             
             tbl.perticular_on = cmb_on.Text;
             // A nonzero percent takes priority and the typed amount is dropped. The amount is only
-            // used when the percent is empty or exactly "0"; a text such as "0.0" still counts as
-            // a percent.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            // used when the percent is empty or zero, such as "0.00" shown for a saved fixed charge.
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 tbl.amount = 0;
                 tbl.percent = Convert.ToDecimal(txt_per.Text);
@@ -506,7 +505,9 @@ namespace GalnoTix.UserSide
             param.sales = tran;
             param.cust = model;
             param.frommain = true;
-            worker.RunWorkerAsync(param);
+            // RunWorkerAsync throws if the worker is still busy with an earlier e-mail.
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(param);
         }
 
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -78,15 +78,15 @@ namespace GalnoTix.UserSide
                 // Delete is handled only when the row is not in edit mode, so the key still works
                 // normally inside a cell.
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex); //Get the DataGridRow
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     MessageBoxResult result = MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     //Confirm deletion
                     if (result == MessageBoxResult.Yes)
                     {
-                        // The list index is assumed to match the grid index, which holds because
-                        // the grid is bound to a copy of this list in the same order.
-                        perticular_tran_list.RemoveAt(grid.SelectedIndex);
+                        // The row is removed by reference. The grid is bound to a copy of this
+                        // list holding the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         calculate();
                     }
@@ -99,13 +99,13 @@ namespace GalnoTix.UserSide
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex); //Get the DataGridRow
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     MessageBoxResult result = MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     //Confirm deletion
                     if (result == MessageBoxResult.Yes)
                     {
-                        perticular_tran_list1.RemoveAt(grid.SelectedIndex);
+                        perticular_tran_list1.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }
@@ -460,9 +460,9 @@ namespace GalnoTix.UserSide
             } 
             taxtable.perticular_on = cmb_on.Text;
             // A non-empty, non-zero percent wins over the amount box; the amount is then derived
-            // below. Only when the percent is blank or "0" is the typed amount stored as a flat
+            // below. Only when the percent is blank or zero is the typed amount stored as a flat
             // value.
-            if (!String.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!String.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 taxtable.amount = 0;
                 taxtable.percent = Convert.ToDecimal(txt_per.Text);
@@ -505,9 +505,9 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                // Both branches test index 1, so in the second list a percent is only computed
-                // against the net amount; any other "on" choice leaves the amount at 0.
-                if (cmb_on.SelectedIndex == 1)
+                // In the second list a percent is computed against the net amount for index 0
+                // and against the gross amount for index 1.
+                if (cmb_on.SelectedIndex == 0)
                 {
                     if (taxtable.percent != 0)
                     {

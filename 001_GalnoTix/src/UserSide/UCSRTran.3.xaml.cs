@@ -71,9 +71,11 @@ namespace GalnoTix.UserSide
             // A negative value lowers it.
             if                (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                decimal x = Convert.ToDecimal(txt_round_off.Text);
-
-                grand_total = grand_total + x;
+                decimal x;
+                if (decimal.TryParse(txt_round_off.Text, out x))
+                {
+                    grand_total = grand_total + x;
+                }
             }
 
             txt_gross_amount.Text = grand_total.ToString();
@@ -171,7 +173,7 @@ namespace GalnoTix.UserSide
                     complete = false;
                 }
 
-                if (vw_SR.Count == 0 && vm.vw_SR_tran.Count() == 0)
+                if (vw_SR.Count == 0 && SR.Count == 0)
                 {
                     message += "Please Enter Valid Transactions \n";
                     complete = false;
@@ -190,9 +192,11 @@ namespace GalnoTix.UserSide
                 calculate();
 
                 // A godown name typed without a matching selection is added as a new master row.
-                if (cmb_godown.SelectedIndex == -1)
+                // The return takes the new godown's id once it has been saved.
+                godown_master_tbl g = null;
+                if (cmb_godown.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_godown.Text))
                 {
-                    godown_master_tbl g = new godown_master_tbl();
+                    g = new godown_master_tbl();
                     g.name = cmb_godown.Text;
 
                     vm.godown_master_tbl.Add(g);
@@ -273,7 +277,10 @@ namespace GalnoTix.UserSide
                     txt_round_off.Text = "0";
                 }
 
-                SR_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+                // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+                decimal round_off;
+                decimal.TryParse(txt_round_off.Text, out round_off);
+                SR_main.round_off = round_off;
 
                 if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
                 {
@@ -307,7 +314,7 @@ namespace GalnoTix.UserSide
 
                 // Only a new return moves the running return number and the maximum reference
                 // counter forward. Edits leave both unchanged.
-                if (txtid.Text == "")
+                if (SR_main.id == 0)
                 {
                     vm.SR_tran_main_tbl.Add(SR_main);
 
@@ -315,10 +322,11 @@ namespace GalnoTix.UserSide
 
                     cmd.SR_tran_no = (cmd.SR_tran_no + 1);
 
-                    if (!string.IsNullOrEmpty(SR_main.ref_no))
+                    if (!string.IsNullOrEmpty(SR_main.ref_no) && SR_main.ref_no.Any(char.IsDigit))
                     {
                         // Only the digits of the reference are used. For example, "SR-0012"
-                        // becomes 12.
+                        // becomes 12. A reference with no digits is not checked against the
+                        // maximum.
                         PropGetSet.CheckInsertMax("sr", Convert.ToInt64(new string(SR_main.ref_no.Where(char.IsDigit).ToArray())), 0);
                     }
                 }
@@ -328,6 +336,10 @@ namespace GalnoTix.UserSide
                 // This save gives a new return its generated id. Every detail, tax, ledger and
                 // stock row below uses SR_main.id, so it must run first.
                 vm.SaveChanges();
+                if (g != null)
+                {
+                    SR_main.godown_id = g.id;
+                }
 
                 // The detail rows are deleted and written again each time rather than updated.
                 // This keeps an edited return from ending up with duplicate rows.

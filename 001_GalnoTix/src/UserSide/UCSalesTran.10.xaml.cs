@@ -33,7 +33,9 @@ namespace GalnoTix.UserSide
                 long sqc_id = item_SQC_ids;
 
                 count++;
-
+                // A quotation whose lines are already in this sale has its tax and charge rows
+                // there too, so they are not added again below.
+                bool alreadyPulled = sales.Exists(r => r.SQC_master_id == sqc_id);
 
                 foreach (var item in vm.SQC_tran_tbl.Where(r => r.SQC_master_id == sqc_id).ToList())
                 {
@@ -150,7 +152,7 @@ namespace GalnoTix.UserSide
 
                 // Rows with status 1 go to the first grid and rows with status 2 to the second,
                 // one list per status.
-                foreach (var SQC_taxes_tran_master in vm.SQC_taxes_tran_tbl.Where(r=>r.SQC_master_id==sqc_id  && r.status == 1).ToList())
+                foreach (var SQC_taxes_tran_master in vm.SQC_taxes_tran_tbl.Where(r=>r.SQC_master_id==sqc_id  && r.status == 1 && !alreadyPulled).ToList())
                 {
                     var db = new vw_purchase_taxes_tran_tbl();
                     db.id = Convert.ToString(SQC_taxes_tran_master.id);
@@ -164,7 +166,7 @@ namespace GalnoTix.UserSide
 
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                foreach (var purchase_taxes_tran_master in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == sqc_id && r.status == 2).ToList())
+                foreach (var purchase_taxes_tran_master in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == sqc_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     var db = new vw_purchase_taxes_tran_tbl();
                     db.id = Convert.ToString(purchase_taxes_tran_master.id);

@@ -40,6 +40,9 @@ namespace GalnoTix.UserSide
             foreach (long SDC_id in PropGetSet.SDC_ids)
             {
                 sdcCount++;
+                // A challan whose lines are already in this sale has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = sales.Exists(r => r.SDC_master_id == SDC_id);
                 var SDCs = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == SDC_id).ToList();
                 foreach (var item in SDCs)
                 {
@@ -116,7 +119,7 @@ namespace GalnoTix.UserSide
                 }
                 // Status 1 taxes feed the first particulars grid and status 2 taxes the second, so
                 // the two loops must keep these filters apart.
-                var SDC_taxes = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 1).ToList();
+                var SDC_taxes = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 1 && !alreadyPulled).ToList();
                 foreach (var item in SDC_taxes)
                 {
                     vw_purchase_taxes_tran_tbl taxes = new vw_purchase_taxes_tran_tbl();
@@ -130,7 +133,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var SDC_taxes1 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 2).ToList();
+                var SDC_taxes1 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 2 && !alreadyPulled).ToList();
                 foreach (var item in SDC_taxes1)
                 {
                     vw_purchase_taxes_tran_tbl taxes = new vw_purchase_taxes_tran_tbl();
@@ -273,7 +276,9 @@ namespace GalnoTix.UserSide
             param.cust = selectedValue;
             param.frommain = true;
             // The email summary is sent on the background worker so the screen stays responsive.
-            worker.RunWorkerAsync(param);
+            // RunWorkerAsync throws if the worker is still busy with an earlier e-mail.
+            if (!worker.IsBusy)
+                worker.RunWorkerAsync(param);
 
         }
 

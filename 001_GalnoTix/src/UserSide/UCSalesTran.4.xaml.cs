@@ -36,6 +36,9 @@ namespace GalnoTix.UserSide
             {
                 var PO_id = id;
                 i++;
+                // An order whose lines are already in this sale has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = sales.Exists(r => r.SO_master_id == PO_id);
                 foreach (SO_tran_tbl item in vm.SO_tran_tbl.Where(r => r.SO_master_id == PO_id).ToList())
                 {
                     sales_tran_tbl db = new sales_tran_tbl();
@@ -152,7 +155,7 @@ namespace GalnoTix.UserSide
                 }
                 // Status 1 entries go to the first particulars grid and status 2 entries to the
                 // second grid.
-                foreach (SO_taxes_tran_tbl item in vm.SO_taxes_tran_tbl.Where( r => r.SO_master_id == id && r.status == 1).ToList())
+                foreach (SO_taxes_tran_tbl item in vm.SO_taxes_tran_tbl.Where( r => r.SO_master_id == id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl db = new vw_purchase_taxes_tran_tbl();
                     db.id = Convert.ToString(item.id);
@@ -166,7 +169,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                foreach (SO_taxes_tran_tbl item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == id && r.status == 2).ToList())
+                foreach (SO_taxes_tran_tbl item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl db = new vw_purchase_taxes_tran_tbl();
                     db.id = Convert.ToString(item.id);

@@ -199,6 +199,7 @@ namespace GalnoTix.UserSide
             }
             LoadSalesMan();
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Hidden;
         }
@@ -214,7 +215,7 @@ namespace GalnoTix.UserSide
             {
                 var row = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
                 // check for Delete Key and that editing is NOT in progress
-                if (e.Key == System.Windows.Input.Key.Delete && !row.IsEditing)
+                if (e.Key == System.Windows.Input.Key.Delete && (row == null || !row.IsEditing))
                 {
                     // prompt user for confirmation
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete",

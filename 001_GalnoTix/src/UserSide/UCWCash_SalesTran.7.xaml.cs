@@ -35,6 +35,9 @@ namespace GalnoTix.UserSide
                 foreach (var oid in PropGetSet.SQC_ids)
                 {
                     i++;
+                    // A quotation whose lines are already in this bill has its charge rows there
+                    // too, so they are not added again below.
+                    bool alreadyPulled = wcash_sales.Exists(r => r.SQC_master_id == oid);
                     var SQC_tran_tbl_item_det = (from r in vm.SQC_tran_tbl
                                                  where r.SQC_master_id == oid
                                                  select r).ToList();
@@ -165,7 +168,7 @@ namespace GalnoTix.UserSide
 
                     //For Perticular_Amount
                     var perticular_list = (from r in vm.SQC_taxes_tran_tbl
-                                           where r.SQC_master_id == oid && r.status == 1
+                                           where r.SQC_master_id == oid && r.status == 1 && !alreadyPulled
                                            select r).ToList();
 
                     // Charges with status 1 go to the first charge grid and status 2 to the
@@ -189,7 +192,7 @@ namespace GalnoTix.UserSide
                     
 
                     var perticular_list1 = (from r in vm.SQC_taxes_tran_tbl
-                                            where r.SQC_master_id == oid && r.status == 2
+                                            where r.SQC_master_id == oid && r.status == 2 && !alreadyPulled
                                             select r).ToList();
 
                     foreach (var r in perticular_list1)

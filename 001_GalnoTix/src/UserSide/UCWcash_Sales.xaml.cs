@@ -89,13 +89,14 @@ namespace GalnoTix.UserSide
             if (dg != null && dg.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // Grid rows come from a snapshot of this list in the same order, so the
-                        // selected index addresses the same entry in the list.
-                        perticular_tran_list.RemoveAt(dg.SelectedIndex);
+                        // The selected row is removed by reference. The grid shows a snapshot of
+                        // this list holding the same objects, which a sorted view shows in another
+                        // order.
+                        perticular_tran_list.Remove(dg.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular();
                         // Totals are recalculated after the grid reload so they match the
                         // remaining rows.
@@ -110,13 +111,13 @@ namespace GalnoTix.UserSide
             if (dg != null && dg.SelectedIndex != -1)
             {
                 DataGridRow row = (DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex);
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // Same index correspondence as the first grid, against
+                        // Same removal by reference as the first grid, against
                         // perticular_tran_list1.
-                        perticular_tran_list1.RemoveAt(dg.SelectedIndex);
+                        perticular_tran_list1.Remove(dg.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }

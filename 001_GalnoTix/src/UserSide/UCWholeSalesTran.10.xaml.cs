@@ -36,6 +36,9 @@ namespace GalnoTix.UserSide
                 foreach (var SDC_id in PropGetSet.SDC_ids)
                 {
                     SR_NO = SR_NO + 1;
+                    // A note whose lines are already in this sale has its tax and charge rows
+                    // there too, so they are not added again below.
+                    bool alreadyPulled = wholesales.Exists(r => r.SDC_master_id == SDC_id);
                     var obSdc_tran_list = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == SDC_id).ToList();
                     foreach (var item in obSdc_tran_list)
                     {
@@ -158,7 +161,7 @@ namespace GalnoTix.UserSide
                     // Status 1 rows fill the datagrid_perticular grid and status 2 rows fill
                     // datagrid_perticular_1. Rows from every pulled note build up in the same
                     // lists.
-                    var item_list6 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 1).ToList();
+                    var item_list6 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 1 && !alreadyPulled).ToList();
                     foreach (var item in item_list6)
                     {
                         GalnoTix.model.vw_purchase_taxes_tran_tbl objtt = new GalnoTix.model.vw_purchase_taxes_tran_tbl();
@@ -174,7 +177,7 @@ namespace GalnoTix.UserSide
                     }
                     datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                    var item_list7 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 2).ToList();
+                    var item_list7 = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 2 && !alreadyPulled).ToList();
                     foreach (var item in item_list7)
                     {
                         GalnoTix.model.vw_purchase_taxes_tran_tbl objtt = new GalnoTix.model.vw_purchase_taxes_tran_tbl();

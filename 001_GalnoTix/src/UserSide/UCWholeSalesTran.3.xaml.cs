@@ -30,6 +30,9 @@ namespace GalnoTix.UserSide
             foreach (var SO_id in PropGetSet.SO_ids)
             {
                 SO_Master_id++;
+                // An order whose lines are already in this sale has its tax and charge rows there
+                // too, so they are not added again below.
+                bool alreadyPulled = wholesales.Exists(r => r.SO_master_id == SO_id);
                 foreach (var item in vm.SO_tran_tbl.Where(r => r.SO_master_id == SO_id).ToList())
                 {
                     var iitem = new wholesales_tran_tbl();
@@ -147,7 +150,7 @@ namespace GalnoTix.UserSide
 
                 // Rows with status 1 go to the first grid and rows with status 2 go to the second.
                 // Both lists keep growing across orders.
-                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 1).ToList())
+                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     var obj = new vw_purchase_taxes_tran_tbl();
 
@@ -167,7 +170,7 @@ namespace GalnoTix.UserSide
 
 
 
-                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 2).ToList())
+                foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == SO_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     var obj = new vw_purchase_taxes_tran_tbl();
 

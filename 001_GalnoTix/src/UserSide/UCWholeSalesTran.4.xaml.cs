@@ -53,12 +53,12 @@ namespace GalnoTix.UserSide
             for (int i = 0; i < countTxtStockController; i++)
             {
                 if (txtStock[i].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
-                { Qty = Convert.ToDecimal(txtStock[i].Text); }
+                { decimal.TryParse(txtStock[i].Text, out Qty); }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        BaseRate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out BaseRate);
                         original_rate = BaseRate.ToString();
                     }
                     baserateboxnumber = i;
@@ -67,7 +67,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        BaseRate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out BaseRate);
                         // base_rate takes priority: original_rate keeps the base rate when that
                         // box came first, and the sale rate only fills it when still empty.
                         // BaseRate itself ends as whichever rate box came last.
@@ -82,7 +82,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        VATAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out VATAmt);
                     }
                     txtVATAmt = i;
                 }
@@ -90,7 +90,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        CGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out CGSTAmt);
                     }
                     txtCGSTAmt = i;
                 }
@@ -99,7 +99,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        SGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out SGSTAmt);
                     }
                     txtSGSTAmt = i;
                 }
@@ -108,7 +108,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        IGSTAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out IGSTAmt);
                     }
                     txtIGSTAmt = i;
                 }
@@ -117,65 +117,65 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        CessAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out CessAmt);
                     }
                     txtCessAmt = i;
                 }
 
                 if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    VATPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out VATPer);
                 }
                 if (txtStock[i].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    CGSTPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out CGSTPer);
                 }
                 if (txtStock[i].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    SGSTPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out SGSTPer);
                 }
                 if (txtStock[i].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    IGSTPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out IGSTPer);
                 }
                 if (txtStock[i].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    CessPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out CessPer);
                 }
 
                 if (txtStock[i].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    DisPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out DisPer);
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        DisAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out DisAmt);
                     }
                     txtDisAmt = i;
                 }
                 if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    SchemePer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out SchemePer);
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        SchemeAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out SchemeAmt);
                     }
                     txtSchemeAmt = i;
                 }
                 if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    ExpPer = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out ExpPer);
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        ExpAmt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out ExpAmt);
                     }
                     txtExpAmt = i;
                 }
@@ -266,8 +266,9 @@ namespace GalnoTix.UserSide
                 {
                     // A VAT percentage divides VAT out of the remainder, for example 1000 → 1000 ×
                     // 100 / 105 ≈ 952.38. With no percentage, a fixed VAT amount is subtracted
-                    // instead.
-                    decimal geetpending = Math.Round((100 * gstcalcvalue) / (100 + VATPer), 8);
+                    // instead. Expense is charged on the same base as VAT, so it comes out in the
+                    // same step: a percentage in the divisor, a fixed ExpAmt first.
+                    decimal geetpending = Math.Round((100 * (ExpPer != 0 ? gstcalcvalue : gstcalcvalue - ExpAmt)) / (100 + VATPer + ExpPer), 8);
                     VATAmt = Math.Round(geetpending * VATPer / 100, 2);
                     gstcalcvalue = geetpending;
                 }
@@ -278,13 +279,13 @@ namespace GalnoTix.UserSide
 
                 if (ExpPer != 0)
                 {
-                    // The expense percentage is divided out the same way as VAT; a fixed ExpAmt is
-                    // subtracted when there is no percentage.
-                    decimal geetpending = Math.Round((100 * gstcalcvalue) / (100 + ExpPer), 8);
+                    // Without a VAT percentage, the expense percentage is divided out the same way
+                    // as VAT; a fixed ExpAmt is subtracted when there is no percentage.
+                    decimal geetpending = VATPer != 0 ? gstcalcvalue : Math.Round((100 * gstcalcvalue) / (100 + ExpPer), 8);
                     ExpAmt = Math.Round(geetpending * ExpPer / 100, 2);
                     gstcalcvalue = geetpending;
                 }
-                else
+                else if (VATPer == 0)
                 {
                     gstcalcvalue = gstcalcvalue - ExpAmt;
                 }
@@ -318,14 +319,14 @@ namespace GalnoTix.UserSide
                     gstcalcvalue = gstcalcvalue + DisAmt;
                 }
 
-                txtStock[txtVATAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtExpAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtCGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtSGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtIGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtCessAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtDisAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtSchemeAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtVATAmt != 0) txtStock[txtVATAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtExpAmt != 0) txtStock[txtExpAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCGSTAmt != 0) txtStock[txtCGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSGSTAmt != 0) txtStock[txtSGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtIGSTAmt != 0) txtStock[txtIGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCessAmt != 0) txtStock[txtCessAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtDisAmt != 0) txtStock[txtDisAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSchemeAmt != 0) txtStock[txtSchemeAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (txtDisAmt != 0) { txtStock[txtDisAmt].Text = DisAmt.ToString(); }
                 if (txtVATAmt != 0) { txtStock[txtVATAmt].Text = VATAmt.ToString(); }
                 if (txtExpAmt != 0) { txtStock[txtExpAmt].Text = ExpAmt.ToString(); }
@@ -334,14 +335,14 @@ namespace GalnoTix.UserSide
                 if (txtIGSTAmt != 0) { txtStock[txtIGSTAmt].Text = gstcalculateIGSTAmt.ToString(); }
                 if (txtCessAmt != 0) { txtStock[txtCessAmt].Text = gstcalculateCessAmt.ToString(); }
                 if (txtSchemeAmt != 0) { txtStock[txtSchemeAmt].Text = SchemeAmt.ToString(); }
-                txtStock[txtSchemeAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtCGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtVATAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtExpAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtCessAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtIGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtSGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[txtDisAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSchemeAmt != 0) txtStock[txtSchemeAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCGSTAmt != 0) txtStock[txtCGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtVATAmt != 0) txtStock[txtVATAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtExpAmt != 0) txtStock[txtExpAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCessAmt != 0) txtStock[txtCessAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtIGSTAmt != 0) txtStock[txtIGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSGSTAmt != 0) txtStock[txtSGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtDisAmt != 0) txtStock[txtDisAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 // The box receives the per-unit rate before discount and taxes, so recalculating
                 // forward from it reproduces the typed inclusive total, apart from rounding.
@@ -373,7 +374,7 @@ namespace GalnoTix.UserSide
                 // For a stockvalues row, ExpAmt is the line's share of net freight from the
                 // particulars, and VATAmt is reused for its share of net hamali. Both replace any
                 // computed VAT and expense. Example: freight 100 over a total quantity of 50, for
-                // a 10-unit line, gives 20.
+                // a 10-unit line, gives 20. A total of zero gives a share of 0.
                 if (stockvalues != null)
                 {
                     tot2 = tot2 ?? 0;
@@ -383,9 +384,9 @@ namespace GalnoTix.UserSide
                     frightperkg = frightplus - frightminus;
                     decimal? frightperkgvalue = 0;
                     if (fright == 0)
-                    { frightperkgvalue = frightperkg / tot2 * (Qty * BaseRate); }
+                    { frightperkgvalue = (tot2 == 0 ? 0m : frightperkg / tot2) * (Qty * BaseRate); }
                     else
-                    { frightperkgvalue = frightperkg / tot2 * Qty; }
+                    { frightperkgvalue = (tot2 == 0 ? 0m : frightperkg / tot2) * Qty; }
                     ExpAmt = Math.Round(Convert.ToDecimal(frightperkgvalue), 2);
 
                     tot = tot ?? 0;
@@ -395,9 +396,9 @@ namespace GalnoTix.UserSide
                     hamaliperkg = hamaliplus - hamaliminus;
                     decimal? hamaliperkgvalue = 0;
                     if (hamali == 0)
-                    { hamaliperkgvalue = hamaliperkg / tot * (Qty * BaseRate); }
+                    { hamaliperkgvalue = (tot == 0 ? 0m : hamaliperkg / tot) * (Qty * BaseRate); }
                     else
-                    { hamaliperkgvalue = hamaliperkg / tot * Qty; }
+                    { hamaliperkgvalue = (tot == 0 ? 0m : hamaliperkg / tot) * Qty; }
                     VATAmt = Math.Round(Convert.ToDecimal(hamaliperkgvalue), 2);
                     Rate = Rate + VATAmt;
                     Rate = Rate + ExpAmt;

@@ -46,9 +46,8 @@ namespace GalnoTix.UserSide
                 flag = false;
             }
 
-            // The entry is rejected only when both the grid and the stored transaction view are
-            // empty.
-            if (vw_wholesales.Count == 0 && vm.vw_wholesales_tran.Count() == 0)
+            // The entry is rejected only when both the grid and its line list are empty.
+            if (vw_wholesales.Count == 0 && wholesales.Count == 0)
             {
                 isValidstr += "Please Enter Valid Transactions \n";
                 flag = false;
@@ -66,10 +65,11 @@ namespace GalnoTix.UserSide
             calculate();
 
             // A godown name typed but not picked from the list is added as a new godown. It is
-            // stored by the SaveChanges call below.
-            if (cmb_godown.SelectedIndex == -1)
+            // stored by the SaveChanges call below, and the sale then takes its id.
+            model.godown_master_tbl g = null;
+            if (cmb_godown.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_godown.Text))
             {
-                model.godown_master_tbl g = new model.godown_master_tbl();
+                g = new model.godown_master_tbl();
                 g.name = cmb_godown.Text;
                 vm.godown_master_tbl.Add(g);
             }
@@ -78,7 +78,7 @@ namespace GalnoTix.UserSide
             {
                 long wholesales_old_id = Convert.ToInt64(txtid.Text);
                 wholesales_main = vm.wholesales_tran_main_tbl.FirstOrDefault(r => r.id == wholesales_old_id);
-                mainType = wholesales_main.main_type;
+                mainType = wholesales_main?.main_type;
             }
 
             if (wholesales_main == null)
@@ -149,7 +149,10 @@ namespace GalnoTix.UserSide
                 txt_round_off.Text = "0";
             }
 
-            wholesales_main.round_off = Convert.ToDecimal(txt_round_off.Text);
+            // Non-numeric text is stored as 0, as calculate leaves it out of the gross amount.
+            decimal round_off;
+            decimal.TryParse(txt_round_off.Text, out round_off);
+            wholesales_main.round_off = round_off;
 
 
             if (string.IsNullOrEmpty(txt_gross_amount.Text.Trim()))
@@ -203,11 +206,11 @@ namespace GalnoTix.UserSide
                 }
 
                 //update check max
-                if (!string.IsNullOrEmpty(wholesales_main.ref_no))
+                if (!string.IsNullOrEmpty(wholesales_main.ref_no) && wholesales_main.ref_no.Any(char.IsDigit))
                 {
                     var entity = Convert.ToInt64(cmbMainType.SelectedValue);
                     // Only the digits of the reference feed the running maximum. For example, a
-                    // reference "WS-0042" gives 42.
+                    // reference "WS-0042" gives 42. A reference with no digits is not checked.
                     PropGetSet.CheckInsertMax("wsales", Convert.ToInt64(new string(wholesales_main.ref_no.Where(char.IsDigit).ToArray())), entity);
                 }
             }
@@ -216,6 +219,10 @@ namespace GalnoTix.UserSide
             // written in one save.
             vm.UndoUpdates(vm);
             vm.SaveChanges();
+            if (g != null)
+            {
+                wholesales_main.godown_id = g.id;
+            }
 
 
             long? curBarcode = 0;
@@ -315,9 +322,9 @@ namespace GalnoTix.UserSide
                         checkcur = false;
                         curBarcode = item.SQC_master_id;
                     }
-                    // Quotations and orders count consumption only from saved wholesale rows.
-                    // Delivery challans above use the combined sales report instead.
-                    var isRemoved = vm.wholesales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    // Quotations and orders count consumption only from saved wholesale rows of
+                    // other sales. Delivery challans above use the combined sales report instead.
+                    var isRemoved = vm.wholesales_tran_tbl.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.wholesales_master_id != wholesales_main.id).Sum(r => r.Qty);
 
                     var balQty = wholesales.Where(r => r.SQC_tran_id == item.SQC_tran_id && r.id != item.id).Sum(r => r.Qty);
 
@@ -386,7 +393,7 @@ namespace GalnoTix.UserSide
                         checkcur = false;
                         curBarcode = item.SO_master_id;
                     }
-                    var isRemoved = vm.wholesales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.id != item.id).Sum(r => r.Qty);
+                    var isRemoved = vm.wholesales_tran_tbl.Where(r => r.SO_tran_id == item.SO_tran_id && r.wholesales_master_id != wholesales_main.id).Sum(r => r.Qty);
 
                     var balQty = wholesales.Where(r => r.SO_tran_id == item.SO_tran_id && r.id != item.id).Sum(r => r.Qty);
 
@@ -610,7 +617,7 @@ namespace GalnoTix.UserSide
                         var baseper = Convert.ToDecimal(ss);
                         var perday = calamt / baseper;
 
-                        var dayNo = Convert.ToDecimal(diffInDays - 1);
+                        var dayNo = Convert.ToDecimal(Math.Max(diffInDays - 1, 0));
 
                         Penalitycharge = perday * dayNo;
                     }

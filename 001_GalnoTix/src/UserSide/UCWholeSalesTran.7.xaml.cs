@@ -95,16 +95,17 @@ namespace GalnoTix.UserSide
             var grid = sender as DataGrid;
             if (grid != null && grid.SelectedIndex != -1)
             {
-                // The row container can be null when the selected row is virtualized off screen,
-                // and reading IsEditing on it would then throw.
+                // The row container can be null when the selected row is virtualized off screen;
+                // such a row is not being edited.
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     //User is not in edit mode so we can initiate our deleting logic.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        // User has clicked the 'YES' button so we can delete...
-                        perticular_tran_list.RemoveAt(grid.SelectedIndex);
+                        // The row is removed by reference: the grid shows a ToList copy holding
+                        // the same objects, which a sorted view shows in another order.
+                        perticular_tran_list.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         // Rebind before recalculating so the grid and the totals both reflect the
                         // row that was removed.
                         Load_Perticular();
@@ -120,13 +121,13 @@ namespace GalnoTix.UserSide
             if (grid != null && grid.SelectedIndex != -1)
             {
                 DataGridRow r = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
-                if (e.Key == Key.Delete && !r.IsEditing)
+                if (e.Key == Key.Delete && (r == null || !r.IsEditing))
                 {
                     //User is not in edit mode so we can initiate our deleting logic.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         // User has clicked the 'YES' button so we can delete...
-                        perticular_tran_list1.RemoveAt(grid.SelectedIndex);
+                        perticular_tran_list1.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                         Load_Perticular1();
                         calculate();
                     }

@@ -229,7 +229,7 @@ namespace GalnoTix.UserSide
             // A non-zero percent wins over a typed amount: the amount is then computed from the
             // base, for example 5 percent on a base of 2000 gives 100. With no percent, the typed
             // amount is used as given.
-            if (!string.IsNullOrEmpty(txt_per.Text) && txt_per.Text != "0")
+            if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
                 obj.amount = 0; obj.percent = Convert.ToDecimal(txt_per.Text);
             }

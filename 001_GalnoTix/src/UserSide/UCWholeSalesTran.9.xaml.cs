@@ -35,6 +35,9 @@ namespace GalnoTix.UserSide
                 // Counts the quotations processed so far; only the first one (i == 1) sets the
                 // header fields, and later picks never overwrite them.
                 i++;
+                // A quotation whose lines are already in this sale has its tax and charge rows
+                // there too, so they are not added again below.
+                bool alreadyPulled = wholesales.Exists(r => r.SQC_master_id == item_id);
                 foreach (SQC_tran_tbl item in vm.SQC_tran_tbl.Where(r => r.SQC_master_id == item_id).ToList())
                 {
                     wholesales_tran_tbl Wholesale_Item = new wholesales_tran_tbl();
@@ -127,7 +130,7 @@ namespace GalnoTix.UserSide
                 }
                 // Status 1 rows fill the first charges grid and status 2 rows the second; the
                 // lists are only added to, so each pulled quotation appends its charges.
-                foreach (SQC_taxes_tran_tbl item in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item_id && r.status == 1).ToList())
+                foreach (SQC_taxes_tran_tbl item in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item_id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     GalnoTix.model.vw_purchase_taxes_tran_tbl o = new GalnoTix.model.vw_purchase_taxes_tran_tbl();
                     o.id = Convert.ToString(item.id);
@@ -139,7 +142,7 @@ namespace GalnoTix.UserSide
                     perticular_tran_list.Add(o);
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
-                foreach (SQC_taxes_tran_tbl item in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item_id && r.status == 2).ToList())
+                foreach (SQC_taxes_tran_tbl item in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     GalnoTix.model.vw_purchase_taxes_tran_tbl o = new GalnoTix.model.vw_purchase_taxes_tran_tbl();
                     o.id = Convert.ToString(item.id);

@@ -169,6 +169,7 @@ namespace GalnoTix.UserSide
             LoadSalesMan();
 
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = Visibility.Hidden;
         }
@@ -181,7 +182,7 @@ namespace GalnoTix.UserSide
                 var rowContainer = dataGrid.ItemContainerGenerator.ContainerFromIndex(dataGrid.SelectedIndex) as DataGridRow;
                 // Delete removes a row only when it is not being edited, so the key still clears
                 // text inside a cell being edited.
-                if (e.Key == System.Windows.Input.Key.Delete && !rowContainer.IsEditing)
+                if (e.Key == System.Windows.Input.Key.Delete && (rowContainer == null || !rowContainer.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo,
                                               MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)

@@ -51,8 +51,11 @@ namespace GalnoTix.UserSide
             // scaled by a percentage.
             if (chk_manual.IsChecked == true && txt_round_off.Text != "")
             {
-                decimal val = Convert.ToDecimal(txt_round_off.Text);
-                sum = sum + val;
+                decimal val;
+                if (decimal.TryParse(txt_round_off.Text, out val))
+                {
+                    sum = sum + val;
+                }
             }
 
             txt_gross_amount.Text = sum.ToString();

@@ -74,14 +74,14 @@ namespace GalnoTix.UserSide
             {
                 if (txtStock[i].Name == "Qty" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    stqty = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out stqty);
 
                 }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out rate);
                         original_rate = rate.ToString();
                     }
                     baserateboxnumber = i;
@@ -90,7 +90,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        rate = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out rate);
 
                         if (original_rate == "")
                         {
@@ -103,7 +103,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        vatamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out vatamt);
                     }
                     t4 = i;
                 }
@@ -111,7 +111,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cgstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cgstamt);
                     }
                     t5 = i;
                 }
@@ -119,7 +119,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        sgstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out sgstamt);
                     }
                     t6 = i;
                 }
@@ -127,7 +127,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        igstamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out igstamt);
                     }
                     t7 = i;
                 }
@@ -135,39 +135,39 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        cessamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out cessamt);
                     }
                     t8 = i;
                 }
                 if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    vatper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out vatper);
 
                 }
                 if (txtStock[i].Name == "CGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    cgstper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out cgstper);
 
                 }
                 if (txtStock[i].Name == "SGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    sgstper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out sgstper);
 
                 }
                 if (txtStock[i].Name == "IGST_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    igstper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out igstper);
 
                 }
                 if (txtStock[i].Name == "Cess_in_per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    cessper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out cessper);
 
                 }
 
                 if (txtStock[i].Name == "Disc_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    discper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out discper);
 
                 }
 
@@ -175,14 +175,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        discamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out discamt);
                     }
                     t3 = i;
                 }
 
                 if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    schper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out schper);
 
                 }
 
@@ -191,14 +191,14 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        schamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out schamt);
                     }
                     t2 = i;
                 }
 
                 if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
-                    expper = Convert.ToDecimal(txtStock[i].Text);
+                    decimal.TryParse(txtStock[i].Text, out expper);
 
                 }
 
@@ -207,7 +207,7 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        expamt = Convert.ToDecimal(txtStock[i].Text);
+                        decimal.TryParse(txtStock[i].Text, out expamt);
                     }
                     t1 = i;
                 }
@@ -304,7 +304,9 @@ namespace GalnoTix.UserSide
                 cess1 = Math.Round((baseamt * cessper) / 100, 2);
                 if (vatper != 0)
                 {
-                    decimal basevat = Math.Round((100 * baseamt) / (100 + vatper), 8);
+                    // Expense is charged on the same base as VAT, so it comes out in the same
+                    // step: a percentage in the divisor, a fixed expamt first.
+                    decimal basevat = Math.Round((100 * (expper != 0 ? baseamt : baseamt - expamt)) / (100 + vatper + expper), 8);
                     vatamt = Math.Round((basevat * vatper) / 100, 2);
                     baseamt = basevat;
                 }
@@ -314,13 +316,15 @@ namespace GalnoTix.UserSide
                     // base as a fixed figure rather than derived.
                     baseamt -= vatamt;
                 }
+                // Without a VAT percent, expense is backed out the same way as VAT: a percentage
+                // is divided out, or a fixed expamt is subtracted.
                 if (expper != 0)
                 {
-                    decimal baseexp = Math.Round((100 * baseamt) / (100 + expper), 8);
+                    decimal baseexp = vatper != 0 ? baseamt : Math.Round((100 * baseamt) / (100 + expper), 8);
                     expamt = Math.Round((baseexp * expper) / 100, 2);
                     baseamt = baseexp;
                 }
-                else
+                else if (vatper == 0)
                 {
                     baseamt -= expamt;
                 }
@@ -358,14 +362,14 @@ namespace GalnoTix.UserSide
 
                 // Every handler is detached before any box is written, so writing one box cannot
                 // start a recalculation while the others are still stale.
-                txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t4 != 0) txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t1 != 0) txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t5 != 0) txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t6 != 0) txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t7 != 0) txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t8 != 0) txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t3 != 0) txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (t2 != 0) txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (t3 != 0)
                 {
                     txtStock[t3].Text = discamt.ToString();
@@ -399,14 +403,14 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[t2].Text = schamt.ToString();
                 }
-                txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t2 != 0) txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t1 != 0) txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t4 != 0) txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t5 != 0) txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t6 != 0) txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t7 != 0) txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t8 != 0) txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (t3 != 0) txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (rateboxnumber != 0 && stqty != 0)
                 {
@@ -452,13 +456,13 @@ namespace GalnoTix.UserSide
                     if (f == 0)
                     {
                         // Share of the net freight for this line. With 300 freight over a total
-                        // value of 3000, a line worth 500 gets 50. A zero denominator makes the
-                        // decimal division throw.
-                        frightamt = (fright / adds) * (stqty * rate);
+                        // value of 3000, a line worth 500 gets 50. A zero denominator gives a
+                        // share of 0.
+                        frightamt = (adds == 0 ? 0m : fright / adds) * (stqty * rate);
                     }
                     else
                     {
-                        frightamt = (fright / adds) * stqty;
+                        frightamt = (adds == 0 ? 0m : fright / adds) * stqty;
                     }
                     expamt = Math.Round(Convert.ToDecimal(frightamt), 2);
 
@@ -471,11 +475,11 @@ namespace GalnoTix.UserSide
                     decimal? hamaliamt = 0;
                     if (t == 0)
                     {
-                        hamaliamt = (hamali / TaxesCharges) * (stqty * rate);
+                        hamaliamt = (TaxesCharges == 0 ? 0m : hamali / TaxesCharges) * (stqty * rate);
                     }
                     else
                     {
-                        hamaliamt = (hamali / TaxesCharges) * stqty;
+                        hamaliamt = (TaxesCharges == 0 ? 0m : hamali / TaxesCharges) * stqty;
                     }
                     // In the grid-row path the Hamali share is stored in vatamt, so the VAT amount
                     // worked out above is replaced, and the Hamali share is added to the taxable

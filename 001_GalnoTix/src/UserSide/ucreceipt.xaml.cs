@@ -413,6 +413,17 @@ namespace GalnoTix.UserSide
                 ValidMsg += "Please Enter Valid Account \n";
                 Validate = false;
             }
+            decimal amountCheck;
+            if (!decimal.TryParse(txt_amount.Text, out amountCheck))
+            {
+                ValidMsg += "Please Enter Valid Amount \n";
+                Validate = false;
+            }
+            if (cmbCash.SelectedIndex == 1 && cmb_account_no_bank.SelectedIndex == -1)
+            {
+                ValidMsg += "Please Enter Valid Bank Account \n";
+                Validate = false;
+            }
             if (cmbStatus.SelectedIndex == 2 && txt_bounce_amount.Text.Trim() == "")
             {
                 ValidMsg += "Please Enter Valid Banck Charges\n";
@@ -483,7 +494,7 @@ namespace GalnoTix.UserSide
             if (txtid.Text == "")
             {
                 vm.receipt_entry_tbl.Add(model);
-                if (!string.IsNullOrEmpty(model.ref_no))
+                if (!string.IsNullOrEmpty(model.ref_no) && model.ref_no.Any(char.IsDigit))
                 {
                     // Only the digits of the reference update the series maximum. For example,
                     // "RC-0042" gives 42.
