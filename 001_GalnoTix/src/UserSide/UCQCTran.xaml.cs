@@ -74,8 +74,9 @@ namespace GalnoTix.UserSide
             {
                 var dgrow = (DataGridRow)row.ItemContainerGenerator.ContainerFromIndex(row.SelectedIndex);
                 // Delete only acts when the selected row is not in edit mode, so pressing Delete
-                // while editing a cell edits the text instead of removing the line.
-                if (e.Key == Key.Delete && !dgrow.IsEditing)
+                // while editing a cell edits the text instead of removing the line. A row scrolled
+                // out of view has no container and cannot be in edit mode.
+                if (e.Key == Key.Delete && (dgrow == null || !dgrow.IsEditing))
                 {
                     // The default button is No, so pressing Enter at the prompt keeps the row.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
@@ -179,6 +180,7 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedValuePath = "id";
             cmb_godown.SelectedIndex = 0;
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= Grdstockdetail_PreviewKeyDown;
             grdstockdetail.PreviewKeyDown += Grdstockdetail_PreviewKeyDown;
             borderTaxes.Visibility = System.Windows.Visibility.Hidden;
         }

@@ -99,6 +99,7 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedIndex = 0;
             LoadSalesMan();
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= new KeyEventHandler(Grdstockdetail_PreviewKeyDown);
             grdstockdetail.PreviewKeyDown += new KeyEventHandler(Grdstockdetail_PreviewKeyDown);
             borderTaxes.Visibility = Visibility.Hidden;
         }
@@ -112,7 +113,7 @@ namespace GalnoTix.UserSide
                 var row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Delete asks for confirmation only when the row is not being edited, so Delete
                 // inside a cell still edits text; the default answer is No.
-                if (e.Key == Key.Delete && !row.IsEditing && MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing) && MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
                     var item = grid.SelectedItem as vw_SQC_tran;
                     // The display list and the transaction list are matched by id and each is

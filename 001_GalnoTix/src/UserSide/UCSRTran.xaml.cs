@@ -114,6 +114,7 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedValuePath = "id";
             cmb_godown.SelectedIndex = 0;
             txt_tran_date.SelectedDate = DateTime.Now;
+            grdstockdetail.PreviewKeyDown -= new KeyEventHandler(Grdstockdetail_PreviewKeyDown);
             grdstockdetail.PreviewKeyDown += new KeyEventHandler(Grdstockdetail_PreviewKeyDown);
 
             borderTaxes.Visibility = System.Windows.Visibility.Hidden;
@@ -138,7 +139,7 @@ namespace GalnoTix.UserSide
                 System.Windows.Controls.DataGridRow row = (System.Windows.Controls.DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Delete acts only when the row is not being edited, so pressing Delete inside a
                 // cell still edits its text instead of removing the row.
-                if (e.Key == Key.Delete && !row.IsEditing)
+                if (e.Key == Key.Delete && (row == null || !row.IsEditing))
                 {
                     // No is the default button, so pressing Enter on this prompt keeps the row.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
