@@ -72,6 +72,8 @@ namespace GalnoTix.UserSide
                 }
 
                 Int64 itemstockid = 0;
+                wcash_sales_tran_tbl oldStockItem = null;
+                vw_wcash_sales_tran oldStockView = null;
 
                 wcash_sales_tran_tbl entrystockitem;
                 vw_wcash_sales_tran entrystockview;
@@ -99,6 +101,16 @@ namespace GalnoTix.UserSide
                     {
                         entrystockitem = wcash_sales.FirstOrDefault(r => r.id == itemstockid);
                         entrystockview = vw_wcash_sales.FirstOrDefault(r => r.id == itemstockid);
+                    }
+                    if (entrystockitem != null)
+                    {
+                        oldStockItem = new wcash_sales_tran_tbl();
+                        PropGetSet.CopyPropertyValues(entrystockitem, oldStockItem);
+                    }
+                    if (entrystockview != null)
+                    {
+                        oldStockView = new vw_wcash_sales_tran();
+                        PropGetSet.CopyPropertyValues(entrystockview, oldStockView);
                     }
                 }
 
@@ -242,6 +254,10 @@ namespace GalnoTix.UserSide
                 // touched.
                 if (!PropGetSet.CheckUpdateStock(entrystockitem.wcash_sales_master_id, entrystockitem.Name, entrystockitem.Qty, ref EditQty))
                 {
+                    if (oldStockItem != null)
+                        PropGetSet.CopyPropertyValues(oldStockItem, entrystockitem);
+                    if (oldStockView != null)
+                        PropGetSet.CopyPropertyValues(oldStockView, entrystockview);
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
