@@ -200,8 +200,9 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void txt_amount_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Both percent and amount empty means there is nothing to compute, so no row is added.
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            // An empty or zero percent with an empty amount means there is nothing to compute, so
+            // no row is added.
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;
