@@ -188,5 +188,29 @@ namespace GalnoTix.UserSide
             }
             e.Handled = !regex.IsMatch(txt);
         }
+
+        /// <summary>
+        /// False, after a message and with the box focused, when a box of a number field of the
+        /// line type holds text that is no number; Add converts the boxes by the field's type.
+        /// </summary>
+        public static bool Numbers(Type line, TextBox[] txt, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Type type = line.GetProperty(txt[i].Name)?.PropertyType;
+                type = type == null ? null : Nullable.GetUnderlyingType(type) ?? type;
+                string t = txt[i].Text;
+                ulong u; long l; decimal d;
+                if (t != "" && (type == typeof(ulong) && !ulong.TryParse(t, out u)
+                    || type == typeof(long) && !long.TryParse(t, out l)
+                    || type == typeof(decimal) && !decimal.TryParse(t, out d)))
+                {
+                    MessageBox.Show("Please enter a valid number in " + txt[i].Name);
+                    txt[i].Focus();
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 }

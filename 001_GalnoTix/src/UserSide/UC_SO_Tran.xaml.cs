@@ -27,6 +27,8 @@ namespace GalnoTix.UserSide
             var valid = valiStock();
             if (valid)
             {
+                if (!StockEntry.Numbers(typeof(SO_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext kden = new KDEDBContext(PropGetSet.Server);
                 // Row i matches cboxStock[i]. Column 0 holds the value to store and column 1 holds
                 // the control name, which must equal the property name it fills on SO_tran_tbl.
@@ -148,7 +150,7 @@ namespace GalnoTix.UserSide
                                 if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                                 {
                                     // An empty box stores 0, not null. Text that is not a number
-                                    // throws here.
+                                    // is rejected before this point.
                                     gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                                     item.SetValue(gm1, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                                 }
