@@ -167,10 +167,14 @@ namespace GalnoTix.UserSide.UserControlReport
                 return;
             }
 
-            // Convert.ToDateTime parses the DatePicker text with the current culture, matching the
+            // DateTime.TryParse parses the DatePicker text with the current culture, matching the
             // ToShortDateString values set in the constructor.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                System.Windows.MessageBox.Show("Please enter a valid date");
+                return;
+            }
             // Entity type 2 rows are kept out of the listing because the opening query below
             // counts the in-range ones into the opening balance instead.
             var sql = vm.vw_ledger_tran.Where(r => r.EntryDate >= from && r.EntryDate <= to && r.entity_type_id != 2);
