@@ -259,7 +259,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 var o_cr = items1.Where(r => r.is_clear == 1).Sum(r => r.CR);
                 var o_dr = items1.Where(r => r.is_clear == 1).Sum(r => r.DR);
 
-                var o_bal = o_dr - o_cr;
+                decimal? o_bal = (o_dr ?? 0) - (o_cr ?? 0);
                 // A positive opening goes to DR. Zero or negative goes to CR as a positive figure.
                 // A null sum becomes 0.
                 if (o_bal > 0) { temp1.DR = o_bal ?? 0; } else { temp1.CR = o_bal * minasamt ?? 0; }
