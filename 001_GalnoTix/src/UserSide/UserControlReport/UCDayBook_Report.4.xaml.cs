@@ -66,6 +66,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (cmbBookfor.SelectedIndex == 0 || cmbBookfor.SelectedIndex == 1)
                 {
                     vw_daybook_alltransaction vw_daybook = vw_dayBook_list as vw_daybook_alltransaction;
+                    if (vw_daybook == null) return;
                     string sr = vw_daybook.id.ToString();
                     if (sr == "") return;
                     OpenEntry(vw_daybook, sr);
@@ -102,7 +103,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as ContentControl).Content = new UCGSTR1Report();
+            (this.Parent as ContentControl).Content = new UCDayBook_Report();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)
