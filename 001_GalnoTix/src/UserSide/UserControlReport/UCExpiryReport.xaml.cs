@@ -137,8 +137,8 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            var from = Convert.ToDateTime("2000-01-01");
-            var to = Convert.ToDateTime("9999-01-01");
+            var from = txt_from.SelectedDate?.Date ?? Convert.ToDateTime("2000-01-01");
+            var to = txt_to.SelectedDate?.Date.AddDays(1).AddTicks(-1) ?? Convert.ToDateTime("9999-01-01");
             var SearchText = txt_search.Text;
             IQueryable<vw_stock_current> query = vm.vw_stock_current;
             if (cmb_textnos.SelectedIndex == 0)
@@ -281,8 +281,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 {
                     if (cmb_Expiry.SelectedIndex == 0)
                     {
-                        // The fixed from/to range of 2000-01-01 to 9999-01-01 mostly drops rows
-                        // with no date. The DatePicker values are never read here.
+                        // The from/to range comes from the DatePicker values and also drops rows
+                        // with no date.
                         query1 = query1.Where(r => r.expiry_date >= from && r.expiry_date <= to && r.expiry_date != null);
                         query1 = query1.OrderBy(r => r.expiry_date);
                     }
