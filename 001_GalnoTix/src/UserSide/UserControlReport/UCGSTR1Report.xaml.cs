@@ -180,11 +180,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             vw_gst_r1_report re = new vw_gst_r1_report();
                             // Amounts are summed per invoice and rate, and the sums feed both the
                             // grid row and the footer totals.
-                            rowCessAmount = rowCessAmount + all.Sum(r => r.CessAmount);
-                            rowCGSTAmount = rowCGSTAmount + all.Sum(r => r.CGSTAmount);
-                            rowSGSTAmount = rowSGSTAmount + all.Sum(r => r.SGSTAmount);
-                            rowIGSTAmount = rowIGSTAmount + all.Sum(r => r.IGSTAmount);
-                            rowTaxableValue = rowTaxableValue + all.Sum(r => r.TaxableValue);
+                            rowCessAmount = rowCessAmount + (all.Sum(r => r.CessAmount) ?? 0);
+                            rowCGSTAmount = rowCGSTAmount + (all.Sum(r => r.CGSTAmount) ?? 0);
+                            rowSGSTAmount = rowSGSTAmount + (all.Sum(r => r.SGSTAmount) ?? 0);
+                            rowIGSTAmount = rowIGSTAmount + (all.Sum(r => r.IGSTAmount) ?? 0);
+                            rowTaxableValue = rowTaxableValue + (all.Sum(r => r.TaxableValue) ?? 0);
 
                             // Non-amount fields such as GSTIN, invoice number and master_id come
                             // from the first line of the group. The summed amounts then overwrite
