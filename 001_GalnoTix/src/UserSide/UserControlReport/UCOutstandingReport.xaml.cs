@@ -101,7 +101,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 // Clicks in the checkbox column are left to the checkbox so that ticking a row
                 // does not open its ledger.
-                if (grdItem.CurrentColumn.HeaderText.ToString() == "isSend")
+                if (grdItem.CurrentColumn.HeaderText.ToString() == "IsSend")
                 {
                     e.Handled = false;
                     return;
@@ -340,13 +340,13 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btn_IsSend_Click(object sender, RoutedEventArgs e)
         {
-            var selectCell = grdItem.SelectedItem;
+            var selectCell = (sender as CheckBox)?.DataContext;
             CheckBox chk = sender as CheckBox;
             if (selectCell == null)
                 return;
             var item_main = selectCell as vw_outstanding_report;
-            // The checkbox click is mapped to l_list through the grid's selected item and matched
-            // by id, so it relies on the clicked row also being the selected one.
+            // The checkbox click is mapped to l_list through the clicked checkbox's row item and
+            // matched by id.
             var itemCheck = l_list.FirstOrDefault(r => r.id == item_main.id);
             itemCheck.isSend = chk.IsChecked;
         }
