@@ -113,19 +113,19 @@ namespace GalnoTix.UserSide.UserControlReport
                 var values = grdItem.SelectedItem;
                 if (values == null)
                     return;
-                // Only a selected row that is a vw_stock_current opens the details screen. Any
+                // Only a selected row that is a vw_item_master opens the details screen. Any
                 // other row type ends the handler here.
-                var stock_main = values as vw_stock_current;
+                var stock_main = values as vw_item_master;
                 if (stock_main == null)
                     return;
-                var vid = stock_main.item_master_id;
+                var vid = stock_main.id;
                 // An item_master_id of zero is treated as having no item to open.
                 if (Convert.ToString(vid) == "" || vid == 0)
                     return;
                 // The id is stored in two places: stock_tran_id here, and stock_current_tran_id
                 // inside OpenEntry. The details screen reads them from PropGetSet.
                 PropGetSet.stock_tran_id = Convert.ToInt64(vid);
-                OpenEntry(stock_main, vid);
+                OpenEntry(null, vid);
 
             }
         }
@@ -284,14 +284,14 @@ namespace GalnoTix.UserSide.UserControlReport
                 var values = grdItem.SelectedItem;
                 if (values == null)
                     return;
-                var stock_main = values as vw_stock_current;
+                var stock_main = values as vw_item_master;
                 if (stock_main == null)
                     return;
-                var vid = stock_main.item_master_id;
+                var vid = stock_main.id;
                 if (Convert.ToString(vid) == "" || vid == 0)
                     return;
                 PropGetSet.stock_tran_id = Convert.ToInt64(vid);
-                OpenEntry(stock_main, vid);
+                OpenEntry(null, vid);
 
             }
         }
