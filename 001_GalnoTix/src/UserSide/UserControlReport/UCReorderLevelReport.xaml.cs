@@ -147,8 +147,8 @@ namespace GalnoTix.UserSide.UserControlReport
             if (get == null)
                 return;
 
-            // Rows built by btnSearch_Click never have item_master_id set, so the check below
-            // fails for them and no detail screen opens from those rows.
+            // Rows built by btnSearch_Click carry item_master_id, which the check below needs
+            // before the detail screen opens.
             var row = get as vw_stock_current;
             var vid = row.item_master_id;
             if (!string.IsNullOrEmpty( Convert.ToString(vid)) && vid != 0)
@@ -234,17 +234,17 @@ namespace GalnoTix.UserSide.UserControlReport
                 // below the reorder level. Example: rows of 10, -4 and 2 for one item sum to 8;
                 // with a reorder level of 12 the item is listed, with 8 it is not. If qty or
                 // Reorder_Level_Stock is null, the comparison is not true and the item is dropped.
-                var grouped = ds.GroupBy(r => new { r.Uid, r.Name, r.Reorder_Level_Stock }).
-                    Select(r => new { r.Key.Uid, Qty = r.Sum(i => i.qty), r.Key.Name, r.Key.Reorder_Level_Stock })
+                var grouped = ds.GroupBy(r => new { r.item_master_id, r.Uid, r.Name, r.Reorder_Level_Stock }).
+                    Select(r => new { r.Key.item_master_id, r.Key.Uid, Qty = r.Sum(i => i.qty), r.Key.Name, r.Key.Reorder_Level_Stock })
                     .Where(r => r.Qty < r.Reorder_Level_Stock);
 
-                // This local list hides the l_list field. Only Uid, qty, Name and
-                // Reorder_Level_Stock are copied into each row, so item_master_id stays at its
-                // default in every grid row.
+                // This local list hides the l_list field. Only item_master_id, Uid, qty, Name and
+                // Reorder_Level_Stock are copied into each row.
                 List<vw_stock_current> l_list = new List<vw_stock_current>();
                 foreach (var item in grouped)
                 {
                     vw_stock_current v = new vw_stock_current();
+                    v.item_master_id = item.item_master_id;
                     v.Uid = item.Uid;
                     v.qty = item.Qty;
                     v.Name = item.Name;
