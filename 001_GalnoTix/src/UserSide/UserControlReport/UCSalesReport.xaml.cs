@@ -222,6 +222,7 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void GrdItem_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key != Key.Return) return;
             var row = grdItem.SelectedItem;
             if (row == null) return;
             vw_sales_report stock_main = row as vw_sales_report;
