@@ -125,10 +125,13 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
+            DateTime fromDate, toDate;
+            if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out toDate))
+                return;
             var dt = new
             {
-                from = Convert.ToDateTime(txt_from.Text),
-                to = Convert.ToDateTime(txt_to.Text)
+                from = fromDate,
+                to = toDate
             };
 
             List<vw_gst_r3_report> receiptRecords = new List<vw_gst_r3_report>();
