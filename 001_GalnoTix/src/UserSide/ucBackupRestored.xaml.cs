@@ -149,6 +149,10 @@ namespace GalnoTix.UserSide
                 {
                     MessageBox.Show(ioExp.Message);
                 }
+                catch (UnauthorizedAccessException uaExp)
+                {
+                    MessageBox.Show(uaExp.Message);
+                }
             }
         }
 
@@ -171,6 +175,10 @@ namespace GalnoTix.UserSide
                 catch (IOException ioExp)
                 {
                     MessageBox.Show(ioExp.Message);
+                }
+                catch (UnauthorizedAccessException uaExp)
+                {
+                    MessageBox.Show(uaExp.Message);
                 }
             }
         }
