@@ -66,10 +66,10 @@ namespace GalnoTix.UserSide
 
         private void chkItem_Click(object sender, RoutedEventArgs e)
         {
-            // Unchecking only clears the grid; lstbarcode keeps the stock rows until the next
-            // check or Add.
+            // Unchecking clears the grid and drops the stock rows from lstbarcode.
             if (chkItem.IsChecked == false)
             {
+                lstbarcode.Clear();
                 grdItem.ItemsSource = null;
                 return;
             }
@@ -102,7 +102,8 @@ namespace GalnoTix.UserSide
                 MessageBox.Show("Pleaes Select Item");
                 return;
             }
-            if (txtQty.Text == "")
+            decimal qty;
+            if (txtQty.Text == "" || !decimal.TryParse(txtQty.Text, out qty))
             {
                 MessageBox.Show("Pleaes Enter Qty");
                 return;
@@ -122,9 +123,9 @@ namespace GalnoTix.UserSide
             vw_barcode ns = new vw_barcode();
             ns.Id = im.Uid;
             ns.Name = im.Name;
-            // The text can be a bare "-" or "." allowed by the input filter, which this conversion
-            // rejects.
-            ns.Qty = Convert.ToDecimal(txtQty.Text);
+            // The text was parsed above; a bare "-" or "." allowed by the input filter is refused
+            // there.
+            ns.Qty = qty;
 
             lstbarcode.Add(ns);
             grdItem.ItemsSource = null;
