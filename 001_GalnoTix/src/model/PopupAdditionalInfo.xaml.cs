@@ -330,8 +330,8 @@ namespace GalnoTix.model
             bool isNewArea = false;
             long areaId = 0;
             // An editable ComboBox reports SelectedIndex -1 when the typed text does not match any
-            // listed name. That text is treated as a new area.
-            if (cmb_Area.SelectedIndex == -1)
+            // listed name. Such text, if not blank, is treated as a new area.
+            if (cmb_Area.SelectedIndex == -1 && !string.IsNullOrWhiteSpace(cmb_Area.Text))
             {
                 // The new area gets only a name. Its id comes from the database when SaveChanges
                 // runs.
