@@ -224,10 +224,10 @@ namespace GalnoTix.model_cs
         {
             GridRowSizingOptions options = new GridRowSizingOptions();
             var rowHeight = 0;
-            // Rows at index -1 get only the base height.
-            if (rowIndex != -1)
+            // Rows at index -1 and rows that are not record entries get only the base height.
+            if (rowIndex != -1 && record is RecordEntry)
             {
-                // Throws if record is not a RecordEntry. A null Name on these rows also throws.
+                // A null Name on these rows throws.
                 var data = (record as RecordEntry).Data as vw_account_report;
                 if (data != null)
                 {
@@ -268,8 +268,8 @@ namespace GalnoTix.model_cs
                 {
                     if (data3.Perticular1 != null)
                     {
-                        // A null Perticular throws here even though Perticular1 is set.
-                        if (data3.Perticular.Length > data3.Perticular1.Length)
+                        // A null Perticular counts as empty here.
+                        if ((data3.Perticular ?? "").Length > data3.Perticular1.Length)
                         {
                             rowHeight = data3.Perticular.Length / 2;
                         }
