@@ -105,6 +105,7 @@ namespace GalnoTix
                 MessageBox.Show(ex.Message);
                 result = "N";
             }
+            finally { mail.Dispose(); }
             return result;
         }
         public void CreateLedgerMessage(string customer, decimal? amount, string subject)
