@@ -406,13 +406,14 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
                     {
                         var args = new TreeGridCellPdfExportingEventArgs(treeGrid, pdfGridCell, TreeGridCellType.HeaderCell, headerText, visibleColumn.MappingName);
                         handler(treeGrid, args);
-                        // CellValue is read before Handled is checked, so a handler leaving it
-                        // null throws here.
-                        headerText = args.CellValue.ToString();
+                        // CellValue is read before Handled is checked; a null value leaves the
+                        // header text null.
+                        headerText = args.CellValue != null ? args.CellValue.ToString() : null;
                         if (args.Handled)
                         {
-                            // A handled header skips the index increment, so the next header is
-                            // written into the same cell.
+                            // A handled header still advances the index, so the next header goes
+                            // to its own cell.
+                            columnIndex++;
                             continue;
                         }
                     }
