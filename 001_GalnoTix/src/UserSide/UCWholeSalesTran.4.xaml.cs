@@ -191,6 +191,9 @@ namespace GalnoTix.UserSide
                 // CGSTAmt, SGSTAmt, IGSTAmt and CessAmt are loaded from the percentage members,
                 // not the amount members; in this branch they are recomputed before use.
                 Qty = Convert.ToDecimal(stockvalues.Qty);
+                // original_rate is cleared first, so a rate left from the boxes or an earlier row
+                // is not kept.
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     BaseRate = Convert.ToDecimal(stockvalues.base_rate);
