@@ -85,7 +85,7 @@ namespace GalnoTix.UserSide
             var _mod = ((Keyboard.Modifiers == ModifierKeys.Control) ? 1 : 0);
             if (_mod == 1 && e.Key == Key.P)
             {
-                // Printing needs a saved receipt; txtid is filled only by view().
+                // Printing needs a saved receipt; txtid is filled by view() and by a save.
                 if (txtid.Text != "")
                 {
                     string number = NumberToWord.WordConvert(Convert.ToDecimal(txt_amount.Text));
@@ -501,8 +501,10 @@ namespace GalnoTix.UserSide
                     PropGetSet.CheckInsertMax("receipt", Convert.ToInt64(new string(model.ref_no.Where(c => char.IsDigit(c)).ToArray())), 0);
                 }
             }
-            // The first save assigns model.id, which the ledger rows and the print call need.
+            // The first save assigns model.id, which the ledger rows and the print call need. The
+            // id goes to txtid too, so a Save again after a later failure updates this receipt.
             vm.SaveChanges();
+            txtid.Text = Convert.ToString(model.id);
 
             // for ledger
 
