@@ -195,10 +195,11 @@ namespace GalnoTix.UserSide.UserControlReport
         private void LEDGERBALANCE()
         {
             int frt = -1;
-            // Convert.ToDateTime parses the text with the current culture, in which the defaults
-            // set in the constructor are written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // The text is parsed with the current culture, in which the defaults set in the
+            // constructor are written; text that is no date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // Entity type 2 is left out of the period rows here; those rows are folded into the
             // opening balance query further down instead.
             var tl = vm.vw_ledger_tran.Where(r => r.EntryDate >= from && r.EntryDate <= to && r.entity_type_id != 2);
@@ -523,6 +524,8 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void EmailExport_Click(object sender, RoutedEventArgs e)
         {
+            // A click while the last email is still being sent is turned away.
+            if (worker.IsBusy) return;
             PdfExportingOptions pdfExportingOptions = new PdfExportingOptions();
             pdfExportingOptions.PageHeaderFooterEventHandler = PdfHeaderFooterEventHandler;
             pdfExportingOptions.FitAllColumnsInOnePage = true;
@@ -541,12 +544,8 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             Param q = new Param();
             q.cust = c;
-            // RunWorkerAsync throws if the worker is still busy, so a second click before the
-            // first send finishes will fail. "Email Send" is shown as soon as the send is queued,
-            // not when it completes.
+            // "Email Send" is shown when the send completes and the server took the mail.
             worker.RunWorkerAsync(q);
-            if (!string.IsNullOrEmpty(q.cust.Email))
-                MessageBox.Show("Email Send");
         }
         /// <summary>
         /// This handler runs for each PDF page and reads the account and company info from the
@@ -589,12 +588,16 @@ namespace GalnoTix.UserSide.UserControlReport
             if (!string.IsNullOrEmpty(cust.Email))
             {
 
-                vw_email_model.sendLedger(cust, cust.Email, "Ledger Report from " + PropGetSet.CompanyName);
+                e.Result = vw_email_model.sendLedger(cust, cust.Email, "Ledger Report from " + PropGetSet.CompanyName);
                 PropGetSet.ReportSave = "";
             }
         }
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
+            else if ((e.Result as string) == "Y")
+                MessageBox.Show("Email Send");
         }
 
     }
