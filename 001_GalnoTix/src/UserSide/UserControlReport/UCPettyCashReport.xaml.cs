@@ -46,7 +46,7 @@ namespace GalnoTix.UserSide.UserControlReport
             });
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
             // Count and Sum each run as separate database queries over the same IQueryable. With
-            // no rows, Sum over a non-nullable TotalAmount throws InvalidOperationException.
+            // no rows, the Sum over the nullable TotalAmount is null and the total shows blank.
             sum(itms);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
         }
@@ -88,12 +88,13 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // TrDate <= to compares against midnight of the "to" day, so a TrDate carrying a time
-            // of day on that date falls outside the range. Convert.ToDateTime parses with the
-            // current culture and throws FormatException on empty or unparseable text, which also
-            // reaches the search from the text and focus handlers.
+            // of day on that date falls outside the range. The dates parse with the current
+            // culture, and empty or unparseable text leaves the grid as it is, which also covers
+            // searches from the text and focus handlers.
             var itm = vm.vw_petty_cash_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             if (cmb_perticular.Text != "")
             {
