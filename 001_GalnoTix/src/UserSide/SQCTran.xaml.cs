@@ -251,7 +251,9 @@ namespace GalnoTix.UserSide
             if (stockvalues != null)
             {
                 qty = Convert.ToDecimal(stockvalues.Qty);
-                // A record rate of null or 0 leaves the rate read from the boxes in place.
+                // A record rate of null or 0 is ignored. original_rate is cleared first, so a rate
+                // left from the boxes or an earlier row is not kept.
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     baserate = Convert.ToDecimal(stockvalues.base_rate);

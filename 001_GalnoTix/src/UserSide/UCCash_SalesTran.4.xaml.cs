@@ -212,8 +212,9 @@ namespace GalnoTix.UserSide
             if (stockvalues != null)
             {
                 n = Convert.ToDecimal(stockvalues.Qty);
-                // A null or zero rate on the row leaves o and original_rate as the boxes left
-                // them.
+                // A null or zero rate on the row is ignored. original_rate is cleared first, so a
+                // rate left from the boxes or an earlier row is not kept.
+                original_rate = "";
                 if (stockvalues.base_rate != null && stockvalues.base_rate != 0)
                 {
                     o = Convert.ToDecimal(stockvalues.base_rate);

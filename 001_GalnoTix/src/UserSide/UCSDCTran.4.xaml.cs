@@ -209,6 +209,9 @@ namespace GalnoTix.UserSide
             if (stockvalues != null)
             {
                 QtySum = Convert.ToDecimal(stockvalues.Qty);
+                // original_rate is cleared first, so a rate left from the boxes or an earlier row
+                // is not kept.
+                original_rate = "";
                 if (!(stockvalues.base_rate == null || stockvalues.base_rate == 0))
                 {
                     rtper = Convert.ToDecimal(stockvalues.base_rate);
