@@ -176,7 +176,7 @@ namespace GalnoTix.UserSide
         {
             // At least one of percent or amount must be filled; a blank pair shows a message and
             // changes nothing.
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;

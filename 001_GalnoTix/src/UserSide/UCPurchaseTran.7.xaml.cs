@@ -482,7 +482,7 @@ namespace GalnoTix.UserSide
         private void txt_amount_LostFocus(object sender, RoutedEventArgs e)
         {
             // At least a percent or an amount must be entered before a charge row is built.
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;

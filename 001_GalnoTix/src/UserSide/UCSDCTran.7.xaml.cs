@@ -186,7 +186,7 @@ namespace GalnoTix.UserSide
         {
             // Both fields empty means there is nothing to make a line from. The typed text is
             // otherwise passed straight to Convert.ToDecimal, so text that is not a number throws.
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;

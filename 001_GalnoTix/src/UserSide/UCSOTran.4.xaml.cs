@@ -429,7 +429,7 @@ namespace GalnoTix.UserSide
         private void txt_amount_LostFocus(object sender, RoutedEventArgs e)
         {
             // Leaving both percent and amount blank stops here without adding or replacing a row.
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;

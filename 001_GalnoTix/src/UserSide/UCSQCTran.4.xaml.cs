@@ -495,7 +495,7 @@ namespace GalnoTix.UserSide
 
         private void txt_amount_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (txt_per.Text.Trim() != "" || txt_amount.Text.Trim() != "")
+            if ((txt_per.Text.Trim() != "" && txt_per.Text != "0") || txt_amount.Text.Trim() != "")
             {
                 vw_purchase_taxes_tran_tbl model = new vw_purchase_taxes_tran_tbl();
                 if (txt_hid_perticular.Text == "")

@@ -195,7 +195,7 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void txt_amount_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (txt_per.Text.Trim() == "" && txt_amount.Text.Trim() == "")
+            if ((txt_per.Text.Trim() == "" || txt_per.Text == "0") && txt_amount.Text.Trim() == "")
             {
                 MessageBox.Show("Enter Valid Perticular");
                 return;
