@@ -23,6 +23,8 @@ namespace GalnoTix.UserSide
             bool da = valiStock();
             if (da)
             {
+                if (!StockEntry.Numbers(typeof(cash_sales_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext dB = new KDEDBContext(PropGetSet.Server);
                 string[,] cb = new string[countCmbStockController, 2];
                 var cbob = cboxStock[0].SelectedValue;
@@ -113,6 +115,11 @@ namespace GalnoTix.UserSide
                         vwsn = vw_cash_sales.FirstOrDefault(r => r.id == itemstockid);
                     }
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                cash_sales_tran_tbl oldItem = null;
+                vw_cash_sales_tran oldView = null;
+                if (sn != null) { oldItem = new cash_sales_tran_tbl(); PropGetSet.CopyPropertyValues(sn, oldItem); }
+                if (vwsn != null) { oldView = new vw_cash_sales_tran(); PropGetSet.CopyPropertyValues(vwsn, oldView); }
                 // Starts from the quantity of the line being edited, but only when that line is
                 // already saved (status 1). A new line starts from zero.
                 decimal? curentqty = 0;
@@ -234,6 +241,8 @@ namespace GalnoTix.UserSide
                 // returning here leaves the grid and the pending lines as they were.
                 if (!PropGetSet.CheckUpdateStock(sn.cash_sales_master_id, sn.Name, sn.Qty, ref curentqty))
                 {
+                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, sn);
+                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, vwsn);
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }

@@ -26,6 +26,8 @@ namespace GalnoTix.UserSide
             bool valflag = valiStock();
             if (valflag)
             {
+                if (!StockEntry.Numbers(typeof(DC_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext dbmm = new KDEDBContext(PropGetSet.Server);
                 // One row per stock combo box: column 0 holds the resolved id as a string, and
                 // column 1 holds the control name that is later matched against property names.

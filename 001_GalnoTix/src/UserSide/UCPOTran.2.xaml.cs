@@ -30,6 +30,8 @@ namespace GalnoTix.UserSide
             var lblvali = valiStock();
             if (lblvali)
             {
+                if (!StockEntry.Numbers(typeof(PO_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext vmm = new KDEDBContext(PropGetSet.Server);
 
                 // Holds one row per combo box. Column 0 is the value to store (the selected id, or

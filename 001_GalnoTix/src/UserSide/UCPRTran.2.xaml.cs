@@ -23,6 +23,8 @@ namespace GalnoTix.UserSide
             bool flag = valiStock();
             if (flag == true)
             {
+                if (!StockEntry.Numbers(typeof(PR_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext kc = new KDEDBContext(PropGetSet.Server);
                 // Each row i matches cboxStock[i]: column 0 holds the stored value (the selected
                 // id or a newly inserted id) and column 1 holds the control name, which is matched

@@ -20,6 +20,8 @@ namespace GalnoTix.UserSide
             Boolean valistock= valiStock();
             if (valistock)
             {
+                if (!StockEntry.Numbers(typeof(purchase_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 purchase_tran_tbl itemStock;
                 vw_purchase_tran stkmasterNew;
                 KDEDBContext dc = new KDEDBContext(PropGetSet.Server);
@@ -135,7 +137,7 @@ namespace GalnoTix.UserSide
                                 // This branch and the Int64 one below write the table property
                                 // first and then the view property, looked up by the same name,
                                 // so both objects end up with the number. A non-numeric text
-                                // throws a FormatException here.
+                                // is turned away before this point.
                                 propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
                                 stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
                             }

@@ -24,6 +24,8 @@ namespace GalnoTix.UserSide
             bool chk = valiStock();
             if (chk)
             {
+                if (!StockEntry.Numbers(typeof(QC_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext context = new KDEDBContext(PropGetSet.Server);
                 // Each row pairs a foreign-key value (column 0) with the combo box name (column
                 // 1); the name later matches the entity property of the same name.

@@ -19,6 +19,8 @@ namespace GalnoTix.UserSide
             bool istrue = valiStock();
             if (istrue)
             {
+                if (!StockEntry.Numbers(typeof(SDC_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext vmm = new KDEDBContext(PropGetSet.Server);
                 string[,] cmbvalName = new string[countCmbStockController, 2];
                 // Text typed into a combo with no matching selection means a value that is not in
@@ -108,6 +110,11 @@ namespace GalnoTix.UserSide
 
 
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                SDC_tran_tbl oldItem = null;
+                vw_SDC_tran oldView = null;
+                if (itemstockTbl != null) { oldItem = new SDC_tran_tbl(); PropGetSet.CopyPropertyValues(itemstockTbl, oldItem); }
+                if (_itemstockvw != null) { oldView = new vw_SDC_tran(); PropGetSet.CopyPropertyValues(_itemstockvw, oldView); }
                 // cc begins at zero and is passed by ref to CheckUpdateStock, which receives the
                 // pending quantity already claimed for this item.
                 decimal? cc = new decimal();
@@ -242,6 +249,8 @@ namespace GalnoTix.UserSide
                 // id, item and quantity from the row. On failure nothing is added or changed.
                 if (!PropGetSet.CheckUpdateStock(itemstockTbl.SDC_master_id, itemstockTbl.Name, itemstockTbl.Qty, ref cc))
                 {
+                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, itemstockTbl);
+                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, _itemstockvw);
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }

@@ -29,6 +29,8 @@ namespace GalnoTix.UserSide
             bool flag_sales = valiStock();
             if (flag_sales)
             {
+                if (!StockEntry.Numbers(typeof(SQC_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext context = new KDEDBContext(PropGetSet.Server);
                 //extra code for combo insert
                 string[,] obj = new string[countCmbStockController, 2];
@@ -156,7 +158,7 @@ namespace GalnoTix.UserSide
                             {
                                 
                                 // Empty text becomes 0 rather than null. Text that is not a number
-                                // throws and stops the save.
+                                // is turned away before this point.
                                 prop.SetValue(vatStock, txtStock[i].Text == "" ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[i].Text));
                                 vat_vw_Stock.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vat_vw_Stock, txtStock[i].Text == "" ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[i].Text));
 

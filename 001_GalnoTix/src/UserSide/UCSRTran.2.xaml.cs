@@ -22,6 +22,8 @@ namespace GalnoTix.UserSide
             bool chk = valiStock();
             if (chk)
             {
+                if (!StockEntry.Numbers(typeof(SR_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext db = new KDEDBContext(PropGetSet.Server);
                 // Column 0 holds the resolved value (selected id, or the id returned for a newly
                 // inserted location or godown), column 1 the combo name that is matched against

@@ -23,6 +23,8 @@ namespace GalnoTix.UserSide
             bool isValid = valiStock();
             if (isValid == true)
             {
+                if (!StockEntry.Numbers(typeof(sales_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext em = new KDEDBContext(PropGetSet.Server);
                 // One row per combo box, in cboxStock order: column 0 holds the selected id (or
                 // the id of a newly inserted entry), column 1 the combo's name, which is matched
@@ -121,6 +123,11 @@ namespace GalnoTix.UserSide
                         PropGetSet.CopyPropertyValues(vw_sales.FirstOrDefault(r => r.id == itemstockid), sale_tran_view);
                     }
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                sales_tran_tbl oldItem = null;
+                vw_sales_tran oldView = null;
+                if (sale != null) { oldItem = new sales_tran_tbl(); PropGetSet.CopyPropertyValues(sale, oldItem); }
+                if (sale_tran_view != null) { oldView = new vw_sales_tran(); PropGetSet.CopyPropertyValues(sale_tran_view, oldView); }
 
                 // c starts as the quantity already held by this line when it is a saved line being
                 // edited, so the stock check can give that quantity back before testing the new
@@ -242,6 +249,8 @@ namespace GalnoTix.UserSide
                 // the check.
                 if (!PropGetSet.CheckUpdateStock(sale.sales_master_id, sale.Name, sale.Qty, ref c))
                 {
+                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, sale);
+                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, sale_tran_view);
                     System.Windows.MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }

@@ -21,6 +21,8 @@ namespace GalnoTix.UserSide
             Boolean k = valiStock();
             if (k)
             {
+                if (!StockEntry.Numbers(typeof(wcash_sales_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
                 // Each row holds the selected value and the control name, in the same order as
                 // cboxStock.

@@ -17,6 +17,8 @@ namespace GalnoTix.UserSide
             bool ResultValidation = valiStock();
             if (ResultValidation)
             {
+                if (!StockEntry.Numbers(typeof(wholesales_tran_tbl), txtStock, countTxtStockController))
+                    return;
                 KDEDBContext vmInsert = new KDEDBContext(PropGetSet.Server);
                 //***************** Add New Item in masters  *************************
                 string[,] ary = new string[countCmbStockController, 2];
@@ -100,6 +102,11 @@ namespace GalnoTix.UserSide
                         vm = vw_wholesales.Where(r => r.id == itemstockid).FirstOrDefault();
                     }
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                wholesales_tran_tbl oldItem = null;
+                vw_wholesales_tran oldView = null;
+                if (m != null) { oldItem = new wholesales_tran_tbl(); PropGetSet.CopyPropertyValues(m, oldItem); }
+                if (vm != null) { oldView = new vw_wholesales_tran(); PropGetSet.CopyPropertyValues(vm, oldView); }
                 // CheckingQty is passed by ref into CheckUpdateStock. It starts from the pending
                 // Qty_1 of the line being edited, and only when that line has status 1; otherwise
                 // it starts at 0.
@@ -228,6 +235,8 @@ namespace GalnoTix.UserSide
                 bool result = PropGetSet.CheckUpdateStock(m.wholesales_master_id, m.Name, m.Qty, ref CheckingQty);
                 if (!result)
                 {
+                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, m);
+                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, vm);
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
