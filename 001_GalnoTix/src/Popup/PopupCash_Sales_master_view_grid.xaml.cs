@@ -265,8 +265,11 @@ namespace GalnoTix.Popup
         {
             // Dates are parsed with the current culture, in which the defaults set in the
             // constructor are also written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var Items = vm.vw_cash_sales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 
 

@@ -126,9 +126,10 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Both pickers must hold text that parses as a date, or the conversion throws.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // Both pickers must hold text that parses as a date, or the grid is left as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             IQueryable<vw_creditnote_entry> items = vm.vw_creditnote_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
             long account_id = 0;
             // Text that is not a whole number leaves account_id at 0, so the search still matches

@@ -182,8 +182,9 @@ namespace GalnoTix.Popup
         {
             // The date text is parsed with the current culture, in which the defaults are also
             // written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             var item = from r in vm.vw_expense_entry
                        where r.TrDate >= @from && r.TrDate <= to

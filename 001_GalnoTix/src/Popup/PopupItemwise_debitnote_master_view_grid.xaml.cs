@@ -140,8 +140,11 @@ namespace GalnoTix.Popup
         {
             // The date text is parsed with the current culture, in which the default text is also
             // written.
-            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
-            DateTime todate = Convert.ToDateTime(txt_to.Text);
+            DateTime fromdate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
+            {
+                return;
+            }
 
             var items = vm.vw_itemwise_debitnote_tran_main.Where(r => r.TrDate >= fromdate && r.TrDate <= todate);
             long account_id = 0;

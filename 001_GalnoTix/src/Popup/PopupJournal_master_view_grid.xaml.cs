@@ -129,10 +129,13 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, in which the dates above are
-            // written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture, in which the dates above are
+            // written; text that is no date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var items = vm.vw_journal_main.Where(r=>r.TrDate >= from && r.TrDate <= to);
 
             long account_id = 0;

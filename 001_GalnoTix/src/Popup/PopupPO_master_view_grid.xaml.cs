@@ -154,8 +154,11 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // The text is parsed with the current culture, in which the defaults are also written.
-            DateTime dtfrom = Convert.ToDateTime(txt_from.Text);
-            DateTime dtto = Convert.ToDateTime(txt_to.Text);
+            DateTime dtfrom, dtto;
+            if (!DateTime.TryParse(txt_from.Text, out dtfrom) || !DateTime.TryParse(txt_to.Text, out dtto))
+            {
+                return;
+            }
             var items = vm.vw_PO_tran_main.Where(r => r.TrDate >= dtfrom && r.TrDate <= dtto);
 
             // When the search text is not a number, the parse fails silently and the account id

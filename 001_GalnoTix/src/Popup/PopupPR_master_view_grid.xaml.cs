@@ -216,8 +216,9 @@ namespace GalnoTix.Popup
 		{			
 			// The date text is parsed with the current culture, in which the defaults are also
 			// written.
-			var _from = Convert.ToDateTime(txt_from.Text);
-			var _to = Convert.ToDateTime(txt_to.Text);
+			DateTime _from, _to;
+			if (!DateTime.TryParse(txt_from.Text, out _from) || !DateTime.TryParse(txt_to.Text, out _to))
+				return;
 
 			var _qury = vm.vw_PR_tran_main.Where(r => r.TrDate >= _from && r.TrDate <= _to);
 			long account_id = 0;

@@ -128,8 +128,11 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var qry = vm.vw_payment_entry.Where(r => ((r.TrDate) >= from) && ((r.TrDate) <= to));
 
             // When the search text is not a whole number, account_id stays 0.

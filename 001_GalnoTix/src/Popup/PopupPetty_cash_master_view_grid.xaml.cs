@@ -112,10 +112,11 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, in which the defaults are also
-            // written, and an empty picker throws here.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture, in which the defaults are also
+            // written; an empty picker, or other text that is no date, leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             // Both bounds are inclusive; a "to" date with no time part covers only records stamped
             // at midnight on that day.

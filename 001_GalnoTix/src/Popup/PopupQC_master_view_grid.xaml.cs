@@ -157,10 +157,13 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, in which the default text is
-            // also written.
-            DateTime From = Convert.ToDateTime(txt_from.Text);
-            DateTime To = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture, in which the default text is
+            // also written; text that is no date leaves the grid as it is.
+            DateTime From, To;
+            if (!DateTime.TryParse(txt_from.Text, out From) || !DateTime.TryParse(txt_to.Text, out To))
+            {
+                return;
+            }
 
             var master = vm.vw_QC_tran_main.Where(r => r.TrDate >= From && r.TrDate <= To);
             // Text that is not a number leaves account_id at 0. The Account_Id test then compares

@@ -103,8 +103,9 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
 
-            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
-            DateTime todate = Convert.ToDateTime(txt_to.Text);
+            DateTime fromdate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
+                return;
             var item = vm.vw_receipt_entry.Where(r => r.TrDate >= fromdate && r.TrDate <= todate);
             Int64 account_id = 0;
             try

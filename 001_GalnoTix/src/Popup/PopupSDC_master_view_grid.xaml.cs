@@ -231,8 +231,9 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // The text is parsed using the current culture, in which the defaults are also written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             var fpl = vm.vw_SDC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 

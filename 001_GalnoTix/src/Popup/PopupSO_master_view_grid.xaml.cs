@@ -21,7 +21,7 @@ namespace GalnoTix.Popup
 
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
             // next year, written in the current culture's short date format that btnSearch_Click
-            // later parses back with Convert.ToDateTime.
+            // later parses back with DateTime.TryParse.
             var fycode = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fycode;
 
@@ -174,8 +174,11 @@ namespace GalnoTix.Popup
         {
             // Both dates are parsed from the picker text with the current culture, so the text
             // must be in a format that culture reads.
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
 
             // Both ends of the range are inclusive.
             var items = vm.vw_SO_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);

@@ -161,10 +161,11 @@ namespace GalnoTix.Popup
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime uses the current culture, in which the default text is also
-            // written.
-            var tran_from = Convert.ToDateTime(txt_from.Text);
-            var tran_to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse uses the current culture, in which the default text is also
+            // written; text that is no date leaves the grid as it is.
+            DateTime tran_from, tran_to;
+            if (!DateTime.TryParse(txt_from.Text, out tran_from) || !DateTime.TryParse(txt_to.Text, out tran_to))
+                return;
             var items = vm.vw_SQC_tran_main.Where(r => r.TrDate >= tran_from && r.TrDate <= tran_to);
 
             long account_id = 0;

@@ -196,8 +196,9 @@ namespace GalnoTix.Popup
         {
             // The dates are parsed with the current culture, and the pickers start with text in
             // that culture's short date format.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var items = vm.vw_SR_tran_main.Where(r => (r.TrDate >= from && r.TrDate <= to));
 
             // When the search text is not a whole number, the account id stays 0, and the search

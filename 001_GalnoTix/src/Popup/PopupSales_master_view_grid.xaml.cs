@@ -310,8 +310,9 @@ namespace GalnoTix.Popup
             // A fresh context is used so the grid shows what the database holds now, not entities
             // cached in the window's own context.
             KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             var items = vm.vw_sales_tran_main.Where(r=>r.TrDate >=from && r.TrDate<=to);
             Int64 account_id = 0;

@@ -19,7 +19,7 @@ namespace GalnoTix.Popup
         {
             InitializeComponent();
             // Default range is 1 April of CurrentYear to 31 March of the next year, written in the
-            // current culture's short date format; Convert.ToDateTime in the search reads these
+            // current culture's short date format; DateTime.TryParse in the search reads these
             // with the current culture.
             string txtfromdt = new DateTime(Convert.ToInt32(PropGetSet.CurrentYear), 4, 1).ToShortDateString();
             txt_from.Text = txtfromdt;
@@ -148,8 +148,9 @@ namespace GalnoTix.Popup
        
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // Both ends are inclusive; TrDate values with a time part on the To date fall outside
             // it.
             System.Linq.IQueryable<vw_stock_transfer_tran_main> q = vm.vw_stock_transfer_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);     

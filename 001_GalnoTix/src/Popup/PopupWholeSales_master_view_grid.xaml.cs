@@ -390,9 +390,11 @@ namespace GalnoTix.Popup
             // rather than rows cached by the window's shared context.
             KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
 
-            // Convert.ToDateTime parses the picker text using the current culture.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses the picker text using the current culture; text that is no
+            // date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             var items = vm.vw_wholesales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 

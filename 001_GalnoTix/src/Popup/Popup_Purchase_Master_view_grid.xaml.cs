@@ -337,8 +337,9 @@ namespace GalnoTix.Popup
         {
             // Both ends are compared directly against TrDate. If TrDate carries a time of day,
             // rows later than midnight on the end date are left out.
-            var fromDate = Convert.ToDateTime(txt_from.Text);
-            var todate = Convert.ToDateTime(txt_to.Text);
+            DateTime fromDate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out todate))
+                return;
             var data = vm.vw_purchse_tran_main.Where(r => r.TrDate >= fromDate && r.TrDate <= todate);
 
             long account_id=0;

@@ -120,10 +120,11 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
 
-            // Convert.ToDateTime parses with the current culture and throws on empty or unparsable
-            // picker text.
-            DateTime dtFrom = Convert.ToDateTime(txt_from.Text);
-            DateTime dtTo = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture; empty or unparsable picker text
+            // leaves the grid as it is.
+            DateTime dtFrom, dtTo;
+            if (!DateTime.TryParse(txt_from.Text, out dtFrom) || !DateTime.TryParse(txt_to.Text, out dtTo))
+                return;
             var query1 = vm.vw_debitnote_entry.Where(r => r.TrDate >= dtFrom && r.TrDate <= dtTo);
             long account_id = 0;
 

@@ -166,10 +166,13 @@ namespace GalnoTix.Popup
         
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime reads these strings with the current culture, in which they are
-            // written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse reads these strings with the current culture, in which they are
+            // written; text that is no date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
 
             // Both ends are inclusive. A TrDate with a time of day on the last date falls outside,
             // because the 'to' value is midnight.

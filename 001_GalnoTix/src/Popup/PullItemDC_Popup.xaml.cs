@@ -122,8 +122,9 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
 
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // This search keeps the status and remaining_qty filter applied in the constructor.
             var item = vm.vw_DC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // Stays 0 when the text is not a whole number, so account 0 also matches any

@@ -22,7 +22,7 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // The defaults cover the year from April to March, so year N gives 01/04/N to
             // 31/03/N+1. They are written in the current culture's short date format and read
-            // back in btnSearch_Click with Convert.ToDateTime, which uses the current culture.
+            // back in btnSearch_Click with DateTime.TryParse, which uses the current culture.
             string from_date = new DateTime(PropGetSet.CurrentYear, 4, 1).ToString("d");
             txt_from.Text = from_date;
             string to_date = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToString("d");
@@ -124,8 +124,11 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // Both dates are inclusive bounds on TrDate.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var data = vm.vw_SDC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // Stays 0 when the search text is not a whole number, so only reference and name
             // matching depend on the text then.

@@ -132,8 +132,11 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // Both dates are parsed with the current culture, the one the defaults are written in.
-            DateTime dt_from = Convert.ToDateTime(txt_from.Text);
-            DateTime dt_to = Convert.ToDateTime(txt_to.Text);
+            DateTime dt_from, dt_to;
+            if (!DateTime.TryParse(txt_from.Text, out dt_from) || !DateTime.TryParse(txt_to.Text, out dt_to))
+            {
+                return;
+            }
             var items = (from r in vm.vw_SO_tran_main
                          where r.TrDate >= dt_from && r.TrDate <= dt_to
                          && (r.status == 1 || r.remaining_qty == 1)

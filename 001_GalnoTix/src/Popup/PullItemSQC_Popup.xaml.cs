@@ -118,8 +118,9 @@ namespace GalnoTix.Popup
         {
             // The picker text is parsed with the current culture, the one the constructor writes
             // the range in.
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var items = vm.vw_SQC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
 
             // The account id stays 0 when the search text is not a whole number. The text is then

@@ -127,8 +127,11 @@ namespace GalnoTix.Popup
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // The text is parsed with the current culture, the one the defaults are written in.
-            DateTime fromDate = Convert.ToDateTime(txt_from.Text);
-            DateTime toDate = Convert.ToDateTime(txt_to.Text);
+            DateTime fromDate, toDate;
+            if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out toDate))
+            {
+                return;
+            }
 
             int fromKey = fromDate.Year * 100 + fromDate.Month;
             int toKey = toDate.Year * 100 + toDate.Month;

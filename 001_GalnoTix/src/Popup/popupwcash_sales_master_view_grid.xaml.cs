@@ -235,10 +235,13 @@ namespace GalnoTix.Popup
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Both dates are parsed from the pickers' text; an empty or unparsable date throws
-            // here.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // Both dates are parsed from the pickers' text; an empty or unparsable date leaves the
+            // grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+            {
+                return;
+            }
             var items = vm.vw_wcash_sales_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
             long account_id = 0;
             // Search text that is not a number leaves account_id at 0, so the account match then
