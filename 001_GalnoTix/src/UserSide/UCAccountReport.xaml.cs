@@ -122,12 +122,15 @@ namespace GalnoTix.UserSide
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Both dates are parsed from the picker text, so an empty or unparsable field throws
-            // here.
+            // Both dates are parsed from the picker text. An empty or unparsable field leaves the
+            // grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var data = new
             {
-                from = (DateTime?)Convert.ToDateTime(txt_from.Text),
-                to = (DateTime?)Convert.ToDateTime(txt_to.Text)
+                from = (DateTime?)from,
+                to = (DateTime?)to
             };
             List<Accountsitem> accountsitem = new List<Accountsitem>();
             // Rows dated before the From date count whatever their clearing state; rows inside the

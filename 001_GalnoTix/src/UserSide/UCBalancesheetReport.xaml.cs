@@ -76,9 +76,11 @@ namespace GalnoTix.UserSide
             // This uses a fresh context per search, while GetProfit reads through the context held
             // in vm.
             KDEDBContext db = new KDEDBContext(PropGetSet.Server);
-            // Convert.ToDateTime parses with the current culture. Text it cannot read throws here.
-            var from1 = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture. Text that is no date leaves the
+            // grid as it is.
+            DateTime from1, to;
+            if (!DateTime.TryParse(txt_from.Text, out from1) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             List<GalnoTix.model.BalanceSheet> BalanceSheetList = new List<GalnoTix.model.BalanceSheet>();
 
             List<GalnoTix.model.BalanceSheet> SalesItem = new List<GalnoTix.model.BalanceSheet>();
@@ -856,7 +858,7 @@ namespace GalnoTix.UserSide
 
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            ((ContentControl)this.Parent).Content = new UCTrailBalanceReport();
+            ((ContentControl)this.Parent).Content = new UCBalancesheetReport();
         }
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)
         {

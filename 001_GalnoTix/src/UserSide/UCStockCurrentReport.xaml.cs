@@ -190,8 +190,11 @@ namespace GalnoTix.UserSide
             // from the earliest transactions up to the To date. txt_from only feeds the printed
             // header.
             var from_date = Convert.ToDateTime("2000-01-01");
-            // Convert.ToDateTime parses with the current culture, in which the default is written.
-            var to_date = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture, in which the default is written.
+            // Text that is no date leaves the grid as it is.
+            DateTime to_date;
+            if (!DateTime.TryParse(txt_to.Text, out to_date))
+                return;
 
             var result1 = vm.vw_stock_current.Where(r => r.tran_date >= from_date && r.tran_date <= to_date);
 

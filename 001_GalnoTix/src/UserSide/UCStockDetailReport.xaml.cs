@@ -234,8 +234,9 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // Entries dated inside the range that come from a document (entity is not 0).
             var balanceQry = from r in vm.vw_stock_report
                              where (r.EntryDate >= @from && r.EntryDate <= to) && (r.entity != 0)

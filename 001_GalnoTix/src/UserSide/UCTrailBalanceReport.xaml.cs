@@ -67,10 +67,13 @@ namespace GalnoTix.UserSide
             // Multiplies a non-positive net balance into a positive CR figure, so a DR-CR of -250
             // shows as CR 250.
             int sign = -1;
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var a = new
             {
-                from = Convert.ToDateTime(txt_from.Text),
-                to = Convert.ToDateTime(txt_to.Text)
+                from = from,
+                to = to
             };
             var act = vm.ac_under_tbl.OrderBy(r => r.sequence);
             var acctran = vm.vw_ledger_tran.Where(r => r.EntryDate >= a.from && r.EntryDate <= a.to);

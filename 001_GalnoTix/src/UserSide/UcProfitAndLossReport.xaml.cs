@@ -73,9 +73,12 @@ namespace GalnoTix.UserSide
             // A fresh context is created for each search, so every run queries the database again
             // rather than reusing tracked entities.
             var _dbcontext = new KDEDBContext(PropGetSet.Server);
-            // Convert.ToDateTime reads the picker text using the current culture, and throws
-            // FormatException if that text is empty or cannot be parsed.
-            dt_data = new { from = Convert.ToDateTime(txt_from.Text), to = Convert.ToDateTime(txt_to.Text) };
+            // DateTime.TryParse reads the picker text using the current culture. Text that is empty
+            // or cannot be parsed leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
+            dt_data = new { from = from, to = to };
             var _right = new List<profitandloss>();
             var sale_account = new List<profitandloss>();
             var direct_incomes = new List<profitandloss>();
@@ -542,12 +545,12 @@ namespace GalnoTix.UserSide
         }
 
         /// <summary>
-        /// Clear swaps this screen for the trial balance report. It requires Parent to be a
+        /// Clear swaps this screen for a fresh profit and loss report. It requires Parent to be a
         /// ContentControl, because the cast is used without a check.
         /// </summary>
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as ContentControl).Content = new UCTrailBalanceReport();
+            (this.Parent as ContentControl).Content = new UCProfitAndLossReport();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)

@@ -91,8 +91,9 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             List<vw_gst_r2_report> myList = new List<vw_gst_r2_report>();
 
@@ -165,11 +166,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             {
                                 vw_gst_r2_report vw_gst_r2_report1 = new vw_gst_r2_report();
 
-                                CessAmount = CessAmount + (from x in WhereRate select x.CessAmount).Sum();
-                                CGSTAmount = CGSTAmount + (from x in WhereRate select x.CGSTAmount).Sum();
-                                SGSTAmount = SGSTAmount + (from x in WhereRate select x.SGSTAmount).Sum();
-                                IGSTAmount = IGSTAmount + (from x in WhereRate select x.IGSTAmount).Sum();
-                                TaxableValue = TaxableValue + (from x in WhereRate select x.TaxableValue).Sum();
+                                CessAmount = CessAmount + ((from x in WhereRate select x.CessAmount).Sum() ?? 0);
+                                CGSTAmount = CGSTAmount + ((from x in WhereRate select x.CGSTAmount).Sum() ?? 0);
+                                SGSTAmount = SGSTAmount + ((from x in WhereRate select x.SGSTAmount).Sum() ?? 0);
+                                IGSTAmount = IGSTAmount + ((from x in WhereRate select x.IGSTAmount).Sum() ?? 0);
+                                TaxableValue = TaxableValue + ((from x in WhereRate select x.TaxableValue).Sum() ?? 0);
 
                                 // The first line's values fill every column that is not summed.
                                 // The summed amounts below then overwrite the copied ones.

@@ -89,8 +89,9 @@ namespace GalnoTix.UserSide.UserControlReport
         // search Data
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             List<vw_gst_r1_report> list_report = new List<vw_gst_r1_report>();
             // Only rows with cust_supp_type 1 or 4, or no party type (the Cash ledger), and an invoice
@@ -148,11 +149,11 @@ namespace GalnoTix.UserSide.UserControlReport
 
                                 vw_gst_r1_report vm1 = new vw_gst_r1_report();
 
-                                CessAmount = CessAmount + vw_res.Sum(r => r.CessAmount);
-                                CGSTAmount = CGSTAmount + vw_res.Sum(r => r.CGSTAmount);
-                                SGSTAmount = SGSTAmount + vw_res.Sum(r => r.SGSTAmount);
-                                IGSTAmount = IGSTAmount + vw_res.Sum(r => r.IGSTAmount);
-                                TaxableValue = TaxableValue + vw_res.Sum(r => r.TaxableValue);
+                                CessAmount = CessAmount + (vw_res.Sum(r => r.CessAmount) ?? 0);
+                                CGSTAmount = CGSTAmount + (vw_res.Sum(r => r.CGSTAmount) ?? 0);
+                                SGSTAmount = SGSTAmount + (vw_res.Sum(r => r.SGSTAmount) ?? 0);
+                                IGSTAmount = IGSTAmount + (vw_res.Sum(r => r.IGSTAmount) ?? 0);
+                                TaxableValue = TaxableValue + (vw_res.Sum(r => r.TaxableValue) ?? 0);
 
                                 // Non-tax columns such as InvoiceDate, GSTIN and InvoiceValue come
                                 // from the first row of the rate group. The tax and taxable fields
@@ -326,7 +327,7 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (Parent as ContentControl).Content = new UCGSTR2Report();
+            (Parent as ContentControl).Content = new UCB2CL_Report();
         }
 
         /// <summary>

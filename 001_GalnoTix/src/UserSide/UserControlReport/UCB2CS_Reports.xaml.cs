@@ -69,8 +69,9 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             // The picker text is parsed with the current culture, in which the constructor writes
             // the defaults.
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var report = new List<vw_b2bcs_report>() { };
             // Only rows with cust_supp_type 1 or 4, or no party type (the Cash ledger), with an invoice
             // value of at most 250000 are kept, the same parties as B2CL. Both date ends are inclusive.
@@ -90,7 +91,7 @@ namespace GalnoTix.UserSide.UserControlReport
             if (distinct_list == null) { return; }
 
             // The totals start at zero, not null, so that adding to them gives a number. A null
-            // sum from the query would still turn a total into null.
+            // invoice value from the query would still turn its total into null.
             decimal? overallInvoiceValue = new decimal?(0);
             decimal? overallTotalTaxable = new decimal?(0);
             decimal? overallTotalCess = new decimal?(0);
@@ -173,11 +174,11 @@ namespace GalnoTix.UserSide.UserControlReport
             var summryRate = listitem.Where(r => r.Rate == rateitem);
             var summarydata = new vw_b2bcs_report();
             // Tax and taxable amounts are summed over all lines at this rate.
-            toalCess = toalCess + summryRate.Sum(r => r.CessAmount);
-            totalCGST = totalCGST + summryRate.Sum(r => r.CGSTAmount);
-            totalSGST = totalSGST + summryRate.Sum(r => r.SGSTAmount);
-            totalIGST = totalIGST + summryRate.Sum(r => r.IGSTAmount);
-            totalTaxableValue = totalTaxableValue + summryRate.Sum(r => r.TaxableValue);
+            toalCess = toalCess + (summryRate.Sum(r => r.CessAmount) ?? 0);
+            totalCGST = totalCGST + (summryRate.Sum(r => r.CGSTAmount) ?? 0);
+            totalSGST = totalSGST + (summryRate.Sum(r => r.SGSTAmount) ?? 0);
+            totalIGST = totalIGST + (summryRate.Sum(r => r.IGSTAmount) ?? 0);
+            totalTaxableValue = totalTaxableValue + (summryRate.Sum(r => r.TaxableValue) ?? 0);
             // The invoice value is taken from the first matching line, not summed across lines.
             // The rate came from these same lines, so at least one line matches.
             totalInvoiceValue = totalInvoiceValue + summryRate.FirstOrDefault().InvoiceValue;
@@ -286,12 +287,12 @@ namespace GalnoTix.UserSide.UserControlReport
         }
 
         /// <summary>
-        /// "Clear" resets the screen by putting a new UCGSTR2Report into the parent. This requires
+        /// "Clear" resets the screen by putting a new UCB2CS_Reports into the parent. This requires
         /// the parent to be a ContentControl.
         /// </summary>
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as System.Windows.Controls.ContentControl).Content = new UCGSTR2Report();
+            (this.Parent as System.Windows.Controls.ContentControl).Content = new UCB2CS_Reports();
         }
 
         /// <summary>

@@ -180,9 +180,11 @@ namespace GalnoTix.UserSide.UserControlReport
             }
 
             
-            // Convert.ToDateTime uses the current culture, in which the default text is written.
-            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
-            DateTime todate = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse uses the current culture, in which the default text is written.
+            // Text that is no date leaves the grid as it is.
+            DateTime fromdate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
+                return;
 
             List<vw_bank_reconcilation> data = new List<vw_bank_reconcilation>();
             vw_bank_reconcilation obj = new vw_bank_reconcilation();

@@ -93,10 +93,11 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime uses the current culture, in which the default texts set in the
-            // constructor are written.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse uses the current culture, in which the default texts set in the
+            // constructor are written. Text that is no date leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             var bindlist = new List<vw_cdn_report>();
             // Only rows with cust_supp_type 2 are listed. Both date bounds are inclusive, so a row
@@ -164,11 +165,11 @@ namespace GalnoTix.UserSide.UserControlReport
                         if (cities != null)
                         {
                             vw_cdn_report sr = new vw_cdn_report();
-                            sCessAmount =sCessAmount + cities.Sum(r => r.CessAmount);
-                            sCGSTAmount = sCGSTAmount + cities.Sum(r => r.CGSTAmount);
-                            sSGSTAmount = sSGSTAmount + cities.Sum(r => r.SGSTAmount);
-                            sIGSTAmount = sIGSTAmount + cities.Sum(r => r.IGSTAmount);
-                            sTaxableValue = sTaxableValue + cities.Sum(r => r.TaxableValue);
+                            sCessAmount =sCessAmount + (cities.Sum(r => r.CessAmount) ?? 0);
+                            sCGSTAmount = sCGSTAmount + (cities.Sum(r => r.CGSTAmount) ?? 0);
+                            sSGSTAmount = sSGSTAmount + (cities.Sum(r => r.SGSTAmount) ?? 0);
+                            sIGSTAmount = sIGSTAmount + (cities.Sum(r => r.IGSTAmount) ?? 0);
+                            sTaxableValue = sTaxableValue + (cities.Sum(r => r.TaxableValue) ?? 0);
 
                             // The first row of the group supplies the non-summed columns, such as
                             // dates and tax numbers, for the grid row. The summed amounts are then
@@ -291,7 +292,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as ContentControl).Content = new UCGSTR2Report();
+            (this.Parent as ContentControl).Content = new UCCDN_Report();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)

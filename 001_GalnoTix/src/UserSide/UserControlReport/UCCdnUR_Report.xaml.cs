@@ -92,10 +92,11 @@ namespace GalnoTix.UserSide.UserControlReport
         #endregion
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses with the current culture, in which the defaults are
-            // written.
-            var filtered_from_date = Convert.ToDateTime(txt_from.Text);
-            var filtered_to_date = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture, in which the defaults are
+            // written. Text that is no date leaves the grid as it is.
+            DateTime filtered_from_date, filtered_to_date;
+            if (!DateTime.TryParse(txt_from.Text, out filtered_from_date) || !DateTime.TryParse(txt_to.Text, out filtered_to_date))
+                return;
 
 
             List<vw_cdn_report> distinct_list = new List<vw_cdn_report>();
@@ -138,11 +139,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             if (l != null)
                             {
                                 var m = new vw_cdn_report();
-                                _totalCessAmount = _totalCessAmount + l.Sum(r => r.CessAmount);
-                                _totalCGSTAmount = _totalCGSTAmount + l.Sum(r => r.CGSTAmount);
-                                _totalSGSTAmount = _totalSGSTAmount + l.Sum(r => r.SGSTAmount);
-                                _totalIGSTAmount = _totalIGSTAmount + l.Sum(r => r.IGSTAmount);
-                                _totalTaxableValue = _totalTaxableValue + l.Sum(r => r.TaxableValue);
+                                _totalCessAmount = _totalCessAmount + (l.Sum(r => r.CessAmount) ?? 0);
+                                _totalCGSTAmount = _totalCGSTAmount + (l.Sum(r => r.CGSTAmount) ?? 0);
+                                _totalSGSTAmount = _totalSGSTAmount + (l.Sum(r => r.SGSTAmount) ?? 0);
+                                _totalIGSTAmount = _totalIGSTAmount + (l.Sum(r => r.IGSTAmount) ?? 0);
+                                _totalTaxableValue = _totalTaxableValue + (l.Sum(r => r.TaxableValue) ?? 0);
                                 // The grid row takes every column from the first line at this
                                 // rate. It then overwrites only the tax and taxable fields with
                                 // the sums, so other per-line values come from that first line.
@@ -153,9 +154,8 @@ namespace GalnoTix.UserSide.UserControlReport
                                 m.SGSTAmount = _totalSGSTAmount;
                                 m.IGSTAmount = _totalIGSTAmount;
                                 distinct_list.Add(m);
-                                // Nullable addition is lifted. If any Sum above yields null, that
-                                // running total becomes null and stays null for the rest of the
-                                // search.
+                                // Nullable addition is lifted; a Sum above that is null (no line
+                                // has the amount) is taken as 0, so the running totals stay set.
                                 totalTaxableValue = totalTaxableValue + _totalTaxableValue;
                                 totalCessAmount = totalCessAmount + _totalCessAmount;
                                 totalCGSTAmount = totalCGSTAmount + _totalCGSTAmount;
@@ -278,7 +278,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            ((((ContentControl)this.Parent))).Content = new UCGSTR2Report();
+            ((((ContentControl)this.Parent))).Content = new UCCdnUR_Report();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)

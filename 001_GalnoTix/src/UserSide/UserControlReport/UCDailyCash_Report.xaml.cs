@@ -171,9 +171,12 @@ namespace GalnoTix.UserSide.UserControlReport
                 MessageBox.Show("Please select an account");
                 return ;
             }
-            // Convert.ToDateTime throws if a date box is empty or cannot be parsed.
-            a.from = Convert.ToDateTime(txt_from.Text);
-            a.to = Convert.ToDateTime(txt_to.Text);
+            // The grid is left as it is if a date box is empty or cannot be parsed.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
+            a.from = from;
+            a.to = to;
 
             // Entity type 2 rows are left out of the listed lines. They are counted in the opening
             // balance instead.

@@ -86,8 +86,9 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime fd = Convert.ToDateTime(txt_from.Text);
-            DateTime td = Convert.ToDateTime(txt_to.Text);
+            DateTime fd, td;
+            if (!DateTime.TryParse(txt_from.Text, out fd) || !DateTime.TryParse(txt_to.Text, out td))
+                return;
 
             List<vw_gst_r2_report> ret = new List<vw_gst_r2_report>();
             // Only rows with cust_supp_type 2 are kept. Both date bounds are inclusive, so an
@@ -134,11 +135,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             if (grp_by_rate != null)
                             {
                                 var retdata = new vw_gst_r2_report();
-                                totalcess = totalcess + grp_by_rate.Sum(r => r.CessAmount);
-                                cgstamt = cgstamt + grp_by_rate.Sum(r => r.CGSTAmount);
-                                sgstamt = sgstamt + grp_by_rate.Sum(r => r.SGSTAmount);
-                                igstamt = igstamt + grp_by_rate.Sum(r => r.IGSTAmount);
-                                taxableamt = taxableamt + grp_by_rate.Sum(r => r.TaxableValue);
+                                totalcess = totalcess + (grp_by_rate.Sum(r => r.CessAmount) ?? 0);
+                                cgstamt = cgstamt + (grp_by_rate.Sum(r => r.CGSTAmount) ?? 0);
+                                sgstamt = sgstamt + (grp_by_rate.Sum(r => r.SGSTAmount) ?? 0);
+                                igstamt = igstamt + (grp_by_rate.Sum(r => r.IGSTAmount) ?? 0);
+                                taxableamt = taxableamt + (grp_by_rate.Sum(r => r.TaxableValue) ?? 0);
 
 
                                 // Copying the first line of the group must come before the

@@ -73,10 +73,11 @@ namespace GalnoTix.UserSide.UserControlReport
        
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime parses the picker text using the current culture. Text that
-            // cannot be parsed throws here.
-            DateTime fromdate = Convert.ToDateTime(txt_from.Text);
-            DateTime todate = Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses the picker text using the current culture. Text that
+            // cannot be parsed leaves the grid as it is.
+            DateTime fromdate, todate;
+            if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
+                return;
             List<vw_HSNSUM_reports> list2 = new List<vw_HSNSUM_reports>();
             // Sorting by HSN_ACS keeps rows with the same code next to each other. The loop below
             // decides where a new summary row starts by comparing codes, so it relies on this

@@ -198,7 +198,7 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            ((ContentControl)this.Parent).Content = new UCGSTR2Report();
+            ((ContentControl)this.Parent).Content = new UCMonthySalesPurchase_Report();
         }
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)
         {

@@ -120,8 +120,9 @@ namespace GalnoTix.UserSide.UserControlReport
         List<vw_outstanding_report> l_list = new List<vw_outstanding_report>();
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime fdate = Convert.ToDateTime(txt_from.Text);
-            DateTime tdate = Convert.ToDateTime(txt_to.Text);
+            DateTime fdate, tdate;
+            if (!DateTime.TryParse(txt_from.Text, out fdate) || !DateTime.TryParse(txt_to.Text, out tdate))
+                return;
    
             // Operator precedence groups this as (in range AND is_clear == 1) OR (before fdate),
             // so every transaction dated before the start is counted whether cleared or not,

@@ -338,9 +338,10 @@ namespace GalnoTix.UserSide.UserControlReport
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             // The dates are parsed from the DatePicker text. Text that cannot be read as a date
-            // throws here.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             // Rows with entity 9 are always excluded, whatever filters are set. In OpenEntry,
             // entity 9 is the PR screen.

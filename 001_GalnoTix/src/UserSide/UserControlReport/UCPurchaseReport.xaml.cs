@@ -240,10 +240,10 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // An empty or unparsable date text throws a FormatException here, before any query
-            // runs.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            // An empty or unparsable date text leaves the grid as it is, before any query runs.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             // The filters below build up one query. Nothing reaches the database until ToList
             // further down.
             var list = vm.vw_purchase_report.Where(r => r.TrDate >= from && r.TrDate <= to);
@@ -618,7 +618,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnClear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as ContentControl).Content = new UCSalesReport();
+            (this.Parent as ContentControl).Content = new UCPurchaseReport();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)

@@ -87,8 +87,9 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             // The picker texts are parsed with the current culture, so they must be in a form that
             // culture accepts. Both bounds are inclusive.
-            var start_date1 = Convert.ToDateTime(txt_from.Text);
-            var end_date1 = Convert.ToDateTime(txt_to.Text);
+            DateTime start_date1, end_date1;
+            if (!DateTime.TryParse(txt_from.Text, out start_date1) || !DateTime.TryParse(txt_to.Text, out end_date1))
+                return;
             var data = new List<vw_cdn_r1_report>();
             // Only rows with cust_supp_type 1 are reported. main_data stays a query, so each later
             // Count, Sum or First on it runs again against the database.
@@ -142,11 +143,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             if (data_by_master_id_rate != null)
                             {
                                 vw_cdn_r1_report ea = new vw_cdn_r1_report();
-                                CessAmount = CessAmount + data_by_master_id_rate.Sum(r => r.CessAmount);
-                                CGSTAmount = CGSTAmount + data_by_master_id_rate.Sum(r => r.CGSTAmount);
-                                SGSTAmount = SGSTAmount + data_by_master_id_rate.Sum(r => r.SGSTAmount);
-                                IGSTAmount = IGSTAmount + data_by_master_id_rate.Sum(r => r.IGSTAmount);
-                                totalTaxableValue1 = totalTaxableValue1 + data_by_master_id_rate.Sum(r => r.TaxableValue);
+                                CessAmount = CessAmount + (data_by_master_id_rate.Sum(r => r.CessAmount) ?? 0);
+                                CGSTAmount = CGSTAmount + (data_by_master_id_rate.Sum(r => r.CGSTAmount) ?? 0);
+                                SGSTAmount = SGSTAmount + (data_by_master_id_rate.Sum(r => r.SGSTAmount) ?? 0);
+                                IGSTAmount = IGSTAmount + (data_by_master_id_rate.Sum(r => r.IGSTAmount) ?? 0);
+                                totalTaxableValue1 = totalTaxableValue1 + (data_by_master_id_rate.Sum(r => r.TaxableValue) ?? 0);
                                 // All other fields, such as date, GSTIN and InvoiceValue, come
                                 // from the first row of the group. The summed amounts then
                                 // overwrite the copied ones.
@@ -268,7 +269,7 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            (this.Parent as ContentControl).Content = new UCGSTR2Report();
+            (this.Parent as ContentControl).Content = new UCR1_CDNUR_Reports();
         }
 
         /// <summary>

@@ -82,8 +82,9 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime fromDate = Convert.ToDateTime(txt_from.Text);
-            DateTime toDate = Convert.ToDateTime(txt_to.Text);
+            DateTime fromDate, toDate;
+            if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out toDate))
+                return;
             var Listttx = new List<vw_cdn_r1_report>();
             // Only rows with cust_supp_type 2 are listed, and the date range includes both end
             // dates. The query is deferred, so each later Count, Sum and foreach below sends its
@@ -132,11 +133,11 @@ namespace GalnoTix.UserSide.UserControlReport
                             {
                                 vw_cdn_r1_report temp = new vw_cdn_r1_report();
 
-                                cessitem = cessitem + q1.Sum(r => r.CessAmount);
-                                cgstitem = cgstitem + q1.Sum(r => r.CGSTAmount);
-                                sgstitem = sgstitem + q1.Sum(r => r.SGSTAmount);
-                                igstitem = igstitem + q1.Sum(r => r.IGSTAmount);
-                                taxableitem = taxableitem + q1.Sum(r => r.TaxableValue);
+                                cessitem = cessitem + (q1.Sum(r => r.CessAmount) ?? 0);
+                                cgstitem = cgstitem + (q1.Sum(r => r.CGSTAmount) ?? 0);
+                                sgstitem = sgstitem + (q1.Sum(r => r.SGSTAmount) ?? 0);
+                                igstitem = igstitem + (q1.Sum(r => r.IGSTAmount) ?? 0);
+                                taxableitem = taxableitem + (q1.Sum(r => r.TaxableValue) ?? 0);
                                 // The non-summed columns (GSTIN, date, invoice value and so on)
                                 // are copied from the first line of the group. The five summed tax
                                 // fields are then overwritten on the copy.
@@ -254,7 +255,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btn_clear_Click(object sender, RoutedEventArgs e)
         {
-            ((this.Parent as ContentControl).Content) = new UCGSTR2Report();
+            ((this.Parent as ContentControl).Content) = new UCR1_CDN_Report();
         }
 
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)

@@ -161,12 +161,14 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             // The query is built lazily and runs against the database only when "grouped" is
-            // enumerated. Both ends of the range are inclusive, and Convert.ToDateTime reads the
-            // picker text with the current culture, so an empty or unparsable date throws here.
+            // enumerated. Both ends of the range are inclusive, and DateTime.TryParse reads the
+            // picker text with the current culture, so an empty or unparsable date leaves the grid
+            // as it is.
             var ds = vm.vw_stock_current.Where(r => r.tran_date >= from && r.tran_date <= to);
 
             // SelectedValue "0" is the "All" entry added in cmb_Loaded and adds no filter. A combo

@@ -253,8 +253,9 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to = Convert.ToDateTime(txt_to.Text);
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
             // The query is only composed here and runs once, at ToList below. Every filter that
             // follows narrows it with AND, and both dates are inclusive.

@@ -83,10 +83,11 @@ namespace GalnoTix.UserSide.UserControlReport
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             
-            // Convert.ToDateTime parses with the current culture. An empty or unparseable date box
-            // throws here.
-            DateTime from = Convert.ToDateTime(txt_from.Text);
-            DateTime to =  Convert.ToDateTime(txt_to.Text);
+            // DateTime.TryParse parses with the current culture. An empty or unparseable date box
+            // leaves the grid as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
 
 
             List<vw_HSNSUM_R1_reports> report = new List<vw_HSNSUM_R1_reports>();

@@ -97,10 +97,11 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
-            // Convert.ToDateTime uses the current culture and throws on empty or unparseable
-            // picker text.
-            var from = Convert.ToDateTime(txt_from.Text);
-            var to = Convert.ToDateTime(txt_to.Text);
+            // The picker text is read in the current culture; text that is no date leaves the grid
+            // as it is.
+            DateTime from, to;
+            if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
+                return;
             var query = (from r in vm.vw_stock_report
                               where
                               r.entity == PropGetSet.p_main_database_id 
