@@ -62,7 +62,7 @@ public class AlertTests
     static void OpenCompany(string sql, params object[] values)
     {
         var db = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
-        File.Copy(Path.Combine(Root(), "001_GalnoTix", "Database", "galnotix_db.s3db"), db);
+        File.Copy(Path.Combine(Root(), "GalnoTix", "Database", "galnotix_db.s3db"), db);
         using (var c = new SQLiteConnection("Data Source=" + db))
         using (var cmd = new SQLiteCommand(sql, c))
         {
@@ -82,7 +82,7 @@ public class AlertTests
         foreach (var folder in new[] { "SMS_Template", "Email_Template" })
         {
             Directory.CreateDirectory(folder);
-            foreach (var f in Directory.GetFiles(Path.Combine(Root(), "001_GalnoTix", folder)))
+            foreach (var f in Directory.GetFiles(Path.Combine(Root(), "GalnoTix", folder)))
                 File.Copy(f, folder + "\\" + Path.GetFileName(f), true);
         }
         Directory.CreateDirectory(@"pdf\");

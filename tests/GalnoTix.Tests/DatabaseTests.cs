@@ -13,7 +13,7 @@ using Xunit;
 public class DatabaseTests
 {
     static readonly string Root = FindRoot();
-    static string Src => Path.Combine(Root, "001_GalnoTix", "src");
+    static string Src => Path.Combine(Root, "GalnoTix", "src");
 
     static string FindRoot()
     {
@@ -44,8 +44,8 @@ public class DatabaseTests
         return path;
     }
 
-    static readonly Lazy<string> Company = new(() => Build("001_GalnoTix/Database/galnotix_db.s3db"));
-    static readonly Lazy<string> CompanyList = new(() => Build("001_GalnoTix/Database/galnotixCS_db.s3db"));
+    static readonly Lazy<string> Company = new(() => Build("GalnoTix/Database/galnotix_db.s3db"));
+    static readonly Lazy<string> CompanyList = new(() => Build("GalnoTix/Database/galnotixCS_db.s3db"));
 
     static List<object[]> Query(string db, string sql)
     {
@@ -71,8 +71,8 @@ public class DatabaseTests
     }
 
     [Theory]
-    [InlineData("001_GalnoTix/Database/galnotix_db.s3db")]
-    [InlineData("001_GalnoTix/Database/galnotixCS_db.s3db")]
+    [InlineData("GalnoTix/Database/galnotix_db.s3db")]
+    [InlineData("GalnoTix/Database/galnotixCS_db.s3db")]
     [InlineData("stubs/LicenceServer/licence_server.s3db")]
     public void ShippedFileHoldsWhatItsScriptsMake(string s3db)
     {
@@ -99,8 +99,8 @@ public class DatabaseTests
     }
 
     [Theory]
-    [InlineData("KDEDBContext.cs", "001_GalnoTix/Database/galnotix_db.s3db")]
-    [InlineData("KDECSDBContext.cs", "001_GalnoTix/Database/galnotixCS_db.s3db")]
+    [InlineData("KDEDBContext.cs", "GalnoTix/Database/galnotix_db.s3db")]
+    [InlineData("KDECSDBContext.cs", "GalnoTix/Database/galnotixCS_db.s3db")]
     public void EveryMappedSetHasItsTableWithTheColumnsItsClassNames(string context, string s3db)
     {
         var db = context == "KDEDBContext.cs" ? Company.Value : CompanyList.Value;
@@ -138,7 +138,7 @@ public class DatabaseTests
         Assert.Single(Query(db, "SELECT 1 FROM working_year_tbl w JOIN transaction_number_tbl t ON t.year = w.working_year AND t.status = 1 WHERE w.status = 1"));
     }
 
-    static readonly string Shipped = Path.Combine(Root, "001_GalnoTix/Database/galnotix_db.s3db");
+    static readonly string Shipped = Path.Combine(Root, "GalnoTix/Database/galnotix_db.s3db");
     static readonly string[] Gst = { "HSN_ACS", "CGST_in_per", "CGST_in_Amt", "SGST_in_per", "SGST_in_Amt", "IGST_in_per", "IGST_in_Amt", "Cess_in_per", "Cess_in_Amt" };
 
     // A voucher's line boxes are its field-setting rows (StockEntry.Fill), each named after a

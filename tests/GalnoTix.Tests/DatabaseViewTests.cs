@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GalnoTix.Tests
 {
-    /// <summary>The company database's views (001_GalnoTix/Database/galnotix_views.sql) on a database made from the shipped SQL.</summary>
+    /// <summary>The company database's views (GalnoTix/Database/galnotix_views.sql) on a database made from the shipped SQL.</summary>
     public class DatabaseViewTests : IDisposable
     {
         static readonly string Root = FindRoot();
@@ -17,8 +17,8 @@ namespace GalnoTix.Tests
         public DatabaseViewTests()
         {
             db.Open();
-            Exec(File.ReadAllText(Path.Combine(Root, "001_GalnoTix/Database/galnotix_db.sql")));
-            Exec(File.ReadAllText(Path.Combine(Root, "001_GalnoTix/Database/galnotix_views.sql")));
+            Exec(File.ReadAllText(Path.Combine(Root, "GalnoTix/Database/galnotix_db.sql")));
+            Exec(File.ReadAllText(Path.Combine(Root, "GalnoTix/Database/galnotix_views.sql")));
         }
 
         public void Dispose() => db.Dispose();
@@ -215,7 +215,7 @@ namespace GalnoTix.Tests
         /// <summary>The columns EF maps for each vw_* set of KDEDBContext, read off the entity classes.</summary>
         public static IEnumerable<object[]> MappedViews()
         {
-            var src = Path.Combine(Root, "001_GalnoTix/src");
+            var src = Path.Combine(Root, "GalnoTix/src");
             var sets = Regex.Matches(File.ReadAllText(Path.Combine(src, "KDEDBContext.cs")), @"DbSet<(vw_\w+)>").Select(m => m.Groups[1].Value).ToHashSet();
             foreach (var file in Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories))
                 foreach (var part in Regex.Split(File.ReadAllText(file), @"(?=\bclass\s+vw_\w+)").Skip(1))

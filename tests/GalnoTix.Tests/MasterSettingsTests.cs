@@ -26,9 +26,9 @@ public class MasterSettingsTests
     {
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "GalnoTix.sln"))) root = Path.GetDirectoryName(root);
-        var known = Regex.Matches(File.ReadAllText(Path.Combine(root, "001_GalnoTix", "src", "KDEDBContext.cs")), @"tableName == ""(\w+)""")
+        var known = Regex.Matches(File.ReadAllText(Path.Combine(root, "GalnoTix", "src", "KDEDBContext.cs")), @"tableName == ""(\w+)""")
             .Select(m => m.Groups[1].Value).ToHashSet();
-        using var c = new SQLiteConnection("Data Source=" + Path.Combine(root, "001_GalnoTix", "Database", "galnotix_db.s3db") + ";Read Only=True");
+        using var c = new SQLiteConnection("Data Source=" + Path.Combine(root, "GalnoTix", "Database", "galnotix_db.s3db") + ";Read Only=True");
         c.Open();
         var columns = Rows(c, $"SELECT name FROM pragma_table_info('{table}')").Select(r => (string)r[0]).ToHashSet();
         var wrong = Rows(c, $"SELECT field_name, controller_type, source_table FROM {settings} WHERE is_visible = 1")

@@ -19,7 +19,7 @@ public class PostingTests
         var d = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(d, "GalnoTix.sln"))) d = Path.GetDirectoryName(d);
         var db = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
-        File.Copy(Path.Combine(d, "001_GalnoTix", "Database", "galnotix_db.s3db"), db);
+        File.Copy(Path.Combine(d, "GalnoTix", "Database", "galnotix_db.s3db"), db);
         PropGetSet.Server = "data source=" + db + ";Integrated Security=True;";
         return new KDEDBContext(PropGetSet.Server);
     }

@@ -8,12 +8,12 @@ using System.Xml.Linq;
 using Syncfusion.Reporting.DataExtensions.Sqlite;
 using Xunit;
 
-// The print templates in 001_GalnoTix/ReportTemplate: one for every name the code prints or designs, each a report
+// The print templates in GalnoTix/ReportTemplate: one for every name the code prints or designs, each a report
 // whose queries run on a company database through the SQLite data extension once UCCompany has pointed it there.
 public class PrintTemplateTests
 {
     static readonly string Root = FindRoot();
-    static string Templates => Path.Combine(Root, "001_GalnoTix", "ReportTemplate");
+    static string Templates => Path.Combine(Root, "GalnoTix", "ReportTemplate");
 
     static string FindRoot()
     {
@@ -26,7 +26,7 @@ public class PrintTemplateTests
     static readonly Lazy<string> DBDir = new(() =>
     {
         var dir = Directory.CreateTempSubdirectory("galnotix-print").FullName + Path.DirectorySeparatorChar;
-        File.Copy(Path.Combine(Root, "001_GalnoTix", "Database", "galnotix_db.s3db"), dir + "Demo_Co.s3db");
+        File.Copy(Path.Combine(Root, "GalnoTix", "Database", "galnotix_db.s3db"), dir + "Demo_Co.s3db");
         return dir;
     });
 
@@ -63,7 +63,7 @@ public class PrintTemplateTests
     [Fact]
     public void EveryTemplateTheCodeOpensShips()
     {
-        var src = string.Join("\n", Directory.GetFiles(Path.Combine(Root, "001_GalnoTix", "src"), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
+        var src = string.Join("\n", Directory.GetFiles(Path.Combine(Root, "GalnoTix", "src"), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
         // PrintInvoiceSetting.PrintReport(id, "<name>", layout, ...): layout picks _half/_full (purchase also _receipt)
         var printed = Regex.Matches(src, @"PrintReport\([^;]*?""(\w+)"",\s*(true|false)")
             .SelectMany(m => m.Groups[2].Value == "false" ? new[] { m.Groups[1].Value }
