@@ -1259,7 +1259,7 @@ SELECT MIN(id) AS id, InvoiceDate, HSN_ACS, MIN(Description) AS Description, MIN
 FROM vw_gst_sales_lines GROUP BY HSN_ACS, InvoiceDate;
 
 -- accounts for the Tally ledger export: type = party type (GST registration type), states = GST state name;
--- is_active, is_permanent, Patti_Party_id, city_village are read by UCTallyTransfer.2 (every account is active, none permanent)
+-- is_active, is_permanent, Patti_Party_id, city_village are read by UCTallyTransfer.LedgersAndDaybook (every account is active, none permanent)
 CREATE VIEW vw_Tally_Account AS
 SELECT a.id, a.ac_supp_cust_id, a.Name, a.Is_cust_supp_other, a.ac_group_master, a.Area, a.CRDR, a.Opening_Balance,
   a.Current_Balance, a.Detailed_Address, a.Phone, a.Mobile, a.Tax_Reg_No, a.Salesman, a.Bank_ac_no, a.Bank_Name,

@@ -9,7 +9,7 @@ namespace System.Windows
     }
 }
 namespace Syncfusion.Windows.Tools.Controls { }
-// The namespaces that the stock and ledger parts of PropGetSet (PropGetSet.2-.10, .14) open and never use.
+// The namespaces that the stock and ledger parts of PropGetSet (from CreateStock to LedgerEntry, and StockChecks) open and never use.
 namespace System.Windows.Controls.Primitives { }
 namespace System.Windows.Documents { }
 namespace System.Windows.Media.Animation { }
