@@ -370,7 +370,6 @@ namespace GalnoTix.UserSide
             DC.Clear();
             vw_DC.Clear();
 
-            var ma = new ma();
             txtid.Text = PropGetSet.DC_tran_main_id.ToString();
 
             // Lines are loaded both as table rows and as view rows; the grid reload uses them.
@@ -408,10 +407,9 @@ namespace GalnoTix.UserSide
 
             }
 
-            ma.id = PropGetSet.DC_tran_main_id;
             // Status 1 rows go to the first charge grid and status 2 rows go to the second,
             // matching loadTaxes(1) and loadTaxes(2).
-            foreach (var r in vm.DC_taxes_tran_tbl.Where(r => (r.DC_master_id == ma.id) && r.status == 1).ToList())
+            foreach (var r in vm.DC_taxes_tran_tbl.Where(r => (r.DC_master_id == PropGetSet.DC_tran_main_id) && r.status == 1).ToList())
             {
                 var t_list = new vw_purchase_taxes_tran_tbl();
                 // Stored ids are kept as strings so they share the id field with the Guid strings
@@ -427,7 +425,7 @@ namespace GalnoTix.UserSide
             // This binds the list itself, not a snapshot.
             datagrid_perticular.ItemsSource = perticular_tran_list;
 
-            foreach (var r in vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == ma.id && r.status == 2).ToList())
+            foreach (var r in vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == PropGetSet.DC_tran_main_id && r.status == 2).ToList())
             {
                 var t_list = new vw_purchase_taxes_tran_tbl();
                 t_list.id = Convert.ToString(r.id);
@@ -441,7 +439,7 @@ namespace GalnoTix.UserSide
             datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
 
-            var r_main = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == ma.id);
+            var r_main = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == PropGetSet.DC_tran_main_id);
             DC_additional_info = r_main;
 
             // Totals are recomputed from the loaded rows and are not read back from stored values.

@@ -36,7 +36,6 @@ namespace GalnoTix.UserSide
         /// <summary>Loads the order whose id PropGetSet.PO_tran_main_id holds (the picker's choice, or a report's).</summary>
         private void view()
         {
-            pm pm = new pm();
             // Nothing was picked, so the current screen is left as it is.
             if (PropGetSet.PO_tran_main_id == 0)
             {
@@ -78,10 +77,9 @@ namespace GalnoTix.UserSide
                     chkIncGST.IsChecked = Convert.ToBoolean(PO_tran_main_tbl.incGST);
                 }
 
-                pm.id = PropGetSet.PO_tran_main_id;
                 // Lines with status 1 go to the first grid and lines with status 2 to the second.
                 // Grid edits later use txt_tax "1" or "2" to tell the two lists apart.
-                foreach (PO_taxes_tran_tbl r in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == pm.id && r.status == 1).ToList())
+                foreach (PO_taxes_tran_tbl r in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PropGetSet.PO_tran_main_id && r.status == 1).ToList())
                 {
                     // The database id is stored as a string so loaded rows share one id type with
                     // new rows, which get a GUID string.
@@ -95,7 +93,7 @@ namespace GalnoTix.UserSide
                     perticular_tran_list.Add(r1);
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
-                foreach (PO_taxes_tran_tbl r in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == pm.id && r.status == 2).ToList())
+                foreach (PO_taxes_tran_tbl r in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PropGetSet.PO_tran_main_id && r.status == 2).ToList())
                 {
                     vw_purchase_taxes_tran_tbl dr = new vw_purchase_taxes_tran_tbl();
                     dr.id = Convert.ToString(r.id);
@@ -108,7 +106,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
-                PO_additional_info = vm.PO_Additional_info_tbl.FirstOrDefault(r => r.PO_master_id == pm.id);
+                PO_additional_info = vm.PO_Additional_info_tbl.FirstOrDefault(r => r.PO_master_id == PropGetSet.PO_tran_main_id);
 
                 // Totals are recalculated only after the items, header and both line lists are
                 // loaded, because calculate reads all of them.

@@ -272,10 +272,6 @@ namespace GalnoTix.UserSide
                 PropGetSet.stock_Item_master_id = 0;
             }
         }
-        public class qn
-        {
-            public long? id;
-        }
         /// <summary>
         /// Text typed that matches no account is cleared and focus returned, and the user is
         /// offered to add a new account.
@@ -331,7 +327,6 @@ namespace GalnoTix.UserSide
             // An id of 0 means nothing was picked in the popup, and the screen is left as it was.
             if (PropGetSet.PR_tran_main_id == 0)
                 return;
-            var id = new qn();
             perticular_tran_list.Clear();
             perticular_tran_list1.Clear(); clearStockpage(); PO.Clear(); vw_PO.Clear();
             Remaining_stock.Visibility = Visibility.Hidden;
@@ -363,10 +358,9 @@ namespace GalnoTix.UserSide
                     txt_round_off.Text = Convert.ToString(list.round_off);
                     chkIncGST.IsChecked = Convert.ToBoolean(list.incGST);
                 }
-                id.id = PropGetSet.PR_tran_main_id;
                 // Tax lines with status 1 go to the first grid and those with status 2 to the
                 // second. Each is copied into a display row whose id is the stored id as a string.
-                foreach (var r1 in vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == id.id && r.status == 1).ToList())
+                foreach (var r1 in vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == PropGetSet.PR_tran_main_id && r.status == 1).ToList())
                 {
                     GalnoTix.model.vw_purchase_taxes_tran_tbl s = new GalnoTix.model.vw_purchase_taxes_tran_tbl();
                     s.id = Convert.ToString(r1.id);
@@ -378,7 +372,7 @@ namespace GalnoTix.UserSide
                     perticular_tran_list.Add(s);
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
-                foreach (var r1 in vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == id.id && r.status == 2).ToList())
+                foreach (var r1 in vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == PropGetSet.PR_tran_main_id && r.status == 2).ToList())
                 {
                     GalnoTix.model.vw_purchase_taxes_tran_tbl s = new GalnoTix.model.vw_purchase_taxes_tran_tbl();
                     s.id = Convert.ToString(r1.id);
@@ -390,7 +384,7 @@ namespace GalnoTix.UserSide
                     perticular_tran_list1.Add(s);
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
-                PR_additional_info = vm.PR_Additional_info_tbl.FirstOrDefault(r => r.PR_master_id == id.id);
+                PR_additional_info = vm.PR_Additional_info_tbl.FirstOrDefault(r => r.PR_master_id == PropGetSet.PR_tran_main_id);
 
                 // Totals are recalculated after all lines are loaded, and the selected id is reset
                 // to 0 so it is not reused by a later view.

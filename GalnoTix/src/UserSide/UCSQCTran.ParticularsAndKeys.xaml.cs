@@ -388,11 +388,9 @@ namespace GalnoTix.UserSide
 
                     }
 
-                    xz p = new xz();
-                    p.id = PropGetSet.SQC_tran_main_id;
                     // Charge rows with status 1 fill the first charge grid and rows with status 2
                     // fill the second. Only those two statuses are loaded.
-                    foreach (SQC_taxes_tran_tbl r in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == p.id && r.status == 1).ToList())
+                    foreach (SQC_taxes_tran_tbl r in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == PropGetSet.SQC_tran_main_id && r.status == 1).ToList())
                     {
                         vw_purchase_taxes_tran_tbl model = new vw_purchase_taxes_tran_tbl();
                         model.id = Convert.ToString(r.id);
@@ -405,7 +403,7 @@ namespace GalnoTix.UserSide
                     }
                     // Here the grids are bound to the lists themselves, not to copies.
                     datagrid_perticular.ItemsSource = perticular_tran_list;
-                    foreach (SQC_taxes_tran_tbl r in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == p.id && r.status == 2).ToList())
+                    foreach (SQC_taxes_tran_tbl r in vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == PropGetSet.SQC_tran_main_id && r.status == 2).ToList())
                     {
                         vw_purchase_taxes_tran_tbl model = new vw_purchase_taxes_tran_tbl();
                         model.id = Convert.ToString(r.id);
@@ -418,7 +416,7 @@ namespace GalnoTix.UserSide
 
                     }
                     datagrid_perticular_1.ItemsSource = perticular_tran_list1;
-                    SQC_additional_info = vm.SQC_Additional_info_tbl.FirstOrDefault(r => r.SQC_master_id == p.id);
+                    SQC_additional_info = vm.SQC_Additional_info_tbl.FirstOrDefault(r => r.SQC_master_id == PropGetSet.SQC_tran_main_id);
                     calculate();
                     // The shared id is reset so the next view starts with nothing selected.
                     PropGetSet.SQC_tran_main_id = 0;

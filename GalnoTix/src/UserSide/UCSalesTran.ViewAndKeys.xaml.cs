@@ -16,8 +16,6 @@ namespace GalnoTix.UserSide
         /// </summary>
         void view()
         {
-            var vw = new up();
-
             // Zero means no invoice was picked, so the screen keeps whatever it shows now.
             if (PropGetSet.sales_tran_main_id == 0)
             {
@@ -83,11 +81,9 @@ namespace GalnoTix.UserSide
                 chkIncGST.IsChecked = Convert.ToBoolean(mn.incGST);
             }
 
-            vw.id = PropGetSet.sales_tran_main_id;
-
             // Status 1 rows fill the first charge grid and status 2 rows the second; the grid a
             // row appears in decides which list it is edited and totalled in.
-            foreach (var pr in vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == vw.id && r.status == 1).ToList())
+            foreach (var pr in vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == PropGetSet.sales_tran_main_id && r.status == 1).ToList())
             {
                 var su = new vw_purchase_taxes_tran_tbl();
                 // Saved ids become strings so they share one key type with the Guid strings given
@@ -102,7 +98,7 @@ namespace GalnoTix.UserSide
             }
             datagrid_perticular.ItemsSource = perticular_tran_list;
 
-            foreach (var pr in vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == vw.id && r.status == 2).ToList())
+            foreach (var pr in vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == PropGetSet.sales_tran_main_id && r.status == 2).ToList())
             {
                 var su = new vw_purchase_taxes_tran_tbl();
                 su.id = Convert.ToString(pr.id);
@@ -116,7 +112,7 @@ namespace GalnoTix.UserSide
             datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
             sales_additional_info = vm.sales_Additional_info_tbl
-                .FirstOrDefault(r => r.sales_master_id == vw.id);
+                .FirstOrDefault(r => r.sales_master_id == PropGetSet.sales_tran_main_id);
             // Totals are worked out only once the lines, both charge lists and the extra info are
             // all loaded.
             calculate();

@@ -100,7 +100,6 @@ namespace GalnoTix.UserSide
 
         private void loadAccountandGodown()
         {
-            adb tmp = new adb();
             // Replaces the context made at field setup, so the lists below are read fresh from the
             // server.
             vm = new KDEDBContext(PropGetSet.Server);
@@ -140,10 +139,10 @@ namespace GalnoTix.UserSide
             cmb_godown.SelectedValuePath = "id";
             cmb_godown.SelectedIndex = 0;
 
-            tmp.year = PropGetSet.CurrentYear;
+            int year = PropGetSet.CurrentYear;
             // Only billing configurations of type 2 or 0 for the current year are offered as
             // voucher types.
-            cmbMainType.ItemsSource = vm.cs_billing_configration_tbl.Where(r => (r.year == tmp.year) && (r.type == 2 || r.type == 0)).ToList();
+            cmbMainType.ItemsSource = vm.cs_billing_configration_tbl.Where(r => (r.year == year) && (r.type == 2 || r.type == 0)).ToList();
             cmbMainType.DisplayMemberPath = "abbr";
             cmbMainType.SelectedValuePath = "id";
             if (PropGetSet.voucher_type_id != 0)
@@ -160,8 +159,8 @@ namespace GalnoTix.UserSide
             // voucher type.
             PropGetSet.voucher_type_id = 0;
 
-            tmp.id = Convert.ToInt64(cmbMainType.SelectedValue);
-            cs_billing_configration_tbl tmp2 = vm.cs_billing_configration_tbl.FirstOrDefault(r => r.id == tmp.id);
+            long id = Convert.ToInt64(cmbMainType.SelectedValue);
+            cs_billing_configration_tbl tmp2 = vm.cs_billing_configration_tbl.FirstOrDefault(r => r.id == id);
             // This overwrites the number read from transaction_number_tbl; for example,
             // current_billing 41 shows 42. A missing configuration makes tmp2 null here.
             txt_tr_no.Text = (tmp2.current_billing + 1) + "";
