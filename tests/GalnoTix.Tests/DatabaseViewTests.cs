@@ -53,7 +53,7 @@ namespace GalnoTix.Tests
 
         decimal Dec(object v) => v is DBNull ? 0 : Convert.ToDecimal(v);
 
-        // Issue 8: masters, item vouchers, entries (rows written as the save code writes them).
+        // Masters, item vouchers, entries (rows written as the save code writes them).
         [Fact]
         public void MastersShowGroupAndAreaNamesAndFilterByKind()
         {
@@ -64,7 +64,7 @@ namespace GalnoTix.Tests
             var c = Rows("SELECT Name, ac_group_master_1, area_1 FROM vw_customer_master WHERE id >= 9001").Single();
             Assert.Equal(new object[] { "Cust X", "Debtors X", "North X" }, c);
             Assert.Equal(2L, One("SELECT COUNT(*) FROM vw_ac_account_master WHERE id >= 9001"));
-            // issue 23: a loan saved with its group left blank takes the group marked for loans (UCAccountMaster), so the trial balance lists it
+            // A loan saved with its group left blank takes the group marked for loans (UCAccountMaster), so the trial balance lists it
             Exec("INSERT INTO ac_master_tbl(id, Name, Is_cust_supp_other, ac_group_master) VALUES (9003, 'Loan X', 'loan', (SELECT id FROM ac_group_master_tbl WHERE Is_cust_supp_other = 'loan'))");
             Assert.Equal(1L, One("SELECT COUNT(*) FROM vw_trailbalance_report WHERE id = 9003"));
         }
@@ -102,12 +102,12 @@ namespace GalnoTix.Tests
                    INSERT INTO journal_main_tbl(id, tr_no, debit_total) VALUES (901, '3', 70);
                    INSERT INTO journal_tran_tbl(journal_master_id, ac_id, amount, status) VALUES (901, 9002, 70, 1), (901, 9001, 70, 2);");
             Assert.Equal(new object[] { "Cust X", "Bank X", 0L }, Rows("SELECT Name, Bank, Status FROM vw_receipt_entry WHERE Id = 901").Single());
-            // Issue 30: the pending cheques (status 0) are listed, the cleared (1) and bounced (2) are not.
+            // The pending cheques (status 0) are listed, the cleared (1) and bounced (2) are not.
             Assert.Equal(new[] { "Receipt 901", "Payment 901" }, Rows("SELECT EntryType || ' ' || Id FROM vw_bank_reconcilation UNION ALL SELECT EntryType || ' ' || Id FROM vw_bank_reconcilation_payment").Select(r => r[0]));
             Assert.Equal(new object[] { "Bank X", "Cust X" }, Rows("SELECT DebitAccountName, CreditAccountName FROM vw_journal_main WHERE Id = 901").Single());
         }
 
-        // Issue 9: stock, profit, GST (the stock and ledger posting itself: PostingTests).
+        // Stock, profit, GST (the stock and ledger posting itself: PostingTests).
         [Fact]
         public void CurrentStockPerBatchAndProfitOfTheSale()
         {
@@ -129,11 +129,11 @@ namespace GalnoTix.Tests
             Assert.Equal(new long[] { 9001, 9002, 9006 }, Rows("SELECT id FROM vw_stock_tran WHERE item_master_id = 9001 ORDER BY id").Select(r => (long)r[0]));
             var p = Rows("SELECT id, pid, sales_amount, pur_amount, EntryType FROM vw_profit_report").Single();
             Assert.Equal(new object[] { 9003L, 9001L, 600m, 400m, "Credit Sale" }, new[] { p[0], p[1], Dec(p[2]), Dec(p[3]), p[4] });
-            // Issue 30: a transfer (10), a unit conversion (12) and a disposal (14) draw stock but are no sale.
+            // A transfer (10), a unit conversion (12) and a disposal (14) draw stock but are no sale.
             Assert.Equal("Disposed", One("SELECT EntryType FROM vw_stock_report WHERE id = 9009"));
         }
 
-        // Issue 30: each kind of sale numbers its bills and lines from 1; the view's key still tells their lines apart.
+        // Each kind of sale numbers its bills and lines from 1; the view's key still tells their lines apart.
         [Fact]
         public void SalesReportKeepsALineOfEachKindApart()
         {
@@ -164,9 +164,9 @@ namespace GalnoTix.Tests
             Assert.Equal(0L, One("SELECT COUNT(*) FROM vw_gst_r2_report"));
         }
 
-        // Issue 29: the GST screens pick each invoice's lines by Rate through the context with a decimal, and keep
+        // The GST screens pick each invoice's lines by Rate through the context with a decimal, and keep
         // invoices of different kinds apart (sales by entity_type, notes by Reason); every kind numbers from 1.
-        // Issue 36: B2CS and B2CL read the same parties (types 1, 4 and none): a small sale to a consumer, a large cash
+        // B2CS and B2CL read the same parties (types 1, 4 and none): a small sale to a consumer, a large cash
         // sale to the seeded Cash ledger (id 3).
         [Fact]
         public void GstScreensFindEachFirstInvoiceByRateAndKind()

@@ -1,4 +1,4 @@
-// Stock and ledger posting (issues 5, 9, 23, 25, 34 and 35) through PropGetSet's own helpers, called as the purchase, DC and
+// Stock and ledger posting through PropGetSet's own helpers, called as the purchase, DC and
 // credit-sale screens' Save calls them, and the stock transfer's draw as its Save makes it, on a company database copied
 // from the shipped template; the views read the result.
 using System;
@@ -97,7 +97,7 @@ public class PostingTests
         Assert.False(PropGetSet.CheckStock(1, batches[0], Soap, 9 - leftA, out remaining));
     }
 
-    // Issue 35: P&L and Balance Sheet value the closing stock at what was on hand at the To date, not at what is left now.
+    // P&L and Balance Sheet value the closing stock at what was on hand at the To date, not at what is left now.
     [Fact]
     public void ClosingStockAtAnEarlierToDateIsWhatWasOnHandThen()
     {

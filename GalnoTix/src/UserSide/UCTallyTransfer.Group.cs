@@ -5,7 +5,7 @@ using GalnoTix.model;
 namespace GalnoTix.UserSide
 {
     /// <summary>
-    /// Members the Export Daybook path (UCTallyTransfer.LedgersAndDaybook) calls and the first commit lacks.
+    /// Members the Export Daybook path (UCTallyTransfer.LedgersAndDaybook) calls.
     /// </summary>
     public partial class UCTallyTransfer
     {
