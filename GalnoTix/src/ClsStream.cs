@@ -15,8 +15,6 @@ namespace GalnoTix
             try
             {
                 string filePath;
-                DateTime dt = DateTime.Now;
-                dt.ToString();
                 filePath = PropGetSet.ErrLogPath;
                 // Text containing "Exception" in the title or message goes to fileName.log;
                 // anything else goes to a file whose name has a dot before fileName.

@@ -106,9 +106,9 @@ namespace GalnoTix
             {
                 var db = new KDECSDBContext();
                 listcompany.ItemsSource = null;
-                var dtcompany = from abc in db.company_cs_tbl
-                                where abc.status == 1
-                                select abc;
+                var dtcompany = from companyRow in db.company_cs_tbl
+                                where companyRow.status == 1
+                                select companyRow;
                 if (dtcompany.ToList().Count > 0)
                 {
                     listcompany.ItemsSource = dtcompany.ToList();
@@ -131,11 +131,9 @@ namespace GalnoTix
             string uname = txtusername.Text.Trim();
             string pwd = txtpwd.Password.Trim();
             int listselectedvaue = Convert.ToInt32(listcompany.SelectedValue);
-            var dtlogin = from abc in kdb.login_cs_tbl select abc;
-            dtlogin = null;
-            dtlogin = from abc in kdb.login_cs_tbl
-                      where abc.user_name_cs == uname && abc.pwd == pwd && abc.company_belong_user == listselectedvaue
-                      select abc;
+            var dtlogin = from loginRow in kdb.login_cs_tbl
+                          where loginRow.user_name_cs == uname && loginRow.pwd == pwd && loginRow.company_belong_user == listselectedvaue
+                          select loginRow;
 
             if (dtlogin.ToList().Count == 1)
             {
@@ -241,9 +239,9 @@ namespace GalnoTix
             KDECSDBContext kdb = new KDECSDBContext();
             string companyname = "";
 
-            var dtcompanyname = from abc in kdb.company_cs_tbl
-                                where abc.company_id == GalnoTix.PropGetSet.SetCompanyId
-                                select abc;
+            var dtcompanyname = from companyRow in kdb.company_cs_tbl
+                                where companyRow.company_id == GalnoTix.PropGetSet.SetCompanyId
+                                select companyRow;
 
 
             foreach (var dr in dtcompanyname.ToList())

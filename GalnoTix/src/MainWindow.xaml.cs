@@ -46,7 +46,7 @@ namespace GalnoTix
             }
             // Black is the background used whenever the home page or no screen is shown. Every
             // other screen switches to the light blue (217, 237, 255).
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)0, (byte)0, (byte)0));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(0, 0, 0));
         }
         /// <summary>
         /// Entry used after login. The login window is passed in so it can be closed once this
@@ -56,7 +56,7 @@ namespace GalnoTix
         public MainWindow(Login l1)
         {
             InitializeComponent();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)0, (byte)0, (byte)0));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(0, 0, 0));
             // The "Admin" database gets an empty content area instead of the home page. Every
             // other database starts on UCHomePage.
             if (GalnoTix.PropGetSet.Database != "Admin")
@@ -242,7 +242,7 @@ namespace GalnoTix
             InitializeComponent();
             UCHomePage chmpg = new UCHomePage();
             ContentHolder.Content = chmpg;
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)0, (byte)0, (byte)0));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(0, 0, 0));
         }
 
         /// <summary>
@@ -253,21 +253,21 @@ namespace GalnoTix
         private void misubCreateCompany_Click(object sender, RoutedEventArgs e)
         {
             UCCompany ucGroup = new UCCompany();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubUser_Click(object sender, RoutedEventArgs e)
         {
             UCUserCreation ucGroup = new UCUserCreation();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubItemMaster_Click(object sender, RoutedEventArgs e)
         {
             UCItemMaster ucGroup = new UCItemMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -279,20 +279,20 @@ namespace GalnoTix
         {
             UCHomePage chmpg = new UCHomePage();
             ContentHolder.Content = chmpg;
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)0, (byte)0, (byte)0));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(0, 0, 0));
         }
 
         private void misubItemMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             IMFieldSetting ucGroup = new IMFieldSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubStockMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSFSetting ucGroup = new UCSFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -304,7 +304,7 @@ namespace GalnoTix
         private void misubBrandOfCompanyr_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("cfib");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             // Set after construction, so this overrides any header the control sets for itself.
             ucGroup.lblHeader.Content = "Brand Master";
@@ -314,7 +314,7 @@ namespace GalnoTix
         private void misubItemType_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("itmt");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Item Type Master";
         }
@@ -322,7 +322,7 @@ namespace GalnoTix
         private void misubItemOfCom_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("ioct");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Company Master";
         }
@@ -330,7 +330,7 @@ namespace GalnoTix
         private void misubunit1_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("u1t");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Unit Master";
         }
@@ -338,7 +338,7 @@ namespace GalnoTix
         private void misubunit2_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("u2t");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Unit 2";
         }
@@ -346,7 +346,7 @@ namespace GalnoTix
         private void misubAssetTypeMaster_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("atm");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Asset Type Master";
         }
@@ -354,7 +354,7 @@ namespace GalnoTix
         private void misubAreaMaster_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("am");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Area / Branch Master";
         }
@@ -362,7 +362,7 @@ namespace GalnoTix
         private void misubGodownMaster_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("gm");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Godown Master";
         }
@@ -370,7 +370,7 @@ namespace GalnoTix
         private void misubPlaceMaster_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyForItemBrand ucGroup = new UCCompanyForItemBrand("place");
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
             ucGroup.lblHeader.Content = "Location Master";
         }
@@ -411,392 +411,392 @@ namespace GalnoTix
         private void misubSupplierMaser_Click(object sender, RoutedEventArgs e)
         {
             UCSupplier ucGroup = new UCSupplier();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSupplierMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSupplierFSetting ucGroup = new UCSupplierFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubCustomerMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCCustomerFSetting ucGroup = new UCCustomerFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubCustomerMaser_Click(object sender, RoutedEventArgs e)
         {
             UCCustomer ucGroup = new UCCustomer();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubBankMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCBankFSetting ucGroup = new UCBankFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubBankMaser_Click(object sender, RoutedEventArgs e)
         {
             UCBankMaster ucGroup = new UCBankMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubBankLoanMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCBankLoanFSetting ucGroup = new UCBankLoanFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubBankLoanMaser_Click(object sender, RoutedEventArgs e)
         {
             UCBankLoanMaster ucGroup = new UCBankLoanMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubAcAccountMasterFormSetting_Click(object sender, RoutedEventArgs e)
         {
             UCAcAccountFSetting ucGroup = new UCAcAccountFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubAccountMaser_Click(object sender, RoutedEventArgs e)
         {
             UCAcAccountMaster ucGroup = new UCAcAccountMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubEmployeeMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCEmployeeFSetting ucGroup = new UCEmployeeFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubAssetMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCAssetMasterFSetting ucGroup = new UCAssetMasterFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubUnsecuredLoanMasterFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCUnsecuredLoanFSetting ucGroup = new UCUnsecuredLoanFSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubEmployeeMaser_Click(object sender, RoutedEventArgs e)
         {
             UCEmployee ucGroup = new UCEmployee();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubPurchaseFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCPurchase_Tran_FSetting ucGroup = new UCPurchase_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miPurchase_Click(object sender, RoutedEventArgs e)
         {
             UCPurchaseTran ucGroup = new UCPurchaseTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miPO_Click(object sender, RoutedEventArgs e)
         {
             UCPOTran ucGroup = new UCPOTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubPOFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCPO_Tran_FSetting ucGroup = new UCPO_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miQC_Click(object sender, RoutedEventArgs e)
         {
             UCQCTran ucGroup = new UCQCTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubQCFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCQC_Tran_FSetting ucGroup = new UCQC_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubDCFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCDC_Tran_FSetting ucGroup = new UCDC_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miDC_Click(object sender, RoutedEventArgs e)
         {
             UCDCTran ucGroup = new UCDCTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miPR_Click(object sender, RoutedEventArgs e)
         {
             UCPRTran ucGroup = new UCPRTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubPRFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCPR_Tran_FSetting ucGroup = new UCPR_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miSales_Click(object sender, RoutedEventArgs e)
         {
             UCSalesTran ucGroup = new UCSalesTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSalesFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSales_Tran_FSetting ucGroup = new UCSales_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miSO_Click(object sender, RoutedEventArgs e)
         {
             UCSOTran ucGroup = new UCSOTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSOFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSO_Tran_Fsetting ucGroup = new UCSO_Tran_Fsetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miSQC_Click(object sender, RoutedEventArgs e)
         {
             UCSQCTran ucGroup = new UCSQCTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSQCFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSQC_Tran_FSetting ucGroup = new UCSQC_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miSDC_Click(object sender, RoutedEventArgs e)
         {
             UCSDCTran ucGroup = new UCSDCTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSDCFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSDC_Tran_FSetting ucGroup = new UCSDC_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miSR_Click(object sender, RoutedEventArgs e)
         {
             UCSRTran ucGroup = new UCSRTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubSRFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSR_Tran_FSetting ucGroup = new UCSR_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miwholesales_Click(object sender, RoutedEventArgs e)
         {
             UCWholeSalesTran ucGroup = new UCWholeSalesTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubWholeSalesFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCWholeSales_Tran_FSetting ucGroup = new UCWholeSales_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micashsales_Click(object sender, RoutedEventArgs e)
         {
             UCCash_SalesTran ucGroup = new UCCash_SalesTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubCashSalesFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCCash_Sales_Tran_FSetting ucGroup = new UCCash_Sales_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miwcashsales_Click(object sender, RoutedEventArgs e)
         {
             UCWCash_SalesTran ucGroup = new UCWCash_SalesTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubWCashSalesFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCWCash_Sales_Tran_FSetting ucGroup = new UCWCash_Sales_Tran_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mireceiptvoucher_Click(object sender, RoutedEventArgs e)
         {
             UCReceipt ucGroup = new UCReceipt();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mipaymentvoucher_Click(object sender, RoutedEventArgs e)
         {
             UCPaymentTran ucGroup = new UCPaymentTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miexpensevoucher_Click(object sender, RoutedEventArgs e)
         {
             UCExpenseTran ucGroup = new UCExpenseTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mibankvoucher_Click(object sender, RoutedEventArgs e)
         {
             UCBankTran ucGroup = new UCBankTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micreditnotevoucher_Click(object sender, RoutedEventArgs e)
         {
             UCCreditNoteTran ucGroup = new UCCreditNoteTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void midebitnotevoucher_Click(object sender, RoutedEventArgs e)
         {
             UCDebitNoteTran ucGroup = new UCDebitNoteTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miitemwisedebitnotevoucher_Click(object sender, RoutedEventArgs e)
         {
             UCItemwise_debitnoteTran ucGroup = new UCItemwise_debitnoteTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miitemwisecreditnotevoucher_Click(object sender, RoutedEventArgs e)
         {
             UCItemwise_creditnoteTran ucGroup = new UCItemwise_creditnoteTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miijouranalvoucher_Click(object sender, RoutedEventArgs e)
         {
             UCJournalTran ucGroup = new UCJournalTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miiunitconvert_Click(object sender, RoutedEventArgs e)
         {
             UCUnitConvertTran ucGroup = new UCUnitConvertTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mistocktransferconvert_Click(object sender, RoutedEventArgs e)
         {
             UCStockTransferTran ucGroup = new UCStockTransferTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mipettycash_Click(object sender, RoutedEventArgs e)
         {
             UCPettyCashTran ucGroup = new UCPettyCashTran();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miledgerreport_Click(object sender, RoutedEventArgs e)
         {
             UCLedgerReport ucGroup = new UCLedgerReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miaccountreport_Click(object sender, RoutedEventArgs e)
         {
             UCAccountReport ucGroup = new UCAccountReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mistockreport_Click(object sender, RoutedEventArgs e)
         {
             UCStockDetailReport ucGroup = new UCStockDetailReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubStockDetailReportFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCStockReportDetail_FSetting ucGroup = new UCStockReportDetail_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -808,132 +808,132 @@ namespace GalnoTix
         private void mistockcurrentreport_Click(object sender, RoutedEventArgs e)
         {
             UCStockCurrentReport ucGroup = new UCStockCurrentReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
         private void misubCurrentStockDetailReportFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCStock_Current_FSetting ucGroup = new UCStock_Current_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miprofitreport_Click(object sender, RoutedEventArgs e)
         {
             UCProfitReport ucGroup = new UCProfitReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubUnitConvertFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCUnitConvert_FSetting ucGroup = new UCUnitConvert_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubExpiryReportFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCExpiryReport_FSetting ucGroup = new UCExpiryReport_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miexpiryreport_Click(object sender, RoutedEventArgs e)
         {
             UCExpiryReport ucGroup = new UCExpiryReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misalesreport_Click(object sender, RoutedEventArgs e)
         {
             UCSalesReport ucGroup = new UCSalesReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubsalesReportFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCSalesReport_FSetting ucGroup = new UCSalesReport_FSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mipurchasereport_Click(object sender, RoutedEventArgs e)
         {
             UCPurchaseReport ucGroup = new UCPurchaseReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubpurchaseReportFieldetting_Click(object sender, RoutedEventArgs e)
         {
             UCPurchaseSetting ucGroup = new UCPurchaseSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mipettychashreport_Click(object sender, RoutedEventArgs e)
         {
             UCPettyCashReport ucGroup = new UCPettyCashReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void midisposedreport_Click(object sender, RoutedEventArgs e)
         {
             UCDisposedReport ucGroup = new UCDisposedReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mireconcilationreport_Click(object sender, RoutedEventArgs e)
         {
             UCBankReconcilationReport ucGroup = new UCBankReconcilationReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mireorderlevelreport_Click(object sender, RoutedEventArgs e)
         {
             UCReorderLevelReport ucGroup = new UCReorderLevelReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mipricelistreport_Click(object sender, RoutedEventArgs e)
         {
             UCPriceListReport ucGroup = new UCPriceListReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mioutstandingreport_Click(object sender, RoutedEventArgs e)
         {
             UCOutstandingReport ucGroup = new UCOutstandingReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubsmsalertsetting_Click(object sender, RoutedEventArgs e)
         {
             UCSMSSetting ucGroup = new UCSMSSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void migstr2report_Click(object sender, RoutedEventArgs e)
         {
             UCGSTR2Report ucGroup = new UCGSTR2Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misalaryslip_Click(object sender, RoutedEventArgs e)
         {
             UCSalarySlip ucGroup = new UCSalarySlip();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
 
         }
@@ -941,140 +941,140 @@ namespace GalnoTix
         private void mib2bulreport_Click(object sender, RoutedEventArgs e)
         {
             UCB2BULReport ucGroup = new UCB2BULReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micdnreport_Click(object sender, RoutedEventArgs e)
         {
             UCCDN_Report ucGroup = new UCCDN_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micdnurreport_Click(object sender, RoutedEventArgs e)
         {
             UCCdnUR_Report ucGroup = new UCCdnUR_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miHSNSUMreport_Click(object sender, RoutedEventArgs e)
         {
             UCHSNSum_Report ucGroup = new UCHSNSum_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void migstr1report_Click(object sender, RoutedEventArgs e)
         {
             UCGSTR1Report ucGroup = new UCGSTR1Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubAssetMaster_Click(object sender, RoutedEventArgs e)
         {
             UCAssetMaster ucGroup = new UCAssetMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubAcGroupMaser_Click(object sender, RoutedEventArgs e)
         {
             UCGroupMaster ucGroup = new UCGroupMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubExpense_Click(object sender, RoutedEventArgs e)
         {
             UCExpenseMaster ucGroup = new UCExpenseMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubUnsecuredLoan_Click(object sender, RoutedEventArgs e)
         {
             UCUnsecuredLoanMaster ucGroup = new UCUnsecuredLoanMaster();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miCompanyInfo_Click(object sender, RoutedEventArgs e)
         {
             UCCompanyInfo ucGroup = new UCCompanyInfo();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mib2clreport_Click(object sender, RoutedEventArgs e)
         {
             UCB2CL_Report ucGroup = new UCB2CL_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mib2csreport_Click(object sender, RoutedEventArgs e)
         {
             UCB2CS_Reports ucGroup = new UCB2CS_Reports();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micdnr1report_Click(object sender, RoutedEventArgs e)
         {
             UCR1_CDN_Report ucGroup = new UCR1_CDN_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void micdnurr1report_Click(object sender, RoutedEventArgs e)
         {
             UCR1_CDNUR_Reports ucGroup = new UCR1_CDNUR_Reports();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miHSNr1report_Click(object sender, RoutedEventArgs e)
         {
             UC_R1_HSN_Report ucGroup = new UC_R1_HSN_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miOutWardreport_Click(object sender, RoutedEventArgs e)
         {
             UC_R3_Outward_Report ucGroup = new UC_R3_Outward_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miBankDaySetting_Click(object sender, RoutedEventArgs e)
         {
             UCBankDaily_Report ucGroup = new UCBankDaily_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miCashDaySetting_Click(object sender, RoutedEventArgs e)
         {
             UCDailyCash_Report ucGroup = new UCDailyCash_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miDayBookSetting_Click(object sender, RoutedEventArgs e)
         {
             UCDayBook_Report ucGroup = new UCDayBook_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mimonthlyreport_Click(object sender, RoutedEventArgs e)
         {
             UCMonthySalesPurchase_Report ucGroup = new UCMonthySalesPurchase_Report();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -1121,7 +1121,7 @@ namespace GalnoTix
         private void misubprintsetting_Click(object sender, RoutedEventArgs e)
         {
             UCPrintSetting ucGroup = new UCPrintSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -1717,7 +1717,7 @@ namespace GalnoTix
         private void misubyearclosed_Click(object sender, RoutedEventArgs e)
         {
             UCYearClosed ucGroup = new UCYearClosed();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -1796,91 +1796,91 @@ namespace GalnoTix
         private void miOpeningreport_Click(object sender, RoutedEventArgs e)
         {
             UCOpeningStockReport ucGroup = new UCOpeningStockReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miTrialBalance_Click(object sender, RoutedEventArgs e)
         {
             UCTrailBalanceReport ucGroup = new UCTrailBalanceReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miPL_Click(object sender, RoutedEventArgs e)
         {
             UCProfitAndLossReport ucGroup = new UCProfitAndLossReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miBalance_Click(object sender, RoutedEventArgs e)
         {
             UCBalancesheetReport ucGroup = new UCBalancesheetReport();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miTallyTransfer_Click(object sender, RoutedEventArgs e)
         {
             UCTallyTransfer ucGroup = new UCTallyTransfer();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubemailalertsetting_Click(object sender, RoutedEventArgs e)
         {
             UCEmailSetting ucGroup = new UCEmailSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubVoucherMaser_Click(object sender, RoutedEventArgs e)
         {
             UCVoucherType ucGroup = new UCVoucherType();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miincludetax_Click(object sender, RoutedEventArgs e)
         {
             UCInclude_Tax_Setting ucGroup = new UCInclude_Tax_Setting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void miworkingyear_Click(object sender, RoutedEventArgs e)
         {
             UCWorkingYear ucGroup = new UCWorkingYear();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void mibackreSetting_Click(object sender, RoutedEventArgs e)
         {
             UCBackupRestored ucGroup = new UCBackupRestored();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void migstsetting_Click(object sender, RoutedEventArgs e)
         {
             UCGSTSetting ucGroup = new UCGSTSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubmodulesetting_Click(object sender, RoutedEventArgs e)
         {
             UCModuleSelection ucGroup = new UCModuleSelection();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubUserrights_Click(object sender, RoutedEventArgs e)
         {
             UCUserRights ucGroup = new UCUserRights();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -2010,7 +2010,7 @@ namespace GalnoTix
         private void miftpSetting_Click(object sender, RoutedEventArgs e)
         {
             UCftpSetting ucGroup = new UCftpSetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
 
         }
@@ -2027,21 +2027,21 @@ namespace GalnoTix
         private void milicense_Click(object sender, RoutedEventArgs e)
         {
             UCLicense u1 = new UCLicense();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = u1;
         }
 
         private void miContact_Click(object sender, RoutedEventArgs e)
         {
             UCContactInfo ucGroup = new UCContactInfo();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
         private void misubbarcode_Click(object sender, RoutedEventArgs e)
         {
             UCBarcodePrint ucGroup = new UCBarcodePrint();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
 
@@ -2073,7 +2073,7 @@ namespace GalnoTix
         private void mibarcodesalessetting_Click(object sender, RoutedEventArgs e)
         {
             UCBarcodesetting ucGroup = new UCBarcodesetting();
-            grdMain.Background = new SolidColorBrush(Color.FromRgb((byte)217, (byte)237, (byte)255));
+            grdMain.Background = new SolidColorBrush(Color.FromRgb(217, 237, 255));
             ContentHolder.Content = ucGroup;
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using EntityUti = GalnoTix.PropGetSet;
 namespace GalnoTix
 {
     partial class PropGetSet
@@ -21,7 +20,7 @@ namespace GalnoTix
                 // The second argument is the fixed account id for this charge; every posting
                 // shares tr_no, ref_no, tr_date, pur.id and master_id so they can be traced back
                 // to the same document.
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     31,
                     pur.DisAmt,
@@ -36,7 +35,7 @@ namespace GalnoTix
             // The != 0 test lets negative amounts through, and they are posted as they stand.
             if (pur.SchemeAmt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     33,
                     pur.SchemeAmt,
@@ -50,7 +49,7 @@ namespace GalnoTix
             }
             if (pur.VATAmt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     18,
                     pur.VATAmt,
@@ -64,7 +63,7 @@ namespace GalnoTix
             }
             if (pur.ExpAmt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     20,
                     pur.ExpAmt,
@@ -80,7 +79,7 @@ namespace GalnoTix
             // may be posted.
             if (pur.CGST_in_Amt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     10,
                     pur.CGST_in_Amt,
@@ -95,7 +94,7 @@ namespace GalnoTix
             }
             if (pur.SGST_in_Amt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     12,
                     pur.SGST_in_Amt,
@@ -110,7 +109,7 @@ namespace GalnoTix
             }
             if (pur.IGST_in_Amt != 0)
             {
-                lstLedger.Add(EntityUti.InsertLedgerList(
+                lstLedger.Add(InsertLedgerList(
                     entity_id,
                     14,
                     pur.IGST_in_Amt,

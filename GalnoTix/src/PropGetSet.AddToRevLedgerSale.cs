@@ -47,7 +47,6 @@ namespace GalnoTix
             {
                 lstLedger.Add(InsertLedgerList(entity_id, 15, sale.IGST_in_Amt, tr_no, ref_no, tr_date, sale.id, master_id, true, narration1));
             }
-            ledger_tran_tbl obj = new ledger_tran_tbl();
         }
     }
 }

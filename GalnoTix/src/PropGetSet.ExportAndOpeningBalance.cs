@@ -20,13 +20,11 @@ namespace GalnoTix
         /// </summary>
         public static void ExportExcel(dynamic grdItem)
         {
-            EccelOptionsConverter eco = new EccelOptionsConverter();
-
             if (grdItem == null) { return; }
 
-            Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions ee = new Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions();
-            dynamic Dataset = grdItem.ExportToExcel(grdItem.View, ee);
-            dynamic workbook = Dataset.Excel.Workbooks[0];
+            Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions excelOptions = new Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions();
+            dynamic excelEngine = grdItem.ExportToExcel(grdItem.View, excelOptions);
+            dynamic workbook = excelEngine.Excel.Workbooks[0];
             Microsoft.Win32.SaveFileDialog sfd = new SaveFileDialog { FilterIndex = 2, Filter = "Excel 97 to 2003 Files(*.xls)|*.xls|Excel 2007 to 2010 Files(*.xlsx)|*.xlsx", FileName = "Book1" };
             if (sfd.ShowDialog() == true)
             {
@@ -55,9 +53,9 @@ namespace GalnoTix
         /// </summary>
         public static Decimal? GetOpeningBalance(Int64 accId)
         {
-            var x = new KDEDBContext(Server).vw_ledger_tran.Where(r => r.AccId == accId);
-            var cr = x.Sum(r => r.CR) ?? 0;
-            var dr = x.Sum(r => r.DR) ?? 0;
+            var rows = new KDEDBContext(Server).vw_ledger_tran.Where(r => r.AccId == accId);
+            var cr = rows.Sum(r => r.CR) ?? 0;
+            var dr = rows.Sum(r => r.DR) ?? 0;
             return dr - cr;
         }
 

@@ -71,20 +71,17 @@ namespace GalnoTix
             fWAddress.SetValue(TextBlock.HorizontalAlignmentProperty, HorizontalAlignment.Center);
             stackpanel.AppendChild(fWAddress);
 
-            TextBlock txtline = new TextBlock();
-
-
-            FrameworkElementFactory factory3 = new FrameworkElementFactory(typeof(TextBlock));
+            FrameworkElementFactory ruleLine = new FrameworkElementFactory(typeof(TextBlock));
             string st_line = "-";
             // One dash plus 100 more gives a rule 101 dashes long.
             for (int i = 0; i < 100; i++)
             {
                 st_line += "-";
             }
-            factory3.SetValue(TextBlock.TextProperty, st_line);
-            factory3.SetValue(TextBlock.FontSizeProperty, 18.0);
-            factory3.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-            stackpanel.AppendChild(factory3);
+            ruleLine.SetValue(TextBlock.TextProperty, st_line);
+            ruleLine.SetValue(TextBlock.FontSizeProperty, 18.0);
+            ruleLine.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            stackpanel.AppendChild(ruleLine);
 
 
             // When id is 0 this stays an empty object, so the account lines below are skipped.
@@ -102,11 +99,11 @@ namespace GalnoTix
             
             TextBlock txtfeild = new TextBlock();
             txtfeild.Text = reportName;
-            FrameworkElementFactory factory2 = new FrameworkElementFactory(typeof(TextBlock));
-            factory2.SetValue(TextBlock.TextProperty, txtfeild.Text);
-            factory2.SetValue(TextBlock.FontSizeProperty, 18.0);
-            factory2.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-            stackpanel.AppendChild(factory2);
+            FrameworkElementFactory reportTitle = new FrameworkElementFactory(typeof(TextBlock));
+            reportTitle.SetValue(TextBlock.TextProperty, txtfeild.Text);
+            reportTitle.SetValue(TextBlock.FontSizeProperty, 18.0);
+            reportTitle.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            stackpanel.AppendChild(reportTitle);
 
             if (id != 0)
             {
@@ -114,20 +111,20 @@ namespace GalnoTix
                 // A missing account still adds the line, just empty, so the height reserved above
                 // stays filled.
                 txtaccount.Text = query_search_account == null ? "" : query_search_account.Detailed_Address;
-                FrameworkElementFactory factory4 = new FrameworkElementFactory(typeof(TextBlock));
-                factory4.SetValue(TextBlock.TextProperty, txtaccount.Text);
-                factory4.SetValue(TextBlock.FontSizeProperty, 12.0);
-                factory4.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-                stackpanel.AppendChild(factory4);
+                FrameworkElementFactory accountAddress = new FrameworkElementFactory(typeof(TextBlock));
+                accountAddress.SetValue(TextBlock.TextProperty, txtaccount.Text);
+                accountAddress.SetValue(TextBlock.FontSizeProperty, 12.0);
+                accountAddress.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+                stackpanel.AppendChild(accountAddress);
             }
 
             TextBlock txtdate = new TextBlock();
             txtdate.Text = fromDate + " to " + toDate;
-            FrameworkElementFactory factory5 = new FrameworkElementFactory(typeof(TextBlock));
-            factory5.SetValue(TextBlock.TextProperty, txtdate.Text);
-            factory5.SetValue(TextBlock.FontSizeProperty, 12.0);
-            factory5.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-            stackpanel.AppendChild(factory5);
+            FrameworkElementFactory dateRange = new FrameworkElementFactory(typeof(TextBlock));
+            dateRange.SetValue(TextBlock.TextProperty, txtdate.Text);
+            dateRange.SetValue(TextBlock.FontSizeProperty, 12.0);
+            dateRange.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            stackpanel.AppendChild(dateRange);
 
             template.VisualTree = stackpanel;
 			grdItem.PrintSettings.PrintPageHeaderTemplate = template;

@@ -24,7 +24,7 @@ namespace GalnoTix
         /// The stock entity the disposed-stock report lists: 14, the disposal rows the expiry
         /// report writes.
         /// </summary>
-        public static long? p_main_database_id { get; set; } = 14;
+        public static long? p_main_database_id { get; set; } = (long)stock_entity.stock_disposal;
         public static int is_calc_roundoffrate { get; set; }
         public static int is_in_to_out { get; set; }
 

@@ -269,7 +269,7 @@ namespace GalnoTix
         public static decimal? GetLedgerBalance(Int64 ac_id)
         {
             // Multiplier that turns a negative opening balance into a positive credit amount.
-            int asc = -1;
+            int sign = -1;
             KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
             List<vw_ledger_tran> list = new List<vw_ledger_tran>();
             // The fixed wide window covers all dated entries. Anything before it is treated as
@@ -279,19 +279,18 @@ namespace GalnoTix
             // Entity type 2 holds opening entries. They are left out here and folded into the
             // single opening row below.
             var balist = vm.vw_ledger_tran.Where(r => r.AccId == ac_id && r.EntryDate >= from && r.EntryDate <= to && r.entity_type_id != 2).ToList();
-            decimal? balans = new decimal();
-            balans = 0;
+            decimal? balans = 0;
             if (balist != null && balist.Count != 0)
             {
                 list = balist.ToList();
                 // && binds tighter than ||, so this selects opening entries inside the window or
                 // any entry before it, and then narrows to the account.
                 var opening = vm.vw_ledger_tran.Where(r => r.EntryDate >= from && r.EntryDate <= to && r.entity_type_id == 2 || r.EntryDate < from).Where(r => r.AccId == ac_id);
-                vw_ledger_tran vm2 = new vw_ledger_tran();
-                vm2.EntryType = "Opening";
-                vm2.EntryDate = from;
-                vm2.Perticular = "Opening Balance";
-                vm2.is_clear = 1;
+                vw_ledger_tran openingRow = new vw_ledger_tran();
+                openingRow.EntryType = "Opening";
+                openingRow.EntryDate = from;
+                openingRow.Perticular = "Opening Balance";
+                openingRow.is_clear = 1;
                 var cr = opening.Where(r => r.is_clear == 1).Sum(r => r.CR);
                 if (cr == null) cr = 0;
                 var dr = opening.Where(r => r.is_clear == 1).Sum(r => r.DR);
@@ -301,22 +300,22 @@ namespace GalnoTix
                 // and CR 400 give bal -300, shown as CR 300.
                 if (bal > 0)
                 {
-                    vm2.DR = bal == null ? 0 : bal;
+                    openingRow.DR = bal == null ? 0 : bal;
                 }
                 else
                 {
-                    vm2.CR = bal == null ? 0 : (bal * asc);
+                    openingRow.CR = bal == null ? 0 : (bal * sign);
                 }
-                list.Insert(0, vm2);
-                vw_ledger_tran vm3 = new vw_ledger_tran();
-                vm3.EntryDate = DateTime.Now;
-                vm3.Perticular = "Total";
+                list.Insert(0, openingRow);
+                vw_ledger_tran totalRow = new vw_ledger_tran();
+                totalRow.EntryDate = DateTime.Now;
+                totalRow.Perticular = "Total";
                 // The opening row is marked cleared here, so these totals count it together with
                 // the cleared transaction rows.
-                vm3.CR = list.Where(r => r.is_clear == 1).Sum(r => r.CR);
-                vm3.DR = list.Where(r => r.is_clear == 1).Sum(r => r.DR);
+                totalRow.CR = list.Where(r => r.is_clear == 1).Sum(r => r.CR);
+                totalRow.DR = list.Where(r => r.is_clear == 1).Sum(r => r.DR);
                 // Example: transactions DR 100 and CR 250 give DR 100 minus CR 250, which is -150.
-                bal = vm3.DR - vm3.CR;
+                bal = totalRow.DR - totalRow.CR;
 
                 if (bal == null) bal = 0;
                 decimal? total = bal + balans;

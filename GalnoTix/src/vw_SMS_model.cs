@@ -21,10 +21,10 @@ namespace GalnoTix
         public vw_SMS_model()
         {
             KDEDBContext krushidberp = new KDEDBContext(PropGetSet.Server);
-            List<sms_setting_tbl> secure = krushidberp.sms_setting_tbl.ToList();
+            List<sms_setting_tbl> settings = krushidberp.sms_setting_tbl.ToList();
             // Unknown keys such as the on/off switches are ignored; if a key appears twice the
             // later row wins.
-            foreach (var item in secure)
+            foreach (var item in settings)
             {
                 switch (item.key)
                 {
@@ -96,8 +96,8 @@ namespace GalnoTix
             KDEDBContext krushidberp = new KDEDBContext(PropGetSet.Server);
             // The switch counts as on only for the value "true" in any letter case; any other
             // value or a missing row means off.
-            sms_setting_tbl secure = krushidberp.sms_setting_tbl.Where(r => r.key == "salesInvoice" && r.value.ToLower() == "true").FirstOrDefault();
-            if (secure != null)
+            sms_setting_tbl setting = krushidberp.sms_setting_tbl.Where(r => r.key == "salesInvoice" && r.value.ToLower() == "true").FirstOrDefault();
+            if (setting != null)
             {
                 vw_SMS_model model = new vw_SMS_model();
                 model.CreateSalesMessage(name, amount);
@@ -108,8 +108,8 @@ namespace GalnoTix
             }
             else
             {
-                secure = krushidberp.sms_setting_tbl.Where(r => r.key == "salesInvoiceDescription" && r.value.ToLower() == "true").FirstOrDefault();
-                if (secure != null)
+                setting = krushidberp.sms_setting_tbl.Where(r => r.key == "salesInvoiceDescription" && r.value.ToLower() == "true").FirstOrDefault();
+                if (setting != null)
                 {
                     vw_SMS_model model = new vw_SMS_model();
                     model.CreateSalesItemsMessage(name, amount, allItems);
@@ -124,8 +124,8 @@ namespace GalnoTix
         public static void sendreceipt(decimal? amount, string allItems, string name, string mobile)
         {
             KDEDBContext krushidberp = new KDEDBContext(PropGetSet.Server);
-            sms_setting_tbl secure = krushidberp.sms_setting_tbl.Where(r => r.key == "receipt" && r.value.ToLower() == "true").FirstOrDefault();
-            if (secure != null)
+            sms_setting_tbl setting = krushidberp.sms_setting_tbl.Where(r => r.key == "receipt" && r.value.ToLower() == "true").FirstOrDefault();
+            if (setting != null)
             {
                 vw_SMS_model model = new vw_SMS_model();
                 model.CreateReceiptMessage(name, amount);

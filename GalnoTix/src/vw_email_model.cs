@@ -31,14 +31,14 @@ namespace GalnoTix
         public vw_email_model()
         {
             KDEDBContext krushidberp = new KDEDBContext(PropGetSet.Server);
-            email_setting_tbl secure = krushidberp.email_setting_tbl.FirstOrDefault();
-            if (secure != null)
+            email_setting_tbl setting = krushidberp.email_setting_tbl.FirstOrDefault();
+            if (setting != null)
             {
-                from_emil = secure.from_email;
-                password = secure.password;
-                port = secure.port;
-                host = secure.host;
-                auto_send = secure.auto_send;
+                from_emil = setting.from_email;
+                password = setting.password;
+                port = setting.port;
+                host = setting.host;
+                auto_send = setting.auto_send;
             }
         }
         /// <summary>
@@ -55,7 +55,6 @@ namespace GalnoTix
             mail.Subject = subject;
             mail.Body = message;
             mail.IsBodyHtml = true;
-            toemailid.Split(',');
             foreach (string mailid in toemailid.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries))
             { mail.To.Add(mailid); }
             SmtpClient smtp = new SmtpClient();
@@ -148,10 +147,10 @@ namespace GalnoTix
         public static string sendsales(decimal? amount, string allItems, string name, string emailid, string subject, bool frommain = false)
         {
             KDEDBContext krushidberp = new KDEDBContext(PropGetSet.Server);
-            email_setting_tbl secure = krushidberp.email_setting_tbl.FirstOrDefault();
+            email_setting_tbl setting = krushidberp.email_setting_tbl.FirstOrDefault();
             // frommain forces sending whenever a settings row exists, even with auto_send off;
             // with no row the result is an empty string, not "N".
-            if ((secure != null && secure.auto_send == 1) || (frommain == true && secure != null))
+            if ((setting != null && setting.auto_send == 1) || (frommain == true && setting != null))
             {
                 vw_email_model model = new vw_email_model();
                 model.CreateSalesMessage(name, amount, subject);
@@ -166,7 +165,6 @@ namespace GalnoTix
             // Negative balances are made positive so the message shows the size of the balance;
             // the sign is lost.
             int sign = -1;
-            KDEDBContext context = new KDEDBContext(PropGetSet.Server);
             vw_email_model model = new vw_email_model();
             decimal? balance = PropGetSet.GetLedgerBalance(cust.id);
             if (balance < 0)

@@ -11,10 +11,10 @@ namespace Sendsms
 		
     public string hitGetApi(string serverURL, string authkey, string message, string senderId, string routeId, string mobileNos, string smsContentType, string groupId, string scheduleddate, string signature, string groupName	)
 	{
-		var url=Uri.EscapeDataString(message);
+		var escapedMessage=Uri.EscapeDataString(message);
 		try
 		{
-			string URL = "http://" + serverURL + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authkey + "&message=" + url + "&senderId=" + senderId + "&routeId=" + routeId + "&mobileNos=" + mobileNos + "&smsContentType=" + smsContentType;
+			string URL = "http://" + serverURL + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authkey + "&message=" + escapedMessage + "&senderId=" + senderId + "&routeId=" + routeId + "&mobileNos=" + mobileNos + "&smsContentType=" + smsContentType;
 			if (!string.IsNullOrEmpty(groupName))
 			{
 				URL = URL + "&groupName=" + groupName;
@@ -68,30 +68,30 @@ namespace Sendsms
 	    {
 		      try
 		      {
-		         string str1 = "http://" + url + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authKey;
-			     string str2 = "{\"smsContent\":\"" + message.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\",\"routeId\":\"" + routeId + "\",\"mobileNumbers\":\"" + mobileNo + "\",\"senderId\":\"" + senderId + "\",\"smsContentType\":\"" + smsType + "\"";
+		         string requestUrl = "http://" + url + "/rest/services/sendSMS/sendGroupSms?AUTH_KEY=" + authKey;
+			     string jsonBody = "{\"smsContent\":\"" + message.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\",\"routeId\":\"" + routeId + "\",\"mobileNumbers\":\"" + mobileNo + "\",\"senderId\":\"" + senderId + "\",\"smsContentType\":\"" + smsType + "\"";
 			     if (groupName!=null && !groupName.Equals(""))
 			     {
-						str2 += ",\"groupName\":\"" + groupName + "\"";
+						jsonBody += ",\"groupName\":\"" + groupName + "\"";
 				 }
 				 if (groupId!=null && !groupId.Equals(""))
 				 {
-					    str2 += ",\"groupId\":\"" + groupId + "\"";
+					    jsonBody += ",\"groupId\":\"" + groupId + "\"";
 				 }
 				 if (scheduledTime!=null && !scheduledTime.Equals(""))
 					  {
-					str2 += ",\"scheduleddate\":\"" + scheduledTime + "\"";
+					jsonBody += ",\"scheduleddate\":\"" + scheduledTime + "\"";
 				 }
 				 if (signature!=null && !signature.Equals(""))
 				 {
-					    str2 += ",\"signature\":\"" + signature + "\"";
+					    jsonBody += ",\"signature\":\"" + signature + "\"";
 				 }
-					 str2 += "}";
-			        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(str1);
+					 jsonBody += "}";
+			        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(requestUrl);
 			        request.Method = "POST";
-			        byte[] bytes = Encoding.UTF8.GetBytes(str2);
+			        byte[] bytes = Encoding.UTF8.GetBytes(jsonBody);
 			        request.ContentType = "application/json";
-			        request.ContentLength = (long)bytes.Length;
+			        request.ContentLength = bytes.Length;
 			        Stream requestStream = request.GetRequestStream();
 			        requestStream.Write(bytes, 0, bytes.Length);
 			        requestStream.Close();
@@ -150,7 +150,7 @@ namespace Sendsms
 			        request.Method = "POST";
 			        byte[] bytes = Encoding.UTF8.GetBytes(xmlData);
 			        request.ContentType = "application/json";
-			        request.ContentLength = (long)bytes.Length;
+			        request.ContentLength = bytes.Length;
 			        Stream requestStream = request.GetRequestStream();
 			        requestStream.Write(bytes, 0, bytes.Length);
 			        requestStream.Close();

@@ -35,8 +35,6 @@ namespace GalnoTix.model_cs
             try
             {
                 var workbook = excelEngine.Excel.Workbooks[0];
-                // This converter instance is created but not used in the save.
-                EccelOptionsConverter c = new EccelOptionsConverter();
 
                 Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog()
                 {
@@ -82,7 +80,7 @@ namespace GalnoTix.model_cs
     /// Turns three bound flags into export options. values[0] controls outlining; values[1] and
     /// values[2] set the column and row customise flags.
     /// </summary>
-    public class EccelOptionsConverter : IMultiValueConverter
+    public class ExcelOptionsConverter : IMultiValueConverter
     {
         #region Properties
 
@@ -203,16 +201,16 @@ namespace GalnoTix.model_cs
         /// </summary>
         protected override double GetColumnWidth(string mappingName)
         {
-            int columnarr = 0;
+            int extraWidth = 0;
             if (mappingName == "Perticular1")
             {
-                columnarr = 3 * 6;
+                extraWidth = 3 * 6;
             }
             if (mappingName == "Name")
             {
-                columnarr = 3 * 5;
+                extraWidth = 3 * 5;
             }
-            return base.GetColumnWidth(mappingName) + columnarr;
+            return base.GetColumnWidth(mappingName) + extraWidth;
           
         }
         /// <summary>
@@ -228,54 +226,54 @@ namespace GalnoTix.model_cs
             if (rowIndex != -1 && record is RecordEntry)
             {
                 // A null Name on these rows throws.
-                var data = (record as RecordEntry).Data as vw_account_report;
-                if (data != null)
+                var accountRow = (record as RecordEntry).Data as vw_account_report;
+                if (accountRow != null)
                 {
                    // Turns drawing-based printing on for the rest of the print, not just this row.
                    this.AllowPrintByDrawing = true;
-                    if (data.Detailed_Address != null)
+                    if (accountRow.Detailed_Address != null)
                     {
-                        if (data.Name.Length > data.Detailed_Address.Length)
+                        if (accountRow.Name.Length > accountRow.Detailed_Address.Length)
                         {
-                            rowHeight = data.Name.Length / 2;
+                            rowHeight = accountRow.Name.Length / 2;
                         }
                         else
-                        { rowHeight = data.Detailed_Address.Length / 2; }
+                        { rowHeight = accountRow.Detailed_Address.Length / 2; }
 
                     }
-                    else { rowHeight = data.Name.Length / 2; }
+                    else { rowHeight = accountRow.Name.Length / 2; }
                 }
 
-                var datas = (record as RecordEntry).Data as vw_stock_current;
-                if (datas != null)
+                var stockRow = (record as RecordEntry).Data as vw_stock_current;
+                if (stockRow != null)
                 {
                    this.AllowPrintByDrawing = true;
                     double contentHeight;
                     // The auto-fit content height is added to the text-length extra, so these rows
                     // grow by both.
                     dataGrid.GridColumnSizer.GetAutoRowHeight(record, options, out contentHeight);
-                    rowHeight = datas.Name.Length / 2;
+                    rowHeight = stockRow.Name.Length / 2;
                     rowHeight = Convert.ToInt32(contentHeight) + rowHeight;
                 }
-                var data2 = (record as RecordEntry).Data as vw_gst_r3_report;
-                if (data2 != null)
+                var gstRow = (record as RecordEntry).Data as vw_gst_r3_report;
+                if (gstRow != null)
                 {
                     // A null Description throws.
-                    rowHeight = data2.Description.Length / 2;
+                    rowHeight = gstRow.Description.Length / 2;
                 }
-                var data3 = (record as RecordEntry).Data as vw_ledger_tran;
-                if (data3 != null)
+                var ledgerRow = (record as RecordEntry).Data as vw_ledger_tran;
+                if (ledgerRow != null)
                 {
-                    if (data3.Perticular1 != null)
+                    if (ledgerRow.Perticular1 != null)
                     {
                         // A null Perticular counts as empty here.
-                        if ((data3.Perticular ?? "").Length > data3.Perticular1.Length)
+                        if ((ledgerRow.Perticular ?? "").Length > ledgerRow.Perticular1.Length)
                         {
-                            rowHeight = data3.Perticular.Length / 2;
+                            rowHeight = ledgerRow.Perticular.Length / 2;
                         }
                         else
                         {
-                            rowHeight = data3.Perticular1.Length / 2;
+                            rowHeight = ledgerRow.Perticular1.Length / 2;
                         }
 
                         double contentHeight1;
@@ -287,22 +285,22 @@ namespace GalnoTix.model_cs
                         }
                         this.AllowPrintByDrawing = true;
                     }
-                    else if (data3.Perticular != null)
+                    else if (ledgerRow.Perticular != null)
                     {
                         this.AllowPrintByDrawing = true;
                         double contentHeight;
                         dataGrid.GridColumnSizer.GetAutoRowHeight(record, options, out contentHeight);
-                        rowHeight = data3.Perticular.Length / 2;
+                        rowHeight = ledgerRow.Perticular.Length / 2;
                         rowHeight = Convert.ToInt32(contentHeight) + rowHeight;
 
                     }
                 }
-                var data4 = (record as RecordEntry).Data as GalnoTix.model.vw_petty_cash_tran_main;
-                if (data4 != null)
+                var pettyCashRow = (record as RecordEntry).Data as GalnoTix.model.vw_petty_cash_tran_main;
+                if (pettyCashRow != null)
                 {
-                    if (data4.Perticular != null)
+                    if (pettyCashRow.Perticular != null)
                     {
-                        rowHeight = data4.Perticular.Length / 2;
+                        rowHeight = pettyCashRow.Perticular.Length / 2;
                     }
                 }
 

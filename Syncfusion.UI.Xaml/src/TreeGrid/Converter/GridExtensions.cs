@@ -20,11 +20,8 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
         {
             // A fresh converter is made per call, so the maxlevel and PropertyAccessProvider state
             // it holds never carries over between exports.
-            var pdfDoc = new TreeGridToPdfConverter();
-            PdfDocument pdfDocument = pdfDoc.ExportToPdf(treeGrid, pdfExportingOptions);
-            // Dropping the reference has no effect on the returned document, which does not depend
-            // on the converter staying alive.
-            pdfDoc = null;
+            var pdfConverter = new TreeGridToPdfConverter();
+            PdfDocument pdfDocument = pdfConverter.ExportToPdf(treeGrid, pdfExportingOptions);
             return pdfDocument;
         }
 
@@ -40,9 +37,8 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
         {
             // Each call uses its own converter, because maxlevel is kept as instance state and
             // grows across calls on one instance.
-            var pdfDoc = new TreeGridToPdfConverter();
-            PdfGrid pdfGrid = pdfDoc.ExportToPdfGrid(treeGrid, pdfExportingOptions);
-            pdfDoc = null;
+            var pdfConverter = new TreeGridToPdfConverter();
+            PdfGrid pdfGrid = pdfConverter.ExportToPdfGrid(treeGrid, pdfExportingOptions);
             return pdfGrid;
         }
     }
@@ -67,7 +63,6 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             // belongs to the caller.
             var exportExcel = new TreeGridToExcelConverter();
             ExcelEngine excelApp = exportExcel.ExportToExcel(treeGrid, excelExportingOptions);
-            exportExcel = null;
             return excelApp;
         }
 
@@ -83,7 +78,6 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             // workbook.
             var exportExcel = new TreeGridToExcelConverter();
             exportExcel.ExportToExcel(treeGrid, worksheet, excelExportingOptions);
-            exportExcel = null;
         }
 
         /// <summary>
@@ -99,7 +93,6 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             // afterwards follows the chosen Excel format.
             workbook.Version = excelExportingOptions.ExcelVersion;
             exportExcel.ExportToExcel(treeGrid, workbook, excelExportingOptions);
-            exportExcel = null;
         }
     }
 }

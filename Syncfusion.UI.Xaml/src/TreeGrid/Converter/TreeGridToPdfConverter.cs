@@ -331,22 +331,21 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             if (column is TreeGridHyperlinkColumn && pdfExportingOptions.CanExportHyperLink)
             {
                 var pdfTextWebLink = new PdfTextWebLink();
-                object cValue = cellValue;
                 var displayBinding = column.DisplayBinding as System.Windows.Data.Binding;
                 var valueBinding = column.ValueBinding as System.Windows.Data.Binding;
                 // With different display and value paths, the text comes from the cell value and
                 // the URL from the formatted value of MappingName.
                 if (displayBinding.Path != valueBinding.Path)
                 {
-                    pdfTextWebLink.Text = cValue != null ? cValue.ToString() : string.Empty;
+                    pdfTextWebLink.Text = cellValue != null ? cellValue.ToString() : string.Empty;
                     var bindingValue = PropertyAccessProvider.GetFormattedValue(node.Item, column.MappingName);
                     if (bindingValue != null)
                         pdfTextWebLink.Url = bindingValue.ToString();
                 }
                 else
                 {
-                    pdfTextWebLink.Text = cValue != null ? cValue.ToString() : string.Empty;
-                    pdfTextWebLink.Url = cValue != null ? cValue.ToString() : string.Empty;
+                    pdfTextWebLink.Text = cellValue != null ? cellValue.ToString() : string.Empty;
+                    pdfTextWebLink.Url = cellValue != null ? cellValue.ToString() : string.Empty;
                 }
 
                 // Cloning keeps the blue underlined link styling off the shared record style.
@@ -354,7 +353,7 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
                 pdfGridCell.Style.TextBrush = PdfBrushes.Blue;
                 var font = new System.Drawing.Font("Segoe UI", 9, System.Drawing.FontStyle.Underline);
                 pdfGridCell.Style.Font = new PdfTrueTypeFont(font);
-                pdfGridCell.Value = cValue != null ? cValue.ToString() : string.Empty;
+                pdfGridCell.Value = cellValue != null ? cellValue.ToString() : string.Empty;
             }
             else
             {
@@ -398,8 +397,8 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
                     TreeGridColumn visibleColumn = treeGrid.Columns[column];
                     // The first header goes to cell 0 so it sits in the spanning cell; the rest
                     // use their own index.
-                    int star = columnIndex == colIndex ? 0 : columnIndex;
-                    PdfGridCell pdfGridCell = pdfGrid.Headers[index].Cells[star];
+                    int cellIndex = columnIndex == colIndex ? 0 : columnIndex;
+                    PdfGridCell pdfGridCell = pdfGrid.Headers[index].Cells[cellIndex];
                     string headerText = visibleColumn.HeaderText ?? visibleColumn.MappingName;
                     var handler = pdfExportingOptions.CellsExportingEventHandler;
                     if (handler != null)
