@@ -325,7 +325,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account_no.SelectedValue;
             // Text typed that matches no account leaves SelectedIndex at -1; the text is cleared
             // and focus returned before offering to create the account.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -342,7 +341,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";

@@ -150,8 +150,6 @@ namespace GalnoTix.UserSide
                     // Empty numeric text boxes are stored as 0, not null.
                     for (int i = 0; i < countTxtStockController; i++)
                     {
-                        TypeCode tc = Type.GetTypeCode(p.GetType());
-                        tc.ToString();
                         if (txtStock[i].Name == p.Name)
                         {
                             if (ptypr == "System.String" || ptypr == "System.Nullable`1[System.String]")

@@ -394,7 +394,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)
         {
-            var child = this.cmbSalesman.SelectedValue;
             if (cmbSalesman.Text != "")
             {
                 // Text that matches no item is cleared, and the user is offered the chance to add

@@ -32,7 +32,7 @@ namespace GalnoTix.UserSide
             // A fresh reference number and the next transaction number are loaded when the page is
             // cleared. The transaction number comes from the status 1 row of the number table.
             txt_ref_no.Text = getMax();
-            txt_tr_no.Text = Convert.ToString(vm.transaction_number_tbl.FirstOrDefault(r => r.status == (int)1).SO_tran_no);
+            txt_tr_no.Text = Convert.ToString(vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).SO_tran_no);
             cmb_account_no.SelectedIndex = -1;
             cmb_godown.SelectedIndex = 0;
             perticular_tran_list.Clear();
@@ -247,7 +247,7 @@ namespace GalnoTix.UserSide
         private void grdstockdetail_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (e.ClickCount != 2) return;
-            object selectitem = (object)grdstockdetail.SelectedItem;
+            object selectitem = grdstockdetail.SelectedItem;
             if (selectitem == null) return;
             String Id = (selectitem as vw_SO_tran).id.ToString();
             if (Id == "") return;
@@ -258,7 +258,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var id = cmb_account_no.SelectedValue;
             // Text that matches no list entry is wiped and focus is kept here, so an unknown
             // account cannot be left in the box.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -274,7 +273,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var id = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -342,7 +340,7 @@ namespace GalnoTix.UserSide
             a = new { id = (Int64?)PropGetSet.SO_tran_main_id };
             // Saved charges are split by status: status 1 rows go to the first charge grid and
             // status 2 rows to the second, matching loadTaxes(1) and loadTaxes(2).
-            foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == a.id && r.status == (int)1).ToList())
+            foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == a.id && r.status == 1).ToList())
             {
                 vw_purchase_taxes_tran_tbl pur_tax = new vw_purchase_taxes_tran_tbl();
                 pur_tax.id = Convert.ToString(item.id);
@@ -354,7 +352,7 @@ namespace GalnoTix.UserSide
                 perticular_tran_list.Add(pur_tax);
             }
             datagrid_perticular.ItemsSource = perticular_tran_list;
-            foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == a.id && r.status == (int)2).ToList())
+            foreach (var item in vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == a.id && r.status == 2).ToList())
             {
                 vw_purchase_taxes_tran_tbl pur_tax = new vw_purchase_taxes_tran_tbl();
                 pur_tax.id = Convert.ToString(item.id);
@@ -545,7 +543,7 @@ namespace GalnoTix.UserSide
         private void datagrid_perticular_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (e.ClickCount != 2) return;
-            object selectitem = (object)datagrid_perticular.SelectedItem;
+            object selectitem = datagrid_perticular.SelectedItem;
             if (selectitem == null) return;
             // The hidden id is set after opening the panel, because opening the panel clears the
             // entry boxes.

@@ -78,7 +78,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ID = cmbSalesman.SelectedValue;
             // Typed text that matches no list entry leaves SelectedIndex at -1. The text is
             // cleared so an unknown name never stays in the box.
             if (cmbSalesman.Text != "" && cmbSalesman.SelectedIndex == -1)

@@ -297,7 +297,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedcmb = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "")
             {
                 // Typed text that matches no account is cleared, and the user is offered the
@@ -318,7 +317,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedcmb = cmb_account.SelectedValue;
             if (cmb_account.Text != "")
             {
                 if (cmb_account.SelectedIndex == -1)

@@ -74,7 +74,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ss1 = cmbSalesman.SelectedValue;
             // Text that matches no item leaves SelectedIndex at -1, so typed names not in the list
             // are cleared and rejected here.
             if (cmbSalesman.Text != "" && cmbSalesman.SelectedIndex == -1)

@@ -140,8 +140,6 @@ namespace GalnoTix.UserSide
                     string propertytype = prop.PropertyType.ToString();
                     for (int i = 0; i < countTxtStockController; i++)
                     {
-                        TypeCode typeCode = Type.GetTypeCode(prop.GetType());
-                        typeCode.ToString();
                         if (txtStock[i].Name == prop.Name)
                         {
                            

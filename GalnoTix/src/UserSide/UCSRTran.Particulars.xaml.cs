@@ -300,7 +300,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var account_no_id = cmb_account_no.SelectedValue;
 
             // Text that was typed but matched no account is cleared and focus is kept here, so the
             // form cannot move on with an unresolved account.
@@ -321,7 +320,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var account_id = cmb_account.SelectedValue;
 
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {

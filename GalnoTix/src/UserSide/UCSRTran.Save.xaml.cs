@@ -459,7 +459,7 @@ namespace GalnoTix.UserSide
 
                     item.SR_master_id = SR_main.id;
 
-                    PropGetSet.CreateLederList(6, item, ledgerlist, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, curr);
+                    PropGetSet.CreateLederList((long)SaleEntities.SaleReturn, item, ledgerlist, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, curr);
 
                     PropGetSet.CreateStock(4, "Sales Return ", item.stock_tran_id, SR_main, item, 1,item.Credit_Sale_Rate);
                 }
@@ -470,11 +470,11 @@ namespace GalnoTix.UserSide
                     {
                         // The first-list charges post to fixed ledger accounts: 23 for additions
                         // and 24 for deductions.
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(6, 23, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, 23, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
                     }
                     else
                     {
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(6, 24, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, 24, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
                     }
                 }
                             
@@ -490,17 +490,17 @@ namespace GalnoTix.UserSide
 
                         if (tran.plusminus == "+")
                         {
-                            ledgerlist.Add(PropGetSet.InsertLedgerList(6, ac.id, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
+                            ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, ac.id, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
                         }
                         else
                         {
-                            ledgerlist.Add(PropGetSet.InsertLedgerList(6, ac.id, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
+                            ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, ac.id, tran.amount, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
                         }
                     }
                 }
                 // The party's account is posted for the gross amount, on the opposite side to the
                 // charges.
-                ledgerlist.Add(PropGetSet.InsertLedgerList(6, SR_main.account_id, SR_main.gross_amount, SR_main.tr_no, SR_main.ref_no,
+                ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, SR_main.account_id, SR_main.gross_amount, SR_main.tr_no, SR_main.ref_no,
                     SR_main.tr_date, null, SR_main.id, false, perticular));
                 
                 // Cash paid is posted twice on opposite sides, once to cash account 3 and once to
@@ -508,10 +508,10 @@ namespace GalnoTix.UserSide
                 if (SR_main.cash_paid != 0)
                 {
                     //cashpaid cash account
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(6, 3, SR_main.cash_paid, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, 3, SR_main.cash_paid, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
 
                     //cashpaid party account
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(6, SR_main.account_id, SR_main.cash_paid, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, SR_main.account_id, SR_main.cash_paid, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
                 }
 
                 //ledger =SR round off
@@ -524,17 +524,17 @@ namespace GalnoTix.UserSide
                     // 0.40.
                     if (SR_main.round_off > 0)
                     {
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(6, 22, SR_main.round_off, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, 22, SR_main.round_off, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, true));
                     }
                     else
                     {
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(6, 22, SR_main.round_off * negative, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.SaleReturn, 22, SR_main.round_off * negative, SR_main.tr_no, SR_main.ref_no, SR_main.tr_date, null, SR_main.id, false));
                     }
                 }
 
                 // The ledger list is written only after every line has been added, so one call
                 // covers the whole return.
-                PropGetSet.LedgerEntry(6, ledgerlist, SR_main.id);
+                PropGetSet.LedgerEntry((long)SaleEntities.SaleReturn, ledgerlist, SR_main.id);
 
                 PropGetSet.DeleteUnusedStock(4, SR_main.id, vm);
 

@@ -83,18 +83,18 @@ namespace GalnoTix.UserSide
                 }
 
                 long itemstockid = 0;
-                SR_tran_tbl its;
-                vw_SR_tran itss;
+                SR_tran_tbl line;
+                vw_SR_tran lineView;
                 // An empty hidden id means a new line; otherwise the line being edited is looked
                 // up first in the database and then in the pending in-memory lists.
                 if (txtitemstockid.Text == "")
                 {
-                    its = new SR_tran_tbl();
-                    itss = new vw_SR_tran();
+                    line = new SR_tran_tbl();
+                    lineView = new vw_SR_tran();
                     // Overwritten a few lines below. The final id is the largest stored id plus
                     // the largest pending id plus 1, not a count. Example: stored max 40, pending
                     // max 3 gives 44.
-                    its.id = vm.vw_SR_tran.Count() + vw_SR.Count() + 1;
+                    line.id = vm.vw_SR_tran.Count() + vw_SR.Count() + 1;
                     long main_db_id = 0;
                     long temp_id = 0;
                     if (vm.vw_SR_tran.Count() != 0)
@@ -105,8 +105,8 @@ namespace GalnoTix.UserSide
                     {
                         temp_id = vw_SR.Max(r => r.id);
                     }
-                    its.id = main_db_id + temp_id + 1;
-                    itss.id = its.id;
+                    line.id = main_db_id + temp_id + 1;
+                    lineView.id = line.id;
                 }
                 else
                 {
@@ -115,28 +115,28 @@ namespace GalnoTix.UserSide
 
                     // An id found in the database is edited through the database rows; otherwise
                     // the pending SR and vw_SR entries are used, and both lookups can return null.
-                    its = vm.SR_tran_tbl.Where(u => u.id == itemstockid).FirstOrDefault();
-                    if (its != null)
+                    line = vm.SR_tran_tbl.Where(u => u.id == itemstockid).FirstOrDefault();
+                    if (line != null)
                     {
-                        itss = vm.vw_SR_tran.Where(u => u.id == itemstockid).FirstOrDefault();
+                        lineView = vm.vw_SR_tran.Where(u => u.id == itemstockid).FirstOrDefault();
                     }
                     else
                     {
-                        var pendingIts = SR.Where(r => r.id == itemstockid).FirstOrDefault();
-                        var pendingItss = vw_SR.Where(r => r.id == itemstockid).FirstOrDefault();
-                        its = pendingIts;
-                        itss = pendingItss;
+                        var pendingLine = SR.Where(r => r.id == itemstockid).FirstOrDefault();
+                        var pendingLineView = vw_SR.Where(r => r.id == itemstockid).FirstOrDefault();
+                        line = pendingLine;
+                        lineView = pendingLineView;
                         // Pending lines are edited on copies so the listed objects change only
                         // after the stock check passes.
-                        if (pendingIts != null)
+                        if (pendingLine != null)
                         {
-                            its = new SR_tran_tbl();
-                            PropGetSet.CopyPropertyValues(pendingIts, its);
+                            line = new SR_tran_tbl();
+                            PropGetSet.CopyPropertyValues(pendingLine, line);
                         }
-                        if (pendingItss != null)
+                        if (pendingLineView != null)
                         {
-                            itss = new vw_SR_tran();
-                            PropGetSet.CopyPropertyValues(pendingItss, itss);
+                            lineView = new vw_SR_tran();
+                            PropGetSet.CopyPropertyValues(pendingLineView, lineView);
                         }
                     }
                 }
@@ -145,7 +145,7 @@ namespace GalnoTix.UserSide
                     // control names to property names. Property types are compared by their full
                     // type-name strings, so any type not listed here, such as int or bool, is
                     // skipped.
-                    PropertyInfo[] properties = its.GetType().GetProperties();
+                    PropertyInfo[] properties = line.GetType().GetProperties();
 
                     foreach (PropertyInfo p in properties)
                     {
@@ -153,31 +153,29 @@ namespace GalnoTix.UserSide
 
                         for (int i = 0; i < countTxtStockController; i++)
                         {
-                            TypeCode tc = Type.GetTypeCode(p.GetType());
-                            string ae = tc.ToString();
                             if (txtStock[i].Name == p.Name)
                             {
                                 if (ty == "System.String" || ty == "System.Nullable`1[System.String]")
                                 {
-                                    p.SetValue(its, txtStock[i].Text);
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, txtStock[i].Text);
+                                    p.SetValue(line, txtStock[i].Text);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, txtStock[i].Text);
                                 }
                                 if (ty == "System.Nullable`1[System.UInt64]" || ty == "System.UInt64")
                                 {
                                     // An empty numeric box becomes 0 instead of failing to
                                     // convert; non-numeric text still throws.
-                                    p.SetValue(its, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                    p.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                                 }
                                 if (ty == "System.Nullable`1[System.Int64]" || ty == "System.Int64")
                                 {
-                                    p.SetValue(its, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                    p.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
                                 }
                                 if (ty == "System.Nullable`1[System.Decimal]" || ty == "System.Decimal")
                                 {
-                                    p.SetValue(its, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                    p.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
                                 }
                             }
                         }
@@ -187,24 +185,24 @@ namespace GalnoTix.UserSide
                             {
                                 if (ty == "System.String" || ty == "System.Nullable`1[System.String]")
                                 {
-                                    p.SetValue(its, txtother[i, 0]);
+                                    p.SetValue(line, txtother[i, 0]);
                                 }
                                 if (ty == "System.Nullable`1[System.UInt64]" || ty == "System.UInt64")
                                 {
-                                    p.SetValue(its, txtother[i, 0] == "" ? 0 : Convert.ToUInt64(txtother[i, 0]));
+                                    p.SetValue(line, txtother[i, 0] == "" ? 0 : Convert.ToUInt64(txtother[i, 0]));
                                 }
                                 if (ty == "System.Nullable`1[System.Int64]" || ty == "System.Int64")
                                 {
-                                    p.SetValue(its, txtother[i, 0] == "" ? 0 : Convert.ToInt64(txtother[i, 0]));
+                                    p.SetValue(line, txtother[i, 0] == "" ? 0 : Convert.ToInt64(txtother[i, 0]));
                                 }
                                 if (ty == "System.Nullable`1[System.Decimal]" || ty == "System.Decimal")
                                 {
-                                    p.SetValue(its, txtother[i, 0] == "" ? 0 : Convert.ToDecimal(txtother[i, 0]));
+                                    p.SetValue(line, txtother[i, 0] == "" ? 0 : Convert.ToDecimal(txtother[i, 0]));
                                 }
                                 // The view row gets the combo's display text while the table row
                                 // gets the id, so the grid shows names. This relies on txtother
                                 // and cboxStock sharing the same index order.
-                                itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, cboxStock[i].Text);
+                                lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, cboxStock[i].Text);
                             }
                         }
                         for (int i = 0; i < countDateStockController; i++)
@@ -215,21 +213,21 @@ namespace GalnoTix.UserSide
                                 if (dpStock[i].SelectedDate == null)
                                 {
                                     dpStock[i].SelectedDate = null;
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, dpStock[i].SelectedDate);
-                                    p.SetValue(its, dpStock[i].SelectedDate);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, dpStock[i].SelectedDate);
+                                    p.SetValue(line, dpStock[i].SelectedDate);
                                 }
                                 else
                                 {
-                                    itss.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itss, dpStock[i].SelectedDate.Value);
-                                    p.SetValue(its, dpStock[i].SelectedDate.Value);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(lineView, dpStock[i].SelectedDate.Value);
+                                    p.SetValue(line, dpStock[i].SelectedDate.Value);
                                 }
                             }
                         }
                     }
                     // Stamped after the reflection copy so no form field can overwrite the creator
                     // or the status.
-                    its.creater_user_id = PropGetSet.UserId;
-                    its.status = 0;
+                    line.creater_user_id = PropGetSet.UserId;
+                    line.status = 0;
 
 
                     decimal? RetunStockValue = 0;
@@ -237,7 +235,7 @@ namespace GalnoTix.UserSide
                         // Stock check runs after the row is filled because it reads the row's
                         // stock_tran_id, Name and Qty. On failure nothing is added or changed and
                         // the form keeps its values.
-                        if (!PropGetSet.CheckStock(1, its.stock_tran_id, its.Name, its.Qty, out RetunStockValue))
+                        if (!PropGetSet.CheckStock(1, line.stock_tran_id, line.Name, line.Qty, out RetunStockValue))
                         {
                             MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", RetunStockValue.ToString()));
                             return;
@@ -247,9 +245,9 @@ namespace GalnoTix.UserSide
                             // lists. This context is not saved here.
                             if (txtitemstockid.Text == "")
                             {
-                                db.SR_tran_tbl.Add(its);
-                                SR.Add(its);
-                                vw_SR.Add(itss);
+                                db.SR_tran_tbl.Add(line);
+                                SR.Add(line);
+                                vw_SR.Add(lineView);
                             }
                             else
                             {
@@ -258,12 +256,12 @@ namespace GalnoTix.UserSide
                                 var Order = vw_SR.Where(r => r.id == itemstockid).FirstOrDefault();
                                 if (Order != null)
                                 {
-                                    PropGetSet.CopyPropertyValues(itss, Order);
+                                    PropGetSet.CopyPropertyValues(lineView, Order);
                                 }
                                 var Order1 = SR.Where(r => r.id == itemstockid).FirstOrDefault();
                                 if (Order1 != null)
                                 {
-                                    PropGetSet.CopyPropertyValues(its, Order1);
+                                    PropGetSet.CopyPropertyValues(line, Order1);
                                 }
                             }
                             // Combos are reloaded before clearing, so clearStockpage can select
@@ -373,14 +371,14 @@ namespace GalnoTix.UserSide
                     cboxStock[0].Focus();
                 }
             }
-            foreach (item_master_tbl iii in itembind.ToList())
+            foreach (item_master_tbl itemMaster in itembind.ToList())
             {
                 // Index of the base_rate box. Zero means none was found, so a base_rate box at
                 // index 0 would never get a rate filled in.
                 int new_rate = 0;
                 for (int i = 0; i < countTxtStockController; i++)
                 {
-                    PropertyInfo[] properties = iii.GetType().GetProperties();
+                    PropertyInfo[] properties = itemMaster.GetType().GetProperties();
 
                     foreach (PropertyInfo p in properties)
                     {
@@ -390,7 +388,7 @@ namespace GalnoTix.UserSide
                         }
                         if (txtStock[i].Name == p.Name)
                         {
-                            txtStock[i].Text = Convert.ToString(p.GetValue(iii));
+                            txtStock[i].Text = Convert.ToString(p.GetValue(itemMaster));
                         }
                     }
                 }
@@ -403,7 +401,7 @@ namespace GalnoTix.UserSide
                         // row of an unordered query, is used ahead of the item's credit sale rate.
                         var salesHistory = from s in vm.sales_tran_tbl
                                       join m in vm.sales_tran_main_tbl on s.sales_master_id equals m.id
-                                      where m.account_id == account_id && s.Name == iii.id
+                                      where m.account_id == account_id && s.Name == itemMaster.id
                                       select s;
                         var History_to_auto_fill = salesHistory.ToList().LastOrDefault();
 
@@ -413,17 +411,17 @@ namespace GalnoTix.UserSide
                         }
                         else
                         {
-                            txtStock[new_rate].Text = Convert.ToString(iii.Credit_Sale_Rate);
+                            txtStock[new_rate].Text = Convert.ToString(itemMaster.Credit_Sale_Rate);
                         }
                     }
                     else
                     {
-                        txtStock[new_rate].Text = Convert.ToString(iii.Credit_Sale_Rate);
+                        txtStock[new_rate].Text = Convert.ToString(itemMaster.Credit_Sale_Rate);
                     }
                 }
                 for (int i = 0; i < countCmbStockController; i++)
                 {
-                    PropertyInfo[] properties = iii.GetType().GetProperties();
+                    PropertyInfo[] properties = itemMaster.GetType().GetProperties();
                     foreach (PropertyInfo p in properties)
                     {
                         if (cboxStock[i].Name == p.Name)
@@ -438,17 +436,17 @@ namespace GalnoTix.UserSide
                             // property, not the property p itself.
                             if (p.Name == "Name")
                             {
-                                v = Convert.ToString(properties[0].GetValue(iii));
+                                v = Convert.ToString(properties[0].GetValue(itemMaster));
                                 cboxStock[i].SelectedValue = v;
                             }
                             else if (p.Name == "Uid")
                             {
-                                v = Convert.ToString(properties[0].GetValue(iii));
+                                v = Convert.ToString(properties[0].GetValue(itemMaster));
                                 cboxStock[i].SelectedValue = v;
                             }
                             else
                             {
-                                v = Convert.ToString(p.GetValue(iii));
+                                v = Convert.ToString(p.GetValue(itemMaster));
                                 cboxStock[i].SelectedValue = v;
                             }
 
@@ -466,11 +464,11 @@ namespace GalnoTix.UserSide
                 }
                 for (int i = 0; i < countDateStockController; i++)
                 {
-                    foreach (PropertyInfo p in iii.GetType().GetProperties())
+                    foreach (PropertyInfo p in itemMaster.GetType().GetProperties())
                     {
-                        if (dpStock[i].Name == p.Name && Convert.ToString(p.GetValue(iii)) != "")
+                        if (dpStock[i].Name == p.Name && Convert.ToString(p.GetValue(itemMaster)) != "")
                         {
-                            dpStock[i].SelectedDate = Convert.ToDateTime(p.GetValue(iii));
+                            dpStock[i].SelectedDate = Convert.ToDateTime(p.GetValue(itemMaster));
                         }
                     }
                 }
@@ -485,22 +483,22 @@ namespace GalnoTix.UserSide
         {
             var itembind = new KDEDBContext(PropGetSet.Server).SR_tran_tbl.Where(r => r.id == grdId).ToList();
             itembind = itembind.Union(SR.Where(r => r.id == grdId)).ToList();
-            foreach (SR_tran_tbl sstt in itembind)
+            foreach (SR_tran_tbl line in itembind)
             {
                 for (int i = 0; i < countTxtStockController; i++)
                 {
-                    PropertyInfo[] properties = sstt.GetType().GetProperties();
+                    PropertyInfo[] properties = line.GetType().GetProperties();
                     foreach (PropertyInfo p in properties)
                     {
                         if (txtStock[i].Name == p.Name)
                         {
-                            txtStock[i].Text = Convert.ToString(p.GetValue(sstt));
+                            txtStock[i].Text = Convert.ToString(p.GetValue(line));
                         }
                     }
                 }
                 for (int i = 0; i < countCmbStockController; i++)
                 {
-                    PropertyInfo[] properties = sstt.GetType().GetProperties();
+                    PropertyInfo[] properties = line.GetType().GetProperties();
                     foreach (PropertyInfo p in properties)
                     {
                         if (cboxStock[i].Name == p.Name)
@@ -513,21 +511,21 @@ namespace GalnoTix.UserSide
                             }
                             if (p.Name == "Name")
                             {
-                                v = Convert.ToString(sstt.Name);
+                                v = Convert.ToString(line.Name);
                                 cboxStock[i].SelectedValue = v;
                             }
                             else if (p.Name == "Uid")
                             {
-                                v = Convert.ToString(sstt.Name);
+                                v = Convert.ToString(line.Name);
                                 cboxStock[i].SelectedValue = v;
                             }
                             else
                             {
                                 // Empty values leave v blank, so the lookup below clears the
                                 // selection.
-                                if (Convert.ToString(p.GetValue(sstt)) != "")
+                                if (Convert.ToString(p.GetValue(line)) != "")
                                 {
-                                    v = Convert.ToString(p.GetValue(sstt));
+                                    v = Convert.ToString(p.GetValue(line));
                                     cboxStock[i].SelectedValue = v;
                                 }
                             }
@@ -543,12 +541,12 @@ namespace GalnoTix.UserSide
                 }
                 for (int i = 0; i < countDateStockController; i++)
                 {
-                    PropertyInfo[] properties = sstt.GetType().GetProperties();
+                    PropertyInfo[] properties = line.GetType().GetProperties();
                     foreach (PropertyInfo p in properties)
                     {
-                        if (dpStock[i].Name == p.Name && Convert.ToString(p.GetValue(sstt)) != "")
+                        if (dpStock[i].Name == p.Name && Convert.ToString(p.GetValue(line)) != "")
                         {
-                            dpStock[i].SelectedDate = Convert.ToDateTime(p.GetValue(sstt));
+                            dpStock[i].SelectedDate = Convert.ToDateTime(p.GetValue(line));
                         }
                     }
                 }

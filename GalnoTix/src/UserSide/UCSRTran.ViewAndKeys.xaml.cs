@@ -432,7 +432,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)
         {
-            var aaa = cmbSalesman.SelectedValue;
             // Text that matches no item in the list is treated as an unknown salesman.
             if (cmbSalesman.Text != "" && cmbSalesman.SelectedIndex == -1)
             {

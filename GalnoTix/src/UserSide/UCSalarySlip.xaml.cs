@@ -308,9 +308,9 @@ namespace GalnoTix.UserSide
             List<ledger_tran_tbl> ll = new List<ledger_tran_tbl>();
                 // This posts two ledger lines for the same net salary and reference: one against
                 // the employee, one against account 29. They differ only in the boolean flag.
-                ll.Add(PropGetSet.InsertLedgerList(20, salary_main.employee_id, salary_main.net_salary, Convert.ToString(salary_main.id), Convert.ToString(salary_main.id), LastDayOfMonth, null, salary_main.id, false, salary_main.narration, 1, "", 0));
-                ll.Add(PropGetSet.InsertLedgerList(20, 29, salary_main.net_salary, Convert.ToString(salary_main.id), Convert.ToString(salary_main.id), LastDayOfMonth, null, salary_main.id, true, salary_main.narration, 1, "", 0));
-            PropGetSet.LedgerEntry(20, ll, salary_main.id);
+                ll.Add(PropGetSet.InsertLedgerList((long)enums.ledger_entity_type_list.TRAN_ENTITY_SALARY_SLIP, salary_main.employee_id, salary_main.net_salary, Convert.ToString(salary_main.id), Convert.ToString(salary_main.id), LastDayOfMonth, null, salary_main.id, false, salary_main.narration, 1, "", 0));
+                ll.Add(PropGetSet.InsertLedgerList((long)enums.ledger_entity_type_list.TRAN_ENTITY_SALARY_SLIP, 29, salary_main.net_salary, Convert.ToString(salary_main.id), Convert.ToString(salary_main.id), LastDayOfMonth, null, salary_main.id, true, salary_main.narration, 1, "", 0));
+            PropGetSet.LedgerEntry((long)enums.ledger_entity_type_list.TRAN_ENTITY_SALARY_SLIP, ll, salary_main.id);
 
             vm.SaveChanges();
             MessageBox.Show("Transaction Saved Successfully");
@@ -594,7 +594,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var a = cmb_account_bank.SelectedValue;
             // Typed text that matches no account is cleared, and the user is offered to add a bank
             // account.
             if (cmb_account_bank.Text != "" && cmb_account_bank.SelectedIndex == -1)
@@ -609,7 +608,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_no_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var a = cmb_account_no_bank.SelectedValue;
             // The same check applies to the account number box.
             if (cmb_account_no_bank.Text != "" && cmb_account_no_bank.SelectedIndex == -1)
             {

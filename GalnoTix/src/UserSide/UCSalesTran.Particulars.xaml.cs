@@ -327,7 +327,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selecteditem = cmb_account_no.SelectedValue;
             // Typed text that matches no entry is cleared and focus is kept on the box. The user
             // is then offered the add-account popup.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -344,7 +343,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selecteditem = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";

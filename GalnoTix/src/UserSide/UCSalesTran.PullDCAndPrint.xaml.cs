@@ -164,7 +164,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedValue = cmbSalesman.SelectedValue;
             // Text typed without a matching item leaves the index at -1; the text is cleared
             // before offering to create a salesman.
             if (cmbSalesman.Text != "" && cmbSalesman.SelectedIndex == -1)
@@ -204,7 +203,6 @@ namespace GalnoTix.UserSide
 
         private void cmbMainType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var selectedIndex = cmbMainType.SelectedIndex;
         }
 
         private void chkAllAccount_Checked(object sender, RoutedEventArgs e)

@@ -79,12 +79,12 @@ namespace GalnoTix.UserSide
                 calculate();
                 // A typed godown name that matches no list entry is added as a new godown;
                 // godown_id is read from the combo selection, or from the new godown once saved.
-                godown_master_tbl egd = null;
+                godown_master_tbl newGodown = null;
                 if (cmb_godown.SelectedIndex == -1)
                 {
-                    egd = new godown_master_tbl();
-                    egd.name = cmb_godown.Text;
-                    vm.godown_master_tbl.Add(egd);
+                    newGodown = new godown_master_tbl();
+                    newGodown.name = cmb_godown.Text;
+                    vm.godown_master_tbl.Add(newGodown);
                 }
                 // A non-empty id means an existing invoice is being edited; its old main type is
                 // kept to detect a change of bill type.
@@ -215,9 +215,9 @@ namespace GalnoTix.UserSide
                 // Saves the header first so that a new invoice has its generated id before any
                 // line, tax or ledger row refers to it.
                 vm.SaveChanges();
-                if (egd != null)
+                if (newGodown != null)
                 {
-                    salesmain.sales_main.godown_id = egd.id;
+                    salesmain.sales_main.godown_id = newGodown.id;
                 }
 
                 #region updation of rate and stock in SDC for sales
@@ -569,7 +569,7 @@ namespace GalnoTix.UserSide
                         acsalesitem = acsalesitem + "\n" + item_name;
                     }
                     item.sales_master_id = salesmain.sales_main.id;
-                    PropGetSet.CreateLederList(4, item, led_list, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, item_name);
+                    PropGetSet.CreateLederList((long)SaleEntities.Sale, item, led_list, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, item_name);
                     // Lines that came from a delivery challan do not move stock here, since it is
                     // left to the challan; only direct lines post a credit sale.
                     if (item.SDC_tran_id == null || item.SDC_tran_id == 0)
@@ -583,11 +583,11 @@ namespace GalnoTix.UserSide
                     // boolean argument picking the posting side.
                     if (item.plusminus == "+")
                     {
-                        led_list.Add(PropGetSet.InsertLedgerList(4, 24, item.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
+                        led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, 24, item.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
                     }
                     else
                     {
-                        led_list.Add(PropGetSet.InsertLedgerList(4, 23, item.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
+                        led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, 23, item.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
 
                     }
                 }
@@ -601,11 +601,11 @@ namespace GalnoTix.UserSide
                         var account = vm.ac_master_tbl.FirstOrDefault(r => r.Name.Trim() == tran.perticular.Trim());
                         if (tran.plusminus == "+")
                         {
-                            led_list.Add(PropGetSet.InsertLedgerList(4, account.id, tran.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
+                            led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, account.id, tran.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
                         }
                         else
                         {
-                            led_list.Add(PropGetSet.InsertLedgerList(4, account.id, tran.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
+                            led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, account.id, tran.amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
 
                         }
                     }
@@ -633,13 +633,13 @@ namespace GalnoTix.UserSide
                 }
                 // The customer is posted the full gross amount along with the item summary and
                 // interest.
-                led_list.Add(PropGetSet.InsertLedgerList(4, salesmain.sales_main.account_id, salesmain.sales_main.gross_amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true, acsalesitem,1,"",intrst));
+                led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, salesmain.sales_main.account_id, salesmain.sales_main.gross_amount, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true, acsalesitem,1,"",intrst));
                 // A cash payment posts to account 3 and is credited back to the customer, so only
                 // the unpaid part is left outstanding.
                 if (salesmain.sales_main.cash_paid != 0)
                 {
-                    led_list.Add(PropGetSet.InsertLedgerList(4, 3, salesmain.sales_main.cash_paid, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
-                    led_list.Add(PropGetSet.InsertLedgerList(4,salesmain.sales_main.account_id, salesmain.sales_main.cash_paid, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
+                    led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, 3, salesmain.sales_main.cash_paid, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
+                    led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale,salesmain.sales_main.account_id, salesmain.sales_main.cash_paid, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
 
                 }
                 // Positive round-off goes to account 22 on one side; negative round-off is made
@@ -649,14 +649,14 @@ namespace GalnoTix.UserSide
                 {
                     if (salesmain.sales_main.round_off > 0)
                     {
-                        led_list.Add(PropGetSet.InsertLedgerList(4, 22, salesmain.sales_main.round_off, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
+                        led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, 22, salesmain.sales_main.round_off, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, false));
                     }
                     else
                     {
-                        led_list.Add(PropGetSet.InsertLedgerList(4, 22, salesmain.sales_main.round_off * multi, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
+                        led_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.Sale, 22, salesmain.sales_main.round_off * multi, salesmain.sales_main.tr_no, salesmain.sales_main.ref_no, salesmain.sales_main.tr_date, null, salesmain.sales_main.id, true));
                     }
                 }
-                PropGetSet.LedgerEntry(4, led_list, salesmain.sales_main.id);
+                PropGetSet.LedgerEntry((long)SaleEntities.Sale, led_list, salesmain.sales_main.id);
 
                 #endregion
                 // Clears stock rows no longer used by this invoice once the current lines have

@@ -541,12 +541,12 @@ namespace GalnoTix.UserSide
             // memory can also be opened for editing.
             var sales1 = new KDEDBContext(PropGetSet.Server).sales_tran_tbl.Where(r => r.id == grdId).ToList().Union(sales);
             var ss = sales1.Where(d => d.id == grdId);
-            long fgh = 0;
+            long item_id = 0;
             foreach (var cc in ss.ToList())
             {
                 // Keeps the item id of the last matching line so its stock info can be shown after
                 // the fields are filled.
-                fgh = Convert.ToInt64(cc.Name);
+                item_id = Convert.ToInt64(cc.Name);
                 for (int i = 0; i < countTxtStockController; i++)
                 {
                     foreach (PropertyInfo c in cc.GetType().GetProperties())
@@ -614,7 +614,7 @@ namespace GalnoTix.UserSide
                     }
                 }
             }
-            OpenStockInfo(fgh);
+            OpenStockInfo(item_id);
         }
         /*Clears all page*/
         private void clearStockpage()

@@ -340,7 +340,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var sp = cmb_account_no.SelectedValue;
             // Text that matches no entry leaves SelectedIndex at -1. The text is cleared and focus
             // is kept here, so an invalid account can't be left on the form.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -357,7 +356,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var sp = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";

@@ -37,7 +37,6 @@ namespace GalnoTix.UserSide
             // The relative path resolves against the process working directory, so the
             // TallyTemplate folder must sit there at run time.
             XMLDoc.Load(@"TallyTemplate\payment.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             // A new GUID is generated on every call, so exporting the same record twice yields two
@@ -105,7 +104,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\payment.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());
@@ -155,7 +153,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\receipt.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());
@@ -210,7 +207,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\debitnote.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());
@@ -271,7 +267,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\creditnote.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());
@@ -328,7 +323,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\deposite.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());
@@ -372,7 +366,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument XMLDoc = new XmlDocument();
             XMLDoc.Load(@"TallyTemplate\withdrawal.xml");
-            XmlNode root = XMLDoc.DocumentElement;
 
             XmlAttribute remoteId = (XmlAttribute)(XMLDoc.SelectSingleNode(@"//VOUCHER/@REMOTEID"));
             remoteId.Value = Convert.ToString(Guid.NewGuid());

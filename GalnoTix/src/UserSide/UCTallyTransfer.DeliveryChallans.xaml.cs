@@ -29,7 +29,6 @@ namespace GalnoTix.UserSide
             // The relative path resolves against the process's current working directory, not the
             // executable's folder.
             xd1.Load("TallyTemplate\\purchaseDC.xml");
-            XmlElement r = xd1.DocumentElement;
 
             ((XmlAttribute)xd1.SelectSingleNode("//VOUCHER/@REMOTEID")).Value = Guid.NewGuid().ToString();
             ((XmlAttribute)xd1.SelectSingleNode("//VOUCHER/@VCHKEY")).Value = Guid.NewGuid().ToString() + ":10";
@@ -131,7 +130,6 @@ namespace GalnoTix.UserSide
                 XmlNamespaceManager xm = new XmlNamespaceManager(new NameTable());
                 xm.AddNamespace("UDF", "TallyUDF");
                 XmlNode xnEIDisAmt = xd.SelectSingleNode("//UDF:EIDISCOUNTAMT", xm);
-                decimal? ddd = (dr.DisAmt ?? 0) + (dr.SchemeAmt ?? 0);
                 xnEIDisAmt.ParentNode.RemoveChild(xnEIDisAmt);
 
                 // These running totals are nullable. One null Qty or base_rate makes the affected
@@ -169,7 +167,6 @@ namespace GalnoTix.UserSide
         {
             XmlDocument xd1 = new XmlDocument();
             xd1.Load("TallyTemplate\\salesDC.xml");
-            XmlElement r = xd1.DocumentElement;
 
             ((XmlAttribute)xd1.SelectSingleNode("//VOUCHER/@REMOTEID")).Value = Guid.NewGuid().ToString();
             ((XmlAttribute)xd1.SelectSingleNode("//VOUCHER/@VCHKEY")).Value = Guid.NewGuid().ToString() + ":10";
@@ -256,7 +253,6 @@ namespace GalnoTix.UserSide
                 // The URI must match the one declared for UDF in salesinventory.xml.
                 xm.AddNamespace("UDF", "TallyUDF");
                 XmlNode xnEIDisAmt = xd.SelectSingleNode("//UDF:EIDISCOUNTAMT", xm);
-                decimal? ddd = (dr.DisAmt ?? 0) + (dr.SchemeAmt ?? 0);
                 xnEIDisAmt.ParentNode.RemoveChild(xnEIDisAmt);
 
                 tqty = tqty + dr.Qty;

@@ -108,9 +108,6 @@ namespace GalnoTix.UserSide
 
                 first++;
             }
-            // These fall back to the default date if no start date was selected.
-            int fromYear = txt_from.SelectedDate.GetValueOrDefault().Year;
-            int fromMonth = txt_from.SelectedDate.GetValueOrDefault().Month;
 
 
 

@@ -223,11 +223,11 @@ namespace GalnoTix.UserSide
                 decimal? Credit =
                 entities
                 .Where(r => r.is_clear == 1)
-                .Sum(r => (decimal?)r.CR) ?? 0;
+                .Sum(r => r.CR) ?? 0;
                 decimal? Debit =
                 entities
                 .Where(r => r.is_clear == 1)
-                .Sum(r => (decimal?)r.DR) ?? 0;
+                .Sum(r => r.DR) ?? 0;
 
                 // Dr_Cr is -1, so the sign is flipped: credits 500 and debits 200 give (500 - 200)
                 // * -1 = -300.
@@ -305,7 +305,6 @@ namespace GalnoTix.UserSide
                 XmlElement old = doc.DocumentElement;
                 XmlNode oldRequest = old.SelectSingleNode("//REQUESTDATA");
                 int i = 0;
-                int first = 0;
                 Dispatcher.Invoke(() =>
                 {
                     if (true)
@@ -335,7 +334,6 @@ namespace GalnoTix.UserSide
 
 
                         }
-                        decimal BalanceCash = 0.00M;
                         decimal openingBal = 0;
                         decimal temp = 0;
                         var account1 = vm.vw_Tally_Account.Where(r => (r.is_active == true && r.is_permanent == false && r.ac_group_master != null)
@@ -361,12 +359,12 @@ namespace GalnoTix.UserSide
                             decimal Credit =
                                 entities
                                     .Where(r => r.is_clear == 1)
-                                    .Sum(r => (decimal?)r.CR) ?? 0;
+                                    .Sum(r => r.CR) ?? 0;
 
                             decimal Debit =
                             entities
                              .Where(r => r.is_clear == 1)
-                                .Sum(r => (decimal?)r.DR) ?? 0;
+                                .Sum(r => r.DR) ?? 0;
                             decimal Cash = Credit - Debit;
 
                             var trans = Cash + openingBal;

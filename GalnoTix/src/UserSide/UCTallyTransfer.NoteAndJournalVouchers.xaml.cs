@@ -34,10 +34,6 @@ namespace GalnoTix.UserSide
             #endregion
 
 
-            XmlNode root = doc.DocumentElement;
-
-
-
             // Both keys are fresh GUIDs on every call, so exporting the same record twice gives
             // two vouchers with different REMOTEID and VCHKEY values. The template must carry both
             // attributes on VOUCHER, or the cast result is null and setting Value throws.
@@ -141,9 +137,6 @@ namespace GalnoTix.UserSide
             #endregion
 
 
-            XmlNode root = doc.DocumentElement;
-
-
             var uniquekey = ((XmlAttribute)doc.SelectSingleNode("//VOUCHER/@REMOTEID"));
             uniquekey.Value = Guid.NewGuid().ToString();
             var uniquekey1 = ((XmlAttribute)doc.SelectSingleNode("//VOUCHER/@VCHKEY"));
@@ -231,9 +224,6 @@ namespace GalnoTix.UserSide
             #endregion
 
 
-            XmlNode root = doc.DocumentElement;
-
-
             var uniquekey = ((XmlAttribute)doc.SelectSingleNode("//VOUCHER/@REMOTEID"));
             uniquekey.Value = Guid.NewGuid().ToString();
             var uniquekey1 = ((XmlAttribute)doc.SelectSingleNode("//VOUCHER/@VCHKEY"));
@@ -298,9 +288,6 @@ namespace GalnoTix.UserSide
 
 
             #endregion
-
-
-            XmlNode root = doc.DocumentElement;
 
 
             var uniquekey = ((XmlAttribute)doc.SelectSingleNode("//VOUCHER/@REMOTEID"));

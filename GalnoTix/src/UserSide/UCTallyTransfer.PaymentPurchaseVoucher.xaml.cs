@@ -27,7 +27,6 @@ namespace GalnoTix.UserSide
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load("TallyTemplate\\payment.xml");
 
-            XmlElement root = xmlDoc.DocumentElement;
             XmlAttribute GUID = (XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@REMOTEID");
             GUID.Value = System.Guid.NewGuid().ToString();
 

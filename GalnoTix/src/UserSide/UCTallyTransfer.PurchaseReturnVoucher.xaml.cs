@@ -25,13 +25,12 @@ namespace GalnoTix.UserSide
         {
             // Sign multiplier of -1, applied to the discount, the deduction charges and the party
             // total so they post on the opposite side to tax and charge amounts.
-            int fto = -1;
+            int sign = -1;
             XmlDocument masters = new XmlDocument();//Tally api Master Xml
             // Relative path, so it resolves against the process working directory; every XPath
             // below expects its node to exist in this template, otherwise SelectSingleNode returns
             // null and the assignment throws.
             masters.Load(@"TallyTemplate\PRvoucher.xml");//Master XML template
-            XmlNode tallymessage = masters.DocumentElement;
             XmlAttribute VOUCHERId = (XmlAttribute)masters.SelectSingleNode("//VOUCHER/@REMOTEID");//attribute change
             VOUCHERId.Value = System.Guid.NewGuid().ToString();
             XmlAttribute VOUCHERKey = (XmlAttribute)masters.SelectSingleNode("//VOUCHER/@VCHKEY");//attribute change
@@ -42,27 +41,27 @@ namespace GalnoTix.UserSide
 
             masters.SelectSingleNode("//VOUCHER/DATE").InnerText = purchase.TrDate.Value.ToString("yyyyMMdd");
             masters.SelectSingleNode("//VOUCHER/REFERENCEDATE").InnerText = purchase.TrDate.Value.ToString("yyyyMMdd");
-            // Assumes the account exists in vw_Tally_Account; if none matches, fOcus is null and
+            // Assumes the account exists in vw_Tally_Account; if none matches, account is null and
             // the next line throws.
-            var fOcus = vm.vw_Tally_Account.FirstOrDefault(r=>r.id==purchase.Account_Id);
-            masters.SelectSingleNode("//VOUCHER/STATENAME").InnerText = fOcus.states;
-            masters.SelectSingleNode("//VOUCHER/PARTYNAME").InnerText = fOcus.Email;
-            masters.SelectSingleNode("//VOUCHER/PARTYGSTIN").InnerText = fOcus.Tax_Reg_No;
+            var account = vm.vw_Tally_Account.FirstOrDefault(r=>r.id==purchase.Account_Id);
+            masters.SelectSingleNode("//VOUCHER/STATENAME").InnerText = account.states;
+            masters.SelectSingleNode("//VOUCHER/PARTYNAME").InnerText = account.Email;
+            masters.SelectSingleNode("//VOUCHER/PARTYGSTIN").InnerText = account.Tax_Reg_No;
             masters.SelectSingleNode("//VOUCHER/REFERENCE").InnerText = purchase.RefNo;
             masters.SelectSingleNode("//VOUCHER/VOUCHERNUMBER").InnerText = purchase.TrNo;
-            masters.SelectSingleNode("//VOUCHER/PARTYLEDGERNAME").InnerText = fOcus.Name;
-            masters.SelectSingleNode("//VOUCHER/BASICBASEPARTYNAME").InnerText = fOcus.Name;
+            masters.SelectSingleNode("//VOUCHER/PARTYLEDGERNAME").InnerText = account.Name;
+            masters.SelectSingleNode("//VOUCHER/BASICBASEPARTYNAME").InnerText = account.Name;
             masters.SelectSingleNode("//VOUCHER/BASICBUYERNAME").InnerText = PropGetSet.CompanyName;
             // Both invoice and removal times carry the fixed text " at 19:49" after the
             // transaction date, e.g. "5-Mar-2024 at 19:49".
             masters.SelectSingleNode("//VOUCHER/BASICDATETIMEOFINVOICE").InnerText = purchase.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
             masters.SelectSingleNode("//VOUCHER/BASICDATETIMEOFREMOVAL").InnerText = purchase.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
             masters.SelectSingleNode("//VOUCHER/EFFECTIVEDATE").InnerText = purchase.TrDate.Value.ToString("yyyyMMdd");
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/LEDGERNAME").InnerText = fOcus.Name;
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/LEDGERNAME").InnerText = account.Name;
             var asc = vm.vw_PR_tran.Where(r => r.PR_master_id == purchase.Id);
-            // Running totals: a qty, b rate, c taxable value, d CGST, e SGST, ftp IGST, g cess, h
-            // discount plus scheme, i1 expense then freight, j VAT then handling.
-            decimal? a = 0, b = 0, c=0, d=0, e=0, ftp=0, g=0, h=0, i1=0, j=0;
+            // Running totals: totalDiscount holds discount plus scheme, totalExpAndFreight expense
+            // then freight, totalVatAndHamali VAT then handling.
+            decimal? totalValue=0, totalCgst=0, totalSgst=0, totalIgst=0, totalCess=0, totalDiscount=0, totalExpAndFreight=0, totalVatAndHamali=0;
             foreach (var item in asc)
             {
                 XmlDocument tmp = new XmlDocument();//Tally api Master Xml
@@ -77,43 +76,37 @@ namespace GalnoTix.UserSide
                 tmp.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/LEDGERNAME").InnerText = "Purchase Return";
                 // Rate is written as value/unit, e.g. 12.50/KG.
                 tmp.SelectSingleNode("//RATE").InnerText = Convert.ToString(item.base_rate) + "/" +item.Unit;
-                XmlNode f1 = tmp.SelectSingleNode("//AMOUNT");
-                f1.InnerText = Convert.ToString(item.base_rate * item.Qty);
+                tmp.SelectSingleNode("//AMOUNT").InnerText = Convert.ToString(item.base_rate * item.Qty);
                 XmlNode f2 = tmp.SelectSingleNode("//ACTUALQTY");
                 f2.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
                 XmlNode f3 = tmp.SelectSingleNode("//BILLEDQTY");
                 f3.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
                 tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/GODOWNNAME").InnerText = item.godown;
                 tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = item.godown;
-                XmlNode f4 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT");
-                f4.InnerText = Convert.ToString(item.base_rate * item.Qty);
+                tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(item.base_rate * item.Qty);
                 f2 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 f2.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
                 f3 = tmp.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 f3.InnerText = Convert.ToString(item.Qty) + " " + item.Unit;
 
-                XmlNode f5 = tmp.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/AMOUNT");
-                f5.InnerText = Convert.ToString(item.base_rate * item.Qty);
+                tmp.SelectSingleNode("//ACCOUNTINGALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(item.base_rate * item.Qty);
 
                 XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
                 ns.AddNamespace("UDF", "TallyUDF");
-                XmlNode f6 = tmp.SelectSingleNode("//UDF:EIDISCOUNTAMT",ns );
                 // Discount and scheme are added and then negated, e.g. 10 + 5 gives -15.
-                f6.InnerText = Convert.ToString((((item.DisAmt ?? 0) + (item.SchemeAmt ?? 0)) * fto));
+                tmp.SelectSingleNode("//UDF:EIDISCOUNTAMT",ns).InnerText = Convert.ToString((((item.DisAmt ?? 0) + (item.SchemeAmt ?? 0)) * sign));
 
 
-                a = a + item.Qty;
-                b = b + item.base_rate;
-                c = c + (item.Qty * item.base_rate);
-                d = d + (item.CGST_in_Amt??0);
-                e = e + (item.SGST_in_Amt??0);
-                ftp = ftp + (item.IGST_in_Amt??0);
-                g = g + (item.Cess_in_Amt??0);
-                h = h + (item.DisAmt??0);
-                i1 = i1 + (item.ExpAmt??0);
-                j = j + (item.VATAmt??0);
+                totalValue = totalValue + (item.Qty * item.base_rate);
+                totalCgst = totalCgst + (item.CGST_in_Amt??0);
+                totalSgst = totalSgst + (item.SGST_in_Amt??0);
+                totalIgst = totalIgst + (item.IGST_in_Amt??0);
+                totalCess = totalCess + (item.Cess_in_Amt??0);
+                totalDiscount = totalDiscount + (item.DisAmt??0);
+                totalExpAndFreight = totalExpAndFreight + (item.ExpAmt??0);
+                totalVatAndHamali = totalVatAndHamali + (item.VATAmt??0);
 
-                h = h + (item.SchemeAmt ?? 0);
+                totalDiscount = totalDiscount + (item.SchemeAmt ?? 0);
 
 
                 // InnerXml is serialised and reparsed on every append, so the item blocks keep
@@ -121,89 +114,84 @@ namespace GalnoTix.UserSide
                 masters.SelectSingleNode("//VOUCHER").InnerXml +=tmp.InnerXml;
             }
             // Ledger entries 2 to 5 take the CGST, SGST, IGST and cess totals, in that order.
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(d);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(d);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(e);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(e);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(ftp);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(ftp);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(g);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(g);
-            XmlNode f7 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/AMOUNT");
-            f7.InnerText = Convert.ToString(h * fto);
-            XmlNode f8 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/VATEXPAMOUNT");
-            f8.InnerText = Convert.ToString(h * fto);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(totalCgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(totalCgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(totalSgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(totalSgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(totalIgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(totalIgst);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(totalCess);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(totalCess);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/AMOUNT").InnerText = Convert.ToString(totalDiscount * sign);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/VATEXPAMOUNT").InnerText = Convert.ToString(totalDiscount * sign);
 
-            var po = vm.PR_tran_main_tbl.FirstOrDefault(r => r.id == purchase.Id);
-            var pot = vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == purchase.Id);
+            var prMain = vm.PR_tran_main_tbl.FirstOrDefault(r => r.id == purchase.Id);
+            var prTaxes = vm.PR_taxes_tran_tbl.Where(r => r.PR_master_id == purchase.Id);
             // Freight and handling adjustments from the tax table apply only when incGST is not 1.
-            if (po.incGST != 1)
+            if (prMain.incGST != 1)
             {
                 // Matches on the literal text "Fright", so the particular must contain this exact
                 // spelling.
-                if (pot.Where(r => r.status == 2 && r.perticular.Contains("Fright")).Count() > 0)
+                if (prTaxes.Where(r => r.status == 2 && r.perticular.Contains("Fright")).Count() > 0)
                 {
-                    foreach (var item in pot.Where(r => r.status == 2 && r.perticular.Contains("Fright")))
+                    foreach (var item in prTaxes.Where(r => r.status == 2 && r.perticular.Contains("Fright")))
                     {
                         // Any plusminus value other than "+" subtracts the amount.
                         if(item.plusminus == "+")
                         {
-                            i1 = i1 + item.amount;
+                            totalExpAndFreight = totalExpAndFreight + item.amount;
                         }
                         else
                         {
-                            i1 = i1 - item.amount;
+                            totalExpAndFreight = totalExpAndFreight - item.amount;
                         }
                         
                     }
                 }
-                if (pot.Where(r => r.status == 2 && r.perticular.Contains("Hamali")).Count() > 0)
+                if (prTaxes.Where(r => r.status == 2 && r.perticular.Contains("Hamali")).Count() > 0)
                 {
-                    foreach (var item in pot.Where(r => r.status == 2 && r.perticular.Contains("Hamali")))
+                    foreach (var item in prTaxes.Where(r => r.status == 2 && r.perticular.Contains("Hamali")))
                     {
                         if (item.plusminus == "+")
                         {
-                            j = j + item.amount;
+                            totalVatAndHamali = totalVatAndHamali + item.amount;
                         }
                         else
                         {
-                            j = j - item.amount;
+                            totalVatAndHamali = totalVatAndHamali - item.amount;
                         }
 
                     }
                 }
             }
 
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/AMOUNT").InnerText = Convert.ToString(i1);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/VATEXPAMOUNT").InnerText = Convert.ToString(i1);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(j);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(j);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/AMOUNT").InnerText = Convert.ToString(totalExpAndFreight);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/VATEXPAMOUNT").InnerText = Convert.ToString(totalExpAndFreight);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(totalVatAndHamali);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(totalVatAndHamali);
 
             // Sum over a nullable column returns null when no rows match, so the null check turns
             // that case into 0.
-            var pt = pot.Where(r => r.status == 1 && r.plusminus.Contains("+")).Sum(r => r.amount);
-            if(pt == null)
+            var plusCharges = prTaxes.Where(r => r.status == 1 && r.plusminus.Contains("+")).Sum(r => r.amount);
+            if(plusCharges == null)
             {
-                pt = 0;
+                plusCharges = 0;
             }
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(pt);
-            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(pt);
-            // Status-1 deductions are selected with "-" and negated through fto before they are
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(plusCharges);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(plusCharges);
+            // Status-1 deductions are selected with "-" and negated through sign before they are
             // posted.
-            var mp = pot.Where(r => r.status == 1 && r.plusminus.Contains("-")).Sum(r => r.amount);
-            if (mp == null)
+            var minusCharges = prTaxes.Where(r => r.status == 1 && r.plusminus.Contains("-")).Sum(r => r.amount);
+            if (minusCharges == null)
             {
-                mp = 0;
+                minusCharges = 0;
             }
-            XmlNode f9 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT");
-            f9.InnerText = Convert.ToString(mp * fto);
-            XmlNode f10 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT");
-            f10.InnerText = Convert.ToString(mp * fto);
-            XmlNode f11 = masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(minusCharges * sign);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(minusCharges * sign);
             // Party total is the value plus all taxes and cess, minus discount, plus freight, handling
             // and additions, minus deductions, then negated. For example, 1000 + 90 + 90 + 0 - 50 + 20
             // + 0 + 0 - 0 = 1150, written as -1150.
-            f11.InnerText = Convert.ToString(((((((((c + ftp) + d) + e + g) - h) + i1) + j) + pt) - mp) * fto);
+            masters.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString(((((((((totalValue + totalIgst) + totalCgst) + totalSgst + totalCess) - totalDiscount) + totalExpAndFreight) + totalVatAndHamali) + plusCharges) - minusCharges) * sign);
 
             return masters;
         }

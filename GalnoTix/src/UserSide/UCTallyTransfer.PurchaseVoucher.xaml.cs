@@ -28,7 +28,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument doc = new XmlDocument();
             doc.Load(@"TallyTemplate\voucher.xml");
-            XmlNode root = doc.DocumentElement;
 
             // REMOTEID and VCHKEY get fresh GUIDs on every call, so two exports of the same bill
             // produce two distinct vouchers.

@@ -22,7 +22,6 @@ namespace GalnoTix.UserSide
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load("TallyTemplate\\receipt.xml");
-			XmlNode root = doc.DocumentElement;
 			((System.Xml.XmlAttribute)(doc.SelectSingleNode("//VOUCHER/@REMOTEID"))).Value = Guid.NewGuid().ToString();
 			((System.Xml.XmlAttribute)(doc.SelectSingleNode("//VOUCHER/@VCHKEY"))).Value = Guid.NewGuid().ToString() + ":10";
 
@@ -59,7 +58,6 @@ namespace GalnoTix.UserSide
 			int multiplyBy = -1;
 			XmlDocument doc = new XmlDocument();
 			doc.Load("TallyTemplate\\journal.xml");
-			XmlNode root = doc.DocumentElement;
 			((XmlAttribute)(doc.SelectSingleNode("//VOUCHER/@REMOTEID"))).Value = Guid.NewGuid().ToString();
 			((XmlAttribute)(doc.SelectSingleNode("//VOUCHER/@VCHKEY"))).Value = Guid.NewGuid().ToString() + ":10";
 

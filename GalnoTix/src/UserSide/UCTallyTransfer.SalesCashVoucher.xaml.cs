@@ -28,7 +28,6 @@ namespace GalnoTix.UserSide
             {
                 System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
                 xmlDoc.Load(@"TallyTemplate\cash_sale.xml");
-                System.Xml.XmlElement root = xmlDoc.DocumentElement;
 
                 System.Xml.XmlAttribute remoteId = (System.Xml.XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@REMOTEID");
                 remoteId.Value = Guid.NewGuid().ToString();
@@ -78,16 +77,14 @@ namespace GalnoTix.UserSide
 
                 xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/LEDGERNAME").InnerText = acc.Name;
                 var pur_transactions = vm.vw_cash_sales_tran.Where(r => r.cash_sales_master_id == sales.Id); ;
-                decimal? bcast = 0;
                 decimal? tcst = 0;
-                decimal? tsat = 0;
-                decimal? tigt = 0;
-                decimal? tvat = 0;
+                decimal? totalCgst = 0;
+                decimal? totalSgst = 0;
+                decimal? totalIgst = 0;
                 decimal? tdis = 0;
                 decimal? texp = 0;
-                decimal? ttax = 0;
-                decimal? tttax = 0;
-                decimal? trate = 0;
+                decimal? totalCess = 0;
+                decimal? totalVatAndHamali = 0;
                 foreach (vw_cash_sales_tran itr in pur_transactions)
                 {
                     System.Xml.XmlDocument templ = new System.Xml.XmlDocument();
@@ -140,18 +137,14 @@ namespace GalnoTix.UserSide
                     System.Xml.XmlNode udiscount = templ.SelectSingleNode("//UDF:EIDISCOUNTAMT", xmlnsManager);
                     udiscount.InnerText = Convert.ToString((itr.DisAmt ?? 0) + (itr.SchemeAmt ?? 0));
 
-                    bcast = bcast + itr.Qty;
-                    trate = trate + itr.base_rate;
                     tcst = tcst + (itr.Qty * itr.base_rate);
-                    // The names do not match the fields: tsat holds CGST, tigt SGST and tvat IGST;
-                    // cess goes to ttax and VATAmt to tttax.
-                    tsat = tsat + (itr.CGST_in_Amt ?? 0);
-                    tigt = tigt + (itr.SGST_in_Amt ?? 0);
-                    tvat = tvat + (itr.IGST_in_Amt ?? 0);
-                    ttax = ttax + (itr.Cess_in_Amt ?? 0);
+                    totalCgst = totalCgst + (itr.CGST_in_Amt ?? 0);
+                    totalSgst = totalSgst + (itr.SGST_in_Amt ?? 0);
+                    totalIgst = totalIgst + (itr.IGST_in_Amt ?? 0);
+                    totalCess = totalCess + (itr.Cess_in_Amt ?? 0);
                     tdis = tdis + (itr.DisAmt ?? 0);
                     texp = texp + (itr.ExpAmt ?? 0);
-                    tttax = tttax + (itr.VATAmt ?? 0);
+                    totalVatAndHamali = totalVatAndHamali + (itr.VATAmt ?? 0);
                     tdis = tdis + (itr.SchemeAmt ?? 0);
                     // Each item block is appended by rewriting the whole VOUCHER InnerXml as text,
                     // so any XmlNode fetched from xmlDoc before this loop no longer belongs to the
@@ -163,17 +156,17 @@ namespace GalnoTix.UserSide
                 // The LEDGERENTRIES.LIST positions are fixed by the template order: 2 to 5 hold
                 // CGST, SGST, IGST and cess; 6 holds discount; 7 freight/expenses; 8 hamali/VAT; 9
                 // plus charges; 10 minus charges. Reordering the template misroutes these amounts.
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(tsat);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(tsat);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(totalCgst);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(totalCgst);
 
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(tigt);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(tigt);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(totalSgst);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(totalSgst);
 
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(tvat);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(tvat);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(totalIgst);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(totalIgst);
 
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(ttax);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(ttax);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(totalCess);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(totalCess);
 
                 // Discounts and scheme amounts are combined in tdis and written with the opposite
                 // sign to the tax ledgers, so a discount of 50 is written as -50.
@@ -210,11 +203,11 @@ namespace GalnoTix.UserSide
                         {
                             if (a.plusminus == "+")
                             {
-                                tttax = tttax + a.amount;
+                                totalVatAndHamali = totalVatAndHamali + a.amount;
                             }
                             else
                             {
-                                tttax = tttax - a.amount;
+                                totalVatAndHamali = totalVatAndHamali - a.amount;
                             }
                         }
                     }
@@ -222,29 +215,29 @@ namespace GalnoTix.UserSide
 
                 xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/AMOUNT").InnerText = Convert.ToString(texp);
                 xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/VATEXPAMOUNT").InnerText = Convert.ToString(texp);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(tttax);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(tttax);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(totalVatAndHamali);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(totalVatAndHamali);
 
                 // Status 1 rows split into plus and minus charges by a substring test on
                 // plusminus, so a value holding both signs would be counted in both sums. An empty
                 // set sums to 0.
-                decimal? ppmtax = taxes.Where(r => r.status == 1 && r.plusminus.Contains("+")).Sum(r => r.amount) ?? 0;
+                decimal? plusCharges = taxes.Where(r => r.status == 1 && r.plusminus.Contains("+")).Sum(r => r.amount) ?? 0;
 
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(ppmtax);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(ppmtax);
-                decimal? mmmtax = taxes.Where(r => r.status == 1 && r.plusminus.Contains("-")).Sum(r => r.amount) ?? 0;
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(plusCharges);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(plusCharges);
+                decimal? minusCharges = taxes.Where(r => r.status == 1 && r.plusminus.Contains("-")).Sum(r => r.amount) ?? 0;
 
                 // Minus charges are written negated, and they are subtracted again in the party
                 // total at line 207.
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(mmmtax * neg);
-                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(mmmtax * neg);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(minusCharges * neg);
+                xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(minusCharges * neg);
 
                 System.Xml.XmlNode agst = xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
                 // The party ledger balances the voucher: it is the negated sum of item value, all
                 // three GST totals, cess, freight, hamali and plus charges, less discounts and minus
                 // charges. Example: items 1000, CGST 25, SGST 25, discount 50, no other charges
                 // gives -1000.
-                agst.InnerText = Convert.ToString((tcst + tvat + tsat + tigt + ttax - tdis + texp + tttax + ppmtax - mmmtax) * neg);
+                agst.InnerText = Convert.ToString((tcst + totalIgst + totalCgst + totalSgst + totalCess - tdis + texp + totalVatAndHamali + plusCharges - minusCharges) * neg);
                 return xmlDoc;
             }
         }

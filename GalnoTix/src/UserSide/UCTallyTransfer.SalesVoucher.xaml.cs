@@ -23,21 +23,21 @@ namespace GalnoTix.UserSide
 
             // Sign factor. Discounts, the deducted round-off and the party total are multiplied by
             // -1, so they are written with the opposite sign to the tax and charge ledgers.
-            int ftv = -1;
+            int sign = -1;
 
-            XmlDocument adfa = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
             // The template is loaded afresh for each voucher, so placeholder values never carry
             // over between vouchers.
-            adfa.Load("TallyTemplate\\sales.xml");
+            xmlDoc.Load("TallyTemplate\\sales.xml");
 
 
-            XmlAttribute att1 = (XmlAttribute)adfa.SelectSingleNode("//VOUCHER/@REMOTEID");
+            XmlAttribute att1 = (XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@REMOTEID");
             // Each export gets new random identifiers. Exporting the same sale twice gives two
             // different voucher IDs.
             att1.Value = Guid.NewGuid().ToString();
 
 
-            XmlAttribute att2 = (XmlAttribute)adfa.SelectSingleNode("//VOUCHER/@VCHKEY");
+            XmlAttribute att2 = (XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@VCHKEY");
             att2.Value = Guid.NewGuid().ToString() + ":10";
 
             // i is shared through ref across vouchers. It is incremented before reporting, so the
@@ -45,13 +45,13 @@ namespace GalnoTix.UserSide
             i = i + 1;
             (sender as BackgroundWorker).ReportProgress(i);
 
-            adfa.SelectSingleNode("//VOUCHER/DATE").InnerText = sales.TrDate.Value.ToString("yyyyMMdd");
+            xmlDoc.SelectSingleNode("//VOUCHER/DATE").InnerText = sales.TrDate.Value.ToString("yyyyMMdd");
             // The account row must exist. If FirstOrDefault returns null, the next line throws.
             var account = vm.vw_Tally_Account.FirstOrDefault(r => r.id == sales.Account_Id);
-            adfa.SelectSingleNode("//VOUCHER/STATENAME").InnerText = account.states;
-            adfa.SelectSingleNode("//VOUCHER/PARTYNAME").InnerText = account.Email;
+            xmlDoc.SelectSingleNode("//VOUCHER/STATENAME").InnerText = account.states;
+            xmlDoc.SelectSingleNode("//VOUCHER/PARTYNAME").InnerText = account.Email;
 
-            adfa.SelectSingleNode("//VOUCHER/PARTYGSTIN").InnerText = account.Tax_Reg_No;
+            xmlDoc.SelectSingleNode("//VOUCHER/PARTYGSTIN").InnerText = account.Tax_Reg_No;
 
             // The number prefix is looked up by voucher type and the year of the date. With no
             // match, the bare RefNo is used.
@@ -61,19 +61,19 @@ namespace GalnoTix.UserSide
             {
                 prefix = abbr.abbr;
             }
-            adfa.SelectSingleNode("//VOUCHER/REFERENCE").InnerText = prefix + sales.RefNo;
-            adfa.SelectSingleNode("//VOUCHER/VOUCHERNUMBER").InnerText = prefix + sales.RefNo;
-            adfa.SelectSingleNode("//VOUCHER/PARTYLEDGERNAME").InnerText = account.Name;
-            adfa.SelectSingleNode("//VOUCHER/BASICBASEPARTYNAME").InnerText = account.Name;
+            xmlDoc.SelectSingleNode("//VOUCHER/REFERENCE").InnerText = prefix + sales.RefNo;
+            xmlDoc.SelectSingleNode("//VOUCHER/VOUCHERNUMBER").InnerText = prefix + sales.RefNo;
+            xmlDoc.SelectSingleNode("//VOUCHER/PARTYLEDGERNAME").InnerText = account.Name;
+            xmlDoc.SelectSingleNode("//VOUCHER/BASICBASEPARTYNAME").InnerText = account.Name;
 
-            adfa.SelectSingleNode("//VOUCHER/BASICBUYERNAME").InnerText = PropGetSet.CompanyName;
+            xmlDoc.SelectSingleNode("//VOUCHER/BASICBUYERNAME").InnerText = PropGetSet.CompanyName;
 
             // The time part is a fixed string, so every voucher shows the same time.
-            adfa.SelectSingleNode("//VOUCHER/BASICDATETIMEOFINVOICE").InnerText = sales.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
+            xmlDoc.SelectSingleNode("//VOUCHER/BASICDATETIMEOFINVOICE").InnerText = sales.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
 
-            adfa.SelectSingleNode("//VOUCHER/BASICDATETIMEOFREMOVAL").InnerText = sales.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
-            adfa.SelectSingleNode("//VOUCHER/EFFECTIVEDATE").InnerText = sales.TrDate.Value.ToString("yyyyMMdd");
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/LEDGERNAME").InnerText = account.Name;
+            xmlDoc.SelectSingleNode("//VOUCHER/BASICDATETIMEOFREMOVAL").InnerText = sales.TrDate.Value.ToString("d-MMM-yyyy") + " at 19:49";
+            xmlDoc.SelectSingleNode("//VOUCHER/EFFECTIVEDATE").InnerText = sales.TrDate.Value.ToString("yyyyMMdd");
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/LEDGERNAME").InnerText = account.Name;
             var dAmt = vm.vw_sales_tran.Where(r => r.sales_master_id == sales.Id);
 
 
@@ -140,7 +140,7 @@ namespace GalnoTix.UserSide
                 inventory.SelectSingleNode("//UDF:EIDISCOUNTAMT", nsmgr).InnerText = Convert.ToString((ad.DisAmt ?? 0) + (ad.SchemeAmt ?? 0));
                 // This writes the item's discount plus scheme amount with its sign flipped, not
                 // the item's amount.
-                inventory.SelectSingleNode("//VATASSESSABLEAMOUNT").InnerText = Convert.ToString(((ad.DisAmt ?? 0) + (ad.SchemeAmt ?? 0)) * ftv);
+                inventory.SelectSingleNode("//VATASSESSABLEAMOUNT").InnerText = Convert.ToString(((ad.DisAmt ?? 0) + (ad.SchemeAmt ?? 0)) * sign);
 
                 taxable += ad.base_rate * ad.Qty;
                 cgst += ad.CGST_in_Amt ?? 0;
@@ -157,42 +157,42 @@ namespace GalnoTix.UserSide
                 // Appending to InnerXml re-parses the whole voucher on every item. Stock entries
                 // come after the template's existing children, in the order the query returns the
                 // items.
-                adfa.SelectSingleNode("//VOUCHER").InnerXml += inventory.InnerXml;
+                xmlDoc.SelectSingleNode("//VOUCHER").InnerXml += inventory.InnerXml;
             }
 
 
             // Ledger positions 2 to 10 are fixed by the sales.xml template. Reordering the
             // template's LEDGERENTRIES.LIST nodes changes which total lands where.
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(cgst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(cgst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(Sgst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(Sgst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(Igst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(Igst);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(CessTax);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(CessTax);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/AMOUNT").InnerText = Convert.ToString(dis * ftv);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/VATEXPAMOUNT").InnerText = Convert.ToString(dis * ftv);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/AMOUNT").InnerText = Convert.ToString(cgst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[2]/VATEXPAMOUNT").InnerText = Convert.ToString(cgst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/AMOUNT").InnerText = Convert.ToString(Sgst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[3]/VATEXPAMOUNT").InnerText = Convert.ToString(Sgst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/AMOUNT").InnerText = Convert.ToString(Igst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[4]/VATEXPAMOUNT").InnerText = Convert.ToString(Igst);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/AMOUNT").InnerText = Convert.ToString(CessTax);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[5]/VATEXPAMOUNT").InnerText = Convert.ToString(CessTax);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/AMOUNT").InnerText = Convert.ToString(dis * sign);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[6]/VATEXPAMOUNT").InnerText = Convert.ToString(dis * sign);
 
             //Fright Ledger
-            var ggg = vm.sales_tran_main_tbl.FirstOrDefault(r => r.id == sales.Id);
+            var salesMain = vm.sales_tran_main_tbl.FirstOrDefault(r => r.id == sales.Id);
             var extra = vm.sales_taxes_tran_tbl.Where(r => r.sales_master_id == sales.Id);
             // Freight and other charges from sales_taxes_tran_tbl are added only when incGST is
             // not 1. Round-off entries (status 1) are always applied.
-            if (ggg.incGST != 1)
+            if (salesMain.incGST != 1)
             {
                 if (extra.Where(r => (r.status == 2) && r.perticular.Contains("Fright")).Count() > 0)
                 {
-                    foreach (var asa in extra.Where(r => (r.status == 2) && r.perticular.Contains("Fright")))
+                    foreach (var charge in extra.Where(r => (r.status == 2) && r.perticular.Contains("Fright")))
                     {
                         // Any plusminus value other than "+" is subtracted.
-                        if (asa.plusminus == "+")
+                        if (charge.plusminus == "+")
                         {
-                            fright += asa.amount;
+                            fright += charge.amount;
                         }
                         else
                         {
-                            fright -= asa.amount;
+                            fright -= charge.amount;
                         }
 
                     }
@@ -202,23 +202,23 @@ namespace GalnoTix.UserSide
                 // They are written to ledger 8, not to the freight ledger.
                 if (extra.Where(r => (r.status == 2) && r.perticular.Contains("Hamali")).Count() > 0)
                 {
-                    foreach (var asa in extra.Where(r => (r.status == 2) && r.perticular.Contains("Hamali")))
+                    foreach (var charge in extra.Where(r => (r.status == 2) && r.perticular.Contains("Hamali")))
                     {
-                        if (asa.plusminus == "+")
+                        if (charge.plusminus == "+")
                         {
-                            Vat += asa.amount;
+                            Vat += charge.amount;
                         }
                         else
                         {
-                            Vat -= asa.amount;
+                            Vat -= charge.amount;
                         }
                     }
                 }
             }
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/AMOUNT").InnerText = Convert.ToString(fright);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/VATEXPAMOUNT").InnerText = Convert.ToString(fright);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(Vat);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(Vat);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/AMOUNT").InnerText = Convert.ToString(fright);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[7]/VATEXPAMOUNT").InnerText = Convert.ToString(fright);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/AMOUNT").InnerText = Convert.ToString(Vat);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[8]/VATEXPAMOUNT").InnerText = Convert.ToString(Vat);
 
             var docreditother = extra.Where(r => r.status == 1 && r.plusminus.Contains("+"));
 
@@ -229,8 +229,8 @@ namespace GalnoTix.UserSide
             {
                 roundAdd = 0;
             }
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(roundAdd);
-            adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(roundAdd);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(roundAdd);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(roundAdd);
 
             var docreditother1 = extra.Where(r => r.status == 1 && r.plusminus.Contains("-"));
 
@@ -241,20 +241,15 @@ namespace GalnoTix.UserSide
             }
             // The subtracted round-off is written negated. This matches its subtraction in the
             // party total.
-            XmlNode ax = adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT");
-            ax.InnerText = Convert.ToString(roundSub * ftv);
-
-            XmlNode axa = adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT");
-
-            axa.InnerText = Convert.ToString(roundSub * ftv);
-            XmlNode axb = adfa.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT");
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(roundSub * sign);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(roundSub * sign);
 
             // The party ledger gets the voucher total with its sign flipped. For example, taxable
             // 1000, CGST 90, SGST 90, cess 0, discount 50, freight 20, Vat 0, roundAdd 0.4 and
             // roundSub 0 give (1000+0+90+90+0-50+20+0+0.4-0)*-1 = -1150.4.
-            axb.InnerText = Convert.ToString(((taxable + Igst + cgst + Sgst + CessTax - dis + fright + Vat + roundAdd) - roundSub) * ftv);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString(((taxable + Igst + cgst + Sgst + CessTax - dis + fright + Vat + roundAdd) - roundSub) * sign);
 
-            return adfa;
+            return xmlDoc;
         }
     }
 }

@@ -17,13 +17,12 @@ namespace GalnoTix.UserSide {
             int multipyval = -1;
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load("TallyTemplate\\wholesale_cash.xml");
-            System.Xml.XmlNode rootNode = doc.DocumentElement;
 
             // New GUIDs are made on every call, so each exported voucher gets its own identity
             // even for the same sale.
-            System.Xml.XmlAttribute newAttribute = ((System.Xml.XmlAttribute)(object)doc.SelectSingleNode("//VOUCHER/@REMOTEID"));
+            System.Xml.XmlAttribute newAttribute = ((System.Xml.XmlAttribute)doc.SelectSingleNode("//VOUCHER/@REMOTEID"));
             newAttribute.Value = Guid.NewGuid().ToString();
-            System.Xml.XmlAttribute newAttributeE = ((System.Xml.XmlAttribute)(object)doc.SelectSingleNode("//VOUCHER/@VCHKEY"));
+            System.Xml.XmlAttribute newAttributeE = ((System.Xml.XmlAttribute)doc.SelectSingleNode("//VOUCHER/@VCHKEY"));
             newAttributeE.Value = Guid.NewGuid().ToString() + ":10";
             i = i + 1;
             (sender as System.ComponentModel.BackgroundWorker).ReportProgress(i);
@@ -78,16 +77,14 @@ namespace GalnoTix.UserSide {
                 node.SelectSingleNode("//BATCHALLOCATIONS.LIST/GODOWNNAME").InnerText = row.godown;
                 node.SelectSingleNode("//BATCHALLOCATIONS.LIST/DESTINATIONGODOWNNAME").InnerText = row.godown;
                 node.SelectSingleNode("//BATCHALLOCATIONS.LIST/AMOUNT").InnerText = Convert.ToString(row.base_rate * row.Qty);
-                System.Xml.XmlNode node1 = node.SelectSingleNode("//BATCHALLOCATIONS.LIST/ACTUALQTY");
                 ACTUALQTY.InnerText = Convert.ToString(row.Qty) + " " + row.Unit;
-                System.Xml.XmlNode node2 = node.SelectSingleNode("//BATCHALLOCATIONS.LIST/BILLEDQTY");
                 BILLEDQTY.InnerText = Convert.ToString(row.Qty) + " " + row.Unit;
                 if (row.ExpDate != null)
                 {
                     System.Xml.XmlNode node3 = node.SelectSingleNode("//BATCHALLOCATIONS.LIST/EXPIRYPERIOD");
 
                     node3.InnerText = row.ExpDate.Value.ToString("d-MMM-yyyy");
-                    ((System.Xml.XmlAttribute)(object)node.SelectSingleNode("//BATCHALLOCATIONS.LIST/EXPIRYPERIOD/@P")).Value = node3.InnerText;
+                    ((System.Xml.XmlAttribute)node.SelectSingleNode("//BATCHALLOCATIONS.LIST/EXPIRYPERIOD/@P")).Value = node3.InnerText;
                 }
                 else
                 {

@@ -26,7 +26,6 @@ namespace GalnoTix.UserSide
             // The relative path is resolved against the process working directory, not the
             // assembly folder.
             doc.Load(@"TallyTemplate\wholesale.xml");
-            System.Xml.XmlNode root = doc.DocumentElement;
             //Fill Master Data
             System.Xml.XmlAttribute remID = (System.Xml.XmlAttribute)doc.SelectSingleNode("//VOUCHER/@REMOTEID");
             remID.Value = Guid.NewGuid().ToString();

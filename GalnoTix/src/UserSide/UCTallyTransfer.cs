@@ -19,7 +19,6 @@ namespace GalnoTix.UserSide
             int sign = -1;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load("TallyTemplate\\SRvoucher.xml");
-            var root = xmlDoc.DocumentElement;
             XmlAttribute newAttribute0 = (XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@REMOTEID");
             newAttribute0.Value = System.Guid.NewGuid().ToString();
             XmlAttribute newAttribute1 = (XmlAttribute)xmlDoc.SelectSingleNode("//VOUCHER/@VCHKEY");
@@ -176,22 +175,22 @@ namespace GalnoTix.UserSide
 
             // Status 1 rows are split by the sign text into additions (ledger 9) and deductions
             // (ledger 10). An empty set can sum to null, so both totals are forced to zero.
-            var ad = (from r in details1 where r.status == 1 && r.plusminus.Contains("+") == true select r.amount).Sum();
-            if (ad == null)
-                ad = 0;
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(ad * sign);
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(ad * sign);
-            var sla = (from r in details1 where r.status == 1 && r.plusminus.Contains("-") == true select r.amount).Sum();
-            if (sla == null)
-                sla = 0;
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(sla);
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(sla);
+            var additions = (from r in details1 where r.status == 1 && r.plusminus.Contains("+") == true select r.amount).Sum();
+            if (additions == null)
+                additions = 0;
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/AMOUNT").InnerText = Convert.ToString(additions * sign);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[9]/VATEXPAMOUNT").InnerText = Convert.ToString(additions * sign);
+            var deductions = (from r in details1 where r.status == 1 && r.plusminus.Contains("-") == true select r.amount).Sum();
+            if (deductions == null)
+                deductions = 0;
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/AMOUNT").InnerText = Convert.ToString(deductions);
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[10]/VATEXPAMOUNT").InnerText = Convert.ToString(deductions);
 
             // The party ledger holds the positive grand total, so it must balance the negated
             // entries above. For example, subTotal 1000, CGST 90, SGST 90, IGST 0, cess 0, discount
             // 50, freight 20, handling 10, additions 5 and deductions 3 give
             // 1000+0+90+90+0-50+20+10+5-3 = 1162.
-            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString((subTotal + igstAmt + (cgstAmt) + (sgstAmt) + (cessAmt) - (discCess) + (expCess) + (otherTaxAmt) + (ad) - sla));
+            xmlDoc.SelectSingleNode("//VOUCHER/LEDGERENTRIES.LIST[1]/AMOUNT").InnerText = Convert.ToString((subTotal + igstAmt + (cgstAmt) + (sgstAmt) + (cessAmt) - (discCess) + (expCess) + (otherTaxAmt) + (additions) - deductions));
             return xmlDoc;
         }
     }

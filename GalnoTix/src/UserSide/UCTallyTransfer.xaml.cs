@@ -72,7 +72,6 @@ namespace GalnoTix.UserSide
             int k = -1;
 
             DateTime From_Date1 = new DateTime(PropGetSet.CurrentYear, 4, 1);
-            DateTime To_Date1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31);
             // The file name picked in btn_export_Click.
             string fileName = (string)e.Argument;
             {
@@ -125,7 +124,6 @@ namespace GalnoTix.UserSide
 
                     XmlDocument newRequestRows = new XmlDocument();
                     newRequestRows.Load(@"TallyTemplate\stockitem.xml");
-                    XmlElement newRequestRow = newRequestRows.DocumentElement;
                     i++;
                     (sender as BackgroundWorker).ReportProgress(i);
                     string Stock = "//STOCKITEM";
@@ -137,28 +135,27 @@ namespace GalnoTix.UserSide
                     ((XmlAttribute)newRequestRows.SelectSingleNode("//STOCKGROUP/@NAME")).Value = item.type;
                     newRequestRows.SelectSingleNode("//STOCKGROUP/LANGUAGENAME.LIST/NAME.LIST/NAME").InnerText = item.type;
                     newRequestRows.SelectSingleNode(Stock + "/BASEUNITS").InnerText = item.unit_name;
-                    XmlNode XN_1 = newRequestRows.SelectSingleNode(Stock + "/GSTDETAILS.LIST/APPLICABLEFROM");
                     // APPLICABLEFROM is yyyyMMdd, so 2023 becomes "20230401".
-                    XN_1.InnerText = PropGetSet.CurrentYear + "0401";
+                    newRequestRows.SelectSingleNode(Stock + "/GSTDETAILS.LIST/APPLICABLEFROM").InnerText = PropGetSet.CurrentYear + "0401";
                     newRequestRows.SelectSingleNode(Stock + "/GSTDETAILS.LIST/HSNCODE").InnerText = item.HSN_ACS;
                     newRequestRows.SelectSingleNode(Stock + "/GSTDETAILS.LIST/HSN").InnerText = item.Item_Description;
                     XmlNodeList statewise = newRequestRows.SelectNodes(Stock + "/GSTDETAILS.LIST/STATEWISEDETAILS.LIST/RATEDETAILS.LIST");
-                    int cgst = 0;
+                    int rate_index = 0;
                     // The RATEDETAILS entries are filled by position in the template: first CGST,
                     // second SGST, third CGST+SGST, fourth cess. With CGST 9 and SGST 9, the third
                     // entry gets 18. Entries after the fourth keep their template text.
                     foreach (XmlNode item1 in statewise)
                     {
 
-                        if (cgst == 0)
+                        if (rate_index == 0)
                             item1.SelectSingleNode("./GSTRATE").InnerText = Convert.ToString(item.CGST_in_per);
-                        if (cgst == 1)
+                        if (rate_index == 1)
                             item1.SelectSingleNode("./GSTRATE").InnerText = Convert.ToString(item.SGST_in_per);
-                        if (cgst == 2)
+                        if (rate_index == 2)
                             item1.SelectSingleNode("./GSTRATE").InnerText = Convert.ToString(item.CGST_in_per + item.SGST_in_per);
-                        if (cgst == 3)
+                        if (rate_index == 3)
                             item1.SelectSingleNode("./GSTRATE").InnerText = Convert.ToString(item.Cess_in_per);
-                        cgst += 1;
+                        rate_index += 1;
                     }
                     newRequestRows.SelectSingleNode(Stock + "/HASMFGDATE").InnerText = "No";
 
@@ -167,40 +164,40 @@ namespace GalnoTix.UserSide
 
                     if (item.IGST_in_per == 0 && item.CGST_in_per == 0 && item.SGST_in_per == 0 && item.Cess_in_per == null)
                     {
-                        XmlNode XN = newRequestRows.SelectSingleNode(Stock + "/GSTAPPLICABLE");
-                        XN.InnerText = XN.InnerText.Replace("Applicable", "Not Applicable");
+                        XmlNode gst_applicable = newRequestRows.SelectSingleNode(Stock + "/GSTAPPLICABLE");
+                        gst_applicable.InnerText = gst_applicable.InnerText.Replace("Applicable", "Not Applicable");
                         // The supply type is derived from the already-replaced GSTAPPLICABLE text
                         // with "Goods" removed. It is not derived from the original template
                         // value.
-                        newRequestRows.SelectSingleNode(Stock + "/GSTTYPEOFSUPPLY").InnerText = XN.InnerText.Replace("Goods", "");
+                        newRequestRows.SelectSingleNode(Stock + "/GSTTYPEOFSUPPLY").InnerText = gst_applicable.InnerText.Replace("Goods", "");
                     }
                     newRequestRows.SelectSingleNode(Stock + "/ISPERISHABLEON").InnerText = "No";
                     newRequestRows.SelectSingleNode(Stock + "/ISBATCHWISEON").InnerText = "No";
                     // Opening rows are active (status 1) rows of this item that are dated before
                     // the year start, or that have entity 0 or 13.
-                    var bpp = vm.vw_opening_stock.Where(r => r.status == 1 && (r.tran_date < From_Date1 || r.entity == 0 || r.entity == 13) && r.item_master_id == item.id);
-                    decimal? opening_qty = 0; decimal? opening_amt = 0; decimal? closing_qty = 0;
-                    // bpp is already limited to one item id, so this loop runs at most once per
-                    // stock item.
-                    foreach (var item4 in bpp.Select(r => new { r.item_master_id }).Distinct())
+                    var opening_rows = vm.vw_opening_stock.Where(r => r.status == 1 && (r.tran_date < From_Date1 || r.entity == 0 || r.entity == 13) && r.item_master_id == item.id);
+                    decimal? opening_qty = 0; decimal? opening_value = 0;
+                    // opening_rows is already limited to one item id, so this loop runs at most
+                    // once per stock item.
+                    foreach (var item4 in opening_rows.Select(r => new { r.item_master_id }).Distinct())
                     {
                         decimal? total_qty = 0; decimal? rate = 0; decimal? value = 0;
-                        foreach (var item3 in bpp)
+                        foreach (var opening_row in opening_rows)
                         {
                             // This is the quantity already drawn from the opening row: status-2
                             // transactions pointing at it by self_id, dated before the year start
                             // or with entity 12. A null sum becomes 0.
-                            var xyz = vm.stock_tran_tbl.Where(r => (r.tran_date < From_Date1 || r.entity == 12) && r.status == 2 && r.self_id == item3.id).Sum(r => r.qty);
-                            if (xyz == null || xyz == 0)
-                                xyz = 0;
+                            var drawn_qty = vm.stock_tran_tbl.Where(r => (r.tran_date < From_Date1 || r.entity == 12) && r.status == 2 && r.self_id == opening_row.id).Sum(r => r.qty);
+                            if (drawn_qty == null || drawn_qty == 0)
+                                drawn_qty = 0;
                             // Remaining quantity per opening row. For example, qty 100 with 30
                             // drawn leaves 70.
-                            decimal? pqty = item3.qty - xyz;
+                            decimal? pqty = opening_row.qty - drawn_qty;
                             total_qty = total_qty + pqty;
                             // Rates are summed across opening rows, not averaged. Two rows at 10
                             // and 12 give a rate of 22.
-                            rate = rate + item3.rate_inc;
-                            value = value + pqty * item3.rate_inc;
+                            rate = rate + opening_row.rate_inc;
+                            value = value + pqty * opening_row.rate_inc;
                         }
                         XmlDocument newRequestRows_1 = new XmlDocument();
                         newRequestRows_1.Load(@"TallyTemplate\batch.xml");
@@ -213,29 +210,26 @@ namespace GalnoTix.UserSide
 
 
                         opening_qty = opening_qty + total_qty;
-                        // Despite the names, opening_amt accumulates rates and closing_qty
-                        // accumulates quantity times rate values.
-                        opening_amt = opening_amt + rate;
-                        closing_qty = closing_qty + value;
+                        opening_value = opening_value + value;
                         newRequestRows.SelectSingleNode("//STOCKITEM").InnerXml = newRequestRows.SelectSingleNode("//STOCKITEM").InnerXml + newRequestRows_1.InnerXml;
                     }
                     newRequestRows.SelectSingleNode("//STOCKITEM/OPENINGBALANCE").InnerText = opening_qty + " " + item.unit_name;
                     // The item's opening value is the sum of remaining quantity times rate over
                     // all rows, with the sign flipped by k.
-                    newRequestRows.SelectSingleNode("//STOCKITEM/OPENINGVALUE").InnerText = Convert.ToString(closing_qty * k);
-                    XmlNode XN_2 = newRequestRows.SelectSingleNode("//STOCKITEM/OPENINGRATE");
+                    newRequestRows.SelectSingleNode("//STOCKITEM/OPENINGVALUE").InnerText = Convert.ToString(opening_value * k);
+                    XmlNode opening_rate = newRequestRows.SelectSingleNode("//STOCKITEM/OPENINGRATE");
                     // The rate is value divided by quantity only when rows exist and quantity is
                     // positive, which avoids dividing by zero. For example, 700 / 70 gives
                     // "10/unit".
-                    if (bpp.Count() > 0)
+                    if (opening_rows.Count() > 0)
                     {
                         if (opening_qty > 0)
-                            XN_2.InnerText = closing_qty / opening_qty + "/" + item.unit_name;
+                            opening_rate.InnerText = opening_value / opening_qty + "/" + item.unit_name;
                         else
-                            XN_2.InnerText = "0";
+                            opening_rate.InnerText = "0";
                     }
                     else
-                        XN_2.InnerText = "0";
+                        opening_rate.InnerText = "0";
 
                     newRequestRootElement.InnerXml = newRequestRootElement.InnerXml + newRequestRows.InnerXml;
 
@@ -262,7 +256,6 @@ namespace GalnoTix.UserSide
             // next pass changes them.
             XmlDocument newRequestRows = new XmlDocument();
             newRequestRows.Load(@"TallyTemplate\stockgroup.xml");
-            XmlElement newRequestRow = newRequestRows.DocumentElement;
 
             foreach (var item in vm.item_type_master_tbl)
             {
@@ -280,7 +273,6 @@ namespace GalnoTix.UserSide
             #region Godown
             XmlDocument newRequestRows = new XmlDocument();
             newRequestRows.Load(@"TallyTemplate\godown.xml");
-            XmlElement newRequestRow = newRequestRows.DocumentElement;
 
             foreach (var item in vm.godown_master_tbl)
             {
@@ -299,7 +291,6 @@ namespace GalnoTix.UserSide
 
             XmlDocument newRequestRows = new XmlDocument();
             newRequestRows.Load(@"TallyTemplate\units.xml");
-            XmlElement newRequestRow = newRequestRows.DocumentElement;
 
             foreach (var item in vm.unit_1_tbl)
             {

@@ -53,7 +53,6 @@ namespace GalnoTix.UserSide
         }
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            object item = grdItem.SelectedItem;
         }
 
         /// <summary>
@@ -91,13 +90,13 @@ namespace GalnoTix.UserSide
                     if (acs != null && acs.Count() > 0)
                     {
                         var acids = acs.Select(r => r.id).ToList();
-                        var oaleger = acctran.Where(r => acids.Contains((long)r.AccId));
-                        if (oaleger != null)
+                        var headerLedger = acctran.Where(r => acids.Contains((long)r.AccId));
+                        if (headerLedger != null)
                         {
-                            var oaacc = new vw_trialbalance();
-                            oaacc.Perticular = i.name;
-                            oaacc.DR = 0;
-                            oaacc.CR = 0;
+                            var headerRow = new vw_trialbalance();
+                            headerRow.Perticular = i.name;
+                            headerRow.DR = 0;
+                            headerRow.CR = 0;
 
                             if (i.id == 1)
                             {
@@ -118,82 +117,82 @@ namespace GalnoTix.UserSide
                                     // The header starts with the opening stock as DR. The group
                                     // loop below then adds to it, so the stock is counted in the
                                     // header total and in the grand totals.
-                                    oaacc.DR = (oaacc.DR ?? 0) + dbcr ?? 0;
+                                    headerRow.DR = (headerRow.DR ?? 0) + dbcr ?? 0;
                                 }
                             }
-                            item.Add(oaacc);
+                            item.Add(headerRow);
                             if (i.id == 1)
                             {
-                                var oaopen = new vw_trialbalance();
-                                oaopen.Perticular = "   Opening Stock";
-                                oaopen.DR = dbcr;
-                                oaopen.CR = 0;
+                                var openingStockRow = new vw_trialbalance();
+                                openingStockRow.Perticular = "   Opening Stock";
+                                openingStockRow.DR = dbcr;
+                                openingStockRow.CR = 0;
                                 if (chkDetails.IsChecked == false)
                                 {
-                                    if (oaopen.CR > 0 || oaopen.DR > 0)
+                                    if (openingStockRow.CR > 0 || openingStockRow.DR > 0)
                                     {
-                                        item.Add(oaopen);
+                                        item.Add(openingStockRow);
                                     }
                                 }
                             }
-                            foreach (var oale in acs.Select(r => r.ac_group_master).Distinct())
+                            foreach (var groupId in acs.Select(r => r.ac_group_master).Distinct())
                             {
-                                var oaverr = new vw_trialbalance();
+                                var groupRow = new vw_trialbalance();
                                 // FirstOrDefault returns null when no ac_group_master_tbl row
                                 // matches, and reading name then throws.
-                                oaverr.Perticular = ("   " + vm.ac_group_master_tbl.Where(r => r.id == oale).FirstOrDefault().name);
-                                var acs1 = acs.Where(r => r.ac_group_master == oale).ToList();
+                                groupRow.Perticular = ("   " + vm.ac_group_master_tbl.Where(r => r.id == groupId).FirstOrDefault().name);
+                                var acs1 = acs.Where(r => r.ac_group_master == groupId).ToList();
                                 var acids1 = acs1.Select(r => r.id).ToList();
-                                oaverr.CR = 0;
-                                oaverr.DR = 0;
+                                groupRow.CR = 0;
+                                groupRow.DR = 0;
 
-                                var oaoaleger = acctran;
+                                var groupLedger = acctran;
                                 // For these group ids the balance is split. Cleared rows (is_clear
                                 // 1) that are before From, or inside the range with entity_type_id
                                 // 2, are summed as gross CR and DR. Range rows with any other
                                 // entity_type_id are then netted on top.
-                                if (new List<long> { 1, 2, 3, 4, 5, 10, 18, 19, 21, 30 }.Contains(Convert.ToInt64(oale)))
+                                if (new List<long> { 1, 2, 3, 4, 5, 10, 18, 19, 21, 30 }.Contains(Convert.ToInt64(groupId)))
                                 {
                                     var cleared = vm.vw_ledger_tran.Where(r => (r.EntryDate >= a.from && r.EntryDate <= a.to && r.entity_type_id == 2) || r.EntryDate < a.from);
                                     cleared = cleared.Where(r => acids1.Contains((long)r.AccId));
-                                    decimal cr1 = cleared.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.CR) ?? 0; decimal dr1 = cleared.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.DR) ?? 0;
-                                    oaverr.CR = cr1;
-                                    oaverr.DR = dr1;
-                                    oaoaleger = acctran.Where(r => r.entity_type_id != 2 && acids1.Contains((long)r.AccId));
+                                    decimal cr1 = cleared.Where(r => r.is_clear == 1).Sum(r => r.CR) ?? 0; decimal dr1 = cleared.Where(r => r.is_clear == 1).Sum(r => r.DR) ?? 0;
+                                    groupRow.CR = cr1;
+                                    groupRow.DR = dr1;
+                                    groupLedger = acctran.Where(r => r.entity_type_id != 2 && acids1.Contains((long)r.AccId));
                                 }
                                 else
                                 {
-                                    oaoaleger = oaoaleger.Where(r => acids1.Contains((long)r.AccId));
+                                    groupLedger = groupLedger.Where(r => acids1.Contains((long)r.AccId));
                                 }
 
-                                if (oaoaleger != null)
+                                if (groupLedger != null)
                                 {
-                                    var oaaaale = oaoaleger.ToList();
+                                    var groupLedgerRows = groupLedger.ToList();
                                     // Netting the group's rows leaves the balance on only one
                                     // side. A positive difference goes to DR and a zero or
                                     // negative one goes to CR, added to whatever the cleared sums
                                     // already put there.
-                                    decimal diff= (oaaaale.Sum(r => r.DR) ?? 0) - (oaaaale.Sum(r => r.CR) ?? 0);
+                                    decimal diff= (groupLedgerRows.Sum(r => r.DR) ?? 0) - (groupLedgerRows.Sum(r => r.CR) ?? 0);
                                     
                                     if (diff > 0)
                                     {
-                                        oaverr.DR = oaverr.DR + diff;
-                                        oaverr.CR = oaverr.CR + 0;
-                                        oaacc.DR = oaacc.DR + oaverr.DR;
-                                        oaacc.CR = oaacc.CR + oaverr.CR;
+                                        groupRow.DR = groupRow.DR + diff;
+                                        groupRow.CR = groupRow.CR + 0;
+                                        headerRow.DR = headerRow.DR + groupRow.DR;
+                                        headerRow.CR = headerRow.CR + groupRow.CR;
                                     }
                                     else
                                     {
-                                        oaverr.DR = oaverr.DR + 0;
-                                        oaverr.CR = oaverr.CR + (diff * sign);
-                                        oaacc.CR = oaacc.CR + oaverr.CR;
-                                        oaacc.DR = oaacc.DR + oaverr.DR;
+                                        groupRow.DR = groupRow.DR + 0;
+                                        groupRow.CR = groupRow.CR + (diff * sign);
+                                        headerRow.CR = headerRow.CR + groupRow.CR;
+                                        headerRow.DR = headerRow.DR + groupRow.DR;
                                     }
                                     if (chkDetails.IsChecked == false)
                                     {
-                                        if (oaverr.CR > 0 || oaverr.DR > 0)
+                                        if (groupRow.CR > 0 || groupRow.DR > 0)
                                         {
-                                            item.Add(oaverr);
+                                            item.Add(groupRow);
                                         }
                                     }
                                 }
@@ -201,14 +200,14 @@ namespace GalnoTix.UserSide
                             // Drops a header whose DR and CR are both zero. Its group rows and
                             // opening stock row may already have been added after it and still
                             // stay in the list.
-                            if (oaacc.DR == 0 & oaacc.CR == 0)
+                            if (headerRow.DR == 0 & headerRow.CR == 0)
                             {
-                                item.Remove(oaacc);
+                                item.Remove(headerRow);
                             }
                             // The grand DR/CR totals come only from header rows. Group and opening
                             // stock rows are never counted here.
-                            totaldr = totaldr + (oaacc.DR ?? 0);
-                            totalcr = totalcr + (oaacc.CR ?? 0);
+                            totaldr = totaldr + (headerRow.DR ?? 0);
+                            totalcr = totalcr + (headerRow.CR ?? 0);
                         }
                     }
                 }

@@ -236,7 +236,6 @@ namespace GalnoTix.UserSide
         }
         private void cmbMainType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            int index = cmbMainType.SelectedIndex;
         }
 
         private void chkAllAccount_Checked(object sender, RoutedEventArgs e)

@@ -44,8 +44,8 @@ namespace GalnoTix.UserSide
         
                 foreach (var item in vm.SO_tran_tbl.Where(r => r.SO_master_id == SO_id).ToList())   
                 {
-                    var prtskdrt = new wcash_sales_tran_tbl();
-                    PropGetSet.CopyPropertyValues(item, prtskdrt);
+                    var line = new wcash_sales_tran_tbl();
+                    PropGetSet.CopyPropertyValues(item, line);
                     // When remaining_qty is null it is set to Qty on the source row. That lets the
                     // check below pass for a line that has never been partly billed.
                     if(item.remaining_qty == null)
@@ -57,10 +57,10 @@ namespace GalnoTix.UserSide
                         // A positive remaining_qty replaces the copied Qty, so only the open part
                         // of the line is billed. For example, with Qty 10 and remaining 4, the
                         // bill line gets 4.
-                        prtskdrt.Qty = item.remaining_qty;
+                        line.Qty = item.remaining_qty;
                     }
                     
-                    prtskdrt.SO_tran_id = item.id;
+                    line.SO_tran_id = item.id;
                     long id = 0;
                     try
                     {
@@ -74,15 +74,15 @@ namespace GalnoTix.UserSide
                     // New ids run on past the stored maximum and the largest id already in the
                     // list. For example, with a stored max of 20 and list ids up to 3, the new id
                     // is 24.
-                    prtskdrt.id = (id + (wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
+                    line.id = (id + (wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {
                         // Pulling the same order twice adds nothing, because a source line already
                         // in the list is skipped.
                         if (!wcash_sales.Exists(r => r.SO_tran_id == item.id))
                         {
-                            prtskdrt = PropGetSet.Populate_total_for_item(prtskdrt, prtskdrt.Wolesale_Cash_Sale_Rate);
-                            wcash_sales.Add(prtskdrt);
+                            line = PropGetSet.Populate_total_for_item(line, line.Wolesale_Cash_Sale_Rate);
+                            wcash_sales.Add(line);
                         }
 
                     }
@@ -92,18 +92,18 @@ namespace GalnoTix.UserSide
                 // view rows of the same order.
                 foreach (var item in vm.vw_SO_tran.Where(r => r.SO_master_id == SO_id).ToList())
                 {
-                    var prtskdrt = new vw_wcash_sales_tran();
-                    PropGetSet.CopyPropertyValues(item, prtskdrt);
+                    var lineView = new vw_wcash_sales_tran();
+                    PropGetSet.CopyPropertyValues(item, lineView);
                     if (item.remaining_qty == null)
                     {
                         item.remaining_qty = item.Qty;
                     }
                     else if (item.remaining_qty > 0)
                     {
-                        prtskdrt.Qty = item.remaining_qty;
+                        lineView.Qty = item.remaining_qty;
                     }
 
-                    prtskdrt.SO_tran_id = item.id;
+                    lineView.SO_tran_id = item.id;
                     long id = 0;
                     try
                     {
@@ -113,13 +113,13 @@ namespace GalnoTix.UserSide
                     {
                         id = 0;
                     }
-                    prtskdrt.id = (id + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
+                    lineView.id = (id + (vw_wcash_sales.Max(r => (long?)r.id) ?? 0)) + 1;
                     if (item.Qty > 0 && item.remaining_qty > 0)
                     {
                         if (!vw_wcash_sales.Exists(r => r.SO_tran_id == item.id))
                         {
-                            prtskdrt = PropGetSet.Populate_total_for_item(prtskdrt, prtskdrt.Wolesale_Cash_Sale_Rate);
-                            vw_wcash_sales.Add(prtskdrt);
+                            lineView = PropGetSet.Populate_total_for_item(lineView, lineView.Wolesale_Cash_Sale_Rate);
+                            vw_wcash_sales.Add(lineView);
                         }
                     }
 

@@ -556,7 +556,7 @@ namespace GalnoTix.UserSide
                 // The master id is set on the grid line before it is passed to the ledger and
                 // stock helpers.
                 item.wcash_sales_master_id = wcash_sales_main.id;
-                PropGetSet.CreateLederList(9, item, ledger_list, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, StrPerticular);
+                PropGetSet.CreateLederList((long)SaleEntities.WCashSale, item, ledger_list, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, StrPerticular);
 
 
                 PropGetSet.UpdateStock(6, "Whole Sale Cash ", wcash_sales_main.id, wcash_sales_main, item, item.Name, item.stock_tran_id, 2, item.Wolesale_Cash_Sale_Rate, vm);
@@ -572,11 +572,11 @@ namespace GalnoTix.UserSide
                 // true flag.
                 if (item.plusminus == "+")
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 24, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, 24, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
                 }
                 else
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 23, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, 23, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
                 }
 
             }
@@ -593,11 +593,11 @@ namespace GalnoTix.UserSide
                     var Qry = vm.ac_master_tbl.FirstOrDefault(r => r.Name.Trim() == item.perticular.Trim());
                     if (item.plusminus == "+")
                     {
-                        ledger_list.Add(PropGetSet.InsertLedgerList(9, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
+                        ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
                     }
                     else
                     {
-                        ledger_list.Add(PropGetSet.InsertLedgerList(9, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
+                        ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, Qry.id, item.amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
                     }
                 }
             }
@@ -607,14 +607,14 @@ namespace GalnoTix.UserSide
 
             // The party account gets the gross amount with the true flag. The lines and taxes
             // above carry the opposite side.
-            ledger_list.Add(PropGetSet.InsertLedgerList(9, wcash_sales_main.account_id, wcash_sales_main.gross_amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true, Perticular));
+            ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, wcash_sales_main.account_id, wcash_sales_main.gross_amount, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true, Perticular));
 
             // Cash paid is posted twice, to account 3 with the flag and back to the party without
             // it, so a fully paid sale leaves the party balance unchanged.
             if (wcash_sales_main.cash_paid != 0)
             {
-                ledger_list.Add(PropGetSet.InsertLedgerList(9, 3, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
-                ledger_list.Add(PropGetSet.InsertLedgerList(9, wcash_sales_main.account_id, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, 3, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, wcash_sales_main.account_id, wcash_sales_main.cash_paid, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
             }
 
             #endregion
@@ -629,12 +629,12 @@ namespace GalnoTix.UserSide
             {
                 if (wcash_sales_main.round_off > 0)
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 22, wcash_sales_main.round_off, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, 22, wcash_sales_main.round_off, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, false));
 
                 }
                 else
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(9, 22, wcash_sales_main.round_off * -1, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WCashSale, 22, wcash_sales_main.round_off * -1, wcash_sales_main.tr_no, wcash_sales_main.ref_no, wcash_sales_main.tr_date, null, wcash_sales_main.id, true));
 
                 }
             }
@@ -642,7 +642,7 @@ namespace GalnoTix.UserSide
 
             // All entries collected above are written in one call, after stock and details are
             // saved.
-            PropGetSet.LedgerEntry(9, ledger_list, wcash_sales_main.id);
+            PropGetSet.LedgerEntry((long)SaleEntities.WCashSale, ledger_list, wcash_sales_main.id);
 
             // After posting, stock rows of type 6 for this sale that were not used again are
             // removed.

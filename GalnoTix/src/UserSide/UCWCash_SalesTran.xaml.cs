@@ -144,8 +144,6 @@ namespace GalnoTix.UserSide
                     string typename = item.PropertyType.ToString();
                     for (int i = 0; i < countTxtStockController; i++)
                     {
-                        TypeCode ty = Type.GetTypeCode(item.GetType());
-                        string typ = ty.ToString();
                         if (txtStock[i].Name == item.Name)
                         {
                             if (typename == "System.String"

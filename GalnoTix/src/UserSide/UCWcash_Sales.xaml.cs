@@ -292,7 +292,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var value = cmb_account_no.SelectedValue;
             // Text was typed that matches no entry in the list. The text is cleared and the user
             // is offered to create the account.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -311,7 +310,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var value = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";

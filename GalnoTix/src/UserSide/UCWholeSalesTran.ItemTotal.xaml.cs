@@ -271,9 +271,9 @@ namespace GalnoTix.UserSide
                     // 100 / 105 ≈ 952.38. With no percentage, a fixed VAT amount is subtracted
                     // instead. Expense is charged on the same base as VAT, so it comes out in the
                     // same step: a percentage in the divisor, a fixed ExpAmt first.
-                    decimal geetpending = Math.Round((100 * (ExpPer != 0 ? gstcalcvalue : gstcalcvalue - ExpAmt)) / (100 + VATPer + ExpPer), 8);
-                    VATAmt = Math.Round(geetpending * VATPer / 100, 2);
-                    gstcalcvalue = geetpending;
+                    decimal beforeVatTax = Math.Round((100 * (ExpPer != 0 ? gstcalcvalue : gstcalcvalue - ExpAmt)) / (100 + VATPer + ExpPer), 8);
+                    VATAmt = Math.Round(beforeVatTax * VATPer / 100, 2);
+                    gstcalcvalue = beforeVatTax;
                 }
                 else
                 {
@@ -284,9 +284,9 @@ namespace GalnoTix.UserSide
                 {
                     // Without a VAT percentage, the expense percentage is divided out the same way
                     // as VAT; a fixed ExpAmt is subtracted when there is no percentage.
-                    decimal geetpending = VATPer != 0 ? gstcalcvalue : Math.Round((100 * gstcalcvalue) / (100 + ExpPer), 8);
-                    ExpAmt = Math.Round(geetpending * ExpPer / 100, 2);
-                    gstcalcvalue = geetpending;
+                    decimal beforeExpTax = VATPer != 0 ? gstcalcvalue : Math.Round((100 * gstcalcvalue) / (100 + ExpPer), 8);
+                    ExpAmt = Math.Round(beforeExpTax * ExpPer / 100, 2);
+                    gstcalcvalue = beforeExpTax;
                 }
                 else if (VATPer == 0)
                 {
@@ -299,9 +299,9 @@ namespace GalnoTix.UserSide
                     // Scheme was taken off the gross value, so it is grossed back up. A 10% scheme
                     // on 900 gives 900 / 90 = 10 per cent, SchemeAmt = 100, and a pre-scheme value
                     // of 1000. A SchemePer of 100 divides by zero.
-                    decimal geetpending = Math.Round((gstcalcvalue) / (100 - SchemePer), 8);
-                    SchemeAmt = Math.Round(geetpending * (SchemePer), 2);
-                    gstcalcvalue = geetpending * 100;
+                    decimal beforeSchemeTax = Math.Round((gstcalcvalue) / (100 - SchemePer), 8);
+                    SchemeAmt = Math.Round(beforeSchemeTax * (SchemePer), 2);
+                    gstcalcvalue = beforeSchemeTax * 100;
                 }
                 else
                 {
@@ -313,9 +313,9 @@ namespace GalnoTix.UserSide
                     // The discount is grossed back the same way as scheme. It runs after scheme
                     // because in the forward path the discount is applied first. A DisPer of 100
                     // divides by zero.
-                    decimal geetpending = Math.Round(gstcalcvalue / (100 - DisPer), 8);
-                    DisAmt = Math.Round(geetpending * (DisPer), 2);
-                    gstcalcvalue = geetpending * 100;
+                    decimal beforeDisc = Math.Round(gstcalcvalue / (100 - DisPer), 8);
+                    DisAmt = Math.Round(beforeDisc * (DisPer), 2);
+                    gstcalcvalue = beforeDisc * 100;
                 }
                 else
                 {

@@ -309,7 +309,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ls = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 // Text the picker cannot match is cleared and focus is kept here until a valid
@@ -325,7 +324,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ls = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = ""; cmb_account.Focus();

@@ -216,7 +216,6 @@ namespace GalnoTix.UserSide
 
         private void cmbSalesman_LostFocus(object sender, RoutedEventArgs e)   // this method is used for add temporary salesman
         {
-            var salesmanSelectedValue = this.cmbSalesman.SelectedValue;
             // Text typed that matches no entry leaves SelectedIndex at -1. The text is cleared and
             // focus kept so an invalid salesman cannot stay in the box.
             if (this.cmbSalesman.Text != "" && this.cmbSalesman.SelectedIndex == -1)
@@ -257,7 +256,6 @@ namespace GalnoTix.UserSide
 
         private void cmbMainType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            int selectedIndex = cmbMainType.SelectedIndex;
         }
 
         private void chkAllAccount_Checked(object sender, RoutedEventArgs e)

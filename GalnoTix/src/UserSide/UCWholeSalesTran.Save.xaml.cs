@@ -551,7 +551,7 @@ namespace GalnoTix.UserSide
                 }
 
                 item.wholesales_master_id = wholesales_main.id;
-                PropGetSet.CreateLederList(7, item, createvalidlist, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, itemspec);
+                PropGetSet.CreateLederList((long)SaleEntities.WholeSale, item, createvalidlist, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, itemspec);
                 // Items brought in from a delivery challan skip the stock update, but they are
                 // still listed and still posted to the ledger.
                 if (item.SDC_tran_id != null && item.SDC_tran_id != 0)
@@ -564,11 +564,11 @@ namespace GalnoTix.UserSide
             {
                 if (item.plusminus == "+")
                 {
-                    createvalidlist.Add(PropGetSet.InsertLedgerList(7, 24, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false, "", 1));
+                    createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, 24, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false, "", 1));
                 }
                 else
                 {
-                    createvalidlist.Add(PropGetSet.InsertLedgerList(7, 23, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, "", 1));
+                    createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, 23, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, "", 1));
                 }
             }
 
@@ -581,11 +581,11 @@ namespace GalnoTix.UserSide
                     var upd = vm.ac_master_tbl.FirstOrDefault(r => r.Name.Trim() == item.perticular.Trim());
                     if (item.plusminus == "+")
                     {
-                        createvalidlist.Add(PropGetSet.InsertLedgerList(7, upd.id, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false, "", 1));
+                        createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, upd.id, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false, "", 1));
                     }
                     else
                     {
-                        createvalidlist.Add(PropGetSet.InsertLedgerList(7, upd.id, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, "", 1));
+                        createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, upd.id, item.amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, "", 1));
                     }
                 }
 
@@ -628,14 +628,14 @@ namespace GalnoTix.UserSide
             // The customer line carries the full gross amount plus any overdue interest. It goes
             // in after the tax and charge lines so that all of the invoice's postings reach
             // LedgerEntry together.
-            createvalidlist.Add(PropGetSet.InsertLedgerList(7, wholesales_main.account_id, wholesales_main.gross_amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, itemslist, 1, "", Penalitycharge));
+            createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, wholesales_main.account_id, wholesales_main.gross_amount, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true, itemslist, 1, "", Penalitycharge));
 
             if (wholesales_main.cash_paid != 0)
             {
                 // Cash paid at the time of sale gives two postings for the same amount with
                 // opposite flags.
-                createvalidlist.Add(PropGetSet.InsertLedgerList(7, 3, wholesales_main.cash_paid, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true));
-                createvalidlist.Add(PropGetSet.InsertLedgerList(7, wholesales_main.account_id, wholesales_main.cash_paid, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false));
+                createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, 3, wholesales_main.cash_paid, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true));
+                createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, wholesales_main.account_id, wholesales_main.cash_paid, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false));
             }
 
             // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
@@ -643,16 +643,16 @@ namespace GalnoTix.UserSide
             {
                 if (wholesales_main.round_off > 0)
                 {
-                    createvalidlist.Add(PropGetSet.InsertLedgerList(7, 22, wholesales_main.round_off, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false));
+                    createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, 22, wholesales_main.round_off, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, false));
                 }
                 else
                 {
-                    createvalidlist.Add(PropGetSet.InsertLedgerList(7, 22, wholesales_main.round_off * reciprocal, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true));
+                    createvalidlist.Add(PropGetSet.InsertLedgerList((long)SaleEntities.WholeSale, 22, wholesales_main.round_off * reciprocal, wholesales_main.tr_no, wholesales_main.ref_no, wholesales_main.tr_date, null, wholesales_main.id, true));
                 }
             }
 
 
-            PropGetSet.LedgerEntry(7, createvalidlist, wholesales_main.id);
+            PropGetSet.LedgerEntry((long)SaleEntities.WholeSale, createvalidlist, wholesales_main.id);
 
             PropGetSet.DeleteUnusedStock(7, wholesales_main.id, vm);
 
