@@ -17,7 +17,7 @@ namespace GalnoTix.AdminSide
         public PrintSetting()
         {
             this.InitializeComponent();
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(PrintSetting_Loaded);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace GalnoTix.AdminSide
         /// </summary>
         public String printTitle { get; set; }
         public String printPath { get; set; }
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void PrintSetting_Loaded(object sender, RoutedEventArgs e)
         {
             KDECSDBContext db = new KDECSDBContext();
 

@@ -18,10 +18,10 @@ namespace GalnoTix.AdminSide
         public UCBarcodesetting()
         {
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(UCPrintSetting_Loaded);
+            this.Loaded += new RoutedEventHandler(UCBarcodesetting_Loaded);
         }
 
-        void UCPrintSetting_Loaded(object sender, RoutedEventArgs e)
+        void UCBarcodesetting_Loaded(object sender, RoutedEventArgs e)
         {
             // Only the first row is used, since the table is treated as a single setting.
             var k = vm.barcode_sales_setting_tbl.FirstOrDefault();

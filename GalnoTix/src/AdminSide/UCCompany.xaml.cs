@@ -23,7 +23,6 @@ namespace GalnoTix.AdminSide
         {
             InitializeComponent();
 
-            KDECSDBContext db = new KDECSDBContext();
             Loaded += UCCompany_Loaded;
         }
 
@@ -126,7 +125,7 @@ namespace GalnoTix.AdminSide
                 string destFile = path + companynameForDB +".s3db";
                 System.IO.File.Copy(path+cmbTemplate.Text.ToString() + "galnotix_db.s3db", destFile);
 
-                String serversql = ConfigurationManager.AppSettings["AppVersion"];
+                String appVersion = ConfigurationManager.AppSettings["AppVersion"];
                 KDECSDBContext cntx = new KDECSDBContext();
 
                 /////////////////CREATING COMPANY///////////////
@@ -136,7 +135,7 @@ namespace GalnoTix.AdminSide
                 company_data.company_name_for_db = companynameForDB;
                 company_data.company_owner = txtcompanyowner.Text.ToUpper().Trim();
                 company_data.licen_type = cmblicencetype.SelectedIndex;
-                company_data.machine_code = serversql;
+                company_data.machine_code = appVersion;
                 company_data.serial_key = txtserialkey.Text.Trim();
                 company_data.manually_date = dateTimePicker1.SelectedDate;
                 company_data.insert_date = DateTime.Now;
@@ -147,7 +146,7 @@ namespace GalnoTix.AdminSide
                 company_data.period_days = licenceday;
                 cntx.company_cs_tbl.Add(company_data);
                 cntx.SaveChanges();
-                var getcompanyid = cntx.company_cs_tbl.Where(abc => abc.company_name_for_db == companynameForDB).ToList();
+                var getcompanyid = cntx.company_cs_tbl.Where(r => r.company_name_for_db == companynameForDB).ToList();
                 foreach (var s in getcompanyid)
                 {
                     companyid = Convert.ToInt32(s.company_id);
@@ -347,8 +346,6 @@ namespace GalnoTix.AdminSide
             cmblicencetype.Text = "";
             cmblicencetype.Text = "";
             dateTimePicker1.Text = "";
-            KDECSDBContext dbd = new KDECSDBContext();
-            var dataComp = dbd.company_cs_tbl;
 
         }
 

@@ -20,16 +20,16 @@ namespace GalnoTix.AdminSide
         public UCEmailSetting()
         {
             InitializeComponent();
-            var vE = vm.email_setting_tbl.FirstOrDefault();
+            var emailSetting = vm.email_setting_tbl.FirstOrDefault();
             // With no stored settings the fields are left blank, and saving creates the row.
-            if (vE != null)
+            if (emailSetting != null)
             {
-                txt_serverURL.Text = vE.host;
-                txt_SenderId.Text = Convert.ToString(vE.port);
-                txt_userId.Text = vE.from_email;
-                txt_Password.Password = vE.password;
+                txt_serverURL.Text = emailSetting.host;
+                txt_SenderId.Text = Convert.ToString(emailSetting.port);
+                txt_userId.Text = emailSetting.from_email;
+                txt_Password.Password = emailSetting.password;
                 // auto_send is stored as a number; any nonzero value shows as checked.
-                chksales.IsChecked = Convert.ToBoolean(vE.auto_send);
+                chksales.IsChecked = Convert.ToBoolean(emailSetting.auto_send);
             }
         }
 
@@ -37,13 +37,13 @@ namespace GalnoTix.AdminSide
         {
             bool isnew=false;
             // Only the first row is used; the screen keeps a single settings record.
-            var vE = vm.email_setting_tbl.FirstOrDefault();
-            if (vE == null)
+            var emailSetting = vm.email_setting_tbl.FirstOrDefault();
+            if (emailSetting == null)
             {
                 isnew = true;
-                vE = new email_setting_tbl();
+                emailSetting = new email_setting_tbl();
             }
-            vE.host = txt_serverURL.Text;
+            emailSetting.host = txt_serverURL.Text;
             // The Port box must hold an integer; empty or non-numeric text is reported
             // and nothing is saved.
             long port;
@@ -52,15 +52,15 @@ namespace GalnoTix.AdminSide
                 MessageBox.Show("Port must be a number");
                 return;
             }
-            vE.port = port;
-            vE.from_email = txt_userId.Text;
-            vE.password = txt_Password.Password;
+            emailSetting.port = port;
+            emailSetting.from_email = txt_userId.Text;
+            emailSetting.password = txt_Password.Password;
 
             // Stored as 1 for checked and 0 for unchecked or indeterminate.
-            vE.auto_send = (chksales.IsChecked == true ? 1 : 0);
+            emailSetting.auto_send = (chksales.IsChecked == true ? 1 : 0);
             if (isnew)
             {
-                vm.email_setting_tbl.Add(vE);
+                vm.email_setting_tbl.Add(emailSetting);
             }
             vm.SaveChanges();
 

@@ -56,17 +56,17 @@ namespace GalnoTix.AdminSide
                 DataGridCell cellItemsid = grditemfield.GetCell(i, 0);
                 DataGridCell cellName = grditemfield.GetCell(i, 2);
                 DataGridCell cellVisible = grditemfield.GetCell(i, 3);
-                DataGridCell celldisplayname = grditemfield.GetCell(i, 4);
+                DataGridCell cellAllowNull = grditemfield.GetCell(i, 4);
                 TextBlock txtItems_Id = cellItemsid.Content as TextBlock;
                 TextBlock txt_Name = cellName.Content as TextBlock;
                 CheckBox chkVisible = cellVisible.Content as CheckBox;
-                CheckBox chkdisplayname = celldisplayname.Content as CheckBox;
+                CheckBox chkAllowNull = cellAllowNull.Content as CheckBox;
                 // The row is found by the id shown in the cell, not by the bound object.
                 Int64 tblid = Convert.ToInt64(txtItems_Id.Text);
 
 
                 string isvisible = (chkVisible.IsChecked == true) ? "t" : "f";
-                string AllowNull = (chkdisplayname.IsChecked == true) ? "t" : "f";
+                string AllowNull = (chkAllowNull.IsChecked == true) ? "t" : "f";
                 var item_master_field = vb.employee_field_setting_tbl.FirstOrDefault(u => u.id == tblid);
                 if (item_master_field == null) continue;
                 item_master_field.name = txt_Name.Text;

@@ -47,7 +47,7 @@ namespace GalnoTix.AdminSide
                 DataGridCell cellItemsid = grditemfield.GetCell(i, 0);
                 DataGridCell cellName = grditemfield.GetCell(i, 2);
                 DataGridCell cellVisible = grditemfield.GetCell(i, 3);
-                DataGridCell celldisplayname = grditemfield.GetCell(i, 4);
+                grditemfield.GetCell(i, 4);
                 TextBlock txtItems_Id = cellItemsid.Content as TextBlock;
                 TextBlock txt_Name = cellName.Content as TextBlock;
                 CheckBox chkVisible = cellVisible.Content as CheckBox;

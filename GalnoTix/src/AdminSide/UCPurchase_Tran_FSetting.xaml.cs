@@ -62,12 +62,12 @@ namespace GalnoTix.AdminSide
                 // The indexes follow the column order in the XAML; reordering columns there breaks
                 // these lookups.
                 DataGridCell cell_Id = grditemfield.GetCell(i, 0);//0 is column of Id
-                DataGridCell cell_fromtblid = grditemfield.GetCell(i, 2);//2 is column of name
+                DataGridCell cell_name = grditemfield.GetCell(i, 2);//2 is column of name
                 DataGridCell cell_isvisi = grditemfield.GetCell(i, 3);//3 is column of isvisible
                 DataGridCell cell_null = grditemfield.GetCell(i, 4);//4 is column of allow_null
 
                 TextBlock cellcontent_Id = cell_Id.Content as TextBlock;
-                TextBlock cellcontent_fromtblid = cell_fromtblid.Content as TextBlock;
+                TextBlock cellcontent_name = cell_name.Content as TextBlock;
                 CheckBox chkBox_isvisi = cell_isvisi.Content as CheckBox;
                 CheckBox chkBox_null = cell_null.Content as CheckBox;
 
@@ -102,12 +102,12 @@ namespace GalnoTix.AdminSide
 
                 if (query == null) continue;
 
-                query.name = cellcontent_fromtblid.Text;
+                query.name = cellcontent_name.Text;
                 query.is_visible =Convert.ToInt64(isvisi =="t"?1: 0);
                 query.allow_null = Convert.ToInt64(allow_null=="t"?1: 0);
                 // The trimmed text overwrites the untrimmed value set a few lines above, so the
                 // stored name has no surrounding spaces.
-                query.name = cellcontent_fromtblid.Text.Trim();
+                query.name = cellcontent_name.Text.Trim();
                 // The order is one-based: the first grid row gets 1, the fifth gets 5.
                 query.sequence = i+1;
 
@@ -194,17 +194,17 @@ namespace GalnoTix.AdminSide
             // The bound is two below the count so a row never moves past the last real row into
             // the new-item row.
             var maxrow = grditemfield.Items.Count -2;
-            var sikt = grditemfield;
+            var grid = grditemfield;
 
-            if (sikt.SelectedItem == null) return;
+            if (grid.SelectedItem == null) return;
 
             var items = grditemfield.ItemsSource as IEnumerable<purchase_tran_field_setting_tbl>;
             var itemList = items.ToList();
-            var index = sikt.SelectedIndex;
+            var index = grid.SelectedIndex;
 
             if (index < maxrow)
             {
-                var selected = (sikt.SelectedItem as purchase_tran_field_setting_tbl);
+                var selected = (grid.SelectedItem as purchase_tran_field_setting_tbl);
                 itemList.RemoveAt(index);
                 itemList.Insert(index + 1, selected);
 
@@ -212,29 +212,29 @@ namespace GalnoTix.AdminSide
                 // grid redraw.
                 grditemfield.ItemsSource = itemList;
                 // Selection follows the moved row so repeated clicks keep moving the same field.
-                sikt.SelectedIndex = index + 1;
+                grid.SelectedIndex = index + 1;
             }
         }
 
         private void Up_click(object sender, RoutedEventArgs e)
         {
-            var sico = grditemfield;
+            var grid = grditemfield;
 
-            if (sico.SelectedItem == null) return;
+            if (grid.SelectedItem == null) return;
 
             var items = grditemfield.ItemsSource as IEnumerable<purchase_tran_field_setting_tbl>;
             var itemList = items.ToList();
-            var index = sico.SelectedIndex;
+            var index = grid.SelectedIndex;
 
             // Row 0 cannot move up, and the new-item row is not in the list.
             if (index > 0 && index < itemList.Count)
             {
-                var selected = (sico.SelectedItem as purchase_tran_field_setting_tbl);
+                var selected = (grid.SelectedItem as purchase_tran_field_setting_tbl);
                 itemList.RemoveAt(index);
                 itemList.Insert(index - 1, selected);
 
                 grditemfield.ItemsSource = itemList;
-                sico.SelectedIndex = index - 1;
+                grid.SelectedIndex = index - 1;
             }
         }
 

@@ -21,13 +21,13 @@ namespace GalnoTix.AdminSide
         {
             InitializeComponent();
 
-            var getDatafordddds = new KDEDBContext(PropGetSet.Server).SO_tran_field_setting_tbl.OrderBy(a => a.sequence);
-            this.totalrowsOfitem_master_field_setting_tbl = getDatafordddds.ToList().Count;
+            var fieldRecords = new KDEDBContext(PropGetSet.Server).SO_tran_field_setting_tbl.OrderBy(a => a.sequence);
+            this.totalrowsOfitem_master_field_setting_tbl = fieldRecords.ToList().Count;
             // The array is one slot longer than the row count because of the pre-increment. With 5
             // rows it has 6 slots and the last stays 0.
             this.reserveSeq = new long[++this.totalrowsOfitem_master_field_setting_tbl];
             int rowcount = 0;
-            foreach (SO_tran_field_setting_tbl p in getDatafordddds.ToList())
+            foreach (SO_tran_field_setting_tbl p in fieldRecords.ToList())
             {
                 // sequence.Value throws if any row has a null sequence.
                 this.reserveSeq[rowcount] = p.sequence.Value; rowcount++;
@@ -35,7 +35,7 @@ namespace GalnoTix.AdminSide
 
             // Rows are shown in stored sequence order. The grid position of a row is what becomes
             // its new sequence on save.
-            grditemfield.ItemsSource = getDatafordddds.ToList();
+            grditemfield.ItemsSource = fieldRecords.ToList();
              
         }
 

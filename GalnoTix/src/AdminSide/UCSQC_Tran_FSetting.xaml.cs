@@ -22,19 +22,19 @@ namespace GalnoTix.AdminSide
             InitializeComponent();
 
             // Same layout as the SO screen, but for SQC_tran_field_setting_tbl.
-            var getDatafordddds = new KDEDBContext(PropGetSet.Server).SQC_tran_field_setting_tbl.OrderBy(a => a.sequence);
-            this.totalrowsOfitem_master_field_setting_tbl = getDatafordddds.ToList().Count;
+            var fieldRecords = new KDEDBContext(PropGetSet.Server).SQC_tran_field_setting_tbl.OrderBy(a => a.sequence);
+            this.totalrowsOfitem_master_field_setting_tbl = fieldRecords.ToList().Count;
             // The pre-increment leaves one trailing slot beyond the row count, and that slot stays
             // 0.
             this.reserveSeq = new long[++this.totalrowsOfitem_master_field_setting_tbl];
             int rowcount = 0;
-            foreach (SQC_tran_field_setting_tbl p in getDatafordddds.ToList())
+            foreach (SQC_tran_field_setting_tbl p in fieldRecords.ToList())
             {
                 // A row with a null sequence throws here.
                 this.reserveSeq[rowcount] = p.sequence.Value; rowcount++;
             }
 
-            grditemfield.ItemsSource = getDatafordddds.ToList();
+            grditemfield.ItemsSource = fieldRecords.ToList();
 
         }
 

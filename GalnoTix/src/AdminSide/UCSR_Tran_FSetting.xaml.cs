@@ -71,10 +71,10 @@ namespace GalnoTix.AdminSide
                 CheckBox chkgrd_2 = cellallow_null.Content as CheckBox;
 
                 // `Convert.ToInt64` throws if the id cell text is not a whole number.
-                var primary_id_account2 = Convert.ToInt64(txtCellId.Text);
+                var fieldId = Convert.ToInt64(txtCellId.Text);
                 var is_visible_check = chkgrd_1.IsChecked == true ? "t" : "f";
                 var allow_null_check = chkgrd_2.IsChecked == true ? "t" : "f";
-                var itemMDetails = (cn.SR_tran_field_setting_tbl.Where(Qur => Qur.id == primary_id_account2).Select(x => x)).FirstOrDefault();
+                var itemMDetails = (cn.SR_tran_field_setting_tbl.Where(Qur => Qur.id == fieldId).Select(x => x)).FirstOrDefault();
                 if (itemMDetails == null) continue;
 
                 itemMDetails.name = txtCellFieldName.Text;
@@ -180,8 +180,8 @@ namespace GalnoTix.AdminSide
             // The highest index allowed to move down is `Count - 3`, so the item at `Count - 2`
             // and the last item never move down. For example, with 6 items, only indexes 0 to 3
             // can move.
-            var item_master_field_setting = grditemfield.Items.Count - 2;
-            DataGrid DataGrid1 = (DataGrid)grditemfield;
+            var lastItemIndex = grditemfield.Items.Count - 2;
+            DataGrid DataGrid1 = grditemfield;
             if (DataGrid1.SelectedItem == null)
                 return;
 
@@ -191,7 +191,7 @@ namespace GalnoTix.AdminSide
             var _DataList = _ViewModel.ToList();
 
             int index = DataGrid1.SelectedIndex;
-            if (index < item_master_field_setting)
+            if (index < lastItemIndex)
             {
                 var row = DataGrid1.SelectedItem as SR_tran_field_setting_tbl;
 
@@ -209,7 +209,7 @@ namespace GalnoTix.AdminSide
         /// </summary>
         private void Up_click(object sender, RoutedEventArgs e)
         {
-            DataGrid DataGrid1 = (DataGrid)grditemfield;
+            DataGrid DataGrid1 = grditemfield;
             if (DataGrid1.SelectedItem == null)
                 return;
 

@@ -34,22 +34,22 @@ namespace GalnoTix.AdminSide
             InitializeComponent();
 
             KDEDBContext kd1 = new KDEDBContext(PropGetSet.Server);
-            var itemmass = kd1.sales_tran_field_setting_tbl.OrderBy(a => a.sequence);
+            var fieldRecords = kd1.sales_tran_field_setting_tbl.OrderBy(a => a.sequence);
             // Each ToList runs the query again. The count here and the list bound to the grid come
             // from separate reads.
-            totalrowsOfitem_master_field_setting_tbl = itemmass.ToList().Count();
+            totalrowsOfitem_master_field_setting_tbl = fieldRecords.ToList().Count();
 
             // The += also changes the field, so it ends up as count + 1. With 5 rows the array has
             // 6 slots and slot 5 stays 0.
             reserveSeq = new long[(totalrowsOfitem_master_field_setting_tbl += 1)];
             int i = 0;
-            foreach (var item in itemmass.ToList())
+            foreach (var item in fieldRecords.ToList())
             {
                 // Value throws if any row has a null sequence, so every row must already have one.
                 reserveSeq[i] = (item.sequence).Value;
                 i = i + 1;
             }
-            grditemfield.ItemsSource = itemmass.ToList();
+            grditemfield.ItemsSource = fieldRecords.ToList();
         }
 
         

@@ -58,7 +58,7 @@ namespace GalnoTix.AdminSide
                 DataGridCell cellfield_name = grditemfield.GetCell(i, 2);
 
                 DataGridCell cellis_visible = grditemfield.GetCell(i, 3);
-                DataGridCell cellallow_null = grditemfield.GetCell(i, 4);
+                grditemfield.GetCell(i, 4);
 
                 TextBlock txtCellId = cellid_r1.Content as TextBlock;
                 TextBlock txtCellFieldName = cellfield_name.Content as TextBlock;
@@ -66,9 +66,9 @@ namespace GalnoTix.AdminSide
                 CheckBox chkgrd_1 = cellis_visible.Content as CheckBox;
 
                 // A non-numeric id cell makes `Convert.ToInt64` throw.
-                var primary_id_account2 = Convert.ToInt64(txtCellId.Text);
+                var fieldId = Convert.ToInt64(txtCellId.Text);
                 var is_visible_check = chkgrd_1.IsChecked == true ? "t" : "f";
-                var itemMDetails = (cn.stock_detail_report_field_setting_tbl.Where(Qur => Qur.id == primary_id_account2).Select(x => x)).FirstOrDefault();
+                var itemMDetails = (cn.stock_detail_report_field_setting_tbl.Where(Qur => Qur.id == fieldId).Select(x => x)).FirstOrDefault();
                 if (itemMDetails == null) continue;
 
                 itemMDetails.name = txtCellFieldName.Text;
@@ -166,8 +166,8 @@ namespace GalnoTix.AdminSide
         {
             // Only indexes below `Count - 2` move. For example, with 4 items, only indexes 0 and 1
             // move down.
-            var item_master_field_setting = grditemfield.Items.Count - 2;
-            DataGrid DataGrid1 = (DataGrid)grditemfield;
+            var lastItemIndex = grditemfield.Items.Count - 2;
+            DataGrid DataGrid1 = grditemfield;
             if (DataGrid1.SelectedItem == null)
                 return;
 
@@ -177,7 +177,7 @@ namespace GalnoTix.AdminSide
             var _DataList = _ViewModel.ToList();
 
             int index = DataGrid1.SelectedIndex;
-            if (index < item_master_field_setting)
+            if (index < lastItemIndex)
             {
                 var row = DataGrid1.SelectedItem as stock_detail_report_field_setting_tbl;
 
@@ -195,7 +195,7 @@ namespace GalnoTix.AdminSide
         /// </summary>
         private void Up_click(object sender, RoutedEventArgs e)
         {
-            DataGrid DataGrid1 = (DataGrid)grditemfield;
+            DataGrid DataGrid1 = grditemfield;
             if (DataGrid1.SelectedItem == null)
                 return;
 

@@ -43,7 +43,7 @@ namespace GalnoTix.AdminSide
         }
         private void btnsave_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            KDEDBContext hdset = new KDEDBContext(PropGetSet.Server);
+            KDEDBContext db = new KDEDBContext(PropGetSet.Server);
             // The loop stops one short of Items.Count, leaving out the last item, which matches
             // Down_click never moving past that point.
             for (int cnt = 0; cnt < grditemfield.Items.Count - 1; cnt++)
@@ -57,24 +57,24 @@ namespace GalnoTix.AdminSide
 
                 // Values are read from the cells rather than the bound rows, so each row must be
                 // realised; GetCell scrolls it into view when virtualised.
-                TextBlock Fromtblid = cell_1.Content as TextBlock;
+                TextBlock txtId = cell_1.Content as TextBlock;
                 TextBlock fname = cell_2.Content as TextBlock;
                 CheckBox visible = cell_5.Content as CheckBox;
                 CheckBox allow_null = cell_6.Content as CheckBox;
-                long id_ = Convert.ToInt64(Fromtblid.Text);
+                long id_ = Convert.ToInt64(txtId.Text);
                 string visible_ = visible.IsChecked == true ? "t" : "f";
                 string allow_null_ = allow_null.IsChecked == true ? "t" : "f";
 
-                wcash_sales_tran_field_setting_tbl hdset_ = hdset.wcash_sales_tran_field_setting_tbl.FirstOrDefault(u => u.id == id_);
-                if (hdset_ == null) continue;
-                hdset_.name = fname.Text;
-                hdset_.is_visible = Convert.ToInt64(visible_ == "t" ? 1 : 0);
-                hdset_.allow_null = Convert.ToInt64(allow_null_ == "t" ? 1 : 0);
+                wcash_sales_tran_field_setting_tbl fieldSetting = db.wcash_sales_tran_field_setting_tbl.FirstOrDefault(u => u.id == id_);
+                if (fieldSetting == null) continue;
+                fieldSetting.name = fname.Text;
+                fieldSetting.is_visible = Convert.ToInt64(visible_ == "t" ? 1 : 0);
+                fieldSetting.allow_null = Convert.ToInt64(allow_null_ == "t" ? 1 : 0);
                 // Sequence is rewritten from the grid position, so rows moved with Up and Down
                 // save as 1, 2, 3 in their shown order.
-                hdset_.sequence = cnt + 1;
+                fieldSetting.sequence = cnt + 1;
                 // Saving per row means rows before a failure stay saved.
-                hdset.SaveChanges();
+                db.SaveChanges();
 
             }
             System.Windows.MessageBox.Show("Setting Saved Successfully");

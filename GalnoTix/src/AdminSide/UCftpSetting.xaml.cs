@@ -16,14 +16,14 @@ namespace GalnoTix.AdminSide
         {
             InitializeComponent();
             // Only the first row of the table is used as the setting.
-            var smtp = obj.ftp_setting_tbl.FirstOrDefault();
-            if (smtp != null)
+            var ftp = obj.ftp_setting_tbl.FirstOrDefault();
+            if (ftp != null)
             {
-                txt_serverURL.Text = smtp.host;
-                txt_SenderId.Text = Convert.ToString(smtp.port);
-                txt_userId.Text = smtp.from_email;
-                txt_Password.Password = smtp.password;
-                chksales.IsChecked = Convert.ToBoolean( smtp.auto_send);
+                txt_serverURL.Text = ftp.host;
+                txt_SenderId.Text = Convert.ToString(ftp.port);
+                txt_userId.Text = ftp.from_email;
+                txt_Password.Password = ftp.password;
+                chksales.IsChecked = Convert.ToBoolean( ftp.auto_send);
             }
         }
 

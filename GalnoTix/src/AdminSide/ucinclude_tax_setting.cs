@@ -19,9 +19,9 @@ namespace GalnoTix.AdminSide
             InitializeComponent();
             // Rows are read once at construction; later database changes show only after the
             // control is rebuilt.
-            var ave = from a in new KDEDBContext(PropGetSet.Server).include_tax_setting select a;
-            totalrowsOfitem_master_field_setting_tbl = (ave).ToList().Count;
-            grditemfield.ItemsSource = (ave).ToList();
+            var taxSettings = from a in new KDEDBContext(PropGetSet.Server).include_tax_setting select a;
+            totalrowsOfitem_master_field_setting_tbl = (taxSettings).ToList().Count;
+            grditemfield.ItemsSource = (taxSettings).ToList();
             // With the placeholder row turned off, every grid item is a stored row, so the save
             // loop below covers all of Items.
             grditemfield.CanUserAddRows = false;
@@ -42,20 +42,20 @@ namespace GalnoTix.AdminSide
                 // Reordering the columns there changes which cell is read here.
                 var selectedcell = grditemfield.GetCell(j, 0);
                 var selectedcellname = grditemfield.GetCell(j, 1);
-                var DC_Tran_A_F = grditemfield.GetCell(j, 2);
+                var cellInclude = grditemfield.GetCell(j, 2);
 
                 var txtfrom_tbl_id = selectedcell.Content as TextBlock;
                 var txtname = selectedcellname.Content as TextBlock;
-                var chkIsVisible = DC_Tran_A_F.Content as CheckBox;
+                var chkInclude = cellInclude.Content as CheckBox;
 
                 long Fromtblid = Convert.ToInt64(txtfrom_tbl_id.Text);
-                var isvisible = chkIsVisible.IsChecked == true ? "t" : "f";
+                var include = chkInclude.IsChecked == true ? "t" : "f";
                 
                 var r = (from a in db.include_tax_setting where a.id == Fromtblid select a).FirstOrDefault();
                 r.Name = txtname.Text;
                 // A checked box stores true and anything else stores false, so an indeterminate
                 // box is saved as false.
-                r.include = Convert.ToBoolean(isvisible == "t" ? 1 : 0);
+                r.include = Convert.ToBoolean(include == "t" ? 1 : 0);
                 db.SaveChanges();
             }
             MessageBox.Show("Setting Saved Successfully");

@@ -21,9 +21,9 @@ namespace GalnoTix.AdminSide
         {
             InitializeComponent();
             // Loaded once when the control is constructed and not refreshed afterwards.
-            var ave = from a in new KDEDBContext(PropGetSet.Server).modules_selection select a;
-            totalrowsOfitem_master_field_setting_tbl = (ave).ToList().Count;
-            grditemfield.ItemsSource = (ave).ToList();
+            var modules = from a in new KDEDBContext(PropGetSet.Server).modules_selection select a;
+            totalrowsOfitem_master_field_setting_tbl = (modules).ToList().Count;
+            grditemfield.ItemsSource = (modules).ToList();
         }
         /// <summary>
         /// With Control held, every key falls to the empty default case, so this handler currently

@@ -20,18 +20,18 @@ namespace GalnoTix.AdminSide
         {
             InitializeComponent();
             // Rows are ordered by sequence, so the grid opens in the saved field order.
-            var ave = from a in new KDEDBContext(PropGetSet.Server).PO_tran_field_setting_tbl orderby a.sequence select a;
-            totalrowsOfitem_master_field_setting_tbl = (ave).ToList().Count;
+            var fieldRecords = from a in new KDEDBContext(PropGetSet.Server).PO_tran_field_setting_tbl orderby a.sequence select a;
+            totalrowsOfitem_master_field_setting_tbl = (fieldRecords).ToList().Count;
             // The array holds one slot more than the number of rows.
             reserveSeq = new long[++totalrowsOfitem_master_field_setting_tbl];
             int i = 0;
-            foreach (var item_set in (ave).ToList())
+            foreach (var item_set in (fieldRecords).ToList())
             {
                 // Every row must have a sequence here, because .Value throws on a null.
                 reserveSeq[i] = item_set.sequence.Value;
                 i++;
             }
-            grditemfield.ItemsSource = (ave).ToList();
+            grditemfield.ItemsSource = (fieldRecords).ToList();
         }
         /// <summary>
         /// Saves the display name, the visibility, the allow-null flag and the order. The order
@@ -49,12 +49,12 @@ namespace GalnoTix.AdminSide
                 // Column 1 (Field) is skipped. Columns 0, 2, 3 and 4 are Id, Display Name, Visible
                 // and Allow Null.
                 var selectedcellname = grditemfield.GetCell(j, 2);
-                var DC_Tran_A_F = grditemfield.GetCell(j, 3);
+                var cellVisible = grditemfield.GetCell(j, 3);
                 var allow_null = grditemfield.GetCell(j, 4);
 
                 var txtfrom_tbl_id = selectedcell.Content as TextBlock;
                 var txtname = selectedcellname.Content as TextBlock;
-                var chkIsVisible = DC_Tran_A_F.Content as CheckBox;
+                var chkIsVisible = cellVisible.Content as CheckBox;
                 var chkAllow_null = allow_null.Content as CheckBox;
 
                 long Fromtblid = Convert.ToInt64(txtfrom_tbl_id.Text);

@@ -17,10 +17,10 @@ namespace GalnoTix.AdminSide
         public UCWorkingYear()
         {
             InitializeComponent();
-            this.Loaded += UCYearClosed_Loaded;
+            this.Loaded += UCWorkingYear_Loaded;
         }
 
-        private void UCYearClosed_Loaded(object sender, RoutedEventArgs e)
+        private void UCWorkingYear_Loaded(object sender, RoutedEventArgs e)
         {
             foreach (var item in vm.working_year_tbl.ToList())
             {
@@ -45,9 +45,9 @@ namespace GalnoTix.AdminSide
             {
                 item.status = 0;
             }
-            var Year = cmbYear.SelectedItem as string;
+            var yearSpan = cmbYear.SelectedItem as string;
             // The year before the dash is the stored working_year.
-            int year = Convert.ToInt32(Year.Split('-')[0]);
+            int year = Convert.ToInt32(yearSpan.Split('-')[0]);
             working_year_tbl wy = vm.working_year_tbl.FirstOrDefault(r => r.working_year == year);
             // With no match every year stays cleared at status 0.
             if (wy != null)

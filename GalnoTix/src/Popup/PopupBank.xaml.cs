@@ -22,8 +22,8 @@ namespace GalnoTix.Popup
         {
             PropGetSet.FromMain = 1;
             InitializeComponent();
-            UCBankMaster oUCUsrMst = new UCBankMaster();
-            ContentHolder1.Content = oUCUsrMst;
+            UCBankMaster bankMaster = new UCBankMaster();
+            ContentHolder1.Content = bankMaster;
         }
     }
 }

@@ -28,14 +28,14 @@ namespace GalnoTix.Popup
 
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
-            var _product = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
-            grdItem.ItemsSource = _product.ToList();
+            var entries = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to);
+            grdItem.ItemsSource = entries.ToList();
 
             grdItem.CanUserAddRows = false;
             grdItem.CanUserDeleteRows = false;
             grdItem.IsReadOnly = true;
             grdItem.PreviewKeyDown += new KeyEventHandler(GrdItem_PreviewKeyDown);
-            sum(_product);
+            sum(entries);
             PreviewKeyDown += new KeyEventHandler(HandleEsc);
         }
 
@@ -130,7 +130,7 @@ namespace GalnoTix.Popup
             {
                 return;
             }
-            var _product = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to).AsQueryable();
+            var entries = vm.vw_bank_entry.Where(r => r.TrDate >= from && r.TrDate <= to).AsQueryable();
             // account_id stays 0 when the search text is not a whole number, so the Account_Id
             // test then matches only account 0.
             long account_id = 0;
@@ -147,23 +147,23 @@ namespace GalnoTix.Popup
                 // selects PaymentMode 1; such text is not also matched against RefNo or Name.
                 if (txtSearch.Text.ToLower().Contains("deposit"))
                 {
-                    _product = _product.Where(r => r.PaymentMode == 0).AsQueryable();
+                    entries = entries.Where(r => r.PaymentMode == 0).AsQueryable();
                 }
                 else if (txtSearch.Text.ToLower().Contains("withdraw"))
                 {
-                    _product = _product.Where(r => r.PaymentMode == 1).AsQueryable();
+                    entries = entries.Where(r => r.PaymentMode == 1).AsQueryable();
                 }
                 else
                 {
-                    _product = _product.Where(r => r.RefNo.Contains(txtSearch.Text)|| r.Account_Id==account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower())).AsQueryable();
+                    entries = entries.Where(r => r.RefNo.Contains(txtSearch.Text)|| r.Account_Id==account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower())).AsQueryable();
 
                 }
             }
-            if (_product != null)
+            if (entries != null)
             {
-                grdItem.ItemsSource = _product.ToList();
+                grdItem.ItemsSource = entries.ToList();
              
-                sum(_product);
+                sum(entries);
             }
             else
             {

@@ -81,21 +81,21 @@ namespace GalnoTix.Popup
                     {
 
                         //////////////////* sales in qty *////////////////////
-                        var item = new { item = selecteditem as vw_cash_sales_tran_main };
+                        var cash_sale = selecteditem as vw_cash_sales_tran_main;
                         // This query is deferred: it is enumerated here to restore quantities and
                         // again by RemoveRange below, so both passes see the same lines only
                         // because SaveChanges has not yet run.
-                        var cash_purchase_lines = vm.cash_sales_tran_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
+                        var cash_sales_lines = vm.cash_sales_tran_tbl.Where(r => r.cash_sales_master_id == cash_sale.Id);
                         // Lines are copied here because after the first SaveChanges the query
                         // above returns nothing, and the second pass still needs each line's
                         // linked order, quotation and delivery note ids.
                         List<cash_sales_tran_tbl> list_cash_sales_tran_tbl = new List<cash_sales_tran_tbl>();
-                        if (cash_purchase_lines != null)
+                        if (cash_sales_lines != null)
                         {
-                            foreach (var po_remove in cash_purchase_lines)
+                            foreach (var line in cash_sales_lines)
                             {
-                                list_cash_sales_tran_tbl.Add(po_remove);
-                                var SO_tran_main_update_remove_qty = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
+                                list_cash_sales_tran_tbl.Add(line);
+                                var SO_tran_main_update_remove_qty = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == line.SO_master_id);
                                 if (SO_tran_main_update_remove_qty != null)
                                 {
                                     // Any cash sale line drawn from this sales order means it is
@@ -103,50 +103,50 @@ namespace GalnoTix.Popup
                                     // having remaining quantity rather than recomputed.
                                     SO_tran_main_update_remove_qty.remaining_qty = 1;
                                 }
-                                var SO_tran_update_remove_qty = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
+                                var SO_tran_update_remove_qty = vm.SO_tran_tbl.FirstOrDefault(r => r.id == line.SO_tran_id);
                                 if (SO_tran_update_remove_qty != null)
                                 {
                                     // Adds the deleted line's quantity back onto the linked order
                                     // line, e.g. remaining 2 plus a deleted Qty of 3 gives 5.
-                                    SO_tran_update_remove_qty.remaining_qty = SO_tran_update_remove_qty.remaining_qty + po_remove.Qty;
+                                    SO_tran_update_remove_qty.remaining_qty = SO_tran_update_remove_qty.remaining_qty + line.Qty;
                                     // Counts cash sale lines from other entries that still draw on
                                     // the same sales order; only when none remain does the order
                                     // line go back to status 1.
-                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id && r.cash_sales_master_id != item.item.Id).Count();
+                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SO_master_id == line.SO_master_id && r.cash_sales_master_id != cash_sale.Id).Count();
                                     if (total_value == 0)
                                     {
                                         SO_tran_update_remove_qty.status = 1;
                                     }
                                 }
-                                var SQC_tran_main_update_remove_qty = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
+                                var SQC_tran_main_update_remove_qty = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == line.SQC_master_id);
                                 if (SQC_tran_main_update_remove_qty != null)
                                 {
                                     SQC_tran_main_update_remove_qty.remaining_qty = 1;
                                 }
-                                var SQC_tran_update_remove_qty = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SQC_tran_id);
+                                var SQC_tran_update_remove_qty = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == line.SQC_tran_id);
                                 if (SQC_tran_update_remove_qty != null)
                                 {
-                                    SQC_tran_update_remove_qty.remaining_qty = SQC_tran_update_remove_qty.remaining_qty + po_remove.Qty;
+                                    SQC_tran_update_remove_qty.remaining_qty = SQC_tran_update_remove_qty.remaining_qty + line.Qty;
                                     // Same rule for quotations: status returns to 1 only when no
                                     // other cash sale entry still references this quotation.
-                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id && r.cash_sales_master_id != item.item.Id).Count();
+                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SQC_master_id == line.SQC_master_id && r.cash_sales_master_id != cash_sale.Id).Count();
                                     if (total_value == 0)
                                     {
                                         SQC_tran_update_remove_qty.status = 1;
                                     }
                                 }
-                                var SDC_tran_main_update_remove_qty = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
+                                var SDC_tran_main_update_remove_qty = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == line.SDC_master_id);
                                 if (SDC_tran_main_update_remove_qty != null)
                                 {
                                     SDC_tran_main_update_remove_qty.remaining_qty = 1;
                                 }
-                                var SDC_tran_update_remove_qty = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SDC_tran_id);
+                                var SDC_tran_update_remove_qty = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == line.SDC_tran_id);
                                 if (SDC_tran_update_remove_qty != null)
                                 {
-                                    SDC_tran_update_remove_qty.remaining_qty = SDC_tran_update_remove_qty.remaining_qty + po_remove.Qty;
+                                    SDC_tran_update_remove_qty.remaining_qty = SDC_tran_update_remove_qty.remaining_qty + line.Qty;
                                     // Same rule for delivery notes: status returns to 1 only when
                                     // no other cash sale entry still references this delivery note.
-                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id && r.cash_sales_master_id != item.item.Id).Count();
+                                    int total_value = vm.cash_sales_tran_tbl.Where(r => r.SDC_master_id == line.SDC_master_id && r.cash_sales_master_id != cash_sale.Id).Count();
                                     if (total_value == 0)
                                     {
                                         SDC_tran_update_remove_qty.status = 1;
@@ -156,28 +156,28 @@ namespace GalnoTix.Popup
                         }
                         // Lines are removed before the header so the header delete is not blocked
                         // by child rows still pointing at it.
-                        vm.cash_sales_tran_tbl.RemoveRange(cash_purchase_lines);
-                        var cash_purchase_main_lines = vm.cash_sales_tran_main_tbl.FirstOrDefault(r => r.id == item.item.Id);
-                        vm.cash_sales_tran_main_tbl.Remove(cash_purchase_main_lines);
+                        vm.cash_sales_tran_tbl.RemoveRange(cash_sales_lines);
+                        var cash_sales_main = vm.cash_sales_tran_main_tbl.FirstOrDefault(r => r.id == cash_sale.Id);
+                        vm.cash_sales_tran_main_tbl.Remove(cash_sales_main);
 
-                        var sales_tran_taxes_tran_tbl = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
+                        var sales_tran_taxes_tran_tbl = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == cash_sale.Id);
                         if (sales_tran_taxes_tran_tbl != null)
                         {
                             vm.cash_sales_taxes_tran_tbl.RemoveRange(sales_tran_taxes_tran_tbl);
                         }
-                        var cash_sales_Additional_info_tbl = vm.cash_sales_Additional_info_tbl.Where(r => r.cash_sales_master_id == item.item.Id);
+                        var cash_sales_Additional_info_tbl = vm.cash_sales_Additional_info_tbl.Where(r => r.cash_sales_master_id == cash_sale.Id);
                         if (cash_sales_Additional_info_tbl != null)
                         {
                             vm.cash_sales_Additional_info_tbl.RemoveRange(cash_sales_Additional_info_tbl);
                         }
                         // Ledger and stock rows are matched by entity type as well as id, because
                         // tran_main_id and entity_master_id are shared across document types.
-                        var ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.item.Id && r.entity_type_id == (long)EntityTypeEnum.Cash_Sales);
+                        var ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == cash_sale.Id && r.entity_type_id == (long)EntityTypeEnum.Cash_Sales);
                         if (ledger_tran_tbl != null)
                         {
                             vm.ledger_tran_tbl.RemoveRange(ledger_tran_tbl);
                         }
-                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.cash_sales_tran_main_tbl && r.entity_master_id == item.item.Id);
+                        var stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.cash_sales_tran_main_tbl && r.entity_master_id == cash_sale.Id);
                         if (stock_tran_tbl != null)
                         {
                             vm.stock_tran_tbl.RemoveRange(stock_tran_tbl);

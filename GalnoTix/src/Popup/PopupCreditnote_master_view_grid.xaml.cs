@@ -23,10 +23,8 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // The default range spans the financial year from 1 April of the current year to 31
             // March of the next, written in the current culture's short date format.
-            string tt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = tt;
-            string tt1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = tt1;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             // The first load applies the From and To dates as later searches do.
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
@@ -82,13 +80,13 @@ namespace GalnoTix.Popup
                     switch (rsltMessageBox)
                     {
                         case MessageBoxResult.Yes:
-                            var items = grid.SelectedItem as vw_creditnote_entry;
-                            var v = vm.creditnote_entry_tbl.Where(r => r.id == items.Id).FirstOrDefault();
-                            vm.creditnote_entry_tbl.Remove(v);
+                            var item = grid.SelectedItem as vw_creditnote_entry;
+                            var entry = vm.creditnote_entry_tbl.Where(r => r.id == item.Id).FirstOrDefault();
+                            vm.creditnote_entry_tbl.Remove(entry);
                             // Ledger postings for this credit note are matched by the entry id and
                             // entity type 13. They are marked for removal before SaveChanges, so
                             // the entry and its postings are saved together.
-                            var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == items.Id && r.entity_type_id == 13).ToList();
+                            var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 13).ToList();
                             if (ledger != null)
                             {
                                 vm.ledger_tran_tbl.RemoveRange(ledger);

@@ -21,8 +21,8 @@ namespace GalnoTix.Popup
         public PopupEmployeeAccount(string param)
         {
             InitializeComponent();
-            UCEmployee _window1 = new UCEmployee();
-            this.ContentHolder1.Content = _window1;
+            UCEmployee employee = new UCEmployee();
+            this.ContentHolder1.Content = employee;
         }
     }
 }

@@ -23,8 +23,8 @@ namespace GalnoTix.Popup
         {
             PropGetSet.FromMain = 1;
             InitializeComponent();
-            UCExpenseMaster oUCUsrMst = new UCExpenseMaster();
-            ContentHolder1.Content = oUCUsrMst;
+            UCExpenseMaster expenseMaster = new UCExpenseMaster();
+            ContentHolder1.Content = expenseMaster;
         }
     }
 }

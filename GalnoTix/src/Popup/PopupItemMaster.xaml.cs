@@ -20,8 +20,8 @@ namespace GalnoTix.Popup
             // that construction. The parameterless constructor leaves it unchanged.
             PropGetSet.FromMain = 1L;
             InitializeComponent();
-            UCItemMaster _window1 = new UCItemMaster();
-            this.ContentHolder1.Content = _window1;
+            UCItemMaster itemMaster = new UCItemMaster();
+            this.ContentHolder1.Content = itemMaster;
         }
     }
 }

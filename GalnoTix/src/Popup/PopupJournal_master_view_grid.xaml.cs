@@ -22,11 +22,9 @@ namespace GalnoTix.Popup
 
             // The default range spans one financial year running 1 April to 31 March, written in
             // the current culture's short date format.
-            string current_date1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = current_date1;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
 
-            string current_date2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = current_date2;
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             // The first load and its totals are filtered by these dates, as a search is.
             DateTime from = Convert.ToDateTime(txt_from.Text);
@@ -79,10 +77,10 @@ namespace GalnoTix.Popup
                         var item = grid.SelectedItem as vw_journal_main;
                         // Where never returns null, so RemoveRange always runs with whatever rows
                         // match the selected id.
-                        var journal_id = vm.journal_tran_tbl.Where(r => r.journal_master_id == item.Id);
-                        if (journal_id !=null)
+                        var journal_trans = vm.journal_tran_tbl.Where(r => r.journal_master_id == item.Id);
+                        if (journal_trans !=null)
                         {
-                            vm.journal_tran_tbl.RemoveRange(journal_id);
+                            vm.journal_tran_tbl.RemoveRange(journal_trans);
 
                         }                        
                         var journal_main_data = vm.journal_main_tbl.FirstOrDefault(r => r.id == item.Id);
@@ -91,10 +89,10 @@ namespace GalnoTix.Popup
                         // Ledger postings for this voucher are those whose tran_main_id is the
                         // voucher id and whose entity_type_id is 17; they are saved in the same
                         // SaveChanges as the journal rows, and the grid then reloads.
-                        var ledgr_id = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 17);
-                        if (ledgr_id != null)
+                        var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 17);
+                        if (ledger != null)
                         {
-                            vm.ledger_tran_tbl.RemoveRange(ledgr_id);
+                            vm.ledger_tran_tbl.RemoveRange(ledger);
                         }
                         vm.SaveChanges();
                         btnSearch_Click(null, null);

@@ -21,10 +21,8 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // The default range is the year from 1 April of CurrentYear to 31 March of the next
             // year, written in the current culture's short date format.
-            var current_year = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = current_year.ToString();
-            var current_year1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = current_year1.ToString();
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             // The first load applies the date range filter, as a search does.
             DateTime dtfrom = Convert.ToDateTime(txt_from.Text);
             DateTime dtto = Convert.ToDateTime(txt_to.Text);

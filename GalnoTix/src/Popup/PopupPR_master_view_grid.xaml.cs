@@ -253,8 +253,8 @@ namespace GalnoTix.Popup
 			}
 			if (e.PropertyName == "TrDate" || e.PropertyName == "DueDate")
 			{
-				var _sender = e.Column as DataGridTextColumn;
-				_sender.Binding.StringFormat = "dd/MM/yyyy";
+				var column = e.Column as DataGridTextColumn;
+				column.Binding.StringFormat = "dd/MM/yyyy";
 			}
 		}
 
@@ -280,15 +280,15 @@ namespace GalnoTix.Popup
 				object item = grdItem.SelectedItem;
 				if (item == null) return;
 
-				vw_PR_tran_main _pr_tran_main_id = item as vw_PR_tran_main;
+				vw_PR_tran_main _pr_tran_main = item as vw_PR_tran_main;
 
-				if (_pr_tran_main_id.status == 0)
+				if (_pr_tran_main.status == 0)
 				{
 					System.Windows.MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ");
 					return;
 				}
 
-				string _id = _pr_tran_main_id.Id.ToString();
+				string _id = _pr_tran_main.Id.ToString();
 
 				if (_id == "") return;
 

@@ -22,20 +22,18 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // The default range is one financial year, running from 1 April of CurrentYear to 31
             // March of the next, written in the current culture's short date format.
-            string frst = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = frst;
-            string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = to;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             var fromDate = Convert.ToDateTime(txt_from.Text);
             var toDate = Convert.ToDateTime(txt_to.Text);
-            var ss = vm.vw_payment_entry.Where(r => ((r.TrDate) >= fromDate) && ((r.TrDate) <= toDate));
+            var items = vm.vw_payment_entry.Where(r => ((r.TrDate) >= fromDate) && ((r.TrDate) <= toDate));
             // The grid starts with the voucher rows in the date range; the search text applies once
             // it changes.
-            grdItem.ItemsSource = ss.ToList();
+            grdItem.ItemsSource = items.ToList();
 
             grdItem.PreviewKeyDown += GrdItem_PreviewKeyDown;
             // Count and Sum each run as a separate query over the same filtered view.
-            sum(ss);
+            sum(items);
             this.PreviewKeyDown += HandleEsc;
 
         }
@@ -79,15 +77,15 @@ namespace GalnoTix.Popup
                             // The grid rows are view records, so the matching table row is looked
                             // up by Id before it is removed.
                             var item = dataGrid.SelectedItem as GalnoTix.model.vw_payment_entry;
-                            var setup = vm.payment_entry_tbl.FirstOrDefault(r => r.id == item.Id);
-                            vm.payment_entry_tbl.Remove(setup);
+                            var entry = vm.payment_entry_tbl.FirstOrDefault(r => r.id == item.Id);
+                            vm.payment_entry_tbl.Remove(entry);
 
                             // Only ledger rows with entity_type_id 11 that point at this voucher's
                             // Id are removed.
-                            var advance_entry = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 11);
-                            if (advance_entry != null)
+                            var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 11);
+                            if (ledger != null)
                             {
-                                vm.ledger_tran_tbl.RemoveRange(advance_entry);
+                                vm.ledger_tran_tbl.RemoveRange(ledger);
                             }
 
                             // One save removes the voucher and its ledger rows together; the grid

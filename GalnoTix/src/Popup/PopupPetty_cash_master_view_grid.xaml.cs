@@ -73,8 +73,8 @@ namespace GalnoTix.Popup
                         {
                             vm.petty_cash_tran_tbl.RemoveRange(items);
                         }
-                        var itemss = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.petty_cash_main_tbl.Remove(itemss);
+                        var main = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.petty_cash_main_tbl.Remove(main);
 
                         // Only ledger rows of the petty-cash debit entity type that point at this
                         // entry are removed with it.

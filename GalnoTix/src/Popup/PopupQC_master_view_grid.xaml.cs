@@ -23,10 +23,8 @@ namespace GalnoTix.Popup
             InitializeComponent();
             // The range runs over a financial year from 1 April of CurrentYear to 31 March of the
             // next year, written in the current culture's short date format.
-            string d1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = (d1);
-            string d2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = (d2);
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             // The first load takes only the rows in the date range, as btnSearch_Click does.
             DateTime From = Convert.ToDateTime(txt_from.Text);
             DateTime To = Convert.ToDateTime(txt_to.Text);
@@ -80,10 +78,10 @@ namespace GalnoTix.Popup
                     MessageBoxResult result = System.Windows.MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (result == MessageBoxResult.Yes)
                     {
-                        vw_QC_tran_main user = item as vw_QC_tran_main;
+                        vw_QC_tran_main qc = item as vw_QC_tran_main;
                         // A status of 0 blocks the delete. Nothing is removed or saved before this
                         // check returns.
-                        if (user.status == 0)
+                        if (qc.status == 0)
                         {
                             MessageBoxResult result1 = MessageBox.Show("Can not delete this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK);
                             if (result1 == MessageBoxResult.OK)
@@ -94,23 +92,23 @@ namespace GalnoTix.Popup
                         }
                         // This query is deferred. RemoveRange runs it and loads the detail rows so
                         // they can be marked deleted.
-                        IQueryable<GalnoTix.model.QC_tran_tbl> qC_tran_tbl = vm.QC_tran_tbl.Where(r => r.QC_master_id == user.Id);
+                        IQueryable<GalnoTix.model.QC_tran_tbl> qC_tran_tbl = vm.QC_tran_tbl.Where(r => r.QC_master_id == qc.Id);
                         if (qC_tran_tbl != null)
                         {
                             vm.QC_tran_tbl.RemoveRange(qC_tran_tbl);
                         }
 
-                        IQueryable<GalnoTix.model.QC_taxes_tran_tbl> qC_taxes_tran_tbl = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == user.Id);
+                        IQueryable<GalnoTix.model.QC_taxes_tran_tbl> qC_taxes_tran_tbl = vm.QC_taxes_tran_tbl.Where(r => r.QC_master_id == qc.Id);
                         if (qC_taxes_tran_tbl != null)
                         {
                             vm.QC_taxes_tran_tbl.RemoveRange(qC_taxes_tran_tbl);
                         }
-                        IQueryable<QC_Additional_info_tbl> qC_Additional_info_tbl = vm.QC_Additional_info_tbl.Where(r => r.QC_master_id == user.Id);
+                        IQueryable<QC_Additional_info_tbl> qC_Additional_info_tbl = vm.QC_Additional_info_tbl.Where(r => r.QC_master_id == qc.Id);
                         if (qC_Additional_info_tbl != null)
                         {
                             vm.QC_Additional_info_tbl.RemoveRange(qC_Additional_info_tbl);
                         }
-                        QC_tran_main_tbl r1 = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == user.Id);
+                        QC_tran_main_tbl r1 = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == qc.Id);
                         vm.QC_tran_main_tbl.Remove(r1);
                         // One save commits the detail, tax and additional-info removals and the
                         // header together. The grid is then refreshed.
@@ -130,8 +128,8 @@ namespace GalnoTix.Popup
             {
                 return;
             }
-            vw_QC_tran_main user = item as vw_QC_tran_main;
-            if (user.status == 0)
+            vw_QC_tran_main qc = item as vw_QC_tran_main;
+            if (qc.status == 0)
             {
                 MessageBoxResult result1 = MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK);
                 if (result1 == MessageBoxResult.OK)
@@ -141,17 +139,17 @@ namespace GalnoTix.Popup
                 }
             }
 
-                string strFileName = (user.Id).ToString();
+                string id = (qc.Id).ToString();
             // XAML wires this handler to MouseDoubleClick, so it runs after a double click.
             if (e.ClickCount > 0)
             {
-                if (strFileName == "")
+                if (id == "")
                 {
                     return;
                 }
                 // The chosen Id is handed back through PropGetSet.QC_tran_main_id, and the window
                 // closes so the caller can read it.
-                PropGetSet.QC_tran_main_id = Convert.ToInt64(strFileName);
+                PropGetSet.QC_tran_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }
@@ -244,21 +242,21 @@ namespace GalnoTix.Popup
                 {
                     return;
                 }
-                vw_QC_tran_main user = item as vw_QC_tran_main;
+                vw_QC_tran_main qc = item as vw_QC_tran_main;
                 // Enter follows the same status rule as the double click, so both ways of opening
                 // an entry block the same records.
-                if (user.status == 0)
+                if (qc.status == 0)
                 {
                     MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ");
                     return;
                 }
 
-                string strFileName = (user.Id).ToString();
-                if (strFileName == "")
+                string id = (qc.Id).ToString();
+                if (id == "")
                 {
                     return;
                 }
-                PropGetSet.QC_tran_main_id = Convert.ToInt64(strFileName);
+                PropGetSet.QC_tran_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }

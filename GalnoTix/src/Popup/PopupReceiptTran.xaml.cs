@@ -22,12 +22,12 @@ namespace GalnoTix.Popup
             if (flag)
             {
                 UCReceipt obj = new UCReceipt();
-                ContentHolder1.Content = (UCReceipt)obj;
+                ContentHolder1.Content = obj;
             }
             else
             {
                 UCPaymentTran obj = new UCPaymentTran();
-                ContentHolder1.Content = (UCPaymentTran)obj;
+                ContentHolder1.Content = obj;
             }
         }
     }

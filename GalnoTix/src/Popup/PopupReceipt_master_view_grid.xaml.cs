@@ -66,14 +66,14 @@ namespace GalnoTix.Popup
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No)
                     == MessageBoxResult.Yes)
                     {
-                        var item1 = vm.receipt_entry_tbl.FirstOrDefault(r => r.id == receipt.Id);
-                        vm.receipt_entry_tbl.Remove(item1);
+                        var entry = vm.receipt_entry_tbl.FirstOrDefault(r => r.id == receipt.Id);
+                        vm.receipt_entry_tbl.Remove(entry);
 
                         //delete for ledger entry
-                        var itm = vm.ledger_tran_tbl.Where(r => r.tran_main_id == receipt.Id && r.entity_type_id == (int)TranEntityEnum.receipt);
-                        if (itm != null)
+                        var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == receipt.Id && r.entity_type_id == (int)TranEntityEnum.receipt);
+                        if (ledger != null)
                         {
-                            vm.ledger_tran_tbl.RemoveRange(itm);
+                            vm.ledger_tran_tbl.RemoveRange(ledger);
                         }
                         vm.SaveChanges();
                         btnSearch_Click(null, null);

@@ -77,14 +77,14 @@ namespace GalnoTix.Popup
             SfDataGrid datagrid = sender as SfDataGrid;
             if (datagrid != null && datagrid.SelectedIndex != -1)
             {
-                var fpl = grdItem.SelectedItem;
-                if (fpl == null) return;
+                var selected = grdItem.SelectedItem;
+                if (selected == null) return;
                 if (e.Key == Key.Delete)
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No)
                       == System.Windows.MessageBoxResult.Yes)
                     {
-                        var item = fpl as vw_SDC_tran_main;
+                        var item = selected as vw_SDC_tran_main;
                         var status = item.status;
                         // The message box is part of the condition, so it is shown only when
                         // status is 0. OK is its only button, so the branch is taken whenever
@@ -100,13 +100,13 @@ namespace GalnoTix.Popup
                         // The query runs once while the loop enumerates it, and again when
                         // RemoveRange takes it; the second run still finds these rows because
                         // nothing has been saved yet.
-                        var po_list = vm.SDC_tran_tbl.Where(r=>r.SDC_master_id==item.Id);
-                        if (po_list != null)
+                        var sdc_lines = vm.SDC_tran_tbl.Where(r=>r.SDC_master_id==item.Id);
+                        if (sdc_lines != null)
                         {
-                            foreach (var po_remove in po_list)
+                            foreach (var line in sdc_lines)
                             {
-                                master_remove.Add(po_remove);
-                                var so = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
+                                master_remove.Add(line);
+                                var so = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == line.SO_master_id);
                                 if (so != null)
                                 {
                                     // The header's remaining_qty is set to 1 whenever one of the
@@ -115,26 +115,26 @@ namespace GalnoTix.Popup
                                     so.remaining_qty = 1;
                                 }
 
-                                var Itemized = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
-                                if (Itemized != null)
+                                var so_tran = vm.SO_tran_tbl.FirstOrDefault(r => r.id == line.SO_tran_id);
+                                if (so_tran != null)
                                 {
                                     // Gives the challan's quantity back to the order line.
                                     // Example: remaining 2 and challan Qty 3 gives remaining 5.
-                                    Itemized.remaining_qty += po_remove.Qty;
+                                    so_tran.remaining_qty += line.Qty;
 
                                     // Counts detail rows of this sales order that belong to other
                                     // challans. The challan being deleted is excluded because its
                                     // rows are removed only when SaveChanges runs.
-                                    var ItemCnt = vm.SDC_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id && r.SDC_master_id != item.Id).Count();
+                                    var ItemCnt = vm.SDC_tran_tbl.Where(r => r.SO_master_id == line.SO_master_id && r.SDC_master_id != item.Id).Count();
                                     if (ItemCnt==0)
-                                    { Itemized.status = 1; }
+                                    { so_tran.status = 1; }
                                 }
                             }
-                            vm.SDC_tran_tbl.RemoveRange(po_list);
+                            vm.SDC_tran_tbl.RemoveRange(sdc_lines);
                         }
 
-                        var main_po = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.SDC_tran_main_tbl.Remove(main_po);
+                        var sdc_main = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.SDC_tran_main_tbl.Remove(sdc_main);
 
                         var taxes = vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == item.Id);
                         if (taxes != null)
@@ -150,7 +150,7 @@ namespace GalnoTix.Popup
 
                         // Stock rows for this challan are keyed by entity 8 together with the
                         // challan id.
-                        var tran = vm.stock_tran_tbl.Where(r => r.entity == 8 && r.entity_master_id == item.Id);
+                        var tran = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.SDC_tran_main_tbl && r.entity_master_id == item.Id);
                         if (tran != null)
                         {
                             vm.stock_tran_tbl.RemoveRange(tran);
@@ -173,14 +173,14 @@ namespace GalnoTix.Popup
                                     // Sum is used on a database query, and it throws when no lines
                                     // match. The empty catch makes a failure for one order skip
                                     // only that order.
-                                    var po = vm.SO_tran_tbl.Where(r => r.SO_master_id == Remove.SO_master_id);
-                                    var po_rema = po.Sum(r => r.remaining_qty);
-                                    var po_qty = vm.SO_tran_tbl.Where(r => r.SO_master_id == Remove.SO_master_id).Sum(r => r.Qty);
+                                    var so_trans = vm.SO_tran_tbl.Where(r => r.SO_master_id == Remove.SO_master_id);
+                                    var so_remaining = so_trans.Sum(r => r.remaining_qty);
+                                    var so_qty = vm.SO_tran_tbl.Where(r => r.SO_master_id == Remove.SO_master_id).Sum(r => r.Qty);
 
                                     // An order is marked status 1 only when every line has its
                                     // full quantity remaining. Example: Qty total 10 with
                                     // remaining 10 passes, and remaining 7 does not.
-                                    if (po_qty == po_rema)
+                                    if (so_qty == so_remaining)
                                     {
                                         var so = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == Remove.SO_master_id);
                                         if (so != null)
@@ -207,10 +207,10 @@ namespace GalnoTix.Popup
         /// </summary>
         private void grdItem_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            var fpl = grdItem.SelectedItem;
-            if (fpl == null) return;
+            var selected = grdItem.SelectedItem;
+            if (selected == null) return;
 
-            var item = fpl as vw_SDC_tran_main;
+            var item = selected as vw_SDC_tran_main;
             string myString;
             var status = item.status;
             if ((status == 0) && (System.Windows.MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ", "Message", System.Windows.MessageBoxButton.OK) == System.Windows.MessageBoxResult.OK))
@@ -235,7 +235,7 @@ namespace GalnoTix.Popup
             if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
                 return;
 
-            var fpl = vm.vw_SDC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
+            var items = vm.vw_SDC_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);
 
             long account_id = 0;
             try
@@ -251,13 +251,13 @@ namespace GalnoTix.Popup
             {
                 // RefNo matching follows the database collation. Name is lowercased on both sides
                 // so its match ignores case.
-                fpl = fpl.Where(r => (r.RefNo.Contains(txtSearch.Text)) || (r.Account_Id == account_id) || (r.Name.ToLower().Contains(txtSearch.Text.ToLower())));
+                items = items.Where(r => (r.RefNo.Contains(txtSearch.Text)) || (r.Account_Id == account_id) || (r.Name.ToLower().Contains(txtSearch.Text.ToLower())));
             }
 
-            if (fpl != null)
+            if (items != null)
             {
-                grdItem.ItemsSource = fpl.ToList();
-                sum(fpl);
+                grdItem.ItemsSource = items.ToList();
+                sum(items);
             }
             else
             {
@@ -308,10 +308,10 @@ namespace GalnoTix.Popup
         {
             if (e.Key == Key.Return)
             {
-                var fpl = grdItem.SelectedItem;
-                if (fpl == null) return;
+                var selected = grdItem.SelectedItem;
+                if (selected == null) return;
 
-                var item = fpl as vw_SDC_tran_main;
+                var item = selected as vw_SDC_tran_main;
                 string myString;
                 var status = item.status;
                 if (status == 0)

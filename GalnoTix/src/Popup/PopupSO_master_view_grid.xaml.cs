@@ -22,11 +22,9 @@ namespace GalnoTix.Popup
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
             // next year, written in the current culture's short date format that btnSearch_Click
             // later parses back with DateTime.TryParse.
-            var fycode = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = fycode;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
 
-            var fycode1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = fycode1;
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             var from = Convert.ToDateTime(txt_from.Text);
             var to = Convert.ToDateTime(txt_to.Text);
@@ -109,23 +107,23 @@ namespace GalnoTix.Popup
 
                         // Order lines, taxes and additional info are queued for removal together
                         // with the header row, and all go in the same SaveChanges.
-                        var t = vm.SO_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
-                        if (t != null)
+                        var trans = vm.SO_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
+                        if (trans != null)
                         {
-                            vm.SO_tran_tbl.RemoveRange(t);
+                            vm.SO_tran_tbl.RemoveRange(trans);
                         }
-                        var trm = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == editItem.Id);
-                        vm.SO_tran_main_tbl.Remove(trm);
+                        var main = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == editItem.Id);
+                        vm.SO_tran_main_tbl.Remove(main);
 
-                        var t1 = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
-                        if (t1 != null)
+                        var taxes = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == editItem.Id);
+                        if (taxes != null)
                         {
-                            vm.SO_taxes_tran_tbl.RemoveRange(t1);
+                            vm.SO_taxes_tran_tbl.RemoveRange(taxes);
                         }
-                        var trmnode1 = vm.SO_Additional_info_tbl.Where(r => r.SO_master_id == editItem.Id);
-                        if (trmnode1 != null)
+                        var info = vm.SO_Additional_info_tbl.Where(r => r.SO_master_id == editItem.Id);
+                        if (info != null)
                         {
-                            vm.SO_Additional_info_tbl.RemoveRange(trmnode1);
+                            vm.SO_Additional_info_tbl.RemoveRange(info);
                         }
                         vm.SaveChanges();
                         // The list refreshes after the save.
@@ -275,8 +273,8 @@ namespace GalnoTix.Popup
                 {
                     return;
                 }
-                var editItem = Convert.ToInt64((selectData as vw_SO_tran_main).Id);
-                var val = editItem.ToString();
+                var id = Convert.ToInt64((selectData as vw_SO_tran_main).Id);
+                var val = id.ToString();
 
                 if (val == "")
                 {

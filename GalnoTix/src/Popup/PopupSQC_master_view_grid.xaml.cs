@@ -79,17 +79,17 @@ namespace GalnoTix.Popup
 
             if (sender is SfDataGrid dg)
             {
-                if (((SfGridBase)dg).SelectedIndex != -1)
+                if (dg.SelectedIndex != -1)
                 {
-                    var items = ((SfGridBase)grdItem).SelectedItem; ;
-                    if (items == null) return;
+                    var selected = grdItem.SelectedItem; ;
+                    if (selected == null) return;
 
                     if (e.Key == Key.Delete)
                     {
                         if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                         {
 
-                            var item = items as vw_SQC_tran_main;
+                            var item = selected as vw_SQC_tran_main;
                             // A status of 0 blocks the entry from being deleted; the same rule
                             // blocks opening it on double-click and Enter.
                             if (item.status == 0)
@@ -129,9 +129,9 @@ namespace GalnoTix.Popup
 
         private void grdItem_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            var items = ((SfGridBase)grdItem).SelectedItem; ;
-            if (items == null) return;
-            var item = items as vw_SQC_tran_main;
+            var selected = grdItem.SelectedItem; ;
+            if (selected == null) return;
+            var item = selected as vw_SQC_tran_main;
 
             if (item.status == 0)
             {
@@ -243,9 +243,9 @@ namespace GalnoTix.Popup
 
             if (e.Key == Key.Return)
             {
-                var items = ((SfGridBase)grdItem).SelectedItem; ;
-                if (items == null) return;
-                var item = items as vw_SQC_tran_main;
+                var selected = grdItem.SelectedItem; ;
+                if (selected == null) return;
+                var item = selected as vw_SQC_tran_main;
 
                 if (item.status == 0)
                 {

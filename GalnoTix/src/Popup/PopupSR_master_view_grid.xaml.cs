@@ -140,14 +140,14 @@ namespace GalnoTix.Popup
                             }
 
                             //Delete Ledger Table
-                            var Tran5 = vm.ledger_tran_tbl.Where(r => r.tran_main_id == srItem.Id && r.entity_type_id == 6);
+                            var Tran5 = vm.ledger_tran_tbl.Where(r => r.tran_main_id == srItem.Id && r.entity_type_id == (long)SaleEntities.SaleReturn);
                             if(Tran5!=null)
                             {
                                 this.vm.ledger_tran_tbl.RemoveRange(Tran5);
                             }
 
                             //Delete Stock Table
-                            var Tran6 = vm.stock_tran_tbl.Where(r => r.entity == 4 && r.entity_master_id == srItem.Id);
+                            var Tran6 = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.SR_tran_main_tbl && r.entity_master_id == srItem.Id);
                             if(Tran6!=null)
                             {
                                 this.vm.stock_tran_tbl.RemoveRange(Tran6);
@@ -168,9 +168,9 @@ namespace GalnoTix.Popup
             if (item == null)
                 return;
 
-            // This local hides the context field and refers to the selected row.
-            var vm = item as vw_SR_tran_main;
-            if (vm.status == 0)
+            // This local refers to the selected row.
+            var srItem = item as vw_SR_tran_main;
+            if (srItem.status == 0)
             {
                 if (MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK) == MessageBoxResult.OK)
                 {
@@ -179,7 +179,7 @@ namespace GalnoTix.Popup
                 }
             }
 
-            string strID = vm.Id.ToString();
+            string strID = srItem.Id.ToString();
             // Double-click events always carry a ClickCount of at least 1, so this branch always
             // runs.
             if (e.ClickCount > 0)
@@ -263,13 +263,13 @@ namespace GalnoTix.Popup
                 object item = grdItem.SelectedItem;
                 if (item == null)
                     return;
-                var vm = item as vw_SR_tran_main;
-                if (vm.status == 0)
+                var srItem = item as vw_SR_tran_main;
+                if (srItem.status == 0)
                 {
                     System.Windows.MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ");
                     return;
                 }
-                string strID = vm.Id.ToString();
+                string strID = srItem.Id.ToString();
                 if (strID == "")
                     return;
 

@@ -52,7 +52,7 @@ namespace GalnoTix.Popup
         private void GrdItem_CurrentCellValueChanged(object sender, CurrentCellValueChangedEventArgs args)
         {
             // Get selected Item first into a reference
-            int interest_day = 100;
+            int hundred = 100;
             var item = grdItem.SelectedItem;
 
             if (item == null)
@@ -69,11 +69,11 @@ namespace GalnoTix.Popup
                 {
                     var value_interest = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
                     if (value_interest != null)
-                        Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
+                        Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / hundred * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
                     
                     // Entity type 4 picks the sales ledger row for this invoice; the same filter
                     // is used when the invoice is deleted.
-                    var ledger = vm.ledger_tran_tbl.FirstOrDefault(r=>r.account_id == stock.account_id && r.entity_type_id == 4 && r.tran_main_id == stock.id);
+                    var ledger = vm.ledger_tran_tbl.FirstOrDefault(r=>r.account_id == stock.account_id && r.entity_type_id == (long)SaleEntities.Sale && r.tran_main_id == stock.id);
                     if(ledger != null)
                     {
                         ledger.interest = Interest;
@@ -127,56 +127,56 @@ namespace GalnoTix.Popup
                     List<sales_tran_tbl> li = new List<sales_tran_tbl>();
                     if (remove != null)
                     {
-                        foreach (var po_remove in remove)
+                        foreach (var line in remove)
                         {
-                            li.Add(po_remove);
-                            var  so_master = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
+                            li.Add(line);
+                            var  so_master = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == line.SO_master_id);
                             if (so_master != null)
                             {
                                 so_master.remaining_qty = 1;
                             }
 
-                            var so_tran = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
+                            var so_tran = vm.SO_tran_tbl.FirstOrDefault(r => r.id == line.SO_tran_id);
                             if (so_tran != null)
                             {
-                                so_tran.remaining_qty = so_tran.remaining_qty + po_remove.Qty;
+                                so_tran.remaining_qty = so_tran.remaining_qty + line.Qty;
                                 // A linked line is reopened (status 1) only when no other invoice
                                 // still draws on the same master. The current invoice is excluded
                                 // because its lines are still present at this point.
-                                if (vm.sales_tran_tbl.Count(r => r.SO_master_id == po_remove.SO_master_id && r.sales_master_id != stock_main.Id) == 0)
+                                if (vm.sales_tran_tbl.Count(r => r.SO_master_id == line.SO_master_id && r.sales_master_id != stock_main.Id) == 0)
                                 {
                                     so_tran.status = 1;
                                 }
                             }
 
 
-                            var sqc_master = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
+                            var sqc_master = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == line.SQC_master_id);
                             if (sqc_master != null)
                             {
                                 sqc_master.remaining_qty = 1;
                             }
 
-                            var sqc_tran = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SQC_tran_id);
+                            var sqc_tran = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == line.SQC_tran_id);
                             if (sqc_tran != null)
                             {
-                                sqc_tran.remaining_qty = sqc_tran.remaining_qty + po_remove.Qty;
-                                if (vm.sales_tran_tbl.Count(r => r.SQC_master_id == po_remove.SQC_master_id && r.sales_master_id != stock_main.Id) == 0)
+                                sqc_tran.remaining_qty = sqc_tran.remaining_qty + line.Qty;
+                                if (vm.sales_tran_tbl.Count(r => r.SQC_master_id == line.SQC_master_id && r.sales_master_id != stock_main.Id) == 0)
                                 {
                                     sqc_tran.status = 1;
                                 }
                             }
 
 
-                            var sdc_master = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
+                            var sdc_master = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == line.SDC_master_id);
                             if (sdc_master != null)
                             {
                                 sdc_master.remaining_qty = 1;
                             }
 
-                            var sdc_tran = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SDC_tran_id);
+                            var sdc_tran = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == line.SDC_tran_id);
                             if (sdc_tran != null)
                             {
-                                sdc_tran.remaining_qty = sdc_tran.remaining_qty + po_remove.Qty;
+                                sdc_tran.remaining_qty = sdc_tran.remaining_qty + line.Qty;
                                 if (vm.sales_tran_tbl.Count(r => r.SDC_master_id == sdc_tran.SDC_master_id && r.sales_master_id != stock_main.Id) == 0)
                                 {
                                     sdc_tran.status = 1;
@@ -206,13 +206,13 @@ namespace GalnoTix.Popup
                     }
 
                     // remove ledger informastion
-                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == stock_main.Id && r.entity_type_id == 4);
+                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == stock_main.Id && r.entity_type_id == (long)SaleEntities.Sale);
                     if (ledger != null)
                         vm.ledger_tran_tbl.RemoveRange(ledger);
 
                     // stock information remove
 
-                    var stock = vm.stock_tran_tbl.Where(r => r.entity == 2 && r.entity_master_id == stock_main.Id);
+                    var stock = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.sales_tran_main_tbl && r.entity_master_id == stock_main.Id);
                     if (stock != null)
                         vm.stock_tran_tbl.RemoveRange(stock);
 
@@ -223,29 +223,29 @@ namespace GalnoTix.Popup
 
                     if (li != null)
                     {
-                        foreach (var po_remove in li)
+                        foreach (var line in li)
                         {
                             try
                             {
-                                var test = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.remaining_qty);
-                                var test1 = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.Qty);
+                                var so_remaining = vm.SO_tran_tbl.Where(r => r.SO_master_id == line.SO_master_id).Sum(r => r.remaining_qty);
+                                var so_qty = vm.SO_tran_tbl.Where(r => r.SO_master_id == line.SO_master_id).Sum(r => r.Qty);
                                 // A master is reopened only when its lines' remaining quantity
                                 // adds back up to their full quantity, meaning nothing from it is
                                 // invoiced any more.
-                                if (test1 == test)
+                                if (so_qty == so_remaining)
                                 {
-                                    var so_masters = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
+                                    var so_masters = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == line.SO_master_id);
                                     if (so_masters != null)
                                     {
                                         so_masters.status = 1;
                                     }
                                 }
 
-                                var tst = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.remaining_qty);
-                                var tst1 = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.Qty);
-                                if (tst1 == tst)
+                                var sqc_remaining = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == line.SQC_master_id).Sum(r => r.remaining_qty);
+                                var sqc_qty = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == line.SQC_master_id).Sum(r => r.Qty);
+                                if (sqc_qty == sqc_remaining)
                                 {
-                                    var sqc_masters = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
+                                    var sqc_masters = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == line.SQC_master_id);
 
                                     if (sqc_masters != null)
                                     {
@@ -254,11 +254,11 @@ namespace GalnoTix.Popup
                                 }
 
 
-                                var count = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.remaining_qty);
-                                var count1 = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.Qty);
-                                if (count1 == count)
+                                var sdc_remaining = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == line.SDC_master_id).Sum(r => r.remaining_qty);
+                                var sdc_qty = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == line.SDC_master_id).Sum(r => r.Qty);
+                                if (sdc_qty == sdc_remaining)
                                 {
-                                    var sdc_masters = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
+                                    var sdc_masters = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == line.SDC_master_id);
                                     if (sdc_masters != null)
                                     {
                                         sdc_masters.status = 1;
@@ -286,7 +286,7 @@ namespace GalnoTix.Popup
                 return;
 
             // A double-click on the paid column is left to the checkbox and does not pick the row.
-            if(((Syncfusion.UI.Xaml.Grid.GridColumnBase)grdItem.CurrentColumn).HeaderText.ToString() == "isPaid")
+            if(grdItem.CurrentColumn.HeaderText.ToString() == "isPaid")
             {
                 e.Handled = false;
                 return;
@@ -430,7 +430,7 @@ namespace GalnoTix.Popup
         private void btn_IsPaid_Click(object sender, RoutedEventArgs e)
         {
             // Get selected Item first into a reference
-            int interest_day = 100;
+            int hundred = 100;
             var item = grdItem.SelectedItem;
             System.Windows.Controls.CheckBox checkBox = sender as System.Windows.Controls.CheckBox;
             if (item == null)
@@ -447,9 +447,9 @@ namespace GalnoTix.Popup
                 {
                     var value_interest = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
                     if(value_interest != null)
-                    Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / interest_day * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
+                    Interest = (stock.gross_amount - stock.cash_paid) * value_interest.rate / hundred * Math.Max(Convert.ToInt64((DateTime.Now - stock.due_date).Value.TotalDays) - 1, 0);
 
-                    var ledger = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == 4 && r.tran_main_id == stock.id);
+                    var ledger = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == (long)SaleEntities.Sale && r.tran_main_id == stock.id);
                     if (ledger != null)
                     {
                         ledger.interest = Interest;

@@ -68,8 +68,7 @@ namespace GalnoTix.Popup
             {
                 if (senders.SelectedIndex != -1)
                 {
-                    var c = senders.ItemContainerGenerator.ContainerFromIndex(senders.SelectedIndex);
-                    var row = (DataGridRow)c;
+                    var row = (DataGridRow)senders.ItemContainerGenerator.ContainerFromIndex(senders.SelectedIndex);
                     if (e.Key == System.Windows.Input.Key.Delete && (row == null || row.IsEditing == false))
                     {
                         if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
@@ -78,19 +77,19 @@ namespace GalnoTix.Popup
                             // Entity 11 with status 1 are the stock rows this transfer added;
                             // entity 10 with status 2 are the rows it took out of the source
                             // godown.
-                            var res = vm.stock_tran_tbl.Where(r => r.entity == 11 && r.entity_master_id == item.Id && r.status == 1);
-                            var res2 = vm.stock_tran_tbl.Where(r => r.entity == 10 && r.entity_master_id == item.Id && r.status == 2);
+                            var stock_in = vm.stock_tran_tbl.Where(r => r.entity == 11 && r.entity_master_id == item.Id && r.status == 1);
+                            var stock_out = vm.stock_tran_tbl.Where(r => r.entity == 10 && r.entity_master_id == item.Id && r.status == 2);
                             // Where never returns null, so this block always runs, even when no
                             // rows match.
-                            if (res != null)
+                            if (stock_in != null)
                             {
-                                foreach (var tran in res)
+                                foreach (var tran in stock_in)
                                 {
                                     // A status 2 row whose self_id points at an added row means
                                     // stock was drawn from it, so the whole delete is refused
                                     // before anything is removed.
-                                    var bt = vm.stock_tran_tbl.FirstOrDefault(r => r.self_id == tran.id && r.status == 2);
-                                    if (bt != null)
+                                    var sold = vm.stock_tran_tbl.FirstOrDefault(r => r.self_id == tran.id && r.status == 2);
+                                    if (sold != null)
                                     {
                                         MessageBox.Show("Can not delete this record as might be items sales from this stock");
                                         return;
@@ -99,22 +98,22 @@ namespace GalnoTix.Popup
                                 // RemoveRange only marks rows; nothing reaches the database until
                                 // SaveChanges, so the early return above leaves the context
                                 // unchanged.
-                                vm.stock_tran_tbl.RemoveRange(res);
-                                if (res2 != null)
+                                vm.stock_tran_tbl.RemoveRange(stock_in);
+                                if (stock_out != null)
                                 {
-                                    vm.stock_tran_tbl.RemoveRange(res2);
+                                    vm.stock_tran_tbl.RemoveRange(stock_out);
                                 }
 
                             }
-                            var res1 = vm.stock_transfer_tran_tbl.Where(r => r.stock_transfer_master_id == item.Id);
-                            if (res1 != null)
+                            var trans = vm.stock_transfer_tran_tbl.Where(r => r.stock_transfer_master_id == item.Id);
+                            if (trans != null)
                             {
-                                vm.stock_transfer_tran_tbl.RemoveRange(res1);
+                                vm.stock_transfer_tran_tbl.RemoveRange(trans);
                             }
-                            // Looked up by the view's Id; if the main row is already gone, res3 is
+                            // Looked up by the view's Id; if the main row is already gone, main is
                             // null and Remove throws.
-                            var res3 = vm.stock_transfer_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                            vm.stock_transfer_tran_main_tbl.Remove(res3);
+                            var main = vm.stock_transfer_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                            vm.stock_transfer_tran_main_tbl.Remove(main);
 
                             // Stock rows, transfer lines and the main row are written in this
                             // single SaveChanges call.

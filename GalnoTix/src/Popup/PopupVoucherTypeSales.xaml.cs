@@ -49,9 +49,8 @@ namespace GalnoTix.Popup
 
             this.Loaded += new RoutedEventHandler(PopupVoucherTypeSales_Loaded);
 
-            // Wired to PreviewKeyUp despite the handler's name; only this constructor hooks up
-            // keyboard navigation.
-            this.PreviewKeyUp += new KeyEventHandler(PopupVoucherTypeSales_PreviewKeyDown);
+            // Only this constructor hooks up keyboard navigation.
+            this.PreviewKeyUp += new KeyEventHandler(PopupVoucherTypeSales_PreviewKeyUp);
 
 
 
@@ -59,7 +58,7 @@ namespace GalnoTix.Popup
 
 
 
-        private void PopupVoucherTypeSales_PreviewKeyDown(object sender, KeyEventArgs e)
+        private void PopupVoucherTypeSales_PreviewKeyUp(object sender, KeyEventArgs e)
 
         {
 

@@ -62,7 +62,7 @@ namespace GalnoTix.Popup
         private void GrdItem_CurrentCellValueChanged(object sender, CurrentCellValueChangedEventArgs args)
         {
             // Used as the divisor 100, applied twice in the per-day interest formula.
-            int month = 100;
+            int hundred = 100;
 
             var item = grdItem.SelectedItem;
             if (item == null) return;
@@ -93,7 +93,7 @@ namespace GalnoTix.Popup
                             // Per-day interest is the unpaid balance times the rate, divided by
                             // 100 twice; for example a gross of 10000, cash paid of 2000 and a
                             // rate of 18 give (8000 * 18) / 100 / 100 = 14.4 per day.
-                            var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
+                            var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / hundred) / hundred;
                             // The first overdue day is not charged, so 31 days past the due date
                             // at 14.4 per day gives (31 - 1) * 14.4 = 432.
                             cal_interest = Convert.ToDecimal(Math.Max(total_days - 1, 0)) * get_days ?? 0;
@@ -154,12 +154,11 @@ namespace GalnoTix.Popup
                                          MessageBoxButton.YesNo, MessageBoxImage.Question,
                                           MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
-                    // The selected grid row is wrapped here so that the loop closures below read
-                    // its id.
-                    var fps = new { item = item as vw_wholesales_tran_main };
+                    // The selected grid row; the loop closures below read its id.
+                    var wholesale = item as vw_wholesales_tran_main;
 
                     // REMOVE SO CHILD TABLE
-                    var po_list = vm.wholesales_tran_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
+                    var po_list = vm.wholesales_tran_tbl.Where(r => r.wholesales_master_id == wholesale.Id);
                     // The removed lines are copied here because the second pass, after the first
                     // save, still needs their order, quotation and challan ids once the rows
                     // themselves are deleted.
@@ -168,9 +167,8 @@ namespace GalnoTix.Popup
                     {
                         foreach (var po_remove in po_list)
                         {
-                            var po_removes = new { fps, po_remove = po_remove };
-                            po_removes_list.Add(po_removes.po_remove);
-                            var so_main_update = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SO_master_id);
+                            po_removes_list.Add(po_remove);
+                            var so_main_update = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
                             if (so_main_update != null)
                             {
                                 // Marks the order header as having quantity left again, so it can
@@ -178,15 +176,15 @@ namespace GalnoTix.Popup
                                 so_main_update.remaining_qty = 1;
                             }
 
-                            var so_tran_update = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SO_tran_id);
+                            var so_tran_update = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
                             if (so_tran_update != null)
                             {
                                 // Hands this line's quantity back to the order line it was drawn
                                 // from.
-                                so_tran_update.remaining_qty = so_tran_update.remaining_qty + po_removes.po_remove.Qty;
+                                so_tran_update.remaining_qty = so_tran_update.remaining_qty + po_remove.Qty;
                                 // Counts lines on other invoices drawn from the same order; the
                                 // invoice being deleted is left out of the count.
-                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SO_master_id == po_removes.po_remove.SO_master_id && r.wholesales_master_id != Convert.ToInt64(po_removes.fps.item.Id));
+                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SO_master_id == po_remove.SO_master_id && r.wholesales_master_id != Convert.ToInt64(wholesale.Id));
                                 // The line is reopened only when no other invoice still draws on
                                 // the same order.
                                 if (so_tran_check == 0)
@@ -196,42 +194,42 @@ namespace GalnoTix.Popup
                             }
 
 
-                            var so_update = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SQC_master_id);
-                            if (so_update != null)
+                            var sqc_master = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
+                            if (sqc_master != null)
                             {
-                                so_update.remaining_qty = 1;
+                                sqc_master.remaining_qty = 1;
                             }
 
-                            var so_tran = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SQC_tran_id);
-                            if (so_tran != null)
+                            var sqc_tran = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SQC_tran_id);
+                            if (sqc_tran != null)
                             {
-                                so_tran.remaining_qty = so_tran.remaining_qty + po_removes.po_remove.Qty;
+                                sqc_tran.remaining_qty = sqc_tran.remaining_qty + po_remove.Qty;
                                 // Same rule for quotations: the line is reopened only when no
                                 // other invoice uses the same quotation.
-                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SQC_master_id == po_removes.po_remove.SQC_master_id && r.wholesales_master_id != Convert.ToInt64(po_removes.fps.item.Id));
+                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SQC_master_id == po_remove.SQC_master_id && r.wholesales_master_id != Convert.ToInt64(wholesale.Id));
                                 if (so_tran_check == 0)
                                 {
-                                    so_tran.status = 1;
+                                    sqc_tran.status = 1;
                                 }
                             }
 
 
-                            var so_update_prep = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SDC_master_id);
-                            if (so_update_prep != null)
+                            var sdc_master = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
+                            if (sdc_master != null)
                             {
-                                so_update_prep.remaining_qty = 1;
+                                sdc_master.remaining_qty = 1;
                             }
 
-                            var so_tran_prep = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_removes.po_remove.SDC_tran_id);
-                            if (so_tran_prep != null)
+                            var sdc_tran = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SDC_tran_id);
+                            if (sdc_tran != null)
                             {
-                                so_tran_prep.remaining_qty = so_tran_prep.remaining_qty + po_removes.po_remove.Qty;
+                                sdc_tran.remaining_qty = sdc_tran.remaining_qty + po_remove.Qty;
                                 // Same rule for challans: the line is reopened only when no other
                                 // invoice uses the same challan.
-                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SDC_master_id == po_removes.po_remove.SDC_master_id && r.wholesales_master_id != Convert.ToInt64(po_removes.fps.item.Id));
+                                var so_tran_check = vm.wholesales_tran_tbl.Count(r => r.SDC_master_id == po_remove.SDC_master_id && r.wholesales_master_id != Convert.ToInt64(wholesale.Id));
                                 if (so_tran_check == 0)
                                 {
-                                    so_tran_prep.status = 1;
+                                    sdc_tran.status = 1;
                                 }
                             }
                         }
@@ -243,30 +241,30 @@ namespace GalnoTix.Popup
                     }
 
                     // Sales - Main 
-                    var po_main_remove = vm.wholesales_tran_main_tbl.FirstOrDefault(r => r.id == fps.item.Id);
+                    var po_main_remove = vm.wholesales_tran_main_tbl.FirstOrDefault(r => r.id == wholesale.Id);
                     vm.wholesales_tran_main_tbl.Remove(po_main_remove);
 
-                    var so_prm_ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == fps.item.Id && r.entity_type_id == Convert.ToInt64(tbl_acc_entity_type.wholesale));
+                    var so_prm_ledger_tran_tbl = vm.ledger_tran_tbl.Where(r => r.tran_main_id == wholesale.Id && r.entity_type_id == Convert.ToInt64(tbl_acc_entity_type.wholesale));
                     if (so_prm_ledger_tran_tbl != null)
                     {
                         vm.ledger_tran_tbl.RemoveRange(so_prm_ledger_tran_tbl);
                     }
 
-                    var so_prm_stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == Convert.ToInt64(tbl_acc_entity_type.wholesale) && r.entity_master_id == fps.item.Id);
+                    var so_prm_stock_tran_tbl = vm.stock_tran_tbl.Where(r => r.entity == Convert.ToInt64(tbl_acc_entity_type.wholesale) && r.entity_master_id == wholesale.Id);
                     if (so_prm_stock_tran_tbl != null)
                     {
                         vm.stock_tran_tbl.RemoveRange(so_prm_stock_tran_tbl);
                     }
 
                     // Taxes
-                    var p_tax_id = vm.wholesales_taxes_tran_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
-                    if (p_tax_id != null)
+                    var taxes = vm.wholesales_taxes_tran_tbl.Where(r => r.wholesales_master_id == wholesale.Id);
+                    if (taxes != null)
                     {
-                        vm.wholesales_taxes_tran_tbl.RemoveRange(p_tax_id);
+                        vm.wholesales_taxes_tran_tbl.RemoveRange(taxes);
                     }
 
                     // additional
-                    var ADDI_INFO = vm.wholesales_Additional_info_tbl.Where(r => r.wholesales_master_id == fps.item.Id);
+                    var ADDI_INFO = vm.wholesales_Additional_info_tbl.Where(r => r.wholesales_master_id == wholesale.Id);
                     if (ADDI_INFO != null)
                     {
                         vm.wholesales_Additional_info_tbl.RemoveRange(ADDI_INFO);
@@ -369,17 +367,17 @@ namespace GalnoTix.Popup
                 return;
             }
 
-            string abc = (item as vw_wholesales_tran_main).Id.ToString();
+            string id = (item as vw_wholesales_tran_main).Id.ToString();
 
             if (e.ClickCount > 0)
             {
-                if (abc == "")
+                if (id == "")
                 {
                     return;
                 }
                 // The chosen invoice id is handed back through the shared property, and closing
                 // the window is the signal that a choice was made.
-                PropGetSet.wholesales_tran_main_id = Convert.ToInt64(abc);
+                PropGetSet.wholesales_tran_main_id = Convert.ToInt64(id);
                 Close();
             }
         }
@@ -482,12 +480,12 @@ namespace GalnoTix.Popup
                 var item = grdItem.SelectedItem;
                 if (item == null) return;
 
-                string abc = (item as vw_wholesales_tran_main).Id.ToString();
-                if (abc == "")
+                string id = (item as vw_wholesales_tran_main).Id.ToString();
+                if (id == "")
                 {
                     return;
                 }
-                PropGetSet.wholesales_tran_main_id = Convert.ToInt64(abc);
+                PropGetSet.wholesales_tran_main_id = Convert.ToInt64(id);
                 Close();
 
             }
@@ -496,7 +494,7 @@ namespace GalnoTix.Popup
         private void btn_IsPaid_Click(object sender, RoutedEventArgs e)
         {
             // Used as the divisor 100, applied twice in the per-day interest formula.
-            int month = 100;
+            int hundred = 100;
 
             var item = grdItem.SelectedItem;
             CheckBox CheckBox_sender = sender as CheckBox;
@@ -530,7 +528,7 @@ namespace GalnoTix.Popup
                             // Same formula as the cell-change handler: balance of gross less cash
                             // paid, times the rate, divided by 100 twice, then charged for the
                             // overdue days less one.
-                            var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / month) / month;
+                            var get_days = (((stock.gross_amount - stock.cash_paid) * interest_mas.rate) / hundred) / hundred;
                             cal_interest = Convert.ToDecimal(Math.Max(total_days - 1, 0)) * get_days ?? 0;
                         }
                         var interest_main = vm.ledger_tran_tbl.FirstOrDefault(r => r.account_id == stock.account_id && r.entity_type_id == Convert.ToInt64(GalnoTix.tbl_acc_entity_type.wholesale) && r.tran_main_id == stock.id);

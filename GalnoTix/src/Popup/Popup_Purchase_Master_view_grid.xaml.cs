@@ -73,8 +73,8 @@ namespace GalnoTix.Popup
             if (!(sender is Syncfusion.UI.Xaml.Grid.SfDataGrid grid)) return;
 
             if (grid.SelectedIndex == -1) return;
-            var p = grdItem.SelectedItem;
-            if (p == null) return;
+            var selected = grdItem.SelectedItem;
+            if (selected == null) return;
 
             if (e.Key == Key.Delete)
             {
@@ -82,17 +82,17 @@ namespace GalnoTix.Popup
               MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
 
-                    var item = p as vw_purchse_tran_main;
-                    var ob = vm.purchase_tran_tbl.Where(r => r.purchase_master_id == item.Id).ToList();
+                    var item = selected as vw_purchse_tran_main;
+                    var lines = vm.purchase_tran_tbl.Where(r => r.purchase_master_id == item.Id).ToList();
                     List<purchase_tran_tbl> list = new List<purchase_tran_tbl>();
 
-                    if (ob != null)
+                    if (lines != null)
                     {
 
                         // Every line is checked before any edit is made. The first line whose
                         // stock entry fails the check stops the whole delete, so no line is
                         // removed and no edit stays pending in the context.
-                        foreach (var po_check in ob)
+                        foreach (var po_check in lines)
                         {
                             if (PropGetSet.checkDelete(po_check.stock_tran_id) == false)
                             {
@@ -101,7 +101,7 @@ namespace GalnoTix.Popup
                             }
                         }
 
-                        foreach (var po_remove in ob)
+                        foreach (var po_remove in lines)
                         {
                             list.Add(po_remove);
                             //delete PO record
@@ -192,37 +192,37 @@ namespace GalnoTix.Popup
                         // Purchase lines and the header are removed and saved before the header
                         // statuses are computed. This lets the sums below read the restored
                         // remaining_qty values from the database.
-                        vm.purchase_tran_tbl.RemoveRange(ob);
+                        vm.purchase_tran_tbl.RemoveRange(lines);
                     }
 
-                    var ov = vm.purchase_tran_main_tbl.Where(r => r.id == item.Id).FirstOrDefault();
-                    vm.purchase_tran_main_tbl.Remove(ov);
+                    var main = vm.purchase_tran_main_tbl.Where(r => r.id == item.Id).FirstOrDefault();
+                    vm.purchase_tran_main_tbl.Remove(main);
 
-                    var v = vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == item.Id);
-                    if (v != null)
+                    var taxes = vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == item.Id);
+                    if (taxes != null)
                     {
-                        vm.purchase_taxes_tran_tbl.RemoveRange(v);
+                        vm.purchase_taxes_tran_tbl.RemoveRange(taxes);
                     }
 
-                    var a1 = vm.purchase_Additional_info_tbl.Where(r => r.purchase_master_id == item.Id);
-                    if (a1 != null)
+                    var info = vm.purchase_Additional_info_tbl.Where(r => r.purchase_master_id == item.Id);
+                    if (info != null)
                     {
-                        vm.purchase_Additional_info_tbl.RemoveRange(a1);
+                        vm.purchase_Additional_info_tbl.RemoveRange(info);
                     }
 
                     // Ledger and stock rows are matched by both the purchase id and the Purchase
                     // transaction type, because tran_main_id and entity_master_id are shared
                     // across other transaction types.
-                    var l = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)TransactionType.Purchase);
-                    if (l != null)
+                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)TransactionType.Purchase);
+                    if (ledger != null)
                     {
-                        vm.ledger_tran_tbl.RemoveRange(l);
+                        vm.ledger_tran_tbl.RemoveRange(ledger);
                     }
 
-                    var s = vm.stock_tran_tbl.Where(r => r.entity == (long)TransactionType.Purchase && r.entity_master_id == item.Id);
-                    if (s != null)
+                    var stock = vm.stock_tran_tbl.Where(r => r.entity == (long)TransactionType.Purchase && r.entity_master_id == item.Id);
+                    if (stock != null)
                     {
-                        vm.stock_tran_tbl.RemoveRange(s);
+                        vm.stock_tran_tbl.RemoveRange(stock);
                     }
 
                     // Taxes, extra info, ledger and stock rows go in this first save together with
@@ -316,17 +316,17 @@ namespace GalnoTix.Popup
 
             // A long's ToString never returns an empty string, so the check below never returns
             // early.
-            string SrNo = (item as vw_purchse_tran_main).Id.ToString();
+            string id = (item as vw_purchse_tran_main).Id.ToString();
 
 
             if (e.ClickCount > 0)
             {
-                if (SrNo == "")
+                if (id == "")
                 {
                     return;
                 }
 
-                PropGetSet.Purchase_tran_main_id = Convert.ToInt64(SrNo);
+                PropGetSet.Purchase_tran_main_id = Convert.ToInt64(id);
 
                 this.Close();
             }
@@ -411,14 +411,14 @@ namespace GalnoTix.Popup
                 var item = grdItem.SelectedItem;
                 if (item == null) return;
 
-                string SrNo = (item as vw_purchse_tran_main).Id.ToString();
+                string id = (item as vw_purchse_tran_main).Id.ToString();
 
-                if (SrNo == "")
+                if (id == "")
                 {
                     return;
                 }
 
-                PropGetSet.Purchase_tran_main_id = Convert.ToInt64(SrNo);
+                PropGetSet.Purchase_tran_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }
@@ -433,7 +433,7 @@ namespace GalnoTix.Popup
             ExcelExportingOptions excelOptions = new ExcelExportingOptions();
 
             // Exports the Grid to excel.
-            var excelEngine = grdItem.ExportToExcel(grdItem.View, excelOptions) as Syncfusion.XlsIO.ExcelEngine;
+            var excelEngine = grdItem.ExportToExcel(grdItem.View, excelOptions);
             GalnoTix.model_cs.clsExportToExcel.ExportExcel(excelEngine);
         }
 

@@ -85,9 +85,9 @@ namespace GalnoTix.Popup
                     var dr = vm.debitnote_entry_tbl.FirstOrDefault(r => r.id == item.Id);
                     vm.debitnote_entry_tbl.Remove(dr);
                     //remove from ledger
-                    var xi = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)14);
-                    if (xi != null)
-                    { vm.ledger_tran_tbl.RemoveRange(xi); }
+                    var ledger = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 14);
+                    if (ledger != null)
+                    { vm.ledger_tran_tbl.RemoveRange(ledger); }
                     vm.SaveChanges();
                     // This refreshes the grid and totals with the current filters after the
                     // entry and its ledger rows are removed.
@@ -98,20 +98,20 @@ namespace GalnoTix.Popup
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var sidetitle = grdItem.SelectedItem;
-            if (sidetitle == null)
+            var selected = grdItem.SelectedItem;
+            if (selected == null)
                 return;
-            var title = (sidetitle as vw_debitnote_entry).Id.ToString();
+            var id = (selected as vw_debitnote_entry).Id.ToString();
             // ClickCount is at least 1 on any press, so a single click picks the row and closes
             // the window.
             if (e.ClickCount > 0)
             {
-                if (title == "")
+                if (id == "")
                     return;
 
                 // PropGetSet.voucher_id is how the caller receives the chosen voucher after the
                 // window closes.
-                PropGetSet.voucher_id = Convert.ToInt64(title);
+                PropGetSet.voucher_id = Convert.ToInt64(id);
                 this.Close();
             }
         }
@@ -139,11 +139,11 @@ namespace GalnoTix.Popup
                 // and skips the reference, account and name match.
                 if (txtSearch.Text.ToLower().Contains("deposit"))
                 {
-                    query1 = query1.Where(r => r.PaymentMode == (long)0);
+                    query1 = query1.Where(r => r.PaymentMode == 0);
                 }
                 else if (txtSearch.Text.ToLower().Contains("withdraw"))
                 {
-                    query1 = query1.Where(r => r.PaymentMode == (long)1);
+                    query1 = query1.Where(r => r.PaymentMode == 1);
                 }
                 else
                     query1 = query1.Where(r => r.RefNo.Contains(txtSearch.Text) || r.Account_Id == account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower()));
@@ -199,15 +199,15 @@ namespace GalnoTix.Popup
         {
             if (e.Key == Key.Return)
             {
-                var sidetitle = grdItem.SelectedItem;
-                if (sidetitle == null)
+                var selected = grdItem.SelectedItem;
+                if (selected == null)
                     return;
-                var title = (sidetitle as vw_debitnote_entry).Id.ToString();
+                var id = (selected as vw_debitnote_entry).Id.ToString();
 
-                if (title == "")
+                if (id == "")
                     return;
 
-                PropGetSet.voucher_id = Convert.ToInt64(title);
+                PropGetSet.voucher_id = Convert.ToInt64(id);
                 this.Close();
             }
         }

@@ -85,15 +85,15 @@ namespace GalnoTix.Popup
                                 // Rows of entity 13 with status 1 are the stock this conversion
                                 // produced; entity 12 with status 2 are the stock it consumed.
                                 // Both queries stay deferred until enumerated or removed.
-                                var p = vm.stock_tran_tbl.Where(r => r.entity == 13 && r.entity_master_id == item.Id && r.status == 1);
+                                var stock_in = vm.stock_tran_tbl.Where(r => r.entity == 13 && r.entity_master_id == item.Id && r.status == 1);
 
-                                var k = vm.stock_tran_tbl.Where(r => r.entity == 12 && r.entity_master_id == item.Id && r.status == 2);
+                                var stock_out = vm.stock_tran_tbl.Where(r => r.entity == 12 && r.entity_master_id == item.Id && r.status == 2);
                                 // A Where query is never null, so this branch always runs. An
                                 // entry with no stock rows simply removes nothing.
-                                if (p != null)
+                                if (stock_in != null)
                                 {
                                     // Make sure nothing selling from this Entry
-                                    foreach (var tran in p)
+                                    foreach (var tran in stock_in)
                                     {
                                         // A status 2 row whose self_id points at a produced row
                                         // marks stock drawn from it. One such row blocks the whole
@@ -111,10 +111,10 @@ namespace GalnoTix.Popup
                                     // Stock rows go first, then conversion lines, then the header.
                                     // All removals are only staged, so the single SaveChanges at
                                     // the end writes them together.
-                                    vm.stock_tran_tbl.RemoveRange(p);
-                                    if(k != null)
+                                    vm.stock_tran_tbl.RemoveRange(stock_in);
+                                    if(stock_out != null)
                                     {
-                                        vm.stock_tran_tbl.RemoveRange(k);
+                                        vm.stock_tran_tbl.RemoveRange(stock_out);
                                     }
                                 }
                                 var iitem = vm.unit_convert_tran_tbl.Where(r => r.unit_convert_master_id == item.Id);
@@ -147,17 +147,17 @@ namespace GalnoTix.Popup
             {
                 return;
             }
-            var elementvalue = (SelItem as vw_unit_convert_tran_main).Id.ToString();
+            var id = (SelItem as vw_unit_convert_tran_main).Id.ToString();
             // ClickCount is at least 1 on any press, so a single click picks the entry.
             // SelectedItem may still be the row selected before this click.
             if (e.ClickCount > 0)
             {
                 
-                if (elementvalue == "")
+                if (id == "")
                 {
                     return;
                 }
-                PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(elementvalue);
+                PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(id);
                 this.Close();
             }
 
@@ -236,12 +236,12 @@ namespace GalnoTix.Popup
                 {
                     return;
                 }
-                var elementvalue = (SelItem as vw_unit_convert_tran_main).Id.ToString();
-                if (elementvalue == "")
+                var id = (SelItem as vw_unit_convert_tran_main).Id.ToString();
+                if (id == "")
                 {
                     return;
                 }
-                PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(elementvalue);
+                PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }

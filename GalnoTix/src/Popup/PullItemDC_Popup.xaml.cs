@@ -27,10 +27,8 @@ namespace GalnoTix.Popup
                 // The range runs from 1 April of the current year to 31 March of the next, e.g.
                 // year 2023 gives 01/04/2023 to 31/03/2024; the text is written in the current
                 // culture's short date format, the one parsing later reads.
-                var d = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-                txt_from.Text = d;
-                var dx = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-                txt_to.Text = dx;
+                txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+                txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             var items = vm.vw_DC_tran_main.Where(r => r.status == 1 || r.remaining_qty == 1);
             grdItem.ItemsSource = null;
@@ -84,28 +82,28 @@ namespace GalnoTix.Popup
 
                         // EF queries are never null, so this check always passes; RemoveRange on
                         // an empty match removes nothing.
-                        var b = vm.DC_tran_tbl.Where(r => r.DC_master_id == item.Id);
-                        if (b != null)
+                        var trans = vm.DC_tran_tbl.Where(r => r.DC_master_id == item.Id);
+                        if (trans != null)
                         {
-                            vm.DC_tran_tbl.RemoveRange(b);
+                            vm.DC_tran_tbl.RemoveRange(trans);
                         }
 
                         // Taxes and additional info are removed before the challan and committed
                         // with it in a single SaveChanges.
-                        var c = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item.Id);
-                        if (c != null)
+                        var taxes = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item.Id);
+                        if (taxes != null)
                         {
-                            vm.DC_taxes_tran_tbl.RemoveRange(c);
+                            vm.DC_taxes_tran_tbl.RemoveRange(taxes);
                         }
 
-                        var d = vm.DC_Additional_info_tbl.Where(r => r.DC_master_id == item.Id);
-                        if (d != null)
+                        var info = vm.DC_Additional_info_tbl.Where(r => r.DC_master_id == item.Id);
+                        if (info != null)
                         {
-                            vm.DC_Additional_info_tbl.RemoveRange(d);
+                            vm.DC_Additional_info_tbl.RemoveRange(info);
                         }
 
-                        var a = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.DC_tran_main_tbl.Remove(a);
+                        var main = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.DC_tran_main_tbl.Remove(main);
                         vm.SaveChanges();
 
                         // The grid is refreshed once the challan and all its child rows are gone.

@@ -200,8 +200,7 @@ namespace GalnoTix.Popup
                 return;
 
             var PO = selecteditem as vw_PO_tran_main; string stritem;
-            var maintblid = PO.Id;
-            stritem = maintblid.ToString();
+            stritem = PO.Id.ToString();
             if (checkbox.IsChecked == true)
             {
                 // There is no check for duplicates, so one id can be added more than once.

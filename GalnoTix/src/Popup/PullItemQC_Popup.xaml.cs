@@ -127,7 +127,7 @@ namespace GalnoTix.Popup
             DateTime from, to;
             if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
                 return;
-            var SO_master_tbl = vm.vw_QC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
+            var items = vm.vw_QC_tran_main.Where(r => (r.status == 1 || r.remaining_qty == 1) && r.TrDate >= from && r.TrDate <= to);
             // account_id stays 0 when the search text is not a whole number. Matching on RefNo and
             // Name still applies.
             long account_id = 0;
@@ -144,12 +144,12 @@ namespace GalnoTix.Popup
             {
                 // Both sides are lowercased, so the Name match ignores case. The RefNo match keeps
                 // the case as typed.
-                SO_master_tbl = SO_master_tbl.Where(r => r.RefNo.Contains(txtSearch.Text) || r.Account_Id == account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower()));
+                items = items.Where(r => r.RefNo.Contains(txtSearch.Text) || r.Account_Id == account_id || r.Name.ToLower().Contains(txtSearch.Text.ToLower()));
             }
-            if (SO_master_tbl != null)
+            if (items != null)
             {
-                grdItem.ItemsSource = SO_master_tbl.ToList();
-                sum(SO_master_tbl);
+                grdItem.ItemsSource = items.ToList();
+                sum(items);
             }
             else
             {
@@ -192,13 +192,13 @@ namespace GalnoTix.Popup
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            CheckBox abc = (CheckBox)sender;
+            CheckBox chk = (CheckBox)sender;
 
-            var item = abc.DataContext;
+            var item = chk.DataContext;
             if (item == null)
                 return;
             string id = (item as vw_QC_tran_main).Id.ToString();
-            if (abc.IsChecked == true)
+            if (chk.IsChecked == true)
             {
                 QC_ids.Add(Convert.ToInt64(id));
             }

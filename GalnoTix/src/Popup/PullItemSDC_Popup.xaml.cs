@@ -224,13 +224,13 @@ namespace GalnoTix.Popup
         {
 
             var chkbox = (CheckBox)sender;
-            var myCell = chkbox.DataContext as vw_SDC_tran_main;
-            if (myCell == null)
+            var item = chkbox.DataContext as vw_SDC_tran_main;
+            if (item == null)
             {
                 return;
             }
             string cheked_id = "";
-            cheked_id = (myCell as vw_SDC_tran_main).Id.ToString();
+            cheked_id = item.Id.ToString();
           
            
             if (chkbox.IsChecked == true)

@@ -77,27 +77,27 @@ namespace GalnoTix.Popup
                     {
                         // Deletion runs in one save that removes the lines, taxes, additional info
                         // and the header, then the grid is refreshed.
-                        var itemGRN = grid.SelectedItem as vw_SQC_tran_main;
-                        var item_remove = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == itemGRN.Id);
+                        var item = grid.SelectedItem as vw_SQC_tran_main;
+                        var item_remove = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == item.Id);
                         if (item_remove != null)
                         {
                             vm.SQC_tran_tbl.RemoveRange(item_remove);
                         }
 
-                        var item_remove_tax = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == itemGRN.Id);
+                        var item_remove_tax = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == item.Id);
                         if (item_remove_tax != null)
                         {
                             vm.SQC_taxes_tran_tbl.RemoveRange(item_remove_tax);
 
                         }
-                        var item_remove_info = vm.SQC_Additional_info_tbl.Where(r => r.SQC_master_id == itemGRN.Id);
+                        var item_remove_info = vm.SQC_Additional_info_tbl.Where(r => r.SQC_master_id == item.Id);
                         if (item_remove_info != null)
                         {
                             vm.SQC_Additional_info_tbl.RemoveRange(item_remove_info);
 
                         }
 
-                        var item_remove_1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == itemGRN.Id);
+                        var item_remove_1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
                         vm.SQC_tran_main_tbl.Remove(item_remove_1);
 
                         vm.SaveChanges();

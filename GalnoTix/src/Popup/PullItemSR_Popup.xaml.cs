@@ -202,15 +202,15 @@ namespace GalnoTix.Popup
             {
                 return;
             }
-            var ids = (item as vw_SR_tran_main).Id.ToString();
+            var id = (item as vw_SR_tran_main).Id.ToString();
             if (cb.IsChecked == true)
             {
-                SR_ids.Add(Convert.ToInt64(ids));
+                SR_ids.Add(Convert.ToInt64(id));
             }
             else
             {
                 // List.Remove drops only the first matching id.
-                SR_ids.Remove(Convert.ToInt64(ids));
+                SR_ids.Remove(Convert.ToInt64(id));
             }
         }
 

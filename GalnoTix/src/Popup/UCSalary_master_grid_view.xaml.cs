@@ -112,14 +112,14 @@ namespace GalnoTix.Popup
         {
             object item = grdItem.SelectedItem;
             if (item == null) { return; }
-            var ledgerId = (item as vw_salaryslips_main).id.ToString();
+            var id = (item as vw_salaryslips_main).id.ToString();
 
             // Any click count, including one, picks the slip and closes the window.
             if (e.ClickCount > 0)
             {
-                if (ledgerId == "") { return; }
+                if (id == "") { return; }
                 // The caller reads this id after the window closes.
-                PropGetSet.salary_main_id = Convert.ToInt64(ledgerId);
+                PropGetSet.salary_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }
@@ -187,9 +187,9 @@ namespace GalnoTix.Popup
             {
                 object item = grdItem.SelectedItem;
                 if (item == null) { return; }
-                var ledgerId = (item as vw_salaryslips_main).id.ToString();
-                if (ledgerId == "") { return; }
-                PropGetSet.salary_main_id = Convert.ToInt64(ledgerId);
+                var id = (item as vw_salaryslips_main).id.ToString();
+                if (id == "") { return; }
+                PropGetSet.salary_main_id = Convert.ToInt64(id);
                 this.Close();
             }
         }

@@ -70,18 +70,18 @@ namespace GalnoTix.Popup
 
         private void GrdItem_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var griddet = sender as SfDataGrid;
-            if (griddet != null && griddet.SelectedIndex != -1)
+            var grid = sender as SfDataGrid;
+            if (grid != null && grid.SelectedIndex != -1)
             {
-                var foy = grdItem.SelectedItem;
-                if (foy == null)
+                var selected = grdItem.SelectedItem;
+                if (selected == null)
                     return;
 
                 if (e.Key == System.Windows.Input.Key.Delete)
                 {
                     if (MessageBox.Show("About to delete the current record.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        var item = foy as vw_DC_tran_main;
+                        var item = selected as vw_DC_tran_main;
 
                         // Status 0 blocks the delete. The message box returns OK, so the condition
                         // depends only on status.
@@ -156,7 +156,7 @@ namespace GalnoTix.Popup
 
                         //Stock Remove
 
-                        var stk_obj = vm.stock_tran_tbl.Where(r => r.entity == 3 && r.entity_master_id == item.Id);
+                        var stk_obj = vm.stock_tran_tbl.Where(r => r.entity == (long)EntityEnum.DC_tran_main_tbl && r.entity_master_id == item.Id);
                         if (stk_obj != null)
                         {
                             vm.stock_tran_tbl.RemoveRange(stk_obj);
@@ -181,10 +181,10 @@ namespace GalnoTix.Popup
                                 var total_qty = vm.PO_tran_tbl.Where(r => r.PO_master_id == po_remove.PO_master_id).Sum(r => r.Qty);
                                 if (total_qty == total_rmng)
                                 {
-                                    var id = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.PO_master_id);
-                                    if (id != null)
+                                    var po_main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.PO_master_id);
+                                    if (po_main != null)
                                     {
-                                        id.status = 1;
+                                        po_main.status = 1;
                                     }
                                 }
                             }
@@ -204,22 +204,22 @@ namespace GalnoTix.Popup
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var foy = grdItem.SelectedItem;
-            if (foy == null)
+            var selected = grdItem.SelectedItem;
+            if (selected == null)
                 return;
-            var griddet = foy as vw_DC_tran_main;
+            var item = selected as vw_DC_tran_main;
 
             string value;
             // A status 0 note cannot be opened, the same rule the delete path and the Return key
             // apply.
-            if (griddet.status == 0 && MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK) == MessageBoxResult.OK)
+            if (item.status == 0 && MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ", "Message", MessageBoxButton.OK) == MessageBoxResult.OK)
             {
                 txtSearch.Focus();
                 return;
             }
             else
             {
-                value = griddet.Id.ToString();
+                value = item.Id.ToString();
             }
 
 
@@ -327,19 +327,19 @@ namespace GalnoTix.Popup
         {
             if (e.Key == Key.Return)
             {
-                var foy = grdItem.SelectedItem;
-                if (foy == null)
+                var selected = grdItem.SelectedItem;
+                if (selected == null)
                     return;
-                var griddet = foy as vw_DC_tran_main;
+                var item = selected as vw_DC_tran_main;
                 string value;
-                if (griddet.status == 0)
+                if (item.status == 0)
                 {
                     MessageBox.Show("Can not open this record because this record is in Inprocess/Completed ");
                     return;
                 }
                 else
                 {
-                    value = griddet.Id.ToString();
+                    value = item.Id.ToString();
                 }
 
 

@@ -14,7 +14,6 @@ namespace GalnoTix.Popup
     using System.Data.SqlClient;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.Grid.Converter;
-    using ExcelOptions = Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions;
 
     /// <summary>
     /// Interaction logic for popupWCash_Sales_master_view_grid.xaml
@@ -76,55 +75,55 @@ namespace GalnoTix.Popup
                         var itemDetails = vm.wcash_sales_tran_tbl.Where(r => r.wcash_sales_master_id == item.Id).ToList();
                         foreach (var po_remove in itemDetails)
                         {
-                            SO_tran_main_tbl su = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
-                            if (su != null)
+                            SO_tran_main_tbl so_master = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
+                            if (so_master != null)
                             {
                                 // Any remaining_qty above zero marks the order header as open
                                 // again, so a flat 1 is set rather than a computed amount.
-                                su.remaining_qty = 1;
+                                so_master.remaining_qty = 1;
                             }
-                            SO_tran_tbl c = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
-                            if (c != null)
+                            SO_tran_tbl so_tran = vm.SO_tran_tbl.FirstOrDefault(r => r.id == po_remove.SO_tran_id);
+                            if (so_tran != null)
                             {
                                 // Example: an order line with 10 remaining and 4 taken by this
                                 // sale goes back to 14 remaining.
-                                c.remaining_qty = c.remaining_qty + po_remove.Qty;
+                                so_tran.remaining_qty = so_tran.remaining_qty + po_remove.Qty;
                                 // The line is reset to open only when no other cash sale still
                                 // draws on the same order; the sale being deleted is left out of
                                 // the count because it is not yet removed.
                                 if (vm.wcash_sales_tran_tbl.Count(r => r.SO_master_id == po_remove.SO_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
-                                    c.status = 1;
+                                    so_tran.status = 1;
                                 }
                             }
-                            SQC_tran_main_tbl v = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
-                            if (v != null)
+                            SQC_tran_main_tbl sqc_master = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
+                            if (sqc_master != null)
                             {
-                                v.remaining_qty = 1;
+                                sqc_master.remaining_qty = 1;
                             }
-                            SQC_tran_tbl s = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SQC_tran_id);
-                            if (s != null)
+                            SQC_tran_tbl sqc_tran = vm.SQC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SQC_tran_id);
+                            if (sqc_tran != null)
                             {
-                                s.remaining_qty = s.remaining_qty + po_remove.Qty;
+                                sqc_tran.remaining_qty = sqc_tran.remaining_qty + po_remove.Qty;
                                 if (vm.wcash_sales_tran_tbl.Count(r => r.SQC_master_id == po_remove.SQC_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
-                                    s.status = 1;
+                                    sqc_tran.status = 1;
                                 }
                             }
-                            SDC_tran_main_tbl ss = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
-                            if (ss != null)
+                            SDC_tran_main_tbl sdc_master = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
+                            if (sdc_master != null)
                             {
-                                ss.remaining_qty = 1;
+                                sdc_master.remaining_qty = 1;
                             }
-                            SDC_tran_tbl vm1 = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SDC_tran_id);
-                            if (vm1 != null)
+                            SDC_tran_tbl sdc_tran = vm.SDC_tran_tbl.FirstOrDefault(r => r.id == po_remove.SDC_tran_id);
+                            if (sdc_tran != null)
                             {
-                                vm1.remaining_qty = vm1.remaining_qty + po_remove.Qty;
+                                sdc_tran.remaining_qty = sdc_tran.remaining_qty + po_remove.Qty;
                                 // This check counts cash sale rows of other sales, like the SO and
                                 // SQC checks above.
                                 if (vm.wcash_sales_tran_tbl.Count(r => r.SDC_master_id == po_remove.SDC_master_id && r.wcash_sales_master_id != item.Id) == 0)
                                 {
-                                    vm1.status = 1;
+                                    sdc_tran.status = 1;
                                 }
                             }
                         }
@@ -132,8 +131,8 @@ namespace GalnoTix.Popup
                         // SaveChanges together with the quantity changes, so the restored
                         // quantities and the removal are written as one unit.
                         vm.wcash_sales_tran_tbl.RemoveRange(itemDetails);
-                        var pEmpRemove = vm.wcash_sales_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
-                        vm.wcash_sales_tran_main_tbl.Remove(pEmpRemove);
+                        var wcash_main = vm.wcash_sales_tran_main_tbl.FirstOrDefault(r => r.id == item.Id);
+                        vm.wcash_sales_tran_main_tbl.Remove(wcash_main);
                         var taxes = vm.wcash_sales_taxes_tran_tbl.Where(r => r.wcash_sales_master_id == item.Id);
                         if (taxes != null)
                         {
@@ -147,12 +146,12 @@ namespace GalnoTix.Popup
                         }
                         // Ledger rows are tied to a sale by entity type 9 and stock rows by entity
                         // 6; these numbers must match the ones written when the sale is saved.
-                        var ladgers = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == 9);
+                        var ladgers = vm.ledger_tran_tbl.Where(r => r.tran_main_id == item.Id && r.entity_type_id == (long)SaleEntities.WCashSale);
                         if (ladgers != null)
                         {
                             vm.ledger_tran_tbl.RemoveRange(ladgers);
                         }
-                        var stocks = vm.stock_tran_tbl.Where(r => r.entity == 6 && r.entity_master_id == item.Id);
+                        var stocks = vm.stock_tran_tbl.Where(r => r.entity == (long)stock_entity.wholecashsales && r.entity_master_id == item.Id);
                         if (stocks != null)
                         {
                             vm.stock_tran_tbl.RemoveRange(stocks);
@@ -167,12 +166,12 @@ namespace GalnoTix.Popup
                             {
                                 try
                                 {
-                                    var sumofSO = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.remaining_qty);
-                                    var sumofSORemain = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.Qty);
+                                    var so_remaining = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.remaining_qty);
+                                    var so_qty = vm.SO_tran_tbl.Where(r => r.SO_master_id == po_remove.SO_master_id).Sum(r => r.Qty);
                                     // When remaining equals ordered across all lines, nothing of
                                     // the order is consumed any more, so its header is set back to
                                     // open. Example: lines of 5 and 3 ordered, 5 and 3 remaining.
-                                    if (sumofSO == sumofSORemain)
+                                    if (so_remaining == so_qty)
                                     {
                                         var a1 = vm.SO_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SO_master_id);
                                         if (a1 != null)
@@ -180,9 +179,9 @@ namespace GalnoTix.Popup
                                             a1.status = 1;
                                         }
                                     }
-                                    var sumofSQC = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.remaining_qty);
-                                    var sumofSQCRemain = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.Qty);
-                                    if (sumofSQC == sumofSQCRemain)
+                                    var sqc_remaining = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.remaining_qty);
+                                    var sqc_qty = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == po_remove.SQC_master_id).Sum(r => r.Qty);
+                                    if (sqc_remaining == sqc_qty)
                                     {
                                         var as1 = vm.SQC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SQC_master_id);
                                         if (as1 != null)
@@ -190,9 +189,9 @@ namespace GalnoTix.Popup
                                             as1.status = 1;
                                         }
                                     }
-                                    var sumofSDC = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.remaining_qty);
-                                    var sumofSDCRemain = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.Qty);
-                                    if (sumofSDC == sumofSDCRemain)
+                                    var sdc_remaining = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.remaining_qty);
+                                    var sdc_qty = vm.SDC_tran_tbl.Where(r => r.SDC_master_id == po_remove.SDC_master_id).Sum(r => r.Qty);
+                                    if (sdc_remaining == sdc_qty)
                                     {
                                         var as1 = vm.SDC_tran_main_tbl.FirstOrDefault(r => r.id == po_remove.SDC_master_id);
                                         if (as1 != null)
@@ -347,7 +346,7 @@ namespace GalnoTix.Popup
         {
             // Exports the grid's current view, so filtering and sorting applied in the grid carry
             // into the workbook.
-            clsExportToExcel.ExportExcel(grdItem.ExportToExcel(grdItem.View, new ExcelOptions()));
+            clsExportToExcel.ExportExcel(grdItem.ExportToExcel(grdItem.View, new ExcelExportingOptions()));
         }
     }
 }
