@@ -147,7 +147,7 @@ namespace GalnoTix.UserSide.UserControlReport
                             if (vw_res != null)
                             {
 
-                                vw_gst_r1_report vm1 = new vw_gst_r1_report();
+                                vw_gst_r1_report rate_row = new vw_gst_r1_report();
 
                                 CessAmount = CessAmount + (vw_res.Sum(r => r.CessAmount) ?? 0);
                                 CGSTAmount = CGSTAmount + (vw_res.Sum(r => r.CGSTAmount) ?? 0);
@@ -158,14 +158,14 @@ namespace GalnoTix.UserSide.UserControlReport
                                 // Non-tax columns such as InvoiceDate, GSTIN and InvoiceValue come
                                 // from the first row of the rate group. The tax and taxable fields
                                 // are overwritten with the group sums right after.
-                                PropGetSet.CopyPropertyValues(vw_res.First(), vm1);
-                                vm1.TaxableValue = TaxableValue;
-                                vm1.CessAmount = CessAmount;
-                                vm1.CGSTAmount = CGSTAmount;
-                                vm1.SGSTAmount = SGSTAmount;
-                                vm1.IGSTAmount = IGSTAmount;
+                                PropGetSet.CopyPropertyValues(vw_res.First(), rate_row);
+                                rate_row.TaxableValue = TaxableValue;
+                                rate_row.CessAmount = CessAmount;
+                                rate_row.CGSTAmount = CGSTAmount;
+                                rate_row.SGSTAmount = SGSTAmount;
+                                rate_row.IGSTAmount = IGSTAmount;
 
-                                list_report.Add(vm1);
+                                list_report.Add(rate_row);
 
                                 // Grand totals add up the per-rate sums, so they equal the sums of
                                 // the grid's tax columns.

@@ -114,8 +114,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 {
                     // Leaving the report swaps the host ContentControl's content for the home
                     // page. The parent must be a ContentControl.
-                    var main = this.Parent as ContentControl;
-                    main.Content = new UCHomePage();
+                    (this.Parent as ContentControl).Content = new UCHomePage();
                 }
             }
         }
@@ -127,8 +126,8 @@ namespace GalnoTix.UserSide.UserControlReport
         private void sum(IQueryable<vw_ledger_tran> items)
         {
             lblTotalRecords.Content = items.Count();
-            lblTotalAmount.Content = items.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.CR);
-            lblTotalDebitAmount.Content = items.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.DR);
+            lblTotalAmount.Content = items.Where(r => r.is_clear == 1).Sum(r => r.CR);
+            lblTotalDebitAmount.Content = items.Where(r => r.is_clear == 1).Sum(r => r.DR);
 
         }
 
@@ -138,12 +137,12 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            object lastadded = grdItem.SelectedItem;
-            if (lastadded == null)
+            object selected_item = grdItem.SelectedItem;
+            if (selected_item == null)
             {
                 return;
             }
-            vw_ledger_tran ledger = lastadded as vw_ledger_tran;
+            vw_ledger_tran ledger = selected_item as vw_ledger_tran;
             // ToString of the id is rarely empty. The check guards against a missing id before the
             // value is parsed.
             string ID = ledger.tran_main_id.ToString();
@@ -159,7 +158,7 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             // Multiplier for turning a negative balance into a positive figure for the CR column.
             // For example, -1500 * -1 gives 1500.
-            int dtc = -1;
+            int to_positive = -1;
             
             if (cmb_account_no.SelectedIndex == -1)
             {
@@ -216,28 +215,28 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 // Synthetic row with no tran_main_id or is_clear. Its EntryType "Opening" is
                 // looked up in OpenEntry like any other type.
-                vw_ledger_tran items = new vw_ledger_tran();
+                vw_ledger_tran opening_row = new vw_ledger_tran();
               
-                items.EntryType = "Opening";
-                items.EntryDate = from;
-                items.Perticular = "Opening Balance";
+                opening_row.EntryType = "Opening";
+                opening_row.EntryDate = from;
+                opening_row.Perticular = "Opening Balance";
 
                     // Opening balance is cleared DR minus cleared CR over everything before the
                     // range, plus entity type 2 rows inside it. For example, DR 5000 and CR 3000
                     // give 2000, which goes in the DR column. A null sum counts as 0.
-                    var open_dr_cr = (open.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.DR) ?? 0) - (open.Where(r => r.is_clear == 1).Sum(r => (decimal?)r.CR) ?? 0);
+                    var open_dr_cr = (open.Where(r => r.is_clear == 1).Sum(r => r.DR) ?? 0) - (open.Where(r => r.is_clear == 1).Sum(r => r.CR) ?? 0);
 
                     if (open_dr_cr > 0)
                     {
-                        items.DR = open_dr_cr;
+                        opening_row.DR = open_dr_cr;
                     }
                     else
                     {
                         // Zero or negative opening balances land here, so a zero balance shows as
                         // CR 0.
-                        items.CR = open_dr_cr * dtc;
+                        opening_row.CR = open_dr_cr * to_positive;
                     }
-                l_list.Insert(0, items);
+                l_list.Insert(0, opening_row);
 
                 // Total row includes only cleared rows.
                 vw_ledger_tran tot = new vw_ledger_tran();
@@ -257,24 +256,25 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 l_list.Add(tot);
 
-                vw_ledger_tran ind = new vw_ledger_tran();
-                ind.EntryDate = DateTime.Now;
+                vw_ledger_tran closing_row = new vw_ledger_tran();
+                closing_row.EntryDate = DateTime.Now;
               
-                ind.Perticular = "Closing Balance";
+                closing_row.Perticular = "Closing Balance";
 
                 // A positive closing balance means the bank owes the firm, so it is shown as to be
-                // received. Zero or below is reported as to be paid, with the sign flipped by dtc.
+                // received. Zero or below is reported as to be paid, with the sign flipped by
+                // to_positive.
                 if (Total_Bal > 0)
                 {
-                    ind.DR = Total_Bal;
-                    lbl_Status.Content = String.Format("Rs. {0} to be received", ind.DR);
+                    closing_row.DR = Total_Bal;
+                    lbl_Status.Content = String.Format("Rs. {0} to be received", closing_row.DR);
                 }
                 else
                 {
-                    ind.CR = Total_Bal * dtc;
-                    lbl_Status.Content = String.Format("Rs. {0} to be paid", ind.CR);
+                    closing_row.CR = Total_Bal * to_positive;
+                    lbl_Status.Content = String.Format("Rs. {0} to be paid", closing_row.CR);
                 }
-                l_list.Add(ind);
+                l_list.Add(closing_row);
 
 
 
@@ -300,19 +300,19 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             // Perticular1 is renamed here but also cancelled below, so it never appears in the
             // grid.
-            if ((e.Column as GridColumnBase).MappingName == "Perticular1")
+            if (e.Column.MappingName == "Perticular1")
             {
                 (e.Column as GridTextColumn).TextWrapping = TextWrapping.Wrap;
-                (e.Column as GridColumnBase).HeaderText = "Items & Qty";
+                e.Column.HeaderText = "Items & Qty";
             }
             // Internal key and flag columns are kept out of the grid, and therefore out of print
             // and Excel export too.
-            if ((e.Column as GridColumnBase).MappingName == "AccId" ||
-                (e.Column as GridColumnBase).MappingName == "id" ||
-                (e.Column as GridColumnBase).MappingName == "tran_main_id" ||
-                (e.Column as GridColumnBase).MappingName == "is_clear" ||
-                (e.Column as GridColumnBase).MappingName == "Perticular1" ||
-                (e.Column as GridColumnBase).MappingName == "entity_type_id"
+            if (e.Column.MappingName == "AccId" ||
+                e.Column.MappingName == "id" ||
+                e.Column.MappingName == "tran_main_id" ||
+                e.Column.MappingName == "is_clear" ||
+                e.Column.MappingName == "Perticular1" ||
+                e.Column.MappingName == "entity_type_id"
                 )
             {
                 e.Cancel = true;
@@ -339,12 +339,12 @@ namespace GalnoTix.UserSide.UserControlReport
             
             if (e.Key == Key.Return)
             {
-                object lastadded = grdItem.SelectedItem;
-                if (lastadded == null)
+                object selected_item = grdItem.SelectedItem;
+                if (selected_item == null)
                 {
                     return;
                 }
-                vw_ledger_tran ledger = lastadded as vw_ledger_tran;
+                vw_ledger_tran ledger = selected_item as vw_ledger_tran;
                 string ID = ledger.tran_main_id.ToString();
                 if (ID == "")
                 {
@@ -370,89 +370,72 @@ namespace GalnoTix.UserSide.UserControlReport
                 {
                     case 1:
                         PropGetSet.Purchase_tran_main_id = PropGetSet.ledger_main_id;
-                        var main = this.Parent as ContentControl;
-                        main.Content = new UCPurchaseTran();
+                        (this.Parent as ContentControl).Content = new UCPurchaseTran();
                         break;
                     case 19:
                         PropGetSet.PR_tran_main_id = PropGetSet.ledger_main_id;
-                        var main1 = this.Parent as ContentControl;
-                        main1.Content = new UCPRTran();
+                        (this.Parent as ContentControl).Content = new UCPRTran();
                         break;
                     case 3:
                         PropGetSet.DC_tran_main_id = PropGetSet.ledger_main_id;
-                        var main2 = this.Parent as ContentControl;
-                        main2.Content = new UCDCTran();
+                        (this.Parent as ContentControl).Content = new UCDCTran();
                         break;
                     case 4:
                         PropGetSet.sales_tran_main_id = PropGetSet.ledger_main_id;
-                        var main3 = this.Parent as ContentControl;
-                        main3.Content = new UCSalesTran();
+                        (this.Parent as ContentControl).Content = new UCSalesTran();
                         break;
                     case 6:
                         PropGetSet.SR_tran_main_id = PropGetSet.ledger_main_id;
-                        var main4 = this.Parent as ContentControl;
-                        main4.Content = new UCSRTran();
+                        (this.Parent as ContentControl).Content = new UCSRTran();
                         break;
                     case 7:
                         PropGetSet.wholesales_tran_main_id = PropGetSet.ledger_main_id;
-                        var main5 = this.Parent as ContentControl;
-                        main5.Content = new UCWholeSalesTran();
+                        (this.Parent as ContentControl).Content = new UCWholeSalesTran();
                         break;
                     case 8:
                         PropGetSet.cash_sales_tran_main_id = PropGetSet.ledger_main_id;
-                        var main6 = this.Parent as ContentControl;
-                        main6.Content = new UCCash_SalesTran();
+                        (this.Parent as ContentControl).Content = new UCCash_SalesTran();
                         break;
                     case 9:
                         PropGetSet.wcash_sales_tran_main_id = PropGetSet.ledger_main_id;
-                        var main8 = this.Parent as ContentControl;
-                        main8.Content = new UCWCash_SalesTran();
+                        (this.Parent as ContentControl).Content = new UCWCash_SalesTran();
                         break;
                     case 10:
                         PropGetSet.voucher_id = PropGetSet.ledger_main_id;
-                        var main7 = this.Parent as ContentControl;
-                        main7.Content = new UCReceipt();
+                        (this.Parent as ContentControl).Content = new UCReceipt();
                         break;
                     case 11:
 
                         PropGetSet.voucher_id = PropGetSet.ledger_main_id;
-                        var main9 = this.Parent as ContentControl;
-                        main9.Content = new UCPaymentTran();
+                        (this.Parent as ContentControl).Content = new UCPaymentTran();
                         break;
                     case 12:
                         PropGetSet.voucher_id = PropGetSet.ledger_main_id;
-                        var main10 = this.Parent as ContentControl;
-                        main10.Content = new UCBankTran();
+                        (this.Parent as ContentControl).Content = new UCBankTran();
                         break;
                     case 13:
                         PropGetSet.voucher_id = PropGetSet.ledger_main_id;
-                        var main11 = this.Parent as ContentControl;
-                        main11.Content = new UCCreditNoteTran();
+                        (this.Parent as ContentControl).Content = new UCCreditNoteTran();
                         break;
                     case 14:
                         PropGetSet.voucher_id = PropGetSet.ledger_main_id;
-                        var main12 = this.Parent as ContentControl;
-                        main12.Content = new UCDebitNoteTran();
+                        (this.Parent as ContentControl).Content = new UCDebitNoteTran();
                         break;
                     case 15:
                         PropGetSet.itemwise_debitnote_tran_main_id = PropGetSet.ledger_main_id;
-                        var main13 = this.Parent as ContentControl;
-                        main13.Content = new UCItemwise_debitnoteTran();
+                        (this.Parent as ContentControl).Content = new UCItemwise_debitnoteTran();
                         break;
                     case 16:
                         PropGetSet.itemwise_creditnote_tran_main_id = PropGetSet.ledger_main_id;
-                        var main14 = this.Parent as ContentControl;
-                        main14.Content = new UCItemwise_creditnoteTran();
+                        (this.Parent as ContentControl).Content = new UCItemwise_creditnoteTran();
                         break;
                     case 17:
                         PropGetSet.journal_main_id = PropGetSet.ledger_main_id;
-                        var main15 = this.Parent as ContentControl;
-                        main15.Content = new UCJournalTran();
+                        (this.Parent as ContentControl).Content = new UCJournalTran();
                         break;
                     case 18:
                         PropGetSet.petty_cash_main_id = PropGetSet.ledger_main_id;
-                        var main16 = this.Parent as ContentControl;
-                        main16.Content = new UCPettyCashTran();
+                        (this.Parent as ContentControl).Content = new UCPettyCashTran();
                         break;
                     
                 }

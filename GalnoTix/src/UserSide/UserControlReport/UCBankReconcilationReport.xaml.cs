@@ -124,7 +124,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var mySelectedValue = cmb_account_bank.SelectedValue;
             // An editable combo can hold typed text that matches no item, which leaves
             // SelectedIndex at -1; that text is cleared before offering to add a new account.
             if (cmb_account_bank.Text != "" && cmb_account_bank.SelectedIndex == -1)
@@ -141,7 +140,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_no_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var mySelectedValue = cmb_account_no_bank.SelectedValue;
             if (cmb_account_no_bank.Text != "" && cmb_account_no_bank.SelectedIndex == -1)
             {
                 cmb_account_no_bank.Text = "";
@@ -229,11 +227,11 @@ namespace GalnoTix.UserSide.UserControlReport
 
                 data.Add(new vw_bank_reconcilation() { Narration = "Chaques Issued But Not Cleared" });
 
-                foreach (vw_bank_reconcilation_payment abc in myContDataPayment)
+                foreach (vw_bank_reconcilation_payment payment in myContDataPayment)
                 {
-                    vw_bank_reconcilation aaa =new vw_bank_reconcilation();
-                    PropGetSet.CopyPropertyValues(abc, aaa);
-                    data.Add(aaa);
+                    vw_bank_reconcilation row =new vw_bank_reconcilation();
+                    PropGetSet.CopyPropertyValues(payment, row);
+                    data.Add(row);
                 }
             }
 

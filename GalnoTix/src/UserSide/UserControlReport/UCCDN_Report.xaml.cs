@@ -24,10 +24,8 @@ namespace GalnoTix.UserSide.UserControlReport
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
             // example, with CurrentYear 2023 the range is 1 April 2023 to 31 March 2024, written in
             // the current culture's short date format.
-            string a = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            string b = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_from.Text = a;
-            txt_to.Text = b;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
 
@@ -141,18 +139,18 @@ namespace GalnoTix.UserSide.UserControlReport
             // grid rows, the first holding the summed amounts of its two lines.
             foreach (var distinct_item in distict)
             {
-                var cr = report.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
+                var noteRows = report.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
 
-                if (cr == null)
+                if (noteRows == null)
                 {
                     continue;
                 }
 
-                var city = cr.Select(r => r.Rate).Distinct();
+                var distinct_rate = noteRows.Select(r => r.Rate).Distinct();
 
-                if (city != null)
+                if (distinct_rate != null)
                 {
-                    foreach (var rateitem in city)
+                    foreach (var rateitem in distinct_rate)
                     {
                         decimal? sTaxableValue = 0;
                         decimal? sCessAmount = 0;
@@ -160,27 +158,27 @@ namespace GalnoTix.UserSide.UserControlReport
                         decimal? sSGSTAmount = 0;
                         decimal? sIGSTAmount = 0;
 
-                        var cities = cr.Where(r => r.Rate == rateitem);
+                        var rateRows = noteRows.Where(r => r.Rate == rateitem);
 
-                        if (cities != null)
+                        if (rateRows != null)
                         {
-                            vw_cdn_report sr = new vw_cdn_report();
-                            sCessAmount =sCessAmount + (cities.Sum(r => r.CessAmount) ?? 0);
-                            sCGSTAmount = sCGSTAmount + (cities.Sum(r => r.CGSTAmount) ?? 0);
-                            sSGSTAmount = sSGSTAmount + (cities.Sum(r => r.SGSTAmount) ?? 0);
-                            sIGSTAmount = sIGSTAmount + (cities.Sum(r => r.IGSTAmount) ?? 0);
-                            sTaxableValue = sTaxableValue + (cities.Sum(r => r.TaxableValue) ?? 0);
+                            vw_cdn_report rateRow = new vw_cdn_report();
+                            sCessAmount =sCessAmount + (rateRows.Sum(r => r.CessAmount) ?? 0);
+                            sCGSTAmount = sCGSTAmount + (rateRows.Sum(r => r.CGSTAmount) ?? 0);
+                            sSGSTAmount = sSGSTAmount + (rateRows.Sum(r => r.SGSTAmount) ?? 0);
+                            sIGSTAmount = sIGSTAmount + (rateRows.Sum(r => r.IGSTAmount) ?? 0);
+                            sTaxableValue = sTaxableValue + (rateRows.Sum(r => r.TaxableValue) ?? 0);
 
                             // The first row of the group supplies the non-summed columns, such as
                             // dates and tax numbers, for the grid row. The summed amounts are then
                             // written over it.
-                            PropGetSet.CopyPropertyValues(cities.First(), sr);
-                            sr.TaxableValue = sTaxableValue;
-                            sr.CessAmount = sCessAmount;
-                            sr.CGSTAmount = sCGSTAmount;
-                            sr.SGSTAmount = sSGSTAmount;
-                            sr.IGSTAmount = sIGSTAmount;
-                            bindlist.Add(sr);
+                            PropGetSet.CopyPropertyValues(rateRows.First(), rateRow);
+                            rateRow.TaxableValue = sTaxableValue;
+                            rateRow.CessAmount = sCessAmount;
+                            rateRow.CGSTAmount = sCGSTAmount;
+                            rateRow.SGSTAmount = sSGSTAmount;
+                            rateRow.IGSTAmount = sIGSTAmount;
+                            bindlist.Add(rateRow);
 
                             TaxableValue = TaxableValue + sTaxableValue;
                             CessAmount = CessAmount + sCessAmount;
@@ -191,7 +189,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     }
                 }
                 // InvoiceValue is added once per note; every line repeats it.
-                InvoiceValue = InvoiceValue + cr.Max(r => r.InvoiceValue);
+                InvoiceValue = InvoiceValue + noteRows.Max(r => r.InvoiceValue);
             }
 
             grdItem.ItemsSource = bindlist;

@@ -69,10 +69,10 @@ namespace GalnoTix.UserSide.UserControlReport
             {
                 return;
             }
-            string selectedItem = (selected_item as vw_cdn_report).master_id.ToString();
+            string id = (selected_item as vw_cdn_report).master_id.ToString();
             if (e.ClickCount > 0)
             {
-                if (selectedItem == "")
+                if (id == "")
                 {
                     return;
                 }
@@ -80,11 +80,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 // replaces this one in the parent; an item-wise debit note opens its own screen.
                 if ((selected_item as vw_cdn_report).Reason == "Debit Note")
                 {
-                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(selectedItem);
+                    PropGetSet.itemwise_debitnote_tran_main_id = Convert.ToInt64(id);
                     ((ContentControl)this.Parent).Content = new UCItemwise_debitnoteTran();
                     return;
                 }
-                PropGetSet.PR_tran_main_id = Convert.ToInt64(selectedItem);                
+                PropGetSet.PR_tran_main_id = Convert.ToInt64(id);                
 
                 ((((ContentControl)this.Parent))).Content = new UCPRTran();
             }
@@ -122,12 +122,12 @@ namespace GalnoTix.UserSide.UserControlReport
             decimal? totalInvoiceValue = 0, totalTaxableValue = 0, totalCessAmount = 0, totalCGSTAmount = 0, totalSGSTAmount = 0, totalIGSTAmount = 0;
             foreach (var distinct_item in checkDistinct)
             {
-                var count = cr.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
-                if (count != null)
+                var documentRows = cr.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
+                if (documentRows != null)
                 {
                     // The grid gets one row per distinct document and rate pair. For example, two
                     // 18% lines with taxable values 100 and 50 become a single row showing 150.
-                    var checkRate = count.Select(r => r.Rate).Distinct();
+                    var checkRate = documentRows.Select(r => r.Rate).Distinct();
                     if (checkRate != null)
                     {
                         foreach (var rateitem in checkRate)
@@ -135,25 +135,25 @@ namespace GalnoTix.UserSide.UserControlReport
                             // These per-rate totals restart at zero for each rate, so one rate's
                             // sums never leak into the next row.
                             decimal? _totalInvoiceValue = 0, _totalTaxableValue = 0, _totalCessAmount = 0, _totalCGSTAmount = 0, _totalSGSTAmount = 0, _totalIGSTAmount = 0;
-                            var l = count.Where(r => r.Rate == rateitem);
-                            if (l != null)
+                            var rateRows = documentRows.Where(r => r.Rate == rateitem);
+                            if (rateRows != null)
                             {
-                                var m = new vw_cdn_report();
-                                _totalCessAmount = _totalCessAmount + (l.Sum(r => r.CessAmount) ?? 0);
-                                _totalCGSTAmount = _totalCGSTAmount + (l.Sum(r => r.CGSTAmount) ?? 0);
-                                _totalSGSTAmount = _totalSGSTAmount + (l.Sum(r => r.SGSTAmount) ?? 0);
-                                _totalIGSTAmount = _totalIGSTAmount + (l.Sum(r => r.IGSTAmount) ?? 0);
-                                _totalTaxableValue = _totalTaxableValue + (l.Sum(r => r.TaxableValue) ?? 0);
+                                var rateRow = new vw_cdn_report();
+                                _totalCessAmount = _totalCessAmount + (rateRows.Sum(r => r.CessAmount) ?? 0);
+                                _totalCGSTAmount = _totalCGSTAmount + (rateRows.Sum(r => r.CGSTAmount) ?? 0);
+                                _totalSGSTAmount = _totalSGSTAmount + (rateRows.Sum(r => r.SGSTAmount) ?? 0);
+                                _totalIGSTAmount = _totalIGSTAmount + (rateRows.Sum(r => r.IGSTAmount) ?? 0);
+                                _totalTaxableValue = _totalTaxableValue + (rateRows.Sum(r => r.TaxableValue) ?? 0);
                                 // The grid row takes every column from the first line at this
                                 // rate. It then overwrites only the tax and taxable fields with
                                 // the sums, so other per-line values come from that first line.
-                                PropGetSet.CopyPropertyValues(l.First(), m);
-                                m.TaxableValue = _totalTaxableValue;
-                                m.CessAmount = _totalCessAmount;
-                                m.CGSTAmount = _totalCGSTAmount;
-                                m.SGSTAmount = _totalSGSTAmount;
-                                m.IGSTAmount = _totalIGSTAmount;
-                                distinct_list.Add(m);
+                                PropGetSet.CopyPropertyValues(rateRows.First(), rateRow);
+                                rateRow.TaxableValue = _totalTaxableValue;
+                                rateRow.CessAmount = _totalCessAmount;
+                                rateRow.CGSTAmount = _totalCGSTAmount;
+                                rateRow.SGSTAmount = _totalSGSTAmount;
+                                rateRow.IGSTAmount = _totalIGSTAmount;
+                                distinct_list.Add(rateRow);
                                 // Nullable addition is lifted; a Sum above that is null (no line
                                 // has the amount) is taken as 0, so the running totals stay set.
                                 totalTaxableValue = totalTaxableValue + _totalTaxableValue;
@@ -167,7 +167,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     // Invoice value is added once per document, outside the rate loop (every line
                     // repeats it). A document with lines at 5% and 18% gives two grid
                     // rows but one contribution to the invoice total.
-                    totalInvoiceValue = totalInvoiceValue + count.Max(r => r.InvoiceValue);
+                    totalInvoiceValue = totalInvoiceValue + documentRows.Max(r => r.InvoiceValue);
                 }
             }
 

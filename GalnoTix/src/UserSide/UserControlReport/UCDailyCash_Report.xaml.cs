@@ -22,13 +22,6 @@ namespace GalnoTix.UserSide.UserControlReport
         List<vw_ledger_tran> l_list = new List<vw_ledger_tran>();
         #endregion
 
-        private sealed class LedgerFilter
-        {
-            public DateTime from;
-            public DateTime to;
-            public long ledger_main_id;
-        }
-
         public UCDailyCash_Report()
         {
             InitializeComponent();
@@ -79,7 +72,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var val = cmb_account_no.SelectedValue;
             // Typed text that matches no item is cleared and focus is kept, so only listed
             // accounts stay in the box.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -91,7 +83,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var val = cmb_account.SelectedValue;
             // Typed text that matches no item is cleared and focus is kept, so only listed
             // accounts stay in the box.
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
@@ -165,7 +156,6 @@ namespace GalnoTix.UserSide.UserControlReport
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             int minasamt = -1;
-            var a = new LedgerFilter();
             if (cmb_account_no.SelectedIndex == -1)
             {
                 MessageBox.Show("Please select an account");
@@ -175,21 +165,19 @@ namespace GalnoTix.UserSide.UserControlReport
             DateTime from, to;
             if (!DateTime.TryParse(txt_from.Text, out from) || !DateTime.TryParse(txt_to.Text, out to))
                 return;
-            a.from = from;
-            a.to = to;
 
             // Entity type 2 rows are left out of the listed lines. They are counted in the opening
             // balance instead.
             var items = (from r in vm.vw_ledger_tran
-                           where r.EntryDate >= a.@from && r.EntryDate <= a.to && r.entity_type_id != 2
+                           where r.EntryDate >= @from && r.EntryDate <= to && r.entity_type_id != 2
                          select r);
 
             // If the selected value cannot be converted, the id stays 0 and the exception is
             // swallowed.
-            a.ledger_main_id = 0;
+            long ledger_main_id = 0;
             try
             {
-                a.ledger_main_id = Convert.ToInt64(cmb_account.SelectedValue);
+                ledger_main_id = Convert.ToInt64(cmb_account.SelectedValue);
             }
             catch (Exception)
             {
@@ -198,7 +186,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // The account filter is applied only when an account is selected.
             if(cmb_account.SelectedIndex!=-1)
             {
-                items = items.Where(r => r.AccId == a.ledger_main_id);
+                items = items.Where(r => r.AccId == ledger_main_id);
             }
 
              
@@ -209,21 +197,21 @@ namespace GalnoTix.UserSide.UserControlReport
                 sum(items);
 
                 l_list.Clear();
-                Dictionary<long?, List<long?>> d = new Dictionary<long?, List<long?>>();
+                Dictionary<long?, List<long?>> seen_vouchers = new Dictionary<long?, List<long?>>();
                 // Rows are merged per voucher, keyed by entity type and transaction id. Only the
                 // first row of each voucher is copied into the list, and later rows of the same
                 // voucher are skipped.
                 foreach (var item in items)
                 {
                     var temp = new vw_ledger_tran();
-                    if (d.ContainsKey(item.entity_type_id))
+                    if (seen_vouchers.ContainsKey(item.entity_type_id))
                     {
-                        if (d[item.entity_type_id].Contains(item.tran_main_id)) continue;
-                        d[item.entity_type_id].Add(item.tran_main_id);
+                        if (seen_vouchers[item.entity_type_id].Contains(item.tran_main_id)) continue;
+                        seen_vouchers[item.entity_type_id].Add(item.tran_main_id);
                     }
                     else
                     {
-                        d.Add(item.entity_type_id, new List<long?> { item.tran_main_id });
+                        seen_vouchers.Add(item.entity_type_id, new List<long?> { item.tran_main_id });
                     }
                     PropGetSet.CopyPropertyValues(item, temp);
                     temp.id = item.id;
@@ -254,44 +242,42 @@ namespace GalnoTix.UserSide.UserControlReport
                 // The opening balance takes every row of the account dated before the From date.
                 // It also takes the entity type 2 rows inside the range, which the main query
                 // leaves out of the listed lines.
-                var items1 = vm.vw_ledger_tran.Where(r => r.AccId == a.ledger_main_id && ((r.EntryDate >= a.from && r.EntryDate <= a.to && r.entity_type_id == 2) ||  r.EntryDate < a.from ));
-                var temp1 = new vw_ledger_tran();
-                temp1.EntryType = "Opening";
-                temp1.EntryDate = Convert.ToDateTime(a.from);
-                temp1.Perticular = "Opening Balance";
-                var o_cr = items1.Where(r => r.is_clear == 1).Sum(r => r.CR);
-                var o_dr = items1.Where(r => r.is_clear == 1).Sum(r => r.DR);
+                var opening_items = vm.vw_ledger_tran.Where(r => r.AccId == ledger_main_id && ((r.EntryDate >= from && r.EntryDate <= to && r.entity_type_id == 2) ||  r.EntryDate < from ));
+                var opening_row = new vw_ledger_tran();
+                opening_row.EntryType = "Opening";
+                opening_row.EntryDate = Convert.ToDateTime(from);
+                opening_row.Perticular = "Opening Balance";
+                var o_cr = opening_items.Where(r => r.is_clear == 1).Sum(r => r.CR);
+                var o_dr = opening_items.Where(r => r.is_clear == 1).Sum(r => r.DR);
 
                 decimal? o_bal = (o_dr ?? 0) - (o_cr ?? 0);
                 // A positive opening goes to DR. Zero or negative goes to CR as a positive figure.
                 // A null sum becomes 0.
-                if (o_bal > 0) { temp1.DR = o_bal ?? 0; } else { temp1.CR = o_bal * minasamt ?? 0; }
+                if (o_bal > 0) { opening_row.DR = o_bal ?? 0; } else { opening_row.CR = o_bal * minasamt ?? 0; }
                 // The opening row is inserted at the front. It is dated at From, so the date sort
                 // below also keeps it first.
-                l_list.Insert(0, temp1);
+                l_list.Insert(0, opening_row);
 
-                var t1 = new vw_ledger_tran();
+                var total_row = new vw_ledger_tran();
                 // Total and Closing Balance are stamped with the current time. The date sort then
                 // places them after the entries, provided no entry is dated later than now.
-                t1.EntryDate = DateTime.Now;
-                t1.Perticular = "Total";
+                total_row.EntryDate = DateTime.Now;
+                total_row.Perticular = "Total";
                 // Only rows with is_clear equal to 1 are added into the totals.
-                t1.CR = l_list.Where(r => r.is_clear == 1).Sum(r => r.CR);
-                t1.DR = l_list.Where(r => r.is_clear == 1).Sum(r => r.DR);
-                var t_dr = t1.DR;
-                var t_cr = t1.CR;
+                total_row.CR = l_list.Where(r => r.is_clear == 1).Sum(r => r.CR);
+                total_row.DR = l_list.Where(r => r.is_clear == 1).Sum(r => r.DR);
                 // Closing is the period's debit minus credit, plus the opening balance. For
                 // example, opening 1000, DR 300 and CR 500 give 800 to be received.
-                var t_bal = t_dr - t_cr + o_bal;
-                l_list.Add(t1);
+                var t_bal = total_row.DR - total_row.CR + o_bal;
+                l_list.Add(total_row);
 
-                var t2 = new vw_ledger_tran();
-                t2.EntryDate = DateTime.Now;
-                t2.Perticular = "Closing Balance";
+                var closing_row = new vw_ledger_tran();
+                closing_row.EntryDate = DateTime.Now;
+                closing_row.Perticular = "Closing Balance";
                 // A positive closing balance is shown as an amount to be received. Zero or
                 // negative is shown as a positive amount to be paid.
-                if (t_bal > 0) { t2.DR = t_bal; lbl_Status.Content = string.Format("Rs. {0} to be received",t2.DR); } else { t2.CR = t_bal* minasamt; lbl_Status.Content = string.Format("Rs. {0} to be paid", t2.CR); }
-                l_list.Add(t2);
+                if (t_bal > 0) { closing_row.DR = t_bal; lbl_Status.Content = string.Format("Rs. {0} to be received",closing_row.DR); } else { closing_row.CR = t_bal* minasamt; lbl_Status.Content = string.Format("Rs. {0} to be paid", closing_row.CR); }
+                l_list.Add(closing_row);
                 // The sort by EntryDate fixes the display order: opening, then entries, then total
                 // and closing.
                 grdItem.ItemsSource = l_list.OrderBy(r => r.EntryDate);

@@ -60,16 +60,16 @@ namespace GalnoTix.UserSide.UserControlReport
             if (e.Key == Key.Return)
             {
                 // SelectedItem is null when no row is selected, so Enter does nothing.
-                object vw_dayBook_list = grdItem.SelectedItem;
-                if (vw_dayBook_list == null) return;
+                object record = grdItem.SelectedItem;
+                if (record == null) return;
                 // Only books 0 and 1 open an entry on Enter. Any other index ignores the key.
                 if (cmbBookfor.SelectedIndex == 0 || cmbBookfor.SelectedIndex == 1)
                 {
-                    vw_daybook_alltransaction vw_daybook = vw_dayBook_list as vw_daybook_alltransaction;
+                    vw_daybook_alltransaction vw_daybook = record as vw_daybook_alltransaction;
                     if (vw_daybook == null) return;
-                    string sr = vw_daybook.id.ToString();
-                    if (sr == "") return;
-                    OpenEntry(vw_daybook, sr);
+                    string ID = vw_daybook.id.ToString();
+                    if (ID == "") return;
+                    OpenEntry(vw_daybook, ID);
                 }                
             }
         }
@@ -120,22 +120,22 @@ namespace GalnoTix.UserSide.UserControlReport
         {
 
             string userControlName = "Daily Report ";
-            // d1 is passed to PrintSetting. It is 10 by default and for book 1, and 50 for books 0
-            // and 2.
-            double d1 = 10;
+            // margin is passed to PrintSetting. It is 10 by default and for book 1, and 50 for
+            // books 0 and 2.
+            double margin = 10;
             if (cmbBookfor.SelectedIndex == 0)
             {
-                d1 = 50;
+                margin = 50;
             }
             else if (cmbBookfor.SelectedIndex == 1)
             {
-                d1 = 10;
+                margin = 10;
             }
             else if (cmbBookfor.SelectedIndex == 2)
             {
-                d1 = 50;
+                margin = 50;
             }
-            PropGetSet.PrintSetting(grdItem, userControlName, txt_from.Text,txt_from.Text, true, true, d1);          
+            PropGetSet.PrintSetting(grdItem, userControlName, txt_from.Text,txt_from.Text, true, true, margin);          
         }
 
         private void ExcelExport_Click(object sender, RoutedEventArgs e)

@@ -139,7 +139,6 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             var from = txt_from.SelectedDate?.Date ?? Convert.ToDateTime("2000-01-01");
             var to = txt_to.SelectedDate?.Date.AddDays(1).AddTicks(-1) ?? Convert.ToDateTime("9999-01-01");
-            var SearchText = txt_search.Text;
             IQueryable<vw_stock_current> query = vm.vw_stock_current;
             if (cmb_textnos.SelectedIndex == 0)
             {
@@ -212,10 +211,10 @@ namespace GalnoTix.UserSide.UserControlReport
             // the filter.
             if (cmb_itemcode.SelectedIndex != -1 && Convert.ToString(cmb_itemcode.SelectedValue) != "0")
             {
-                var type_id = Convert.ToInt64(cmb_itemcode.SelectedValue);
+                var item_id = Convert.ToInt64(cmb_itemcode.SelectedValue);
                 if (query != null)
                 {
-                    query = query.Where(r => r.item_master_id == type_id);
+                    query = query.Where(r => r.item_master_id == item_id);
                 }
             }
             if (cmb_itemtype.SelectedIndex != -1 && Convert.ToString(cmb_itemtype.SelectedValue) != "0")
@@ -230,34 +229,34 @@ namespace GalnoTix.UserSide.UserControlReport
             // different ids, no row can match.
             if (cmb_itemname.SelectedIndex != -1 && Convert.ToString(cmb_itemname.SelectedValue) != "0")
             {
-                var group_id = Convert.ToInt64(cmb_itemname.SelectedValue);
+                var item_id = Convert.ToInt64(cmb_itemname.SelectedValue);
                 if (query != null)
                 {
-                    query = query.Where(r => r.item_master_id == group_id);
+                    query = query.Where(r => r.item_master_id == item_id);
                 }
             }
             if (cmb_companyname.SelectedIndex != -1 && Convert.ToString(cmb_companyname.SelectedValue) != "0")
             {
-                var division_id = Convert.ToInt64(cmb_companyname.SelectedValue);
+                var company_id = Convert.ToInt64(cmb_companyname.SelectedValue);
                 if (query != null)
                 {
-                    query = query.Where(r => r.Company_Name == division_id);
+                    query = query.Where(r => r.Company_Name == company_id);
                 }
             }
             if (cmb_godown.SelectedIndex != -1 && Convert.ToString(cmb_godown.SelectedValue) != "0")
             {
-                var division_id = Convert.ToInt64(cmb_godown.SelectedValue);
+                var godown_id = Convert.ToInt64(cmb_godown.SelectedValue);
                 if (query != null)
                 {
-                    query = query.Where(r => r.godown == division_id);
+                    query = query.Where(r => r.godown == godown_id);
                 }
             }
             if (cmb_location.SelectedIndex != -1 && Convert.ToString(cmb_location.SelectedValue) != "0")
             {
-                var division_id = Convert.ToInt64(cmb_location.SelectedValue);
+                var place_id = Convert.ToInt64(cmb_location.SelectedValue);
                 if (query != null)
                 {
-                    query = query.Where(r => r.place == division_id);
+                    query = query.Where(r => r.place == place_id);
                 }
             }
             if (query != null)
@@ -296,11 +295,11 @@ namespace GalnoTix.UserSide.UserControlReport
                     // the server before this loop.
                     foreach (var item in query1)
                     {
-                        vw_stock_current ledger = (new vw_stock_current());
+                        vw_stock_current row = (new vw_stock_current());
                         // Each row is copied into a fresh object before it is added, so the grid
                         // holds its own instances rather than the ones the context tracks.
-                        PropGetSet.CopyPropertyValuesForReport(item, ledger, "");
-                        tb_list.Add(ledger);
+                        PropGetSet.CopyPropertyValuesForReport(item, row, "");
+                        tb_list.Add(row);
                         qty = qty + item.qty;
                         rate_sum = rate_sum + item.rate;
                         valuation_sum = valuation_sum + (item.Valuation == null ? 0 : item.Valuation);
@@ -612,7 +611,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     // With status 2, the disposal row is left out of this report's status 1 or 3
                     // filter.
                     tn_new.status = 2;
-                    tn_new.entity = 14;
+                    tn_new.entity = (long)stock_entity.stock_disposal;
                     vm.stock_tran_tbl.Add(tn_new);
                     vm.SaveChanges();
                     // The grid is refreshed after saving so the disposed quantity is reflected.

@@ -108,13 +108,10 @@ namespace GalnoTix.UserSide.UserControlReport
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             //Filter
-            var from = new DateTime();
-            var to = new DateTime();
+            var from = Convert.ToDateTime(this.txt_from.Text);
+            var to = Convert.ToDateTime(this.txt_to.Text);
 
-            from = Convert.ToDateTime(this.txt_from.Text);
-            to = Convert.ToDateTime(this.txt_to.Text);
-
-            List<vw_gst_r1_report> rr = new List<vw_gst_r1_report>();
+            List<vw_gst_r1_report> rows = new List<vw_gst_r1_report>();
 
             // Only lines for the company's GST type are kept. Both date bounds are inclusive.
             var res = from r in vm.vw_gst_r1_report
@@ -171,32 +168,32 @@ namespace GalnoTix.UserSide.UserControlReport
                         decimal? rowSGSTAmount = 0;
                         decimal? rowIGSTAmount = 0;
 
-                        var all = from r in qry
+                        var rateRows = from r in qry
                                   where r.Rate == rateitem
                                   select r;
 
-                        if (all != null)
+                        if (rateRows != null)
                         {
-                            vw_gst_r1_report re = new vw_gst_r1_report();
+                            vw_gst_r1_report rateRow = new vw_gst_r1_report();
                             // Amounts are summed per invoice and rate, and the sums feed both the
                             // grid row and the footer totals.
-                            rowCessAmount = rowCessAmount + (all.Sum(r => r.CessAmount) ?? 0);
-                            rowCGSTAmount = rowCGSTAmount + (all.Sum(r => r.CGSTAmount) ?? 0);
-                            rowSGSTAmount = rowSGSTAmount + (all.Sum(r => r.SGSTAmount) ?? 0);
-                            rowIGSTAmount = rowIGSTAmount + (all.Sum(r => r.IGSTAmount) ?? 0);
-                            rowTaxableValue = rowTaxableValue + (all.Sum(r => r.TaxableValue) ?? 0);
+                            rowCessAmount = rowCessAmount + (rateRows.Sum(r => r.CessAmount) ?? 0);
+                            rowCGSTAmount = rowCGSTAmount + (rateRows.Sum(r => r.CGSTAmount) ?? 0);
+                            rowSGSTAmount = rowSGSTAmount + (rateRows.Sum(r => r.SGSTAmount) ?? 0);
+                            rowIGSTAmount = rowIGSTAmount + (rateRows.Sum(r => r.IGSTAmount) ?? 0);
+                            rowTaxableValue = rowTaxableValue + (rateRows.Sum(r => r.TaxableValue) ?? 0);
 
                             // Non-amount fields such as GSTIN, invoice number and master_id come
                             // from the first line of the group. The summed amounts then overwrite
                             // that line's own amounts.
-                            PropGetSet.CopyPropertyValues(all.First(), re);
-                            re.TaxableValue = rowTaxableValue;
-                            re.CessAmount = rowCessAmount;
-                            re.CGSTAmount = rowCGSTAmount;
-                            re.SGSTAmount = rowSGSTAmount;
-                            re.IGSTAmount = rowIGSTAmount;
+                            PropGetSet.CopyPropertyValues(rateRows.First(), rateRow);
+                            rateRow.TaxableValue = rowTaxableValue;
+                            rateRow.CessAmount = rowCessAmount;
+                            rateRow.CGSTAmount = rowCGSTAmount;
+                            rateRow.SGSTAmount = rowSGSTAmount;
+                            rateRow.IGSTAmount = rowIGSTAmount;
 
-                            rr.Add(re);
+                            rows.Add(rateRow);
 
                             totalTaxableValue = totalTaxableValue + rowTaxableValue;
                             totalCessAmount = totalCessAmount + rowCessAmount;
@@ -212,7 +209,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             // Setting a new list rebuilds the grid. Columns are regenerated through
             // grdItem_AutoGeneratingColumn.
-            this.grdItem.ItemsSource = rr;
+            this.grdItem.ItemsSource = rows;
             sum(receipents, totolInoices,
            totalInoiceValue,
            totalTaxableValue, totalCessAmount, totalCGSTAmount,

@@ -116,7 +116,7 @@ namespace GalnoTix.UserSide.UserControlReport
             var tot_rec = getting_data.Select(r => r.GSTIN).Distinct().Count();
             var tot_invcs = distinct_id.Count();
 
-            decimal? tiv = 0, ttiv = 0, tcess = 0, totalcgst = 0, totalsgst = 0, totaligst = 0;
+            decimal? totalInvoiceValue = 0, totalTaxableValue = 0, totalCessAmount = 0, totalcgst = 0, totalsgst = 0, totaligst = 0;
             // Each invoice is split by tax rate, giving one grid row per invoice and rate. For
             // example, lines at 5%, 5% and 18% with taxable values 100, 200 and 50 give two rows:
             // 5% with 300 and 18% with 50.
@@ -156,8 +156,8 @@ namespace GalnoTix.UserSide.UserControlReport
 
                                 // The footer totals build up from the same per-rate sums that fill
                                 // the grid rows, so the labels match the grid.
-                                ttiv = ttiv + taxableamt;
-                                tcess = tcess + totalcess;
+                                totalTaxableValue = totalTaxableValue + taxableamt;
+                                totalCessAmount = totalCessAmount + totalcess;
                                 totalcgst = totalcgst + cgstamt;
                                 totalsgst = totalsgst + sgstamt;
                                 totaligst = totaligst + igstamt;
@@ -166,11 +166,11 @@ namespace GalnoTix.UserSide.UserControlReport
                     }
                     // Invoice value is added once per invoice, outside the rate loop; every line
                     // repeats it.
-                    tiv = tiv + filtered_data.Max(r => r.InvoiceValue);
+                    totalInvoiceValue = totalInvoiceValue + filtered_data.Max(r => r.InvoiceValue);
                 }
             }
             grdItem.ItemsSource = ret;
-            sum(tot_rec, tot_invcs, tiv, ttiv, tcess, totalcgst, totalsgst, totaligst);
+            sum(tot_rec, tot_invcs, totalInvoiceValue, totalTaxableValue, totalCessAmount, totalcgst, totalsgst, totaligst);
         }
 
         private void grdItem_AutoGeneratingColumn(object sender, Syncfusion.UI.Xaml.Grid.AutoGeneratingColumnArgs e)

@@ -78,7 +78,7 @@ namespace GalnoTix.UserSide.UserControlReport
             DateTime fromdate, todate;
             if (!DateTime.TryParse(txt_from.Text, out fromdate) || !DateTime.TryParse(txt_to.Text, out todate))
                 return;
-            List<vw_HSNSUM_reports> list2 = new List<vw_HSNSUM_reports>();
+            List<vw_HSNSUM_reports> summaryRows = new List<vw_HSNSUM_reports>();
             // Sorting by HSN_ACS keeps rows with the same code next to each other. The loop below
             // decides where a new summary row starts by comparing codes, so it relies on this
             // order.
@@ -95,7 +95,6 @@ namespace GalnoTix.UserSide.UserControlReport
                
                
                 string current_hsn = "";
-                string tempHsn = "";
                 decimal? tempHsnQty = 0;
                 decimal? tempHsnTotal = 0;
                 decimal? tempHsnTaxable = 0;
@@ -110,11 +109,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 decimal? totalCGST = 0;
                 decimal? totalSGST = 0;
                 decimal? totalIGST = 0;
-                int count2 = 0;
+                int srno = 0;
                 foreach (vw_HSNSUM_reports item in itemList)
                 {
-                    // A fresh object is created for every item, but it is only added to list2 when
-                    // copy is called. That way each summary row is a separate instance.
+                    // A fresh object is created for every item, but it is only added to summaryRows
+                    // when copy is called. That way each summary row is a separate instance.
                     vw_HSNSUM_reports report = new vw_HSNSUM_reports();
                     tempHsnQty = tempHsnQty + item.TotalQty;//for subtotal
 
@@ -142,11 +141,11 @@ namespace GalnoTix.UserSide.UserControlReport
                     totalIGST = totalIGST + item.IGSTAmount;//for final
                     // The first item always opens a summary row. It is copied with the running
                     // sums, which at this point hold only that item's amounts.
-                    if (list2.Count == 0)
+                    if (summaryRows.Count == 0)
                     {
                         current_hsn = item.HSN_ACS;
-                        tempHsn = copy(list2, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, count2);
-                        count2++;
+                        copy(summaryRows, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, srno);
+                        srno++;
                     }
                     else if (current_hsn != item.HSN_ACS)
                     {
@@ -158,24 +157,24 @@ namespace GalnoTix.UserSide.UserControlReport
                         tempHsnCGST = item.CGSTAmount;//for subtotal
                         tempHsnSGST = item.SGSTAmount;//for subtotal
                         tempHsnIGST = item.IGSTAmount;//for subtotal
-                        tempHsn = copy(list2, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, count2);
-                        count2++;
+                        copy(summaryRows, current_hsn, tempHsnTotal, tempHsnTaxable, tempHsnCess, tempHsnCGST, tempHsnSGST, tempHsnIGST, item, report, srno);
+                        srno++;
                     }
-                    else if (list2.Count > 0)
+                    else if (summaryRows.Count > 0)
                     {
-                        list2.Last().TotalQty = tempHsnQty;
-                        list2.Last().Total = tempHsnTotal;
-                        list2.Last().CessAmount = tempHsnCess;
-                        list2.Last().TaxableValue = tempHsnTaxable;
-                        list2.Last().CGSTAmount = tempHsnCGST;
-                        list2.Last().SGSTAmount = tempHsnSGST;
-                        list2.Last().IGSTAmount = tempHsnIGST;
+                        summaryRows.Last().TotalQty = tempHsnQty;
+                        summaryRows.Last().Total = tempHsnTotal;
+                        summaryRows.Last().CessAmount = tempHsnCess;
+                        summaryRows.Last().TaxableValue = tempHsnTaxable;
+                        summaryRows.Last().CGSTAmount = tempHsnCGST;
+                        summaryRows.Last().SGSTAmount = tempHsnSGST;
+                        summaryRows.Last().IGSTAmount = tempHsnIGST;
                     }
                     // current_hsn holds the previous item's code on each pass. The branches above
                     // compare it with this item's code.
                     current_hsn = item.HSN_ACS;
                 }
-                this.grdItem.ItemsSource = list2;
+                this.grdItem.ItemsSource = summaryRows;
                 // The record and invoice counts are passed as 0, so those two labels always show 0
                 // after a search.
                 sum(0, 0, totalValue, totalTaxableValue, toalCess, totalCGST, totalSGST, totalIGST);
@@ -190,7 +189,6 @@ namespace GalnoTix.UserSide.UserControlReport
             decimal? totalCGST, decimal? totalSGST, decimal? totalIGST, vw_HSNSUM_reports item,  vw_HSNSUM_reports repo,int srno)
         {
             srno++;//srno right side
-            string hsn = current_hsn;
             // The copy must happen before the amounts are assigned, otherwise the item's own
             // amounts would overwrite the subtotals.
             PropGetSet.CopyPropertyValues(item, repo);//assign the values of one model to another. (Source,Destination)
@@ -204,7 +202,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // increments it separately.
             repo.id = srno;
             report.Add(repo);
-            return hsn;
+            return current_hsn;
         }
         private void grdItem_AutoGeneratingColumn(object sender, AutoGeneratingColumnArgs e)
         {

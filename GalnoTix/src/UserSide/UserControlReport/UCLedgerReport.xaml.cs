@@ -96,7 +96,6 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            object selValue = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -106,7 +105,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            object selValue = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -194,7 +192,7 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void LEDGERBALANCE()
         {
-            int frt = -1;
+            int to_positive = -1;
             // The text is parsed with the current culture, in which the defaults set in the
             // constructor are written; text that is no date leaves the grid as it is.
             DateTime from, to;
@@ -225,44 +223,44 @@ namespace GalnoTix.UserSide.UserControlReport
             // Keyed by entity type, each list holds the transaction ids already emitted, so a
             // transaction that has several view rows produces one debit row and one credit row
             // instead of one per view row.
-            Dictionary<Nullable<long>,List<long?>> study = new Dictionary<Nullable<long>,List<long?>>();
+            Dictionary<Nullable<long>,List<long?>> seen_transactions = new Dictionary<Nullable<long>,List<long?>>();
             foreach ( var  ti in tl)
             {
-                vw_ledger_tran f = new vw_ledger_tran();
+                vw_ledger_tran debit_row = new vw_ledger_tran();
 
-                if (study.ContainsKey(ti.entity_type_id))
+                if (seen_transactions.ContainsKey(ti.entity_type_id))
                 {
-                    if (study[ti.entity_type_id].Contains(ti.tran_main_id))
+                    if (seen_transactions[ti.entity_type_id].Contains(ti.tran_main_id))
                         continue;
-                    study[ti.entity_type_id].Add(ti.tran_main_id);
+                    seen_transactions[ti.entity_type_id].Add(ti.tran_main_id);
                 }
                 else
                 {
-                    study.Add(ti.entity_type_id, new List<long?> { ti.tran_main_id });
+                    seen_transactions.Add(ti.entity_type_id, new List<long?> { ti.tran_main_id });
                 }
                 // Only the first view row of a transaction is copied; its DR is then replaced by
                 // the sum over all rows of the same type and transaction. For example, rows with
                 // DR 100 and DR 50 give one debit row of 150.
-                PropGetSet.CopyPropertyValues(ti, f);
-                f.id = ti.id;
-                f.DR = tl.Where(r=> r.entity_type_id == ti.entity_type_id && r.tran_main_id == ti.tran_main_id).Sum(r => r.DR);
-                f.CR = 0;
+                PropGetSet.CopyPropertyValues(ti, debit_row);
+                debit_row.id = ti.id;
+                debit_row.DR = tl.Where(r=> r.entity_type_id == ti.entity_type_id && r.tran_main_id == ti.tran_main_id).Sum(r => r.DR);
+                debit_row.CR = 0;
                 // A row is added only when its side is non-zero, so a transaction with only
                 // credits contributes no debit row. A null sum also counts as non-zero here and is
                 // added.
-                if (f.DR != 0)
-                    l_list.Add(f);
-                var dt = new vw_ledger_tran();
-                PropGetSet.CopyPropertyValues(ti, dt);
-                dt.CR = tl.Where(r => r.entity_type_id == ti.entity_type_id && r.tran_main_id == ti.tran_main_id).Sum(r => r.CR);
-                dt.DR = 0;
+                if (debit_row.DR != 0)
+                    l_list.Add(debit_row);
+                var credit_row = new vw_ledger_tran();
+                PropGetSet.CopyPropertyValues(ti, credit_row);
+                credit_row.CR = tl.Where(r => r.entity_type_id == ti.entity_type_id && r.tran_main_id == ti.tran_main_id).Sum(r => r.CR);
+                credit_row.DR = 0;
                 // When both rows of one transaction are shown, the item description is kept only
                 // on the debit row so it is not printed twice.
-                if (f.Perticular == dt.Perticular && f.Perticular1 == dt.Perticular1)
-                    if (f.DR != 0)
-                        dt.Perticular1 = "";
-                if (dt.CR != 0)
-                    l_list.Add(dt);
+                if (debit_row.Perticular == credit_row.Perticular && debit_row.Perticular1 == credit_row.Perticular1)
+                    if (debit_row.DR != 0)
+                        credit_row.Perticular1 = "";
+                if (credit_row.CR != 0)
+                    l_list.Add(credit_row);
             }
 
             // The opening balance takes every row dated before the start date plus entity type 2
@@ -276,17 +274,17 @@ namespace GalnoTix.UserSide.UserControlReport
             op.Perticular = "Opening Balance";
             // Only cleared rows (is_clear == 1) count toward the balance. The ?? 0 keeps the
             // subtraction defined when no rows match.
-            var n = (cm.Where(r => r.is_clear == 1).Sum(r => r.CR) ?? 0);
-            var d = (cm.Where(r => r.is_clear == 1).Sum(r => r.DR) ?? 0);
+            var opening_cr = (cm.Where(r => r.is_clear == 1).Sum(r => r.CR) ?? 0);
+            var opening_dr = (cm.Where(r => r.is_clear == 1).Sum(r => r.DR) ?? 0);
             // Debit minus credit: a positive result is an opening debit, and zero or negative is
             // an opening credit. For example, DR 500 and CR 800 give -300, shown as CR 300 because
-            // frt is -1.
-            decimal? g1 = d- n;
-            if (g1 > 0)
-                op.DR = g1;
+            // to_positive is -1.
+            decimal? opening_balance = opening_dr- opening_cr;
+            if (opening_balance > 0)
+                op.DR = opening_balance;
             else
             {
-                op.CR = g1 * (Nullable<decimal>)frt;
+                op.CR = opening_balance * (Nullable<decimal>)to_positive;
             }
                 // Inserted at index 0, but the grid is sorted by EntryDate later; the opening row
                 // is dated "from", so it stays at the top only if no period row has an earlier
@@ -300,9 +298,9 @@ namespace GalnoTix.UserSide.UserControlReport
             t.CR = l_list.Where(r => r.is_clear == 1).Sum(r => r.CR);
             t.DR = l_list.Where(r => r.is_clear == 1).Sum(r=>r.DR);
             // The closing balance is worked out from the period totals plus the signed opening
-            // figure g1, before the opening row is added into the totals. For example, period DR
-            // 1000, CR 400 and opening -300 give 300 to be received.
-            decimal? cr_dr = t.DR - t.CR + g1;
+            // figure opening_balance, before the opening row is added into the totals. For
+            // example, period DR 1000, CR 400 and opening -300 give 300 to be received.
+            decimal? cr_dr = t.DR - t.CR + opening_balance;
             // A null side is treated as 0 so the opening balance can be added onto the totals.
             t.CR = (t.CR == null?0: t.CR)+(op.CR==null?0:op.CR);
             t.DR = (t.DR == null ? 0 : t.DR) + (op.DR == null ? 0 : op.DR);
@@ -319,7 +317,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             else
             {
-                v.CR = cr_dr * (Nullable<decimal>)frt;
+                v.CR = cr_dr * (Nullable<decimal>)to_positive;
                 lbl_Status.Content = String.Format("Rs. {0} to be paid", v.CR);
             }
             l_list.Add(v);
@@ -572,8 +570,8 @@ namespace GalnoTix.UserSide.UserControlReport
             { 
                 comp = ci.address_1 + " " + ci.address_2;
             }
-            string q = " Company Name : " + PropGetSet.CompanyName + " \n Comp. Add : " + comp + " \n Ledger Report : " + Name + "\n From " + txt_from.Text + " - " + txt_to.Text;
-            header.Graphics.DrawString(q, FontItalic, PdfPens.Gray, 70, 3);
+            string header_text = " Company Name : " + PropGetSet.CompanyName + " \n Comp. Add : " + comp + " \n Ledger Report : " + Name + "\n From " + txt_from.Text + " - " + txt_to.Text;
+            header.Graphics.DrawString(header_text, FontItalic, PdfPens.Gray, 70, 3);
 
             e.PdfDocumentTemplate.Top = header;
         }

@@ -20,15 +20,15 @@ namespace GalnoTix.UserSide.UserControlReport
     public partial class UCMonthySalesPurchase_Report : UserControl
     {
         KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
-        List<int> dicyear = new List<int>();
+        List<int> years = new List<int>();
         public UCMonthySalesPurchase_Report()
         {
             InitializeComponent();
             for (int i = 0; i < 4; i++)
             {
-                dicyear.Add(DateTime.Now.Year + i);
+                years.Add(DateTime.Now.Year + i);
             }
-            cmbYear.ItemsSource = dicyear;
+            cmbYear.ItemsSource = years;
             cmbYear.SelectedIndex = 0;
             cmbMonth.SelectedIndex = DateTime.Now.Month - 1;
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
@@ -60,7 +60,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // Half-open range [sdate, edate): a month that starts on 1 March ends before 1 April,
             // and December rolls over into January of the next year.
             var edate = sdate.AddMonths(1);
-            var kvt = new List<vw_monthy_sales_purchase>();
+            var reportRows = new List<vw_monthy_sales_purchase>();
             // Inner join: items whose Unit has no matching unit_1_tbl row are left out of the
             // report entirely.
             var pl1 = vm.vw_item_master.Join(vm.unit_1_tbl, i => i.Unit, u => (long?)u.id,
@@ -68,8 +68,8 @@ namespace GalnoTix.UserSide.UserControlReport
             var pl = vm.vw_ac_account_master.ToList();
             foreach (var item in pl1)
             {
-                vw_monthy_sales_purchase types = new vw_monthy_sales_purchase();
-                PropGetSet.CopyPropertyValues(item, types);
+                vw_monthy_sales_purchase summaryRow = new vw_monthy_sales_purchase();
+                PropGetSet.CopyPropertyValues(item, summaryRow);
                 // Left as an IQueryable, so each Where/Sum below sends its own query for every
                 // item.
                 var pl2 = vm.stock_tran_tbl.Where(r => r.item_master_id == item.id);
@@ -93,7 +93,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     // Sum over a nullable column returns null when no rows match, and then that
                     // side counts 0. Example: 50 in and 10 out gives 40, and 50 in with no rows
                     // out gives 50.
-                    types.Op_Stock = (openqty ?? 0) - (openqty1 ?? 0);
+                    summaryRow.Op_Stock = (openqty ?? 0) - (openqty1 ?? 0);
 
                     var plTotalInward = pl2.Where(r => r.status == (long)SaleType.SaleInvoice && r.tran_date >= sdate && r.tran_date < edate);
                     var plTotalOutward = pl2.Where(r => r.status == (long)SaleType.PurchaseReturn && r.tran_date >= sdate && r.tran_date < edate);
@@ -101,17 +101,17 @@ namespace GalnoTix.UserSide.UserControlReport
                     {
                         // A null sum (no rows in the month) becomes 0, so ClStock below is not
                         // made null by it.
-                        types.TotalInward = plTotalInward.Sum(r => r.qty) != null ? plTotalInward.Sum(r => r.qty) : 0;
+                        summaryRow.TotalInward = plTotalInward.Sum(r => r.qty) != null ? plTotalInward.Sum(r => r.qty) : 0;
                     }
                     if (plTotalOutward != null)
                     {
-                        types.OutWard = plTotalOutward.Sum(r => r.qty) != null ? plTotalOutward.Sum(r => r.qty) : 0;
+                        summaryRow.OutWard = plTotalOutward.Sum(r => r.qty) != null ? plTotalOutward.Sum(r => r.qty) : 0;
                     }
                     // Closing = opening + inward - outward. Example: 40 + 25 - 5 = 60.
-                    types.ClStock = types.Op_Stock + types.TotalInward - types.OutWard;
+                    summaryRow.ClStock = summaryRow.Op_Stock + summaryRow.TotalInward - summaryRow.OutWard;
                     // The summary row for an item is added first and is followed by that item's
                     // detail rows for the month. The grid's order depends on this.
-                    kvt.Add(types);
+                    reportRows.Add(summaryRow);
                     // Matches the same rows as plTotalInward. Each of these rows becomes its own
                     // detail line beneath the summary.
                     var pl3 = pl2.Where(r => r.status == (long)SaleType.SaleInvoice && r.tran_date >= sdate && r.tran_date < edate);
@@ -122,7 +122,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
                             // Detail rows fill only the transaction fields. Item and stock columns
                             // stay at their defaults.
-                            kvt.Add(new vw_monthy_sales_purchase()
+                            reportRows.Add(new vw_monthy_sales_purchase()
                             {
                                 In_Ward = s.qty,
                                 PartyName = (s.ac_no == 0 || s.ac_no == null) ? "" : pl.FirstOrDefault(r => r.id == s.ac_no).Name,
@@ -136,7 +136,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             // The list is rebuilt and replaced on every search, with nothing appended to the old
             // one.
-            grdItem.ItemsSource = kvt;
+            grdItem.ItemsSource = reportRows;
         }
         private void grdItem_AutoGeneratingColumn(object sender, Syncfusion.UI.Xaml.Grid.AutoGeneratingColumnArgs e)
         {

@@ -145,11 +145,10 @@ namespace GalnoTix.UserSide.UserControlReport
                 i.Ac_Id = customer.ac_supp_cust_id;
 
 
-                // The ledger is pulled into memory once and filtered per account here; the cast to
-                // long? lets the comparison match i.id when either side is nullable. An account
+                // The ledger is pulled into memory once and filtered per account here. An account
                 // with no rows sums to zero.
-                i.Cr_Amount = ledger1.Where(r => (long?)r.id == i.id).Sum(r => r.cr);
-                i.Dr_Amount = ledger1.Where(r => (long?)r.id == i.id).Sum(r => r.dr);
+                i.Cr_Amount = ledger1.Where(r => r.id == i.id).Sum(r => r.cr);
+                i.Dr_Amount = ledger1.Where(r => r.id == i.id).Sum(r => r.dr);
                 items.Add(i);
             }
 
@@ -169,7 +168,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // was guarded.
             if (cmb_account_type.SelectedIndex != -1 && Convert.ToInt32(cmb_account_type.SelectedValue) != 0)
             {
-                itmMain = itmMain.Where(r => (long?)r.ac_group_master == account_main_id);
+                itmMain = itmMain.Where(r => r.ac_group_master == account_main_id);
             }
 
             string area = string.Empty;
@@ -199,7 +198,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     // chkAll's initial IsChecked="True".
                     PropGetSet.CopyPropertyValues(item, main_item);
                     main_item.id = item.id;
-                    main_item.Interest = ledger1.Where(r => (long?)r.id == item.id).Sum(r => r.interest);
+                    main_item.Interest = ledger1.Where(r => r.id == item.id).Sum(r => r.interest);
                     main_item.isSend = true;
 
                     l_list.Add(main_item);

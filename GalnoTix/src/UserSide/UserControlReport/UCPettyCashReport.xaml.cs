@@ -27,10 +27,8 @@ namespace GalnoTix.UserSide.UserControlReport
             // The default range is the financial year from 1 April of CurrentYear to 31 March of
             // the next year, e.g. CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in
             // the current culture's short date format.
-            string d1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = d1;
-            string d2 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = d2;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             DateTime from = Convert.ToDateTime(txt_from.Text);
             DateTime to = Convert.ToDateTime(txt_to.Text);
             var itms = vm.vw_petty_cash_tran_main.Where(r => r.TrDate >= from && r.TrDate <= to);

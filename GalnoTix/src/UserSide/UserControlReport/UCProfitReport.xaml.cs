@@ -198,8 +198,6 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var itemselected = cmb_account_no.SelectedValue;
-
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -213,8 +211,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var itemselected = cmb_account.SelectedValue;
-
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -345,7 +341,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // Rows with entity 9 are always excluded, whatever filters are set. In OpenEntry,
             // entity 9 is the PR screen.
-            var sitem = vm.vw_profit_report.Where(r => r.EntryDate >= from && r.EntryDate <= to && r.entity != 9);
+            var sitem = vm.vw_profit_report.Where(r => r.EntryDate >= from && r.EntryDate <= to && r.entity != (long)stock_entity.pr);
 
             // Only the number type picked in cmb_textnos is matched against the search text. With
             // nothing picked (index -1), no text filter applies.
@@ -675,59 +671,59 @@ namespace GalnoTix.UserSide.UserControlReport
                     // Any entity value not listed below leaves the screen unchanged.
                     switch (entity)
                     {
-                        case 1:
+                        case (long)stock_entity.purchase:
                             PropGetSet.Purchase_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCPurchaseTran();
                             break;
-                        case 2:
+                        case (long)stock_entity.sales:
                             PropGetSet.sales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCSalesTran();
                             break;
-                        case 3:
+                        case (long)stock_entity.dc:
                             PropGetSet.DC_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCDCTran();
                             break;
-                        case 4:
+                        case (long)stock_entity.sr:
                             PropGetSet.SR_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCSRTran();
                             break;
-                        case 5:
+                        case (long)stock_entity.cashsales:
                             PropGetSet.cash_sales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCCash_SalesTran();
                             break;
-                        case 6:
+                        case (long)stock_entity.wholecashsales:
                             PropGetSet.wcash_sales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCWCash_SalesTran();
                             break;
-                        case 7:
+                        case (long)stock_entity.wholesales:
                             PropGetSet.wholesales_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCWholeSalesTran();
                             break;
-                        case 8:
+                        case (long)stock_entity.sdc:
                             PropGetSet.SDC_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCSDCTran();
                             break;
-                        case 9:
+                        case (long)stock_entity.pr:
                             PropGetSet.PR_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCPRTran();
                             break;
-                        case 10:
+                        case (long)stock_entity.stocktransfer:
                             PropGetSet.stock_transfer_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCStockTransferTran();
                             break;
-                        case 11:
+                        case (long)stock_entity.stocktransferagainstnote:
                             PropGetSet.stock_transfer_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCStockTransferTran();
                             break;
-                        case 12:
+                        case (long)stock_entity.unitconvert:
                             PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCUnitConvertTran();
                             break;
-                        case 13:
+                        case (long)stock_entity.unitconvertagainstnote:
                             PropGetSet.unit_convert_tran_main_id = Convert.ToInt64(stock_main.entity_master_id);
                             (this.Parent as ContentControl).Content = new UCUnitConvertTran();
                             break;
-                        case 14:
+                        case (long)stock_entity.stock_disposal:
                             MessageBox.Show("Can't Open Disposed Item");
                             break;
 

@@ -142,7 +142,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var id = cmb_account_no.SelectedValue; //for check current selected value
             // If the typed text matches no entry, the text is cleared and focus returns here
             // before the user is offered a new account. Empty text is accepted and means no
             // account filter.
@@ -159,7 +158,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var id = cmb_account.SelectedValue; //for check current selected value
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -178,8 +176,8 @@ namespace GalnoTix.UserSide.UserControlReport
         private void hypAddNewAccount_Click(object sender, RoutedEventArgs e)
         {
 
-            PopupCustomer Ac = new PopupCustomer(string.Empty);
-            Ac.ShowDialog();
+            PopupCustomer popup = new PopupCustomer(string.Empty);
+            popup.ShowDialog();
             var ac = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
             if (ac != null)
             {

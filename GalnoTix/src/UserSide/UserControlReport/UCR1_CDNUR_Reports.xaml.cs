@@ -24,10 +24,8 @@ namespace GalnoTix.UserSide.UserControlReport
             // The default range is one financial year: for CurrentYear N it runs from 1 April of N
             // to 31 March of N + 1. The dates are written in the current culture's short date
             // format.
-            String aa = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = aa;
-            String bb = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = bb;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
             grdItem.SelectionController = new GridSelectionControllerExt(grdItem);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
         }
@@ -100,16 +98,16 @@ namespace GalnoTix.UserSide.UserControlReport
             // equals either its GSTIN or its E_Com_GSTIN.
             if (txt_search.Text != "")
                 main_data = main_data.Where(r => r.GSTIN == txt_search.Text.Trim() || r.E_Com_GSTIN == txt_search.Text.Trim());
-            // xx is the set of distinct document ids and kinds (Reason), one per invoice. It drives
-            // both the invoice count and the outer loop.
-            var xx = main_data.OrderBy(r => r.InvoiceDate).
+            // distinct_documents is the set of distinct document ids and kinds (Reason), one per
+            // invoice. It drives both the invoice count and the outer loop.
+            var distinct_documents = main_data.OrderBy(r => r.InvoiceDate).
             Select(r => new { r.master_id, r.Reason }).Distinct();
-            if (xx == null) return;
+            if (distinct_documents == null) return;
 
             // Recipients are distinct GSTIN values across all filtered rows, not across documents.
             // Two notes for one party count as one recipient.
             var receipents = main_data.Select(r => r.GSTIN).Distinct().Count() ;
-            var totolInoices = xx.Count();
+            var totolInoices = distinct_documents.Count();
             decimal? totalInoiceValue = 0;
             decimal? totalTaxableValue = 0;
             decimal? totalCessAmount = 0;
@@ -119,7 +117,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // Each document is split by tax rate, giving one grid row per (document, rate) pair.
             // For example, a note with three lines at 5, 5 and 12 gives two rows.
-            foreach (var distinct_item in xx)
+            foreach (var distinct_item in distinct_documents)
             {
                 var data_by_master_id = main_data.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
 
@@ -142,7 +140,7 @@ namespace GalnoTix.UserSide.UserControlReport
                             var data_by_master_id_rate = data_by_master_id.Where(r => r.Rate == rateitem);
                             if (data_by_master_id_rate != null)
                             {
-                                vw_cdn_r1_report ea = new vw_cdn_r1_report();
+                                vw_cdn_r1_report rate_row = new vw_cdn_r1_report();
                                 CessAmount = CessAmount + (data_by_master_id_rate.Sum(r => r.CessAmount) ?? 0);
                                 CGSTAmount = CGSTAmount + (data_by_master_id_rate.Sum(r => r.CGSTAmount) ?? 0);
                                 SGSTAmount = SGSTAmount + (data_by_master_id_rate.Sum(r => r.SGSTAmount) ?? 0);
@@ -151,14 +149,14 @@ namespace GalnoTix.UserSide.UserControlReport
                                 // All other fields, such as date, GSTIN and InvoiceValue, come
                                 // from the first row of the group. The summed amounts then
                                 // overwrite the copied ones.
-                                PropGetSet.CopyPropertyValues(data_by_master_id_rate.First(), ea);
-                                ea.TaxableValue = totalTaxableValue1;
-                                ea.CessAmount = CessAmount;
-                                ea.CGSTAmount = CGSTAmount;
-                                ea.SGSTAmount = SGSTAmount;
-                                ea.IGSTAmount = IGSTAmount;
+                                PropGetSet.CopyPropertyValues(data_by_master_id_rate.First(), rate_row);
+                                rate_row.TaxableValue = totalTaxableValue1;
+                                rate_row.CessAmount = CessAmount;
+                                rate_row.CGSTAmount = CGSTAmount;
+                                rate_row.SGSTAmount = SGSTAmount;
+                                rate_row.IGSTAmount = IGSTAmount;
                                 
-                                data.Add(ea);
+                                data.Add(rate_row);
                                 // The grand totals accumulate per rate group, so each line is
                                 // counted exactly once.
                                 totalTaxableValue = totalTaxableValue + totalTaxableValue1;

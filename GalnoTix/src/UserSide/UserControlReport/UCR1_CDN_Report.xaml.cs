@@ -85,7 +85,7 @@ namespace GalnoTix.UserSide.UserControlReport
             DateTime fromDate, toDate;
             if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out toDate))
                 return;
-            var Listttx = new List<vw_cdn_r1_report>();
+            var rows = new List<vw_cdn_r1_report>();
             // Only rows with cust_supp_type 2 are listed, and the date range includes both end
             // dates. The query is deferred, so each later Count, Sum and foreach below sends its
             // own database query.
@@ -118,20 +118,20 @@ namespace GalnoTix.UserSide.UserControlReport
                 var q = gridqurey.Where(r => r.master_id == distinct_item.master_id && r.Reason == distinct_item.Reason);
                 if (q != null)
                 {
-                    var rateitem = q.Select(r => r.Rate).Distinct();
-                    if (rateitem != null)
+                    var distinct_rate = q.Select(r => r.Rate).Distinct();
+                    if (distinct_rate != null)
                     {
-                        foreach (var rateitem_item in rateitem)
+                        foreach (var rate in distinct_rate)
                         {
                             decimal? taxableitem = 0;
                             decimal? cessitem = 0;
                             decimal? cgstitem = 0;
                             decimal? sgstitem = 0;
                             decimal? igstitem = 0;
-                            var q1 = q.Where(r => r.Rate == rateitem_item);
+                            var q1 = q.Where(r => r.Rate == rate);
                             if (q1 != null)
                             {
-                                vw_cdn_r1_report temp = new vw_cdn_r1_report();
+                                vw_cdn_r1_report rateRow = new vw_cdn_r1_report();
 
                                 cessitem = cessitem + (q1.Sum(r => r.CessAmount) ?? 0);
                                 cgstitem = cgstitem + (q1.Sum(r => r.CGSTAmount) ?? 0);
@@ -141,13 +141,13 @@ namespace GalnoTix.UserSide.UserControlReport
                                 // The non-summed columns (GSTIN, date, invoice value and so on)
                                 // are copied from the first line of the group. The five summed tax
                                 // fields are then overwritten on the copy.
-                                PropGetSet.CopyPropertyValues(q1.First(), temp);
-                                temp.TaxableValue = taxableitem;
-                                temp.CessAmount = cessitem;
-                                temp.CGSTAmount = cgstitem;
-                                temp.SGSTAmount = sgstitem;
-                                temp.IGSTAmount = igstitem;
-                                Listttx.Add(temp);
+                                PropGetSet.CopyPropertyValues(q1.First(), rateRow);
+                                rateRow.TaxableValue = taxableitem;
+                                rateRow.CessAmount = cessitem;
+                                rateRow.CGSTAmount = cgstitem;
+                                rateRow.SGSTAmount = sgstitem;
+                                rateRow.IGSTAmount = igstitem;
+                                rows.Add(rateRow);
 
                                 totalTaxableValue = totalTaxableValue + taxableitem;
                                 totalCessAmount = totalCessAmount + cessitem;
@@ -164,7 +164,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             // The grid always gets a new list, so the previous rows and the totals labels are both
             // replaced on every search.
-            grdItem.ItemsSource = Listttx;
+            grdItem.ItemsSource = rows;
             sum(receipents, totolInoices, totalInoiceValue, totalTaxableValue, totalCessAmount, totalCGSTAmount, totalSGSTAmount, totalIGSTAmount);
         }
         private void grdItem_AutoGeneratingColumn(object sender, Syncfusion.UI.Xaml.Grid.AutoGeneratingColumnArgs e)

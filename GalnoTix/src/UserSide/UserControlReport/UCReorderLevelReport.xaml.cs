@@ -56,58 +56,58 @@ namespace GalnoTix.UserSide.UserControlReport
             // Each combo gets its own list from GetTable, so adding the "All" entry to one list
             // does not touch another. The "All" entry has id 0, which btnSearch_Click treats as no
             // filter.
-            var voyage = vm.GetTable("item_master_tbl");
-            if (voyage != null)
+            var itemCodes = vm.GetTable("item_master_tbl");
+            if (itemCodes != null)
             {
                 // Only uid is set here because this combo shows uid.
-                voyage.Add(new model.cmbDummy { id = 0, uid = "All" });
-                cmb_itemcode.ItemsSource = voyage;
+                itemCodes.Add(new model.cmbDummy { id = 0, uid = "All" });
+                cmb_itemcode.ItemsSource = itemCodes;
                 cmb_itemcode.SelectedValuePath = "id";
                 cmb_itemcode.DisplayMemberPath = "uid";
             }
 
-            var voyage1 = vm.GetTable("item_master_tbl");
-            if (voyage1 != null)
+            var itemNames = vm.GetTable("item_master_tbl");
+            if (itemNames != null)
             {
-                voyage1.Add(new model.cmbDummy { id = 0, name = "All" });
+                itemNames.Add(new model.cmbDummy { id = 0, name = "All" });
 
-                cmb_itemname.ItemsSource = voyage1;
+                cmb_itemname.ItemsSource = itemNames;
                 cmb_itemname.SelectedValuePath = "id";
                 cmb_itemname.DisplayMemberPath = "name";
             }
 
-            var voyage2 = vm.GetTable("item_type_master_tbl");
-            if (voyage2 != null)
+            var itemTypes = vm.GetTable("item_type_master_tbl");
+            if (itemTypes != null)
             {
-                voyage2.Add(new model.cmbDummy { id = 0, name = "All" });
-                cmb_itemtype.ItemsSource = voyage2;
+                itemTypes.Add(new model.cmbDummy { id = 0, name = "All" });
+                cmb_itemtype.ItemsSource = itemTypes;
                 cmb_itemtype.SelectedValuePath = "id";
                 cmb_itemtype.DisplayMemberPath = "name";
             }
 
-            var voyage3 = vm.GetTable("item_of_company_tbl");
-            if (voyage3 != null)
+            var companies = vm.GetTable("item_of_company_tbl");
+            if (companies != null)
             {
-                voyage3.Add(new model.cmbDummy { id = 0, name = "All" });
-                cmb_companyname.ItemsSource = voyage3;
+                companies.Add(new model.cmbDummy { id = 0, name = "All" });
+                cmb_companyname.ItemsSource = companies;
                 cmb_companyname.SelectedValuePath = "id";
                 cmb_companyname.DisplayMemberPath = "name";
             }
 
-            var voyage4 = vm.GetTable("godown_master_tbl");
-            if (voyage4 != null)
+            var godowns = vm.GetTable("godown_master_tbl");
+            if (godowns != null)
             {
-                voyage4.Add(new model.cmbDummy { id = 0, name = "All" });
-                cmb_godown.ItemsSource = voyage4;
+                godowns.Add(new model.cmbDummy { id = 0, name = "All" });
+                cmb_godown.ItemsSource = godowns;
                 cmb_godown.SelectedValuePath = "id";
                 cmb_godown.DisplayMemberPath = "name";
             }
 
-            var voyage5 = vm.GetTable("place_master_tbl");
-            if (voyage5 != null)
+            var places = vm.GetTable("place_master_tbl");
+            if (places != null)
             {
-                voyage5.Add(new model.cmbDummy { id = 0, name = "All" });
-                cmb_location.ItemsSource = voyage5;
+                places.Add(new model.cmbDummy { id = 0, name = "All" });
+                cmb_location.ItemsSource = places;
                 cmb_location.SelectedValuePath = "id";
                 cmb_location.DisplayMemberPath = "name";
             }
@@ -142,20 +142,19 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var get = grdItem.SelectedItem;
+            var selectedItem = grdItem.SelectedItem;
 
-            if (get == null)
+            if (selectedItem == null)
                 return;
 
             // Rows built by btnSearch_Click carry item_master_id, which the check below needs
             // before the detail screen opens.
-            var row = get as vw_stock_current;
+            var row = selectedItem as vw_stock_current;
             var vid = row.item_master_id;
             if (!string.IsNullOrEmpty( Convert.ToString(vid)) && vid != 0)
             {
-                var id = vid;
-                PropGetSet.stock_tran_id = Convert.ToInt64(id);
-                OpenEntry(row, id);
+                PropGetSet.stock_tran_id = Convert.ToInt64(vid);
+                OpenEntry(row, vid);
             }
         }
 
@@ -360,12 +359,12 @@ namespace GalnoTix.UserSide.UserControlReport
         {
             if (e.Key == Key.Enter)
             {
-                var get = grdItem.SelectedItem;
+                var selectedItem = grdItem.SelectedItem;
 
-                if (get == null)
+                if (selectedItem == null)
                     return;
 
-                var row = get as vw_stock_current;
+                var row = selectedItem as vw_stock_current;
                 var id = row.item_master_id;
 
                 if (!string.IsNullOrEmpty(Convert.ToString(id)) && id != 0)

@@ -150,7 +150,6 @@ namespace GalnoTix.UserSide.UserControlReport
         }
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var result = cmb_account_no.SelectedValue;
             // Editable combo: text that matches no item leaves SelectedIndex at -1. The text is
             // cleared so the search never runs with an unmatched account.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -167,7 +166,6 @@ namespace GalnoTix.UserSide.UserControlReport
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var result = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -186,8 +184,8 @@ namespace GalnoTix.UserSide.UserControlReport
         /// </summary>
         private void hypAddNewAccount_Click(object sender, RoutedEventArgs e)
         {
-            PopupCustomer ow = new PopupCustomer(String.Empty);
-            ow.ShowDialog();
+            PopupCustomer popup = new PopupCustomer(String.Empty);
+            popup.ShowDialog();
 
             var result = vm.vw_ac_account_master.Where(r => r.id == PropGetSet.Account_Id).FirstOrDefault();
             if (result != null)
@@ -259,33 +257,33 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // The query is only composed here and runs once, at ToList below. Every filter that
             // follows narrows it with AND, and both dates are inclusive.
-            var l_pending_order = vm.vw_sales_report.Where(r => r.TrDate >= from && r.TrDate <= to);
+            var sales_query = vm.vw_sales_report.Where(r => r.TrDate >= from && r.TrDate <= to);
             // The SelectedIndex values 0 to 5 follow the item order in cmb_textnos. With nothing
             // selected (-1), the search text is ignored. Empty search text still applies
             // Contains(""), which keeps every non-null value.
-            if (this.cmb_textnos.SelectedIndex == 0 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 0 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.BatchNo.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.BatchNo.Contains(txt_search.Text));
             }
-            if (this.cmb_textnos.SelectedIndex == 1 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 1 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.serial_no.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.serial_no.Contains(txt_search.Text));
             }
-            if (this.cmb_textnos.SelectedIndex == 2 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 2 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.imei_no.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.imei_no.Contains(txt_search.Text));
             }
-            if (this.cmb_textnos.SelectedIndex == 3 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 3 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.RefNo.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.RefNo.Contains(txt_search.Text));
             }
-            if (this.cmb_textnos.SelectedIndex == 4 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 4 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.TrNo.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.TrNo.Contains(txt_search.Text));
             }
-            if (this.cmb_textnos.SelectedIndex == 5 && l_pending_order != null)
+            if (this.cmb_textnos.SelectedIndex == 5 && sales_query != null)
             {
-                l_pending_order = l_pending_order.Where(r => r.HSN_ACS.Contains(txt_search.Text));
+                sales_query = sales_query.Where(r => r.HSN_ACS.Contains(txt_search.Text));
             }
             // In each combo block below, -1 means nothing was picked and "0" is the "All" entry.
             // Both skip the filter.
@@ -294,11 +292,11 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_itemcode.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_itemcode.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
                         // Item code and item name both filter on Name_1. Picking both therefore
                         // returns nothing unless they are the same item.
-                        l_pending_order = l_pending_order.Where(r => r.Name_1 == id);
+                        sales_query = sales_query.Where(r => r.Name_1 == id);
                     }
                 }
             }
@@ -307,9 +305,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_itemtype.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_itemtype.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
-                        l_pending_order = l_pending_order.Where(r => r.Item_Type_1 == id);
+                        sales_query = sales_query.Where(r => r.Item_Type_1 == id);
                     }
                 }
             }
@@ -318,9 +316,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_itemname.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_itemname.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
-                        l_pending_order = l_pending_order.Where(r => r.Name_1 == id);
+                        sales_query = sales_query.Where(r => r.Name_1 == id);
                     }
                 }
             }
@@ -329,9 +327,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_companyname.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_companyname.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
-                        l_pending_order = l_pending_order.Where(r => r.Company_Name_1 == id);
+                        sales_query = sales_query.Where(r => r.Company_Name_1 == id);
                     }
                 }
             }
@@ -340,9 +338,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_godown.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_godown.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
-                        l_pending_order = l_pending_order.Where(r => r.godown_1 == id);
+                        sales_query = sales_query.Where(r => r.godown_1 == id);
                     }
                 }
             }
@@ -351,9 +349,9 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_location.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_location.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
-                        l_pending_order = l_pending_order.Where(r => r.location_1 == id);
+                        sales_query = sales_query.Where(r => r.location_1 == id);
                     }
                 }
             }
@@ -362,17 +360,17 @@ namespace GalnoTix.UserSide.UserControlReport
                 if (Convert.ToString(cmb_account.SelectedValue) != "0")
                 {
                     long id = Convert.ToInt64(cmb_account.SelectedValue);
-                    if (l_pending_order != null)
+                    if (sales_query != null)
                     {
                         // An account matches rows where it is either the account or the salesman.
-                        l_pending_order = l_pending_order.Where(r => r.Account_Id == id || r.salesman == id);
+                        sales_query = sales_query.Where(r => r.Account_Id == id || r.salesman == id);
                     }
                 }
             }
-            if (l_pending_order != null)
+            if (sales_query != null)
             {
-                List<vw_sales_report>  l_p_order =l_pending_order.ToList();
-                foreach(var item in l_p_order)
+                List<vw_sales_report>  sales_rows =sales_query.ToList();
+                foreach(var item in sales_rows)
                 {
                     // For rows with entity "5", SecondPartyName is replaced by the order number of
                     // the matching cash sales record. This runs one extra query per such row.
@@ -384,8 +382,8 @@ namespace GalnoTix.UserSide.UserControlReport
                 }
                 // The totals are taken from the loaded list, not from the grid view. Grid-side
                 // filtering does not change them.
-                grdItem.ItemsSource = l_p_order;
-                    sum(l_p_order.Count(), l_p_order.Sum(r => r.Qty), l_p_order.Sum(r => r.Total));
+                grdItem.ItemsSource = sales_rows;
+                    sum(sales_rows.Count(), sales_rows.Sum(r => r.Qty), sales_rows.Sum(r => r.Total));
             }
             else
             {

@@ -27,10 +27,8 @@ namespace GalnoTix.UserSide.UserControlReport
             // The default range runs from 1 April of the current year to 31 March of the next. For
             // example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024, written in the current
             // culture's short date format.
-            string dtt = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = dtt;
-            string dtt1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = dtt1;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             // This filters on id -1, which yields an empty list. The grid can then generate its
             // columns from the view's type before any search has run.
@@ -110,7 +108,6 @@ namespace GalnoTix.UserSide.UserControlReport
             {
                                
                 string current_hsn = "";
-                string flag = "";
 
                 // Grand totals cover every row and are never reset. They are decimal? because any
                 // null column value turns that sum null from then on.
@@ -157,7 +154,7 @@ namespace GalnoTix.UserSide.UserControlReport
                     if (report.Count == 0)
                     {
                         current_hsn = item.HSN_ACS;
-                        flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess,
+                        copy(report, current_hsn, toalValue, totalTaxableValue, toalCess,
                             totalCGST, totalSGST, totalIGST, item, repo, srno);
                         srno++;
                     }else if (current_hsn != item.HSN_ACS)
@@ -171,7 +168,7 @@ namespace GalnoTix.UserSide.UserControlReport
                         totalSGST = item.SGSTAmount;
                         totalIGST = item.IGSTAmount;
                         toalQty = item.TotalQty;
-                        flag = copy(report, current_hsn, toalValue, totalTaxableValue, toalCess, totalCGST,
+                        copy(report, current_hsn, toalValue, totalTaxableValue, toalCess, totalCGST,
                             totalSGST, totalIGST, item, repo, srno);
                         srno++;
                     }
@@ -216,8 +213,6 @@ namespace GalnoTix.UserSide.UserControlReport
             vw_HSNSUM_R1_reports item, vw_HSNSUM_R1_reports repo, int srno)
         {
             srno++;
-            string flag;
-            flag = current_hsn;
             // The non-amount columns, such as HSN code and description, come from the first row of
             // the group.
             PropGetSet.CopyPropertyValues(item, repo);
@@ -232,7 +227,7 @@ namespace GalnoTix.UserSide.UserControlReport
             repo.id = srno;
 
             report.Add(repo);
-            return flag;
+            return current_hsn;
         }
 
         /// <summary>

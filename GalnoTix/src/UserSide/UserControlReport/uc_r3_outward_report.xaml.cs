@@ -128,21 +128,16 @@ namespace GalnoTix.UserSide.UserControlReport
             DateTime fromDate, toDate;
             if (!DateTime.TryParse(txt_from.Text, out fromDate) || !DateTime.TryParse(txt_to.Text, out toDate))
                 return;
-            var dt = new
-            {
-                from = fromDate,
-                to = toDate
-            };
 
-            List<vw_gst_r3_report> receiptRecords = new List<vw_gst_r3_report>();
+            List<vw_gst_r3_report> summaryRows = new List<vw_gst_r3_report>();
 
             // Rows whose CGST+SGST+IGST total is non-zero count as taxed supplies (a).
-            var res = vm.vw_gst_r1_report.Where(r => r.InvoiceDate >= dt.from && r.InvoiceDate <= dt.to && r.CGSTAmount + r.SGSTAmount + r.IGSTAmount != 0);
+            var res = vm.vw_gst_r1_report.Where(r => r.InvoiceDate >= fromDate && r.InvoiceDate <= toDate && r.CGSTAmount + r.SGSTAmount + r.IGSTAmount != 0);
             if (res != null)
             {
                 // Sum over nullable columns gives null when nothing matches, so that cell stays
                 // empty.
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (a) - Outward taxable supplies (other than zero rated, nil rated and exempted)",
                     TaxableValue = res.Sum(r => r.TaxableValue),
@@ -154,7 +149,7 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             else
             {
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (a) - Outward taxable supplies (other than zero rated, nil rated and exempted)"
                 });
@@ -162,10 +157,10 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // The same date range with a zero tax total goes to nil-rated or exempt supplies (c).
             // Together with (a), this splits each matched invoice by its tax total.
-            res = vm.vw_gst_r1_report.Where(r => r.InvoiceDate >= dt.from && r.InvoiceDate <= dt.to && r.CGSTAmount + r.SGSTAmount + r.IGSTAmount == 0);
+            res = vm.vw_gst_r1_report.Where(r => r.InvoiceDate >= fromDate && r.InvoiceDate <= toDate && r.CGSTAmount + r.SGSTAmount + r.IGSTAmount == 0);
             if (res != null)
             {
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (c) - Other outward supplies (Nil rated, exempted)",
                     TaxableValue = res.Sum(r => r.TaxableValue),
@@ -177,17 +172,17 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             else
             {
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (c) - Other outward supplies (Nil rated, exempted)"
                 });
             }
 
             // Reverse-charge inward supplies come from the r2 view and are filtered by date only.
-            var res2 = vm.vw_gst_r2_report.Where(r => r.InvoiceDate >= dt.from && r.InvoiceDate <= dt.to);
+            var res2 = vm.vw_gst_r2_report.Where(r => r.InvoiceDate >= fromDate && r.InvoiceDate <= toDate);
             if (res2 != null)
             {
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (d) - Inward Supplies (liable to reverse charge)",
                     TaxableValue = res2.Sum(r => r.TaxableValue),
@@ -200,14 +195,14 @@ namespace GalnoTix.UserSide.UserControlReport
             }
             else
             {
-                receiptRecords.Add(new vw_gst_r3_report
+                summaryRows.Add(new vw_gst_r3_report
                 {
                     Description = "3 (1) (d) - Inward Supplies (liable to reverse charge)"
                 });
             }
 
             // A new list is assigned on each search, replacing the previous rows.
-            grdItem.ItemsSource = receiptRecords;
+            grdItem.ItemsSource = summaryRows;
 
         }
 

@@ -29,10 +29,8 @@ namespace GalnoTix.UserSide.UserControlReport
             // The financial year runs from 1 April of CurrentYear to 31 March of the next year.
             // For example, CurrentYear 2023 gives 1 April 2023 to 31 March 2024. The text is
             // written in the current culture's short date format.
-            string st = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
-            txt_from.Text = st;
-            string ee= new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
-            txt_to.Text = ee;
+            txt_from.Text = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
+            txt_to.Text = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
 
             fieldSetting = vm.expiry_report_field_setting_tbl.ToList();
 
@@ -167,7 +165,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 GridTemplateColumn gridTemplateColumn = new GridTemplateColumn();
                 gridTemplateColumn.HeaderText = "Retained";
                 gridTemplateColumn.CellTemplate = this.Resources["btnDisposed"] as DataTemplate;
-                e.Column = gridTemplateColumn as GridColumn;
+                e.Column = gridTemplateColumn;
                 e.Cancel = false;
             }
             else
@@ -217,7 +215,7 @@ namespace GalnoTix.UserSide.UserControlReport
                 DataGridTemplateColumn gridTemplateColumn = new DataGridTemplateColumn();
                 gridTemplateColumn.Header = "Retained";
                 gridTemplateColumn.CellTemplate = this.Resources["btnDisposed"] as DataTemplate;
-                e.Column = gridTemplateColumn as DataGridColumn;
+                e.Column = gridTemplateColumn;
                 e.Cancel = false;
             }
             else
