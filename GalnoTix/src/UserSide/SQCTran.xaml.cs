@@ -20,8 +20,8 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void populate_item_total(dynamic stockvalues=null)
         {
-            decimal? totalqty = 0;
-            decimal? totalfrietprice = 0;
+            decimal? hamali_base = 0;
+            decimal? fright_base = 0;
             long? hamali = 0;
             // The setting names must match exactly. If no row is found, the value stays 0 and the
             // value-weighted split is used.
@@ -42,20 +42,20 @@ namespace GalnoTix.UserSide
             // transaction.
             if (hamali == 0)
             {
-                totalqty = vw_SQC.Sum(r => r.Qty * r.Credit_Sale_Rate);
+                hamali_base = vw_SQC.Sum(r => r.Qty * r.Credit_Sale_Rate);
             }
             else
             {
-                totalqty = vw_SQC.Sum(r => r.Qty);
+                hamali_base = vw_SQC.Sum(r => r.Qty);
             }
             // Freight follows the same rule, driven by the Fright setting.
             if (fright == 0)
             {
-                totalfrietprice = vw_SQC.Sum(r => r.Qty * r.Credit_Sale_Rate);
+                fright_base = vw_SQC.Sum(r => r.Qty * r.Credit_Sale_Rate);
             }
             else
             {
-                totalfrietprice = vw_SQC.Sum(r => r.Qty);
+                fright_base = vw_SQC.Sum(r => r.Qty);
             }
             decimal qty = 0;
             decimal vatper = 0;
@@ -324,10 +324,10 @@ namespace GalnoTix.UserSide
                 // CGST 9 and SGST 9 gives 100*1180/118 = 1000 before tax, so CGST is 90 and SGST
                 // is 90. The 8-place rounding keeps the later steps from drifting.
                 decimal onepercent = Math.Round(Convert.ToDecimal(100 * Taxableamount / (100 + cgst + sgst + igst + cess)), 8);
-                decimal CGSTper = Math.Round(Convert.ToDecimal( onepercent * cgst / 100),2);
-                decimal SGSTper = Math.Round(Convert.ToDecimal(onepercent * sgst / 100),2);
-                decimal Igstper = Math.Round(Convert.ToDecimal(onepercent * igst / 100),2);
-                decimal Cessper = Math.Round(Convert.ToDecimal(onepercent * cess / 100),2);
+                decimal CGSTInAmt = Math.Round(Convert.ToDecimal( onepercent * cgst / 100),2);
+                decimal SGSTInAmt = Math.Round(Convert.ToDecimal(onepercent * sgst / 100),2);
+                decimal IGSTInAmt = Math.Round(Convert.ToDecimal(onepercent * igst / 100),2);
+                decimal CessInAmt = Math.Round(Convert.ToDecimal(onepercent * cess / 100),2);
                 if (vatper!= decimal.Zero)
                 {
                     // VAT is reversed after GST, on the GST-free amount. The order mirrors the
@@ -406,19 +406,19 @@ namespace GalnoTix.UserSide
                 {
                     // In this branch the GST boxes get amounts worked out from the backed-out
                     // base.
-                    txtStock[cgstnumber].Text = CGSTper.ToString();
+                    txtStock[cgstnumber].Text = CGSTInAmt.ToString();
                 }
                 if (sgstnumber != 0)
                 {
-                    txtStock[sgstnumber].Text = SGSTper.ToString();
+                    txtStock[sgstnumber].Text = SGSTInAmt.ToString();
                 }
                 if (igstnumber != 0)
                 {
-                    txtStock[igstnumber].Text = Igstper.ToString();
+                    txtStock[igstnumber].Text = IGSTInAmt.ToString();
                 }
                 if (cessnumber != 0)
                 {
-                    txtStock[cessnumber].Text = Cessper.ToString();
+                    txtStock[cessnumber].Text = CessInAmt.ToString();
                 }
                 if (schemeamtnumber != 0)
                 {
@@ -467,7 +467,7 @@ namespace GalnoTix.UserSide
                 }
                 if (stockvalues != null)
                 {
-                    totalfrietprice = totalfrietprice ?? 0;
+                    fright_base = fright_base ?? 0;
                     // The net freight is the sum of "+" particulars minus the sum of "-"
                     // particulars whose name contains "Fright". That net is prorated onto this
                     // line. For example, net 300 over a total quantity of 60, with this line at
@@ -477,39 +477,39 @@ namespace GalnoTix.UserSide
                     decimal? negativefrightsum = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount);
                     negativefrightsum = negativefrightsum ?? 0;
                     decimal? splitrate1 = frightsum - negativefrightsum;
-                    decimal? u1 = Convert.ToDecimal(0);
+                    decimal? frightshare = Convert.ToDecimal(0);
                     if (fright == 0)
                     {
                         // Here baserate, not original_rate, is the line's weight. It has to use
-                        // the same kind of figure that built totalfrietprice.
-                        u1 = (totalfrietprice == 0 ? 0m : splitrate1 / totalfrietprice) * (qty * baserate);
+                        // the same kind of figure that built fright_base.
+                        frightshare = (fright_base == 0 ? 0m : splitrate1 / fright_base) * (qty * baserate);
                     }
                     else
                     {
-                        u1 = (totalfrietprice == 0 ? 0m : splitrate1 / totalfrietprice) * qty;
+                        frightshare = (fright_base == 0 ? 0m : splitrate1 / fright_base) * qty;
                     }
-                    expamt = Math.Round(Convert.ToDecimal(u1), 2);
+                    expamt = Math.Round(Convert.ToDecimal(frightshare), 2);
 
-                    totalqty = totalqty ?? 0;
+                    hamali_base = hamali_base ?? 0;
                     // Loading charges are netted and prorated the same way as freight, against
-                    // totalqty.
+                    // hamali_base.
                     decimal? hamalisum = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount);
                     hamalisum = hamalisum ?? 0;
                     decimal? negativehamalisum = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount);
                     negativehamalisum = negativehamalisum ?? 0;
                     decimal? splitrate = hamalisum - negativehamalisum;
-                    decimal? u = Convert.ToDecimal(0);
+                    decimal? hamalishare = Convert.ToDecimal(0);
                     if (hamali == 0)
                     {
-                        u = (totalqty == 0 ? 0m : splitrate / totalqty) * (qty * baserate);
+                        hamalishare = (hamali_base == 0 ? 0m : splitrate / hamali_base) * (qty * baserate);
                     }
                     else
                     {
-                        u = (totalqty == 0 ? 0m : splitrate / totalqty) * qty;
+                        hamalishare = (hamali_base == 0 ? 0m : splitrate / hamali_base) * qty;
                     }
                     // On the record path, VATAmt holds this line's share of the loading charge. It
                     // replaces any percentage VAT worked out above.
-                    VatAmt = Math.Round(Convert.ToDecimal(u), 2);
+                    VatAmt = Math.Round(Convert.ToDecimal(hamalishare), 2);
                     baseamount += VatAmt;
                     baseamount += expamt;
                 }

@@ -210,12 +210,12 @@ namespace GalnoTix.UserSide
                 l_list = new List<vw_account_report>();
                 foreach (var item in balanceitem)
                 {
-                    vw_account_report x1 = new vw_account_report();
+                    vw_account_report row = new vw_account_report();
 
 
                     //Avoid Serialization
-                    PropGetSet.CopyPropertyValues(item, x1);
-                    x1.id = item.id;
+                    PropGetSet.CopyPropertyValues(item, row);
+                    row.id = item.id;
 
 
                     // The opening balance uses a different source and rule from the totals above.
@@ -223,19 +223,18 @@ namespace GalnoTix.UserSide
                     // every row counts only cleared entries, including rows before the From date.
                     var x = vm.vw_ledger_tran.Where(r =>
                         ((r.EntryDate >= data.from && r.EntryDate <= data.to && r.entity_type_id == 2) || (r.EntryDate < data.from)) && r.AccId == item.id);
-                    var x1o = x.Where(r => r.is_clear == 1).Sum(r => r.CR);
+                    var clearedCr = x.Where(r => r.is_clear == 1).Sum(r => r.CR);
                     // Sum over an empty set of nullable amounts yields null, so it is treated as
                     // zero before the subtraction.
-                    if (x1o == null) { x1o = 0; }
-                    var x2a = x.Where(r => r.is_clear == 1).Sum(r => r.DR);
-                    if (x2a == null) { x2a = 0; }
+                    if (clearedCr == null) { clearedCr = 0; }
+                    var clearedDr = x.Where(r => r.is_clear == 1).Sum(r => r.DR);
+                    if (clearedDr == null) { clearedDr = 0; }
 
                     // Opening balance is debit minus credit, so a positive value means a debit
                     // balance. For example, DR 5000 and CR 3200 give 1800.
-                    var x12 = x2a - x1o;
-                    var x14 = x12;
+                    var x12 = clearedDr - clearedCr;
 
-                    x1.Opening_Balance = x14;
+                    row.Opening_Balance = x12;
 
 
                     // Days is left unset for accounts with no ledger rows. For the others it
@@ -251,22 +250,22 @@ namespace GalnoTix.UserSide
                         {
                             DateTime date = db.ToList().OrderByDescending(r => r.date).FirstOrDefault().date.Value;
                             var days = DateTime.Now.Subtract(date);
-                            x1.Days = (Int64)(int)days.TotalDays;
+                            row.Days = (int)days.TotalDays;
                         }
                     }
-                    l_list.Add(x1);
+                    l_list.Add(row);
                 }
                 // Footer labels are filled before the Total row is added, so the record count
                 // excludes it.
                 sum(l_list);
                 // The Total row is a grid item with id 0. Opening it by double-click or Enter
                 // passes account id 0 to the ledger screen.
-                vw_account_report x11 = new vw_account_report();
-                x11.Name = "Total";
-                x11.Cr_Amount = l_list.Sum(r => r.Cr_Amount);
-                x11.Dr_Amount = l_list.Sum(r => r.Dr_Amount);
+                vw_account_report totalRow = new vw_account_report();
+                totalRow.Name = "Total";
+                totalRow.Cr_Amount = l_list.Sum(r => r.Cr_Amount);
+                totalRow.Dr_Amount = l_list.Sum(r => r.Dr_Amount);
 
-                l_list.Add(x11);
+                l_list.Add(totalRow);
                 // ItemsSource is cleared first so the grid rebuilds even though l_list is
                 // reassigned.
                 grdItem.ItemsSource = null;

@@ -64,7 +64,6 @@ namespace GalnoTix.UserSide
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) //grdItem mouse double click
         {
-            object selectitem = grdItem.SelectedItem;
         }
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
@@ -82,13 +81,6 @@ namespace GalnoTix.UserSide
             if (!DateTime.TryParse(txt_from.Text, out from1) || !DateTime.TryParse(txt_to.Text, out to))
                 return;
             List<GalnoTix.model.BalanceSheet> BalanceSheetList = new List<GalnoTix.model.BalanceSheet>();
-
-            List<GalnoTix.model.BalanceSheet> SalesItem = new List<GalnoTix.model.BalanceSheet>();
-            List<GalnoTix.model.BalanceSheet> PurchaseItem = new List<GalnoTix.model.BalanceSheet>();
-            List<GalnoTix.model.BalanceSheet> DirectExpences = new List<GalnoTix.model.BalanceSheet>();
-            List<GalnoTix.model.BalanceSheet> DirectIncome = new List<GalnoTix.model.BalanceSheet>();
-            List<GalnoTix.model.BalanceSheet> InDirectExpences = new List<GalnoTix.model.BalanceSheet>();
-            List<GalnoTix.model.BalanceSheet> InDirectIncome = new List<GalnoTix.model.BalanceSheet>();
 
             decimal? CurrentAssets = 0;
             decimal? LiabilitiesTotal = 0;
@@ -180,9 +172,9 @@ namespace GalnoTix.UserSide
                             totalCR = totalCR + (sum2);
                         }
 
-                        // A positive ss1 is a net debit balance for the head and a negative one a
-                        // net credit.
-                        decimal? ss1 = totalDR - totalCR;
+                        // A positive headBalance is a net debit balance for the head and a negative
+                        // one a net credit.
+                        decimal? headBalance = totalDR - totalCR;
 
                         if (val == 1)           //Assets
                         {
@@ -191,13 +183,13 @@ namespace GalnoTix.UserSide
 
                             // ClosingStock is added to the current assets balance. For example,
                             // stock 500 with a balance of 300 gives 800.
-                            if (ss1 > 0)
+                            if (headBalance > 0)
                             {
-                                CurrentAssets = ClosingStock + ss1;
+                                CurrentAssets = ClosingStock + headBalance;
                             }
                             else
                             {
-                                CurrentAssets = ClosingStock + (ss1 * Sign);
+                                CurrentAssets = ClosingStock + (headBalance * Sign);
                             }
                             // A negative current assets figure moves to the liabilities column,
                             // shown there as a positive amount.
@@ -221,22 +213,22 @@ namespace GalnoTix.UserSide
                         {
                             BalanceSheet r = new BalanceSheet();
                             // Heads with a zero balance get no row at all.
-                            if (ss1 != 0)
+                            if (headBalance != 0)
                             {
                                 // A debit balance goes to assets and a credit balance goes to
-                                // liabilities as a positive amount. For example, ss1 = -400 shows
-                                // 400 under liabilities.
-                                if (ss1 > 0)
+                                // liabilities as a positive amount. For example, headBalance = -400
+                                // shows 400 under liabilities.
+                                if (headBalance > 0)
                                 {
                                     r.Assets = AC_Head[val];
-                                    r.Amount1 = ss1;
-                                    AssetsTotal = AssetsTotal + ss1;
+                                    r.Amount1 = headBalance;
+                                    AssetsTotal = AssetsTotal + headBalance;
                                 }
                                 else
                                 {
                                     r.Liabilities = AC_Head[val];
-                                    r.Amount = ss1 * Sign;
-                                    LiabilitiesTotal = LiabilitiesTotal + (ss1 * Sign);
+                                    r.Amount = headBalance * Sign;
+                                    LiabilitiesTotal = LiabilitiesTotal + (headBalance * Sign);
                                 }
                                 BalanceSheetList.Add(r);
                             }
@@ -475,16 +467,16 @@ namespace GalnoTix.UserSide
                             // Purchase return quantities reduce the weighted rate, so their share
                             // is negated before it is multiplied by the rate.
                             ClStockQty = ClStockQty * Sign;
-                            decimal SqRt;
+                            decimal returnRate;
                             if (item.Pur_Rate != null)
                             {
-                                SqRt = (decimal)item.Pur_Rate;
+                                returnRate = (decimal)item.Pur_Rate;
                             }
                             else
                             {
-                                SqRt = 0;
+                                returnRate = 0;
                             }
-                            ClStockRate = ClStockRate + (ClStockQty * SqRt) / Scale;
+                            ClStockRate = ClStockRate + (ClStockQty * returnRate) / Scale;
                         }
                     }
                 }
@@ -680,52 +672,52 @@ namespace GalnoTix.UserSide
                 List1.AddRange(DirectIncome);
             }
 
-            // TE is the debit side of the trading part (opening stock, purchases, direct
-            // expenses). TIN is the credit side (sales, closing stock, direct income).
-            decimal? TE = DirectExpencesTotal + PurchaseTotal + OpeningTotal;
-            decimal? TIN = DirectIncomeTotal + ClosingTotal + SalesTotal;
-            TA = TE;
-            TL = TIN;
-            // Tr is gross profit when zero or above and gross loss when below. For example, TIN
-            // 1000 and TE 800 give Tr = 200.
-            decimal? Tr = TIN - TE;
+            // expenseSide is the debit side of the trading part (opening stock, purchases, direct
+            // expenses). incomeSide is the credit side (sales, closing stock, direct income).
+            decimal? expenseSide = DirectExpencesTotal + PurchaseTotal + OpeningTotal;
+            decimal? incomeSide = DirectIncomeTotal + ClosingTotal + SalesTotal;
+            TA = expenseSide;
+            TL = incomeSide;
+            // grossResult is gross profit when zero or above and gross loss when below. For
+            // example, incomeSide 1000 and expenseSide 800 give grossResult = 200.
+            decimal? grossResult = incomeSide - expenseSide;
 
             profitandloss r4 = new profitandloss();
             // The gross result is placed on the smaller side so both trading columns show the same
             // total in r7.
-            if (Tr >= 0)
+            if (grossResult >= 0)
             {
                 r4.Perticular = "Gross Profit";
-                r4.Amount = Tr;
-                TE = TE + Tr;
-                TA = TA + Tr;
+                r4.Amount = grossResult;
+                expenseSide = expenseSide + grossResult;
+                TA = TA + grossResult;
             }
             else
             {
                 r4.Perticular1 = "Gross Loss";
-                r4.Amount1 = Tr * Sign;
-                TIN = TIN + (Tr * Sign);
-                TL = Tr * Sign;
+                r4.Amount1 = grossResult * Sign;
+                incomeSide = incomeSide + (grossResult * Sign);
+                TL = grossResult * Sign;
             }
             List1.Add(r4);
 
             profitandloss r7 = new profitandloss();
             r7.Perticular = "";
-            r7.Amount = TE;
+            r7.Amount = expenseSide;
             r7.Perticular1 = " ";
-            r7.Amount1 = TIN;
+            r7.Amount1 = incomeSide;
             List1.Add(r7);
 
-            decimal? Tp = 0;
-            decimal? T1 = 0;
+            decimal? netProfit = 0;
+            decimal? netLoss = 0;
 
-            if (Tr >= 0)
+            if (grossResult >= 0)
             {
                 profitandloss r5 = new profitandloss();
                 r5.Perticular = "Indirect Expenses";
                 r5.Amount = InDirectExpencesTotal;
                 r5.Perticular1 = "Gross Profit";
-                r5.Amount1 = Tr;
+                r5.Amount1 = grossResult;
                 List1.Add(r5);
 
 
@@ -738,9 +730,9 @@ namespace GalnoTix.UserSide
                 r6.Perticular = "Net Profit";
                 // Net profit is gross profit plus indirect income minus indirect expenses. For
                 // example, 200 + 50 - 30 = 220.
-                Tp = Tr + InDirectIncomeTotal;
-                Tp = Tp - InDirectExpencesTotal;
-                r6.Amount = Tp;
+                netProfit = grossResult + InDirectIncomeTotal;
+                netProfit = netProfit - InDirectExpencesTotal;
+                r6.Amount = netProfit;
                 r6.Perticular1 = "Indirect Incomes";
                 r6.Amount1 = InDirectIncomeTotal;
                 List1.Add(r6);
@@ -750,14 +742,14 @@ namespace GalnoTix.UserSide
                     List1.AddRange(InDirectIncome);
                 }
 
-                TA = InDirectExpencesTotal + Tp;
-                TL = Tr + InDirectIncomeTotal;
+                TA = InDirectExpencesTotal + netProfit;
+                TL = grossResult + InDirectIncomeTotal;
             }
             else
             {
                 profitandloss r5 = new profitandloss();
                 r5.Perticular = "Gross Loss";
-                r5.Amount = Tr * Sign;
+                r5.Amount = grossResult * Sign;
                 r5.Perticular1 = "Indirect Incomes";
                 r5.Amount1 = InDirectIncomeTotal;
                 List1.Add(r5);
@@ -774,12 +766,12 @@ namespace GalnoTix.UserSide
                 r6.Perticular1 = "Net Loss";
                 // Net loss is the gross loss plus indirect expenses minus indirect income. For
                 // example, 200 + 30 - 50 = 180.
-                T1 = (Tr * Sign) + InDirectExpencesTotal;
-                T1 = T1 - InDirectIncomeTotal;
-                r6.Amount1 = T1;
+                netLoss = (grossResult * Sign) + InDirectExpencesTotal;
+                netLoss = netLoss - InDirectIncomeTotal;
+                r6.Amount1 = netLoss;
                 List1.Add(r6);
-                TA = InDirectExpencesTotal + (Tr * Sign);
-                TL = T1 + InDirectIncomeTotal;
+                TA = InDirectExpencesTotal + (grossResult * Sign);
+                TL = netLoss + InDirectIncomeTotal;
 
                 if (InDirectExpences.Count() > 0)
                 {
@@ -797,13 +789,13 @@ namespace GalnoTix.UserSide
             closingstock = ClosingTotal;
             // The return value is positive for a net profit and negative for a net loss. The
             // balance sheet relies on this sign to choose a side.
-            if (Tr >= 0)
+            if (grossResult >= 0)
             {
-                return Tp;
+                return netProfit;
             }
             else
             {
-                return T1 * Sign;
+                return netLoss * Sign;
             }
         }
 

@@ -244,7 +244,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var r = cmb_account.SelectedValue;
             // Text that matches no item leaves SelectedIndex at -1. That text is cleared and the
             // user is offered the add-account popup.
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
@@ -261,7 +260,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var r = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -298,7 +296,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var r = cmb_account_bank.SelectedValue;
             if (cmb_account_bank.Text != "" && cmb_account_bank.SelectedIndex == -1)
             {
                 cmb_account_bank.Text = "";
@@ -312,7 +309,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_no_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var r = cmb_account_no_bank.SelectedValue;
             if (cmb_account_no_bank.Text != "" && cmb_account_no_bank.SelectedIndex == -1)
             {
                 cmb_account_no_bank.Text = "";

@@ -74,29 +74,29 @@ namespace GalnoTix.UserSide
             var taxes_tran = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == id && r.status == 1).ToList();
             foreach (cash_sales_taxes_tran_tbl taxes_tran_tbl in taxes_tran)
             {
-                var vm = new vw_purchase_taxes_tran_tbl();
+                var tax = new vw_purchase_taxes_tran_tbl();
                 // Saved numeric ids become strings here, so rows loaded from the database and rows
                 // added on screen with Guid ids share one id lookup when edited.
-                vm.id = Convert.ToString(taxes_tran_tbl.id);
-                vm.percent = taxes_tran_tbl.percent; 
-                vm.perticular = taxes_tran_tbl.perticular;
-                vm.perticular_on = taxes_tran_tbl.perticular_on;
-                vm.amount = taxes_tran_tbl.amount;
-                vm.plusminus = taxes_tran_tbl.plusminus;
-                perticular_tran_list.Add(vm);
+                tax.id = Convert.ToString(taxes_tran_tbl.id);
+                tax.percent = taxes_tran_tbl.percent;
+                tax.perticular = taxes_tran_tbl.perticular;
+                tax.perticular_on = taxes_tran_tbl.perticular_on;
+                tax.amount = taxes_tran_tbl.amount;
+                tax.plusminus = taxes_tran_tbl.plusminus;
+                perticular_tran_list.Add(tax);
             }
             datagrid_perticular.ItemsSource = perticular_tran_list;
             var taxes_tran1 = vm.cash_sales_taxes_tran_tbl.Where(r => r.cash_sales_master_id == id && r.status == 2).ToList();
             foreach (cash_sales_taxes_tran_tbl taxes_tran_tbl in taxes_tran1)
             {
-                var vm = new vw_purchase_taxes_tran_tbl();
-                vm.id = Convert.ToString(taxes_tran_tbl.id);
-                vm.percent = taxes_tran_tbl.percent; 
-                vm.perticular = taxes_tran_tbl.perticular;
-                vm.perticular_on = taxes_tran_tbl.perticular_on;
-                vm.amount = taxes_tran_tbl.amount;
-                vm.plusminus = taxes_tran_tbl.plusminus;
-                perticular_tran_list1.Add(vm);
+                var tax = new vw_purchase_taxes_tran_tbl();
+                tax.id = Convert.ToString(taxes_tran_tbl.id);
+                tax.percent = taxes_tran_tbl.percent;
+                tax.perticular = taxes_tran_tbl.perticular;
+                tax.perticular_on = taxes_tran_tbl.perticular_on;
+                tax.amount = taxes_tran_tbl.amount;
+                tax.plusminus = taxes_tran_tbl.plusminus;
+                perticular_tran_list1.Add(tax);
             }
             datagrid_perticular_1.ItemsSource = perticular_tran_list1;
             cash_sales_additional_info = vm.cash_sales_Additional_info_tbl.Where(r=>r.cash_sales_master_id == id).FirstOrDefault();
@@ -181,10 +181,10 @@ namespace GalnoTix.UserSide
                 MessageBox.Show("Enter Valid Perticular");
                 return;
             }
-            vw_purchase_taxes_tran_tbl vm = new vw_purchase_taxes_tran_tbl();
+            vw_purchase_taxes_tran_tbl tax = new vw_purchase_taxes_tran_tbl();
             if (txt_hid_perticular.Text == "")
             {
-                vm.id = Guid.NewGuid().ToString();
+                tax.id = Guid.NewGuid().ToString();
             }
             else
             {
@@ -193,38 +193,38 @@ namespace GalnoTix.UserSide
                 string guid = txt_hid_perticular.Text.ToString();
                 if (txt_tax.Text == "1")
                 {
-                    vm = perticular_tran_list.FirstOrDefault(r => r.id == guid);
-                    perticular_tran_list.Remove(vm);
+                    tax = perticular_tran_list.FirstOrDefault(r => r.id == guid);
+                    perticular_tran_list.Remove(tax);
                 }
                 else
                 {
-                    vm = perticular_tran_list1.FirstOrDefault(r => r.id == guid);
-                    perticular_tran_list1.Remove(vm);
+                    tax = perticular_tran_list1.FirstOrDefault(r => r.id == guid);
+                    perticular_tran_list1.Remove(tax);
                 }
-                vm = new vw_purchase_taxes_tran_tbl();
-                vm.id = Guid.NewGuid().ToString();
+                tax = new vw_purchase_taxes_tran_tbl();
+                tax.id = Guid.NewGuid().ToString();
             }
-            vm.perticular_on = cmb_on.Text;
+            tax.perticular_on = cmb_on.Text;
             // A nonzero percent wins over a fixed amount and the other field is zeroed; for
             // example 5 percent with 200 typed in amount stores percent 5 and amount 0 before the
             // amount is worked out below.
             if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
-                vm.amount = 0;
-                vm.percent = Convert.ToDecimal(txt_per.Text);
+                tax.amount = 0;
+                tax.percent = Convert.ToDecimal(txt_per.Text);
             }
             else
             {
-                vm.percent = 0;
-                vm.amount = Convert.ToDecimal(txt_amount.Text);
+                tax.percent = 0;
+                tax.amount = Convert.ToDecimal(txt_amount.Text);
             }
-            vm.plusminus = cmb_plusminus.Text;
-            vm.perticular = cmb_perticular.Text;
+            tax.plusminus = cmb_plusminus.Text;
+            tax.perticular = cmb_perticular.Text;
             // The value "1" in txt_tax sends the charge to the first list, and any other value
             // sends it to the second list.
             if (txt_tax.Text == "1")
             {
-                if (cmb_on.SelectedIndex == 0 && vm.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && tax.percent != 0)
                 {
                     // An empty total is written back as "0" so Convert.ToDecimal gets a number and
                     // the charge works out to 0.
@@ -232,32 +232,32 @@ namespace GalnoTix.UserSide
                         txt_total_amount.Text = "0";
                     // Percent of the total amount when the first "on" option is chosen; for
                     // example a total of 1000 at 5 percent gives an amount of 50.
-                    vm.amount = Convert.ToDecimal(txt_total_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                    tax.amount = Convert.ToDecimal(txt_total_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                 }
-                else if (cmb_on.SelectedIndex == 1 && vm.percent != 0)
+                else if (cmb_on.SelectedIndex == 1 && tax.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         txt_net_amount.Text = "0";
-                    vm.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                    tax.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                 }
-                perticular_tran_list.Add(vm);
+                perticular_tran_list.Add(tax);
                 Load_Perticular();
             }
             else
             {
-                if (cmb_on.SelectedIndex == 0 && vm.percent != 0)
+                if (cmb_on.SelectedIndex == 0 && tax.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         txt_net_amount.Text = "0";
-                    vm.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                    tax.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                 }
-                else if (cmb_on.SelectedIndex == 1 && vm.percent != 0)
+                else if (cmb_on.SelectedIndex == 1 && tax.percent != 0)
                 {
                     if (string.IsNullOrWhiteSpace(txt_gross_amount.Text))
                         txt_gross_amount.Text = "0";
-                    vm.amount = Convert.ToDecimal(txt_gross_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                    tax.amount = Convert.ToDecimal(txt_gross_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                 }
-                perticular_tran_list1.Add(vm);
+                perticular_tran_list1.Add(tax);
                 Load_Perticular1();
             }
             calculate();
@@ -292,14 +292,14 @@ namespace GalnoTix.UserSide
                 // are written after the panel's own setup.
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                vw_purchase_taxes_tran_tbl vm = perticular_tran_list.FirstOrDefault(r => r.id == ID);
-                if (vm != null)
+                vw_purchase_taxes_tran_tbl tax = perticular_tran_list.FirstOrDefault(r => r.id == ID);
+                if (tax != null)
                 {
-                    cmb_perticular.Text = vm.perticular;
-                    cmb_on.Text = vm.perticular_on;
-                    cmb_plusminus.Text = vm.plusminus;
-                    txt_per.Text = Convert.ToString(vm.percent);
-                    txt_amount.Text = Convert.ToString(vm.amount);
+                    cmb_perticular.Text = tax.perticular;
+                    cmb_on.Text = tax.perticular_on;
+                    cmb_plusminus.Text = tax.plusminus;
+                    txt_per.Text = Convert.ToString(tax.percent);
+                    txt_amount.Text = Convert.ToString(tax.amount);
                     // Marks the edit as belonging to the first list so the save step updates that
                     // list.
                     txt_tax.Text = "1";
@@ -327,14 +327,14 @@ namespace GalnoTix.UserSide
                     return;
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                vw_purchase_taxes_tran_tbl vm = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
-                if (vm != null)
+                vw_purchase_taxes_tran_tbl tax = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
+                if (tax != null)
                 {
-                    cmb_perticular.Text = vm.perticular;
-                    cmb_on.Text = vm.perticular_on;
-                    cmb_plusminus.Text = vm.plusminus;
-                    txt_per.Text = Convert.ToString(vm.percent);
-                    txt_amount.Text = Convert.ToString(vm.amount);
+                    cmb_perticular.Text = tax.perticular;
+                    cmb_on.Text = tax.perticular_on;
+                    cmb_plusminus.Text = tax.plusminus;
+                    txt_per.Text = Convert.ToString(tax.percent);
+                    txt_amount.Text = Convert.ToString(tax.amount);
                     // Marks the edit as belonging to the second list so the save step updates that
                     // list.
                     txt_tax.Text = "2";

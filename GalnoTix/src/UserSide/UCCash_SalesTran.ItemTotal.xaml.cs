@@ -46,18 +46,18 @@ namespace GalnoTix.UserSide
                 totalqty = vw_cash_sales.Sum(r => r.Qty);
             }
 
-            decimal n = 0;
-            decimal o = 0;
-            decimal p = 0;
-            decimal dd = 0;
-            decimal s = 0;
-            decimal t = 0;
-            decimal u = 0;
-            decimal v = 0;
-            decimal w = 0;
-            decimal x = 0;
-            decimal y = 0;
-            decimal z = 0;
+            decimal Qty = 0;
+            decimal BaseRate = 0;
+            decimal CGSTAmt = 0;
+            decimal IGSTAmt = 0;
+            decimal SGSTAmt = 0;
+            decimal CessAmt = 0;
+            decimal VATPer = 0;
+            decimal CGSTPer = 0;
+            decimal VATAmt = 0;
+            decimal SGSTPer = 0;
+            decimal IGSTPer = 0;
+            decimal CessPer = 0;
             int totalboxnumber = 0;
             int VatAmtboxnumber = 0;
             int hamaliboxnumber = 0;
@@ -68,10 +68,10 @@ namespace GalnoTix.UserSide
             int DiscAmtboxnumber = 0;
             int Schememtboxnumber = 0;
             decimal DisAmt = 0;
-            decimal ld = 0;
-            decimal lq = 0;
-            decimal le = 0;
-            decimal lf = 0;
+            decimal ExpPer = 0;
+            decimal SchemePer = 0;
+            decimal SchemeAmt = 0;
+            decimal DisPer = 0;
             decimal expamt = 0;
             // Boxes are found by Name, not position. A box whose name never appears keeps index 0,
             // and index 0 is treated as "no such box" by the writes further down.
@@ -81,17 +81,17 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "Qty")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out n);
+                        decimal.TryParse(txtStock[i].Text, out Qty);
 
                 }
                 if (txtStock[i].Name == "base_rate")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        decimal.TryParse(txtStock[i].Text, out o);
+                        decimal.TryParse(txtStock[i].Text, out BaseRate);
                         // base_rate always sets original_rate; Cash_Sale_Rate below only fills it
                         // while it is still empty.
-                        original_rate = o.ToString();
+                        original_rate = BaseRate.ToString();
                     }
                     baserateboxnumber = i;
                 }
@@ -99,9 +99,9 @@ namespace GalnoTix.UserSide
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
                     {
-                        decimal.TryParse(txtStock[i].Text, out o);
+                        decimal.TryParse(txtStock[i].Text, out BaseRate);
                         if (original_rate == "")
-                            original_rate = o.ToString();
+                            original_rate = BaseRate.ToString();
                     }
                     rateboxnumber = i;
                 }
@@ -109,68 +109,68 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "VATAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out w);
+                        decimal.TryParse(txtStock[i].Text, out VATAmt);
                     VatAmtboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "CGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out p);
+                        decimal.TryParse(txtStock[i].Text, out CGSTAmt);
                     CGSTboxnumber = i;
                 }
                 if (txtStock[i].Name == "SGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out s);
+                        decimal.TryParse(txtStock[i].Text, out SGSTAmt);
                     SGSTboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "IGST_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out dd);
+                        decimal.TryParse(txtStock[i].Text, out IGSTAmt);
                     IGSTboxnumber = i;
                 }
                 if (txtStock[i].Name == "Cess_in_Amt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out t);
+                        decimal.TryParse(txtStock[i].Text, out CessAmt);
                     CessAmtboxnumber = i;
                 }
 
                 if (txtStock[i].Name == "Vat_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out u);
+                        decimal.TryParse(txtStock[i].Text, out VATPer);
                 }
                 if (txtStock[i].Name == "CGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out v);
+                        decimal.TryParse(txtStock[i].Text, out CGSTPer);
                 }
 
                 if (txtStock[i].Name == "SGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out x);
+                        decimal.TryParse(txtStock[i].Text, out SGSTPer);
                 }
 
                 if (txtStock[i].Name == "IGST_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out y);
+                        decimal.TryParse(txtStock[i].Text, out IGSTPer);
                 }
                 if (txtStock[i].Name == "Cess_in_per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out z);
+                        decimal.TryParse(txtStock[i].Text, out CessPer);
                 }
 
                 if (txtStock[i].Name == "Disc_in_Per")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out lf);
+                        decimal.TryParse(txtStock[i].Text, out DisPer);
                 }
                 if (txtStock[i].Name == "DisAmt")
                 {
@@ -181,18 +181,18 @@ namespace GalnoTix.UserSide
                 if (txtStock[i].Name == "SchemePer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out lq);
+                        decimal.TryParse(txtStock[i].Text, out SchemePer);
                 }
                 if (txtStock[i].Name == "SchemeAmt")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out le);
+                        decimal.TryParse(txtStock[i].Text, out SchemeAmt);
                     Schememtboxnumber = i;
                 }
                 if (txtStock[i].Name == "ExpPer")
                 {
                     if (!string.IsNullOrWhiteSpace(txtStock[i].Text))
-                        decimal.TryParse(txtStock[i].Text, out ld);
+                        decimal.TryParse(txtStock[i].Text, out ExpPer);
                 }
                 if (txtStock[i].Name == "ExpAmt")
                 {
@@ -211,37 +211,37 @@ namespace GalnoTix.UserSide
             // into 0.
             if (stockvalues != null)
             {
-                n = Convert.ToDecimal(stockvalues.Qty);
+                Qty = Convert.ToDecimal(stockvalues.Qty);
                 // A null or zero rate on the row is ignored. original_rate is cleared first, so a
                 // rate left from the boxes or an earlier row is not kept.
                 original_rate = "";
                 if (stockvalues.base_rate != null && stockvalues.base_rate != 0)
                 {
-                    o = Convert.ToDecimal(stockvalues.base_rate);
-                    original_rate = o.ToString();
+                    BaseRate = Convert.ToDecimal(stockvalues.base_rate);
+                    original_rate = BaseRate.ToString();
                 }
                 if (stockvalues.Cash_Sale_Rate != null && stockvalues.Cash_Sale_Rate != 0)
                 {
-                    o = Convert.ToDecimal(stockvalues.Cash_Sale_Rate);
+                    BaseRate = Convert.ToDecimal(stockvalues.Cash_Sale_Rate);
                     if (original_rate == "")
-                        original_rate = o.ToString();
+                        original_rate = BaseRate.ToString();
                 }
 
-                w = Convert.ToDecimal(stockvalues.VATAmt);
-                p = Convert.ToDecimal(stockvalues.CGST_in_per);
-                s = Convert.ToDecimal(stockvalues.SGST_in_per);
-                dd = Convert.ToDecimal(stockvalues.IGST_in_per);
-                t = Convert.ToDecimal(stockvalues.Cess_in_per);
-                u = Convert.ToDecimal(stockvalues.Vat_in_Per);
-                v = Convert.ToDecimal(stockvalues.CGST_in_per);
-                x = Convert.ToDecimal(stockvalues.SGST_in_per);
-                y = Convert.ToDecimal(stockvalues.IGST_in_per);
-                z = Convert.ToDecimal(stockvalues.Cess_in_per);
-                lf = Convert.ToDecimal(stockvalues.Disc_in_Per);
+                VATAmt = Convert.ToDecimal(stockvalues.VATAmt);
+                CGSTAmt = Convert.ToDecimal(stockvalues.CGST_in_per);
+                SGSTAmt = Convert.ToDecimal(stockvalues.SGST_in_per);
+                IGSTAmt = Convert.ToDecimal(stockvalues.IGST_in_per);
+                CessAmt = Convert.ToDecimal(stockvalues.Cess_in_per);
+                VATPer = Convert.ToDecimal(stockvalues.Vat_in_Per);
+                CGSTPer = Convert.ToDecimal(stockvalues.CGST_in_per);
+                SGSTPer = Convert.ToDecimal(stockvalues.SGST_in_per);
+                IGSTPer = Convert.ToDecimal(stockvalues.IGST_in_per);
+                CessPer = Convert.ToDecimal(stockvalues.Cess_in_per);
+                DisPer = Convert.ToDecimal(stockvalues.Disc_in_Per);
                 DisAmt = Convert.ToDecimal(stockvalues.DisAmt);
-                lq = Convert.ToDecimal(stockvalues.SchemePer);
-                le = Convert.ToDecimal(stockvalues.SchemeAmt);
-                ld = Convert.ToDecimal(stockvalues.ExpPer);
+                SchemePer = Convert.ToDecimal(stockvalues.SchemePer);
+                SchemeAmt = Convert.ToDecimal(stockvalues.SchemeAmt);
+                ExpPer = Convert.ToDecimal(stockvalues.ExpPer);
                 expamt = Convert.ToDecimal(stockvalues.ExpAmt);
             }
             // No rate anywhere gives "0", so every amount below comes out zero rather than failing
@@ -259,19 +259,19 @@ namespace GalnoTix.UserSide
                     txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                     // The rate is restored only when there is a quantity. A zero quantity leaves
                     // the box as typed.
-                    if (rateboxnumber != 0 && n != 0)
+                    if (rateboxnumber != 0 && Qty != 0)
                         txtStock[rateboxnumber].Text = Convert.ToString(original_rate);
                     txtStock[rateboxnumber].TextChanged += txtStock_TextChanged;
                 }
 
-                else if (rateboxnumber != 0 && n != 0)
+                else if (rateboxnumber != 0 && Qty != 0)
                 {
                     stockvalues.Cash_Sale_Rate = Convert.ToDecimal(original_rate);
                 }
             }
 
             // Line value before any deduction, e.g. 10 × 100 = 1000.
-            decimal totrate = n * Convert.ToDecimal(original_rate);
+            decimal totrate = Qty * Convert.ToDecimal(original_rate);
             decimal totl = totrate;
 
             // Inclusive mode applies only to on-screen editing. Rows passed in are always computed
@@ -279,51 +279,52 @@ namespace GalnoTix.UserSide
             if (chkIncludeVat.IsChecked == true && stockvalues == null)
             {
                 // Strips the GST and cess percentages from a tax-inclusive amount. E.g. 1180 with
-                // CGST 9 and SGST 9 gives 100 × 1180 / 118 = 1000, and newv = 90. Eight places are
-                // kept so later steps do not drift before the final two-place rounding.
-                decimal includeVatbyrate = Math.Round(((100 * totl) / (100 + v + x + y + z)), 8);
-                decimal newv = Math.Round(((includeVatbyrate * v) / 100), 2);
-                decimal newx = Math.Round(((includeVatbyrate * x) / 100), 2);
-                decimal newy = Math.Round(((includeVatbyrate * y) / 100), 2);
-                decimal newz = Math.Round(((includeVatbyrate * z) / 100), 2);
+                // CGST 9 and SGST 9 gives 100 × 1180 / 118 = 1000, and gstcalculateCGSTAmt = 90.
+                // Eight places are kept so later steps do not drift before the final two-place
+                // rounding.
+                decimal includeVatbyrate = Math.Round(((100 * totl) / (100 + CGSTPer + SGSTPer + IGSTPer + CessPer)), 8);
+                decimal gstcalculateCGSTAmt = Math.Round(((includeVatbyrate * CGSTPer) / 100), 2);
+                decimal gstcalculateSGSTAmt = Math.Round(((includeVatbyrate * SGSTPer) / 100), 2);
+                decimal gstcalculateIGSTAmt = Math.Round(((includeVatbyrate * IGSTPer) / 100), 2);
+                decimal gstcalculateCessAmt = Math.Round(((includeVatbyrate * CessPer) / 100), 2);
                 // A typed VAT or expense amount (no percentage) is subtracted as a fixed figure
                 // first. VAT and expense percentages are both taken on the same net figure, so
                 // they are removed together in one step.
-                if (u == 0)
-                    includeVatbyrate -= w;
-                if (ld == 0)
+                if (VATPer == 0)
+                    includeVatbyrate -= VATAmt;
+                if (ExpPer == 0)
                     includeVatbyrate -= expamt;
-                if (u != 0 || ld != 0)
+                if (VATPer != 0 || ExpPer != 0)
                 {
-                    decimal mn = Math.Round(((100 * includeVatbyrate) / (100 + u + ld)), 8);
-                    if (u != 0)
-                        w = Math.Round(((mn * u) / 100), 2);
-                    if (ld != 0)
-                        expamt = Math.Round(((mn * ld) / 100), 2);
+                    decimal mn = Math.Round(((100 * includeVatbyrate) / (100 + VATPer + ExpPer)), 8);
+                    if (VATPer != 0)
+                        VATAmt = Math.Round(((mn * VATPer) / 100), 2);
+                    if (ExpPer != 0)
+                        expamt = Math.Round(((mn * ExpPer) / 100), 2);
                     includeVatbyrate = mn;
                 }
 
-                if (lq != 0)
+                if (SchemePer != 0)
                 {
-                    // A scheme leaves (100 − lq)% of the pre-scheme amount, so rh is one percent
-                    // of it. E.g. 950 with lq 5 gives rh 10, le 50 and 1000 restored. An lq of 100
-                    // divides by zero.
-                    decimal rh = Math.Round((includeVatbyrate / (100 - lq)), 8);
-                    le = Math.Round(rh * lq, 2);
-                    // Uses the unrounded rh, so the restored amount may differ from the rounded le
-                    // plus the input by a fraction.
+                    // A scheme leaves (100 − SchemePer)% of the pre-scheme amount, so rh is one
+                    // percent of it. E.g. 950 with SchemePer 5 gives rh 10, SchemeAmt 50 and 1000
+                    // restored. A SchemePer of 100 divides by zero.
+                    decimal rh = Math.Round((includeVatbyrate / (100 - SchemePer)), 8);
+                    SchemeAmt = Math.Round(rh * SchemePer, 2);
+                    // Uses the unrounded rh, so the restored amount may differ from the rounded
+                    // SchemeAmt plus the input by a fraction.
                     includeVatbyrate = rh * 100;
                 }
                 else
                 {
-                    includeVatbyrate = includeVatbyrate + le;
+                    includeVatbyrate = includeVatbyrate + SchemeAmt;
                 }
                 // Discount is undone after the scheme, mirroring the forward order where discount
                 // comes off first. Without a percentage, the typed amount is added back.
-                if (lf != 0)
+                if (DisPer != 0)
                 {
-                    decimal rh = Math.Round((includeVatbyrate / (100 - lf)), 8);
-                    DisAmt = Math.Round(rh * lf, 2);
+                    decimal rh = Math.Round((includeVatbyrate / (100 - DisPer)), 8);
+                    DisAmt = Math.Round(rh * DisPer, 2);
                     includeVatbyrate = rh * 100;
                 }
                 else
@@ -346,19 +347,19 @@ namespace GalnoTix.UserSide
                 if (DiscAmtboxnumber != 0)
                     txtStock[DiscAmtboxnumber].Text = DisAmt.ToString();
                 if (VatAmtboxnumber != 0)
-                    txtStock[VatAmtboxnumber].Text = w.ToString();
+                    txtStock[VatAmtboxnumber].Text = VATAmt.ToString();
                 if (Schememtboxnumber != 0)
-                    txtStock[Schememtboxnumber].Text = le.ToString();
+                    txtStock[Schememtboxnumber].Text = SchemeAmt.ToString();
                 if (hamaliboxnumber != 0)
                     txtStock[hamaliboxnumber].Text = expamt.ToString();
                 if (CGSTboxnumber != 0)
-                    txtStock[CGSTboxnumber].Text = newv.ToString();
+                    txtStock[CGSTboxnumber].Text = gstcalculateCGSTAmt.ToString();
                 if (SGSTboxnumber != 0)
-                    txtStock[SGSTboxnumber].Text = newx.ToString();
+                    txtStock[SGSTboxnumber].Text = gstcalculateSGSTAmt.ToString();
                 if (IGSTboxnumber != 0)
-                    txtStock[IGSTboxnumber].Text = newy.ToString();
+                    txtStock[IGSTboxnumber].Text = gstcalculateIGSTAmt.ToString();
                 if (CessAmtboxnumber != 0)
-                    txtStock[CessAmtboxnumber].Text = newz.ToString();
+                    txtStock[CessAmtboxnumber].Text = gstcalculateCessAmt.ToString();
                 if (hamaliboxnumber != 0) txtStock[hamaliboxnumber].TextChanged += txtStock_TextChanged;
                 if (VatAmtboxnumber != 0) txtStock[VatAmtboxnumber].TextChanged += txtStock_TextChanged;
                 if (DiscAmtboxnumber != 0) txtStock[DiscAmtboxnumber].TextChanged += txtStock_TextChanged;
@@ -369,11 +370,11 @@ namespace GalnoTix.UserSide
                 if (Schememtboxnumber != 0) txtStock[Schememtboxnumber].TextChanged += txtStock_TextChanged;
 
                 // The recovered pre-discount total divided by quantity becomes the rate shown.
-                // E.g. 1000 / 10 = 100.00. With n zero the box is left alone, which avoids a
+                // E.g. 1000 / 10 = 100.00. With Qty zero the box is left alone, which avoids a
                 // division by zero.
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
-                if (rateboxnumber != 0 && n != 0)
-                    txtStock[rateboxnumber].Text = Convert.ToString(Math.Round(includeVatbyrate / n, 2));
+                if (rateboxnumber != 0 && Qty != 0)
+                    txtStock[rateboxnumber].Text = Convert.ToString(Math.Round(includeVatbyrate / Qty, 2));
                 txtStock[rateboxnumber].TextChanged += txtStock_TextChanged;
             }
             else
@@ -381,24 +382,24 @@ namespace GalnoTix.UserSide
                 // Forward order is fixed. Discount comes off the line value, the scheme comes off
                 // what remains, and VAT and expense are taken on that net figure (fnlrte). GST and
                 // cess are then charged on the net plus VAT and expense.
-                if (lf != 0)
+                if (DisPer != 0)
                 {
-                    // E.g. 1000 at 10% gives DisAmt 100, and the scheme at 5% then gives 45 on
-                    // 900. Without a percentage, the existing DisAmt and le are deducted as fixed
+                    // E.g. 1000 at 10% gives DisAmt 100, and the scheme at 5% then gives 45 on 900.
+                    // Without a percentage, the existing DisAmt and SchemeAmt are deducted as fixed
                     // amounts.
-                    DisAmt = Math.Round(((totrate * lf) / 100), 2);
+                    DisAmt = Math.Round(((totrate * DisPer) / 100), 2);
                 }
                 totrate -= DisAmt;
-                if (lq != 0)
+                if (SchemePer != 0)
                 {
-                    le = Math.Round(((totrate * lq) / 100), 2);
+                    SchemeAmt = Math.Round(((totrate * SchemePer) / 100), 2);
                 }
 
-                totrate -= le;
+                totrate -= SchemeAmt;
                 decimal fnlrte = totrate;
-                if (u != 0)
+                if (VATPer != 0)
                 {
-                    w = Math.Round(((fnlrte * u) / 100), 2);
+                    VATAmt = Math.Round(((fnlrte * VATPer) / 100), 2);
                 }
                 // Rows passed in get their expense and hamali from the bill's charge list rather
                 // than from percentages.
@@ -414,9 +415,9 @@ namespace GalnoTix.UserSide
                     if (totalqty == 0)
                         freightshare = 0;
                     else if (freightrate == 0)
-                        freightshare = freight / totalqty * (n * o);
+                        freightshare = freight / totalqty * (Qty * BaseRate);
                     else
-                        freightshare = freight / totalqty * n;
+                        freightshare = freight / totalqty * Qty;
                     expamt = Math.Round(Convert.ToDecimal(freightshare), 2);
 
                     totalamt = totalamt ?? 0;
@@ -427,23 +428,23 @@ namespace GalnoTix.UserSide
                     if (totalamt == 0)
                         hamalishare = 0;
                     else if (hamalirate == 0)
-                        hamalishare = hamali / totalamt * (n * o);
+                        hamalishare = hamali / totalamt * (Qty * BaseRate);
                     else
-                        hamalishare = hamali / totalamt * n;
-                    // The hamali share goes into w, so it is both added to the total and saved as
-                    // VATAmt.
-                    w = Math.Round(Convert.ToDecimal(hamalishare), 2);
-                    totrate += w;
+                        hamalishare = hamali / totalamt * Qty;
+                    // The hamali share goes into VATAmt, so it is both added to the total and saved
+                    // as VATAmt.
+                    VATAmt = Math.Round(Convert.ToDecimal(hamalishare), 2);
+                    totrate += VATAmt;
                     totrate += expamt;
                 }
                 else
                 {
                     // Expense by percentage is taken on fnlrte, so it never includes VAT. Without
-                    // ld, the existing expamt is added unchanged.
-                    totrate += w;
-                    if (ld != 0)
+                    // ExpPer, the existing expamt is added unchanged.
+                    totrate += VATAmt;
+                    if (ExpPer != 0)
                     {
-                        expamt = Math.Round(((fnlrte * ld) / 100), 2);
+                        expamt = Math.Round(((fnlrte * ExpPer) / 100), 2);
                     }
                     totrate += expamt;
                 }
@@ -451,23 +452,23 @@ namespace GalnoTix.UserSide
 
                 // GST and cess are each rounded to two places separately before being summed into
                 // the total.
-                p = Math.Round(totrate * v / 100, 2);
-                s = Math.Round(totrate * x / 100, 2);
-                dd = Math.Round(totrate * y / 100, 2);
-                t = Math.Round(totrate * z / 100, 2);
-                totrate = totrate + p + s + dd + t;
+                CGSTAmt = Math.Round(totrate * CGSTPer / 100, 2);
+                SGSTAmt = Math.Round(totrate * SGSTPer / 100, 2);
+                IGSTAmt = Math.Round(totrate * IGSTPer / 100, 2);
+                CessAmt = Math.Round(totrate * CessPer / 100, 2);
+                totrate = totrate + CGSTAmt + SGSTAmt + IGSTAmt + CessAmt;
                 // Rows get the computed amounts written back, so one row can be recalculated
                 // without any boxes on screen.
                 if (stockvalues != null)
                 {
-                    stockvalues.SchemeAmt = le;
+                    stockvalues.SchemeAmt = SchemeAmt;
                     stockvalues.DisAmt = DisAmt;
-                    stockvalues.VATAmt = w;
+                    stockvalues.VATAmt = VATAmt;
                     stockvalues.ExpAmt = expamt;
-                    stockvalues.Cess_in_Amt = t;
-                    stockvalues.CGST_in_Amt = p;
-                    stockvalues.SGST_in_Amt = s;
-                    stockvalues.IGST_in_Amt = dd;
+                    stockvalues.Cess_in_Amt = CessAmt;
+                    stockvalues.CGST_in_Amt = CGSTAmt;
+                    stockvalues.SGST_in_Amt = SGSTAmt;
+                    stockvalues.IGST_in_Amt = IGSTAmt;
                 }
                 else
                 {
@@ -475,7 +476,7 @@ namespace GalnoTix.UserSide
                     // as above.
                     txtStock[Schememtboxnumber].TextChanged -= txtStock_TextChanged;
                     if (Schememtboxnumber != 0)
-                        txtStock[Schememtboxnumber].Text = le.ToString();
+                        txtStock[Schememtboxnumber].Text = SchemeAmt.ToString();
                     txtStock[Schememtboxnumber].TextChanged += txtStock_TextChanged;
 
                     txtStock[DiscAmtboxnumber].TextChanged -= txtStock_TextChanged;
@@ -485,7 +486,7 @@ namespace GalnoTix.UserSide
 
                     txtStock[VatAmtboxnumber].TextChanged -= txtStock_TextChanged;
                     if (VatAmtboxnumber != 0)
-                        txtStock[VatAmtboxnumber].Text = w.ToString();
+                        txtStock[VatAmtboxnumber].Text = VATAmt.ToString();
                     txtStock[VatAmtboxnumber].TextChanged += txtStock_TextChanged;
 
                     txtStock[hamaliboxnumber].TextChanged -= txtStock_TextChanged;
@@ -495,22 +496,22 @@ namespace GalnoTix.UserSide
 
                     txtStock[CGSTboxnumber].TextChanged -= txtStock_TextChanged;
                     if (CGSTboxnumber != 0)
-                        txtStock[CGSTboxnumber].Text = p.ToString();
+                        txtStock[CGSTboxnumber].Text = CGSTAmt.ToString();
                     txtStock[CGSTboxnumber].TextChanged += txtStock_TextChanged;
 
                     txtStock[SGSTboxnumber].TextChanged -= txtStock_TextChanged;
                     if (SGSTboxnumber != 0)
-                        txtStock[SGSTboxnumber].Text = s.ToString();
+                        txtStock[SGSTboxnumber].Text = SGSTAmt.ToString();
                     txtStock[SGSTboxnumber].TextChanged += txtStock_TextChanged;
 
                     txtStock[IGSTboxnumber].TextChanged -= txtStock_TextChanged;
                     if (IGSTboxnumber != 0)
-                        txtStock[IGSTboxnumber].Text = dd.ToString();
+                        txtStock[IGSTboxnumber].Text = IGSTAmt.ToString();
                     txtStock[IGSTboxnumber].TextChanged += txtStock_TextChanged;
 
                     txtStock[CessAmtboxnumber].TextChanged -= txtStock_TextChanged;
                     if (CessAmtboxnumber != 0)
-                        txtStock[CessAmtboxnumber].Text = t.ToString();
+                        txtStock[CessAmtboxnumber].Text = CessAmt.ToString();
                     txtStock[CessAmtboxnumber].TextChanged += txtStock_TextChanged;
                 }
             }

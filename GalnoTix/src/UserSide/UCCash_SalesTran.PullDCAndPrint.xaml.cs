@@ -37,7 +37,7 @@ namespace GalnoTix.UserSide
                 // A challan whose lines are already in this bill has its tax and charge rows there
                 // too, so they are not added again below.
                 bool alreadyPulled = cash_sales.Exists(r => r.SDC_master_id == SDC_id);
-                foreach (var item1 in vm.SDC_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id).ToList())
+                foreach (var item1 in vm.SDC_tran_tbl.Where(r => r.SDC_master_id == SDC_id).ToList())
                 {
                     cash_sales_tran_tbl cash_sales1 = new cash_sales_tran_tbl();
 
@@ -86,7 +86,7 @@ namespace GalnoTix.UserSide
 
                 // The view list is filled with the same rules as the table list above, so the grid
                 // and the saved rows stay in step.
-                foreach (var item1 in vm.vw_SDC_tran.Where(r => r.SDC_master_id == (long?)SDC_id).ToList())
+                foreach (var item1 in vm.vw_SDC_tran.Where(r => r.SDC_master_id == SDC_id).ToList())
                 {
                     vw_cash_sales_tran vw_cash_sales1 = new vw_cash_sales_tran();
                     PropGetSet.CopyPropertyValues(item1, vw_cash_sales1);
@@ -143,7 +143,7 @@ namespace GalnoTix.UserSide
 
                 // Status 1 taxes go into the first particulars grid and status 2 taxes into the
                 // second one.
-                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 1 && !alreadyPulled).ToList())
+                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 1 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
                     vw_perticular_tran1.id = Convert.ToString(item1.id);
@@ -156,7 +156,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == (long?)SDC_id && r.status == 2 && !alreadyPulled).ToList())
+                foreach (var item1 in vm.SDC_taxes_tran_tbl.Where(r => r.SDC_master_id == SDC_id && r.status == 2 && !alreadyPulled).ToList())
                 {
                     vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
                     vw_perticular_tran1.id = Convert.ToString(item1.id);
@@ -170,7 +170,7 @@ namespace GalnoTix.UserSide
 
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
-                SDC_Additional_info_tbl orderAdditional = vm.SDC_Additional_info_tbl.FirstOrDefault(r => r.SDC_master_id == (long?)SDC_id);
+                SDC_Additional_info_tbl orderAdditional = vm.SDC_Additional_info_tbl.FirstOrDefault(r => r.SDC_master_id == SDC_id);
                 if (cash_sales_additional_info == null)
                 {
                     cash_sales_additional_info = new cash_sales_Additional_info_tbl();
@@ -208,8 +208,8 @@ namespace GalnoTix.UserSide
                 if (MessageBox.Show("Invalid Salesman. Do you want to add Salesman?", "Warning", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     PropGetSet.FromMain = 1;
-                    PopupEmployeeAccount booking = new PopupEmployeeAccount(string.Empty);
-                    booking.ShowDialog();
+                    PopupEmployeeAccount popup = new PopupEmployeeAccount(string.Empty);
+                    popup.ShowDialog();
                     vw_ac_account_master acc = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Employee_Account_Id);
                     if (acc != null)
                     {

@@ -71,13 +71,12 @@ namespace GalnoTix.UserSide
 
             foreach (long id in PropGetSet.SO_ids)
             {
-                var selectedSO = new { SO_id = id };
                 i++;
                 // An order whose lines are already in this bill has its tax and charge rows there
                 // too, so they are not added again below.
-                bool alreadyPulled = cash_sales.Exists(r => r.SO_master_id == selectedSO.SO_id);
+                bool alreadyPulled = cash_sales.Exists(r => r.SO_master_id == id);
 
-                var SO_tran_list = vm.SO_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id).ToList();
+                var SO_tran_list = vm.SO_tran_tbl.Where(r => r.SO_master_id == id).ToList();
 
                 foreach (var SO_tran in SO_tran_list)
                 {
@@ -120,7 +119,7 @@ namespace GalnoTix.UserSide
                     }
                 }
 
-                var vw_SO_tran_list = vm.vw_SO_tran.Where(r => r.SO_master_id == selectedSO.SO_id).ToList();
+                var vw_SO_tran_list = vm.vw_SO_tran.Where(r => r.SO_master_id == id).ToList();
 
                 foreach (var vw_SO_tran in vw_SO_tran_list)
                 {
@@ -161,7 +160,7 @@ namespace GalnoTix.UserSide
                 // items, taxes and details but leave the header alone.
                 if (i == 1)
                 {
-                    var row = vm.SO_tran_main_tbl.Where(r => r.id == selectedSO.SO_id).FirstOrDefault();
+                    var row = vm.SO_tran_main_tbl.Where(r => r.id == id).FirstOrDefault();
                     if (row != null)
                     {
                         txt_order_no.Text = row.ref_no;
@@ -181,7 +180,7 @@ namespace GalnoTix.UserSide
                 }
                 // Status 1 taxes go to the first particulars grid and status 2 taxes to the
                 // second.
-                var taxes = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 1 && !alreadyPulled).ToList();
+                var taxes = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == id && r.status == 1 && !alreadyPulled).ToList();
 
                 foreach (SO_taxes_tran_tbl ptran in taxes)
                 {
@@ -196,7 +195,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var taxes_ = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == selectedSO.SO_id && r.status == 2 && !alreadyPulled).ToList();
+                var taxes_ = vm.SO_taxes_tran_tbl.Where(r => r.SO_master_id == id && r.status == 2 && !alreadyPulled).ToList();
 
                 foreach (SO_taxes_tran_tbl ptran in taxes_)
                 {
@@ -211,7 +210,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
-                var sales_additional_info = vm.SO_Additional_info_tbl.Where(r => r.SO_master_id == selectedSO.SO_id).FirstOrDefault();
+                var sales_additional_info = vm.SO_Additional_info_tbl.Where(r => r.SO_master_id == id).FirstOrDefault();
                 // The details object is created once and filled again for each order, so the last
                 // order's values win.
                 if(cash_sales_additional_info == null)
@@ -220,7 +219,7 @@ namespace GalnoTix.UserSide
                 }
                 PropGetSet.CopyPropertyValues(sales_additional_info,cash_sales_additional_info);
 
-                SO_ids.Add(selectedSO.SO_id);
+                SO_ids.Add(id);
             }
             calculate();
             // Empty the shared selection so the next pull starts without old ids.

@@ -16,8 +16,8 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void hypPullQC_Order_Click(object sender, RoutedEventArgs e)
         {
-            PullItemSQC_Popup pp = new PullItemSQC_Popup();
-            pp.ShowDialog();
+            PullItemSQC_Popup popup = new PullItemSQC_Popup();
+            popup.ShowDialog();
 
             int count = 0;
 
@@ -26,20 +26,19 @@ namespace GalnoTix.UserSide
             if (PropGetSet.SQC_ids == null)
                 return;
 
-            foreach (long fe in PropGetSet.SQC_ids)
+            foreach (long SQC_id in PropGetSet.SQC_ids)
             {
-                long SQC_id = fe;
                 count++;
                 // A quotation whose lines are already in this bill has its tax and charge rows
                 // there too, so they are not added again below.
                 bool alreadyPulled = cash_sales.Exists(r => r.SQC_master_id == SQC_id);
 
-                List<SQC_tran_tbl> ones = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == SQC_id).ToList();
-                foreach (SQC_tran_tbl items in ones)
+                List<SQC_tran_tbl> SQC_tran_list = vm.SQC_tran_tbl.Where(r => r.SQC_master_id == SQC_id).ToList();
+                foreach (SQC_tran_tbl items in SQC_tran_list)
                 {
-                    cash_sales_tran_tbl itc = new cash_sales_tran_tbl();
+                    cash_sales_tran_tbl cash_sales1 = new cash_sales_tran_tbl();
 
-                    PropGetSet.CopyPropertyValues(items, itc);
+                    PropGetSet.CopyPropertyValues(items, cash_sales1);
 
                     // A null remaining quantity is set to the full Qty on the source row, so the
                     // checks below see the whole line as still open.
@@ -53,25 +52,25 @@ namespace GalnoTix.UserSide
                         // skipped further down.
                         if (items.remaining_qty > 0)
                         {
-                            itc.Qty = items.remaining_qty;
+                            cash_sales1.Qty = items.remaining_qty;
                         }
                     }
-                    itc.SQC_tran_id = items.id;
+                    cash_sales1.SQC_tran_id = items.id;
 
-                    long ma = 0;
+                    long maxid = 0;
                     try
                     {
                         // Max throws on an empty table, so the catch starts ids from zero.
-                        ma = vm.cash_sales_tran_tbl.Max(r => r.id);
+                        maxid = vm.cash_sales_tran_tbl.Max(r => r.id);
                     }
                     catch (Exception)
                     {
-                        ma = 0;
+                        maxid = 0;
                     }
 
                     // The id is the table's highest id plus the grid's highest id plus one. With a
                     // highest id of 40 and grid ids up to 2, the new line gets 43.
-                    itc.id = ma + (cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
+                    cash_sales1.id = maxid + (cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     // A line is added only when both Qty and remaining quantity are positive and
                     // its source line is not yet in the grid.
@@ -82,8 +81,8 @@ namespace GalnoTix.UserSide
                             bool b = cash_sales.Exists(r => r.SQC_tran_id == items.id); //to prevent adding the same item from different chalan order.
                             if (b == false)
                             {
-                                itc = PropGetSet.Populate_total_for_item(itc, itc.Cash_Sale_Rate);
-                                cash_sales.Add(itc);
+                                cash_sales1 = PropGetSet.Populate_total_for_item(cash_sales1, cash_sales1.Cash_Sale_Rate);
+                                cash_sales.Add(cash_sales1);
                             }
                         }
                     }
@@ -91,11 +90,11 @@ namespace GalnoTix.UserSide
 
                 // The view rows for the same order go through the same steps, so vw_cash_sales
                 // stays in step with cash_sales.
-                List<vw_SQC_tran> twos = vm.vw_SQC_tran.Where(r => r.SQC_master_id == SQC_id).ToList();
-                foreach (vw_SQC_tran item1 in twos)
+                List<vw_SQC_tran> vw_SQC_tran_list = vm.vw_SQC_tran.Where(r => r.SQC_master_id == SQC_id).ToList();
+                foreach (vw_SQC_tran item1 in vw_SQC_tran_list)
                 {
-                    vw_cash_sales_tran tfg = new vw_cash_sales_tran();
-                    PropGetSet.CopyPropertyValues(item1, tfg);
+                    vw_cash_sales_tran vw_cash_sales1 = new vw_cash_sales_tran();
+                    PropGetSet.CopyPropertyValues(item1, vw_cash_sales1);
 
                     if (item1.remaining_qty == null)
                     {
@@ -105,22 +104,22 @@ namespace GalnoTix.UserSide
                     {
                         if (item1.remaining_qty > 0)
                         {
-                            tfg.Qty = item1.remaining_qty;
+                            vw_cash_sales1.Qty = item1.remaining_qty;
                         }
                     }
-                    tfg.SQC_tran_id = item1.id;
+                    vw_cash_sales1.SQC_tran_id = item1.id;
 
-                    long ma = 0;
+                    long maxid = 0;
                     try
                     {
-                        ma = vm.vw_cash_sales_tran.Max(r => r.id);
+                        maxid = vm.vw_cash_sales_tran.Max(r => r.id);
                     }
                     catch (Exception)
                     {
-                        ma = 0;
+                        maxid = 0;
                     }
 
-                    tfg.id = ma + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
+                    vw_cash_sales1.id = maxid + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
 
                     if (item1.Qty > 0)
                     {
@@ -129,8 +128,8 @@ namespace GalnoTix.UserSide
                             bool b = vw_cash_sales.Exists(r => r.SQC_tran_id == item1.id); //to prevent adding the same item from different chalan order.
                             if (b == false)
                             {
-                                tfg = PropGetSet.Populate_total_for_item(tfg, tfg.Cash_Sale_Rate);
-                                vw_cash_sales.Add(tfg);
+                                vw_cash_sales1 = PropGetSet.Populate_total_for_item(vw_cash_sales1, vw_cash_sales1.Cash_Sale_Rate);
+                                vw_cash_sales.Add(vw_cash_sales1);
                             }
                         }
                     }
@@ -162,46 +161,46 @@ namespace GalnoTix.UserSide
                 }
 
                 // fetching taxes
-                List<SQC_taxes_tran_tbl> tp = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 1 && !alreadyPulled).ToList();
+                List<SQC_taxes_tran_tbl> taxes = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 1 && !alreadyPulled).ToList();
                 // Status 1 rows are taxes and status 2 rows are other charges. They are added onto
                 // the existing lists, so each picked order adds its own rows once.
-                foreach (SQC_taxes_tran_tbl items2 in tp)
+                foreach (SQC_taxes_tran_tbl items2 in taxes)
                 {
-                    vw_purchase_taxes_tran_tbl tas = new vw_purchase_taxes_tran_tbl();
-                    tas.id = Convert.ToString(items2.id);
-                    tas.percent = items2.percent;
-                    tas.perticular = items2.perticular;
-                    tas.perticular_on = items2.perticular_on;
-                    tas.amount = items2.amount;
-                    tas.plusminus = items2.plusminus;
-                    perticular_tran_list.Add(tas);
+                    vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
+                    vw_perticular_tran1.id = Convert.ToString(items2.id);
+                    vw_perticular_tran1.percent = items2.percent;
+                    vw_perticular_tran1.perticular = items2.perticular;
+                    vw_perticular_tran1.perticular_on = items2.perticular_on;
+                    vw_perticular_tran1.amount = items2.amount;
+                    vw_perticular_tran1.plusminus = items2.plusminus;
+                    perticular_tran_list.Add(vw_perticular_tran1);
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
                 // fetching other cgarges
-                List<SQC_taxes_tran_tbl> bnm = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 2 && !alreadyPulled).ToList();
-                foreach (SQC_taxes_tran_tbl items3 in bnm)
+                List<SQC_taxes_tran_tbl> charges = vm.SQC_taxes_tran_tbl.Where(r => r.SQC_master_id == SQC_id && r.status == 2 && !alreadyPulled).ToList();
+                foreach (SQC_taxes_tran_tbl items3 in charges)
                 {
-                    vw_purchase_taxes_tran_tbl df = new vw_purchase_taxes_tran_tbl();
-                    df.id = Convert.ToString(items3.id);
-                    df.percent = items3.percent;
-                    df.perticular = items3.perticular;
-                    df.perticular_on = items3.perticular_on;
-                    df.amount = items3.amount;
-                    df.plusminus = items3.plusminus;
-                    perticular_tran_list1.Add(df);
+                    vw_purchase_taxes_tran_tbl vw_perticular_tran1 = new vw_purchase_taxes_tran_tbl();
+                    vw_perticular_tran1.id = Convert.ToString(items3.id);
+                    vw_perticular_tran1.percent = items3.percent;
+                    vw_perticular_tran1.perticular = items3.perticular;
+                    vw_perticular_tran1.perticular_on = items3.perticular_on;
+                    vw_perticular_tran1.amount = items3.amount;
+                    vw_perticular_tran1.plusminus = items3.plusminus;
+                    perticular_tran_list1.Add(vw_perticular_tran1);
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
                 // pulling additional information
-                SQC_Additional_info_tbl asd = vm.SQC_Additional_info_tbl.FirstOrDefault(r => r.SQC_master_id == SQC_id);
+                SQC_Additional_info_tbl additional_info = vm.SQC_Additional_info_tbl.FirstOrDefault(r => r.SQC_master_id == SQC_id);
 
                 if (cash_sales_additional_info == null)
                     cash_sales_additional_info = new cash_sales_Additional_info_tbl();
 
                 // Each order's extra information is copied over the same object, so the last order
                 // picked supplies what remains.
-                PropGetSet.CopyPropertyValues(asd, cash_sales_additional_info);
+                PropGetSet.CopyPropertyValues(additional_info, cash_sales_additional_info);
 
                 SQC_ids.Add(SQC_id);
             }

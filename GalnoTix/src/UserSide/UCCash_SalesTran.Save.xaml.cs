@@ -226,11 +226,11 @@ namespace GalnoTix.UserSide
                 
                 foreach (var item in cash_sales)
                 {
-                    if (item.SDC_tran_id as long? != null)
+                    if (item.SDC_tran_id != null)
                     {
                         
                         var b = (from r in vm.SDC_tran_main_tbl
-                                 where r.id == (item.SDC_master_id as long?)
+                                 where r.id == item.SDC_master_id
                                  select r).FirstOrDefault();
 
                         // The lines are assumed to be grouped by master id, because a master is
@@ -291,10 +291,10 @@ namespace GalnoTix.UserSide
                 // The per-line flags above depend on line order, so each touched master is
                 // recomputed from the saved line table. That is why the SaveChanges just before
                 // this loop must run first.
-                foreach (var po in SDC_ids)
+                foreach (var SDC_id in SDC_ids)
                 {
-                    var t = (from r in vm.SDC_tran_main_tbl where r.id == po select r).FirstOrDefault();
-                    if (vm.SDC_tran_tbl.Count(r => r.remaining_qty > 0 && r.SDC_master_id == po as long?) > 0)
+                    var t = (from r in vm.SDC_tran_main_tbl where r.id == SDC_id select r).FirstOrDefault();
+                    if (vm.SDC_tran_tbl.Count(r => r.remaining_qty > 0 && r.SDC_master_id == SDC_id) > 0)
                     {
                         if (t != null)
                         {
@@ -324,10 +324,10 @@ namespace GalnoTix.UserSide
                 SQC_ids = new List<long>();
                 foreach (var item in cash_sales)
                 {
-                    if (item.SQC_tran_id as long? != null)
+                    if (item.SQC_tran_id != null)
                     {
                         var b = (from r in vm.SQC_tran_main_tbl
-                                 where r.id == (item.SQC_master_id as long?)
+                                 where r.id == item.SQC_master_id
                                  select r).FirstOrDefault();
                       
                         if (item.SQC_master_id != last_id)
@@ -372,10 +372,10 @@ namespace GalnoTix.UserSide
                 }
                 vm.SaveChanges();
 
-                foreach (var po in SQC_ids)
+                foreach (var SQC_id in SQC_ids)
                 {
-                    var t = (from r in vm.SQC_tran_main_tbl where r.id == po select r).FirstOrDefault();
-                    if (vm.SQC_tran_tbl.Count(r => r.remaining_qty > 0 && r.SQC_master_id == po as long?) > 0)
+                    var t = (from r in vm.SQC_tran_main_tbl where r.id == SQC_id select r).FirstOrDefault();
+                    if (vm.SQC_tran_tbl.Count(r => r.remaining_qty > 0 && r.SQC_master_id == SQC_id) > 0)
                     {
                         if (t != null)
                         {
@@ -401,10 +401,10 @@ namespace GalnoTix.UserSide
                 SO_ids = new List<long>();
                 foreach (var item in cash_sales)
                 {
-                    if (item.SO_tran_id as long? != null)
+                    if (item.SO_tran_id != null)
                     {
                         var b = (from r in vm.SO_tran_main_tbl
-                                 where r.id == (item.SO_master_id as long?)
+                                 where r.id == item.SO_master_id
                                  select r).FirstOrDefault();
                        
                         if (item.SO_master_id != last_id)
@@ -450,10 +450,10 @@ namespace GalnoTix.UserSide
                 }
                 vm.SaveChanges();
 
-                foreach (var po in SO_ids)
+                foreach (var SO_id in SO_ids)
                 {
-                    var t = (from r in vm.SO_tran_main_tbl where r.id == po select r).FirstOrDefault();
-                    if (vm.SO_tran_tbl.Count(r => r.remaining_qty > 0 && r.SO_master_id == po as long?) > 0)
+                    var t = (from r in vm.SO_tran_main_tbl where r.id == SO_id select r).FirstOrDefault();
+                    if (vm.SO_tran_tbl.Count(r => r.remaining_qty > 0 && r.SO_master_id == SO_id) > 0)
                     {
                         if (t != null)
                         {
@@ -484,10 +484,9 @@ namespace GalnoTix.UserSide
                 {
                     GalnoTix.cash_sales_tran_tbl send = new GalnoTix.cash_sales_tran_tbl();
                     PropGetSet.CopyPropertyValues(item, send);
-                    long? idname = item.Name;
                     // FirstOrDefault followed by .Uid throws if the item no longer exists, and the
                     // catch below then reports a failed save.
-                    send.Uid = (from r in vm.item_master_tbl where r.id == idname select r).FirstOrDefault().Uid;
+                    send.Uid = (from r in vm.item_master_tbl where r.id == item.Name select r).FirstOrDefault().Uid;
                     // The id is reset so that Entity Framework inserts a new row instead of
                     // re-attaching the copied key of the removed row.
                     send.id = 0;
@@ -546,7 +545,7 @@ namespace GalnoTix.UserSide
                 // Old stock rows for this entry (type 5) are deleted before UpdateStock re-posts
                 // one row per line. Rows left unreferenced afterwards are removed by
                 // DeleteUnusedStock.
-                PropGetSet.DeleteStock(5, cash_sales_main.id, vm);
+                PropGetSet.DeleteStock((long)EntityEnum.cash_sales_tran_main_tbl, cash_sales_main.id, vm);
 
                 vm.SaveChanges();
 
@@ -566,10 +565,10 @@ namespace GalnoTix.UserSide
                         stockItems = stockItems + "\n" + itemString;
                     }
                     item.cash_sales_master_id = cash_sales_main.id;
-                    PropGetSet.CreateLederList(8, item, ledger_tran_list, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, itemString);
+                    PropGetSet.CreateLederList((long)EntityTypeEnum.Cash_Sales, item, ledger_tran_list, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, itemString);
                     log = new Logging(this.GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name, "Before Update Stock", item.Name, item.Qty, item.base_rate, item.cash_sales_master_id, null);
                     PropGetSet.log.Info(log.ToString());
-                    PropGetSet.UpdateStock(5, "Cash Sale ", cash_sales_main.id, cash_sales_main, item, item.Name, item.stock_tran_id, 2, item.Cash_Sale_Rate, vm);
+                    PropGetSet.UpdateStock((long)EntityEnum.cash_sales_tran_main_tbl, "Cash Sale ", cash_sales_main.id, cash_sales_main, item, item.Name, item.stock_tran_id, 2, item.Cash_Sale_Rate, vm);
                 }
 
                 foreach (var item in perticular_tran_list)
@@ -577,12 +576,12 @@ namespace GalnoTix.UserSide
                     if (item.plusminus == "+")
                     {
 
-                        ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, 24, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
+                        ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, 24, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
 
                     }
                     else
                     {
-                        ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, 23, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
+                        ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, 23, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
                     }
                 }
                 // When GST is included in the rates, the tax lines are not posted separately to
@@ -596,26 +595,26 @@ namespace GalnoTix.UserSide
                         var gst = (from r in vm.ac_master_tbl where r.Name.Trim() == item.perticular.Trim() select r).FirstOrDefault();
                         if (item.plusminus == "+")
                         {
-                            ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, gst.id, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
+                            ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, gst.id, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
 
                         }
                         else
                         {
-                            ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, gst.id, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
+                            ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, gst.id, item.amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
                         }
                     }
                 }
                 // The customer account receives the gross amount, with the item summary as its
                 // narration.
-                ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, cash_sales_main.account_id, cash_sales_main.gross_amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, stockItems, 1, "", 0));
+                ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, cash_sales_main.account_id, cash_sales_main.gross_amount, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, stockItems, 1, "", 0));
 
                 // A cash payment posts two entries, to ledger 3 and to the customer with the
                 // opposite flag, so the customer's balance is reduced by the amount paid.
                 if (cash_sales_main.cash_paid != 0)
                 {
-                    ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, 3, cash_sales_main.cash_paid, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
+                    ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, 3, cash_sales_main.cash_paid, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
 
-                    ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, cash_sales_main.account_id, cash_sales_main.cash_paid, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
+                    ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, cash_sales_main.account_id, cash_sales_main.cash_paid, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
 
 
                 }
@@ -627,17 +626,17 @@ namespace GalnoTix.UserSide
                 {
                     if (cash_sales_main.round_off > 0)
                     {
-                        ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, 22, cash_sales_main.round_off, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
+                        ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, 22, cash_sales_main.round_off, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, false, "", 1, "", 0));
 
                     }
                     else
                     {
-                        ledger_tran_list.Add(PropGetSet.InsertLedgerList(8, 22, cash_sales_main.round_off * sign, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
+                        ledger_tran_list.Add(PropGetSet.InsertLedgerList((long)EntityTypeEnum.Cash_Sales, 22, cash_sales_main.round_off * sign, cash_sales_main.tr_no, cash_sales_main.ref_no, cash_sales_main.tr_date, null, cash_sales_main.id, true, "", 1, "", 0));
 
                     }
                 }
-                PropGetSet.LedgerEntry(8, ledger_tran_list, cash_sales_main.id);
-                PropGetSet.DeleteUnusedStock(5, cash_sales_main.id, vm);
+                PropGetSet.LedgerEntry((long)EntityTypeEnum.Cash_Sales, ledger_tran_list, cash_sales_main.id);
+                PropGetSet.DeleteUnusedStock((long)EntityEnum.cash_sales_tran_main_tbl, cash_sales_main.id, vm);
 
 
 

@@ -20,8 +20,8 @@ namespace GalnoTix.UserSide
             Logging lg = new Logging(GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name,
                 "Add", null, null, null, null, null);
             PropGetSet.log.Info(lg.ToString());
-            bool da = valiStock();
-            if (da)
+            bool valid = valiStock();
+            if (valid)
             {
                 if (!StockEntry.Numbers(typeof(cash_sales_tran_tbl), txtStock, countTxtStockController))
                     return;
@@ -87,16 +87,16 @@ namespace GalnoTix.UserSide
                     }
                 }
                 long itemstockid = 0;
-                cash_sales_tran_tbl sn;
-                vw_cash_sales_tran vwsn;
+                cash_sales_tran_tbl line;
+                vw_cash_sales_tran vw_line;
                 if (txtitemstockid.Text == "")
                 {
-                    sn = new cash_sales_tran_tbl();
-                    vwsn = new vw_cash_sales_tran();
+                    line = new cash_sales_tran_tbl();
+                    vw_line = new vw_cash_sales_tran();
                     // The new id is the largest saved id plus the largest unsaved id, plus one. For
                     // example, saved max 40 and pending max 3 give id 44.
-                    sn.id = (vm.vw_cash_sales_tran.Max(r => (long?)r.id) ?? 0) + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
-                    vwsn.id = sn.id;
+                    line.id = (vm.vw_cash_sales_tran.Max(r => (long?)r.id) ?? 0) + (vw_cash_sales.Max(r => (long?)r.id) ?? 0) + 1;
+                    vw_line.id = line.id;
                 }
                 else
                 {
@@ -104,22 +104,22 @@ namespace GalnoTix.UserSide
                     // An id in the edit box is looked up first among saved lines, then among lines
                     // added in this session. The view row is taken from the same source so both
                     // objects describe the same line.
-                    sn = vm.cash_sales_tran_tbl.FirstOrDefault(u => u.id == itemstockid);
-                    if (sn != null)
+                    line = vm.cash_sales_tran_tbl.FirstOrDefault(u => u.id == itemstockid);
+                    if (line != null)
                     {
-                        vwsn = vm.vw_cash_sales_tran.FirstOrDefault(u => u.id == itemstockid);
+                        vw_line = vm.vw_cash_sales_tran.FirstOrDefault(u => u.id == itemstockid);
                     }
                     else
                     {
-                        sn = cash_sales.FirstOrDefault(r => r.id == itemstockid);
-                        vwsn = vw_cash_sales.FirstOrDefault(r => r.id == itemstockid);
+                        line = cash_sales.FirstOrDefault(r => r.id == itemstockid);
+                        vw_line = vw_cash_sales.FirstOrDefault(r => r.id == itemstockid);
                     }
                 }
                 // Kept so that a refused stock check can put back the line's earlier values.
                 cash_sales_tran_tbl oldItem = null;
                 vw_cash_sales_tran oldView = null;
-                if (sn != null) { oldItem = new cash_sales_tran_tbl(); PropGetSet.CopyPropertyValues(sn, oldItem); }
-                if (vwsn != null) { oldView = new vw_cash_sales_tran(); PropGetSet.CopyPropertyValues(vwsn, oldView); }
+                if (line != null) { oldItem = new cash_sales_tran_tbl(); PropGetSet.CopyPropertyValues(line, oldItem); }
+                if (vw_line != null) { oldView = new vw_cash_sales_tran(); PropGetSet.CopyPropertyValues(vw_line, oldView); }
                 // Starts from the quantity of the line being edited, but only when that line is
                 // already saved (status 1). A new line starts from zero.
                 decimal? curentqty = 0;
@@ -140,14 +140,12 @@ namespace GalnoTix.UserSide
                     curentqty = curentqty - morecash;
                 }
 
-                PropertyInfo[] myPropInfo = sn.GetType().GetProperties();
+                PropertyInfo[] myPropInfo = line.GetType().GetProperties();
                 foreach (PropertyInfo prop in myPropInfo)
                 {
                     string ty = prop.PropertyType.ToString();
                     for (int i = 0; i < countTxtStockController; i++)
                     {
-                        var teCo = Type.GetTypeCode(prop.GetType());
-                        teCo.ToString();
                         if (txtStock[i].Name == prop.Name)
                         {
                             // Only string, UInt64, Int64 and Decimal properties, nullable or not,
@@ -155,23 +153,23 @@ namespace GalnoTix.UserSide
                             // types, and a non-numeric entry throws from Convert.
                             if (ty == "System.String" || ty == "System.Nullable`1[System.String]")
                             {
-                                prop.SetValue(sn, txtStock[i].Text);
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, txtStock[i].Text);
+                                prop.SetValue(line, txtStock[i].Text);
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, txtStock[i].Text);
                             }
                             if (ty == "System.Nullable`1[System.UInt64]" || ty == "System.UInt64")
                             {
-                                prop.SetValue(sn, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                prop.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                             }
                             if (ty == "System.Nullable`1[System.Int64]" || ty == "System.Int64")
                             {
-                                prop.SetValue(sn, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                prop.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
                             }
                             if (ty == "System.Nullable`1[System.Decimal]" || ty == "System.Decimal")
                             {
-                                prop.SetValue(sn, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                prop.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
                             }
                         }
                     }
@@ -183,23 +181,23 @@ namespace GalnoTix.UserSide
                         {
                             if (ty == "System.String" || ty == "System.Nullable`1[System.String]")
                             {
-                                prop.SetValue(sn, cb[i, 0]);
+                                prop.SetValue(line, cb[i, 0]);
                             }
                             if (ty == "System.Nullable`1[System.UInt64]" || ty == "System.UInt64")
                             {
-                                prop.SetValue(sn, cb[i, 0] == "" ? 0 : Convert.ToUInt64(cb[i, 0]));
+                                prop.SetValue(line, cb[i, 0] == "" ? 0 : Convert.ToUInt64(cb[i, 0]));
                             }
                             if (ty == "System.Nullable`1[System.Int64]" || ty == "System.Int64")
                             {
-                                prop.SetValue(sn, cb[i, 0] == "" ? 0 : Convert.ToInt64(cb[i, 0]));
+                                prop.SetValue(line, cb[i, 0] == "" ? 0 : Convert.ToInt64(cb[i, 0]));
                             }
                             if (ty == "System.Nullable`1[System.Decimal]" || ty == "System.Decimal")
                             {
-                                prop.SetValue(sn, cb[i, 0] == "" ? 0 : Convert.ToDecimal(cb[i, 0]));
+                                prop.SetValue(line, cb[i, 0] == "" ? 0 : Convert.ToDecimal(cb[i, 0]));
                             }
                             // The view row gets the combo's display text, not the id stored on the
                             // entity, so the grid shows names while the table keeps keys.
-                            vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, cboxStock[i].Text);
+                            vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, cboxStock[i].Text);
                         }
                     }
                     for (int i = 0; i < countDateStockController; i++)
@@ -211,38 +209,38 @@ namespace GalnoTix.UserSide
                             if (dpStock[i].SelectedDate == null)
                             {
                                 dpStock[i].SelectedDate = null;
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, dpStock[i].SelectedDate);
-                                prop.SetValue(sn, dpStock[i].SelectedDate);
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, dpStock[i].SelectedDate);
+                                prop.SetValue(line, dpStock[i].SelectedDate);
                             }
                             else
                             {
-                                vwsn.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vwsn, dpStock[i].SelectedDate.Value);
-                                prop.SetValue(sn, dpStock[i].SelectedDate.Value);
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == prop.Name).SetValue(vw_line, dpStock[i].SelectedDate.Value);
+                                prop.SetValue(line, dpStock[i].SelectedDate.Value);
                             }
                         }
                     }
                 }
-                sn.creater_user_id = PropGetSet.UserId;
-                sn.status = 0;
+                line.creater_user_id = PropGetSet.UserId;
+                line.status = 0;
                 // A stock transaction id handed over through PropGetSet is used once and then
                 // reset to zero. Without one, any id left from an earlier edit is cleared so it is
                 // not carried over.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
-                    sn.stock_tran_id = PropGetSet.stock_Item_master_id;
+                    line.stock_tran_id = PropGetSet.stock_Item_master_id;
                     PropGetSet.stock_Item_master_id = 0;
                 }
-                else if (sn.stock_tran_id != 0)
+                else if (line.stock_tran_id != 0)
                 {
-                    sn.stock_tran_id = 0;
+                    line.stock_tran_id = 0;
                 }
                 // CheckUpdateStock gets the running quantity by ref and decides whether the sale
                 // fits. Nothing has been added to the lists or the context before this point, so
                 // returning here leaves the grid and the pending lines as they were.
-                if (!PropGetSet.CheckUpdateStock(sn.cash_sales_master_id, sn.Name, sn.Qty, ref curentqty))
+                if (!PropGetSet.CheckUpdateStock(line.cash_sales_master_id, line.Name, line.Qty, ref curentqty))
                 {
-                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, sn);
-                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, vwsn);
+                    if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, line);
+                    if (oldView != null) PropGetSet.CopyPropertyValues(oldView, vw_line);
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
@@ -250,30 +248,30 @@ namespace GalnoTix.UserSide
                 // objects already held in the lists, so the grid references stay the same.
                 if (txtitemstockid.Text == "")
                 {
-                    dB.cash_sales_tran_tbl.Add(sn);
-                    cash_sales.Add(sn);
-                    vw_cash_sales.Add(vwsn);
+                    dB.cash_sales_tran_tbl.Add(line);
+                    cash_sales.Add(line);
+                    vw_cash_sales.Add(vw_line);
                 }
                 else
                 {
-                    var inter = vw_cash_sales.FirstOrDefault(r => r.id == itemstockid);
-                    if (inter != null)
+                    var pending_view = vw_cash_sales.FirstOrDefault(r => r.id == itemstockid);
+                    if (pending_view != null)
                     {
-                        PropGetSet.CopyPropertyValues(vwsn, inter);
+                        PropGetSet.CopyPropertyValues(vw_line, pending_view);
                     }
-                    var nextwe = cash_sales.FirstOrDefault(r => r.id == itemstockid);
-                    if (nextwe != null)
+                    var pending_line = cash_sales.FirstOrDefault(r => r.id == itemstockid);
+                    if (pending_line != null)
                     {
-                        PropGetSet.CopyPropertyValues(sn, nextwe);
+                        PropGetSet.CopyPropertyValues(line, pending_line);
                     }
                 }
 
                 lg = new Logging(GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name,
-                    "check cash", sn.id, sn.Name, sn.Qty, sn.base_rate, sn.stock_tran_id);
+                    "check cash", line.id, line.Name, line.Qty, line.base_rate, line.stock_tran_id);
                 PropGetSet.log.Info(lg.ToString());
 
                 lg = new Logging(GetType().Name, System.Reflection.MethodBase.GetCurrentMethod().Name,
-                    "check view cash", sn.cash_sales_master_id, vwsn.Name, vwsn.Qty, vwsn.base_rate, itemstockid);
+                    "check view cash", line.cash_sales_master_id, vw_line.Name, vw_line.Qty, vw_line.base_rate, itemstockid);
                 PropGetSet.log.Info(lg.ToString());
 
                 // The reload has to come before clearStockpage. Clearing selects the first godown
@@ -297,7 +295,7 @@ namespace GalnoTix.UserSide
             // validation failed. The rate box is only cleared after a successful add.
             calculate();
             original_rate = "";
-            if (da && rateboxnumber != 0)
+            if (valid && rateboxnumber != 0)
             {
                 txtStock[rateboxnumber].Text = "";
             }

@@ -208,19 +208,19 @@ namespace GalnoTix.UserSide
 
         private void Grdstockdetail_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var row = sender as DataGrid;
+            var grid = sender as DataGrid;
 
-            if (row != null && row.SelectedIndex != -1)
+            if (grid != null && grid.SelectedIndex != -1)
             {
-                var lv1 = (DataGridRow)row.ItemContainerGenerator.ContainerFromIndex(row.SelectedIndex);
+                var gridRow = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
 
                 // Delete is ignored while the row is in edit mode, so the key still deletes text
                 // inside a cell instead of removing the row.
-                if (e.Key == Key.Delete && (lv1 == null || !lv1.IsEditing))
+                if (e.Key == Key.Delete && (gridRow == null || !gridRow.IsEditing))
                 {
                     if (System.Windows.MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        var stock = row.SelectedItem as vw_cash_sales_tran;
+                        var stock = grid.SelectedItem as vw_cash_sales_tran;
 
                         // A row is kept in both the view list and the save list, matched by id.
                         // Both copies are removed so the grid and the saved rows stay in step.

@@ -17,8 +17,8 @@ namespace GalnoTix.UserSide
     /// </summary>
     public partial class UCCompanyInfo : UserControl
     {
-        private OpenFileDialog op1 = new OpenFileDialog();
-        private OpenFileDialog op2 = new OpenFileDialog();
+        private OpenFileDialog logo1Dialog = new OpenFileDialog();
+        private OpenFileDialog logo2Dialog = new OpenFileDialog();
 
         string afterUnderscoreNumOflogo1 = "";
         string afterUnderscoreNumOflogo2 = "";
@@ -70,9 +70,9 @@ namespace GalnoTix.UserSide
                             }));
                         }
                         // The dialog is pointed at the stored file so that a save without Browse
-                        // copies the existing logo again. saveImg1 reads op1.FileNames[0], which
-                        // is only filled after a file name has been set.
-                        op1.FileName = s1;
+                        // copies the existing logo again. saveImg1 reads logo1Dialog.FileNames[0],
+                        // which is only filled after a file name has been set.
+                        logo1Dialog.FileName = s1;
                     }
                     string s2 = Directory.GetCurrentDirectory() + "/" + Convert.ToString(item.logo_file_path_2);
                     string justImgName2 = System.IO.Path.GetFileName(s2);
@@ -95,7 +95,7 @@ namespace GalnoTix.UserSide
                                 }
                             }));                           
                         }
-                        op2.FileName = s2;
+                        logo2Dialog.FileName = s2;
                     }
 
                     // An empty code or the placeholder "Demo code" is replaced by the current
@@ -178,29 +178,29 @@ namespace GalnoTix.UserSide
                 KDEDBContext vmLic = new KDEDBContext(PropGetSet.Server);
                 if (!string.IsNullOrEmpty(txtlicence.Text))
                 {
-                    ci_license_details_tbl stu;
+                    ci_license_details_tbl license;
                     // A filled hidden id means the selected licence is edited in place. An empty
                     // id means a new row is added. The id stays after saving, so the next Add
                     // edits the same licence until Clear is pressed.
                     if (!string.IsNullOrEmpty(txtlicenceId.Text))
                     {
                         long itemid = Convert.ToInt64(txtlicenceId.Text.Trim());
-                        // If the row was removed elsewhere, stu is null. The exception is then
+                        // If the row was removed elsewhere, license is null. The exception is then
                         // swallowed by the empty catch and the list is refreshed.
-                        stu = vmLic.ci_license_details_tbl.FirstOrDefault(u => u.id == itemid);
+                        license = vmLic.ci_license_details_tbl.FirstOrDefault(u => u.id == itemid);
 
-                        stu.modify_date = DateTime.Now;
+                        license.modify_date = DateTime.Now;
                     }
                     else
                     {
-                        stu = new ci_license_details_tbl();
-                        stu.insert_date = DateTime.Now;
+                        license = new ci_license_details_tbl();
+                        license.insert_date = DateTime.Now;
                     }
 
-                    stu.name = txtlicence.Text.Trim();
+                    license.name = txtlicence.Text.Trim();
                     if (string.IsNullOrEmpty(txtlicenceId.Text))
                     {
-                        vmLic.ci_license_details_tbl.Add(stu);
+                        vmLic.ci_license_details_tbl.Add(license);
                     }
                     vmLic.SaveChanges();
                    
@@ -449,16 +449,16 @@ namespace GalnoTix.UserSide
         #region Logo 1 Browse
         private void btnload1_Click(object sender, RoutedEventArgs e)
         {
-            op1.Title = "Select a picture";
-            op1.Filter = "All supported graphics|*.jpg;*.jpeg;*.png|" +
+            logo1Dialog.Title = "Select a picture";
+            logo1Dialog.Filter = "All supported graphics|*.jpg;*.jpeg;*.png|" +
               "JPEG (*.jpg;*.jpeg)|*.jpg;*.jpeg|Portable Network Graphic (*.png)|*.png";
             // Only a confirmed choice replaces the preview. Cancelling keeps the earlier file name
-            // in op1.
-            if (op1.ShowDialog() == true)
+            // in logo1Dialog.
+            if (logo1Dialog.ShowDialog() == true)
             {
                 // The file is copied into the img folder only on Save; until then the preview
                 // reads the chosen file directly.
-                logo1.Source = new BitmapImage(new Uri(op1.FileName));
+                logo1.Source = new BitmapImage(new Uri(logo1Dialog.FileName));
             }
         }
         #endregion
@@ -466,12 +466,12 @@ namespace GalnoTix.UserSide
         #region Logo 2 Browse
         private void btnload2_Click(object sender, RoutedEventArgs e)
         {
-            op2.Title = "Select a picture";
-            op2.Filter = "All supported graphics|*.jpg;*.jpeg;*.png|" +
+            logo2Dialog.Title = "Select a picture";
+            logo2Dialog.Filter = "All supported graphics|*.jpg;*.jpeg;*.png|" +
               "JPEG (*.jpg;*.jpeg)|*.jpg;*.jpeg|Portable Network Graphic (*.png)|*.png";
-            if (op2.ShowDialog() == true)
+            if (logo2Dialog.ShowDialog() == true)
             {
-                logo2.Source = new BitmapImage(new Uri(op2.FileName));
+                logo2.Source = new BitmapImage(new Uri(logo2Dialog.FileName));
             }
         }
 
@@ -485,66 +485,64 @@ namespace GalnoTix.UserSide
                 KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
 
 
-                ci_company_info_tbl stu;
+                ci_company_info_tbl company;
                 if (!string.IsNullOrEmpty(txtid.Text))
                 {
                     long itemid = Convert.ToInt64(txtid.Text.Trim());
-                    stu = vm.ci_company_info_tbl.FirstOrDefault(u => u.id == itemid);
+                    company = vm.ci_company_info_tbl.FirstOrDefault(u => u.id == itemid);
 
-                    stu.company_code = txtCompanyCode.Text;
-                    stu.name = txtname.Text;
-                    stu.owner_mobile_no = txtMobileno.Text;
-                    stu.address_1 = txtAddress_1.Text;
-                    stu.address_2 = txtAddress_2.Text;
-                    stu.Email = txtEmail.Text;
-                    stu.Adharcard_No = txtAdharcardno.Text;
-                    stu.Pan_No = txtPanno.Text;
-                    stu.GSTIN = txtGstin.Text;
-                    stu.E_Com_GSTIN = txtEcommgstin.Text;
+                    company.company_code = txtCompanyCode.Text;
+                    company.name = txtname.Text;
+                    company.owner_mobile_no = txtMobileno.Text;
+                    company.address_1 = txtAddress_1.Text;
+                    company.address_2 = txtAddress_2.Text;
+                    company.Email = txtEmail.Text;
+                    company.Adharcard_No = txtAdharcardno.Text;
+                    company.Pan_No = txtPanno.Text;
+                    company.GSTIN = txtGstin.Text;
+                    company.E_Com_GSTIN = txtEcommgstin.Text;
                     // A blank state code is stored as 0. Non-digit text throws a FormatException,
                     // and the catch reports it without saving.
-                    stu.Gst_State_Code = Convert.ToInt64(txtStatecode.Text.Trim()=="" ? "0": txtStatecode.Text.Trim());
+                    company.Gst_State_Code = Convert.ToInt64(txtStatecode.Text.Trim()=="" ? "0": txtStatecode.Text.Trim());
                     // The licence link is always fixed to 1, whatever licence is selected.
-                    stu.licenses_id = 1;
-                    stu.bank_name = txtbankname.Text;
+                    company.licenses_id = 1;
+                    company.bank_name = txtbankname.Text;
                     // A blank account number is stored as 0. Because the value is a long, leading
                     // zeros typed in the box are lost on the next load.
-                    stu.account_no = Convert.ToInt64(txtbankaccountno.Text.Trim()=="" ? "0": txtbankaccountno.Text.Trim());
-                    stu.branch_code = txtBranchcode.Text;
-                    stu.ifsc_code = txtIfsc.Text;
-                    stu.declearation = txtdeclearation.Text;
-                    stu.terms_and_condition = txtTermsandcondition.Text;
-                    stu.for_sign = txtForSign.Text;
-                    stu.receipt_bill_top_line = txtReceiptbilltopline.Text;
+                    company.account_no = Convert.ToInt64(txtbankaccountno.Text.Trim()=="" ? "0": txtbankaccountno.Text.Trim());
+                    company.branch_code = txtBranchcode.Text;
+                    company.ifsc_code = txtIfsc.Text;
+                    company.declearation = txtdeclearation.Text;
+                    company.terms_and_condition = txtTermsandcondition.Text;
+                    company.for_sign = txtForSign.Text;
+                    company.receipt_bill_top_line = txtReceiptbilltopline.Text;
                     // Picture file upload and Store path in dataBase
                     if (logo1.Source != null)
                     {
-                        long CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1;
                         // Each assignment inside these expressions bumps the shared counter before
                         // it is used, so the three calls step it three times. Starting at 51, the
                         // file is named logo1_52, the folder is logo1_53 and logo_name_1 becomes
                         // logo1_54.
-                        stu.logo_file_path_1 = saveImg1("logo1_" + ((PropGetSet.CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1 + 1).ToString()),
+                        company.logo_file_path_1 = saveImg1("logo1_" + ((PropGetSet.CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1 + 1).ToString()),
                            "logo1_" + (PropGetSet.CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1 + 1).ToString()
 
                             );
-                        stu.logo_name_1 = "logo1_" + (PropGetSet.CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1 + 1).ToString(); ;
+                        company.logo_name_1 = "logo1_" + (PropGetSet.CountOfFolderLogo1 = PropGetSet.CountOfFolderLogo1 + 1).ToString(); ;
 
                     }
                     // Picture file upload and Store path in dataBase
                     if (logo2.Source != null)
                     {
-                        long CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2;
                         // Like logo 1, each assignment expression advances the shared counter.
                         // From 51 this gives file logo2_52, folder logo2_53 and logo_name_2
                         // logo2_54.
-                        stu.logo_file_path_2 = saveImg2("logo2_" + ((PropGetSet.CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2 + 1).ToString()),
+                        company.logo_file_path_2 = saveImg2("logo2_" + ((PropGetSet.CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2 + 1).ToString()),
                            "logo2_" + (PropGetSet.CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2 + 1).ToString()
                             );
-                        stu.logo_name_2 = "logo2_" + (PropGetSet.CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2 + 1).ToString(); ;
+                        company.logo_name_2 = "logo2_" + (PropGetSet.CountOfFolderLogo2 = PropGetSet.CountOfFolderLogo2 + 1).ToString(); ;
                     }
                     
-                    stu.modify_date = DateTime.Now;
+                    company.modify_date = DateTime.Now;
                     vm.SaveChanges();
                     MessageBox.Show("A record updated successfully");
                 }
@@ -560,10 +558,9 @@ namespace GalnoTix.UserSide
         {
 
             #region Logo 1
-            string strImgpath = (op1.FileNames[0].ToString());
-            var strExtension = System.IO.Path.GetExtension(strImgpath);
+            string strImgpath = (logo1Dialog.FileNames[0].ToString());
             ///Get File Name Of File Like logo1_1.Jpg
-            string justImgName = System.IO.Path.GetFileName(op1.FileName);
+            string justImgName = System.IO.Path.GetFileName(logo1Dialog.FileName);
             ///Split File Name
             string[] xSplit = justImgName.Split('.');
             ///Change File name to  logo1_1.Jpg Any Digit After logo
@@ -571,8 +568,6 @@ namespace GalnoTix.UserSide
 
 
             int companyId = PropGetSet.SetCompanyId;
-            ///Get Folder Path (Debug)
-            var assemblyFolderPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
             string pathimg = "";
             string pathimgOnlyForPathStore = "";
 
@@ -631,19 +626,16 @@ namespace GalnoTix.UserSide
         private string saveImg2(string nameImg, string foldernameoflogo)
         {
             #region Logo 2 
-            // op2 must hold a file name, either from Browse or from fill_form. Otherwise FileNames
-            // is empty and indexing throws.
-            string strImgpath = (op2.FileNames[0].ToString());
-            var strExtension = System.IO.Path.GetExtension(strImgpath);
+            // logo2Dialog must hold a file name, either from Browse or from fill_form. Otherwise
+            // FileNames is empty and indexing throws.
+            string strImgpath = (logo2Dialog.FileNames[0].ToString());
             ///Get File Name Of File Like logo1_1.Jpg
-            string justImgName = System.IO.Path.GetFileName(op2.FileName);
+            string justImgName = System.IO.Path.GetFileName(logo2Dialog.FileName);
             ///Split File Name
             string[] xSplit = justImgName.Split('.');
             ///Change File name to  logo1_1.Jpg Any Digit After logo
             xSplit[0] = nameImg;
             int companyId = PropGetSet.SetCompanyId;
-            ///Get Folder Path (Debug)
-            var assemblyFolderPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
             string pathimg = "";
             string pathimgOnlyForPathStore = "";
 

@@ -139,8 +139,7 @@ namespace GalnoTix.UserSide
             // when it is not a customer.
             chkAllAccount.IsChecked = true;
             chkAllAccount_Checked(null, null);
-            creditnote_entry_tbl cm = new creditnote_entry_tbl();
-            cm = vm.creditnote_entry_tbl.FirstOrDefault(r => r.id == PropGetSet.voucher_id) as creditnote_entry_tbl;
+            creditnote_entry_tbl cm = vm.creditnote_entry_tbl.FirstOrDefault(r => r.id == PropGetSet.voucher_id);
 
             if (cm != null)
             {
@@ -258,8 +257,8 @@ namespace GalnoTix.UserSide
 
         private void hypAddNewAccount_creditnote_Click(object sender, RoutedEventArgs e)
         {
-            Popup.PopupBank popcustomer = new Popup.PopupBank(string.Empty);
-            popcustomer.ShowDialog();
+            Popup.PopupBank popbank = new Popup.PopupBank(string.Empty);
+            popbank.ShowDialog();
             vw_ac_account_master itm = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
             if (itm != null)
             {
@@ -273,7 +272,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account.SelectedValue;
             // Typed text that matches no list item is cleared and focus goes back to the combo. OK
             // then opens the add-account popup.
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
@@ -290,7 +288,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -327,7 +324,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_creditnote_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account_bank.SelectedValue;
             if (cmb_account_bank.Text != "" && cmb_account_bank.SelectedIndex == -1)
             {
                 cmb_account_bank.Text = "";
@@ -342,7 +338,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_creditnote_LostFocus(object sender, RoutedEventArgs e)
         {
-            var v = cmb_account_no_bank.SelectedValue;
             if (cmb_account_no_bank.Text != "" && cmb_account_no_bank.SelectedIndex == -1)
             {
                 cmb_account_no_bank.Text = "";

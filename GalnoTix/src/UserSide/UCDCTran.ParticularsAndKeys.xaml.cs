@@ -313,7 +313,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ss = cmb_account_no.SelectedValue;
             // Typed text that matches no account is cleared, and the user is offered the option of
             // creating a new account.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -330,7 +329,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var ss = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -411,36 +409,35 @@ namespace GalnoTix.UserSide
             // matching loadTaxes(1) and loadTaxes(2).
             foreach (var r in vm.DC_taxes_tran_tbl.Where(r => (r.DC_master_id == PropGetSet.DC_tran_main_id) && r.status == 1).ToList())
             {
-                var t_list = new vw_purchase_taxes_tran_tbl();
+                var perticular = new vw_purchase_taxes_tran_tbl();
                 // Stored ids are kept as strings so they share the id field with the Guid strings
                 // given to new rows.
-                t_list.id = Convert.ToString(r.id);
-                t_list.percent = r.percent;
-                t_list.perticular = r.perticular;
-                t_list.perticular_on = r.perticular_on;
-                t_list.amount = r.amount;
-                t_list.plusminus = r.plusminus;
-                perticular_tran_list.Add(t_list);
+                perticular.id = Convert.ToString(r.id);
+                perticular.percent = r.percent;
+                perticular.perticular = r.perticular;
+                perticular.perticular_on = r.perticular_on;
+                perticular.amount = r.amount;
+                perticular.plusminus = r.plusminus;
+                perticular_tran_list.Add(perticular);
             }
             // This binds the list itself, not a snapshot.
             datagrid_perticular.ItemsSource = perticular_tran_list;
 
             foreach (var r in vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == PropGetSet.DC_tran_main_id && r.status == 2).ToList())
             {
-                var t_list = new vw_purchase_taxes_tran_tbl();
-                t_list.id = Convert.ToString(r.id);
-                t_list.percent = r.percent;
-                t_list.perticular = r.perticular;
-                t_list.perticular_on = r.perticular_on;
-                t_list.amount = r.amount;
-                t_list.plusminus = r.plusminus;
-                perticular_tran_list1.Add(t_list);
+                var perticular = new vw_purchase_taxes_tran_tbl();
+                perticular.id = Convert.ToString(r.id);
+                perticular.percent = r.percent;
+                perticular.perticular = r.perticular;
+                perticular.perticular_on = r.perticular_on;
+                perticular.amount = r.amount;
+                perticular.plusminus = r.plusminus;
+                perticular_tran_list1.Add(perticular);
             }
             datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
 
-            var r_main = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == PropGetSet.DC_tran_main_id);
-            DC_additional_info = r_main;
+            DC_additional_info = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == PropGetSet.DC_tran_main_id);
 
             // Totals are recomputed from the loaded rows and are not read back from stored values.
             calculate();

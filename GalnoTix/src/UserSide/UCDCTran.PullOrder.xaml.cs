@@ -22,8 +22,8 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void hypPullOrder_Click(object sender, RoutedEventArgs e)
         {
-            PullItemPopup pvt = new PullItemPopup();
-            pvt.ShowDialog();
+            PullItemPopup popup = new PullItemPopup();
+            popup.ShowDialog();
             int counter = 0;
             if (PropGetSet.PO_ids == null)
             {

@@ -137,7 +137,7 @@ namespace GalnoTix.UserSide
             {
                 vm.DC_tran_main_tbl.Add(DC_main);
                 // The challan number counter moves on only for a new entry, never on an edit.
-                transaction_number_tbl tran = vm.transaction_number_tbl.FirstOrDefault(r => r.status == (long?)(1));
+                transaction_number_tbl tran = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
                 tran.DC_tran_no = tran.DC_tran_no + 1;
             }
             vm.UndoUpdates(vm);
@@ -150,7 +150,7 @@ namespace GalnoTix.UserSide
             }
 
             #region Save DC_tran
-            long? PO_Ids = 0;
+            long? last_PO_id = 0;
             bool flagsave = false;
             PO_ids = new List<long>();
             foreach (var item in DC)
@@ -159,14 +159,14 @@ namespace GalnoTix.UserSide
                 if (item.PO_tran_id != null)
                 {
                     var PO_main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == item.PO_master_id);
-                    // PO_Ids holds the last PO seen, so flagsave starts again only when the PO
+                    // last_PO_id holds the last PO seen, so flagsave starts again only when the PO
                     // changes between consecutive lines. Lines of one PO that are not next to each
                     // other add the same id to PO_ids again.
-                    if (item.PO_master_id != PO_Ids)
+                    if (item.PO_master_id != last_PO_id)
                     {
                         PO_ids.Add(Convert.ToInt64(item.PO_master_id));
                         flagsave = false;
-                        PO_Ids = item.PO_master_id;
+                        last_PO_id = item.PO_master_id;
                     }
                     // Qty already taken against this PO line by other saved challan lines, with
                     // this challan's own rows left out. For example, PO qty 10, 4 taken elsewhere and
@@ -317,13 +317,13 @@ namespace GalnoTix.UserSide
             #region Stock
             // Stock rows for this challan are removed and saved first, so CreateStock does not add
             // to the old rows. DeleteUnusedStock then runs after every line is posted.
-            PropGetSet.DeleteStock(3, DC_main.id, vm);
+            PropGetSet.DeleteStock((long)EntityEnum.DC_tran_main_tbl, DC_main.id, vm);
             vm.SaveChanges();
             foreach (DC_tran_tbl item in DC)
             {
-                PropGetSet.CreateStock(3, "Purchase DC ", item.stock_tran_id, DC_main, item, 1, item.Pur_Rate);
+                PropGetSet.CreateStock((long)EntityEnum.DC_tran_main_tbl, "Purchase DC ", item.stock_tran_id, DC_main, item, 1, item.Pur_Rate);
             }
-            PropGetSet.DeleteUnusedStock(3, DC_main.id, vm);
+            PropGetSet.DeleteUnusedStock((long)EntityEnum.DC_tran_main_tbl, DC_main.id, vm);
 
 
             #endregion

@@ -23,8 +23,8 @@ namespace GalnoTix.UserSide
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {
 
-            bool valflag = valiStock();
-            if (valflag)
+            bool valid = valiStock();
+            if (valid)
             {
                 if (!StockEntry.Numbers(typeof(DC_tran_tbl), txtStock, countTxtStockController))
                     return;
@@ -87,39 +87,39 @@ namespace GalnoTix.UserSide
 
                 long itemstockid = 0;
              
-                DC_tran_tbl o1 = new DC_tran_tbl();
-                vw_DC_tran vw1 = new vw_DC_tran();
+                DC_tran_tbl line = new DC_tran_tbl();
+                vw_DC_tran vw_line = new vw_DC_tran();
                 if (txtitemstockid.Text == "")
                 {
                     // The id is the largest saved id plus the largest unsaved id plus one. For
                     // example, saved max 40 and pending max 3 give id 44. The id is assigned in
                     // memory only, and the lines are told apart by it.
-                    o1.id = (vm.vw_DC_tran.Max(r => (long?)r.id) ?? 0) + (vw_DC.Max(r => (long?)r.id) ?? 0) + 1;
-                    vw1.id = o1.id;
+                    line.id = (vm.vw_DC_tran.Max(r => (long?)r.id) ?? 0) + (vw_DC.Max(r => (long?)r.id) ?? 0) + 1;
+                    vw_line.id = line.id;
                 }
                 else
                 {
                     itemstockid = Convert.ToInt64(txtitemstockid.Text.Trim());
                     // An edit looks in the context first and then in the in-memory lists, so it
                     // works for a saved line and for one added earlier in this session. If the id
-                    // is in neither, o1 is null and the reflection loop below throws.
-                    o1 = vm.DC_tran_tbl.FirstOrDefault(u => u.id == itemstockid);
-                    if (o1 != null)
+                    // is in neither, line is null and the reflection loop below throws.
+                    line = vm.DC_tran_tbl.FirstOrDefault(u => u.id == itemstockid);
+                    if (line != null)
                     {
-                        vw1 = vm.vw_DC_tran.FirstOrDefault(u => u.id == itemstockid);
+                        vw_line = vm.vw_DC_tran.FirstOrDefault(u => u.id == itemstockid);
                     }
                     else
                     {
-                        o1 = DC.FirstOrDefault(r => r.id == itemstockid);
-                        vw1 = vw_DC.FirstOrDefault(r => r.id == itemstockid);
+                        line = DC.FirstOrDefault(r => r.id == itemstockid);
+                        vw_line = vw_DC.FirstOrDefault(r => r.id == itemstockid);
                     }       
                 }
 
 
-                    PropertyInfo[] properties = o1.GetType().GetProperties();
+                    PropertyInfo[] properties = line.GetType().GetProperties();
                     foreach (PropertyInfo p in properties)
                     {
-                        string support = p.PropertyType.ToString();
+                        string type = p.PropertyType.ToString();
                         for (int j = 0; j < countTxtStockController; j++)
                         {
                             if (txtStock[j].Name == p.Name)
@@ -127,27 +127,27 @@ namespace GalnoTix.UserSide
                                 // Each supported type is matched by its full type-name string,
                                 // both plain and nullable. Properties of any other type are left
                                 // unchanged, and an empty box is stored as 0 rather than null.
-                                if (support == "System.String" || support == "System.Nullable`1[System.String]")
+                                if (type == "System.String" || type == "System.Nullable`1[System.String]")
                                 {
-                                    p.SetValue(o1, txtStock[j].Text);
+                                    p.SetValue(line, txtStock[j].Text);
                                     // The view row must have a property with the same name,
                                     // otherwise FirstOrDefault returns null and SetValue throws.
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, txtStock[j].Text);
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, txtStock[j].Text);
                                 }
-                                if (support == "System.Nullable`1[System.UInt64]" || support == "System.UInt64")
+                                if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                                 {
-                                    p.SetValue(o1, (txtStock[j].Text == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[j].Text));
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, (txtStock[j].Text == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[j].Text)); 
+                                    p.SetValue(line, (txtStock[j].Text == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[j].Text));
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, (txtStock[j].Text == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(txtStock[j].Text));
                                 }
-                                if (support == "System.Nullable`1[System.Int64]" || support == "System.Int64")
+                                if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                                 {
-                                    p.SetValue(o1, (txtStock[j].Text == "") ? Convert.ToInt64(0) : Convert.ToInt64(txtStock[j].Text));
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, (txtStock[j].Text == "") ? Convert.ToInt64(0) : Convert.ToInt64(txtStock[j].Text));
+                                    p.SetValue(line, (txtStock[j].Text == "") ? Convert.ToInt64(0) : Convert.ToInt64(txtStock[j].Text));
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, (txtStock[j].Text == "") ? Convert.ToInt64(0) : Convert.ToInt64(txtStock[j].Text));
                                 }
-                                if (support == "System.Nullable`1[System.Decimal]" || support == "System.Decimal")
+                                if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                                 {
-                                    p.SetValue(o1, (txtStock[j].Text == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(txtStock[j].Text));
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, (txtStock[j].Text == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(txtStock[j].Text));
+                                    p.SetValue(line, (txtStock[j].Text == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(txtStock[j].Text));
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, (txtStock[j].Text == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(txtStock[j].Text));
                                 }
                             }
                         }
@@ -158,23 +158,23 @@ namespace GalnoTix.UserSide
                         {
                             if (cmbmaxid[j, 1] == p.Name)
                             {
-                                if (support == "System.String" || support == "System.Nullable`1[System.String]")
+                                if (type == "System.String" || type == "System.Nullable`1[System.String]")
                                 {
-                                    p.SetValue(o1, cmbmaxid[j, 0]);
+                                    p.SetValue(line, cmbmaxid[j, 0]);
                                 }
-                                if (support == "System.Nullable`1[System.UInt64]" || support == "System.UInt64")
+                                if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                                 {
-                                    p.SetValue(o1, (cmbmaxid[j, 0] == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(cmbmaxid[j, 0]));
+                                    p.SetValue(line, (cmbmaxid[j, 0] == "") ? Convert.ToUInt64(0) : Convert.ToUInt64(cmbmaxid[j, 0]));
                                 }
-                                if (support == "System.Nullable`1[System.Int64]" || support == "System.Int64")
+                                if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                                 {
-                                    p.SetValue(o1, (cmbmaxid[j, 0] == "") ? Convert.ToInt64(0) : Convert.ToInt64(cmbmaxid[j, 0]));
+                                    p.SetValue(line, (cmbmaxid[j, 0] == "") ? Convert.ToInt64(0) : Convert.ToInt64(cmbmaxid[j, 0]));
                                 }
-                                if (support == "System.Nullable`1[System.Decimal]" || support == "System.Decimal")
+                                if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                                 {
-                                    p.SetValue(o1, (cmbmaxid[j, 0] == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(cmbmaxid[j, 0]));
+                                    p.SetValue(line, (cmbmaxid[j, 0] == "") ? Convert.ToDecimal(0) : Convert.ToDecimal(cmbmaxid[j, 0]));
                                 }
-                                vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, cboxStock[j].Text);
+                                vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, cboxStock[j].Text);
                             }
                         }
                         for (int j = 0; j < countDateStockController; j++)
@@ -184,16 +184,16 @@ namespace GalnoTix.UserSide
                                 if (dpStock[j].SelectedDate == null)
                                 {
                                     dpStock[j].SelectedDate = null;
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, dpStock[j].SelectedDate);
-                                    p.SetValue(o1, dpStock[j].SelectedDate);
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, dpStock[j].SelectedDate);
+                                    p.SetValue(line, dpStock[j].SelectedDate);
                                 }
                                 else
                                 {
 
 
 
-                                    vw1.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw1, dpStock[j].SelectedDate.Value);
-                                    p.SetValue(o1, dpStock[j].SelectedDate.Value);
+                                    vw_line.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(vw_line, dpStock[j].SelectedDate.Value);
+                                    p.SetValue(line, dpStock[j].SelectedDate.Value);
                                 }
 
                             }
@@ -202,16 +202,16 @@ namespace GalnoTix.UserSide
 
                     // Every saved line is stamped with the current user and status 0, whatever the
                     // form holds.
-                    o1.creater_user_id = Convert.ToInt64(PropGetSet.UserId);
-                    o1.status = Convert.ToInt64(0);
+                    line.creater_user_id = Convert.ToInt64(PropGetSet.UserId);
+                    line.status = Convert.ToInt64(0);
 
-                    decimal? chqlimit = 0;
+                    decimal? remaining = 0;
                     // The stock check runs after the entity is fully built because it needs the
-                    // item, quantity and stock_tran_id. When it fails, chqlimit carries the amount
+                    // item, quantity and stock_tran_id. When it fails, remaining carries the amount
                     // that is reported.
-                    if (!PropGetSet.CheckStock(Convert.ToInt64(1), o1.stock_tran_id,o1.Name, o1.Qty, out chqlimit))
+                    if (!PropGetSet.CheckStock(Convert.ToInt64(1), line.stock_tran_id,line.Name, line.Qty, out remaining))
                     {
-                        MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", chqlimit.ToString()));
+                        MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", remaining.ToString()));
                         return;
                     }
 
@@ -221,23 +221,23 @@ namespace GalnoTix.UserSide
                     // later save see the change.
                     if (txtitemstockid.Text == "")
                     {
-                        dbmm.DC_tran_tbl.Add(o1);
-                        DC.Add(o1);
-                        vw_DC.Add(vw1);
+                        dbmm.DC_tran_tbl.Add(line);
+                        DC.Add(line);
+                        vw_DC.Add(vw_line);
                     }
                     else
                     {
 
-                        vw_DC_tran vw3 = vw_DC.FirstOrDefault(r => r.id == itemstockid);
-                        if (vw3 != null)
+                        vw_DC_tran pending_view = vw_DC.FirstOrDefault(r => r.id == itemstockid);
+                        if (pending_view != null)
                         {
-                            PropGetSet.CopyPropertyValues(vw1, vw3);
+                            PropGetSet.CopyPropertyValues(vw_line, pending_view);
                         }
 
-                        DC_tran_tbl DC1 = DC.FirstOrDefault(r => r.id == itemstockid);
-                        if (DC1 != null)
+                        DC_tran_tbl pending_line = DC.FirstOrDefault(r => r.id == itemstockid);
+                        if (pending_line != null)
                         {
-                            PropGetSet.CopyPropertyValues(o1, DC1);
+                            PropGetSet.CopyPropertyValues(line, pending_line);
                         }
                         
                     }
@@ -271,7 +271,7 @@ namespace GalnoTix.UserSide
             // index was set.
             calculate();
             original_rate = "";
-            if (valflag && rateboxnumber != 0)
+            if (valid && rateboxnumber != 0)
             {
                 txtStock[rateboxnumber].Text = "";
             }

@@ -22,8 +22,8 @@ namespace GalnoTix.UserSide
         {
             decimal? hamali = 0;
             decimal? fright = 0;
-            decimal? challan_qty = 0;
-            decimal? bill_qty = 0;
+            decimal? fright_base = 0;
+            decimal? hamali_base = 0;
             // A zero or missing Hamali setting spreads hamali by line value (Qty * Pur_Rate); any
             // other value spreads it by quantity.
             var hamali1 = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Hamali");
@@ -36,25 +36,25 @@ namespace GalnoTix.UserSide
             {
                 fright = fright1.value;
             }
-            // bill_qty is the hamali divisor: the summed value or summed quantity of every row in
-            // vw_DC, to match how the share is worked out further down.
+            // hamali_base is the hamali divisor: the summed value or summed quantity of every row
+            // in vw_DC, to match how the share is worked out further down.
             if (hamali == 0)
             {
-                bill_qty = vw_DC.Sum(r => r.Qty * r.Pur_Rate);
+                hamali_base = vw_DC.Sum(r => r.Qty * r.Pur_Rate);
             }
             else
             {
-                bill_qty = vw_DC.Sum(r => r.Qty);
+                hamali_base = vw_DC.Sum(r => r.Qty);
             }
-            // challan_qty is the freight divisor, chosen by the Fright setting in the same way as
-            // bill_qty is chosen by Hamali.
+            // fright_base is the freight divisor, chosen by the Fright setting in the same way as
+            // hamali_base is chosen by Hamali.
             if (fright == 0)
             {
-                challan_qty = vw_DC.Sum(r => r.Qty * r.Pur_Rate);
+                fright_base = vw_DC.Sum(r => r.Qty * r.Pur_Rate);
             }
             else
             {
-                challan_qty = vw_DC.Sum(r => r.Qty);
+                fright_base = vw_DC.Sum(r => r.Qty);
             }
             decimal Qty = 0;
             decimal rate = 0;
@@ -72,11 +72,11 @@ namespace GalnoTix.UserSide
             // Each of these ints keeps the txtStock position of one entry box so it can be written
             // back later. Position 0 doubles as "not found", so a box at position 0 is never
             // written back.
-            int taxcount = 0;
-            int contol_dis_per = 0, contol_dis_amt = 0;
-            int contol_scheme_per = 0, contol_scheme_amt = 0;
-            int contol_exp_per = 0, contol_exp_amt = 0;
-            int control_base_rate = 0, control_pur_rate = 0;
+            int txttotal = 0;
+            int txtDisAmt = 0, txtVATAmt = 0;
+            int txtSchemeAmt = 0, txtSGSTAmt = 0;
+            int txtExpAmt = 0, txtCGSTAmt = 0;
+            int txtCessAmt = 0, txtIGSTAmt = 0;
             decimal scheme_per = 0, scheme_amt = 0;
             decimal exp_per = 0, exp_amt = 0;
             // Each box is matched by its Name, so the order of txtStock does not matter. A box
@@ -123,8 +123,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out VatAmt);
                     }
-                    // contol_dis_amt holds the position of the VATAmt box.
-                    contol_dis_amt = currentItemNumber;
+                    // txtVATAmt holds the position of the VATAmt box.
+                    txtVATAmt = currentItemNumber;
                 }
 
                 if (txtStock[currentItemNumber].Name == "CGST_in_Amt")
@@ -133,8 +133,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out cgst_amt);
                     }
-                    // contol_exp_amt holds the position of the CGST amount box.
-                    contol_exp_amt = currentItemNumber;
+                    // txtCGSTAmt holds the position of the CGST amount box.
+                    txtCGSTAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "SGST_in_Amt")
                 {
@@ -142,8 +142,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out sgst_amt);
                     }
-                    // contol_scheme_amt holds the position of the SGST amount box.
-                    contol_scheme_amt = currentItemNumber;
+                    // txtSGSTAmt holds the position of the SGST amount box.
+                    txtSGSTAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "IGST_in_Amt")
                 {
@@ -151,8 +151,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out igst_amt);
                     }
-                    // control_pur_rate holds the position of the IGST amount box.
-                    control_pur_rate = currentItemNumber;
+                    // txtIGSTAmt holds the position of the IGST amount box.
+                    txtIGSTAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "Cess_in_Amt")
                 {
@@ -160,8 +160,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out cess_amt);
                     }
-                    // control_base_rate holds the position of the Cess amount box.
-                    control_base_rate = currentItemNumber;
+                    // txtCessAmt holds the position of the Cess amount box.
+                    txtCessAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "Vat_in_Per")
                 {
@@ -214,8 +214,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out dis_amt);
                     }
-                    // contol_dis_per holds the position of the DisAmt box.
-                    contol_dis_per = currentItemNumber;
+                    // txtDisAmt holds the position of the DisAmt box.
+                    txtDisAmt = currentItemNumber;
                 }
 
                 if (txtStock[currentItemNumber].Name == "SchemePer")
@@ -231,8 +231,8 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out scheme_amt);
                     }
-                    // contol_scheme_per holds the position of the SchemeAmt box.
-                    contol_scheme_per = currentItemNumber;
+                    // txtSchemeAmt holds the position of the SchemeAmt box.
+                    txtSchemeAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "ExpPer")
                 {
@@ -247,13 +247,13 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[currentItemNumber].Text, out exp_amt);
                     }
-                    // contol_exp_per holds the position of the ExpAmt box.
-                    contol_exp_per = currentItemNumber;
+                    // txtExpAmt holds the position of the ExpAmt box.
+                    txtExpAmt = currentItemNumber;
                 }
                 if (txtStock[currentItemNumber].Name == "Total")
                 {
-                    // taxcount holds the position of the Total box.
-                    taxcount = currentItemNumber;
+                    // txttotal holds the position of the Total box.
+                    txttotal = currentItemNumber;
                 }
             }
 
@@ -390,66 +390,66 @@ namespace GalnoTix.UserSide
 
                 // All handlers are detached before any box is written and re-attached afterwards,
                 // so a single pass fills the boxes without setting off nested recalculations.
-                txtStock[contol_dis_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_exp_per].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_exp_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_scheme_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[control_pur_rate].TextChanged -= txtStock_TextChanged;
-                txtStock[control_base_rate].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_scheme_per].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_dis_per].TextChanged -= txtStock_TextChanged;
-                if (contol_dis_per != 0)
+                txtStock[txtVATAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtExpAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtCGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtSGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtIGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtCessAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtSchemeAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtDisAmt].TextChanged -= txtStock_TextChanged;
+                if (txtDisAmt != 0)
                 {
                     // Every write below goes to the box whose position was kept above. For
-                    // example, contol_dis_amt is the VATAmt box and contol_exp_amt is the CGST
+                    // example, txtVATAmt is the VATAmt box and txtCGSTAmt is the CGST
                     // amount box.
-                    txtStock[contol_dis_per].Text = dis_amt.ToString();
+                    txtStock[txtDisAmt].Text = dis_amt.ToString();
                 }
-                if (contol_dis_amt != 0)
+                if (txtVATAmt != 0)
                 {
-                    txtStock[contol_dis_amt].Text = VatAmt.ToString();
+                    txtStock[txtVATAmt].Text = VatAmt.ToString();
                 }
-                if (contol_exp_per != 0)
+                if (txtExpAmt != 0)
                 {
-                    txtStock[contol_exp_per].Text = exp_amt.ToString();
+                    txtStock[txtExpAmt].Text = exp_amt.ToString();
                 }
-                if (contol_exp_amt != 0)
+                if (txtCGSTAmt != 0)
                 {
-                    txtStock[contol_exp_amt].Text = cgst.ToString();
+                    txtStock[txtCGSTAmt].Text = cgst.ToString();
                 }
-                if (contol_scheme_amt != 0)
+                if (txtSGSTAmt != 0)
                 {
-                    txtStock[contol_scheme_amt].Text = sgst.ToString();
+                    txtStock[txtSGSTAmt].Text = sgst.ToString();
                 }
-                if (control_pur_rate != 0)
+                if (txtIGSTAmt != 0)
                 {
-                    txtStock[control_pur_rate].Text = igst.ToString();
+                    txtStock[txtIGSTAmt].Text = igst.ToString();
                 }
-                if (control_base_rate != 0)
+                if (txtCessAmt != 0)
                 {
-                    txtStock[control_base_rate].Text = cess.ToString();
+                    txtStock[txtCessAmt].Text = cess.ToString();
                 }
-                if (contol_scheme_per != 0)
+                if (txtSchemeAmt != 0)
                 {
-                    txtStock[contol_scheme_per].Text = scheme_amt.ToString();
+                    txtStock[txtSchemeAmt].Text = scheme_amt.ToString();
                 }
 
-                txtStock[contol_scheme_per].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_scheme_per].TextChanged += txtStock_TextChanged;
-                txtStock[contol_exp_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_exp_amt].TextChanged += txtStock_TextChanged;
-                txtStock[contol_dis_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_dis_amt].TextChanged += txtStock_TextChanged;
-                txtStock[control_base_rate].TextChanged -= txtStock_TextChanged;
-                txtStock[control_base_rate].TextChanged += txtStock_TextChanged;
-                txtStock[control_pur_rate].TextChanged -= txtStock_TextChanged;
-                txtStock[control_pur_rate].TextChanged += txtStock_TextChanged;
-                txtStock[contol_exp_per].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_exp_per].TextChanged += txtStock_TextChanged;
-                txtStock[contol_dis_per].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_dis_per].TextChanged += txtStock_TextChanged;
-                txtStock[contol_scheme_amt].TextChanged -= txtStock_TextChanged;
-                txtStock[contol_scheme_amt].TextChanged += txtStock_TextChanged;
+                txtStock[txtSchemeAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtSchemeAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtCGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtCGSTAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtVATAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtVATAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtCessAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtCessAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtIGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtIGSTAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtExpAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtExpAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtDisAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtDisAmt].TextChanged += txtStock_TextChanged;
+                txtStock[txtSGSTAmt].TextChanged -= txtStock_TextChanged;
+                txtStock[txtSGSTAmt].TextChanged += txtStock_TextChanged;
 
                 txtStock[rateboxnumber].TextChanged -= txtStock_TextChanged;
                 // The rate box ends up holding the pre-tax, pre-charge rate per unit. Example:
@@ -492,46 +492,46 @@ namespace GalnoTix.UserSide
                 // divisor gives a share of 0.
                 if (stockvalues != null)
                 {
-                    challan_qty = challan_qty ?? 0;
-                    decimal T_challan_qty = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
-                    decimal T_challan_qty1 = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
-                    T_challan_qty = T_challan_qty - T_challan_qty1;
+                    fright_base = fright_base ?? 0;
+                    decimal fright_net = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
+                    decimal fright_minus = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
+                    fright_net = fright_net - fright_minus;
                     decimal? fright_amt = 0;
                     if (fright == 0)
                     {
                         // Example (by value): net freight 300 over a challan value of 10000, for a
                         // line worth 2000, gives 60.00.
-                        fright_amt = challan_qty == 0 ? 0 : (T_challan_qty / challan_qty) * (Qty * rate);
+                        fright_amt = fright_base == 0 ? 0 : (fright_net / fright_base) * (Qty * rate);
                     }
                     else
                     {
                         // Example (by quantity): net freight 300 over a total Qty of 100, for a
                         // line Qty of 20, gives 60.00.
-                        fright_amt = challan_qty == 0 ? 0 : (T_challan_qty / challan_qty) * Qty;
+                        fright_amt = fright_base == 0 ? 0 : (fright_net / fright_base) * Qty;
                     }
                     // The freight share is stored as the line's expense amount.
                     exp_amt = Math.Round(Convert.ToDecimal(fright_amt), 2);
 
-                    decimal T_bill_qty = 0;
-                    if (bill_qty != null)
+                    decimal hamali_net = 0;
+                    if (hamali_base != null)
                     {
-                        bill_qty = bill_qty;
+                        hamali_base = hamali_base;
                     }
                     else
                     {
-                        bill_qty = 0;
+                        hamali_base = 0;
                     }
-                    T_bill_qty = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
-                    decimal T_bill_qty1 = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
-                    T_bill_qty = T_bill_qty - T_bill_qty1;
+                    hamali_net = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
+                    decimal hamali_minus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
+                    hamali_net = hamali_net - hamali_minus;
                     decimal? hamali_amt = 0;
                     if (hamali == 0)
                     {
-                        hamali_amt = bill_qty == 0 ? 0 : (T_bill_qty / bill_qty) * (Qty * rate);
+                        hamali_amt = hamali_base == 0 ? 0 : (hamali_net / hamali_base) * (Qty * rate);
                     }
                     else
                     {
-                        hamali_amt = bill_qty == 0 ? 0 : (T_bill_qty / bill_qty) * Qty;
+                        hamali_amt = hamali_base == 0 ? 0 : (hamali_net / hamali_base) * Qty;
                     }
                     // The hamali share is stored in VatAmt, so for a passed row it reaches the
                     // VATAmt field in place of a VAT percent result.
@@ -572,62 +572,62 @@ namespace GalnoTix.UserSide
                 {
                     // Each box is written with its handler detached, so setting Text does not call
                     // back into this method.
-                    txtStock[contol_scheme_per].TextChanged -= txtStock_TextChanged;
-                    if (contol_scheme_per != 0)
-                        txtStock[contol_scheme_per].Text = scheme_amt.ToString();
-                    txtStock[contol_scheme_per].TextChanged += txtStock_TextChanged;
+                    txtStock[txtSchemeAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtSchemeAmt != 0)
+                        txtStock[txtSchemeAmt].Text = scheme_amt.ToString();
+                    txtStock[txtSchemeAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[contol_dis_per].TextChanged -= txtStock_TextChanged;
-                    if (contol_dis_per != 0)
-                        txtStock[contol_dis_per].Text = dis_amt.ToString();
-                    txtStock[contol_dis_per].TextChanged += txtStock_TextChanged;
+                    txtStock[txtDisAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtDisAmt != 0)
+                        txtStock[txtDisAmt].Text = dis_amt.ToString();
+                    txtStock[txtDisAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[contol_dis_amt].TextChanged -= txtStock_TextChanged;
-                    if (contol_dis_amt != 0)
-                        txtStock[contol_dis_amt].Text = VatAmt.ToString();
-                    txtStock[contol_dis_amt].TextChanged += txtStock_TextChanged;
+                    txtStock[txtVATAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtVATAmt != 0)
+                        txtStock[txtVATAmt].Text = VatAmt.ToString();
+                    txtStock[txtVATAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[contol_exp_per].TextChanged -= txtStock_TextChanged;
-                    if (contol_exp_per != 0)
-                        txtStock[contol_exp_per].Text = exp_amt.ToString();
-                    txtStock[contol_exp_per].TextChanged += txtStock_TextChanged;
+                    txtStock[txtExpAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtExpAmt != 0)
+                        txtStock[txtExpAmt].Text = exp_amt.ToString();
+                    txtStock[txtExpAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[contol_exp_amt].TextChanged -= txtStock_TextChanged;
-                    if (contol_exp_amt != 0)
-                        txtStock[contol_exp_amt].Text = cgst_amt.ToString();
-                    txtStock[contol_exp_amt].TextChanged += txtStock_TextChanged;
+                    txtStock[txtCGSTAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtCGSTAmt != 0)
+                        txtStock[txtCGSTAmt].Text = cgst_amt.ToString();
+                    txtStock[txtCGSTAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[contol_scheme_amt].TextChanged -= txtStock_TextChanged;
-                    if (contol_scheme_amt != 0)
-                        txtStock[contol_scheme_amt].Text = sgst_amt.ToString();
-                    txtStock[contol_scheme_amt].TextChanged += txtStock_TextChanged;
+                    txtStock[txtSGSTAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtSGSTAmt != 0)
+                        txtStock[txtSGSTAmt].Text = sgst_amt.ToString();
+                    txtStock[txtSGSTAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[control_pur_rate].TextChanged -= txtStock_TextChanged;
-                    if (control_pur_rate != 0)
-                        txtStock[control_pur_rate].Text = igst_amt.ToString();
-                    txtStock[control_pur_rate].TextChanged += txtStock_TextChanged;
+                    txtStock[txtIGSTAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtIGSTAmt != 0)
+                        txtStock[txtIGSTAmt].Text = igst_amt.ToString();
+                    txtStock[txtIGSTAmt].TextChanged += txtStock_TextChanged;
 
-                    txtStock[control_base_rate].TextChanged -= txtStock_TextChanged;
-                    if (control_base_rate != 0)
-                        txtStock[control_base_rate].Text = cess_amt.ToString();
-                    txtStock[control_base_rate].TextChanged += txtStock_TextChanged;
+                    txtStock[txtCessAmt].TextChanged -= txtStock_TextChanged;
+                    if (txtCessAmt != 0)
+                        txtStock[txtCessAmt].Text = cess_amt.ToString();
+                    txtStock[txtCessAmt].TextChanged += txtStock_TextChanged;
                 }
             }
             if (stockvalues != null)
             {
                 // The total is written only when a Total box was found at a position other than 0,
                 // whether the result goes to the passed row or to the screen.
-                if (taxcount != 0)
+                if (txttotal != 0)
                 {
                     stockvalues.Total = Math.Round(final_amt, 2);
                 }
             }
-            else if (taxcount != 0)
+            else if (txttotal != 0)
             {
-                txtStock[taxcount].TextChanged -= txtStock_TextChanged;
-                if (taxcount != 0)
-                    txtStock[taxcount].Text = Math.Round(final_amt, 2).ToString();
-                txtStock[taxcount].TextChanged += txtStock_TextChanged;
+                txtStock[txttotal].TextChanged -= txtStock_TextChanged;
+                if (txttotal != 0)
+                    txtStock[txttotal].Text = Math.Round(final_amt, 2).ToString();
+                txtStock[txttotal].TextChanged += txtStock_TextChanged;
 
             }
         }

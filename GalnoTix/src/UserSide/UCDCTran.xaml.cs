@@ -112,21 +112,21 @@ namespace GalnoTix.UserSide {
                     if (result == MessageBoxResult.Yes) {
                         var item = dataGrid.SelectedItem;
 
-                        vw_DC_tran ObjJV = item as vw_DC_tran;
+                        vw_DC_tran line = item as vw_DC_tran;
                         // Refuse the delete when the stock row has already been sold against,
                         // leaving both lists and the grid untouched.
-                        if (PropGetSet.checkDelete(ObjJV.stock_tran_id) == false) {
+                        if (PropGetSet.checkDelete(line.stock_tran_id) == false) {
                             MessageBox.Show("Can't delete this record item has been sold for this");
                             return;
                         }
                         // The row is removed from the view list and the transaction list by the
                         // same id, so the grid and the data to be saved stay in step; a missing
                         // match in either list is skipped.
-                        var viewRow = vw_DC.FirstOrDefault(r => r.id == ObjJV.id);
+                        var viewRow = vw_DC.FirstOrDefault(r => r.id == line.id);
                         if (viewRow != null) {
                             vw_DC.Remove(viewRow);
                         }
-                        var tranRow = DC.FirstOrDefault(r => r.id == ObjJV.id);
+                        var tranRow = DC.FirstOrDefault(r => r.id == line.id);
                         if (tranRow != null) {
                             DC.Remove(tranRow);
                         }
@@ -134,7 +134,7 @@ namespace GalnoTix.UserSide {
                         // rows still present.
                         LoadStock();
                         calculate();
-                        if (txtitemstockid.Text == ObjJV.id.ToString()) clearStockpage();
+                        if (txtitemstockid.Text == line.id.ToString()) clearStockpage();
                     }
                 }
             }

@@ -494,11 +494,11 @@ namespace GalnoTix.UserSide
                 debitnote_entry_tbl.account_id = (cmb_account_no.SelectedValue as vw_ac_account_master).id;
             }
             //cash/credit
-            debitnote_entry_tbl.iscash = cmbCash.SelectedIndex == 0 ? (long?)0 : 1;
+            debitnote_entry_tbl.iscash = cmbCash.SelectedIndex == 0 ? 0 : 1;
             debitnote_entry_tbl.amount = Convert.ToDecimal(txt_amount.Text);
             debitnote_entry_tbl.narration = txt_narration.Text;
             //status
-            debitnote_entry_tbl.status = cmbStatus.SelectedIndex == 0 ? (long?)0 : 1;
+            debitnote_entry_tbl.status = cmbStatus.SelectedIndex == 0 ? 0 : 1;
             if (!String.IsNullOrWhiteSpace(txt_clear_date.Text))
             {
                 if (debitnote_entry_tbl.status == 1)

@@ -268,7 +268,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var temp = cmb_account.SelectedValue;
             // Typed text that matches no list item is cleared, and the user is offered to create
             // the account.
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
@@ -284,7 +283,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var temp = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -324,7 +322,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var temp = cmb_account_bank.SelectedValue;
             if (cmb_account_bank.Text != "" && cmb_account_bank.SelectedIndex == -1)
             {
                 cmb_account_bank.Text = "";
@@ -338,7 +335,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var temp = cmb_account_no_bank.SelectedValue;
             if (cmb_account_no_bank.Text != "" && cmb_account_no_bank.SelectedIndex == -1)
             {
                 cmb_account_no_bank.Text = "";
@@ -448,10 +444,9 @@ namespace GalnoTix.UserSide
             if (data == null)
             {
                 data = new expense_entry_tbl();
-                // Post-increment on a row the context tracks: `max` keeps the old number, and the
-                // bumped expense_tran_no is written by the SaveChanges below, in the same call
-                // that inserts the voucher.
-                var max = vm.transaction_number_tbl.FirstOrDefault(r => r.status == Convert.ToInt64(1)).expense_tran_no++;
+                // Post-increment on a row the context tracks: the bumped expense_tran_no is
+                // written by the SaveChanges below, in the same call that inserts the voucher.
+                vm.transaction_number_tbl.FirstOrDefault(r => r.status == Convert.ToInt64(1)).expense_tran_no++;
             }
             data.tr_no = Convert.ToInt64(txt_tr_no.Text);
             if (string.IsNullOrEmpty(txt_ref_no.Text))

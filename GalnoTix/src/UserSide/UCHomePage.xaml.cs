@@ -92,17 +92,17 @@ namespace GalnoTix.UserSide
 
                     }
                     //calculate expiry items  an reorder items
-                    var list = context.vw_stock_current.Where(r => r.tran_date >= fromStart && r.tran_date <= toExpiry).GroupBy(r => new { r.Uid, r.Name, r.Reorder_Level_Stock }).Select(r => new { Qty = r.Sum(i => i.qty), Uid = r.Key }).Where(r => r.Qty < r.Uid.Reorder_Level_Stock).Count();
+                    var reorderCount = context.vw_stock_current.Where(r => r.tran_date >= fromStart && r.tran_date <= toExpiry).GroupBy(r => new { r.Uid, r.Name, r.Reorder_Level_Stock }).Select(r => new { Qty = r.Sum(i => i.qty), Uid = r.Key }).Where(r => r.Qty < r.Uid.Reorder_Level_Stock).Count();
                     // The count is of (Uid, Name, Reorder_Level_Stock) groups whose summed qty for
                     // this financial year is below that level. An item with no movement this year
                     // has no rows, so it is never counted.
-                    if (list > 0)
+                    if (reorderCount > 0)
                     {
                         isReorder = true;
                         imgclose.Visibility = Visibility.Visible;
                         lblreorder.Visibility = Visibility.Visible;
                         lblreorderValue.Visibility = Visibility.Visible;
-                        lblreorderValue.Content = String.Format("{0} Items are bellow reorder level", list);
+                        lblreorderValue.Content = String.Format("{0} Items are bellow reorder level", reorderCount);
                     }
                     else
                     {
@@ -117,14 +117,14 @@ namespace GalnoTix.UserSide
                     // This counts stock-view rows, not distinct items, so one item with several
                     // matching transactions adds more than one. Rows with no expiry_date never
                     // compare true and are left out.
-                    var exlist = context.vw_stock_current.Where(r => r.expiry_date <= dates && r.tran_date >= fromStart && r.tran_date <= toExpiry).Count();
-                    if (exlist > 0)
+                    var expiringCount = context.vw_stock_current.Where(r => r.expiry_date <= dates && r.tran_date >= fromStart && r.tran_date <= toExpiry).Count();
+                    if (expiringCount > 0)
                     {
                         isExpired = true;
                         imgclose.Visibility = Visibility.Visible;
                         lblExpiry.Visibility = Visibility.Visible;
                         lblExpiryValue.Visibility = Visibility.Visible;
-                        lblExpiryValue.Content = String.Format("{0} Items are about to expire", exlist);
+                        lblExpiryValue.Content = String.Format("{0} Items are about to expire", expiringCount);
                     }
                     else
                     {

@@ -143,8 +143,8 @@ namespace GalnoTix.UserSide
             if (main == null)
             {
                 main = vm.itemwise_debitnote_tran_main_tbl.Add(new itemwise_debitnote_tran_main_tbl());
-                transaction_number_tbl cmd = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
-                cmd.itemwise_debitnote_tran_no = cmd.itemwise_debitnote_tran_no + 1;
+                transaction_number_tbl trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+                trnumber.itemwise_debitnote_tran_no = trnumber.itemwise_debitnote_tran_no + 1;
             }
             main.tr_no = txt_tr_no.Text;
             main.ref_no = string.IsNullOrWhiteSpace(txt_ref_no.Text) ? txt_tr_no.Text : txt_ref_no.Text;

@@ -116,7 +116,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedValue = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -127,7 +126,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedValue = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -156,7 +154,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no1_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedValue = cmb_account_no1.SelectedValue;
             if (cmb_account_no1.Text != "" && cmb_account_no1.SelectedIndex == -1)
             {
                 cmb_account_no1.Text = "";
@@ -167,7 +164,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account1_LostFocus(object sender, RoutedEventArgs e)
         {
-            var selectedValue = cmb_account1.SelectedValue;
             if (cmb_account1.Text != "" && cmb_account1.SelectedIndex == -1)
             {
                 cmb_account1.Text = "";
@@ -270,7 +266,7 @@ namespace GalnoTix.UserSide
             debit.amount = Convert.ToDecimal(txt_debit.Text);
             // Status 1 marks a debit line and 2 a credit line. view() uses the same codes to split
             // saved lines back into the two grids.
-            debit.status = 1;
+            debit.status = (int)Status.Debit;
             // Only new lines are appended, because an edited line is already in the list.
             if (txthiddebit.Text == "")
             {
@@ -317,7 +313,7 @@ namespace GalnoTix.UserSide
             credit.AccountId = Convert.ToInt64(cmb_account1.SelectedValue);
             credit.Name = cmb_account1.Text;
             credit.amount = Convert.ToDecimal(txt_credit.Text);
-            credit.status = 2;
+            credit.status = (int)Status.Credit;
 
             if (txthidcredit.Text == "")
             {
@@ -523,13 +519,13 @@ namespace GalnoTix.UserSide
             // the next Add updates that line.
             if (e.ClickCount == 2)
             {
-                var datagrid = dataGridDebit.SelectedItem;
-                if (datagrid == null)
+                var selected = dataGridDebit.SelectedItem;
+                if (selected == null)
                 {
                     return;
                 }
 
-                string ID = (datagrid as vw_journal_tran).id.ToString();
+                string ID = (selected as vw_journal_tran).id.ToString();
                 if (ID == "")
                 {
                     return;
@@ -548,13 +544,13 @@ namespace GalnoTix.UserSide
         {
             if (e.ClickCount == 2)
             {
-                var datagrid = dataGridCredit.SelectedItem;
-                if (datagrid == null)
+                var selected = dataGridCredit.SelectedItem;
+                if (selected == null)
                 {
                     return;
                 }
 
-                string ID = (datagrid as vw_journal_tran).id.ToString();
+                string ID = (selected as vw_journal_tran).id.ToString();
                 if (ID == "")
                 {
                     return;
@@ -599,8 +595,8 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            var debit = vm.journal_tran_tbl.Where(r => r.journal_master_id == PropGetSet.journal_main_id && r.status == 1).ToList();
-            var credit = vm.journal_tran_tbl.Where(r => r.journal_master_id == PropGetSet.journal_main_id && r.status == 2).ToList();
+            var debit = vm.journal_tran_tbl.Where(r => r.journal_master_id == PropGetSet.journal_main_id && r.status == (int)Status.Debit).ToList();
+            var credit = vm.journal_tran_tbl.Where(r => r.journal_master_id == PropGetSet.journal_main_id && r.status == (int)Status.Credit).ToList();
             foreach (var debit_item in debit)
             {
                 if (debit_item == null)
@@ -634,13 +630,13 @@ namespace GalnoTix.UserSide
                 credit_entry.Add(credits);
             }
 
-            var debit_master = vm.journal_main_tbl.FirstOrDefault(r => r.id == PropGetSet.journal_main_id);
-            txt_narration.Text = debit_master.narration;
-            txt_tr_no.Text = debit_master.tr_no;
-            txt_ref_no.Text = debit_master.ref_no;
+            var journal_main = vm.journal_main_tbl.FirstOrDefault(r => r.id == PropGetSet.journal_main_id);
+            txt_narration.Text = journal_main.narration;
+            txt_tr_no.Text = journal_main.tr_no;
+            txt_ref_no.Text = journal_main.ref_no;
             // tr_no and ref_no come from the stored voucher, so saving again updates it rather
             // than taking a new number.
-            txt_tran_date.Text = Convert.ToString(debit_master.tr_date);
+            txt_tran_date.Text = Convert.ToString(journal_main.tr_date);
             loadDebitCredit();
 
         }

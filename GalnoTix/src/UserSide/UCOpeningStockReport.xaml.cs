@@ -300,20 +300,19 @@ namespace GalnoTix.UserSide
 
                 foreach (var v in distinct_item)
                 {
-                    var brk = new { distinct_item = v };
                     decimal? total_qty = 0;
                     decimal? total_valuation = 0;
                     decimal? closing_rate = 0;
                     decimal? total_valuation_inc = 0;
                     string itemname = string.Empty;
-                    string Name = string.Empty;
+                    string uid = string.Empty;
                     long? ID = 0;
                     vw_opening_stock stock_main = new vw_opening_stock();
                     // Only status 1 or 3 rows count as receipts here; status 2 and 3 rows are
                     // counted as issues in the netting below, so a status 3 row counts both ways.
                     var q = from r in vt
                             where
-                            r.item_master_id == brk.distinct_item &&
+                            r.item_master_id == v &&
                             (r.status == 1 || r.status == 3)
                             select r;
 
@@ -329,33 +328,31 @@ namespace GalnoTix.UserSide
                                 select r;
                         }
 
-                        // Ordering by date means stock_main, ID, Name and itemname end up holding
+                        // Ordering by date means stock_main, ID, uid and itemname end up holding
                         // the latest row once the loop finishes, and the total row takes its item
                         // fields from that row.
                         q = q.OrderBy(r => r.tran_date);
 
                         foreach (var v2 in q)
                         {
-                            var brl = new { item = v2 };
-
                             // Each row's earlier issues are the status 2 or 3 stock_tran_tbl rows
                             // dated before the from date whose self_id points at this row's id. A
                             // null sum becomes 0, so a row with no earlier issues keeps its full
                             // qty.
-                            decimal? totalissue = this.vm.stock_tran_tbl.Where(r => r.tran_date < fromDate && (r.status == 2 || r.status == 3) && r.self_id == brl.item.id).Sum(r => r.qty) ?? 0;
+                            decimal? totalissue = this.vm.stock_tran_tbl.Where(r => r.tran_date < fromDate && (r.status == 2 || r.status == 3) && r.self_id == v2.id).Sum(r => r.qty) ?? 0;
 
-                            stock_main = brl.item;
-                            ID = brl.item.item_master_id;
+                            stock_main = v2;
+                            ID = v2.item_master_id;
 
-                            Name = brl.item.Uid;
-                            itemname = brl.item.Name;
+                            uid = v2.Uid;
+                            itemname = v2.Name;
                             // In summary mode each netted row is listed and followed by a "Total"
                             // row. In details mode only one row per item is added, carrying the
                             // item's name and master fields.
                             if ((bool)this.chk_details.IsChecked == false)
                             {
                                 vw_opening_stock objS = new vw_opening_stock();
-                                PropGetSet.CopyPropertyValuesForReport(brl.item, objS, "");
+                                PropGetSet.CopyPropertyValuesForReport(v2, objS, "");
                                 objS.qty = objS.qty - totalissue;
                                 lstCurStock.Add(objS);
                             }
@@ -364,13 +361,13 @@ namespace GalnoTix.UserSide
                             // earlier issues. Example: qty 10 with 3 issued before the from date
                             // gives 7, which adds 7 to the item total and 7 × rate to its
                             // valuation.
-                            totalissue = brl.item.qty - totalissue;
+                            totalissue = v2.qty - totalissue;
                             total_qty = total_qty + totalissue;
 
                             // closing_rate and total_valuation_inc are summed but never read.
-                            closing_rate = closing_rate + brl.item.rate;
-                            total_valuation = total_valuation + (totalissue * (brl.item.rate));
-                            total_valuation_inc = total_valuation_inc + brl.item.rate_inc;
+                            closing_rate = closing_rate + v2.rate;
+                            total_valuation = total_valuation + (totalissue * (v2.rate));
+                            total_valuation_inc = total_valuation_inc + v2.rate_inc;
                         }
                     }
 
@@ -380,7 +377,7 @@ namespace GalnoTix.UserSide
                     {
                         vw_opening_stock print_objS = new vw_opening_stock();
                         print_objS.item_master_id = Convert.ToInt64(ID);
-                        print_objS.Uid = Name;
+                        print_objS.Uid = uid;
                         print_objS.Name = (bool)this.chk_details.IsChecked == false ? "Total" : itemname;
                         print_objS.qty = total_qty;
                         print_objS.tran_date = fromDate;

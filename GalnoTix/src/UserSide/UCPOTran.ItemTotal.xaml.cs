@@ -47,9 +47,7 @@ namespace GalnoTix.UserSide
             // A Hamali setting of exactly 0 means hamali is shared by line value, so totalqty
             // holds the sum of Qty × Pur_Rate. Any other value shares it by quantity, and totalqty
             // holds the sum of Qty. Rows missing Qty or Pur_Rate drop out of the value sum.
-            long? num = hamali;
-            long num2 = 0L;
-            if (num.GetValueOrDefault() == num2 && num.HasValue)
+            if (hamali == 0)
             {
                 totalqty = vw_PO.Sum((vw_PO_tran r) => ((r.Qty.HasValue & r.Pur_Rate.HasValue) ? new decimal?(r.Qty.GetValueOrDefault() * r.Pur_Rate.GetValueOrDefault()) : null));
             }
@@ -59,9 +57,7 @@ namespace GalnoTix.UserSide
             }
             // Freight follows the same rule, driven by the Fright setting: 0 means by value,
             // anything else means by quantity.
-            num = fright;
-            num2 = 0L;
-            if (num.GetValueOrDefault() == num2 && num.HasValue)
+            if (fright == 0)
             {
                 totalrate = vw_PO.Sum((vw_PO_tran r) => ((r.Qty.HasValue & r.Pur_Rate.HasValue) ? new decimal?(r.Qty.GetValueOrDefault() * r.Pur_Rate.GetValueOrDefault()) : null));
             }
@@ -84,7 +80,6 @@ namespace GalnoTix.UserSide
             int disamtposection = 0;
             int schemeamt_position = 0;
             int expamt_position = 0;
-            decimal value = 0M;
             decimal original = 0M;
             decimal vatamt = 0M;
             decimal cgstamt = 0M;
@@ -292,8 +287,7 @@ namespace GalnoTix.UserSide
                 stockvalues.Pur_Rate = Convert.ToDecimal(original_rate);
             }
             // Example: qty 10 at rate 118 gives value 1180.
-            value = qty * Convert.ToDecimal(original_rate);
-            decimal subtotal = value;
+            decimal subtotal = qty * Convert.ToDecimal(original_rate);
             // The tax-inclusive back-out runs only for screen edits. Rows passed in always take
             // the forward calculation.
             if (chkIncludeVat.IsChecked == true && stockvalues == null)

@@ -455,10 +455,10 @@ namespace GalnoTix.UserSide
         #region "Datagrid_Preview Key Down 1"
         private void Datagrid_perticular_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            var i = sender as DataGrid;
-            if (i != null && i.SelectedIndex != -1)
+            var grid = sender as DataGrid;
+            if (grid != null && grid.SelectedIndex != -1)
             {
-                DataGridRow row = (DataGridRow)i.ItemContainerGenerator.ContainerFromIndex(i.SelectedIndex);
+                DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Delete works only on a row that is not being edited, and the dialog defaults to
                 // No. Totals are recomputed because the removed row may have fed later percentage
                 // rows.
@@ -470,7 +470,7 @@ namespace GalnoTix.UserSide
                             // The row is removed by reference. The grid is bound to this list or
                             // a copy holding the same objects, which a sorted view shows in
                             // another order.
-                            perticular_tran_list.Remove(i.SelectedItem as vw_purchase_taxes_tran_tbl);
+                            perticular_tran_list.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                             Load_Perticular();
                             calculate();
 
@@ -484,16 +484,16 @@ namespace GalnoTix.UserSide
         #region "Datagrid_Preview Key Down 2"
         private void Datagrid_perticular_1_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            var i = sender as DataGrid;
-            if (i != null && i.SelectedIndex != -1)
+            var grid = sender as DataGrid;
+            if (grid != null && grid.SelectedIndex != -1)
             {
-                DataGridRow row = (DataGridRow)i.ItemContainerGenerator.ContainerFromIndex(i.SelectedIndex);
+                DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 if (e.Key == System.Windows.Input.Key.Delete && (row == null || !row.IsEditing))
                 {
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         {
-                            perticular_tran_list1.Remove(i.SelectedItem as vw_purchase_taxes_tran_tbl);
+                            perticular_tran_list1.Remove(grid.SelectedItem as vw_purchase_taxes_tran_tbl);
                             Load_Perticular1();
                             calculate();
 
@@ -663,15 +663,15 @@ namespace GalnoTix.UserSide
             // Only a double click loads the line into the stock fields for editing.
             if (e.ClickCount == 2)
             {
-                object object_index = grdstockdetail.SelectedItem;  // this will return row object
-                if (object_index == null)
+                object selected = grdstockdetail.SelectedItem;  // this will return row object
+                if (selected == null)
                     return;
 
-                var uid = (object_index as vw_PO_tran).id.ToString();
-                if (uid == "")
+                var id = (selected as vw_PO_tran).id.ToString();
+                if (id == "")
                     return;
 
-                long single_stock_id = Convert.ToInt64(uid);
+                long single_stock_id = Convert.ToInt64(id);
                 txtitemstockid.Text = "";
                 txtitemstockid.Text = single_stock_id.ToString();
                 fillSingleDataStock(single_stock_id); //it will fill the details of the stock
@@ -682,10 +682,9 @@ namespace GalnoTix.UserSide
         #region "Cmb Account No LostFocus"
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var a1 = cmb_account_no.SelectedValue;
             // Typed text that matches no account is cleared and focus goes back to the box. The
             // user can then add the account.
-            if ((string)cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
+            if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
                 cmb_account_no.Focus();
@@ -702,8 +701,7 @@ namespace GalnoTix.UserSide
         #region "Cmb Account LostFocus"
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var a = cmb_account.SelectedValue;
-            if ((string)cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
+            if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
                 cmb_account.Focus();

@@ -27,8 +27,8 @@ namespace GalnoTix.UserSide
 
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {            
-            var lblvali = valiStock();
-            if (lblvali)
+            var valid = valiStock();
+            if (valid)
             {
                 if (!StockEntry.Numbers(typeof(PO_tran_tbl), txtStock, countTxtStockController))
                     return;
@@ -247,7 +247,7 @@ namespace GalnoTix.UserSide
             original_rate = "";
             // Clears the rate box only after a successful save, and only when the rate box is not
             // at index 0.
-            if (lblvali && rateboxnumber != 0)
+            if (valid && rateboxnumber != 0)
                 txtStock[rateboxnumber].Text = "";
             chkIncGST.IsChecked = false;
         }
@@ -301,10 +301,9 @@ namespace GalnoTix.UserSide
         {
             // Serial numbers are 1-based row positions, so the first row shows "1". They are
             // recomputed whenever a row is loaded, not stored.
-            var len = e.Row.GetIndex() + 1;
-            var sN = len;
+            var rowNumber = e.Row.GetIndex() + 1;
             var v = e.Row.Item as vw_PO_tran;
-            if (v != null) v.Sr_No = sN + "";
+            if (v != null) v.Sr_No = rowNumber + "";
         }
 
         #endregion
@@ -316,9 +315,9 @@ namespace GalnoTix.UserSide
             var vm = new KDEDBContext(PropGetSet.Server);
             // Catalogue rows whose Uid equals the given code. An empty code skips the invalid-item
             // prompt but still runs the query.
-            var grid = vm.item_master_tbl.Where(d => d.Uid == grdId);
+            var matches = vm.item_master_tbl.Where(d => d.Uid == grdId);
 
-            if (grdId != "" && grid.Count() == 0)
+            if (grdId != "" && matches.Count() == 0)
             {
                 if (MessageBox.Show("Invalid Item. Do you want to add new item?", "Warning", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
@@ -329,7 +328,7 @@ namespace GalnoTix.UserSide
             }
 
             var b_rate_Index = 0;
-            foreach (var r in grid.ToList())
+            foreach (var r in matches.ToList())
             {
 
                 for (var i = 0; i < countTxtStockController; i++)
@@ -562,8 +561,8 @@ namespace GalnoTix.UserSide
 
         private void hypPullOrder_Click(object sender, RoutedEventArgs e)
         {
-            PullItemPopup pil = new PullItemPopup();
-            pil.ShowDialog();
+            PullItemPopup popup = new PullItemPopup();
+            popup.ShowDialog();
         }
         /// <summary>
         /// Grid columns are generated from the view. id stays hidden, Sr_No is always kept, and any

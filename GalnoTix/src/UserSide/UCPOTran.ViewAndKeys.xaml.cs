@@ -24,12 +24,12 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btn_view_Click(object sender, RoutedEventArgs e)
         {
-            PopupPO_master_view_grid psvw = new PopupPO_master_view_grid();
+            PopupPO_master_view_grid popup = new PopupPO_master_view_grid();
             // A new context is created on each view so the reload reads current rows, not entities
             // cached from an earlier load.
             this.vm = new KDEDBContext(PropGetSet.Server);
 
-            psvw.ShowDialog();
+            popup.ShowDialog();
             view();
         }
 
@@ -83,26 +83,26 @@ namespace GalnoTix.UserSide
                 {
                     // The database id is stored as a string so loaded rows share one id type with
                     // new rows, which get a GUID string.
-                    vw_purchase_taxes_tran_tbl r1 = new vw_purchase_taxes_tran_tbl();
-                    r1.id = Convert.ToString(r.id);
-                    r1.percent = r.percent;
-                    r1.perticular = r.perticular;
-                    r1.perticular_on = r.perticular_on;
-                    r1.amount = r.amount;
-                    r1.plusminus = r.plusminus;
-                    perticular_tran_list.Add(r1);
+                    vw_purchase_taxes_tran_tbl perticular = new vw_purchase_taxes_tran_tbl();
+                    perticular.id = Convert.ToString(r.id);
+                    perticular.percent = r.percent;
+                    perticular.perticular = r.perticular;
+                    perticular.perticular_on = r.perticular_on;
+                    perticular.amount = r.amount;
+                    perticular.plusminus = r.plusminus;
+                    perticular_tran_list.Add(perticular);
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
                 foreach (PO_taxes_tran_tbl r in vm.PO_taxes_tran_tbl.Where(r => r.PO_master_id == PropGetSet.PO_tran_main_id && r.status == 2).ToList())
                 {
-                    vw_purchase_taxes_tran_tbl dr = new vw_purchase_taxes_tran_tbl();
-                    dr.id = Convert.ToString(r.id);
-                    dr.percent = r.percent;
-                    dr.perticular = r.perticular;
-                    dr.perticular_on = r.perticular_on;
-                    dr.amount = r.amount;
-                    dr.plusminus = r.plusminus;
-                    perticular_tran_list1.Add(dr);
+                    vw_purchase_taxes_tran_tbl perticular = new vw_purchase_taxes_tran_tbl();
+                    perticular.id = Convert.ToString(r.id);
+                    perticular.percent = r.percent;
+                    perticular.perticular = r.perticular;
+                    perticular.perticular_on = r.perticular_on;
+                    perticular.amount = r.amount;
+                    perticular.plusminus = r.plusminus;
+                    perticular_tran_list1.Add(perticular);
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
@@ -127,8 +127,8 @@ namespace GalnoTix.UserSide
             {
                 // The amount in words is taken from the gross amount and passed to the report with
                 // the balance text.
-                string orderdtls = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                PrintInvoiceSetting.PrintReport(txtid.Text, "PurchaseOrder", true, lblBalance.Content.ToString(), orderdtls);
+                string amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                PrintInvoiceSetting.PrintReport(txtid.Text, "PurchaseOrder", true, lblBalance.Content.ToString(), amount_word);
             }
             if (ctrl == 1 && e.Key == Key.F)
             {
@@ -197,53 +197,53 @@ namespace GalnoTix.UserSide
                 MessageBox.Show("Enter Valid Perticular");
                 return;
             }
-            vw_purchase_taxes_tran_tbl pm = new vw_purchase_taxes_tran_tbl();
+            vw_purchase_taxes_tran_tbl perticular = new vw_purchase_taxes_tran_tbl();
 
             if (txt_hid_perticular.Text == "")
             {
-                pm.id = Guid.NewGuid().ToString();
+                perticular.id = Guid.NewGuid().ToString();
             }
             else
             {
                 string guid = txt_hid_perticular.Text.ToString();
                 if (txt_tax.Text == "1")
                 {
-                    pm = (perticular_tran_list.FirstOrDefault(r => r.id == guid));
-                    perticular_tran_list.Remove(pm);
+                    perticular = (perticular_tran_list.FirstOrDefault(r => r.id == guid));
+                    perticular_tran_list.Remove(perticular);
                 }
                 else
                 {
-                    pm = (perticular_tran_list1.FirstOrDefault(r => r.id == guid));
-                    perticular_tran_list1.Remove(pm);
+                    perticular = (perticular_tran_list1.FirstOrDefault(r => r.id == guid));
+                    perticular_tran_list1.Remove(perticular);
                 }
-                pm = new vw_purchase_taxes_tran_tbl();
-                pm.id = Guid.NewGuid().ToString();
+                perticular = new vw_purchase_taxes_tran_tbl();
+                perticular.id = Guid.NewGuid().ToString();
             }
 
-            pm.perticular_on = cmb_on.Text;
+            perticular.perticular_on = cmb_on.Text;
 
             // A non-zero percent takes priority and the typed amount is ignored. The amount is
             // then worked out from the chosen base.
             if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
-                pm.amount = 0;
-                pm.percent = Convert.ToDecimal(txt_per.Text);
+                perticular.amount = 0;
+                perticular.percent = Convert.ToDecimal(txt_per.Text);
             }
             else
             {
-                pm.percent = 0;
-                pm.amount = Convert.ToDecimal(txt_amount.Text);
+                perticular.percent = 0;
+                perticular.amount = Convert.ToDecimal(txt_amount.Text);
             }
-            pm.plusminus = cmb_plusminus.Text;
+            perticular.plusminus = cmb_plusminus.Text;
 
-            pm.perticular = cmb_perticular.Text;
+            perticular.perticular = cmb_perticular.Text;
             if (txt_tax.Text == "1")
             {
                 // On index 0 the base is the total amount and on index 1 it is the net amount. For
                 // example, a total of 1000 at 5 percent gives an amount of 50.
                 if (cmb_on.SelectedIndex == 0)
                 {
-                    if (pm.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         // An empty base is written back as 0 so the conversion does not throw, and
                         // the line comes out as 0.
@@ -251,22 +251,22 @@ namespace GalnoTix.UserSide
                         {
                             txt_total_amount.Text = "0";
                         }
-                        pm.amount = Convert.ToDecimal(txt_total_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_total_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                     }
                 }
                 if (cmb_on.SelectedIndex == 1)
                 {
-                    if (pm.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         {
                             txt_net_amount.Text = "0";
                         }
-                        pm.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                     }
                 }
 
-                perticular_tran_list.Add(pm);
+                perticular_tran_list.Add(perticular);
                 Load_Perticular();
 
                 datagrid_perticular.PreviewKeyDown += new KeyEventHandler(Datagrid_perticular_PreviewKeyDown);
@@ -276,27 +276,27 @@ namespace GalnoTix.UserSide
 
                 if (cmb_on.SelectedIndex == 0)
                 {
-                    if (pm.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         {
                             txt_net_amount.Text = "0";
                         }
-                        pm.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_net_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                     }
                 }
                 else if (cmb_on.SelectedIndex == 1)
                 {
-                    if (pm.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_gross_amount.Text))
                         {
                             txt_gross_amount.Text = "0";
                         }
-                        pm.amount = Convert.ToDecimal(txt_gross_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_gross_amount.Text) * Convert.ToDecimal(txt_per.Text) / 100;
                     }
                 }
-                perticular_tran_list1.Add(pm);
+                perticular_tran_list1.Add(perticular);
                 Load_Perticular1();
 
                 datagrid_perticular_1.PreviewKeyDown += new KeyEventHandler(Datagrid_perticular_1_PreviewKeyDown);
@@ -338,14 +338,14 @@ namespace GalnoTix.UserSide
                 }
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                vw_purchase_taxes_tran_tbl pm = perticular_tran_list.FirstOrDefault(r => r.id == ID);
-                if (pm != null)
+                vw_purchase_taxes_tran_tbl perticular = perticular_tran_list.FirstOrDefault(r => r.id == ID);
+                if (perticular != null)
                 {
-                    cmb_perticular.Text = pm.perticular;
-                    cmb_on.Text = pm.perticular_on;
-                    cmb_plusminus.Text = pm.plusminus;
-                    txt_per.Text = Convert.ToString(pm.percent);
-                    txt_amount.Text = Convert.ToString(pm.amount);
+                    cmb_perticular.Text = perticular.perticular;
+                    cmb_on.Text = perticular.perticular_on;
+                    cmb_plusminus.Text = perticular.plusminus;
+                    txt_per.Text = Convert.ToString(perticular.percent);
+                    txt_amount.Text = Convert.ToString(perticular.amount);
                     // "1" sends the save back to the first list.
                     txt_tax.Text = "1";
                 }
@@ -379,14 +379,14 @@ namespace GalnoTix.UserSide
                 }
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                vw_purchase_taxes_tran_tbl pm = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
-                if (pm != null)
+                vw_purchase_taxes_tran_tbl perticular = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
+                if (perticular != null)
                 {
-                    cmb_perticular.Text = pm.perticular;
-                    cmb_on.Text = pm.perticular_on;
-                    cmb_plusminus.Text = pm.plusminus;
-                    txt_per.Text = Convert.ToString(pm.percent);
-                    txt_amount.Text = Convert.ToString(pm.amount);
+                    cmb_perticular.Text = perticular.perticular;
+                    cmb_on.Text = perticular.perticular_on;
+                    cmb_plusminus.Text = perticular.plusminus;
+                    txt_per.Text = Convert.ToString(perticular.percent);
+                    txt_amount.Text = Convert.ToString(perticular.amount);
                     // "2" sends the save back to the second list.
                     txt_tax.Text = "2";
                 }
@@ -427,8 +427,8 @@ namespace GalnoTix.UserSide
                 // Marks that the print came from the button. The Ctrl+P path does not set this
                 // flag.
                 PropGetSet.FromPrintButton = 1;
-                string orderdtls = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                PrintInvoiceSetting.PrintReport(txtid.Text, "PurchaseOrder", true, lblBalance.Content.ToString(), orderdtls);
+                string amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                PrintInvoiceSetting.PrintReport(txtid.Text, "PurchaseOrder", true, lblBalance.Content.ToString(), amount_word);
             }
         }
 

@@ -12,8 +12,8 @@ namespace GalnoTix.UserSide {
         /// "box not found", which is why every write checks for an index other than 0.
         /// </summary>
         private void populate_item_total(dynamic stockvalues = null) {
-            decimal? total_frieght = 0;
-            decimal? total_frieght_disc = 0;
+            decimal? hamali_base = 0;
+            decimal? fright_base = 0;
             long? isHamali = 0;
             // A setting value of 0 spreads handling charges by line value (Qty * Pur_Rate). Any
             // other value spreads them by quantity. A missing setting counts as 0.
@@ -27,17 +27,17 @@ namespace GalnoTix.UserSide {
                 isFright = fright.value;
             }
             // These totals are the denominators used when spreading charges, so they must cover
-            // every row in vw_PO, not just this line. For example, two rows of 10 x 50 and 20 x 25
+            // every row in vw_PR, not just this line. For example, two rows of 10 x 50 and 20 x 25
             // give 1000 by value or 30 by quantity.
             if (isHamali == 0) {
-                total_frieght = vw_PO.Sum(r => r.Qty * r.Pur_Rate);
+                hamali_base = vw_PR.Sum(r => r.Qty * r.Pur_Rate);
             } else {
-                total_frieght = vw_PO.Sum(r => r.Qty);
+                hamali_base = vw_PR.Sum(r => r.Qty);
             }
             if (isFright == 0) {
-                total_frieght_disc = vw_PO.Sum(r => r.Qty * r.Pur_Rate);
+                fright_base = vw_PR.Sum(r => r.Qty * r.Pur_Rate);
             } else {
-                total_frieght_disc = vw_PO.Sum(r => r.Qty);
+                fright_base = vw_PR.Sum(r => r.Qty);
             }
             decimal Qty = 0, base_rate = 0, VATamt = 0, CGST_in_Amt = 0, SGST_in_Amt = 0, IGST_in_Amt = 0, cessamt = 0;
             decimal VatPer = 0, CGST_in_per = 0, SGST_in_per = 0, IGST_in_per = 0, cess_per = 0, Disc_in_Per = 0, DisAmt = 0, SchePer = 0, SchemeAmt = 0, ExpPer = 0, ExpAmt = 0;
@@ -191,9 +191,8 @@ namespace GalnoTix.UserSide {
                     }
                 }
             }
-            // Example: Qty 10 at rate 118 gives subtot 1180.
-            decimal subtot = Qty * Convert.ToDecimal(original_rate);
-            decimal base_total = subtot;
+            // Example: Qty 10 at rate 118 gives base_total 1180.
+            decimal base_total = Qty * Convert.ToDecimal(original_rate);
             //for gst exclusive or inclusive check
             if (chkIncludeVat.IsChecked == true && stockvalues == null) {
                 // GST and cess come out first, together. For example, 1180 with CGST 9 and SGST 9
@@ -322,7 +321,7 @@ namespace GalnoTix.UserSide {
                 // charges, and the amount in the VAT slot is its share of the net Hamali charges.
                 // Charges marked "-" reduce the total.
                 if (stockvalues != null) {
-                    total_frieght_disc = total_frieght_disc ?? 0;
+                    fright_base = fright_base ?? 0;
                     var tot_plus_frt = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
                     var tot_minus_frt = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? tot_Frt_result = tot_plus_frt - tot_minus_frt;
@@ -331,26 +330,26 @@ namespace GalnoTix.UserSide {
                     // Share = net charge / total basis * this line's basis. For example, a net
                     // freight of 300 over a value total of 6000 gives a line worth 1200 a share of
                     // 300 / 6000 * 1200 = 60.
-                    if (total_frieght_disc == 0) {
+                    if (fright_base == 0) {
                         PerkgbasedFrt = 0;
                     } else if (isFright == 0) {
-                        PerkgbasedFrt = (tot_Frt_result / total_frieght_disc) * (Qty * base_rate);
+                        PerkgbasedFrt = (tot_Frt_result / fright_base) * (Qty * base_rate);
                     } else {
-                        PerkgbasedFrt = (tot_Frt_result / total_frieght_disc) * Qty;
+                        PerkgbasedFrt = (tot_Frt_result / fright_base) * Qty;
                     }
                     ExpAmt = Math.Round(Convert.ToDecimal(PerkgbasedFrt), 2);
-                    total_frieght = total_frieght ?? 0;
+                    hamali_base = hamali_base ?? 0;
                     decimal? tot_plus_Hamal = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
                     decimal? tot_minus_Hamal = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     decimal? tot_Hamal_result = (tot_plus_Hamal - tot_minus_Hamal);
                     decimal? Perkgbased = 0;
 
-                    if (total_frieght == 0) {
+                    if (hamali_base == 0) {
                         Perkgbased = 0;
                     } else if (isHamali == 0) {
-                        Perkgbased = (tot_Hamal_result / total_frieght) * (Qty * base_rate);
+                        Perkgbased = (tot_Hamal_result / hamali_base) * (Qty * base_rate);
                     } else {
-                        Perkgbased = (tot_Hamal_result / total_frieght) * Qty;
+                        Perkgbased = (tot_Hamal_result / hamali_base) * Qty;
                     }
                     VATamt = Math.Round(Convert.ToDecimal(Perkgbased), 2);
                     base_total += VATamt;

@@ -127,12 +127,12 @@ namespace GalnoTix.UserSide
             cmb_account.SelectionChanged += cmb_account_no_SelectionChanged;
 
             // balnace of particular ac
-            var selectedlist = cmb_account_no.SelectedValue as vw_ac_account_master;
-            if (selectedlist != null)
+            var account = cmb_account_no.SelectedValue as vw_ac_account_master;
+            if (account != null)
             {
                 // The account id is converted to long because the ledger lookup takes a long.
-                long ss = Convert.ToInt64(selectedlist.id);
-                balnace(ss);
+                long ac_id = Convert.ToInt64(account.id);
+                balnace(ac_id);
             }
         }
 
@@ -144,7 +144,7 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void balnace(long ac_id)
         {
-            int ujavu = -1;
+            int sign = -1;
             decimal? balance1 = PropGetSet.GetLedgerBalance(ac_id);
             if (balance1 > 0)
             {
@@ -152,7 +152,7 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                lblBalance.Content = string.Format("Rs. {0} to be paid", balance1 * ujavu);
+                lblBalance.Content = string.Format("Rs. {0} to be paid", balance1 * sign);
             }
         }
 
@@ -213,16 +213,16 @@ namespace GalnoTix.UserSide
         {
             var wind = new PopupItemMaster(string.Empty);
             wind.ShowDialog();
-            var idd = vm.item_master_tbl.FirstOrDefault(i => i.id == PropGetSet.Item_master_id);
-            if (idd != null)
+            var item = vm.item_master_tbl.FirstOrDefault(i => i.id == PropGetSet.Item_master_id);
+            if (item != null)
             {
                 ReloadAllCmbForStock();
                 // The new Uid is written only when the current stock box is the Uid box.
                 if(txtStock[uidboxnumber].Name== "Uid")
                 {
-                    txtStock[uidboxnumber].Text = idd.Uid;
+                    txtStock[uidboxnumber].Text = item.Uid;
                 }
-                fillSingleItemStock(idd.Uid);
+                fillSingleItemStock(item.Uid);
             }
             PropGetSet.Item_master_id = 0;
         }
@@ -234,12 +234,12 @@ namespace GalnoTix.UserSide
         {
             var wind = new PopupSupplierAccount(string.Empty);
             wind.ShowDialog();
-            var iddd = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
-            if (iddd != null)
+            var account = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
+            if (account != null)
             {
                 loadAccountandGodown();
                 cmb_account.SelectionChanged -= cmb_account_no_SelectionChanged;
-                cmb_account.SelectedValue = iddd.id;
+                cmb_account.SelectedValue = account.id;
                 cmb_account.SelectionChanged += cmb_account_no_SelectionChanged;
             }
             PropGetSet.Account_Id = 0;
@@ -278,7 +278,6 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var xx = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
             {
                 cmb_account_no.Text = "";
@@ -294,7 +293,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var xx = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -328,35 +326,35 @@ namespace GalnoTix.UserSide
             if (PropGetSet.PR_tran_main_id == 0)
                 return;
             perticular_tran_list.Clear();
-            perticular_tran_list1.Clear(); clearStockpage(); PO.Clear(); vw_PO.Clear();
+            perticular_tran_list1.Clear(); clearStockpage(); PR.Clear(); vw_PR.Clear();
             Remaining_stock.Visibility = Visibility.Hidden;
             txtid.Text = PropGetSet.PR_tran_main_id.ToString();
             // Both the table rows and the view rows are loaded, because the Incl. GST toggle
             // recomputes each of the two lists.
-            PO = (from r in vm.PR_tran_tbl where r.PR_master_id == PropGetSet.PR_tran_main_id select r).ToList();
-            vw_PO = (from r in vm.vw_PR_tran where r.PR_master_id == PropGetSet.PR_tran_main_id select r).ToList();
+            PR = (from r in vm.PR_tran_tbl where r.PR_master_id == PropGetSet.PR_tran_main_id select r).ToList();
+            vw_PR = (from r in vm.vw_PR_tran where r.PR_master_id == PropGetSet.PR_tran_main_id select r).ToList();
             grdrStockReload();
             if (txtid.Text != "")
             {
-                var list = vm.PR_tran_main_tbl.FirstOrDefault(r => r.id == PropGetSet.PR_tran_main_id);
-                if (list != null)
+                var PR_main = vm.PR_tran_main_tbl.FirstOrDefault(r => r.id == PropGetSet.PR_tran_main_id);
+                if (PR_main != null)
                 {
-                    txt_tr_no.Text = list.tr_no;
-                    txt_ref_no.Text = list.ref_no;
-                    txt_tran_date.Text = Convert.ToString(list.tr_date);
-                    cmb_account.SelectedValue = list.account_id;
-                    cmb_godown.SelectedValue = list.godown_id;
-                    txt_order_no.Text = list.order_no;
-                    txt_order_date.Text = Convert.ToString(list.order_date);
-                    txt_dc_no.Text = list.dc_no;
-                    txt_dc_date.Text = Convert.ToString(list.dc_date);
-                    txt_quatation_no.Text = list.quatation_no;
-                    txt_quatation_date.Text = Convert.ToString(list.quatation_date);
-                    txt_cash_paid.Text = Convert.ToString(list.cash_paid);
-                    txt_due_date.Text = Convert.ToString(list.due_date);
-                    chk_manual.IsChecked = list.is_manual;
-                    txt_round_off.Text = Convert.ToString(list.round_off);
-                    chkIncGST.IsChecked = Convert.ToBoolean(list.incGST);
+                    txt_tr_no.Text = PR_main.tr_no;
+                    txt_ref_no.Text = PR_main.ref_no;
+                    txt_tran_date.Text = Convert.ToString(PR_main.tr_date);
+                    cmb_account.SelectedValue = PR_main.account_id;
+                    cmb_godown.SelectedValue = PR_main.godown_id;
+                    txt_order_no.Text = PR_main.order_no;
+                    txt_order_date.Text = Convert.ToString(PR_main.order_date);
+                    txt_dc_no.Text = PR_main.dc_no;
+                    txt_dc_date.Text = Convert.ToString(PR_main.dc_date);
+                    txt_quatation_no.Text = PR_main.quatation_no;
+                    txt_quatation_date.Text = Convert.ToString(PR_main.quatation_date);
+                    txt_cash_paid.Text = Convert.ToString(PR_main.cash_paid);
+                    txt_due_date.Text = Convert.ToString(PR_main.due_date);
+                    chk_manual.IsChecked = PR_main.is_manual;
+                    txt_round_off.Text = Convert.ToString(PR_main.round_off);
+                    chkIncGST.IsChecked = Convert.ToBoolean(PR_main.incGST);
                 }
                 // Tax lines with status 1 go to the first grid and those with status 2 to the
                 // second. Each is copied into a display row whose id is the stored id as a string.
@@ -603,14 +601,14 @@ namespace GalnoTix.UserSide
                 // are filled.
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                var taxlist = perticular_tran_list.FirstOrDefault(r => r.id == ID);
-                if (taxlist != null)
+                var perticular = perticular_tran_list.FirstOrDefault(r => r.id == ID);
+                if (perticular != null)
                 {
-                    cmb_perticular.Text = taxlist.perticular;
-                    cmb_on.Text = taxlist.perticular_on;
-                    cmb_plusminus.Text = taxlist.plusminus;
-                    txt_per.Text = Convert.ToString(taxlist.percent);
-                    txt_amount.Text = Convert.ToString(taxlist.amount);
+                    cmb_perticular.Text = perticular.perticular;
+                    cmb_on.Text = perticular.perticular_on;
+                    cmb_plusminus.Text = perticular.plusminus;
+                    txt_per.Text = Convert.ToString(perticular.percent);
+                    txt_amount.Text = Convert.ToString(perticular.amount);
                     txt_tax.Text = "1";
                 }
             }
@@ -650,14 +648,14 @@ namespace GalnoTix.UserSide
 
                 btn_add_perticular_Click(null, null);
                 txt_hid_perticular.Text = ID;
-                var taxlist = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
-                if (taxlist != null)
+                var perticular = perticular_tran_list1.FirstOrDefault(r => r.id == ID);
+                if (perticular != null)
                 {
-                    cmb_perticular.Text = taxlist.perticular;
-                    cmb_on.Text = taxlist.perticular_on;
-                    cmb_plusminus.Text = taxlist.plusminus;
-                    txt_per.Text = Convert.ToString(taxlist.percent);
-                    txt_amount.Text = Convert.ToString(taxlist.amount);
+                    cmb_perticular.Text = perticular.perticular;
+                    cmb_on.Text = perticular.perticular_on;
+                    cmb_plusminus.Text = perticular.plusminus;
+                    txt_per.Text = Convert.ToString(perticular.percent);
+                    txt_amount.Text = Convert.ToString(perticular.amount);
                     txt_tax.Text = "2";
                 }
             }
@@ -710,11 +708,11 @@ namespace GalnoTix.UserSide
         private void chkIncGST_Click(object sender, RoutedEventArgs e)
         {
 
-            foreach (var loop in vw_PO)
+            foreach (var loop in vw_PR)
             {
                 populate_item_total(loop);
             }
-            foreach (var loop in PO)
+            foreach (var loop in PR)
             {
                 populate_item_total(loop);
             }

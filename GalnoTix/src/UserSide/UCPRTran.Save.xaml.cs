@@ -33,7 +33,7 @@ namespace GalnoTix.UserSide
                 long pid = Convert.ToInt64(txtid.Text);
 
             }
-            foreach (var tran in vw_PO.ToList())
+            foreach (var tran in vw_PR.ToList())
             {
                 TotalAmt = TotalAmt + tran.Total;
             }
@@ -126,35 +126,35 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btn_save_Click(object sender, RoutedEventArgs e)
         {
-            int fsz = -1;
+            int sign = -1;
             var vm = new vmPR_tran();
             PR_tran_main_tbl PR_main = null;
 
-            bool found = true;
+            bool valid = true;
             string msg = string.Empty;
             if (string.IsNullOrEmpty(txt_tr_no.Text))
             {
                 msg = "Please Enter Valid Transaction No\n";
-                found = false;
+                valid = false;
 
             }
             if (cmb_account.SelectedIndex == -1)
             {
 
                 msg = msg + "Please Enter Valid Account \n";
-                found = false;
+                valid = false;
 
             }
-            if (vw_PO.Count == 0 && PO.Count == 0)
+            if (vw_PR.Count == 0 && PR.Count == 0)
             {
 
                 msg = msg + "Please Enter Valid Transactions \n";
-                found = false;
+                valid = false;
 
 
             }
 
-            if (!found)
+            if (!valid)
             {
                 MessageBox.Show(msg);
                 return;
@@ -254,8 +254,8 @@ namespace GalnoTix.UserSide
             if (PR_main.id == 0)
             {
                 vm.PR_tran_main_tbl.Add(PR_main);
-                var add = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
-                add.PR_tran_no += 1;
+                var trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+                trnumber.PR_tran_no += 1;
 
 
             }
@@ -273,11 +273,11 @@ namespace GalnoTix.UserSide
             if (tran_list != null)
                 vm.PR_tran_tbl.RemoveRange(tran_list);
             vm.SaveChanges();
-            foreach (var item in PO)
+            foreach (var item in PR)
             {
-                // Uid is copied from the matching row in vw_PO. This throws if no row in vw_PO has
+                // Uid is copied from the matching row in vw_PR. This throws if no row in vw_PR has
                 // the same id.
-                item.Uid = vw_PO.FirstOrDefault(r => r.id == item.id).Uid;
+                item.Uid = vw_PR.FirstOrDefault(r => r.id == item.id).Uid;
                 // id 0 makes each line insert as a new row after the old ones were removed.
                 item.id = 0;
                 item.status = 1;
@@ -330,13 +330,13 @@ namespace GalnoTix.UserSide
             }
             // Old stock entries for this return are cleared before UpdateStock writes them again
             // below.
-            PropGetSet.DeleteStock(9, PR_main.id, vm);
+            PropGetSet.DeleteStock((long)EntityEnum.PR_tran_main_tbl, PR_main.id, vm);
 
 
             vm.SaveChanges();
             var ledgerlist = new List<ledger_tran_tbl>();
             string ledger_naration = string.Empty;
-            foreach (var item in PO)
+            foreach (var item in PR)
             {
                 // Throws if the item's Name id has no item master row.
                 var item_master = vm.item_master_tbl.FirstOrDefault(r => r.id == item.Name).Name;
@@ -346,9 +346,9 @@ namespace GalnoTix.UserSide
                 else
                     ledger_naration = ledger_naration + "\n" + naration;
                 item.PR_master_id = PR_main.id;
-                PropGetSet.CreateLederList(19, item, ledgerlist, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, naration);
+                PropGetSet.CreateLederList((long)Entity_Types.Purchase_Return, item, ledgerlist, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, naration);
 
-                PropGetSet.UpdateStock(9, "Purchase Return ", PR_main.id, PR_main, item, item.Name, item.stock_tran_id, 2, item.Pur_Rate, vm);
+                PropGetSet.UpdateStock((long)EntityEnum.PR_tran_main_tbl, "Purchase Return ", PR_main.id, PR_main, item, item.Name, item.stock_tran_id, 2, item.Pur_Rate, vm);
             }
 
 
@@ -359,12 +359,12 @@ namespace GalnoTix.UserSide
             {
                 if (tran.plusminus == "+")
                 {
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(19, 24, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, 24, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
                 }
                 else
                 {
 
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(19, 23, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, 23, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
 
                 }
             }
@@ -378,54 +378,54 @@ namespace GalnoTix.UserSide
                     var acc_IT = vm.ac_master_tbl.FirstOrDefault(r => r.Name.Trim() == tran.perticular.Trim());
                     if (tran.plusminus == "+")
                     {
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(19, acc_IT.id, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, acc_IT.id, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
                     }
                     else
                     {
 
-                        ledgerlist.Add(PropGetSet.InsertLedgerList(19, acc_IT.id, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
+                        ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, acc_IT.id, tran.amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
 
                     }
                 }
             }
             // The supplier account is posted with the gross amount, and its narration lists each
             // item with its quantity, one per line.
-            ledgerlist.Add(PropGetSet.InsertLedgerList(19, PR_main.account_id, PR_main.gross_amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ledger_naration));
+            ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, PR_main.account_id, PR_main.gross_amount, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ledger_naration));
             // A cash payment is posted as a pair: account 3 on one side and the supplier on the
             // other, both for the same amount.
             if (PR_main.cash_paid != 0 && PR_main.cash_paid != null)
             {
-                ledgerlist.Add(PropGetSet.InsertLedgerList(19, 3, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
-                ledgerlist.Add(PropGetSet.InsertLedgerList(19, PR_main.account_id, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
+                ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, 3, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
+                ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, PR_main.account_id, PR_main.cash_paid, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
             }
             // Posted only when "Manual" is ticked and GST is not included, as calculate() adds it then.
             if (txt_round_off.Text != "" && chk_manual.IsChecked == true && chkIncGST.IsChecked == false)
             {
                 // Round-off is posted to account 22 on the side given by its sign. A negative
-                // value is multiplied by fsz (-1) so the posted amount is positive. A zero
+                // value is multiplied by sign (-1) so the posted amount is positive. A zero
                 // round-off goes to the second branch.
                 if (PR_main.round_off > 0)
                 {
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(19, 22, PR_main.round_off, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, 22, PR_main.round_off, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, false, ""));
                 }
                 else
                 {
-                    ledgerlist.Add(PropGetSet.InsertLedgerList(19, 22, PR_main.round_off * fsz, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
+                    ledgerlist.Add(PropGetSet.InsertLedgerList((long)Entity_Types.Purchase_Return, 22, PR_main.round_off * sign, PR_main.tr_no, PR_main.ref_no, PR_main.tr_date, null, PR_main.id, true, ""));
                 }
             }
 
-            PropGetSet.LedgerEntry(19, ledgerlist, PR_main.id);
+            PropGetSet.LedgerEntry((long)Entity_Types.Purchase_Return, ledgerlist, PR_main.id);
 
             // Runs after LedgerEntry and before the final save, which stores the stock changes.
-            PropGetSet.DeleteUnusedStock(9, PR_main.id, vm);
+            PropGetSet.DeleteUnusedStock((long)EntityEnum.PR_tran_main_tbl, PR_main.id, vm);
 
             vm.SaveChanges();
             // The gross amount is converted to words before the form is cleared, for printing.
-            string cashmemo = GalnoTix.model_cs.NumberToWord.WordConvert(Convert.ToDecimal(PR_main.gross_amount));
+            string amount_word = GalnoTix.model_cs.NumberToWord.WordConvert(Convert.ToDecimal(PR_main.gross_amount));
            
             // The selected account is captured before clearMasterPage resets the combo, so the
             // balance can still be shown afterwards.
-            var branchacc = cmb_account_no.SelectedValue as vw_ac_account_master;
+            var account = cmb_account_no.SelectedValue as vw_ac_account_master;
             MessageBox.Show("Transaction Saved Successfully");
             deleteUnsavedTran();
             ReloadAllCmbForStock();
@@ -443,13 +443,13 @@ namespace GalnoTix.UserSide
                 txtStock[rateboxnumber].Text = "";
             }
             PR_additional_info = new PR_Additional_info_tbl();
-            if (branchacc != null)
+            if (account != null)
             {
-                long branchaccid = Convert.ToInt64(branchacc.id);
-                balnace(branchaccid);
+                long ac_id = Convert.ToInt64(account.id);
+                balnace(ac_id);
             }
             // The balance label is read for printing before it is blanked.
-            PrintInvoiceSetting.PrintReport(Convert.ToString(PR_main.id), "PROrder", true, lblBalance.Content.ToString(), cashmemo);
+            PrintInvoiceSetting.PrintReport(Convert.ToString(PR_main.id), "PROrder", true, lblBalance.Content.ToString(), amount_word);
             lblBalance.Content = "";
 
         }
@@ -475,10 +475,10 @@ namespace GalnoTix.UserSide
             txt_dc_date.Text = "";
 
             var vm = new vmPR_tran();
-            var SNo = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+            var trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
             // The next number is read from the counter that a new save has just incremented. This
             // throws if no row with status 1 exists.
-            txt_tr_no.Text = Convert.ToString(SNo.PR_tran_no);
+            txt_tr_no.Text = Convert.ToString(trnumber.PR_tran_no);
             cmb_account_no.SelectedIndex = -1;
             cmb_godown.SelectedIndex = 0;
             // Throws if PR_additional_info is null. After a save it has already been recreated.
@@ -487,9 +487,9 @@ namespace GalnoTix.UserSide
             datagrid_perticular.ItemsSource = null;
             perticular_tran_list1.Clear();
             datagrid_perticular_1.ItemsSource = null;
-            PO.Clear();
+            PR.Clear();
 
-            vw_PO.Clear();
+            vw_PR.Clear();
 
         }
         private void txt_amount_KeyDown(object sender, KeyEventArgs e)

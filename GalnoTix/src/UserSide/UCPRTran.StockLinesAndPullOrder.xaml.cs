@@ -20,8 +20,8 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {
-            bool flag = valiStock();
-            if (flag == true)
+            bool valid = valiStock();
+            if (valid == true)
             {
                 if (!StockEntry.Numbers(typeof(PR_tran_tbl), txtStock, countTxtStockController))
                     return;
@@ -95,9 +95,9 @@ namespace GalnoTix.UserSide
                     {
                         x = vm.vw_PR_tran.Max(r => r.id);
                     }
-                    if(vw_PO.Count()!=0)
+                    if(vw_PR.Count()!=0)
                     {
-                        y = vw_PO.Max(r => r.id);
+                        y = vw_PR.Max(r => r.id);
                     }
                     
                     // The new id sits above both the saved view rows and the pending rows. For
@@ -109,7 +109,7 @@ namespace GalnoTix.UserSide
                 {
                     itemstockid = Convert.ToInt64(txtitemstockid.Text.Trim());
                     // Saved rows are searched first; a line added in this session is found only in
-                    // PO and vw_PO.
+                    // PR and vw_PR.
                     PRel = vm.PR_tran_tbl.FirstOrDefault(u => u.id == itemstockid);
                         if(PRel!=null)
                         {
@@ -117,8 +117,8 @@ namespace GalnoTix.UserSide
                         }
                         else
                         {
-                            PRel = PO.FirstOrDefault(r => r.id == itemstockid);
-                            vw_PRel = vw_PO.FirstOrDefault(r => r.id == itemstockid);
+                            PRel = PR.FirstOrDefault(r => r.id == itemstockid);
+                            vw_PRel = vw_PR.FirstOrDefault(r => r.id == itemstockid);
                         }
                         // The form is written into copies; the listed rows change only after the
                         // stock check passes.
@@ -139,7 +139,7 @@ namespace GalnoTix.UserSide
                 Existing_Qty = Convert.ToInt64(0);
                 // Starts from the quantity of the pending line being edited, but only when its
                 // status is 1. For a new line itemstockid is 0, so this normally stays 0.
-                vw_PR_tran vw_existing = vw_PO.FirstOrDefault(r => r.id == itemstockid && r.status ==1);
+                vw_PR_tran vw_existing = vw_PR.FirstOrDefault(r => r.id == itemstockid && r.status ==1);
                 if(vw_existing !=null)
                 {
                 Existing_Qty =   vw_existing.Qty_1;
@@ -147,7 +147,7 @@ namespace GalnoTix.UserSide
 
                 // Other pending lines for the same item are subtracted. For example, Qty_1 of 10
                 // with 4 on other lines leaves 6, which is passed to the stock check.
-                var other_stock  = PO.Where(r=> r.Name == Convert.ToInt64(cboxStock[0].SelectedValue) && r.id !=itemstockid);
+                var other_stock  = PR.Where(r=> r.Name == Convert.ToInt64(cboxStock[0].SelectedValue) && r.id !=itemstockid);
                 if (other_stock != null)
                 {
                     decimal? other_item_Qty = other_stock.Where(r => r.id != itemstockid).Sum(r => r.Qty);
@@ -163,8 +163,6 @@ namespace GalnoTix.UserSide
                     string str = MemberType.ToString();
                     for (int i = 0; i < countTxtStockController; i++)
                     {
-                        TypeCode typeCode = Type.GetTypeCode(item.GetType());
-                        typeCode.ToString();
                         if (txtStock[i].Name == item.Name)
                         {
                             // Type names are compared as strings, so only these four types, plain
@@ -177,8 +175,8 @@ namespace GalnoTix.UserSide
                             }
                             if (str == "System.Nullable`1[System.UInt64]" || str == "System.UInt64")
                             {
-                                item.SetValue(PRel, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
-                                vw_PRel.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(vw_PRel, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
+                                item.SetValue(PRel, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                vw_PRel.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(vw_PRel, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                             }
                             if (str == "System.Nullable`1[System.Int64]" || str == "System.Int64")
                             {
@@ -205,7 +203,7 @@ namespace GalnoTix.UserSide
                             }
                             if (str == "System.Nullable`1[System.UInt64]" || str == "System.UInt64")
                             {
-                                item.SetValue(PRel, cmbval[i, 0] == "" ? (UInt64)0 : Convert.ToUInt64(cmbval[i, 0]));
+                                item.SetValue(PRel, cmbval[i, 0] == "" ? 0 : Convert.ToUInt64(cmbval[i, 0]));
                             }
                             if (str == "System.Nullable`1[System.Int64]" || str == "System.Int64")
                             {
@@ -272,8 +270,8 @@ namespace GalnoTix.UserSide
                 if (txtitemstockid.Text == "")
                 {
                     kc.PR_tran_tbl.Add(PRel);
-                    PO.Add(PRel);
-                    vw_PO.Add(vw_PRel);
+                    PR.Add(PRel);
+                    vw_PR.Add(vw_PRel);
                 }
                 else
                 {
@@ -285,12 +283,12 @@ namespace GalnoTix.UserSide
                     {
                         PropGetSet.CopyPropertyValues(PRel, PRorig);
                     }
-                    vw_PR_tran vw_Prel = vw_PO.FirstOrDefault(r => r.id == itemstockid);
+                    vw_PR_tran vw_Prel = vw_PR.FirstOrDefault(r => r.id == itemstockid);
                     if (vw_Prel != null)
                     {
                         PropGetSet.CopyPropertyValues(vw_PRel, vw_Prel);
                     }
-                    PR_tran_tbl PRtbl = PO.FirstOrDefault(r => r.id == itemstockid);
+                    PR_tran_tbl PRtbl = PR.FirstOrDefault(r => r.id == itemstockid);
                     if (PRtbl != null)
                     {
                         PropGetSet.CopyPropertyValues(PRel, PRtbl);
@@ -319,7 +317,7 @@ namespace GalnoTix.UserSide
             // save attempt that passed validation.
             calculate();
             original_rate = "";
-            if (flag == true && rateboxnumber != 0)
+            if (valid == true && rateboxnumber != 0)
             {
                 txtStock[rateboxnumber].Text = "";
             }
@@ -529,12 +527,12 @@ namespace GalnoTix.UserSide
         }
 
         /// <summary>
-        /// Loads one line into the form, either from the database or from the pending list PO,
-        /// matched by id. The union with PO lets unsaved lines be edited too.
+        /// Loads one line into the form, either from the database or from the pending list PR,
+        /// matched by id. The union with PR lets unsaved lines be edited too.
         /// </summary>
         private void fillSingleDataStock(Int64 grdId)
         {
-            foreach (var item in new KDEDBContext(PropGetSet.Server).PR_tran_tbl.Where(r => r.id == grdId).ToList().Union(PO).Where(r=> r.id == grdId))
+            foreach (var item in new KDEDBContext(PropGetSet.Server).PR_tran_tbl.Where(r => r.id == grdId).ToList().Union(PR).Where(r=> r.id == grdId))
             {
                 for (int i = 0; i < countTxtStockController; i++)
                 {

@@ -7,7 +7,7 @@ namespace GalnoTix.UserSide
     /// <summary>
     /// The line-entry members the other pieces call (see StockEntry): the entry boxes are built
     /// in pnlStock from the visible rows of PR_tran_field_setting_tbl, and the grid shows the pending
-    /// lines in vw_PO.
+    /// lines in vw_PR.
     /// </summary>
     public partial class UCPRTran : UserControl
     {
@@ -22,7 +22,7 @@ namespace GalnoTix.UserSide
 
         public void grdrStockReload()
         {
-            StockEntry.Reload(grdstockdetail, vw_PO.ToList());
+            StockEntry.Reload(grdstockdetail, vw_PR.ToList());
         }
 
         public void LoadStock()

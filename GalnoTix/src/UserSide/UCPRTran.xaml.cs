@@ -38,8 +38,8 @@ namespace GalnoTix.UserSide
         private PR_Additional_info_tbl PR_additional_info = new PR_Additional_info_tbl();
         private bool flag_reloadpage_stock = false;
         KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
-        public List<vw_PR_tran> vw_PO = new List<vw_PR_tran>();
-        public List<PR_tran_tbl> PO = new List<PR_tran_tbl>();
+        public List<vw_PR_tran> vw_PR = new List<vw_PR_tran>();
+        public List<PR_tran_tbl> PR = new List<PR_tran_tbl>();
         /// <summary>
         /// Existing rows are cleared and the stock grid and lists are built before view is called,
         /// so a saved transaction opened through PR_tran_main_id fills an empty screen.
@@ -111,16 +111,16 @@ namespace GalnoTix.UserSide
                         // Rows are matched by id in both lists, and a row missing from either list
                         // is skipped, so deleting never fails on a partial match.
                         var gd = grid.SelectedItem as vw_PR_tran;
-                        var vtr = vw_PO.FirstOrDefault(r => r.id == gd.id);
+                        var vtr = vw_PR.FirstOrDefault(r => r.id == gd.id);
                         if (vtr != null)
                         {
-                            vw_PO.Remove(vtr);
+                            vw_PR.Remove(vtr);
                         }
                        
-                        var tr = PO.FirstOrDefault(r=>r.id==gd.id);
+                        var tr = PR.FirstOrDefault(r=>r.id==gd.id);
                         if(tr!=null)
                         {
-                            PO.Remove(tr);
+                            PR.Remove(tr);
                         }
                         // The grid is reloaded before calculate runs, so the totals are worked out
                         // from the lists after the row has been removed.
@@ -134,8 +134,8 @@ namespace GalnoTix.UserSide
         #region FrameworkElement_Loaded
         public void deleteUnsavedTran()
         {
-            PO.Clear();
-            vw_PO.Clear();
+            PR.Clear();
+            vw_PR.Clear();
             grdstockdetail.ItemsSource = null;
         }
         public void loadgridItemAndStock()

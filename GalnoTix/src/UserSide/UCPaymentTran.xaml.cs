@@ -88,8 +88,8 @@ namespace GalnoTix.UserSide
             {
                 if (Key.P == e.Key && txtid.Text != "")
                 {
-                    var ss = NumberToWord.WordConvert(Convert.ToDecimal(txt_amount.Text));
-                    PrintInvoiceSetting.PrintReport(txtid.Text, "Payment", false, lblBalance.Content.ToString(), ss);
+                    var amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_amount.Text));
+                    PrintInvoiceSetting.PrintReport(txtid.Text, "Payment", false, lblBalance.Content.ToString(), amount_word);
                 }
             }
             if (Keyboard.Modifiers == ModifierKeys.Control)
@@ -281,7 +281,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var acc = cmb_account.SelectedValue;
             if (cmb_account.Text != "")
             {
                 if (cmb_account.SelectedIndex == -1)
@@ -297,7 +296,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var acc = cmb_account_no.SelectedValue;
             if (cmb_account_no.Text != "")
             {
                 if (cmb_account_no.SelectedIndex == -1)
@@ -322,11 +320,11 @@ namespace GalnoTix.UserSide
             cmb_account.SelectionChanged += cmb_account_no_SelectionChanged;
             // This combo has no SelectedValuePath, so SelectedValue is the whole row. Picking by
             // name also ends here through the index copy, which is how the balance refreshes.
-            var dd = cmb_account_no.SelectedValue as vw_ac_account_master;
-            if (dd != null)
+            var account = cmb_account_no.SelectedValue as vw_ac_account_master;
+            if (account != null)
             {
-                var ss = Convert.ToInt64(dd.id);
-                balnace(ss);
+                var ac_id = Convert.ToInt64(account.id);
+                balnace(ac_id);
             }
         }
         private void cmb_account_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -337,7 +335,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var acc = cmb_account_bank.SelectedValue;
             if (cmb_account_bank.Text != "")
             {
                 if (cmb_account_bank.SelectedIndex == -1)
@@ -353,7 +350,6 @@ namespace GalnoTix.UserSide
         }
         private void cmb_account_no_bank_LostFocus(object sender, RoutedEventArgs e)
         {
-            var acc = cmb_account_no_bank.SelectedValue;
             if (cmb_account_no_bank.Text != "")
             {
                 if (cmb_account_no_bank.SelectedIndex == -1)
@@ -537,15 +533,15 @@ namespace GalnoTix.UserSide
             {
                 // The flag is 1 while the cheque is Pending or Clear and 0 once it is Bounce. Cash
                 // rows always pass 1.
-                long neft = 1;
+                long status = 1;
                 if (cmbStatus.SelectedIndex == 2)
                 {
-                    neft = 0;
+                    status = 0;
                 }
                 // Bank payment pairs the selected account (true) with the chosen bank account
                 // (false), and labels both with the bank's displayed name.
-                l.Add(PropGetSet.InsertLedgerList(11, t.account_id, t.amount, t.tr_no.ToString(), t.ref_no, t.tr_date, null, t.id, true, t.narration + ":" + t.checkno, neft, cmb_account_bank.Text, 0M));
-                l.Add(PropGetSet.InsertLedgerList(11, t.bank_account_id, t.amount, t.tr_no.ToString(), t.ref_no, t.tr_date, null, t.id, false, t.narration + ":" + t.checkno, neft, cmb_account_bank.Text, 0M));
+                l.Add(PropGetSet.InsertLedgerList(11, t.account_id, t.amount, t.tr_no.ToString(), t.ref_no, t.tr_date, null, t.id, true, t.narration + ":" + t.checkno, status, cmb_account_bank.Text, 0M));
+                l.Add(PropGetSet.InsertLedgerList(11, t.bank_account_id, t.amount, t.tr_no.ToString(), t.ref_no, t.tr_date, null, t.id, false, t.narration + ":" + t.checkno, status, cmb_account_bank.Text, 0M));
             }
             // Ledger rows are handed over keyed by the voucher id, and the second save commits any
             // remaining tracked changes.
@@ -555,7 +551,7 @@ namespace GalnoTix.UserSide
             MessageBox.Show("Record Save Successfully");
 
             // Read before clearValues, which rebinds the combos and drops the selection.
-            var dd = cmb_account_no.SelectedValue as vw_ac_account_master;
+            var account = cmb_account_no.SelectedValue as vw_ac_account_master;
 
 
             clearValues();
@@ -563,10 +559,10 @@ namespace GalnoTix.UserSide
             var Amt = NumberToWord.WordConvert(Convert.ToDecimal(t.amount));
 
 
-            if (dd != null)
+            if (account != null)
             {
-                var ss = Convert.ToInt64(dd.id);
-                balnace(ss);
+                var ac_id = Convert.ToInt64(account.id);
+                balnace(ac_id);
             }
             PrintInvoiceSetting.PrintReport(Convert.ToString(t.id), "Payment", false, lblBalance.Content.ToString(), Amt);
 

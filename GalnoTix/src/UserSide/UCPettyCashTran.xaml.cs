@@ -99,35 +99,35 @@ namespace GalnoTix.UserSide
 
         private void btn_save_Click(object sender, RoutedEventArgs e)
         {
-            petty_cash_main_tbl journal_main = null;
-            bool sent = true;
+            petty_cash_main_tbl petty_cash_main = null;
+            bool valid = true;
             string messagetext = string.Empty;
-            if (string.IsNullOrEmpty(txt_tr_no.Text)) { messagetext = "Please Enter Valid Transaction No" + "\n"; sent = false; }
-            if (petty_cash_list.Count == 0) { messagetext += "Please Enter Valid Transactions " + "\n"; sent = false; }
-            if (sent == false) { System.Windows.MessageBox.Show(messagetext); return; }
+            if (string.IsNullOrEmpty(txt_tr_no.Text)) { messagetext = "Please Enter Valid Transaction No" + "\n"; valid = false; }
+            if (petty_cash_list.Count == 0) { messagetext += "Please Enter Valid Transactions " + "\n"; valid = false; }
+            if (valid == false) { System.Windows.MessageBox.Show(messagetext); return; }
             if (txtid.Text != "")
             {
-                long journal_id = Convert.ToInt64(txtid.Text);
-                journal_main = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == journal_id);
+                long petty_cash_id = Convert.ToInt64(txtid.Text);
+                petty_cash_main = vm.petty_cash_main_tbl.FirstOrDefault(r => r.id == petty_cash_id);
             }
-            if (journal_main == null)
+            if (petty_cash_main == null)
             {
-                journal_main = new petty_cash_main_tbl();
-                var cr = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
-                cr.petty_cash_tran_no = cr.petty_cash_tran_no + 1;
+                petty_cash_main = new petty_cash_main_tbl();
+                var trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+                trnumber.petty_cash_tran_no = trnumber.petty_cash_tran_no + 1;
             }
-            journal_main.tr_no = txt_tr_no.Text;
+            petty_cash_main.tr_no = txt_tr_no.Text;
             if (!string.IsNullOrWhiteSpace(txt_tran_date.Text))
             {
-                journal_main.tr_date = Convert.ToDateTime(txt_tran_date.Text);
+                petty_cash_main.tr_date = Convert.ToDateTime(txt_tran_date.Text);
             }
-            journal_main.total_amount = Convert.ToDecimal(txt_total_amount.Text);
+            petty_cash_main.total_amount = Convert.ToDecimal(txt_total_amount.Text);
             if (txtid.Text == "")
             {
-                vm.petty_cash_main_tbl.Add(journal_main);
+                vm.petty_cash_main_tbl.Add(petty_cash_main);
             }
             vm.SaveChanges();
-            var delete_record = vm.petty_cash_tran_tbl.Where(r=>r.petty_cash_main_id==journal_main.id);
+            var delete_record = vm.petty_cash_tran_tbl.Where(r=>r.petty_cash_main_id==petty_cash_main.id);
             if (delete_record != null)
             {
                 vm.petty_cash_tran_tbl.RemoveRange(delete_record);
@@ -140,19 +140,19 @@ namespace GalnoTix.UserSide
                 t.perticular = r.perticular;
                 t.status = r.status;
                 t.insert_date = DateTime.Now;
-                t.petty_cash_main_id = journal_main.id;
+                t.petty_cash_main_id = petty_cash_main.id;
                 vm.petty_cash_tran_tbl.Add(t);
             }
             vm.SaveChanges();
             List<ledger_tran_tbl> ledgerlist = new List<ledger_tran_tbl>();
-            ledgerlist.Add(PropGetSet.InsertLedgerList(18, 3, journal_main.total_amount, System.Convert.ToString(journal_main.tr_no), "", journal_main.tr_date, null, journal_main.id, false, "", 1, "", Convert.ToDecimal(0)));
-            ledgerlist.Add(PropGetSet.InsertLedgerList(18, 25, journal_main.total_amount, System.Convert.ToString(journal_main.tr_no), "", journal_main.tr_date, null, journal_main.id, true, "", 1, "", Convert.ToDecimal(0)));
-            PropGetSet.LedgerEntry(18, ledgerlist, journal_main.id);
+            ledgerlist.Add(PropGetSet.InsertLedgerList((long)EnumPetty_cash_CR_DR.petty_cash_DR, 3, petty_cash_main.total_amount, System.Convert.ToString(petty_cash_main.tr_no), "", petty_cash_main.tr_date, null, petty_cash_main.id, false, "", 1, "", Convert.ToDecimal(0)));
+            ledgerlist.Add(PropGetSet.InsertLedgerList((long)EnumPetty_cash_CR_DR.petty_cash_DR, 25, petty_cash_main.total_amount, System.Convert.ToString(petty_cash_main.tr_no), "", petty_cash_main.tr_date, null, petty_cash_main.id, true, "", 1, "", Convert.ToDecimal(0)));
+            PropGetSet.LedgerEntry((long)EnumPetty_cash_CR_DR.petty_cash_DR, ledgerlist, petty_cash_main.id);
             vm.SaveChanges();
             System.Windows.MessageBox.Show("Transaction Saved Successfully");
             clearMasterPage();
             txt_tran_date.Focus();
-            PrintInvoiceSetting.PrintReport(Convert.ToString(journal_main.id), "PettyCash",false,"","");
+            PrintInvoiceSetting.PrintReport(Convert.ToString(petty_cash_main.id), "PettyCash",false,"","");
         }
 
         private void clearMasterPage()

@@ -217,19 +217,19 @@ namespace GalnoTix.UserSide
 
         private void hypAddNewItem_Click(object sender, RoutedEventArgs e)
         {
-            var _obj = new Popup.PopupItemMaster(string.Empty);
-            _obj.ShowDialog();
-            var _item = vm.item_master_tbl.FirstOrDefault(i => i.id == PropGetSet.Item_master_id);
-            if (_item != null)
+            var popup = new Popup.PopupItemMaster(string.Empty);
+            popup.ShowDialog();
+            var item = vm.item_master_tbl.FirstOrDefault(i => i.id == PropGetSet.Item_master_id);
+            if (item != null)
             {
                 ReloadAllCmbForStock();
                 // The new item's Uid is only written into the stock box when that box is the Uid
                 // field.
                 if (txtStock[uidboxnumber].Name == "Uid")
                 {
-                    txtStock[uidboxnumber].Text = _item.Uid;
+                    txtStock[uidboxnumber].Text = item.Uid;
                 }
-                fillSingleItemStock(_item.Uid);
+                fillSingleItemStock(item.Uid);
             }
             // The shared popup values are reset so the next popup or lookup does not pick up this
             // item or account.
@@ -242,16 +242,16 @@ namespace GalnoTix.UserSide
 
         private void hypAddNewAccount_Click(object sender, RoutedEventArgs e)
         {
-            var _obj = new Popup.PopupSupplierAccount(string.Empty);
-            _obj.ShowDialog();
-            var _data = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
-            if (_data != null)
+            var popup = new Popup.PopupSupplierAccount(string.Empty);
+            popup.ShowDialog();
+            var account = vm.vw_ac_account_master.FirstOrDefault(r => r.id == PropGetSet.Account_Id);
+            if (account != null)
             {
                 loadAccountandGodown();
                 // Selecting the new account goes through the same detach and reattach step as the
                 // mirrored combos.
                 cmb_account.SelectionChanged -= cmb_account_no_SelectionChanged;
-                cmb_account.SelectedValue = _data.id;
+                cmb_account.SelectedValue = account.id;
                 cmb_account.SelectionChanged += cmb_account_no_SelectionChanged;
             }
             // The account id and caller flag are cleared after use for the same reason.
@@ -284,7 +284,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var val = cmb_account_no.SelectedValue;
             // Text that matches no list entry is cleared, and the user is offered the add-account
             // popup. FromMain is set to 1 before that popup is opened from here.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -301,7 +300,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var val = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";
@@ -316,11 +314,11 @@ namespace GalnoTix.UserSide
 
         private void btn_view_Click(object sender, RoutedEventArgs e)
         {
-            var _obj = new Popup.Popup_Purchase_master_view_grid();
+            var popup = new Popup.Popup_Purchase_master_view_grid();
             // A new context is created before the picker opens, so view() reads the bill from
             // fresh data instead of entities cached earlier.
             vm = new KDEDBContext(PropGetSet.Server);
-            _obj.ShowDialog();
+            popup.ShowDialog();
             view();
         }
 
@@ -345,69 +343,66 @@ namespace GalnoTix.UserSide
             grdrStockReload();
 
             if (txtid.Text == "") return;
-            var _obj = vm.purchase_tran_main_tbl.FirstOrDefault(r => r.id == PropGetSet.Purchase_tran_main_id);
-            if (_obj != null)
+            var purchase_main = vm.purchase_tran_main_tbl.FirstOrDefault(r => r.id == PropGetSet.Purchase_tran_main_id);
+            if (purchase_main != null)
             {
                 // The all-account box is checked and its handler run before the saved account is
                 // selected below.
                 chkAllAccount.IsChecked = true;
                 chkAllAccount_Checked(null, null);
 
-                txt_tr_no.Text = _obj.tr_no;
-                txt_ref_no.Text = _obj.ref_no;
-                txt_tran_date.Text = Convert.ToString(_obj.tr_date);
-                cmb_account.SelectedValue = _obj.account_id;
-                cmb_godown.SelectedValue = _obj.godown_id;
-                txt_order_no.Text = _obj.order_no;
-                txt_order_date.Text = Convert.ToString(_obj.order_date);
-                txt_dc_no.Text = _obj.dc_no;
-                txt_dc_date.Text = Convert.ToString(_obj.dc_date);
-                txt_quatation_no.Text = _obj.quatation_no;
-                txt_quatation_date.Text = Convert.ToString(_obj.quatation_date);
-                txt_cash_paid.Text = Convert.ToString(_obj.cash_paid);
-                txt_due_date.Text = Convert.ToString(_obj.due_date);
-                chk_manual.IsChecked = _obj.is_manual;
-                txt_round_off.Text = Convert.ToString(_obj.round_off);
-                chkIncGST.IsChecked = Convert.ToBoolean(_obj.incGST);
+                txt_tr_no.Text = purchase_main.tr_no;
+                txt_ref_no.Text = purchase_main.ref_no;
+                txt_tran_date.Text = Convert.ToString(purchase_main.tr_date);
+                cmb_account.SelectedValue = purchase_main.account_id;
+                cmb_godown.SelectedValue = purchase_main.godown_id;
+                txt_order_no.Text = purchase_main.order_no;
+                txt_order_date.Text = Convert.ToString(purchase_main.order_date);
+                txt_dc_no.Text = purchase_main.dc_no;
+                txt_dc_date.Text = Convert.ToString(purchase_main.dc_date);
+                txt_quatation_no.Text = purchase_main.quatation_no;
+                txt_quatation_date.Text = Convert.ToString(purchase_main.quatation_date);
+                txt_cash_paid.Text = Convert.ToString(purchase_main.cash_paid);
+                txt_due_date.Text = Convert.ToString(purchase_main.due_date);
+                chk_manual.IsChecked = purchase_main.is_manual;
+                txt_round_off.Text = Convert.ToString(purchase_main.round_off);
+                chkIncGST.IsChecked = Convert.ToBoolean(purchase_main.incGST);
             }
-
-            // The id is held as a nullable long so the queries below compare against it.
-            var main = new { id = (long?)PropGetSet.Purchase_tran_main_id };
 
             // Rows with status 1 belong to the first charge grid and rows with status 2 to the
             // second, the same split used when charges are added.
-            foreach (var _obj1 in vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == main.id && r.status == Convert.ToInt64(1)).ToList())
+            foreach (var tax in vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == PropGetSet.Purchase_tran_main_id && r.status == Convert.ToInt64(1)).ToList())
             {
-                var _obj2 = new vw_purchase_taxes_tran_tbl();
+                var perticular = new vw_purchase_taxes_tran_tbl();
                 // The database id is stored as text because new rows added on this screen use GUID
                 // strings as ids.
-                _obj2.id = Convert.ToString(_obj1.id);
-                _obj2.percent = _obj1.percent;
-                _obj2.perticular = _obj1.perticular;
-                _obj2.perticular_on = _obj1.perticular_on;
-                _obj2.amount = _obj1.amount;
-                _obj2.plusminus = _obj1.plusminus;
-                perticular_tran_list.Add(_obj2);
+                perticular.id = Convert.ToString(tax.id);
+                perticular.percent = tax.percent;
+                perticular.perticular = tax.perticular;
+                perticular.perticular_on = tax.perticular_on;
+                perticular.amount = tax.amount;
+                perticular.plusminus = tax.plusminus;
+                perticular_tran_list.Add(perticular);
 
             }
             datagrid_perticular.ItemsSource = perticular_tran_list;
 
-            foreach (var _obj1 in vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == main.id && r.status == Convert.ToInt64(2)).ToList())
+            foreach (var tax in vm.purchase_taxes_tran_tbl.Where(r => r.purchase_master_id == PropGetSet.Purchase_tran_main_id && r.status == Convert.ToInt64(2)).ToList())
             {
-                var _obj2 = new vw_purchase_taxes_tran_tbl();
-                _obj2.id = Convert.ToString(_obj1.id);
-                _obj2.percent = _obj1.percent;
-                _obj2.perticular = _obj1.perticular;
-                _obj2.perticular_on = _obj1.perticular_on;
-                _obj2.amount = _obj1.amount;
-                _obj2.plusminus = _obj1.plusminus;
-                perticular_tran_list1.Add(_obj2);
+                var perticular = new vw_purchase_taxes_tran_tbl();
+                perticular.id = Convert.ToString(tax.id);
+                perticular.percent = tax.percent;
+                perticular.perticular = tax.perticular;
+                perticular.perticular_on = tax.perticular_on;
+                perticular.amount = tax.amount;
+                perticular.plusminus = tax.plusminus;
+                perticular_tran_list1.Add(perticular);
 
             }
 
             datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
-            purchase_additional_info = vm.purchase_Additional_info_tbl.FirstOrDefault(r => r.purchase_master_id == main.id);
+            purchase_additional_info = vm.purchase_Additional_info_tbl.FirstOrDefault(r => r.purchase_master_id == PropGetSet.Purchase_tran_main_id);
 
             // Totals are recalculated only after both charge lists are filled.
             calculate();
@@ -424,8 +419,8 @@ namespace GalnoTix.UserSide
                 {
                     // The amount in words printed on the bill comes from the gross amount field.
                     // Printing is skipped until a saved bill is loaded into txtid.
-                    string txt = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                    PrintInvoiceSetting.PrintReport(txtid.Text, "purchase", true, lblBalance.Content.ToString(), txt);
+                    string amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                    PrintInvoiceSetting.PrintReport(txtid.Text, "purchase", true, lblBalance.Content.ToString(), amount_word);
                 }
             }
             if (_isControl && Key.F == e.Key)
@@ -487,46 +482,46 @@ namespace GalnoTix.UserSide
                 MessageBox.Show("Enter Valid Perticular");
                 return;
             }
-            var _obj1 = new vw_purchase_taxes_tran_tbl();
+            var perticular = new vw_purchase_taxes_tran_tbl();
             // A blank hidden id means a new row gets a fresh GUID. Otherwise the row being edited
             // is removed from its list and replaced by a new object with a new GUID, so an edited
             // row moves to the end of its grid.
             if (txt_hid_perticular.Text == "")
             {
-                _obj1.id = Guid.NewGuid().ToString();
+                perticular.id = Guid.NewGuid().ToString();
             }
             else
             {
                 var id = txt_hid_perticular.Text.ToString();
                 if (txt_tax.Text == "1")
                 {
-                    _obj1 = perticular_tran_list.FirstOrDefault(r => r.id == id);
-                    perticular_tran_list.Remove(_obj1);
+                    perticular = perticular_tran_list.FirstOrDefault(r => r.id == id);
+                    perticular_tran_list.Remove(perticular);
                 }
                 else
                 {
-                    _obj1 = perticular_tran_list1.FirstOrDefault(r => r.id == id);
-                    perticular_tran_list1.Remove(_obj1);
+                    perticular = perticular_tran_list1.FirstOrDefault(r => r.id == id);
+                    perticular_tran_list1.Remove(perticular);
                 }
-                _obj1 = new vw_purchase_taxes_tran_tbl();
-                _obj1.id = Guid.NewGuid().ToString();
+                perticular = new vw_purchase_taxes_tran_tbl();
+                perticular.id = Guid.NewGuid().ToString();
             }
-            _obj1.perticular_on = cmb_on.Text;
+            perticular.perticular_on = cmb_on.Text;
             // A nonzero percent takes priority and the fixed amount is set to 0. Only when the
             // percent is empty or zero is txt_amount read as a fixed amount.
             if (!string.IsNullOrEmpty(txt_per.Text) && Convert.ToDecimal(txt_per.Text) != 0)
             {
-                _obj1.amount = 0;
-                _obj1.percent = Convert.ToDecimal(txt_per.Text);
+                perticular.amount = 0;
+                perticular.percent = Convert.ToDecimal(txt_per.Text);
             }
             else
             {
-                _obj1.percent = 0;
-                _obj1.amount = Convert.ToDecimal(txt_amount.Text);
+                perticular.percent = 0;
+                perticular.amount = Convert.ToDecimal(txt_amount.Text);
             }
 
-            _obj1.plusminus = cmb_plusminus.Text;
-            _obj1.perticular = cmb_perticular.Text;
+            perticular.plusminus = cmb_plusminus.Text;
+            perticular.perticular = cmb_perticular.Text;
             // A txt_tax value of "1" means the first charge list, which loadTaxes(1) opened. Any
             // other value goes to the second list.
             if (txt_tax.Text == "1")
@@ -536,27 +531,27 @@ namespace GalnoTix.UserSide
                 // 50.
                 if (cmb_on.SelectedIndex == 0)
                 {
-                    if (_obj1.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_total_amount.Text))
                         {
                             txt_total_amount.Text = "0";
                         }
-                        _obj1.amount = Convert.ToDecimal(txt_total_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_total_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
                     }
                 }
                 else if (cmb_on.SelectedIndex == 1)
                 {
-                    if (_obj1.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         {
                             txt_net_amount.Text = "0";
                         }
-                        _obj1.amount = Convert.ToDecimal(txt_net_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_net_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
                     }
                 }
-                perticular_tran_list.Add(_obj1);
+                perticular_tran_list.Add(perticular);
                 Load_Perticular();
                 datagrid_perticular.PreviewKeyDown += Datagrid_perticular_PreviewKeyDown;
             }
@@ -566,17 +561,17 @@ namespace GalnoTix.UserSide
                 // "on" choice, a percent row keeps amount 0 and carries only its percent.
                 if (cmb_on.SelectedIndex == 1)
                 {
-                    if (_obj1.percent != 0)
+                    if (perticular.percent != 0)
                     {
                         if (string.IsNullOrWhiteSpace(txt_net_amount.Text))
                         {
                             txt_net_amount.Text = "0";
                         }
-                        _obj1.amount = Convert.ToDecimal(txt_net_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
+                        perticular.amount = Convert.ToDecimal(txt_net_amount.Text) * (Convert.ToDecimal(txt_per.Text)) / 100;
                     }
                 }
                 
-                perticular_tran_list1.Add(_obj1);
+                perticular_tran_list1.Add(perticular);
                 Load_Perticular1();
                 datagrid_perticular_1.PreviewKeyDown += Datagrid_perticular_1_PreviewKeyDown;
                 // Adding a charge to the second list always clears the include-GST box.

@@ -21,13 +21,13 @@ namespace GalnoTix.UserSide
             // Null means the popup closed without a selection.
             if (PropGetSet.DC_ids == null)
                 return;
-            foreach (long item in PropGetSet.DC_ids)
+            foreach (long DC_id in PropGetSet.DC_ids)
             {
                 count++;
                 // A challan that already has lines on this bill was pulled before, so its taxes and
                 // charges are not added again below.
-                bool already_pulled = purchase.Exists(r => r.DC_master_id == item);
-                var results1 = vm.DC_tran_tbl.Where(r => r.DC_master_id == item).ToList();
+                bool already_pulled = purchase.Exists(r => r.DC_master_id == DC_id);
+                var results1 = vm.DC_tran_tbl.Where(r => r.DC_master_id == DC_id).ToList();
                 foreach (var v in results1)
                 {
                     purchase_tran_tbl purchasetran = new purchase_tran_tbl();
@@ -69,7 +69,7 @@ namespace GalnoTix.UserSide
                         }
                 }
 
-                var results2 = vm.vw_DC_tran.Where(r => r.DC_master_id == item).ToList();
+                var results2 = vm.vw_DC_tran.Where(r => r.DC_master_id == DC_id).ToList();
                 foreach (var v in results2)
                 {
                     vw_purchase_tran purchasetran = new vw_purchase_tran();
@@ -107,7 +107,7 @@ namespace GalnoTix.UserSide
                 // taxes and charges but leave account, godown and dates as set by the first.
                 if (count == 1)
                 {
-                    var main = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == item);
+                    var main = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == DC_id);
 
                     if (main != null)
                     {
@@ -124,7 +124,7 @@ namespace GalnoTix.UserSide
 
                 // Status 1 rows fill the first particulars grid and status 2 rows the second; both
                 // lists accumulate across every selected challan.
-                var results3 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 1 && !already_pulled).ToList();
+                var results3 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == DC_id && r.status == 1 && !already_pulled).ToList();
                 foreach (var v in results3)
                 {
                     vw_purchase_taxes_tran_tbl dummy_item = new vw_purchase_taxes_tran_tbl();
@@ -138,7 +138,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular.ItemsSource = perticular_tran_list;
 
-                var results4 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == item && r.status == 2 && !already_pulled).ToList();
+                var results4 = vm.DC_taxes_tran_tbl.Where(r => r.DC_master_id == DC_id && r.status == 2 && !already_pulled).ToList();
                 foreach (var v in results4)
                 {
                     vw_purchase_taxes_tran_tbl dummy_item = new vw_purchase_taxes_tran_tbl();
@@ -152,7 +152,7 @@ namespace GalnoTix.UserSide
                 }
                 datagrid_perticular_1.ItemsSource = perticular_tran_list1;
 
-                var results5 = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == item);
+                var results5 = vm.DC_Additional_info_tbl.FirstOrDefault(r => r.DC_master_id == DC_id);
 
                 // Kept when it already exists so values entered before the pull are overwritten
                 // field by field, not discarded as a whole.
@@ -163,7 +163,7 @@ namespace GalnoTix.UserSide
                 // Each challan copies its additional info over the same object, so the last
                 // challan's values end up on the bill.
                 PropGetSet.CopyPropertyValues(results5, purchase_additional_info);
-                DC_ids.Add(item);
+                DC_ids.Add(DC_id);
             }
             // Totals are recalculated once after all challans are merged, then the shared id list
             // is emptied so the next pull starts fresh.

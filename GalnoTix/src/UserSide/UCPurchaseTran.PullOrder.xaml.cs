@@ -39,8 +39,8 @@ namespace GalnoTix.UserSide
 
                 foreach (var item in PO_tran)
                 {
-                    purchase_tran_tbl db = new purchase_tran_tbl();
-                    PropGetSet.CopyPropertyValues(item, db);
+                    purchase_tran_tbl purchasetran = new purchase_tran_tbl();
+                    PropGetSet.CopyPropertyValues(item, purchasetran);
                     // A null remaining quantity means nothing has been received yet, so the full
                     // ordered quantity counts as remaining; a positive remaining quantity replaces
                     // the copied quantity on the bill row.
@@ -49,9 +49,9 @@ namespace GalnoTix.UserSide
                     else
                     {
                         if (Convert.ToDecimal(item.remaining_qty) > 0)
-                            db.Qty = item.remaining_qty;
+                            purchasetran.Qty = item.remaining_qty;
                     }
-                    db.PO_tran_id = item.id;
+                    purchasetran.PO_tran_id = item.id;
                     long max_id = 0;
                     try
                     {
@@ -66,15 +66,15 @@ namespace GalnoTix.UserSide
                     // The new id is the current table maximum plus the largest id already in the
                     // list plus one, so rows added in this session get distinct ids before saving;
                     // with max 40 and list ids up to 2, the next row gets 43.
-                    db.id = max_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
+                    purchasetran.id = max_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     // Only order lines with quantity and remaining quantity above zero are taken,
                     // and a line already pulled by PO_tran_id is never added twice when the same
                     // order is pulled again.
                     if (Convert.ToDecimal(item.Qty) > 0 && Convert.ToDecimal(item.remaining_qty) > 0 && !purchase.Exists(r=> r.PO_tran_id == item.id))
                     {
-                        db = (purchase_tran_tbl)PropGetSet.
-                        Populate_total_for_item(db, db.Pur_Rate);
-                        purchase.Add(db);
+                        purchasetran = (purchase_tran_tbl)PropGetSet.
+                        Populate_total_for_item(purchasetran, purchasetran.Pur_Rate);
+                        purchase.Add(purchasetran);
                     }
 
 
@@ -87,17 +87,17 @@ namespace GalnoTix.UserSide
 
                 foreach (var item in PO_tran_1)
                 {
-                    vw_purchase_tran db = new vw_purchase_tran();
-                    PropGetSet.CopyPropertyValues(item, db);
+                    vw_purchase_tran purchasetran = new vw_purchase_tran();
+                    PropGetSet.CopyPropertyValues(item, purchasetran);
                     if (item.remaining_qty == null)
                         item.remaining_qty = item.Qty;
                     else
                     {
                         if (Convert.ToDecimal(item.remaining_qty) > 0)
-                            db.Qty = item.remaining_qty;
+                            purchasetran.Qty = item.remaining_qty;
                     }
 
-                    db.PO_tran_id = item.id;
+                    purchasetran.PO_tran_id = item.id;
                     long max_id = 0;
                     try
                     {
@@ -109,15 +109,15 @@ namespace GalnoTix.UserSide
                     }
                     // The view list gets its id the same way as the table rows, from the view's
                     // maximum plus the largest id already in vw_purchase.
-                    db.id = max_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
+                    purchasetran.id = max_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
 
 
 
                     if (Convert.ToDecimal(item.Qty) > 0 && Convert.ToDecimal(item.remaining_qty) > 0 && !vw_purchase.Exists(r => r.PO_tran_id == item.id))
                     {
-                        db = (vw_purchase_tran)PropGetSet.
-                        Populate_total_for_item(db, db.Pur_Rate);
-                        vw_purchase.Add(db);
+                        purchasetran = (vw_purchase_tran)PropGetSet.
+                        Populate_total_for_item(purchasetran, purchasetran.Pur_Rate);
+                        vw_purchase.Add(purchasetran);
                     }
 
 

@@ -22,15 +22,15 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            object dc = datagrid_perticular.SelectedItem;
+            object selected = datagrid_perticular.SelectedItem;
 
-            if (dc == null)
+            if (selected == null)
             {
                 
                 return;
             }
 
-            String ID = (dc as vw_purchase_taxes_tran_tbl).id.ToString();
+            String ID = (selected as vw_purchase_taxes_tran_tbl).id.ToString();
 
             if (ID == "")
             {
@@ -78,15 +78,15 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            object dc = datagrid_perticular_1.SelectedItem;
+            object selected = datagrid_perticular_1.SelectedItem;
 
-            if (dc == null)
+            if (selected == null)
             {
 
                 return;
             }
 
-            String ID = (dc as vw_purchase_taxes_tran_tbl).id.ToString();
+            String ID = (selected as vw_purchase_taxes_tran_tbl).id.ToString();
 
             if (ID == "")
             {
@@ -153,9 +153,8 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            foreach (long ids in PropGetSet.QC_ids)
+            foreach (long QC_id in PropGetSet.QC_ids)
             {
-                var QC_id = ids;
                 
                 QC_Count = QC_Count + 1;
                 // A QC order that already has lines on this bill was pulled before, so its tax
@@ -165,9 +164,9 @@ namespace GalnoTix.UserSide
 
                 foreach (QC_tran_tbl QC_tran in QC_tran_List)
                 {
-                    var pr_tran = new purchase_tran_tbl();
+                    var purchasetran = new purchase_tran_tbl();
 
-                    PropGetSet.CopyPropertyValues(QC_tran, pr_tran);
+                    PropGetSet.CopyPropertyValues(QC_tran, purchasetran);
 
                     // A null remaining quantity means the QC line was never partly consumed, so it
                     // is set to the full Qty; the copied Qty already holds that value. Otherwise a
@@ -180,11 +179,11 @@ namespace GalnoTix.UserSide
                     {
                         if (QC_tran.remaining_qty > 0)
                         {
-                            pr_tran.Qty = QC_tran.remaining_qty;
+                            purchasetran.Qty = QC_tran.remaining_qty;
                         }
                     }
 
-                    pr_tran.QC_tran_id = QC_tran.id;
+                    purchasetran.QC_tran_id = QC_tran.id;
 
 
 
@@ -192,17 +191,17 @@ namespace GalnoTix.UserSide
                     // pending list plus one, so lines added in this pull do not collide; for
                     // example a max of 40 with pending ids up to 2 gives 43. Max throws on an empty
                     // table, which the catch turns into a start from 0.
-                    long item_id = 0;
+                    long max_id = 0;
                     try
                     {
-                        item_id = vm.purchase_tran_tbl.Max(r => r.id);
+                        max_id = vm.purchase_tran_tbl.Max(r => r.id);
                     }
                     catch (Exception)
                     {
-                        item_id = 0;
+                        max_id = 0;
                     }
 
-                    pr_tran.id = item_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
+                    purchasetran.id = max_id + (purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     // Only lines with both a positive Qty and a positive remainder are added. The
                     // Exists check on QC_tran_id stops the same QC line from being added twice
                     // when a QC order is pulled again.
@@ -210,8 +209,8 @@ namespace GalnoTix.UserSide
                     {
                         if (purchase.Exists(r => r.QC_tran_id == QC_tran.id) == false)
                         {
-                            pr_tran = PropGetSet.Populate_total_for_item(pr_tran, pr_tran.Pur_Rate);
-                            purchase.Add(pr_tran);
+                            purchasetran = PropGetSet.Populate_total_for_item(purchasetran, purchasetran.Pur_Rate);
+                            purchase.Add(purchasetran);
                         }
                     }
 
@@ -224,9 +223,9 @@ namespace GalnoTix.UserSide
 
                 foreach (vw_QC_tran QC_tran in vw_QC_tran_List)
                 {
-                    var pr_tran = new vw_purchase_tran();
+                    var purchasetran = new vw_purchase_tran();
 
-                    PropGetSet.CopyPropertyValues(QC_tran, pr_tran);
+                    PropGetSet.CopyPropertyValues(QC_tran, purchasetran);
 
                     if (QC_tran.remaining_qty == null)
                     {
@@ -236,31 +235,31 @@ namespace GalnoTix.UserSide
                     {
                         if (QC_tran.remaining_qty > 0)
                         {
-                            pr_tran.Qty = QC_tran.remaining_qty;
+                            purchasetran.Qty = QC_tran.remaining_qty;
                         }
                     }
 
-                    pr_tran.QC_tran_id = QC_tran.id;
+                    purchasetran.QC_tran_id = QC_tran.id;
 
 
 
-                    long item_id = 0;
+                    long max_id = 0;
                     try
                     {
-                        item_id = vm.vw_purchase_tran.Max(r => r.id);
+                        max_id = vm.vw_purchase_tran.Max(r => r.id);
                     }
                     catch (Exception)
                     {
-                        item_id = 0;
+                        max_id = 0;
                     }
 
-                    pr_tran.id = item_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
+                    purchasetran.id = max_id + (vw_purchase.Max(r => (long?)r.id) ?? 0) + 1;
                     if (QC_tran.Qty > 0 && QC_tran.remaining_qty > 0)
                     {
                         if (vw_purchase.Exists(r => r.QC_tran_id == QC_tran.id) == false)
                         {
-                            pr_tran = PropGetSet.Populate_total_for_item(pr_tran, pr_tran.Pur_Rate);
-                            vw_purchase.Add(pr_tran);
+                            purchasetran = PropGetSet.Populate_total_for_item(purchasetran, purchasetran.Pur_Rate);
+                            vw_purchase.Add(purchasetran);
                         }
                     }
 

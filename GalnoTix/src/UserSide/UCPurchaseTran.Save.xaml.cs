@@ -147,7 +147,7 @@ namespace GalnoTix.UserSide
 
             #region Transaction
 
-            long? item_id = 0;
+            long? last_id = 0;
             bool need_QC_DC_status = false;
             DC_ids = new List<long>();
             QC_ids = new List<long>();
@@ -162,50 +162,48 @@ namespace GalnoTix.UserSide
                     // Rows are expected to arrive grouped by note; a new master id starts a fresh
                     // group, is recorded for the recount below, and clears the open flag left by
                     // the previous note.
-                    if (item.DC_master_id != item_id)
+                    if (item.DC_master_id != last_id)
                     {
                         DC_ids.Add(Convert.ToInt64(item.DC_master_id));
                         need_QC_DC_status = false;
-                        item_id = item.DC_master_id;
+                        last_id = item.DC_master_id;
                     }
 
                     // Quantity already drawn from this delivery-note line by other saved purchase
                     // invoices, excluding this invoice's own stored lines; a sum over no rows gives
                     // null, which is reset to zero below.
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.DC_tran_id == item.DC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
+                    decimal? other_qty = vm.purchase_tran_tbl.Where(r => ((r.DC_tran_id == item.DC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
                     // Quantity drawn by every line of the invoice being saved, this row included,
                     // so a note line split across several invoice rows is counted once in total.
-                    decimal? target1 = purchase.Where(r => ((r.DC_tran_id == item.DC_tran_id))).Sum(r => r.Qty);
+                    decimal? this_qty = purchase.Where(r => ((r.DC_tran_id == item.DC_tran_id))).Sum(r => r.Qty);
 
-                    DC_tran_tbl target3 = vm.DC_tran_tbl.FirstOrDefault(r => r.id == item.DC_tran_id);
+                    DC_tran_tbl source_line = vm.DC_tran_tbl.FirstOrDefault(r => r.id == item.DC_tran_id);
 
-                    if (target3 != null)
+                    if (source_line != null)
                     {
-                        if (target == null)
-                            target = 0;
-                        if (target1 == null)
-                            target1 = 0;
+                        if (other_qty == null)
+                            other_qty = 0;
+                        if (this_qty == null)
+                            this_qty = 0;
                         // Example: note line Qty 100, other invoices took 30, this invoice takes
                         // 50, so remaining_qty becomes 20 and the note stays open.
-                        target3.remaining_qty = target3.Qty - (target + target1);
-                        if (target3.remaining_qty > 0)
+                        source_line.remaining_qty = source_line.Qty - (other_qty + this_qty);
+                        if (source_line.remaining_qty > 0)
                         {
-                            DC_tran_main_tbl DC_Main = DC_main;
-                            if (DC_Main != null)
+                            if (DC_main != null)
                             {
-                                DC_Main.status = 0;
-                                DC_Main.remaining_qty = 1;
+                                DC_main.status = 0;
+                                DC_main.remaining_qty = 1;
                                 need_QC_DC_status = true;
                             }
                         }
                         else
                         {
-                            DC_tran_main_tbl DC_Main = DC_main;
-                            DC_Main.status = 0;
+                            DC_main.status = 0;
                             // Once any line of this note was found still open, a later fully used
                             // line must not mark the whole note closed.
                             if (!(need_QC_DC_status))
-                                DC_Main.remaining_qty = 0;
+                                DC_main.remaining_qty = 0;
                         }
 
                     }
@@ -217,10 +215,10 @@ namespace GalnoTix.UserSide
             // The per-row flags above depend on row order, so after saving, each touched note is
             // settled again from the stored lines: open if any of its lines still has quantity
             // left, closed otherwise.
-            foreach (long po in DC_ids)
+            foreach (long DC_id in DC_ids)
             {
-                DC_tran_main_tbl DC_main = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == po);
-                if (vm.DC_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.DC_master_id == po)))) > 0)
+                DC_tran_main_tbl DC_main = vm.DC_tran_main_tbl.FirstOrDefault(r => r.id == DC_id);
+                if (vm.DC_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.DC_master_id == DC_id)))) > 0)
                 {
 
                     if (DC_main != null)
@@ -239,7 +237,7 @@ namespace GalnoTix.UserSide
             }
 
             //QC
-            item_id = 0;
+            last_id = 0;
             need_QC_DC_status = false;
             foreach (var item in purchase)
             {
@@ -248,25 +246,25 @@ namespace GalnoTix.UserSide
                 {
                     QC_tran_main_tbl QCmain = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == item.QC_master_id);
 
-                    if (item.QC_master_id != item_id)
+                    if (item.QC_master_id != last_id)
                     {
                         QC_ids.Add(Convert.ToInt64(item.QC_master_id));
                         need_QC_DC_status = false;
-                        item_id = item.QC_master_id;
+                        last_id = item.QC_master_id;
                     }
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.QC_tran_id == item.QC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
-                    decimal? target1 = purchase.Where(r => ((r.QC_tran_id == item.QC_tran_id))).Sum(r => r.Qty);
+                    decimal? other_qty = vm.purchase_tran_tbl.Where(r => ((r.QC_tran_id == item.QC_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
+                    decimal? this_qty = purchase.Where(r => ((r.QC_tran_id == item.QC_tran_id))).Sum(r => r.Qty);
 
-                    QC_tran_tbl target3 = vm.QC_tran_tbl.FirstOrDefault(r => r.id == item.QC_tran_id);
+                    QC_tran_tbl source_line = vm.QC_tran_tbl.FirstOrDefault(r => r.id == item.QC_tran_id);
 
-                    if (target3 != null)
+                    if (source_line != null)
                     {
-                        if (target == null)
-                            target = 0;
-                        if (target1 == null)
-                            target1 = 0;
-                        target3.remaining_qty = target3.Qty - (target + target1);
-                        if (target3.remaining_qty > 0)
+                        if (other_qty == null)
+                            other_qty = 0;
+                        if (this_qty == null)
+                            this_qty = 0;
+                        source_line.remaining_qty = source_line.Qty - (other_qty + this_qty);
+                        if (source_line.remaining_qty > 0)
                         {
                             if (QCmain != null)
                             {
@@ -285,10 +283,10 @@ namespace GalnoTix.UserSide
                 }
             }
             vm.SaveChanges();
-            foreach (long po in QC_ids)
+            foreach (long QC_id in QC_ids)
             {
-                QC_tran_main_tbl QC_MAIN = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == po);
-                if (vm.QC_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.QC_master_id == po)))) > 0)
+                QC_tran_main_tbl QC_MAIN = vm.QC_tran_main_tbl.FirstOrDefault(r => r.id == QC_id);
+                if (vm.QC_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.QC_master_id == QC_id)))) > 0)
                 {
 
                     if (QC_MAIN != null)
@@ -308,7 +306,7 @@ namespace GalnoTix.UserSide
 
             //PO
 
-            item_id = 0;
+            last_id = 0;
             need_QC_DC_status = false;
             foreach (var item in purchase)
             {
@@ -317,25 +315,25 @@ namespace GalnoTix.UserSide
                 {
                     PO_tran_main_tbl PO_main = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == item.PO_master_id);
 
-                    if (item.PO_master_id != item_id)
+                    if (item.PO_master_id != last_id)
                     {
                         PO_ids.Add(Convert.ToInt64(item.PO_master_id));
                         need_QC_DC_status = false;
-                        item_id = item.PO_master_id;
+                        last_id = item.PO_master_id;
                     }
-                    decimal? target = vm.purchase_tran_tbl.Where(r => ((r.PO_tran_id == item.PO_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
-                    decimal? target1 = purchase.Where(r => ((r.PO_tran_id == item.PO_tran_id))).Sum(r => r.Qty);
+                    decimal? other_qty = vm.purchase_tran_tbl.Where(r => ((r.PO_tran_id == item.PO_tran_id) && (r.purchase_master_id != purchase_main.id))).Sum(r => r.Qty);
+                    decimal? this_qty = purchase.Where(r => ((r.PO_tran_id == item.PO_tran_id))).Sum(r => r.Qty);
 
-                    PO_tran_tbl target3 = vm.PO_tran_tbl.FirstOrDefault(r => r.id == item.PO_tran_id);
+                    PO_tran_tbl source_line = vm.PO_tran_tbl.FirstOrDefault(r => r.id == item.PO_tran_id);
 
-                    if (target3 != null)
+                    if (source_line != null)
                     {
-                        if (target == null)
-                            target = 0;
-                        if (target1 == null)
-                            target1 = 0;
-                        target3.remaining_qty = target3.Qty - (target + target1);
-                        if (target3.remaining_qty > 0)
+                        if (other_qty == null)
+                            other_qty = 0;
+                        if (this_qty == null)
+                            this_qty = 0;
+                        source_line.remaining_qty = source_line.Qty - (other_qty + this_qty);
+                        if (source_line.remaining_qty > 0)
                         {
                             if (PO_main != null)
                             {
@@ -354,10 +352,10 @@ namespace GalnoTix.UserSide
                 }
             }
             vm.SaveChanges();
-            foreach (long po in PO_ids)
+            foreach (long PO_id in PO_ids)
             {
-                PO_tran_main_tbl PO_MAIN = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == po);
-                if (vm.PO_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.PO_master_id == po)))) > 0)
+                PO_tran_main_tbl PO_MAIN = vm.PO_tran_main_tbl.FirstOrDefault(r => r.id == PO_id);
+                if (vm.PO_tran_tbl.Count(r => ((r.remaining_qty > 0 && (r.PO_master_id == PO_id)))) > 0)
                 {
 
                     if (PO_MAIN != null)
@@ -382,9 +380,8 @@ namespace GalnoTix.UserSide
             vm.SaveChanges();
             foreach (var item in purchase)
             {
-                var idname = item.Name;
                 // The item's Uid is copied from the item master; the item is assumed to exist.
-                item.Uid = vm.item_master_tbl.FirstOrDefault(r => r.id == idname).Uid;
+                item.Uid = vm.item_master_tbl.FirstOrDefault(r => r.id == item.Name).Uid;
                 item.id = 0;
                 item.status = 1;
                 item.purchase_master_id = purchase_main.id;
@@ -435,7 +432,7 @@ namespace GalnoTix.UserSide
             }
             // Earlier stock for this invoice is deleted before fresh stock is created, so saving
             // an existing invoice again does not count its stock twice.
-            PropGetSet.DeleteStock(1, purchase_main.id, vm);   //////////////////////////////////Delete stock//////////
+            PropGetSet.DeleteStock((long)TransactionType.Purchase, purchase_main.id, vm);   //////////////////////////////////Delete stock//////////
 
             vm.SaveChanges();
             #endregion
@@ -460,7 +457,7 @@ namespace GalnoTix.UserSide
                 else
                     purchase_desc = purchase_desc + "\n" + stringdefination;
                 purchase_obj.purchase_master_id = purchase_main.id;
-                PropGetSet.CreateLederList(1, purchase_obj, ledger_list, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, stringdefination);
+                PropGetSet.CreateLederList((long)TransactionType.Purchase, purchase_obj, ledger_list, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, stringdefination);
 
                 // A line taken from a delivery note moves stock already recorded against that
                 // note, so its quantity is capped by what the note line's stock row still holds.
@@ -483,14 +480,14 @@ namespace GalnoTix.UserSide
                         }
                     }
                     purchase_obj.Qty = qty;
-                    PropGetSet.CreateStock(1, "Purchase ", purchase_obj.stock_tran_id, purchase_main, purchase_obj, 3, item.Pur_Rate);
+                    PropGetSet.CreateStock((long)TransactionType.Purchase, "Purchase ", purchase_obj.stock_tran_id, purchase_main, purchase_obj, 3, item.Pur_Rate);
 
                     // The stock row id is copied back to the grid row.
                     item.stock_tran_id = purchase_obj.stock_tran_id;
                 }
                 else
                 {
-                    PropGetSet.CreateStock(1, "Purchase ", purchase_obj.stock_tran_id, purchase_main, purchase_obj, 1, purchase_obj.Pur_Rate);
+                    PropGetSet.CreateStock((long)TransactionType.Purchase, "Purchase ", purchase_obj.stock_tran_id, purchase_main, purchase_obj, 1, purchase_obj.Pur_Rate);
                     item.stock_tran_id = purchase_obj.stock_tran_id;
 
                 }
@@ -507,11 +504,11 @@ namespace GalnoTix.UserSide
                 // Particulars post to fixed accounts 23 when added and 24 when deducted.
                 if (item.plusminus == "+")
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(1, 23, item.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true, "", 1));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, 23, item.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true, "", 1));
                 }
                 else
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(1, 24, item.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false, "", 1));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, 24, item.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false, "", 1));
                 }
             }
             #endregion
@@ -525,11 +522,11 @@ namespace GalnoTix.UserSide
                     ac_master_tbl ac_per = vm.ac_master_tbl.FirstOrDefault(r => r.Name == tran.perticular.Trim());
                     if (tran.plusminus == "+")
                     {
-                        ledger_list.Add(PropGetSet.InsertLedgerList(1, ac_per.id, tran.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true, "", 1));
+                        ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, ac_per.id, tran.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true, "", 1));
                     }
                     else
                     {
-                        ledger_list.Add(PropGetSet.InsertLedgerList(1, ac_per.id, tran.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false, "", 1));
+                        ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, ac_per.id, tran.amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false, "", 1));
                     }
                 }
             }
@@ -538,7 +535,7 @@ namespace GalnoTix.UserSide
 
             // The party is posted with the gross amount and a description listing each item and
             // quantity.
-            ledger_list.Add(PropGetSet.InsertLedgerList(1, purchase_main.account_id, purchase_main.gross_amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,false, purchase_desc,1));
+            ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, purchase_main.account_id, purchase_main.gross_amount, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,false, purchase_desc,1));
 
             #endregion
 
@@ -551,9 +548,9 @@ namespace GalnoTix.UserSide
             }
             else
             {
-                ledger_list.Add(PropGetSet.InsertLedgerList(1, 3, purchase_main.cash_paid, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,false,"",1));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, 3, purchase_main.cash_paid, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,false,"",1));
 
-                ledger_list.Add(PropGetSet.InsertLedgerList(1, purchase_main.account_id, purchase_main.cash_paid, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,true,"",1));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, purchase_main.account_id, purchase_main.cash_paid, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id,true,"",1));
 
             }
             #endregion
@@ -567,20 +564,20 @@ namespace GalnoTix.UserSide
             {
                 if (purchase_main.round_off > 0)
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(1, 22, purchase_main.round_off, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true,"",1));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, 22, purchase_main.round_off, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, true,"",1));
                 }
                 else
                 {
-                    ledger_list.Add(PropGetSet.InsertLedgerList(1, 22, purchase_main.round_off * -1, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false,"",1));
+                    ledger_list.Add(PropGetSet.InsertLedgerList((long)TransactionType.Purchase, 22, purchase_main.round_off * -1, purchase_main.tr_no, purchase_main.ref_no, purchase_main.tr_date, null, purchase_main.id, false,"",1));
                 }
             }
             #endregion
 
             //Ledger Code
-            PropGetSet.LedgerEntry(1, ledger_list, purchase_main.id);
+            PropGetSet.LedgerEntry((long)TransactionType.Purchase, ledger_list, purchase_main.id);
             // Stock rows and allocations left unused by this invoice are removed, only for this
             // invoice id.
-            PropGetSet.DeleteUnusedStock(1, purchase_main.id, vm);              //////////////////////////////////Delete unused stock in stock as well as allocation for this particular invoice id only//////////
+            PropGetSet.DeleteUnusedStock((long)TransactionType.Purchase, purchase_main.id, vm);              //////////////////////////////////Delete unused stock in stock as well as allocation for this particular invoice id only//////////
             vm.SaveChanges();
 
             #endregion

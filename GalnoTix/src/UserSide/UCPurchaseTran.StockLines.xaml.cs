@@ -24,16 +24,16 @@ namespace GalnoTix.UserSide
                     return;
                 purchase_tran_tbl itemStock;
                 vw_purchase_tran stkmasterNew;
-                KDEDBContext dc = new KDEDBContext(PropGetSet.Server);
-                String[,] RRR = new String[countCmbStockController, 2];
-                var wtdg = cboxStock[0].SelectedValue;
+                KDEDBContext db = new KDEDBContext(PropGetSet.Server);
+                String[,] cmbval = new String[countCmbStockController, 2];
+                var cmbid = cboxStock[0].SelectedValue;
 
                 //combobox
                 for (int i = 0; i < countCmbStockController; i++)
                 {
-                    wtdg = cboxStock[i].SelectedValue;
+                    cmbid = cboxStock[i].SelectedValue;
 
-                    if (cboxStock[i].Text != "" && wtdg == null)
+                    if (cboxStock[i].Text != "" && cmbid == null)
                     {
                         // An unknown item is never created silently. The user is offered the
                         // add-item screen, and the line is not added either way.
@@ -53,14 +53,14 @@ namespace GalnoTix.UserSide
                             // A location or store typed but not in the list is inserted as a new
                             // entry, and its returned id is used as the value. The flag then makes
                             // the combos reload so the new entry can be picked.
-                            RRR[i, 0] = (dc.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text)).ToString();
-                            RRR[i, 1] = cboxStock[i].Name;
+                            cmbval[i, 0] = (db.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text)).ToString();
+                            cmbval[i, 1] = cboxStock[i].Name;
                             flag_reloadpage_stock = true;
                         }
                         else if (cboxStock[i].Name == "godown")
                         {
-                            RRR[i, 0] = (dc.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text)).ToString();
-                            RRR[i, 1] = cboxStock[i].Name;
+                            cmbval[i, 0] = (db.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text)).ToString();
+                            cmbval[i, 1] = cboxStock[i].Name;
                             flag_reloadpage_stock = true;
                         }
                         else
@@ -73,8 +73,8 @@ namespace GalnoTix.UserSide
                     }
                     else
                     {
-                        RRR[i, 0] = Convert.ToString(wtdg);
-                        RRR[i, 1] = cboxStock[i].Name;
+                        cmbval[i, 0] = Convert.ToString(cmbid);
+                        cmbval[i, 1] = cboxStock[i].Name;
                     }
                 }
 
@@ -86,20 +86,20 @@ namespace GalnoTix.UserSide
                 {
                     itemStock = new purchase_tran_tbl();
                     stkmasterNew = new vw_purchase_tran();
-                    long ipinc = 0,ipinc1=0;
+                    long maxSaved = 0,maxPending=0;
                     if (vm.vw_purchase_tran.Count() != 0)
                     {
-                        ipinc = vm.vw_purchase_tran.Max(r => r.id);    
+                        maxSaved = vm.vw_purchase_tran.Max(r => r.id);
                     }
                     if(vw_purchase.Count()!=0)
                     {
-                        ipinc1 = vw_purchase.Max(r => r.id);
+                        maxPending = vw_purchase.Max(r => r.id);
                     }
                     // New ids continue past the highest id in both the saved view and the pending
                     // list, so a pending row never reuses a saved id. Example: saved max 40 and
                     // pending max 3 give 44. Because the two maxima are added rather than
                     // compared, ids can jump ahead.
-                    itemStock.id = ipinc + ipinc1 + 1;
+                    itemStock.id = maxSaved + maxPending + 1;
                     stkmasterNew.id = itemStock.id;
                 }
                 else
@@ -120,60 +120,60 @@ namespace GalnoTix.UserSide
 
                 foreach (PropertyInfo propertyItem in itemStock.GetType().GetProperties())
                 {
-                    string b = propertyItem.PropertyType.ToString();
+                    string type = propertyItem.PropertyType.ToString();
 
                     //Textbox
                     for (int i = 0; i < countTxtStockController; i++)
                     {
                         if (txtStock[i].Name == propertyItem.Name)
                         {
-                            if (b == "System.String" || b == "System.Nullable`1[System.String]")
+                            if (type == "System.String" || type == "System.Nullable`1[System.String]")
                             {
                                 propertyItem.SetValue(itemStock, txtStock[i].Text);
                                 stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text);
                             }
-                            if (b == "System.Nullable`1[System.UInt64]" || b == "System.UInt64")
+                            if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                             {
                                 // This branch and the Int64 one below write the table property
                                 // first and then the view property, looked up by the same name,
                                 // so both objects end up with the number. A non-numeric text
                                 // is turned away before this point.
-                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
-                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (UInt64)0 : Convert.ToUInt64(txtStock[i].Text));
+                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                             }
-                            if (b == "System.Nullable`1[System.Int64]" || b == "System.Int64")
+                            if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                             {
-                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
-                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (Int64)0 : Convert.ToInt64(txtStock[i].Text));
+                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
                             }
-                            if (b == "System.Nullable`1[System.Decimal]" || b == "System.Decimal")
+                            if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                             {
-                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? (decimal)0 : Convert.ToDecimal(txtStock[i].Text));
-                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? (decimal)0 : Convert.ToDecimal(txtStock[i].Text));
+                                propertyItem.SetValue(itemStock, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                stkmasterNew.GetType().GetProperties().FirstOrDefault(r => r.Name == propertyItem.Name).SetValue(stkmasterNew, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
                             }
                         }
                     }
 
                     //Combobox
-                    for (int i = 0; i < RRR.GetLength(0); i++)
+                    for (int i = 0; i < cmbval.GetLength(0); i++)
                     {
-                        if (RRR[i, 1] == propertyItem.Name)
+                        if (cmbval[i, 1] == propertyItem.Name)
                         {
-                            if (b == "System.String" || b == "System.Nullable`1[System.String]")
+                            if (type == "System.String" || type == "System.Nullable`1[System.String]")
                             {
-                                propertyItem.SetValue(itemStock, RRR[i, 0]);
+                                propertyItem.SetValue(itemStock, cmbval[i, 0]);
                             }
-                            if (b == "System.Nullable`1[System.UInt64]" || b == "System.UInt64")
+                            if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                             {
-                                propertyItem.SetValue(itemStock, RRR[i, 0] == "" ? (UInt64)0 : Convert.ToUInt64(RRR[i, 0]));
+                                propertyItem.SetValue(itemStock, cmbval[i, 0] == "" ? 0 : Convert.ToUInt64(cmbval[i, 0]));
                             }
-                            if (b == "System.Nullable`1[System.Int64]" || b == "System.Int64")
+                            if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                             {
-                                propertyItem.SetValue(itemStock, RRR[i, 0] == "" ? 0 : Convert.ToInt64(RRR[i, 0]));
+                                propertyItem.SetValue(itemStock, cmbval[i, 0] == "" ? 0 : Convert.ToInt64(cmbval[i, 0]));
                             }
-                            if (b == "System.Nullable`1[System.Decimal]" || b == "System.Decimal")
+                            if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                             {
-                                propertyItem.SetValue(itemStock, RRR[i, 0] == "" ? (decimal)0 : Convert.ToDecimal(RRR[i, 0]));
+                                propertyItem.SetValue(itemStock, cmbval[i, 0] == "" ? 0 : Convert.ToDecimal(cmbval[i, 0]));
                             }
                             // The display row always gets the combo's visible text, such as the
                             // item or location name, while the table row gets the selected value
@@ -235,7 +235,7 @@ namespace GalnoTix.UserSide
                 // itself is not saved here.
                 if (txtitemstockid.Text == "")
                 {                  
-                    dc.purchase_tran_tbl.Add(itemStock);
+                    db.purchase_tran_tbl.Add(itemStock);
                     purchase.Add(itemStock);                       
                     vw_purchase.Add(stkmasterNew);
                 }
@@ -585,14 +585,14 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void ReloadAllCmbForStock()
         {
-            KDEDBContext dc = new KDEDBContext(PropGetSet.Server);
+            KDEDBContext db = new KDEDBContext(PropGetSet.Server);
             int consCmb = 0;
             for (int t = 0; t < controllertypeStock.GetLength(0); t++)
             {
                 if (controllertypeStock[t, 0] == "cmb")
                 {
                     string tbName = controllertypeStock[t, 1];
-                    System.Collections.ObjectModel.ObservableCollection<cmbDummy> cmbsl = dc.GetTable(tbName);
+                    System.Collections.ObjectModel.ObservableCollection<cmbDummy> cmbsl = db.GetTable(tbName);
                     if (cmbsl == null)
                     {
                         consCmb++;

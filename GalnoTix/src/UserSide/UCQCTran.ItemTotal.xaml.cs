@@ -27,10 +27,10 @@ namespace GalnoTix.UserSide
         private void populate_item_total(dynamic stockvalues = null)
         {
 
-            var super_qty_amt = default(decimal?);
-            super_qty_amt = 0;
-            var super_qty_qty = default(decimal?);
-            super_qty_qty = 0;
+            var hamali_base = default(decimal?);
+            hamali_base = 0;
+            var fright_base = default(decimal?);
+            fright_base = 0;
 
 
 
@@ -62,19 +62,19 @@ namespace GalnoTix.UserSide
             // quantity is used. These denominators must match the numerators used at 480 and 503.
             if (hamali_setting==0)
             {
-                super_qty_amt=  vw_PO.Sum(r => r.Qty * r.Pur_Rate);
+                hamali_base=  vw_QC.Sum(r => r.Qty * r.Pur_Rate);
             }
             else
             {
-                super_qty_amt= vw_PO.Sum(r => r.Qty);
+                hamali_base= vw_QC.Sum(r => r.Qty);
             }
             if (fright_setting == 0)
             {
-                super_qty_qty = vw_PO.Sum(r => r.Qty * r.Pur_Rate);
+                fright_base = vw_QC.Sum(r => r.Qty * r.Pur_Rate);
             }
             else
             {
-                super_qty_qty = vw_PO.Sum(r => r.Qty);
+                fright_base = vw_QC.Sum(r => r.Qty);
             }
 
             decimal Qty = 0, base_rate_ = 0, VATAmt = 0, CGST_in_Amt = 0, SGST_in_Amt = 0, IGST_in_Amt = 0, Cess_in_Amt = 0, Vat_in_Per = 0, CGST_in_per = 0, SGST_in_per = 0, IGST_in_per = 0;
@@ -88,13 +88,12 @@ namespace GalnoTix.UserSide
 
             decimal ExpPer = 0;
             decimal ExpAmt = 0;
-            int vat_index = 0, cshg_index = 0, sshg_index = 0, fright_index = 0, cess_index = 0;
-            int disc_index = 0, scheme_index = 0, expand_index = 0;
+            int vat_index = 0, cgst_index = 0, sgst_index = 0, igst_index = 0, cess_index = 0;
+            int disc_index = 0, scheme_index = 0, exp_index = 0;
 
             int total_index = 0;
 
             decimal item_total = 0;
-            decimal Other_amt = 0;
 
 
 
@@ -150,7 +149,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[text_box_number].Text, out CGST_in_Amt);
                     }
-                    cshg_index = text_box_number;
+                    cgst_index = text_box_number;
                 }
                 if ((txtStock[text_box_number].Name == "SGST_in_Amt"))
                 {
@@ -158,7 +157,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[text_box_number].Text, out SGST_in_Amt);
                     }
-                    sshg_index = text_box_number;
+                    sgst_index = text_box_number;
                 }
                 if ((txtStock[text_box_number].Name == "IGST_in_Amt"))
                 {
@@ -166,7 +165,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[text_box_number].Text, out IGST_in_Amt);
                     }
-                    fright_index = text_box_number;
+                    igst_index = text_box_number;
                 }
                 if ((txtStock[text_box_number].Name == "Cess_in_Amt"))
                 {
@@ -261,7 +260,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[text_box_number].Text, out ExpAmt);
                     }
-                    expand_index = text_box_number;
+                    exp_index = text_box_number;
                 }
 
 
@@ -353,11 +352,10 @@ namespace GalnoTix.UserSide
 
             // The gross before any deduction is quantity times the original rate. For example, 10
             // at 100 gives 1000.
-            Other_amt = Qty * Convert.ToDecimal(original_rate);
+            item_total = Qty * Convert.ToDecimal(original_rate);
 
 
 
-            item_total = Other_amt;
             // Tax-inclusive mode runs only for on-screen entry. It peels the charges off in
             // reverse order: GST and cess, then VAT and expense together, then scheme, then
             // discount. The result is the pre-discount gross, and that gross divided by Qty
@@ -426,10 +424,10 @@ namespace GalnoTix.UserSide
                 // += after the writes, each taking its own -= first, so box 0, which stands for
                 // every absent field, still ends with one handler.
                 txtStock[vat_index].TextChanged -= txtStock_TextChanged;
-                txtStock[expand_index].TextChanged -= txtStock_TextChanged;
-                txtStock[cshg_index].TextChanged -= txtStock_TextChanged;
-                txtStock[sshg_index].TextChanged -= txtStock_TextChanged;
-                txtStock[fright_index].TextChanged -= txtStock_TextChanged;
+                txtStock[exp_index].TextChanged -= txtStock_TextChanged;
+                txtStock[cgst_index].TextChanged -= txtStock_TextChanged;
+                txtStock[sgst_index].TextChanged -= txtStock_TextChanged;
+                txtStock[igst_index].TextChanged -= txtStock_TextChanged;
                 txtStock[cess_index].TextChanged -= txtStock_TextChanged;
                 txtStock[disc_index].TextChanged -= txtStock_TextChanged;
                 txtStock[scheme_index].TextChanged -= txtStock_TextChanged;
@@ -441,21 +439,21 @@ namespace GalnoTix.UserSide
                 {
                     txtStock[vat_index].Text = VATAmt.ToString();
                 }
-                if ((expand_index != 0))
+                if ((exp_index != 0))
                 {
-                    txtStock[expand_index].Text = ExpAmt.ToString();
+                    txtStock[exp_index].Text = ExpAmt.ToString();
                 }
-                if ((cshg_index != 0))
+                if ((cgst_index != 0))
                 {
-                    txtStock[cshg_index].Text = cgst.ToString();
+                    txtStock[cgst_index].Text = cgst.ToString();
                 }
-                if ((sshg_index != 0))
+                if ((sgst_index != 0))
                 {
-                    txtStock[sshg_index].Text = sgst.ToString();
+                    txtStock[sgst_index].Text = sgst.ToString();
                 }
-                if ((fright_index != 0))
+                if ((igst_index != 0))
                 {
-                    txtStock[fright_index].Text = igst.ToString();
+                    txtStock[igst_index].Text = igst.ToString();
                 }
                 if ((cess_index != 0))
                 {
@@ -467,16 +465,16 @@ namespace GalnoTix.UserSide
                 }
                 txtStock[scheme_index].TextChanged -= txtStock_TextChanged;
                 txtStock[scheme_index].TextChanged += txtStock_TextChanged;
-                txtStock[expand_index].TextChanged -= txtStock_TextChanged;
-                txtStock[expand_index].TextChanged += txtStock_TextChanged;
+                txtStock[exp_index].TextChanged -= txtStock_TextChanged;
+                txtStock[exp_index].TextChanged += txtStock_TextChanged;
                 txtStock[vat_index].TextChanged -= txtStock_TextChanged;
                 txtStock[vat_index].TextChanged += txtStock_TextChanged;
-                txtStock[cshg_index].TextChanged -= txtStock_TextChanged;
-                txtStock[cshg_index].TextChanged += txtStock_TextChanged;
-                txtStock[sshg_index].TextChanged -= txtStock_TextChanged;
-                txtStock[sshg_index].TextChanged += txtStock_TextChanged;
-                txtStock[fright_index].TextChanged -= txtStock_TextChanged;
-                txtStock[fright_index].TextChanged += txtStock_TextChanged;
+                txtStock[cgst_index].TextChanged -= txtStock_TextChanged;
+                txtStock[cgst_index].TextChanged += txtStock_TextChanged;
+                txtStock[sgst_index].TextChanged -= txtStock_TextChanged;
+                txtStock[sgst_index].TextChanged += txtStock_TextChanged;
+                txtStock[igst_index].TextChanged -= txtStock_TextChanged;
+                txtStock[igst_index].TextChanged += txtStock_TextChanged;
                 txtStock[cess_index].TextChanged -= txtStock_TextChanged;
                 txtStock[cess_index].TextChanged += txtStock_TextChanged;
                 txtStock[disc_index].TextChanged -= txtStock_TextChanged;
@@ -529,9 +527,9 @@ namespace GalnoTix.UserSide
                 // the "-" entries as deductions.
                 if (stockvalues != null)
                 {
-                    if ((super_qty_qty) == null)
+                    if ((fright_base) == null)
                     {
-                        super_qty_qty = decimal.Zero;
+                        fright_base = decimal.Zero;
                     }
 
                     var qty_list = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") & r.plusminus == "+").Sum(r => r.amount) ?? 0 ;
@@ -543,9 +541,9 @@ namespace GalnoTix.UserSide
 
                     // When the Fright setting is 0 the share follows line value, otherwise it
                     // follows quantity. For example, net freight of 200, an order value of 10000
-                    // and a line value of 2500 give 200/10000*2500 = 50. If super_qty_qty is 0,
+                    // and a line value of 2500 give 200/10000*2500 = 50. If fright_base is 0,
                     // the share is 0.
-                    if (super_qty_qty == decimal.Zero)
+                    if (fright_base == decimal.Zero)
                     {
                         stockAdditionalExpRate = 0;
                     }
@@ -553,17 +551,17 @@ namespace GalnoTix.UserSide
                     {
                         // base_rate_ here is the last rate read, from Pur_Rate if it is set and
                         // otherwise from base_rate.
-                        stockAdditionalExpRate = qty_list2 / super_qty_qty * (Qty * base_rate_);
+                        stockAdditionalExpRate = qty_list2 / fright_base * (Qty * base_rate_);
                     }
                     else
                     {
-                        stockAdditionalExpRate = qty_list2 / super_qty_qty * Qty;
+                        stockAdditionalExpRate = qty_list2 / fright_base * Qty;
                     }
                     ExpAmt = Math.Round(Convert.ToDecimal(stockAdditionalExpRate), 2);
 
-                    if ((super_qty_amt) == null)
+                    if ((hamali_base) == null)
                     {
-                        super_qty_amt = decimal.Zero;
+                        hamali_base = decimal.Zero;
                     }
 
                     var qty_list3 = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") & r.plusminus == "+").Sum(r => r.amount) ?? 0;
@@ -574,19 +572,19 @@ namespace GalnoTix.UserSide
                     var stockAdditionalExpRate1 = default(decimal?);
                     stockAdditionalExpRate1 = 0;
 
-                    // Hamali is spread the same way, using the Hamali setting and super_qty_amt as
+                    // Hamali is spread the same way, using the Hamali setting and hamali_base as
                     // the denominator. Its share is stored in VATAmt and added to the total.
-                    if (super_qty_amt == decimal.Zero)
+                    if (hamali_base == decimal.Zero)
                     {
                         stockAdditionalExpRate1 = 0;
                     }
                     else if (hamali_setting == 0)
                     {
-                        stockAdditionalExpRate1 = qty_list21 / super_qty_amt * (Qty * base_rate_);
+                        stockAdditionalExpRate1 = qty_list21 / hamali_base * (Qty * base_rate_);
                     }
                     else
                     {
-                        stockAdditionalExpRate1 = qty_list21 / super_qty_amt * Qty;
+                        stockAdditionalExpRate1 = qty_list21 / hamali_base * Qty;
                     }
 
 
@@ -645,30 +643,30 @@ namespace GalnoTix.UserSide
                         txtStock[vat_index].Text = VATAmt.ToString();
                     }
                     txtStock[vat_index].TextChanged += txtStock_TextChanged;
-                    txtStock[expand_index].TextChanged -= txtStock_TextChanged;
-                    if ((expand_index != 0))
+                    txtStock[exp_index].TextChanged -= txtStock_TextChanged;
+                    if ((exp_index != 0))
                     {
-                        txtStock[expand_index].Text = ExpAmt.ToString();
+                        txtStock[exp_index].Text = ExpAmt.ToString();
                     }
-                    txtStock[expand_index].TextChanged += txtStock_TextChanged;
-                    txtStock[cshg_index].TextChanged -= txtStock_TextChanged;
-                    if ((cshg_index != 0))
+                    txtStock[exp_index].TextChanged += txtStock_TextChanged;
+                    txtStock[cgst_index].TextChanged -= txtStock_TextChanged;
+                    if ((cgst_index != 0))
                     {
-                        txtStock[cshg_index].Text = CGST_in_Amt.ToString();
+                        txtStock[cgst_index].Text = CGST_in_Amt.ToString();
                     }
-                    txtStock[cshg_index].TextChanged += txtStock_TextChanged;
-                    txtStock[sshg_index].TextChanged -= txtStock_TextChanged;
-                    if ((sshg_index != 0))
+                    txtStock[cgst_index].TextChanged += txtStock_TextChanged;
+                    txtStock[sgst_index].TextChanged -= txtStock_TextChanged;
+                    if ((sgst_index != 0))
                     {
-                        txtStock[sshg_index].Text = SGST_in_Amt.ToString();
+                        txtStock[sgst_index].Text = SGST_in_Amt.ToString();
                     }
-                    txtStock[sshg_index].TextChanged += txtStock_TextChanged;
-                    txtStock[fright_index].TextChanged -= txtStock_TextChanged;
-                    if ((fright_index != 0))
+                    txtStock[sgst_index].TextChanged += txtStock_TextChanged;
+                    txtStock[igst_index].TextChanged -= txtStock_TextChanged;
+                    if ((igst_index != 0))
                     {
-                        txtStock[fright_index].Text = IGST_in_Amt.ToString();
+                        txtStock[igst_index].Text = IGST_in_Amt.ToString();
                     }
-                    txtStock[fright_index].TextChanged += txtStock_TextChanged;
+                    txtStock[igst_index].TextChanged += txtStock_TextChanged;
                     txtStock[cess_index].TextChanged -= txtStock_TextChanged;
                     if ((cess_index != 0))
                     {

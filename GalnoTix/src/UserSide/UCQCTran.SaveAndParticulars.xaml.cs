@@ -37,7 +37,7 @@ namespace GalnoTix.UserSide
             }
             // A null line total makes the nullable sum null, and every amount after it then shows
             // as empty text.
-            foreach (var r in vw_PO.ToList())
+            foreach (var r in vw_QC.ToList())
             {
                 sum = sum + r.Total;
             }
@@ -146,7 +146,7 @@ namespace GalnoTix.UserSide
                 error = error + "Please Enter Valid Account \n";
                 valid = false;
             }
-            if ((vw_PO.Count == 0) && PO.Count == 0)
+            if ((vw_QC.Count == 0) && QC.Count == 0)
             {
                 error = error + "Please Enter Valid Transactions \n";
                 valid = false;
@@ -267,11 +267,11 @@ namespace GalnoTix.UserSide
             }
             vm.SaveChanges();
             // Add New
-            foreach (var r in PO)
+            foreach (var r in QC)
             {
                 // The Uid comes from the matching view row before the id is reset to zero, so the
                 // lookup has to happen first. A line with no matching view row throws here.
-                r.Uid = vw_PO.Where(ra => ra.id == r.id).FirstOrDefault().Uid;
+                r.Uid = vw_QC.Where(ra => ra.id == r.id).FirstOrDefault().Uid;
                 // A zero id makes Entity Framework insert each line as a new row.
                 r.id = 0;
                 r.status = 1;
@@ -341,7 +341,7 @@ namespace GalnoTix.UserSide
             #endregion
             // The amount in words is taken from the saved gross before the form is cleared, since
             // the print call after the clear still needs it.
-            var data = GalnoTix.model_cs.NumberToWord.WordConvert(Convert.ToDecimal((QC_main.gross_amount)));
+            var amount_word = GalnoTix.model_cs.NumberToWord.WordConvert(Convert.ToDecimal((QC_main.gross_amount)));
             MessageBox.Show("Transaction Saved Successfully");
             vw_ac_account_master party = cmb_account_no.SelectedValue as vw_ac_account_master;
 
@@ -364,7 +364,7 @@ namespace GalnoTix.UserSide
                 balnace(id);
             }
             // The print reads the label before it is emptied on the next line.
-            PrintInvoiceSetting.PrintReport(Convert.ToString(QC_main.id), "QCOrder", true, lblBalance.Content.ToString(), data);
+            PrintInvoiceSetting.PrintReport(Convert.ToString(QC_main.id), "QCOrder", true, lblBalance.Content.ToString(), amount_word);
 
             lblBalance.Content = "";
 
@@ -396,8 +396,8 @@ namespace GalnoTix.UserSide
             datagrid_perticular.ItemsSource = null;
             perticular_tran_list1.Clear();
             datagrid_perticular_1.ItemsSource = null;
-            PO.Clear();
-            vw_PO.Clear();
+            QC.Clear();
+            vw_QC.Clear();
         }
         private void txt_amount_KeyDown(object sender, KeyEventArgs e)
         {
@@ -599,7 +599,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_no_LostFocus(object sender, RoutedEventArgs e)
         {
-            var data = cmb_account_no.SelectedValue;
             // Text that matches no account is cleared and focus is kept here, so the form cannot
             // be left with an unknown account.
             if (cmb_account_no.Text != "" && cmb_account_no.SelectedIndex == -1)
@@ -617,7 +616,6 @@ namespace GalnoTix.UserSide
 
         private void cmb_account_LostFocus(object sender, RoutedEventArgs e)
         {
-            var data = cmb_account.SelectedValue;
             if (cmb_account.Text != "" && cmb_account.SelectedIndex == -1)
             {
                 cmb_account.Text = "";

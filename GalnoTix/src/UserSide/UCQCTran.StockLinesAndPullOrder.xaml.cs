@@ -21,8 +21,8 @@ namespace GalnoTix.UserSide
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {
 
-            bool chk = valiStock();
-            if (chk)
+            bool valid = valiStock();
+            if (valid)
             {
                 if (!StockEntry.Numbers(typeof(QC_tran_tbl), txtStock, countTxtStockController))
                     return;
@@ -92,7 +92,7 @@ namespace GalnoTix.UserSide
                     // plus one, so it stays above both lists. Example: saved max 40 and pending
                     // max 7 give id 48; with both lists empty the first id is 1.
                     if (vm.vw_QC_tran.Count() != 0) v1 = vm.vw_QC_tran.Max(r => r.id);
-                    if (vw_PO.Count() != 0) v2 = vw_PO.Max(r => r.id);
+                    if (vw_QC.Count() != 0) v2 = vw_QC.Max(r => r.id);
 
                     stock.id = v1 + v2 + 1;
                     stock_v.id = stock.id;
@@ -109,8 +109,8 @@ namespace GalnoTix.UserSide
                     }
                     else
                     {
-                        stock = PO.FirstOrDefault(r => r.id == itemstockid);
-                        stock_v = vw_PO.FirstOrDefault(r => r.id == itemstockid);
+                        stock = QC.FirstOrDefault(r => r.id == itemstockid);
+                        stock_v = vw_QC.FirstOrDefault(r => r.id == itemstockid);
                     }
                 }
                 // Fields are copied by matching control names to property names; a control whose
@@ -211,23 +211,23 @@ namespace GalnoTix.UserSide
                     // A new entry is both queued on this context and added to the pending lists,
                     // so the grid shows it before it is saved.
                     context.QC_tran_tbl.Add(stock);
-                    PO.Add(stock);
-                    vw_PO.Add(stock_v);
+                    QC.Add(stock);
+                    vw_QC.Add(stock_v);
                 }
                 else
                 {
 
-                    var hii = vw_PO.FirstOrDefault(r => r.id == itemstockid);
-                    if (hii != null)
+                    var pending_view = vw_QC.FirstOrDefault(r => r.id == itemstockid);
+                    if (pending_view != null)
                     {
                         // Values are copied onto the existing pending objects rather than
                         // replacing them, so references held by the grid stay valid.
-                        PropGetSet.CopyPropertyValues(stock_v, hii);
+                        PropGetSet.CopyPropertyValues(stock_v, pending_view);
                     }
-                    var hii1 = PO.FirstOrDefault(r => r.id == itemstockid);
-                    if (hii1 != null)
+                    var pending_line = QC.FirstOrDefault(r => r.id == itemstockid);
+                    if (pending_line != null)
                     {
-                        PropGetSet.CopyPropertyValues(stock, hii1);
+                        PropGetSet.CopyPropertyValues(stock, pending_line);
                     }
                 }
 
@@ -256,7 +256,7 @@ namespace GalnoTix.UserSide
             // failed.
             calculate();
             original_rate = "";
-            if (chk && rateboxnumber != 0)
+            if (valid && rateboxnumber != 0)
             {
                 txtStock[rateboxnumber].Text = "";
             }
@@ -333,32 +333,32 @@ namespace GalnoTix.UserSide
                 }
                 cboxStock[0].Focus();
             }
-            int rateboxnumber = 0;
-            foreach (item_master_tbl grd in ress.ToList())
+            int baserate_box = 0;
+            foreach (item_master_tbl item in ress.ToList())
             {
                 for (int i = 0; i < countTxtStockController; i++)
                 {
-                    foreach (PropertyInfo pro in grd.GetType().GetProperties())
+                    foreach (PropertyInfo pro in item.GetType().GetProperties())
                     {
                         // The index of the base_rate box is kept so it can then be overwritten
                         // with the item's purchase rate; index 0 doubles as "not found".
                         if (txtStock[i].Name == "base_rate")
                         {
-                            rateboxnumber = i;
+                            baserate_box = i;
                         }
                         if (txtStock[i].Name == pro.Name)
                         {
-                            txtStock[i].Text = Convert.ToString(pro.GetValue(grd));
+                            txtStock[i].Text = Convert.ToString(pro.GetValue(item));
                         }
                     }
                 }
-                if (rateboxnumber != 0)
+                if (baserate_box != 0)
                 {
-                    txtStock[rateboxnumber].Text = Convert.ToString(grd.Pur_Rate);
+                    txtStock[baserate_box].Text = Convert.ToString(item.Pur_Rate);
                 }
                 for (int i = 0; i < countCmbStockController; i++)
                 {
-                    PropertyInfo[] propertyInfo = grd.GetType().GetProperties();
+                    PropertyInfo[] propertyInfo = item.GetType().GetProperties();
                     foreach (PropertyInfo pro in propertyInfo)
                     {
                         if (cboxStock[i].Name == pro.Name)
@@ -374,17 +374,17 @@ namespace GalnoTix.UserSide
                                 // For Name and Uid boxes the value is taken from the first
                                 // property of the item, since the combo boxes are keyed by that
                                 // value rather than the displayed text.
-                                val = Convert.ToString(propertyInfo[0].GetValue(grd));
+                                val = Convert.ToString(propertyInfo[0].GetValue(item));
                                 cboxStock[i].SelectedValue = (val);
                             }
                             else if (pro.Name == "Uid")
                             {
-                                val = Convert.ToString(propertyInfo[0].GetValue(grd));
+                                val = Convert.ToString(propertyInfo[0].GetValue(item));
                                 cboxStock[i].SelectedValue = (val);
                             }
                             else
                             {
-                                val = Convert.ToString(pro.GetValue(grd));
+                                val = Convert.ToString(pro.GetValue(item));
                                 cboxStock[i].SelectedValue = (val);
                             }
                             // SelectedIndex is set from the list entry whose id matches, so the
@@ -404,13 +404,13 @@ namespace GalnoTix.UserSide
 
                 for (int i = 0; i < countDateStockController; i++)
                 {
-                    foreach (PropertyInfo pro in grd.GetType().GetProperties())
+                    foreach (PropertyInfo pro in item.GetType().GetProperties())
                     {
                         if (dpStock[i].Name == pro.Name)
                         {
-                            if (Convert.ToString(pro.GetValue(grd)) != "")
+                            if (Convert.ToString(pro.GetValue(item)) != "")
                             {
-                                dpStock[i].SelectedDate = Convert.ToDateTime(pro.GetValue(grd));
+                                dpStock[i].SelectedDate = Convert.ToDateTime(pro.GetValue(item));
                             }
                         }
                     }
@@ -423,19 +423,19 @@ namespace GalnoTix.UserSide
         {
             // The saved row and any pending copy with the same id are merged, so an entry still
             // only in the pending list can be loaded back into the form for editing.
-            var result = new KDEDBContext(PropGetSet.Server).QC_tran_tbl.Where(r => r.id == grdId).ToList().Union(PO.ToList().Where(r => r.id == grdId));
-            foreach (QC_tran_tbl see in result.ToList())
+            var result = new KDEDBContext(PropGetSet.Server).QC_tran_tbl.Where(r => r.id == grdId).ToList().Union(QC.ToList().Where(r => r.id == grdId));
+            foreach (QC_tran_tbl line in result.ToList())
             {
 
 
 
                 for (int i = 0; i < countTxtStockController; i++)
                 {
-                    foreach (PropertyInfo pro in see.GetType().GetProperties())
+                    foreach (PropertyInfo pro in line.GetType().GetProperties())
                     {
                         if (txtStock[i].Name == pro.Name)
                         {
-                            txtStock[i].Text = Convert.ToString(pro.GetValue(see));
+                            txtStock[i].Text = Convert.ToString(pro.GetValue(line));
                         }
 
                     }
@@ -444,7 +444,7 @@ namespace GalnoTix.UserSide
 
                 for (int i = 0; i < countCmbStockController; i++)
                 {
-                    foreach (PropertyInfo pro in see.GetType().GetProperties())
+                    foreach (PropertyInfo pro in line.GetType().GetProperties())
                     {
                         if (cboxStock[i].Name == pro.Name)
                         {
@@ -459,17 +459,17 @@ namespace GalnoTix.UserSide
                             if (pro.Name == "Name")
                             {
                                 // Name and Uid boxes are both selected by the entry's Name value.
-                                val = Convert.ToString(see.Name);
+                                val = Convert.ToString(line.Name);
                                 cboxStock[i].SelectedValue = (val);
                             }
                             else if (pro.Name == "Uid")
                             {
-                                val = Convert.ToString(see.Name);
+                                val = Convert.ToString(line.Name);
                                 cboxStock[i].SelectedValue = (val);
                             }
-                            else if (Convert.ToString(pro.GetValue(see)) != "")
+                            else if (Convert.ToString(pro.GetValue(line)) != "")
                             {
-                                val = Convert.ToString(pro.GetValue(see));
+                                val = Convert.ToString(pro.GetValue(line));
                                 cboxStock[i].SelectedValue = (val);
                             }
                             var itemSource = cboxStock[i].ItemsSource as List<cmbDummy>;
@@ -483,15 +483,15 @@ namespace GalnoTix.UserSide
                 }
                 for (int i = 0; i < countDateStockController; i++)
                 {
-                    foreach (PropertyInfo pro in see.GetType().GetProperties())
+                    foreach (PropertyInfo pro in line.GetType().GetProperties())
                     {
                         if (dpStock[i].Name == pro.Name)
                         {
                             // Dates are set only when the stored value is not empty; otherwise the
                             // picker keeps its previous date.
-                            if (Convert.ToString(pro.GetValue(see)) != "")
+                            if (Convert.ToString(pro.GetValue(line)) != "")
                             {
-                                dpStock[i].SelectedDate = Convert.ToDateTime(pro.GetValue(see));
+                                dpStock[i].SelectedDate = Convert.ToDateTime(pro.GetValue(line));
                             }
                         }
                     }
@@ -585,8 +585,8 @@ namespace GalnoTix.UserSide
 
         private void hypPullOrder_Click(object sender, RoutedEventArgs e)
         {
-            PullItemPopup ss = new PullItemPopup();
-            ss.ShowDialog();
+            PullItemPopup popup = new PullItemPopup();
+            popup.ShowDialog();
         }
 
         private void grdstockdetail_AutoGeneratingColumn(object sender, System.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)

@@ -6,7 +6,7 @@ namespace GalnoTix.UserSide
     /// <summary>
     /// The line-entry members the other pieces call (see StockEntry): the entry boxes are built
     /// in pnlStock from the visible rows of QC_tran_field_setting_tbl, and the grid shows the pending
-    /// lines in vw_PO.
+    /// lines in vw_QC.
     /// </summary>
     public partial class UCQCTran : UserControl
     {
@@ -21,7 +21,7 @@ namespace GalnoTix.UserSide
 
         public void grdrStockReload()
         {
-            StockEntry.Reload(grdstockdetail, vw_PO.ToList());
+            StockEntry.Reload(grdstockdetail, vw_QC.ToList());
         }
 
         public void LoadStock()

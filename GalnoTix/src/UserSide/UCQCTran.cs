@@ -37,38 +37,38 @@ namespace GalnoTix.UserSide
             perticular_tran_list1.Clear();
 
             clearStockpage();
-            PO.Clear();
-            vw_PO.Clear();
+            QC.Clear();
+            vw_QC.Clear();
 
             txtid.Text = PropGetSet.QC_tran_main_id.ToString();
-            PO = (vm.QC_tran_tbl.Where(r => r.QC_master_id == PropGetSet.QC_tran_main_id)).ToList();
-            vw_PO = (vm.vw_QC_tran.Where(r => r.QC_master_id == PropGetSet.QC_tran_main_id)).ToList();
+            QC = (vm.QC_tran_tbl.Where(r => r.QC_master_id == PropGetSet.QC_tran_main_id)).ToList();
+            vw_QC = (vm.vw_QC_tran.Where(r => r.QC_master_id == PropGetSet.QC_tran_main_id)).ToList();
             grdrStockReload();
 
             if (txtid.Text == "")
                 return;
 
-            var sal_main = vm.QC_tran_main_tbl.Where(r => r.id == PropGetSet.QC_tran_main_id).FirstOrDefault();
-            if (sal_main != null)
+            var QC_main = vm.QC_tran_main_tbl.Where(r => r.id == PropGetSet.QC_tran_main_id).FirstOrDefault();
+            if (QC_main != null)
             {
-                txt_tr_no.Text = sal_main.tr_no;
-                txt_ref_no.Text = sal_main.ref_no;
-                txt_tran_date.Text = Convert.ToString(sal_main.tr_date);
-                cmb_account.SelectedValue = sal_main.account_id;
-                cmb_godown.SelectedValue = sal_main.godown_id;
-                txt_order_no.Text = sal_main.order_no;
-                txt_order_date.Text = Convert.ToString(sal_main.order_date);
-                txt_dc_no.Text = sal_main.dc_no;
-                txt_dc_date.Text = Convert.ToString(sal_main.dc_date);
+                txt_tr_no.Text = QC_main.tr_no;
+                txt_ref_no.Text = QC_main.ref_no;
+                txt_tran_date.Text = Convert.ToString(QC_main.tr_date);
+                cmb_account.SelectedValue = QC_main.account_id;
+                cmb_godown.SelectedValue = QC_main.godown_id;
+                txt_order_no.Text = QC_main.order_no;
+                txt_order_date.Text = Convert.ToString(QC_main.order_date);
+                txt_dc_no.Text = QC_main.dc_no;
+                txt_dc_date.Text = Convert.ToString(QC_main.dc_date);
 
-                txt_quatation_no.Text = sal_main.quatation_no;
-                txt_quatation_date.Text = Convert.ToString(sal_main.quatation_date);
+                txt_quatation_no.Text = QC_main.quatation_no;
+                txt_quatation_date.Text = Convert.ToString(QC_main.quatation_date);
 
-                txt_cash_paid.Text = Convert.ToString(sal_main.cash_paid);
-                txt_due_date.Text = Convert.ToString(sal_main.due_date);
-                chk_manual.IsChecked = sal_main.is_manual;
-                txt_round_off.Text = Convert.ToString(sal_main.round_off);
-                chkIncGST.IsChecked = Convert.ToBoolean(sal_main.incGST);
+                txt_cash_paid.Text = Convert.ToString(QC_main.cash_paid);
+                txt_due_date.Text = Convert.ToString(QC_main.due_date);
+                chk_manual.IsChecked = QC_main.is_manual;
+                txt_round_off.Text = Convert.ToString(QC_main.round_off);
+                chkIncGST.IsChecked = Convert.ToBoolean(QC_main.incGST);
             }
 
             vw_purchase_taxes_tran_tbl obj;
@@ -121,8 +121,8 @@ namespace GalnoTix.UserSide
                 {
                     // The gross amount is printed in words as the title. A blank or non-numeric
                     // gross makes Convert throw.
-                    string titlename = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                    PrintInvoiceSetting.PrintReport(txtid.Text, "QCOrder", true, lblBalance.Content.ToString(), titlename);
+                    string amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                    PrintInvoiceSetting.PrintReport(txtid.Text, "QCOrder", true, lblBalance.Content.ToString(), amount_word);
                 }
             }
             if (Keyboard.Modifiers == ModifierKeys.Control && e.Key == Key.F)
@@ -411,8 +411,8 @@ namespace GalnoTix.UserSide
             {
                 // This flag is set only for the button, not for the Ctrl+P shortcut.
                 PropGetSet.FromPrintButton = 1;
-                string titlename = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
-                PrintInvoiceSetting.PrintReport(txtid.Text, "QCOrder", true, lblBalance.Content.ToString(), titlename);
+                string amount_word = NumberToWord.WordConvert(Convert.ToDecimal(txt_gross_amount.Text));
+                PrintInvoiceSetting.PrintReport(txtid.Text, "QCOrder", true, lblBalance.Content.ToString(), amount_word);
             }
         }
 
@@ -421,12 +421,12 @@ namespace GalnoTix.UserSide
             // Toggling tax-inclusive pricing recomputes every line in both item lists before the
             // grid is reloaded and the totals are rebuilt. This order lets the totals read the
             // updated line values.
-            foreach (var i in vw_PO)
+            foreach (var i in vw_QC)
             {
                 populate_item_total(i);
             }
 
-            foreach (var i in PO)
+            foreach (var i in QC)
             {
                 populate_item_total(i);
             }

@@ -44,8 +44,8 @@ namespace GalnoTix.UserSide
         #region Transaction
 
         #region variables
-        public List<vw_QC_tran> vw_PO = new List<vw_QC_tran>();
-        public List<QC_tran_tbl> PO = new List<QC_tran_tbl>();
+        public List<vw_QC_tran> vw_QC = new List<vw_QC_tran>();
+        public List<QC_tran_tbl> QC = new List<QC_tran_tbl>();
         KDEDBContext vm = new KDEDBContext(PropGetSet.Server);
         List<vw_purchase_taxes_tran_tbl> perticular_tran_list = new List<vw_purchase_taxes_tran_tbl>();
         List<vw_purchase_taxes_tran_tbl> perticular_tran_list1 = new List<vw_purchase_taxes_tran_tbl>();
@@ -69,31 +69,31 @@ namespace GalnoTix.UserSide
 
         private void Grdstockdetail_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var row = sender as DataGrid;
-            if (row != null && row.SelectedIndex != -1)
+            var grid = sender as DataGrid;
+            if (grid != null && grid.SelectedIndex != -1)
             {
-                var dgrow = (DataGridRow)row.ItemContainerGenerator.ContainerFromIndex(row.SelectedIndex);
+                var gridRow = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(grid.SelectedIndex);
                 // Delete only acts when the selected row is not in edit mode, so pressing Delete
                 // while editing a cell edits the text instead of removing the line. A row scrolled
                 // out of view has no container and cannot be in edit mode.
-                if (e.Key == Key.Delete && (dgrow == null || !dgrow.IsEditing))
+                if (e.Key == Key.Delete && (gridRow == null || !gridRow.IsEditing))
                 {
                     // The default button is No, so pressing Enter at the prompt keeps the row.
                     if (MessageBox.Show("About to delete the current row.\n\nProceed?", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
-                        vw_QC_tran item = row.SelectedItem as vw_QC_tran;
+                        vw_QC_tran item = grid.SelectedItem as vw_QC_tran;
 
                         // The line is removed from both the view list and the table list by the
                         // same id, which keeps the two lists matched for the reload that follows.
-                        vw_QC_tran vpurchase = vw_PO.FirstOrDefault(r => r.id == item.id);
-                        if (vpurchase != null)
+                        vw_QC_tran vw_line = vw_QC.FirstOrDefault(r => r.id == item.id);
+                        if (vw_line != null)
                         {
-                            vw_PO.Remove(vpurchase);
+                            vw_QC.Remove(vw_line);
                         }
-                        QC_tran_tbl purchase = PO.FirstOrDefault(r => r.id == item.id);
-                        if (purchase != null)
+                        QC_tran_tbl line = QC.FirstOrDefault(r => r.id == item.id);
+                        if (line != null)
                         {
-                            PO.Remove(purchase);
+                            QC.Remove(line);
                         }
                         // Reload the grid first and then recalculate, so the totals are computed
                         // from the list without the deleted line.
@@ -107,8 +107,8 @@ namespace GalnoTix.UserSide
         }
         public void deleteUnsavedTran()
         {
-            PO.Clear();
-            vw_PO.Clear();
+            QC.Clear();
+            vw_QC.Clear();
             grdstockdetail.ItemsSource = null;
         }
         #endregion
@@ -165,8 +165,8 @@ namespace GalnoTix.UserSide
             vm = new KDEDBContext(PropGetSet.Server);
             // Needs a transaction_number_tbl row with status 1; if none exists, reading the number
             // throws a null reference.
-            transaction_number_tbl id = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
-            txt_tr_no.Text = Convert.ToString(id.QC_tran_no);
+            transaction_number_tbl trnumber = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
+            txt_tr_no.Text = Convert.ToString(trnumber.QC_tran_no);
             // Account name and account number lists come from the same supplier filter, so both
             // hold the same set of suppliers.
             cmb_account.ItemsSource = vm.vw_ac_account_master.Where(r => r.Is_cust_supp_other == "supplier").ToList();

@@ -29,7 +29,7 @@ namespace GalnoTix.UserSide
             {
                 if (!StockEntry.Numbers(typeof(SO_tran_tbl), txtStock, countTxtStockController))
                     return;
-                KDEDBContext kden = new KDEDBContext(PropGetSet.Server);
+                KDEDBContext db = new KDEDBContext(PropGetSet.Server);
                 // Row i matches cboxStock[i]. Column 0 holds the value to store and column 1 holds
                 // the control name, which must equal the property name it fills on SO_tran_tbl.
                 string[,] cmbsubmit = new string[countCmbStockController, 2];
@@ -56,13 +56,13 @@ namespace GalnoTix.UserSide
                         {
                             // The new entry's id becomes the stored value. The flag makes the
                             // lists reload after saving, so the new entry can be selected.
-                            cmbsubmit[i, 0] = kden.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text).ToString();
+                            cmbsubmit[i, 0] = db.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text).ToString();
                             cmbsubmit[i, 1] = cboxStock[i].Name;
                             flag_reloadpage_stock = true;
                         }
                         else if (cboxStock[i].Name == "godown")
                         {
-                            cmbsubmit[i, 0] = kden.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text).ToString();
+                            cmbsubmit[i, 0] = db.cmbInsertNewEntry(cmbtablenameStock[i], cboxStock[i].Text).ToString();
                             cmbsubmit[i, 1] = cboxStock[i].Name;
                             flag_reloadpage_stock = true;
                         }
@@ -80,12 +80,12 @@ namespace GalnoTix.UserSide
                 }
 
                 long itemstockid = 0;
-                SO_tran_tbl gm1;
-                vw_SO_tran gm2;
+                SO_tran_tbl line;
+                vw_SO_tran lineView;
                 if (txtitemstockid.Text == "")
                 {
-                    gm1 = new SO_tran_tbl();
-                    gm2 = new vw_SO_tran();
+                    line = new SO_tran_tbl();
+                    lineView = new vw_SO_tran();
                     long maxcnt_tbl = 0, maxcnt_local = 0;
 
 
@@ -102,23 +102,24 @@ namespace GalnoTix.UserSide
                     // among unsaved local lines, plus one. For example, a saved maximum of 40 and
                     // a local maximum of 42 give 83. This keeps the id above both sets, so a later
                     // lookup by id finds only this line.
-                    gm1.id = maxcnt_tbl + maxcnt_local + 1;
-                    gm2.id = gm1.id;
+                    line.id = maxcnt_tbl + maxcnt_local + 1;
+                    lineView.id = line.id;
                 }
                 else
                 {
                     itemstockid = Convert.ToInt64(txtitemstockid.Text.Trim());
                     // On edit, the line is looked up in the database table first and then in the
-                    // unsaved local lists SO and vw_SO. gm2 comes from the same source as gm1.
-                    gm1 = (from r in vm.SO_tran_tbl where r.id == itemstockid select r).FirstOrDefault();
-                    if (gm1 != null)
+                    // unsaved local lists SO and vw_SO. lineView comes from the same source as
+                    // line.
+                    line = (from r in vm.SO_tran_tbl where r.id == itemstockid select r).FirstOrDefault();
+                    if (line != null)
                     {
-                        gm2 = (from r in vm.vw_SO_tran where r.id == itemstockid select r).FirstOrDefault();
+                        lineView = (from r in vm.vw_SO_tran where r.id == itemstockid select r).FirstOrDefault();
                     }
                     else
                     {
-                        gm1 = (from r in SO where r.id == itemstockid select r).FirstOrDefault();
-                        gm2 = (from r in vw_SO where r.id == itemstockid select r).FirstOrDefault();
+                        line = (from r in SO where r.id == itemstockid select r).FirstOrDefault();
+                        lineView = (from r in vw_SO where r.id == itemstockid select r).FirstOrDefault();
                     }
                 }
 
@@ -128,15 +129,13 @@ namespace GalnoTix.UserSide
                     // Values are copied by reflection wherever a control's Name equals a property
                     // name. Renaming a control or a property silently stops that field from being
                     // filled.
-                    var PropList_tbl = gm1.GetType().GetProperties();
+                    var PropList_tbl = line.GetType().GetProperties();
                     foreach (var item in PropList_tbl)
                     {
                         string type = item.PropertyType.ToString();
                         for (var i = 0; i < countTxtStockController; i++)
                         {
 
-                            TypeCode typecodeval = Type.GetTypeCode(item.GetType());
-                            var dummyval = typecodeval.ToString();
                             if (txtStock[i].Name == item.Name)
                             {
                                 // The type names cover both plain and nullable forms. A property
@@ -144,25 +143,25 @@ namespace GalnoTix.UserSide
                                 // its name.
                                 if (type == "System.String" || type == "System.Nullable`1[System.String]")
                                 {
-                                    item.SetValue(gm1, txtStock[i].Text);
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, txtStock[i].Text);
+                                    item.SetValue(line, txtStock[i].Text);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, txtStock[i].Text);
                                 }
                                 if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                                 {
                                     // An empty box stores 0, not null. Text that is not a number
                                     // is rejected before this point.
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
-                                    item.SetValue(gm1, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                    item.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                                 }
                                 if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                                 {
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
-                                    item.SetValue(gm1, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                    item.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
                                 }
                                 if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                                 {
-                                    item.SetValue(gm1, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                    item.SetValue(line, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, txtStock[i].Text == "" ? 0 : Convert.ToDecimal(txtStock[i].Text));
                                 }
                             }
                         }
@@ -172,24 +171,24 @@ namespace GalnoTix.UserSide
                             {
                                 if (type == "System.String" || type == "System.Nullable`1[System.String]")
                                 {
-                                    item.SetValue(gm1, cmbsubmit[i, 0]);
+                                    item.SetValue(line, cmbsubmit[i, 0]);
                                 }
                                 if (type == "System.Nullable`1[System.UInt64]" || type == "System.UInt64")
                                 {
-                                    item.SetValue(gm1, cmbsubmit[i, 0] == "" ? 0 : Convert.ToUInt64(cmbsubmit[i, 0]));
+                                    item.SetValue(line, cmbsubmit[i, 0] == "" ? 0 : Convert.ToUInt64(cmbsubmit[i, 0]));
                                 }
                                 if (type == "System.Nullable`1[System.Int64]" || type == "System.Int64")
                                 {
-                                    item.SetValue(gm1, cmbsubmit[i, 0] == "" ? 0 : Convert.ToInt64(cmbsubmit[i, 0]));
+                                    item.SetValue(line, cmbsubmit[i, 0] == "" ? 0 : Convert.ToInt64(cmbsubmit[i, 0]));
                                 }
                                 if (type == "System.Nullable`1[System.Decimal]" || type == "System.Decimal")
                                 {
-                                    item.SetValue(gm1, cmbsubmit[i, 0] == "" ? 0 : Convert.ToDecimal(cmbsubmit[i, 0]));
+                                    item.SetValue(line, cmbsubmit[i, 0] == "" ? 0 : Convert.ToDecimal(cmbsubmit[i, 0]));
                                 }
-                                // gm2 gets the combo's visible text and gm1 gets the id. This way
-                                // the grid, which shows gm2, displays names while the stored row
-                                // keeps ids.
-                                gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, cboxStock[i].Text);
+                                // lineView gets the combo's visible text and line gets the id. This
+                                // way the grid, which shows lineView, displays names while the
+                                // stored row keeps ids.
+                                lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, cboxStock[i].Text);
                             }
                         }
                         for (var i = 0; i < countDateStockController; i++)
@@ -199,13 +198,13 @@ namespace GalnoTix.UserSide
                                 if (dpStock[i].SelectedDate == null)
                                 {
                                     dpStock[i].SelectedDate = null;
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, dpStock[i].SelectedDate);
-                                    item.SetValue(gm1, dpStock[i].SelectedDate);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, dpStock[i].SelectedDate);
+                                    item.SetValue(line, dpStock[i].SelectedDate);
                                 }
                                 else
                                 {
-                                    gm2.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(gm2, dpStock[i].SelectedDate.Value);
-                                    item.SetValue(gm1, dpStock[i].SelectedDate.Value);
+                                    lineView.GetType().GetProperties().FirstOrDefault(r => r.Name == item.Name).SetValue(lineView, dpStock[i].SelectedDate.Value);
+                                    item.SetValue(line, dpStock[i].SelectedDate.Value);
                                 }
                             }
                         }
@@ -214,28 +213,28 @@ namespace GalnoTix.UserSide
                     {
                         // Every added or edited line is stamped with the current user and status
                         // 0.
-                        gm1.creater_user_id = PropGetSet.UserId;
-                        gm1.status = 0;
+                        line.creater_user_id = PropGetSet.UserId;
+                        line.status = 0;
                         // New lines go into the context and both local lists. Edits are copied
                         // onto the existing local objects, so rows already bound to the grid
                         // change in place.
                         if (txtitemstockid.Text == "")
                         {
-                            kden.SO_tran_tbl.Add(gm1);
-                            SO.Add(gm1);
-                            vw_SO.Add(gm2);
+                            db.SO_tran_tbl.Add(line);
+                            SO.Add(line);
+                            vw_SO.Add(lineView);
                         }
                         else
                         {
-                            var ab = vw_SO.Where(r => r.id == itemstockid).FirstOrDefault();
-                            if (ab != null)
+                            var pending_view = vw_SO.Where(r => r.id == itemstockid).FirstOrDefault();
+                            if (pending_view != null)
                             {
-                                PropGetSet.CopyPropertyValues(gm2, ab);
+                                PropGetSet.CopyPropertyValues(lineView, pending_view);
                             }
-                            var ba = SO.Where(r => r.id == itemstockid).FirstOrDefault();
-                            if (ba != null)
+                            var pending_line = SO.Where(r => r.id == itemstockid).FirstOrDefault();
+                            if (pending_line != null)
                             {
-                                PropGetSet.CopyPropertyValues(gm1, ba);
+                                PropGetSet.CopyPropertyValues(line, pending_line);
                             }
                         }
                         // The lists are reloaded only when a location or godown was created during
@@ -430,14 +429,14 @@ namespace GalnoTix.UserSide
                                 valuep = Convert.ToString(pr.GetValue(dataitem));
                                 cboxStock[i].SelectedValue = valuep;
                             }
-                            var xyz = cboxStock[i].ItemsSource as List<cmbDummy>;
-                            if (xyz != null)
+                            var list = cboxStock[i].ItemsSource as List<cmbDummy>;
+                            if (list != null)
                             {
-                                var result = xyz.FirstOrDefault(r => (r.id.ToString() == valuep));
+                                var result = list.FirstOrDefault(r => (r.id.ToString() == valuep));
                                 // The index is set from the cmbDummy whose id text equals the
                                 // value. When nothing matches, IndexOf(null) gives -1 and the
                                 // selection clears.
-                                cboxStock[i].SelectedIndex = xyz.IndexOf(result);
+                                cboxStock[i].SelectedIndex = list.IndexOf(result);
                             }
                         }
                     }
@@ -464,11 +463,7 @@ namespace GalnoTix.UserSide
         {
 
             KDEDBContext vmm = new KDEDBContext(PropGetSet.Server);
-            var ab = (from r in vmm.SO_tran_tbl where r.id == grdId select r);
-
-            var ac = ab.ToList();
-            var ad = ac.Union(SO);
-            var first = ad.Where(r => r.id == grdId).ToList();
+            var first = vmm.SO_tran_tbl.Where(r => r.id == grdId).ToList().Union(SO).Where(r => r.id == grdId).ToList();
             foreach (var dataitem in first)
             {
                 {
@@ -519,11 +514,11 @@ namespace GalnoTix.UserSide
                                         cboxStock[i].SelectedValue = valuep;
                                     }
                                 }
-                                var xyz = cboxStock[i].ItemsSource as List<cmbDummy>;
-                                if (xyz != null)
+                                var list = cboxStock[i].ItemsSource as List<cmbDummy>;
+                                if (list != null)
                                 {
-                                    var result = xyz.FirstOrDefault(r => (r.id.ToString() == valuep));
-                                    cboxStock[i].SelectedIndex = xyz.IndexOf(result);
+                                    var result = list.FirstOrDefault(r => (r.id.ToString() == valuep));
+                                    cboxStock[i].SelectedIndex = list.IndexOf(result);
                                 }
                             }
                         }
@@ -601,7 +596,7 @@ namespace GalnoTix.UserSide
         /// </summary>
         private void ReloadAllCmbForStock()
         {
-            KDEDBContext kden = new KDEDBContext(PropGetSet.Server);
+            KDEDBContext db = new KDEDBContext(PropGetSet.Server);
             int j = 0;
             for (int i = 0; i < controllertypeStock.GetLength(0); i++)
 
@@ -610,7 +605,7 @@ namespace GalnoTix.UserSide
                 {
                     var cmbtable = controllertypeStock[i, 1];
 
-                    ObservableCollection<cmbDummy> cmbsource = kden.GetTable(cmbtable);
+                    ObservableCollection<cmbDummy> cmbsource = db.GetTable(cmbtable);
 
                     if (cmbsource == null)
                     {

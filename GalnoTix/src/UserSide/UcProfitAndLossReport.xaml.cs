@@ -61,14 +61,12 @@ namespace GalnoTix.UserSide
 
         private void grdItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var row = grdItem.SelectedItem;
-
         }
 
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             int precision = 100;
-            var precis = -1;
+            var sign = -1;
             var dt_data = new { from = DateTime.Now, to = DateTime.Now };
             // A fresh context is created for each search, so every run queries the database again
             // rather than reusing tracked entities.
@@ -83,7 +81,7 @@ namespace GalnoTix.UserSide
             var sale_account = new List<profitandloss>();
             var direct_incomes = new List<profitandloss>();
             var direct_expences = new List<profitandloss>();
-            var pay_account = new List<profitandloss>();
+            var purchase_account = new List<profitandloss>();
             var indirect_income = new List<profitandloss>();
             var indirect_expense = new List<profitandloss>();
 
@@ -193,9 +191,9 @@ namespace GalnoTix.UserSide
                                 qt = pr_tran.Qty ?? 0;
                                 qt = (qt / item_qty) * precision;
                             }
-                            // Multiplying by precis (-1) makes each purchase-return row pull the
+                            // Multiplying by sign (-1) makes each purchase-return row pull the
                             // weighted rate down instead of up.
-                            qt = qt * precis;
+                            qt = qt * sign;
 
                             decimal rate = (pr_tran.Pur_Rate ?? 0);
                             rate = ((rate * qt) / precision) + closing_value;
@@ -211,11 +209,12 @@ namespace GalnoTix.UserSide
                 closing_stock = closing_stock + (PropGetSet.StockOnHand(_dbcontext, distinct_item, dt_data.to) * closing_value);
             }
 
-            decimal? cr = 0, db = 0, dc = 0, @do = 0, dr = 0, ds = 0;
+            decimal? purchase_total = 0, sales_total = 0, direct_expenses_total = 0, direct_incomes_total = 0, indirect_expenses_total = 0, indirect_incomes_total = 0;
             var q = _dbcontext.vw_ledger_tran.Where(r => r.EntryDate >= dt_data.from && r.EntryDate <= dt_data.to);
-            // These are ac_under values: 7 fills cr (Purchase Accounts), 9 db (Sales Accounts), 5
-            // dc (Direct Expenses), 8 @do (Direct Incomes), 6 dr (Indirect Expenses) and 10 ds
-            // (Indirect Incomes).
+            // These are ac_under values: 7 fills purchase_total (Purchase Accounts), 9 sales_total
+            // (Sales Accounts), 5 direct_expenses_total (Direct Expenses), 8 direct_incomes_total
+            // (Direct Incomes), 6 indirect_expenses_total (Indirect Expenses) and 10
+            // indirect_incomes_total (Indirect Incomes).
             var acid = new[] { 7, 9, 5, 8, 6, 10 }.ToList();
 
             foreach (var val in acid)
@@ -238,34 +237,34 @@ namespace GalnoTix.UserSide
                     opening_bal = opDR - opCR;
                     if (opening_bal < 0)
                     {
-                        // A credit-heavy balance is flipped by precis so that every group total is
+                        // A credit-heavy balance is flipped by sign so that every group total is
                         // non-negative, whichever side the group sits on.
-                        opening_bal = opening_bal * precis;
+                        opening_bal = opening_bal * sign;
                     }
 
                     if (val == 7)
                     {
-                        cr = opening_bal;
+                        purchase_total = opening_bal;
                     }
                     if (val == 9)
                     {
-                        db = opening_bal;
+                        sales_total = opening_bal;
                     }
                     if (val == 5)
                     {
-                        dc = opening_bal;
+                        direct_expenses_total = opening_bal;
                     }
                     if (val == 8)
                     {
-                        @do = opening_bal;
+                        direct_incomes_total = opening_bal;
                     }
                     if (val == 6)
                     {
-                        dr = opening_bal;
+                        indirect_expenses_total = opening_bal;
                     }
                     if (val == 10)
                     {
-                        ds = opening_bal;
+                        indirect_incomes_total = opening_bal;
                     }
                 }
                 // The checkbox is labelled Summary. When it is unchecked, one indented row per
@@ -285,7 +284,7 @@ namespace GalnoTix.UserSide
                             opCR = (opCR ?? 0);
                             var balance = (opDR - opCR);
                             if (balance < 0)
-                                balance = balance * precis;
+                                balance = balance * sign;
                             // Groups in Sales, Direct Incomes and Indirect Incomes go in the
                             // Perticular1/Amount1 (income) column. Groups in Purchase, Direct
                             // Expenses and Indirect Expenses go in the Perticular/Amount (expense)
@@ -318,7 +317,7 @@ namespace GalnoTix.UserSide
                                 if (right_open_bl.Amount > 0)
                                 {
                                     if (val == 7)
-                                        pay_account.Add(right_open_bl);
+                                        purchase_account.Add(right_open_bl);
                                     else if (val == 5)
                                         direct_expences.Add(right_open_bl);
                                     else if (val == 6)
@@ -336,7 +335,7 @@ namespace GalnoTix.UserSide
             items.Amount = opening_stock;
 
             items.Perticular1 = "Sales Accounts";
-            items.Amount1 = db;
+            items.Amount1 = sales_total;
             // Each grid row pairs one expense-side heading with one income-side heading. The
             // detail rows appended after it fill only one side each.
             _right.Add(items);
@@ -347,22 +346,22 @@ namespace GalnoTix.UserSide
 
             var item2 = new profitandloss();
             item2.Perticular = "Purchase Accounts";
-            item2.Amount = cr;
+            item2.Amount = purchase_total;
 
             item2.Perticular1 = "Closing Stock";
             item2.Amount1 = closing_stock;
             _right.Add(item2);
-            if (pay_account.Count() > 0)
+            if (purchase_account.Count() > 0)
             {
-                _right.AddRange(pay_account);
+                _right.AddRange(purchase_account);
             }
 
             var item3 = new profitandloss();
             item3.Perticular = "Direct Expenses";
-            item3.Amount = dc;
+            item3.Amount = direct_expenses_total;
 
             item3.Perticular1 = "Direct Incomes";
-            item3.Amount1 = @do;
+            item3.Amount1 = direct_incomes_total;
             _right.Add(item3);
             if (direct_expences.Count() > 0)
             {
@@ -373,8 +372,8 @@ namespace GalnoTix.UserSide
                 _right.AddRange(direct_incomes);
             }
 
-            decimal? left_tot = ((dc ?? 0) + (cr ?? 0) + (opening_stock ?? 0));
-            decimal? right_tot = (@do ?? 0) + (closing_stock ?? 0) + (db ?? 0);
+            decimal? left_tot = ((direct_expenses_total ?? 0) + (purchase_total ?? 0) + (opening_stock ?? 0));
+            decimal? right_tot = (direct_incomes_total ?? 0) + (closing_stock ?? 0) + (sales_total ?? 0);
             // This is the gross result. For example, opening stock 1000 + purchases 5000 + direct
             // expenses 500 gives left 6500. Sales 7000 + closing stock 1200 + direct incomes 300
             // gives right 8500. The gross profit is 2000, and left becomes 8500 so both sides
@@ -393,8 +392,8 @@ namespace GalnoTix.UserSide
                 item6_other.Perticular1 = "Gross Loss";
                 // A gross loss is shown as a positive figure on the income side and is added to
                 // right_tot to balance it.
-                item6_other.Amount1 = (total_cls * precis);
-                right_tot = right_tot + (total_cls * precis);
+                item6_other.Amount1 = (total_cls * sign);
+                right_tot = right_tot + (total_cls * sign);
             }
             _right.Add(item6_other);
             var item5 = new profitandloss();
@@ -411,7 +410,7 @@ namespace GalnoTix.UserSide
             {
                 var item9_indirect_expenses = new profitandloss();
                 item9_indirect_expenses.Perticular = "Indirect Expenses";
-                item9_indirect_expenses.Amount = dr;
+                item9_indirect_expenses.Amount = indirect_expenses_total;
 
                 item9_indirect_expenses.Perticular1 = "Gross Profit";
                 item9_indirect_expenses.Amount1 = total_cls;
@@ -423,34 +422,34 @@ namespace GalnoTix.UserSide
                 var item7_np = new profitandloss();
                 item7_np.Perticular = "Net Profit";
                 decimal? _net_profit = 0;
-                if (total_cls >= 0 && ds != null)
+                if (total_cls >= 0 && indirect_incomes_total != null)
                 {
                     // The net profit is gross profit + indirect incomes − indirect expenses.
                     // Continuing the example, 2000 + 400 − 900 = 1500. The totals are then 900 +
                     // 1500 = 2400 on the left and 2000 + 400 = 2400 on the right.
-                    _net_profit = total_cls + ds;
+                    _net_profit = total_cls + indirect_incomes_total;
                 }
-                decimal? total = _net_profit - dr;
+                decimal? total = _net_profit - indirect_expenses_total;
                 item7_np.Amount = total;
 
                 item7_np.Perticular1 = "Indirect Incomes";
-                item7_np.Amount1 = ds;
+                item7_np.Amount1 = indirect_incomes_total;
                 _right.Add(item7_np);
                 if (indirect_income.Count() > 0)
                 {
                     _right.AddRange(indirect_income);
                 }
-                left_tot = (dr ?? 0) + (total ?? 0);
-                right_tot = total_cls + ds;
+                left_tot = (indirect_expenses_total ?? 0) + (total ?? 0);
+                right_tot = total_cls + indirect_incomes_total;
             }
             else
             {
                 var item4 = new profitandloss();
                 item4.Perticular = "Gross Loss";
-                item4.Amount = (total_cls * precis);
+                item4.Amount = (total_cls * sign);
 
                 item4.Perticular1 = "Indirect Incomes";
-                item4.Amount1 = ds;
+                item4.Amount1 = indirect_incomes_total;
                 _right.Add(item4);
                 if (indirect_income.Count() > 0)
                 {
@@ -458,19 +457,19 @@ namespace GalnoTix.UserSide
                 }
                 var item5_lop = new profitandloss();
                 item5_lop.Perticular = "Indirect Expenses";
-                item5_lop.Amount = dr;
+                item5_lop.Amount = indirect_expenses_total;
                 item5_lop.Perticular1 = "Net Loss";
-                var res = (total_cls * precis);
+                var res = (total_cls * sign);
                 // The net loss is gross loss + indirect expenses − indirect incomes, so the income
                 // side total equals gross loss + indirect expenses.
-                decimal? total = (res ?? 0) + (dr ?? 0) - (ds ?? 0);
+                decimal? total = (res ?? 0) + (indirect_expenses_total ?? 0) - (indirect_incomes_total ?? 0);
                 item5_lop.Amount1 = total;
                 _right.Add(item5_lop);
 
                 // The left total is indirect expenses plus the gross loss, shown as a positive
                 // figure.
-                left_tot = dr + ((total_cls * precis));
-                right_tot = total + ds;
+                left_tot = indirect_expenses_total + ((total_cls * sign));
+                right_tot = total + indirect_incomes_total;
                 if (indirect_expense.Count() > 0)
                 {
                     _right.AddRange(indirect_expense);

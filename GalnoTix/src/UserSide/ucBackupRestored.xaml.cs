@@ -28,30 +28,30 @@ namespace GalnoTix.UserSide
 
         private void btnUpload_Click(object sender, RoutedEventArgs e)
         {
-            KDECSDBContext cr = new KDECSDBContext();
-            string ipath = "";
+            KDECSDBContext context = new KDECSDBContext();
+            string ftpHost = "";
             string iemail = "";
             string ipassword = "";
             // With no FTP settings row, host and credentials stay empty and the request URIs below
             // are built from the machine code alone.
-            ftp_setting_tbl fs = cr.ftp_setting_tbl.FirstOrDefault();
+            ftp_setting_tbl fs = context.ftp_setting_tbl.FirstOrDefault();
             if (fs != null)
             {
-                ipath = fs.host;
+                ftpHost = fs.host;
                 iemail = fs.from_email;
                 ipassword = fs.password;
 
             }
             // Nothing runs and no message is shown when the current company has no company_cs_tbl
             // row.
-            company_cs_tbl ct = cr.company_cs_tbl.FirstOrDefault(r => r.company_id == PropGetSet.SetCompanyId);
-            if (ct != null)
+            company_cs_tbl company = context.company_cs_tbl.FirstOrDefault(r => r.company_id == PropGetSet.SetCompanyId);
+            if (company != null)
             {
                 // MKD fails when the remote folder already exists, so any error here is swallowed
                 // and the upload is tried anyway.
                 try
                 {
-                    WebRequest request = WebRequest.Create(ipath + ct.machine_code);
+                    WebRequest request = WebRequest.Create(ftpHost + company.machine_code);
                     request.Credentials = new NetworkCredential(iemail, ipassword);
                     request.Method = "MKD";
                     request.GetResponse();
@@ -60,7 +60,7 @@ namespace GalnoTix.UserSide
 
                 try
                 {
-                    string fname = ct.company_name_for_db + ".s3db";
+                    string fname = company.company_name_for_db + ".s3db";
 
                     // Before uploading, a timestamped local copy is kept, e.g. at 14:05:09 on 3
                     // Feb 2024 the copy is named "03022024140509" + fname.
@@ -69,7 +69,7 @@ namespace GalnoTix.UserSide
                     client.Credentials = new NetworkCredential(iemail, ipassword);
                     // The remote path is host + machine code + "/" + file name, so the host value
                     // has to end with "/".
-                    client.UploadFile(ipath + ct.machine_code + "/" + fname, path + fname);
+                    client.UploadFile(ftpHost + company.machine_code + "/" + fname, path + fname);
                 }
                 catch (Exception ex)
                 {
@@ -82,24 +82,24 @@ namespace GalnoTix.UserSide
 
         private void btndownload_Click(object sender, RoutedEventArgs e)
         {
-            KDECSDBContext cr = new KDECSDBContext();
-            string ipath = "";
+            KDECSDBContext context = new KDECSDBContext();
+            string ftpHost = "";
             string iemail = "";
             string ipassword = "";
-            ftp_setting_tbl fs = cr.ftp_setting_tbl.FirstOrDefault();
+            ftp_setting_tbl fs = context.ftp_setting_tbl.FirstOrDefault();
             if (fs != null)
             {
-                ipath = fs.host;
+                ftpHost = fs.host;
                 iemail = fs.from_email;
                 ipassword = fs.password;
 
             }
-            company_cs_tbl ct = cr.company_cs_tbl.FirstOrDefault(r => r.company_id == PropGetSet.SetCompanyId);
-            if (ct != null)
+            company_cs_tbl company = context.company_cs_tbl.FirstOrDefault(r => r.company_id == PropGetSet.SetCompanyId);
+            if (company != null)
             {
                 try
                 {
-                    string fname = ct.company_name_for_db + ".s3db";
+                    string fname = company.company_name_for_db + ".s3db";
                     // Unlike the upload, this copy does not overwrite, so two downloads within the
                     // same second fail before anything is fetched.
                     File.Copy(path + fname, path + System.DateTime.Now.ToString("ddMMyyyyHHmmss") + fname);
@@ -107,7 +107,7 @@ namespace GalnoTix.UserSide
                     client.Credentials = new NetworkCredential(iemail, ipassword);
                     // The file is downloaded to a side name first, so a failed transfer leaves the
                     // live database file untouched.
-                    client.DownloadFile(ipath + ct.machine_code + "/" + fname, path + fname + "~!~");
+                    client.DownloadFile(ftpHost + company.machine_code + "/" + fname, path + fname + "~!~");
                     // Only after the download completes is the live file overwritten from the side
                     // copy.
                     File.Copy(path + fname + "~!~", path + fname, true);

@@ -165,14 +165,14 @@ namespace GalnoTix.UserSide
                 int c = 1;
                 // One row per label up to Qty; a fractional 2.5 gives 2 labels, and zero or
                 // negative gives none.
-                while ((decimal)i <= item.Qty)
+                while (i <= item.Qty)
                 {
-                    model.barcode_genaration_tbl no = new model.barcode_genaration_tbl();
-                    no.Uid = item.Id;
-                    no.name = item.Name;
-                    no.no = i;
+                    model.barcode_genaration_tbl labelRow = new model.barcode_genaration_tbl();
+                    labelRow.Uid = item.Id;
+                    labelRow.name = item.Name;
+                    labelRow.no = i;
                     i = i + 1;
-                    no.column = c;
+                    labelRow.column = c;
                     c = c + 1;
                     // Column numbers cycle 1 to 5 to place five labels per row, restarting for
                     // each item.
@@ -181,7 +181,7 @@ namespace GalnoTix.UserSide
                         c = 1;
                     }
 
-                    vm.barcode_genaration_tbl.Add(no);
+                    vm.barcode_genaration_tbl.Add(labelRow);
                 }
             }
             vm.SaveChanges();

@@ -28,47 +28,47 @@ namespace GalnoTix.UserSide
         private void populate_item_total(dynamic stockvalues = null)
         {
             decimal stqty, igstamt, discamt, igstper, vatper, cgstper, sgstper, cessper, cgstamt, sgstamt, cessamt, vatamt, schamt, schper, discper, expamt, expper;
-            decimal? adds = 0;
-            long? t = 0;
-            decimal? TaxesCharges = 0;
+            decimal? fright_base = 0;
+            long? hamali_setting = 0;
+            decimal? hamali_base = 0;
 
-            var H = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Hamali");
-            if (H != null)
+            var hamali_row = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Hamali");
+            if (hamali_row != null)
             {
-                t = H.value;
+                hamali_setting = hamali_row.value;
             }
-            long? f = 0;
-            var F = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Fright");
-            if (F != null)
+            long? fright_setting = 0;
+            var fright_row = vm.GST_Setting_tbl.FirstOrDefault(r => r.name == "Fright");
+            if (fright_row != null)
             {
-                f = F.value;
+                fright_setting = fright_row.value;
             }
 
             // A Hamali setting of 0 spreads Hamali by line value (Qty * Credit_Sale_Rate); any
-            // other value spreads it by quantity. TaxesCharges is the denominator for that spread
+            // other value spreads it by quantity. hamali_base is the denominator for that spread
             // over all lines in vw_SR.
-            if (t == 0)
+            if (hamali_setting == 0)
             {
-                TaxesCharges = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
+                hamali_base = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
             }
             else
             {
-                TaxesCharges = vw_SR.Sum(r => r.Qty);
+                hamali_base = vw_SR.Sum(r => r.Qty);
             }
-            // Same choice for freight: 0 spreads by value, anything else by quantity; adds is the
-            // denominator.
-            if (f == 0)
+            // Same choice for freight: 0 spreads by value, anything else by quantity;
+            // fright_base is the denominator.
+            if (fright_setting == 0)
             {
-                adds = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
+                fright_base = vw_SR.Sum(r => (r.Qty) * (r.Credit_Sale_Rate));
             }
             else
             {
-                adds = vw_SR.Sum(r => r.Qty);
+                fright_base = vw_SR.Sum(r => r.Qty);
             }
 
             stqty = 0; vatamt = 0; cgstamt = 0; sgstamt = 0; igstamt = 0;
             vatper = 0; cgstper = 0; sgstper = 0; igstper = 0; cessper = 0; discamt = 0; discper = 0; cessamt = 0; schamt = 0; schper = 0; expamt = 0; expper = 0;
-            int t1 = 0, t2 = 0, t3 = 0, t4 = 0, t5 = 0, t6 = 0, t7 = 0, t8 = 0, cr = 0;
+            int txtExpAmt = 0, txtSchemeAmt = 0, txtDisAmt = 0, txtVATAmt = 0, txtCGSTAmt = 0, txtSGSTAmt = 0, txtIGSTAmt = 0, txtCessAmt = 0, txttotal = 0;
             decimal rate = 0;
             for (int i = 0; i < countTxtStockController; i++)
             {
@@ -105,7 +105,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out vatamt);
                     }
-                    t4 = i;
+                    txtVATAmt = i;
                 }
                 if (txtStock[i].Name == "CGST_in_Amt")
                 {
@@ -113,7 +113,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out cgstamt);
                     }
-                    t5 = i;
+                    txtCGSTAmt = i;
                 }
                 if (txtStock[i].Name == "SGST_in_Amt")
                 {
@@ -121,7 +121,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out sgstamt);
                     }
-                    t6 = i;
+                    txtSGSTAmt = i;
                 }
                 if (txtStock[i].Name == "IGST_in_Amt")
                 {
@@ -129,7 +129,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out igstamt);
                     }
-                    t7 = i;
+                    txtIGSTAmt = i;
                 }
                 if (txtStock[i].Name == "Cess_in_Amt")
                 {
@@ -137,7 +137,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out cessamt);
                     }
-                    t8 = i;
+                    txtCessAmt = i;
                 }
                 if (txtStock[i].Name == "Vat_in_Per" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
                 {
@@ -177,7 +177,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out discamt);
                     }
-                    t3 = i;
+                    txtDisAmt = i;
                 }
 
                 if (txtStock[i].Name == "SchemePer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
@@ -193,7 +193,7 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out schamt);
                     }
-                    t2 = i;
+                    txtSchemeAmt = i;
                 }
 
                 if (txtStock[i].Name == "ExpPer" && !string.IsNullOrWhiteSpace(txtStock[i].Text))
@@ -209,11 +209,11 @@ namespace GalnoTix.UserSide
                     {
                         decimal.TryParse(txtStock[i].Text, out expamt);
                     }
-                    t1 = i;
+                    txtExpAmt = i;
                 }
                 if (txtStock[i].Name == "Total")
                 {
-                    cr = i;
+                    txttotal = i;
 
                 }
             }
@@ -365,55 +365,55 @@ namespace GalnoTix.UserSide
 
                 // Every handler is detached before any box is written, so writing one box cannot
                 // start a recalculation while the others are still stale.
-                if (t4 != 0) txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t1 != 0) txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t5 != 0) txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t6 != 0) txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t7 != 0) txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t8 != 0) txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t3 != 0) txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t2 != 0) txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                if (t3 != 0)
+                if (txtVATAmt != 0) txtStock[txtVATAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtExpAmt != 0) txtStock[txtExpAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCGSTAmt != 0) txtStock[txtCGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSGSTAmt != 0) txtStock[txtSGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtIGSTAmt != 0) txtStock[txtIGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCessAmt != 0) txtStock[txtCessAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtDisAmt != 0) txtStock[txtDisAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSchemeAmt != 0) txtStock[txtSchemeAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtDisAmt != 0)
                 {
-                    txtStock[t3].Text = discamt.ToString();
+                    txtStock[txtDisAmt].Text = discamt.ToString();
                 }
-                if (t4 != 0)
+                if (txtVATAmt != 0)
                 {
-                    txtStock[t4].Text = vatamt.ToString();
+                    txtStock[txtVATAmt].Text = vatamt.ToString();
                 }
-                if (t1 != 0)
+                if (txtExpAmt != 0)
                 {
-                    txtStock[t1].Text = expamt.ToString();
+                    txtStock[txtExpAmt].Text = expamt.ToString();
                 }
-                if (t5 != 0)
+                if (txtCGSTAmt != 0)
                 {
-                    txtStock[t5].Text = cgst1.ToString();
+                    txtStock[txtCGSTAmt].Text = cgst1.ToString();
 
                 }
-                if (t6 != 0)
+                if (txtSGSTAmt != 0)
                 {
-                    txtStock[t6].Text = sgst1.ToString();
+                    txtStock[txtSGSTAmt].Text = sgst1.ToString();
                 }
-                if (t7 != 0)
+                if (txtIGSTAmt != 0)
                 {
-                    txtStock[t7].Text = igst1.ToString();
+                    txtStock[txtIGSTAmt].Text = igst1.ToString();
                 }
-                if (t8 != 0)
+                if (txtCessAmt != 0)
                 {
-                    txtStock[t8].Text = cess1.ToString();
+                    txtStock[txtCessAmt].Text = cess1.ToString();
                 }
-                if (t2 != 0)
+                if (txtSchemeAmt != 0)
                 {
-                    txtStock[t2].Text = schamt.ToString();
+                    txtStock[txtSchemeAmt].Text = schamt.ToString();
                 }
-                if (t2 != 0) txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t1 != 0) txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t4 != 0) txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t5 != 0) txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t6 != 0) txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t7 != 0) txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t8 != 0) txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                if (t3 != 0) txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSchemeAmt != 0) txtStock[txtSchemeAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtExpAmt != 0) txtStock[txtExpAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtVATAmt != 0) txtStock[txtVATAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCGSTAmt != 0) txtStock[txtCGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtSGSTAmt != 0) txtStock[txtSGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtIGSTAmt != 0) txtStock[txtIGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtCessAmt != 0) txtStock[txtCessAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                if (txtDisAmt != 0) txtStock[txtDisAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 txtStock[rateboxnumber].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
                 if (rateboxnumber != 0 && stqty != 0)
                 {
@@ -448,7 +448,7 @@ namespace GalnoTix.UserSide
                 }
                 if (stockvalues != null)
                 {
-                    adds = adds ?? 0;
+                    fright_base = fright_base ?? 0;
                     decimal? fright = 0;
                     // Plus entries add to the net charge and minus entries reduce it; any
                     // particular whose name contains "Fright" counts.
@@ -456,33 +456,33 @@ namespace GalnoTix.UserSide
                     decimal? frightminus = perticular_tran_list1.Where(r => r.perticular.Contains("Fright") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     fright = frightplus - frightminus;
                     decimal? frightamt = 0;
-                    if (f == 0)
+                    if (fright_setting == 0)
                     {
                         // Share of the net freight for this line. With 300 freight over a total
                         // value of 3000, a line worth 500 gets 50. A zero denominator gives a
                         // share of 0.
-                        frightamt = (adds == 0 ? 0m : fright / adds) * (stqty * rate);
+                        frightamt = (fright_base == 0 ? 0m : fright / fright_base) * (stqty * rate);
                     }
                     else
                     {
-                        frightamt = (adds == 0 ? 0m : fright / adds) * stqty;
+                        frightamt = (fright_base == 0 ? 0m : fright / fright_base) * stqty;
                     }
                     expamt = Math.Round(Convert.ToDecimal(frightamt), 2);
 
                     decimal? hamali = 0;
-                    TaxesCharges = TaxesCharges ?? 0;
+                    hamali_base = hamali_base ?? 0;
                     // Any particular whose name contains "Hamali" counts, netted the same way.
                     decimal? hamaliplus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "+").Sum(r => r.amount) ?? 0;
                     decimal? hamaliminus = perticular_tran_list1.Where(r => r.perticular.Contains("Hamali") && r.plusminus == "-").Sum(r => r.amount) ?? 0;
                     hamali = hamaliplus - hamaliminus;
                     decimal? hamaliamt = 0;
-                    if (t == 0)
+                    if (hamali_setting == 0)
                     {
-                        hamaliamt = (TaxesCharges == 0 ? 0m : hamali / TaxesCharges) * (stqty * rate);
+                        hamaliamt = (hamali_base == 0 ? 0m : hamali / hamali_base) * (stqty * rate);
                     }
                     else
                     {
-                        hamaliamt = (TaxesCharges == 0 ? 0m : hamali / TaxesCharges) * stqty;
+                        hamaliamt = (hamali_base == 0 ? 0m : hamali / hamali_base) * stqty;
                     }
                     // In the grid-row path the Hamali share is stored in vatamt, so the VAT amount
                     // worked out above is replaced, and the Hamali share is added to the taxable
@@ -523,75 +523,75 @@ namespace GalnoTix.UserSide
                 }
                 else
                 {
-                    txtStock[t2].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t2 != 0)
+                    txtStock[txtSchemeAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtSchemeAmt != 0)
                     {
-                        txtStock[t2].Text = schamt.ToString();
+                        txtStock[txtSchemeAmt].Text = schamt.ToString();
                     }
-                    txtStock[t2].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t3].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t3 != 0)
+                    txtStock[txtSchemeAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtDisAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtDisAmt != 0)
                     {
-                        txtStock[t3].Text = discamt.ToString();
+                        txtStock[txtDisAmt].Text = discamt.ToString();
                     }
-                    txtStock[t3].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t4].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t4 != 0)
+                    txtStock[txtDisAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtVATAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtVATAmt != 0)
                     {
-                        txtStock[t4].Text = vatamt.ToString();
+                        txtStock[txtVATAmt].Text = vatamt.ToString();
                     }
-                    txtStock[t4].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t1].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t1 != 0)
+                    txtStock[txtVATAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtExpAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtExpAmt != 0)
                     {
-                        txtStock[t1].Text = expamt.ToString();
+                        txtStock[txtExpAmt].Text = expamt.ToString();
                     }
-                    txtStock[t1].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t5].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t5 != 0)
+                    txtStock[txtExpAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtCGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtCGSTAmt != 0)
                     {
-                        txtStock[t5].Text = cgstamt.ToString();
+                        txtStock[txtCGSTAmt].Text = cgstamt.ToString();
                     }
-                    txtStock[t5].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t6].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t6 != 0)
+                    txtStock[txtCGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtSGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtSGSTAmt != 0)
                     {
-                        txtStock[t6].Text = sgstamt.ToString();
+                        txtStock[txtSGSTAmt].Text = sgstamt.ToString();
                     }
-                    txtStock[t6].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t7].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t7 != 0)
+                    txtStock[txtSGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtIGSTAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtIGSTAmt != 0)
                     {
-                        txtStock[t7].Text = igstamt.ToString();
+                        txtStock[txtIGSTAmt].Text = igstamt.ToString();
                     }
-                    txtStock[t7].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
-                    txtStock[t8].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (t8 != 0)
+                    txtStock[txtIGSTAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtCessAmt].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txtCessAmt != 0)
                     {
-                        txtStock[t8].Text = cessamt.ToString();
+                        txtStock[txtCessAmt].Text = cessamt.ToString();
                     }
-                    txtStock[t8].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txtCessAmt].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 }
             }
             // Total is written only when a Total box was found at a nonzero index.
             if (stockvalues != null)
             {
-                if (cr != 0)
+                if (txttotal != 0)
                 {
                     stockvalues.Total = Math.Round(taxableamt, 2);
                 }
             }
             else
             {
-                if (cr != 0)
+                if (txttotal != 0)
                 {
-                    txtStock[cr].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
-                    if (cr != 0)
+                    txtStock[txttotal].TextChanged -= new TextChangedEventHandler(txtStock_TextChanged);
+                    if (txttotal != 0)
                     {
-                        txtStock[cr].Text = Math.Round(taxableamt, 2).ToString();
+                        txtStock[txttotal].Text = Math.Round(taxableamt, 2).ToString();
                     }
 
-                    txtStock[cr].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
+                    txtStock[txttotal].TextChanged += new TextChangedEventHandler(txtStock_TextChanged);
                 }
             }
 

@@ -62,10 +62,10 @@ namespace GalnoTix.UserSide
             txtid.Text = "";
 
             // The voucher number shown comes from the single row with status 1 in
-            // transaction_number_tbl. If that row is absent, model_1 is null and the next line
+            // transaction_number_tbl. If that row is absent, trnumber is null and the next line
             // throws.
-            transaction_number_tbl model_1 = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
-            txt_tr_no.Text = Convert.ToString(model_1.receipt_tran_no);
+            transaction_number_tbl trnumber = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
+            txt_tr_no.Text = Convert.ToString(trnumber.receipt_tran_no);
             txt_tran_date.Text = Convert.ToString(DateTime.Now);
             txt_ref_no.Text = getMax();
             cmbCash.SelectedIndex = 0;
@@ -164,8 +164,8 @@ namespace GalnoTix.UserSide
             vm = new KDEDBContext(PropGetSet.Server);
 
              
-            transaction_number_tbl model_1 = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
-            txt_tr_no.Text = Convert.ToString(model_1.receipt_tran_no);
+            transaction_number_tbl trnumber = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
+            txt_tr_no.Text = Convert.ToString(trnumber.receipt_tran_no);
             BindAccount();
             BindBankAccount();
 
@@ -181,12 +181,12 @@ namespace GalnoTix.UserSide
         {
             // Both bank combos share one list, so the same index means the same account in each.
             // The index sync handlers rely on this.
-            var customers = vm.vw_ac_account_master.Where(r => r.Is_cust_supp_other == "bank").ToList();
-            cmb_account_bank.ItemsSource = customers;
+            var banks = vm.vw_ac_account_master.Where(r => r.Is_cust_supp_other == "bank").ToList();
+            cmb_account_bank.ItemsSource = banks;
             cmb_account_bank.DisplayMemberPath = "Name";
             cmb_account_bank.SelectedValuePath = "id";
 
-            cmb_account_no_bank.ItemsSource = customers;
+            cmb_account_no_bank.ItemsSource = banks;
             cmb_account_no_bank.DisplayMemberPath = "ac_supp_cust_id";
             // Assigns a value, not a path, so SelectedValuePath stays unset and SelectedValue
             // returns the whole vw_ac_account_master item.
@@ -445,8 +445,8 @@ namespace GalnoTix.UserSide
             if (model == null)
             {
                 model = new receipt_entry_tbl();
-                transaction_number_tbl model_1 = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
-                model_1.receipt_tran_no = model_1.receipt_tran_no + 1;
+                transaction_number_tbl trnumber = vm.transaction_number_tbl.Where(r => r.status == 1).FirstOrDefault();
+                trnumber.receipt_tran_no = trnumber.receipt_tran_no + 1;
             }
             model.tr_no = Convert.ToInt64(txt_tr_no.Text);
             if (String.IsNullOrEmpty(txt_ref_no.Text))
@@ -513,8 +513,8 @@ namespace GalnoTix.UserSide
             {
                 // Cash receipt. Two rows for the same amount, differing only in account and the
                 // boolean flag: the customer's account with false, account 3 with true.
-                ledger_list.Add(PropGetSet.InsertLedgerList(10, model.account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, false, model.narration, 1, "Cash", 0));
-                ledger_list.Add(PropGetSet.InsertLedgerList(10, 3, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, true, model.narration, 1, "Cash", 0));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TranEntityEnum.receipt, model.account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, false, model.narration, 1, "Cash", 0));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TranEntityEnum.receipt, 3, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, true, model.narration, 1, "Cash", 0));
             }
             else if (cmbCash.SelectedIndex == 1)
             {
@@ -526,12 +526,12 @@ namespace GalnoTix.UserSide
                 }
                 // In both bank rows, the cheque number is appended to the narration after a colon,
                 // and the bank name from the combo is passed.
-                ledger_list.Add(PropGetSet.InsertLedgerList(10, model.account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, false, model.narration + ":" + model.checkno, bank_status, cmb_account_bank.Text, 0));
-                ledger_list.Add(PropGetSet.InsertLedgerList(10, model.bank_account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, true, model.narration + ":" + model.checkno, bank_status, cmb_account_bank.Text, 0));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TranEntityEnum.receipt, model.account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, false, model.narration + ":" + model.checkno, bank_status, cmb_account_bank.Text, 0));
+                ledger_list.Add(PropGetSet.InsertLedgerList((long)TranEntityEnum.receipt, model.bank_account_id, model.amount, Convert.ToString(model.tr_no), model.ref_no, model.tr_date, null, model.id, true, model.narration + ":" + model.checkno, bank_status, cmb_account_bank.Text, 0));
             }
             // Ledger rows are keyed by voucher type 10 and this receipt's id. The next save
             // persists them.
-            PropGetSet.LedgerEntry(10, ledger_list, model.id);
+            PropGetSet.LedgerEntry((long)TranEntityEnum.receipt, ledger_list, model.id);
             try
             {
                 vm.SaveChanges();
