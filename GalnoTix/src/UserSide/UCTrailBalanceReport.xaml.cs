@@ -21,7 +21,7 @@ namespace GalnoTix.UserSide
             InitializeComponent();
             // Sets the default range to the financial year, 1 April of CurrentYear to 31 March of
             // the next year, written in the current culture's short date format, which
-            // Convert.ToDateTime later reads back.
+            // DateTime.TryParse later reads back.
             string yearstring = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = yearstring;
             string yearstring1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

@@ -24,7 +24,7 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
             // The default range is the financial year, from 1 April of CurrentYear to 31 March of
             // the next year. The text is in the current culture's short date format, which the
-            // search later reads with Convert.ToDateTime.
+            // search later reads with DateTime.TryParse.
             string date = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = date;
             string todate = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

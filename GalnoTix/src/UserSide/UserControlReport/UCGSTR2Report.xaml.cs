@@ -24,7 +24,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year.
             // These strings are written in the current culture's short date format and parsed
-            // later with Convert.ToDateTime under the same culture.
+            // later with DateTime.TryParse under the same culture.
             string fd = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fd;
             string td = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

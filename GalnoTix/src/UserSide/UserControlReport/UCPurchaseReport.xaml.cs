@@ -32,7 +32,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // the next year. For example, a CurrentYear of Y gives 1 April Y to 31 March (Y+1).
             string fd1 = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             // The text is in the current culture's short date format, which btnSearch_Click parses
-            // back with Convert.ToDateTime.
+            // back with DateTime.TryParse.
             txt_from.Text = fd1;
 
             string ld1 = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

@@ -22,7 +22,7 @@ namespace GalnoTix.UserSide.UserControlReport
             InitializeComponent();
             // The default range is one financial year, 1 April of CurrentYear to 31 March of the
             // next year, written in the current culture's short date format, which
-            // Convert.ToDateTime parses later.
+            // DateTime.TryParse parses later.
             String firstday = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = firstday;
             String secondday = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

@@ -30,7 +30,7 @@ namespace GalnoTix.UserSide.UserControlReport
             // The default range is one financial year, 1 April of PropGetSet.CurrentYear to 31
             // March of the following year. For a CurrentYear of N, the range is 1 April N to 31
             // March N+1. The text is in the current culture's short date format, and
-            // btnSearch_Click later parses it back with Convert.ToDateTime.
+            // btnSearch_Click later parses it back with DateTime.TryParse.
             string fst = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = fst.ToString();
             string lst = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();

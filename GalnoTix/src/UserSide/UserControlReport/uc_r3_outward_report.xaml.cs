@@ -35,7 +35,7 @@ namespace GalnoTix.UserSide.UserControlReport
 
             // The default range runs from 1 April of CurrentYear to 31 March of the next year. For
             // year Y the boxes show 1 April Y and 31 March Y+1 in the current culture's short date
-            // format, which Convert.ToDateTime parses back.
+            // format, which DateTime.TryParse parses back.
             string from = new DateTime(PropGetSet.CurrentYear, 4, 1).ToShortDateString();
             txt_from.Text = from;
             string to = new DateTime(PropGetSet.CurrentYear + 1, 3, 31).ToShortDateString();
