@@ -131,9 +131,10 @@ namespace GalnoTix
             string uname = txtusername.Text.Trim();
             string pwd = txtpwd.Password.Trim();
             int listselectedvaue = Convert.ToInt32(listcompany.SelectedValue);
-            var dtlogin = from loginRow in kdb.login_cs_tbl
-                          where loginRow.user_name_cs == uname && loginRow.pwd == pwd && loginRow.company_belong_user == listselectedvaue
-                          select loginRow;
+            // The password is checked against the stored hash once the user's rows are read.
+            var dtlogin = (from loginRow in kdb.login_cs_tbl
+                          where loginRow.user_name_cs == uname && loginRow.company_belong_user == listselectedvaue
+                          select loginRow).ToList().Where(r => PropGetSet.VerifyPassword(pwd, r.pwd)).ToList();
 
             if (dtlogin.ToList().Count == 1)
             {

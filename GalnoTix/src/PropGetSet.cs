@@ -191,6 +191,36 @@ namespace GalnoTix
             return s.All(char.IsLetterOrDigit);
         }
         /// <summary>
+        /// What the login tables store for a password: a random 16-byte salt and 20 bytes of
+        /// PBKDF2 (SHA-256, 100000 rounds), in base64. The 48 characters fit the 50 of pwd.
+        /// </summary>
+        public static string HashPassword(string password)
+        {
+            byte[] salt = new byte[16];
+            using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(salt);
+            return Convert.ToBase64String(salt.Concat(Pbkdf2(password, salt)).ToArray());
+        }
+        /// <summary>
+        /// True when password gives the stored hash with the stored salt; false for anything
+        /// HashPassword did not make.
+        /// </summary>
+        public static bool VerifyPassword(string password, string stored)
+        {
+            byte[] data;
+            try { data = Convert.FromBase64String(stored ?? ""); }
+            catch (FormatException) { return false; }
+            if (data.Length != 36) return false;
+            byte[] hash = Pbkdf2(password, data.Take(16).ToArray());
+            int diff = 0;
+            for (int i = 0; i < hash.Length; i++) diff |= hash[i] ^ data[16 + i];
+            return diff == 0;
+        }
+        static byte[] Pbkdf2(string password, byte[] salt)
+        {
+            using (var kdf = new Rfc2898DeriveBytes(password, salt, 100000, HashAlgorithmName.SHA256))
+                return kdf.GetBytes(20);
+        }
+        /// <summary>
         /// Returns the next number as text: the stored last-used value plus one. Returns an empty
         /// string when no matching setting row exists, so callers must handle "".
         /// </summary>

@@ -155,7 +155,7 @@ namespace GalnoTix.AdminSide
                 login_cs_tbl data = new login_cs_tbl();
                 data.company_belong_user = companyid;
                 data.user_name_cs = txtdefaultuser.Text.Trim();
-                data.pwd = txtpwd.Text.Trim();
+                data.pwd = PropGetSet.HashPassword(txtpwd.Text.Trim());
                 data.type_cs = 1;
                 data.insert_date = DateTime.Now;
                 cntx.login_cs_tbl.Add(data);
@@ -163,7 +163,7 @@ namespace GalnoTix.AdminSide
                 ////////////CREATEING USER//////////
                 user_master_cs_tbl userdata = new user_master_cs_tbl();
                 userdata.user_name = txtdefaultuser.Text.Trim();
-                userdata.pwd = txtpwd.Text.Trim();
+                userdata.pwd = PropGetSet.HashPassword(txtpwd.Text.Trim());
                 userdata.belong_company = companyid;
                 userdata.status = 1;
                 userdata.insert_date = DateTime.Now;

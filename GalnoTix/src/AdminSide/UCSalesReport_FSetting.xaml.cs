@@ -71,12 +71,13 @@ namespace GalnoTix.AdminSide
                 DataGridCell cellID = grditemfield.GetCell(i, 0);
                 DataGridCell cellfieldName = grditemfield.GetCell(i, 2);
                 DataGridCell cellisvisible = grditemfield.GetCell(i, 3);
-                grditemfield.GetCell(i, 4);
+                DataGridCell cellallownull = grditemfield.GetCell(i, 4);
                 // Values are read from the cells' display elements, not from the bound objects, so
                 // a cell still in edit mode may not hold a TextBlock here.
                 TextBlock ID = cellID.Content as TextBlock;
                 TextBlock FieldName = cellfieldName.Content as TextBlock;
                 CheckBox IsVisible = cellisvisible.Content as CheckBox;
+                CheckBox AllowNull = cellallownull.Content as CheckBox;
                 var Fromtblid = Convert.ToInt64(ID.Text);
                 string visible = IsVisible.IsChecked == true ? "t" : "f";
 
@@ -86,9 +87,7 @@ namespace GalnoTix.AdminSide
                 if (trans == null) continue;
                 trans.name = FieldName.Text;
                 trans.is_visible = Convert.ToInt64(visible == "t" ? 1 : 0);
-                // allow_null is always stored as 1 on this screen. The Allow Null checkbox is not
-                // read.
-                trans.allow_null = 1;
+                trans.allow_null = AllowNull.IsChecked == true ? 1 : 0;
                 // Sequence is 1-based grid position. The third row shown is saved as 3, whatever
                 // its old sequence was.
                 trans.sequence = Convert.ToInt64((i + 1));

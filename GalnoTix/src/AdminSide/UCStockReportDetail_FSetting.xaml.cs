@@ -52,18 +52,18 @@ namespace GalnoTix.AdminSide
             // The last grid item is left out of the save.
             for (int i = 0; i < grditemfield.Items.Count - 1; i++)
             {
-                // Columns are read by position: 0 id, 2 name, 3 visible. Column 4 is not read
-                // here.
+                // Columns are read by position: 0 id, 2 name, 3 visible, 4 allow null.
                 DataGridCell cellid_r1 = grditemfield.GetCell(i, 0);
                 DataGridCell cellfield_name = grditemfield.GetCell(i, 2);
 
                 DataGridCell cellis_visible = grditemfield.GetCell(i, 3);
-                grditemfield.GetCell(i, 4);
+                DataGridCell cellallow_null = grditemfield.GetCell(i, 4);
 
                 TextBlock txtCellId = cellid_r1.Content as TextBlock;
                 TextBlock txtCellFieldName = cellfield_name.Content as TextBlock;
 
                 CheckBox chkgrd_1 = cellis_visible.Content as CheckBox;
+                CheckBox chkAllowNull = cellallow_null.Content as CheckBox;
 
                 // A non-numeric id cell makes `Convert.ToInt64` throw.
                 var fieldId = Convert.ToInt64(txtCellId.Text);
@@ -73,8 +73,7 @@ namespace GalnoTix.AdminSide
 
                 itemMDetails.name = txtCellFieldName.Text;
                 itemMDetails.is_visible = Convert.ToInt64(is_visible_check == "t" ? 1 : 0);
-                // `allow_null` is always written as 1, whatever the row held before.
-                itemMDetails.allow_null = Convert.ToInt64(Convert.ToInt64(1));
+                itemMDetails.allow_null = Convert.ToInt64(chkAllowNull.IsChecked == true ? 1 : 0);
                 // Position is saved as the 1-based grid index. For example, the top row gets 1.
                 itemMDetails.sequence = i + 1;
                 // Each row is committed separately, so a failure leaves the earlier rows saved.

@@ -43,10 +43,11 @@ namespace GalnoTix.AdminSide
                 DataGridCell cell_0_0 = grditemfield.GetCell(i, 0);
                 DataGridCell cell_1_0 = grditemfield.GetCell(i, 2);
                 DataGridCell cell_2_0 = grditemfield.GetCell(i, 3);
-                grditemfield.GetCell(i, 4);
+                DataGridCell cell_3_0 = grditemfield.GetCell(i, 4);
                 TextBlock tb0 = cell_0_0.Content as TextBlock;
                 TextBlock tb1 = cell_1_0.Content as TextBlock;
                 CheckBox cb = cell_2_0.Content as CheckBox;
+                CheckBox cbAllowNull = cell_3_0.Content as CheckBox;
                 // Column 0 holds the record id, and it must parse as a number. A row whose id
                 // matches no stored row, such as one added in the new-item row, is skipped.
                 long Fromtblid = Convert.ToInt64(tb0.Text);
@@ -55,9 +56,7 @@ namespace GalnoTix.AdminSide
                 if (EachRow == null) continue;
                 EachRow.name = tb1.Text;
                 EachRow.is_visible = Convert.ToInt64(((istrue == "t") ? 1 : 0));
-                // On this screen a field is always saved as allow_null = 1, whatever the grid
-                // shows.
-                EachRow.allow_null = 1;
+                EachRow.allow_null = cbAllowNull.IsChecked == true ? 1 : 0;
                 // The sequence becomes the grid position counted from 1. For example, the third
                 // row down is stored as sequence 3, so a reorder is saved by its position alone.
                 EachRow.sequence = i + 1;

@@ -71,7 +71,7 @@ namespace GalnoTix.AdminSide
             }
 
             login_cs_tbl.company_belong_user = PropGetSet.SetCompanyId;
-            login_cs_tbl.pwd = txtPassword.Password.Trim();
+            login_cs_tbl.pwd = PropGetSet.HashPassword(txtPassword.Password.Trim());
             if (!isnew)
             {
                 login_cs_tbl.type_cs = 2;
@@ -110,7 +110,8 @@ namespace GalnoTix.AdminSide
             txtid.Text = "";
             txtid.Text = id.ToString();
             txtUserName.Text = login_cs_tbl.user_name_cs;
-            txtPassword.Password = login_cs_tbl.pwd;
+            // Only a hash of the password is stored, so an edit sets the password again.
+            txtPassword.Password = "";
             txtMobileNo.Text = login_cs_tbl.mobileno;
         }
 

@@ -37,11 +37,19 @@ namespace GalnoTix.AdminSide
                 issave = true;
                 bp = new ftp_setting_tbl();
             }
-            // Saving writes host, user id and password. The port and Auto Send fields are filled
-            // on load but are not written here.
             bp.host = txt_serverURL.Text;            
+            // The Port box must hold an integer; empty or non-numeric text is reported and nothing
+            // is saved.
+            long port;
+            if (!long.TryParse(txt_SenderId.Text, out port))
+            {
+                MessageBox.Show("Port must be a number");
+                return;
+            }
+            bp.port = port;
             bp.from_email = txt_userId.Text;
             bp.password = txt_Password.Password;
+            bp.auto_send = (chksales.IsChecked == true ? 1 : 0);
             if (issave)
             {
                 obj.ftp_setting_tbl.Add(bp);

@@ -102,8 +102,7 @@ namespace GalnoTix.Popup
             }
             string Selected_item_id = (item as vw_bank_entry).Id.ToString();
 
-            // Any click count of one or more picks the row, so a single click on a selected row
-            // closes the window.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (Selected_item_id == "")

@@ -154,8 +154,7 @@ namespace GalnoTix.Popup
 
             // Id is numeric, so the text is never empty and the empty check below never returns.
             string vid = ((item as vw_expense_entry).Id).ToString();
-            // ClickCount is at least 1 for any click, so a single click on a selected row picks
-            // it.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (vid == "")

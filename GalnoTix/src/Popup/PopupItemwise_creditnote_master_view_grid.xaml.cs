@@ -127,7 +127,7 @@ namespace GalnoTix.Popup
             { return; }
             string id = (item as vw_itemwise_creditnote_tran_main).Id.ToString();
 
-            // ClickCount is at least 1 on every press, so one click is enough to pick the row.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (id == "") { return; }

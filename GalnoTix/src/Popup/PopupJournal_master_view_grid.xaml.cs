@@ -110,7 +110,7 @@ namespace GalnoTix.Popup
             }
 
             var id = (dr as vw_journal_main).Id.ToString();
-            // ClickCount is at least 1 on any click, so a single click already selects and closes.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (id == "")

@@ -100,8 +100,7 @@ namespace GalnoTix.Popup
                 return;
             }
             string id = (selected as vw_petty_cash_tran_main).Id.ToString();
-            // ClickCount is always at least 1 for a press, so any single click on a selected row
-            // picks it and closes the window.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (id == "") return;

@@ -134,8 +134,7 @@ namespace GalnoTix.Popup
                 return;
 
             string Id = (item as GalnoTix.vw_stock_transfer_tran_main).Id.ToString();
-            // ClickCount is always at least 1 here, so a single click already picks the row and
-            // closes the window.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (Id == "")

@@ -68,13 +68,12 @@ namespace GalnoTix.Popup
             if (item == null) return;
 
             var stock_main = item as vw_wholesales_tran_main;
-            var stock = vm.sales_tran_main_tbl.FirstOrDefault(r => r.id == stock_main.Id);
+            var stock = vm.wholesales_tran_main_tbl.FirstOrDefault(r => r.id == stock_main.Id);
 
             if (stock != null)
             {
-                // Any non-null value from the view, including false, is stored as paid; only null
-                // is stored as unpaid.
-                stock.isPaid = stock_main.isPaid == null ? false : true;
+                // Only true from the view is stored as paid; false and null are stored as unpaid.
+                stock.isPaid = stock_main.isPaid == true;
 
                 decimal cal_interest = new decimal();
                 bool? status = stock.isPaid;

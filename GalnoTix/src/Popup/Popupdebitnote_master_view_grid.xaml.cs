@@ -102,8 +102,7 @@ namespace GalnoTix.Popup
             if (selected == null)
                 return;
             var id = (selected as vw_debitnote_entry).Id.ToString();
-            // ClickCount is at least 1 on any press, so a single click picks the row and closes
-            // the window.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 if (id == "")

@@ -148,8 +148,7 @@ namespace GalnoTix.Popup
                 return;
             }
             var id = (SelItem as vw_unit_convert_tran_main).Id.ToString();
-            // ClickCount is at least 1 on any press, so a single click picks the entry.
-            // SelectedItem may still be the row selected before this click.
+            // This runs from MouseDoubleClick, so the first click has already selected the row.
             if (e.ClickCount > 0)
             {
                 

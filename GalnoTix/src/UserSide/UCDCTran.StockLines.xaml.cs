@@ -114,6 +114,11 @@ namespace GalnoTix.UserSide
                         vw_line = vw_DC.FirstOrDefault(r => r.id == itemstockid);
                     }       
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                DC_tran_tbl oldItem = null;
+                vw_DC_tran oldView = null;
+                if (line != null) { oldItem = new DC_tran_tbl(); PropGetSet.CopyPropertyValues(line, oldItem); }
+                if (vw_line != null) { oldView = new vw_DC_tran(); PropGetSet.CopyPropertyValues(vw_line, oldView); }
 
 
                     PropertyInfo[] properties = line.GetType().GetProperties();
@@ -211,6 +216,8 @@ namespace GalnoTix.UserSide
                     // that is reported.
                     if (!PropGetSet.CheckStock(Convert.ToInt64(1), line.stock_tran_id,line.Name, line.Qty, out remaining))
                     {
+                        if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, line);
+                        if (oldView != null) PropGetSet.CopyPropertyValues(oldView, vw_line);
                         MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", remaining.ToString()));
                         return;
                     }

@@ -117,6 +117,11 @@ namespace GalnoTix.UserSide
                         stkmasterNew = vw_purchase.FirstOrDefault(r => r.id == itemstockid);
                     }
                 }
+                // Kept so that a refused stock check can put back the line's earlier values.
+                purchase_tran_tbl oldItem = null;
+                vw_purchase_tran oldView = null;
+                if (itemStock != null) { oldItem = new purchase_tran_tbl(); PropGetSet.CopyPropertyValues(itemStock, oldItem); }
+                if (stkmasterNew != null) { oldView = new vw_purchase_tran(); PropGetSet.CopyPropertyValues(stkmasterNew, oldView); }
 
                 foreach (PropertyInfo propertyItem in itemStock.GetType().GetProperties())
                 {
@@ -213,6 +218,8 @@ namespace GalnoTix.UserSide
                     decimal? remainqty = 0;
                     if (PropGetSet.CheckStock(1, itemStock.stock_tran_id, itemStock.Name, itemStock.Qty, out remainqty) == false)
                     {
+                        if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, itemStock);
+                        if (oldView != null) PropGetSet.CopyPropertyValues(oldView, stkmasterNew);
                         MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", remainqty.ToString()));
                         return;
                     }

@@ -57,8 +57,8 @@ namespace GalnoTix.UserSide
         }
         /// <summary>
         /// caption is not read here; New and Save both run the same save path. Any parse failure
-        /// below (empty date, non-numeric amount, null combo value) is caught and only logged, so
-        /// the user gets no message and the form is not cleared.
+        /// below (empty date, non-numeric amount, null combo value) is caught, logged and shown,
+        /// and the form is not cleared.
         /// </summary>
         void saveData(string caption)
         {
@@ -137,6 +137,7 @@ namespace GalnoTix.UserSide
             catch (Exception ex)
             {
                 _log.Error($"Error in saveData():{ex.Message}");
+                MessageBox.Show(ex.Message);
             }
 
 

@@ -159,13 +159,13 @@ namespace GalnoTix.UserSide
                             }
                             if (ptypr.ToString() == "System.Nullable`1[System.UInt64]" || ptypr == "System.UInt64")
                             {
-                                p.SetValue(_itemstockvw, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
-                                _itemstockvw.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itemstockTbl, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                p.SetValue(itemstockTbl, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
+                                _itemstockvw.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(_itemstockvw, txtStock[i].Text == "" ? 0 : Convert.ToUInt64(txtStock[i].Text));
                             }
                             if (ptypr == "System.Nullable`1[System.Int64]" || ptypr == "System.Int64")
                             {
-                                p.SetValue(_itemstockvw, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
-                                _itemstockvw.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(itemstockTbl, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                p.SetValue(itemstockTbl, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
+                                _itemstockvw.GetType().GetProperties().FirstOrDefault(r => r.Name == p.Name).SetValue(_itemstockvw, txtStock[i].Text == "" ? 0 : Convert.ToInt64(txtStock[i].Text));
                             }
                             if (ptypr == "System.Nullable`1[System.Decimal]" || ptypr == "System.Decimal")
                             {

@@ -140,6 +140,11 @@ namespace GalnoTix.UserSide
                         }
                     }
                 }
+                // Kept so that a refused stock check can put back a saved line's earlier values.
+                SR_tran_tbl oldItem = null;
+                vw_SR_tran oldView = null;
+                if (line != null) { oldItem = new SR_tran_tbl(); PropGetSet.CopyPropertyValues(line, oldItem); }
+                if (lineView != null) { oldView = new vw_SR_tran(); PropGetSet.CopyPropertyValues(lineView, oldView); }
                 {
                     // Copies form values onto both the table row and the view row by matching
                     // control names to property names. Property types are compared by their full
@@ -233,10 +238,12 @@ namespace GalnoTix.UserSide
                     decimal? RetunStockValue = 0;
                     {
                         // Stock check runs after the row is filled because it reads the row's
-                        // stock_tran_id, Name and Qty. On failure nothing is added or changed and
-                        // the form keeps its values.
+                        // stock_tran_id, Name and Qty. On failure the line is put back, nothing is
+                        // added and the form keeps its values.
                         if (!PropGetSet.CheckStock(1, line.stock_tran_id, line.Name, line.Qty, out RetunStockValue))
                         {
+                            if (oldItem != null) PropGetSet.CopyPropertyValues(oldItem, line);
+                            if (oldView != null) PropGetSet.CopyPropertyValues(oldView, lineView);
                             MessageBox.Show(string.Format("Can not decrease the amount by {0} as stock might be sold out", RetunStockValue.ToString()));
                             return;
                         }
