@@ -2018,9 +2018,9 @@ namespace GalnoTix
         private void miHelp_Click(object sender, RoutedEventArgs e)
         {
 
-            // The help file path is built from the process's current directory, not the
-            // executable's folder; the file ships in Help\ beside the program.
-            Process.Start(System.Environment.CurrentDirectory + "/Help/WelriFenHelp.chm");
+            // The help file path is built from the executable's folder, where the file ships in
+            // Help\ beside the program, whatever the process's current directory.
+            Process.Start(AppDomain.CurrentDomain.BaseDirectory + "Help/WelriFenHelp.chm");
 
         }
 

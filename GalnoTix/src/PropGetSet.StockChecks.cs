@@ -113,7 +113,7 @@ namespace GalnoTix
         /// </summary>
         public static void OpenYoutubeHelp(string topic)
         {
-            System.Windows.Forms.Help.ShowHelp(null, Environment.CurrentDirectory + "/Help/WelriFenHelp.chm", System.Windows.Forms.HelpNavigator.KeywordIndex, topic);
+            System.Windows.Forms.Help.ShowHelp(null, AppDomain.CurrentDomain.BaseDirectory + "Help/WelriFenHelp.chm", System.Windows.Forms.HelpNavigator.KeywordIndex, topic);
         }
     }
 }

@@ -466,9 +466,11 @@ namespace GalnoTix.Popup
             {
                 if (txtInterest.Text != "")
                 {
-                    // A blank rate box keeps the stored rate. Text that is not a number makes
-                    // Convert.ToDecimal throw.
-                    value.rate = Convert.ToDecimal(txtInterest.Text);
+                    // A blank rate box keeps the stored rate. Text that is not a number is reported
+                    // and nothing is saved.
+                    decimal rate;
+                    if (!decimal.TryParse(txtInterest.Text, out rate)) { MessageBox.Show("Please Enter Valid Interest"); return; }
+                    value.rate = rate;
                 }
                 vm.SaveChanges();
                 // Saving the rate does not recompute the ledger interest already stored. The

@@ -49,9 +49,9 @@ namespace GalnoTix.Popup
             sum(items);
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
-            // The interest box shows the stored rate for the "sale" entry, which is the same entry
-            // the Calculate button writes to.
-            var intrateMDL = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
+            // The interest box shows the stored rate for the "wholesale" entry, which is the same
+            // entry the Calculate button writes to and the wholesale bill's save reads.
+            var intrateMDL = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "wholesale");
             if (intrateMDL != null)
             {
                 txtInterest.Text = Convert.ToString(intrateMDL.rate);
@@ -82,7 +82,7 @@ namespace GalnoTix.Popup
                 {
                     if (stock.due_date < DateTime.Now)
                     {
-                        var interest_mas = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
+                        var interest_mas = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "wholesale");
                         if (interest_mas != null)
                         {
                             var diff = (DateTime.Now - stock.due_date);
@@ -534,7 +534,7 @@ namespace GalnoTix.Popup
                         if (interest_main != null)
                         {
                             interest_main.interest = cal_interest;
-
+                            vm.SaveChanges();
                         }
                     }
                 }
@@ -543,15 +543,17 @@ namespace GalnoTix.Popup
 
         private void btnCalculate_Click(object sender, RoutedEventArgs e)
         {
-            // The rate is read and written under the "sale" entry; an empty box leaves the stored
-            // rate unchanged but still saves and refreshes.
-            var intrateMDL = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "sale");
+            // The rate is read and written under the "wholesale" entry; an empty box leaves the
+            // stored rate unchanged but still saves and refreshes.
+            var intrateMDL = vm.interest_rate_tbl.FirstOrDefault(r => r.name == "wholesale");
             if (intrateMDL != null)
             {
                 if (txtInterest.Text != "")
                 {
-                    // A non-numeric entry makes Convert.ToDecimal throw.
-                    intrateMDL.rate = Convert.ToDecimal(txtInterest.Text);
+                    // A non-numeric entry is reported and nothing is saved.
+                    decimal rate;
+                    if (!decimal.TryParse(txtInterest.Text, out rate)) { MessageBox.Show("Please Enter Valid Interest"); return; }
+                    intrateMDL.rate = rate;
                 }
                 vm.SaveChanges();
                 btnSearch_Click(null, null);

@@ -182,14 +182,14 @@ namespace GalnoTix.UserSide
 
 
                             // ClosingStock is added to the current assets balance. For example,
-                            // stock 500 with a balance of 300 gives 800.
+                            // stock 500 with a balance of 300 gives 800, and with -300 gives 200.
                             if (headBalance > 0)
                             {
                                 CurrentAssets = ClosingStock + headBalance;
                             }
                             else
                             {
-                                CurrentAssets = ClosingStock + (headBalance * Sign);
+                                CurrentAssets = ClosingStock + headBalance;
                             }
                             // A negative current assets figure moves to the liabilities column,
                             // shown there as a positive amount.
@@ -203,7 +203,7 @@ namespace GalnoTix.UserSide
                             {
                                 r.Liabilities = "Current Assets";
                                 r.Amount = CurrentAssets * Sign;
-                                LiabilitiesTotal = LiabilitiesTotal + CurrentAssets;
+                                LiabilitiesTotal = LiabilitiesTotal + (CurrentAssets * Sign);
                             }
 
                             BalanceSheetList.Add(r);
@@ -339,12 +339,12 @@ namespace GalnoTix.UserSide
                         opqty = 0;
                     }
                     // This subtracts the status 2 quantity recorded against this row before the
-                    // period. The result is the quantity still held at the period start. The
-                    // change is made on the tracked entity in vm and is never saved here.
-                    items.qty = items.qty - opqty;
+                    // period. The result is the quantity still held at the period start. It is
+                    // kept in a local, so the tracked entity in vm keeps its quantity.
+                    var heldQty = items.qty - opqty;
                     // A null quantity or rate makes this product null, and the null then spreads
                     // to OpeningTotal.
-                    OpeningTotal = OpeningTotal + (items.qty * items.rate_inc);
+                    OpeningTotal = OpeningTotal + (heldQty * items.rate_inc);
 
                 }
             }

@@ -222,13 +222,12 @@ namespace GalnoTix.UserSide
                 }
                 line.creater_user_id = PropGetSet.UserId;
                 line.status = 0;
-                // A stock transaction id handed over through PropGetSet is used once and then
-                // reset to zero. Without one, any id left from an earlier edit is cleared so it is
-                // not carried over.
+                // A stock transaction id handed over through PropGetSet is used once and reset to
+                // zero when the line passes the stock check. Without one, any id left from an
+                // earlier edit is cleared so it is not carried over.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     line.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
                 }
                 else if (line.stock_tran_id != 0)
                 {
@@ -244,6 +243,7 @@ namespace GalnoTix.UserSide
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
                 // New lines go into the context and both session lists. Edits copy values into the
                 // objects already held in the lists, so the grid references stay the same.
                 if (txtitemstockid.Text == "")

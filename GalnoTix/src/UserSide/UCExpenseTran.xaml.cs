@@ -420,9 +420,8 @@ namespace GalnoTix.UserSide
                 valid = false;
             }
 
-            // Bank charges are required only for a bounced cheque. Their numeric form is checked
-            // only by the Convert below.
-            if (cmbStatus.SelectedIndex == 2 && txt_bounce_amount.Text.Trim() == "")
+            // Bank charges are required only for a bounced cheque, and must be a number.
+            if (cmbStatus.SelectedIndex == 2 && !decimal.TryParse(txt_bounce_amount.Text, out _))
             {
                 errmsg += "Please Enter Valid Banck Charges" + "\n";
                 valid = false;
@@ -478,9 +477,9 @@ namespace GalnoTix.UserSide
             }
             data.checkno = txt_bank_cheque.Text;
 
-            if (!string.IsNullOrEmpty(txt_bounce_amount.Text))
+            if (decimal.TryParse(txt_bounce_amount.Text, out decimal bounce))
             {
-                data.bounce_amount = Convert.ToDecimal(txt_bounce_amount.Text);
+                data.bounce_amount = bounce;
             }
 
             data.status = Convert.ToInt64(cmbStatus.SelectedIndex);

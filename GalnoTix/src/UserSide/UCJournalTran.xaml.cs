@@ -236,7 +236,7 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            if (string.IsNullOrEmpty(txt_debit.Text))
+            if (!decimal.TryParse(txt_debit.Text, out _))
             {
                 MessageBox.Show("Please Enter Amount");
                 txt_debit.Focus();
@@ -288,7 +288,7 @@ namespace GalnoTix.UserSide
                 return;
             }
 
-            if (string.IsNullOrEmpty(txt_credit.Text))
+            if (!decimal.TryParse(txt_credit.Text, out _))
             {
                 MessageBox.Show("Please Enter Amount");
                 txt_credit.Focus();

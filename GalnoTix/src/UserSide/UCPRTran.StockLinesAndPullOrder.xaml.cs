@@ -241,13 +241,12 @@ namespace GalnoTix.UserSide
                 // on every save, edits included.
                 PRel.creater_user_id = PropGetSet.UserId;
                 PRel.status = 0;
-                // stock_Item_master_id is used only once. It is copied to this line and then
-                // reset, so the next line does not inherit it. Without a value, a new line gets
-                // stock_tran_id 0 and an edited line keeps its own batch.
+                // stock_Item_master_id is used only once. It is copied to this line and reset
+                // once the stock check passes, so the next line does not inherit it. Without a
+                // value, a new line gets stock_tran_id 0 and an edited line keeps its own batch.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     PRel.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
                 }
                 else
                 {
@@ -263,6 +262,7 @@ namespace GalnoTix.UserSide
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
 
                 // A new line is added to the context and to both pending lists. An edit copies the
                 // values into the rows it was loaded from and the objects already in the lists, so

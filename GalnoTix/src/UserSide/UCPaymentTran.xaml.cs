@@ -433,7 +433,7 @@ namespace GalnoTix.UserSide
             // A bounced cheque needs the bank charges amount before saving.
             if (cmbStatus.SelectedIndex == 2)
             {
-                if (txt_bounce_amount.Text.Trim() == "")
+                if (!decimal.TryParse(txt_bounce_amount.Text, out _))
                 {
                     strSaveErrors += "Please Enter Valid Banck Charges" + "\n";
                     blSave = false;
@@ -497,9 +497,9 @@ namespace GalnoTix.UserSide
                 t.bank_account_id = (cmb_account_no_bank.SelectedValue as vw_ac_account_master).id;
             }
             t.checkno = txt_bank_cheque.Text;
-            // Bank charges are stored whenever the box has text, whatever the status.
-            if (!string.IsNullOrEmpty(txt_bounce_amount.Text))
-                t.bounce_amount = Convert.ToDecimal(txt_bounce_amount.Text);
+            // Bank charges are stored whenever the box holds a number, whatever the status.
+            if (decimal.TryParse(txt_bounce_amount.Text, out decimal bounce))
+                t.bounce_amount = bounce;
             t.status = cmbStatus.SelectedIndex;
             if (!string.IsNullOrWhiteSpace(txt_clear_date.Text))
             {

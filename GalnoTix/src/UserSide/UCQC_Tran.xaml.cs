@@ -513,8 +513,8 @@ namespace GalnoTix.UserSide
         {
             TextBox _tmp = (TextBox)sender;
             decimal tmp = 0;
-            // An empty box is treated as 0; other non-numeric text throws here.
-            tmp = Convert.ToDecimal((string.IsNullOrEmpty(_tmp.Text)) ? "0" : _tmp.Text);
+            // An empty box or non-numeric text is treated as 0.
+            decimal.TryParse(_tmp.Text, out tmp);
             // Reformats with grouping and two decimals, e.g. 1234.5 becomes 1,234.50; a value of 0
             // shows as 00.00 because of the "0,0" pattern.
             _tmp.Text = String.Format("{0:0,0.00}", tmp);

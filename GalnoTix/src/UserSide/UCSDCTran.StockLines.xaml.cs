@@ -226,12 +226,11 @@ namespace GalnoTix.UserSide
                 }
                 itemstockTbl.creater_user_id = PropGetSet.UserId;
                 itemstockTbl.status = 0;
-                // A pending stock_tran_id from PropGetSet is used by one line only and then reset
-                // to 0, so the next line does not inherit it.
+                // A pending stock_tran_id from PropGetSet is used by one line only and reset to 0
+                // once the line passes the stock check, so the next line does not inherit it.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     itemstockTbl.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
 
                 }
                 else
@@ -252,6 +251,7 @@ namespace GalnoTix.UserSide
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
 
 
                 // A new line is added to the fresh context and to both local lists. The lists feed

@@ -111,7 +111,7 @@ namespace GalnoTix.UserSide
         }
         private void btn_debit_Click(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(txt_debit.Text))
+            if (!decimal.TryParse(txt_debit.Text, out _))
             {
                 MessageBox.Show("Please Enter Amount");
                 txt_debit.Focus();
@@ -150,7 +150,7 @@ namespace GalnoTix.UserSide
 
         private void btn_credit_Click(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(txt_credit.Text))
+            if (!decimal.TryParse(txt_credit.Text, out _))
             {
                 MessageBox.Show("Please Enter Amount");
                 txt_credit.Focus();
@@ -193,6 +193,10 @@ namespace GalnoTix.UserSide
             if (debit_entry.Count == 0)
             {
                 msg = msg + "Please Enter Valid Transactions \n"; ok = false;
+            }
+            if (cmb_employee.SelectedIndex == -1)
+            {
+                msg = msg + "Please Select Employee \n"; ok = false;
             }
             // Bank payment needs an account picked. Cash, index 0, needs none.
             if (cmbCash.SelectedIndex > 0 && cmb_account_no_bank.SelectedIndex == -1)

@@ -180,12 +180,12 @@ namespace GalnoTix.UserSide
                     salesmain.id = Convert.ToInt64(cmbMainType.SelectedValue);
                 }
 
-                // New invoices, and edits that change the main type, take the insert path and use
-                // up a number. Both the transaction counter and the per-type billing counter go up
-                // by one.
+                // New invoices, and edits that change the main type, use up a number. Both the
+                // transaction counter and the per-type billing counter go up by one. Only a new
+                // invoice adds a header row; an edited one keeps its row.
                 if((txtid.Text == "") || (typeid != salesmain.id)  )
                 {
-                    vm.sales_tran_main_tbl.Add(salesmain.sales_main);
+                    if (salesmain.sales_main.id == 0) vm.sales_tran_main_tbl.Add(salesmain.sales_main);
                     // Assumes exactly one counter row with status 1; if none exists this throws
                     // and the save is abandoned.
                     vm.transaction_number_tbl.FirstOrDefault(r => r.status == (long?)1).sales_tran_no += 1;

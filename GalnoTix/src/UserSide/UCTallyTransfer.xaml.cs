@@ -194,18 +194,18 @@ namespace GalnoTix.UserSide
                             // drawn leaves 70.
                             decimal? pqty = opening_row.qty - drawn_qty;
                             total_qty = total_qty + pqty;
-                            // Rates are summed across opening rows, not averaged. Two rows at 10
-                            // and 12 give a rate of 22.
+                            // Rates are summed across opening rows; the batch rate written below
+                            // is value over quantity instead.
                             rate = rate + opening_row.rate_inc;
                             value = value + pqty * opening_row.rate_inc;
                         }
                         XmlDocument newRequestRows_1 = new XmlDocument();
                         newRequestRows_1.Load(@"TallyTemplate\batch.xml");
                         newRequestRows_1.SelectSingleNode("//OPENINGBALANCE").InnerText = total_qty + " " + item.unit_name;
-                        // The batch value is total quantity times the summed rate. It is not the
-                        // sum of the per-row values.
-                        newRequestRows_1.SelectSingleNode("//OPENINGVALUE").InnerText = Convert.ToString(total_qty * rate * k);
-                        newRequestRows_1.SelectSingleNode("//OPENINGRATE").InnerText = rate + "/" + item.unit_name;
+                        // The batch value is the sum of the per-row values, as the item's opening
+                        // value below, and its rate is that value over the quantity.
+                        newRequestRows_1.SelectSingleNode("//OPENINGVALUE").InnerText = Convert.ToString(value * k);
+                        newRequestRows_1.SelectSingleNode("//OPENINGRATE").InnerText = (total_qty > 0 ? value / total_qty : 0) + "/" + item.unit_name;
 
 
 

@@ -160,14 +160,13 @@ namespace GalnoTix.UserSide
 
 
 
-            // A new header row is added, and the running numbers advance, both for a new sale (no
-            // id) and when an existing sale's main type was changed. Changing the type therefore
-            // stores the sale as a new row under the new type's numbering instead of updating it
-            // in place.
+            // The running numbers advance both for a new sale (no id) and when an existing sale's
+            // main type was changed, so a changed type takes the new type's numbering. Only a new
+            // sale adds a header row; an edited one keeps its row and its lines' master id.
             if (txtid.Text == "" || selectedTran_main_Type != main_type_id)
             {
 
-                vm.wcash_sales_tran_main_tbl.Add(wcash_sales_main);
+                if (wcash_sales_main.id == 0) vm.wcash_sales_tran_main_tbl.Add(wcash_sales_main);
                 // The active numbering row (status 1) must exist, or this line throws.
                 vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1).wcash_sales_tran_no += 1;
 

@@ -535,9 +535,9 @@ namespace GalnoTix.UserSide
 
 
 
-                // Lines with no challan id map to 0. That means an incoming row with no challan id
-                // is treated as already present whenever any current line also lacks one.
-                List<long> stids = _trans.Select(x => x.SDC_tran_id ?? 0).ToList();
+                // Only lines with a challan id are listed, so an incoming row with no challan id is
+                // never taken as already present because some current line also lacks one.
+                List<long> stids = _trans.Where(x => x.SDC_tran_id != null).Select(x => x.SDC_tran_id.Value).ToList();
                 if (tran_id == 0)
                 {
                     if (trans == null)

@@ -231,12 +231,11 @@ namespace GalnoTix.UserSide
                 // Lines added from this screen start with status 0.
                 entrystockitem.status = 0;
 
-                // The carried item master id is used once and then reset to 0, so the next line
-                // does not inherit it.
+                // The carried item master id is used once and reset to 0 when the line passes the
+                // stock check, so the next line does not inherit it.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     entrystockitem.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
                 }
                 else
                 {
@@ -261,6 +260,7 @@ namespace GalnoTix.UserSide
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
 
                 // For an edit the new values are copied onto the objects already in the pending
                 // lists, so the grid keeps the same instances.

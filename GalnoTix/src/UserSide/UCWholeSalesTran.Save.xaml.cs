@@ -188,13 +188,13 @@ namespace GalnoTix.UserSide
             {
                 id = Convert.ToInt64(cmbMainType.SelectedValue);
             }
-            // Changing the billing type of an existing invoice is handled like a new bill. The
-            // record is re-added and both number counters advance, so the invoice takes a number
-            // from the new series.
+            // Changing the billing type of an existing invoice is handled like a new bill: both
+            // number counters advance, so the invoice takes a number from the new series. Only a
+            // new bill adds a header row; an edited one keeps its row.
             if (txtid.Text == "" || mainType != id)
             {
 
-                vm.wholesales_tran_main_tbl.Add(wholesales_main);
+                if (wholesales_main.id == 0) vm.wholesales_tran_main_tbl.Add(wholesales_main);
                 var companyInfo = vm.transaction_number_tbl.FirstOrDefault(r => r.status == 1);
                 companyInfo.wholesales_tran_no = companyInfo.wholesales_tran_no + 1;
 

@@ -216,12 +216,11 @@ namespace GalnoTix.UserSide
 
                 m.creater_user_id = PropGetSet.UserId;
                 m.status = 0;
-                // stock_Item_master_id is used once and reset to 0. Without it, an existing link
-                // on the line is cleared.
+                // stock_Item_master_id is used once and reset to 0 when the line passes the stock
+                // check. Without it, an existing link on the line is cleared.
                 if (PropGetSet.stock_Item_master_id != 0)
                 {
                     m.stock_tran_id = PropGetSet.stock_Item_master_id;
-                    PropGetSet.stock_Item_master_id = 0;
                 }
                 else if (m.stock_tran_id != 0)
                 {
@@ -240,6 +239,7 @@ namespace GalnoTix.UserSide
                     MessageBox.Show("No Sufficient Stock To Sale");
                     return;
                 }
+                PropGetSet.stock_Item_master_id = 0;
 
 
                 // New lines are tracked by vmInsert and kept in the wholesales and vw_wholesales

@@ -424,7 +424,7 @@ namespace GalnoTix.UserSide
                 ValidMsg += "Please Enter Valid Bank Account \n";
                 Validate = false;
             }
-            if (cmbStatus.SelectedIndex == 2 && txt_bounce_amount.Text.Trim() == "")
+            if (cmbStatus.SelectedIndex == 2 && !decimal.TryParse(txt_bounce_amount.Text, out _))
             {
                 ValidMsg += "Please Enter Valid Banck Charges\n";
                 Validate = false;
@@ -479,9 +479,9 @@ namespace GalnoTix.UserSide
                 model.bank_account_id = (cmb_account_no_bank.SelectedValue as vw_ac_account_master).id;
             }
             model.checkno = txt_bank_cheque.Text;
-            if (!String.IsNullOrEmpty(txt_bounce_amount.Text))
+            if (decimal.TryParse(txt_bounce_amount.Text, out decimal bounce))
             {
-                model.bounce_amount = Convert.ToDecimal(txt_bounce_amount.Text);
+                model.bounce_amount = bounce;
             }
 
             model.status = cmbStatus.SelectedIndex;
